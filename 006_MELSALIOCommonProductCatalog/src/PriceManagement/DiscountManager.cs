@@ -1,0 +1,57 @@
+using MELSALIO.Common.Interface.Product;
+using MELSALIO.Common.ProductCatalog.Product;
+using System.Collections.Generic;
+namespace MELSALIO.Common.ProductCatalog.PriceManagement
+{
+	public class DiscountManager
+	{
+		private static DiscountManager _instance;
+		private readonly IDiscountGroup _discountRoot;
+		public static DiscountManager Instance
+		{
+			get
+			{
+				DiscountManager instance;
+				if ((instance = DiscountManager._instance) == null)
+				{
+					instance = (DiscountManager._instance = new DiscountManager());
+				}
+				return instance;
+			}
+		}
+		private DiscountManager()
+		{
+			// Root group has no code and no group name and acts only as the parent of all loaded
+			// groups.
+			this._discountRoot = new DiscountGroup(null, null, 0);
+		}
+		public void Clear()
+		{
+			IEnumerable<IDiscountGroup> children = this._discountRoot.Children;
+			foreach (IDiscountGroup current in children)
+			{
+				current.Delete(this._discountRoot);
+			}
+		}
+		public IDiscountGroup Add(string code, string groupName = null, int sellingRate = -1)
+		{
+			return this._discountRoot.Add(new DiscountGroup(code, groupName, sellingRate), false);
+		}
+		public bool Delete(string code)
+		{
+			IDiscountGroup discountGroup = this._discountRoot.Match(code);
+			// Match may return a group for a shorter prefix, so only an exact code match is
+			// deleted.
+			if (discountGroup == null || discountGroup.Code != code)
+			{
+				return false;
+			}
+			this._discountRoot.Delete(discountGroup);
+			return true;
+		}
+		public IDiscountGroup Match(string partialCode)
+		{
+			return this._discountRoot.Match(partialCode);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace MELSALIO.Common.Interface.EventArgs
+{
+    /// <summary>
+    /// Context passed to event callbacks.
+    /// </summary>
+    public interface IEventContextEventArgs : IEventArgs
+    {
+        bool IsRaised { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MELSALIO.Common.Interface.EventArgs
+{
+    /// <summary>
+    /// Selects a scenario for Generate.
+    /// </summary>
+    public interface IGenerationScenarioEventArgs : IEventArgs
+    {
+        GenerationScenario Scenario { get; set; }
+    }
+}

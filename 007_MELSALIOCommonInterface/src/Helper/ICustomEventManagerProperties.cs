@@ -1,0 +1,10 @@
+namespace MELSALIO.Common.Interface.Helper
+{
+    /// <summary>
+    /// Name of the event manager an object uses.
+    /// </summary>
+    public interface ICustomEventManagerProperties
+    {
+        string EventManagerName { get; }
+    }
+}

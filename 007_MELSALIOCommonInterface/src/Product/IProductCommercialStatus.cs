@@ -1,0 +1,13 @@
+namespace MELSALIO.Common.Interface.Product
+{
+    /// <summary>
+    /// Sales status. ReplacementProduct is resolved from ReplacedWith.
+    /// </summary>
+    public interface IProductCommercialStatus
+    {
+        bool Obsolete { get; set; }
+        bool NotSold { get; set; }
+        string ReplacedWith { get; set; }
+        IProduct ReplacementProduct { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MELSALIO.Common.Interface.Project
+{
+    /// <summary>
+    /// Holds a link target.
+    /// </summary>
+    public interface ILink
+    {
+        string Url { get; set; }
+    }
+}

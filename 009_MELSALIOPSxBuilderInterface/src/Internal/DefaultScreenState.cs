@@ -1,0 +1,22 @@
+namespace MELSALIO.PSxBuilder.Interface.Internal
+{
+	/// <summary>
+	/// RFC internal_notetool_007 Screen State list
+	/// </summary>
+	public enum DefaultScreenState
+	{
+		/// <summary>
+		/// States of each screen.
+		/// </summary>
+		NotInitiliazed,
+		Initializing,
+        Initialized,
+        WaitingTrigger,
+        EnteringScreen,
+		ExitingScreen,
+		LoadingUI,
+		SavingUI,
+		ErrorInPage,
+		WarningInPage
+	}
+}

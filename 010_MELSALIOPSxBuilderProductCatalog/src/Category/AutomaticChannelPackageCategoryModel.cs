@@ -1,0 +1,116 @@
+using System.Linq;
+using System.Xml.Serialization;
+using MELSALIO.Common.Interface.Product;
+using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
+using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration.Category;
+using MELSALIO.PSxBuilder.Interface.Catalog;
+using MELSALIO.PSxBuilder.Interface.Product;
+using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
+
+namespace MELSALIO.PSxBuilder.ProductCatalog.Category
+{
+    public class AutomaticChannelPackageCategoryModel : PackageCategoryModel<IChannelPackage>
+        , IAutomaticChannelPackageListCategoryModel
+    {
+        IStringSelectionField _automaticGenerationProfileField;
+        IIntegerField _globalCountField;
+        /// <summary>
+        /// Empty at the start, so the first real profile value always counts as a change and sets
+        /// the read-only flags.
+        /// </summary>
+        string _previousGenerationProfile = string.Empty;
+
+        public AutomaticChannelPackageCategoryModel(ICategoryDefinition definition) : base(definition)
+        {
+
+        }
+        protected AutomaticChannelPackageCategoryModel() : base()
+        {
+        }
+
+        [XmlIgnore]
+        public IIntegerField GlobalCountField
+        {
+            get { return _globalCountField; }
+        }
+
+        [XmlIgnore]
+        public IStringSelectionField AutomaticGenerationProfileField
+        {
+            get { return _automaticGenerationProfileField; }
+        }
+
+        private void ApplyGenerationScenario()
+        {
+            // The profile field is not checked for null here. OnFieldChanged can reach this method
+            // with only the count list and the global count set, which throws.
+            if (ProductCountList == null || _globalCountField == null) return;
+
+            // If only one product is allowed, automatic generation is switched back to manual
+            if (ProductCountList.AllowedProducts.Count(pair => pair.Value) == 1 && _automaticGenerationProfileField.Value == "Automatic")
+            {
+                _automaticGenerationProfileField.Value = "Manual";
+                return;
+            }
+            // If the value of the combobox has been not been modified, we don't need to update the list
+            if (_previousGenerationProfile == _automaticGenerationProfileField.Value) return;
+
+            // If manual is selected, global count should be read-only and individual count should be editable
+            if (_automaticGenerationProfileField.Value == "Manual")
+            {
+                _globalCountField.IsReadOnly = true;
+                foreach (var item in ProductCountList.Value)
+                    item.IsReadOnly = false;
+            }
+            else // else the count of the list should be read-only and global count should be editable
+            {
+                _globalCountField.IsReadOnly = false;
+                foreach (var item in ProductCountList.Value)
+                    item.IsReadOnly = true;
+            }
+
+            _previousGenerationProfile = _automaticGenerationProfileField.Value;
+        }
+
+        /// <summary>
+        /// Use this method to refresh all data according to your changes.
+        /// </summary>
+        protected override void OnFieldChanged(IFieldConfigurationModel field)
+        {
+            base.OnFieldChanged(field);
+            if (ProductCountList == null) return;
+            // If AutomaticGenerationProfileField or From Product has been changed, refresh plan representation
+            if (field.Association.Field == "AutomaticGenerationProfile" 
+                || field.Association.Field == ProductCountList.Association.Field)
+                ApplyGenerationScenario();
+        }
+
+        protected override void OnFieldAdded(IFieldConfigurationModel field)
+        {
+            // The base handler is called first so that ProductCountList is captured before the
+            // check at the end.
+            base.OnFieldAdded(field);
+
+            switch (field.Association.Field)
+            {
+                case "AutomaticGenerationProfile":
+                    _automaticGenerationProfileField = (IStringSelectionField)field;
+                    break;
+                case "GlobalChannelCount":
+                    _globalCountField = (IIntegerField)field;
+                    break;
+            }
+            // We need to load the parts once the fields have been all defined
+            if (ProductCountList != null && _automaticGenerationProfileField != null && _globalCountField != null) ApplyGenerationScenario();
+        }
+
+        public override ICategoryConfiguration Duplicate()
+        {
+            // The copy starts with no fields, and CopyTo adds them, which re-runs OnFieldAdded on
+            // the copy.
+            var newInstance = new AutomaticChannelPackageCategoryModel(this.Definition);
+            CopyTo(newInstance);
+            return newInstance;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Device;
+
+namespace MELSALIO.PSxBuilder.AppConverter.V1.Product.Device
+{
+    /// <summary>
+    /// Device product that adds nothing to Product beyond the IDevice contract.
+    /// </summary>
+    public class Device : Product, IDevice
+    {
+        #region constructor
+        public Device() { }
+        #endregion
+    }
+}

@@ -1,0 +1,73 @@
+using MELSALIO.PSxBuilder.AppConverter.V2.Conf_V2_Old;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+
+
+namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
+{
+    /// <summary>
+    /// Holds the bus list, type and network bus list in the older layout.
+    /// </summary>
+    [System.SerializableAttribute]
+    [XmlType(AnonymousType = true)]
+    public class Global
+    {
+        private List<IConfBus> _BusList;
+        private string typeField;
+        private Conf_ListNetworkBus busListField;
+
+        public Global()
+        {
+            _BusList = new List<IConfBus>();
+        }
+
+        /// <summary>
+        /// Interface-typed list for code; XML goes through BusSerialized, since XmlSerializer
+        /// cannot create interface instances.
+        /// </summary>
+        [XmlIgnore]
+        public List<IConfBus> Bus
+        {
+            get { return _BusList; }
+            set { _BusList = value; }
+        }
+
+        [XmlElement(ElementName = "Bus")]
+        public Conf_Bus[] BusSerialized
+        {
+            // Every bus in the list must be a Conf_Bus, or serializing throws an
+            // InvalidCastException.
+            get { return _BusList.Cast<Conf_Bus>( ).ToArray( ); }
+            // Unlike the other serialized setters, a null array is not mapped to an empty list and
+            // would throw here.
+            set { _BusList = new List<IConfBus>( value.Cast<IConfBus>( ) ); }
+        }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Type
+        {
+            get => typeField;
+            set => typeField = value;
+        }
+
+        [XmlIgnore]
+        public IConfListNetworkBus NetworkBus
+        {
+            get => SerializedNetworkBus;
+            set => SerializedNetworkBus = value as Conf_ListNetworkBus;
+        }
+
+        /// <summary>
+        /// XmlSerializer only handles public members, so this private property is not read or
+        /// written by it.
+        /// </summary>
+        [System.Xml.Serialization.XmlElementAttribute("BusList", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        private Conf_ListNetworkBus SerializedNetworkBus
+        {
+            get => busListField;
+            set => busListField = value;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy
+{
+  /// <summary>
+  /// A localized item is one tied to a named area.
+  /// </summary>
+  public interface ILocalizedItem
+  {
+    string AreaName { get; set; }
+  }
+}

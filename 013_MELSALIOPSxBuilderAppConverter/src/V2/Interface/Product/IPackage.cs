@@ -1,0 +1,14 @@
+using System;
+
+namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product
+{
+  /// <summary>
+  /// Packages are equatable so that duplicates can be found.
+  /// </summary>
+  public interface IPackage<T> : IDynamicPropertyList, IPackage, IEquatable<IPackage<T>>
+  {
+    T Object { get; set; }
+    int Quantity { get; set; }
+    string Type { get; }
+  }
+}

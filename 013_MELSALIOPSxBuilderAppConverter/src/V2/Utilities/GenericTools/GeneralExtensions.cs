@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.GenericTools
+{
+    public static class GeneralExtensions
+    {
+        public static IEnumerable<T> Swap<T>(this ObservableCollection<T> source, int index1, int index2)
+        {
+            if (index1 == index2)
+                return source;
+
+            var datasource = source;
+            T temp = datasource[index1];
+            datasource[index1] = datasource[index2];
+            datasource[index2] = temp;
+
+            return datasource;
+        }
+    }
+}

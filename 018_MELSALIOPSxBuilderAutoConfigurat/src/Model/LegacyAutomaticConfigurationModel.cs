@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+
+using MELSALIO.Common.Interface.Product;
+using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
+using MELSALIO.PSxBuilder.Interface.Product;
+using MELSALIO.PSxBuilder.Interface.Product.Module;
+using MELSALIO.PSxBuilder.ConfigurationBuilder.ControlUnitConfiguration;
+using MELSALIO.PSxBuilder.ProductCatalog.ControlUnit.CPU;
+using MELSALIO.PSxBuilder.ProductCatalog.Product;
+using MELSALIO.PSxBuilder.ProductCatalog.Product.Capacity;
+using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
+using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
+using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Message;
+using MELSALIO.PSxBuilder.Utilities.Component;
+using MELSALIO.PSxBuilder.Utilities.Resource;
+using MELSALIO.PSxBuilder.Utilities.Collection;
+
+namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model
+{
+    public class LegacyAutomaticConfigurationModel
+    {
+        private static LegacyAutomaticConfigurationModel _instance;
+
+        private LegacyAutomaticConfigurationModel()
+        {}
+
+        /// <summary>
+        /// Builds a fresh catalog module that carries only the imported reference. The description
+        /// is a fixed placeholder, so the module is never filled in from the catalog.
+        /// </summary>
+        public static IModule GetIModuleFrom(Module module)
+        {
+            IModule _iModule = new MELSALIO.PSxBuilder.ProductCatalog.Product.Module.Module();
+            _iModule.Reference = module.Ref;
+            _iModule.ShortDescription = "<Unknown module>";
+
+            return _iModule;
+        }
+
+        /// <summary>
+        /// Every package wraps its own new module from GetIModuleFrom, so no two packages share a
+        /// module instance.
+        /// </summary>
+        public static IChannelPackage GetIChannelCountFrom(Module module)
+        {
+            ChannelPackage _package = new ChannelPackage();
+
+            _package.Object = GetIModuleFrom(module);
+            // If Value is a floating-point number, the cast drops the fraction, so 3.7 gives a
+            // quantity of 3.
+            _package.Quantity = (int)module.Value;
+
+            return _package;
+        }
+
+        public static List<ISegmentField<IProductPackage>> GetDistributedChannelCountSegmentListFrom(IEnumerable<Segment> segments)
+        {
+            throw new NotImplementedException("Rework");
+        }
+
+        public static List<ISegmentField<IProductPackage>> GetCableLengthSegmentListFrom(IEnumerable<Segment> segments)
+        {
+            throw new NotImplementedException("Rework");
+        }
+
+        #region Translator
+
+        public static MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel TranslateAutoConfigurationV3ToControlUnit(AutoConfigurationV3 configuration)
+        {
+            MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel _controlUnit = new MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel(false);
+
+            // Both configuration and its CPU must be non-null, or these reads throw.
+            _controlUnit.Version = configuration.Version;
+            _controlUnit.CPUReference = configuration.CPU.Reference;
+
+            foreach (Area _area in configuration.AreaDefinition.Area)
+            {
+                throw new NotImplementedException("THE - Code to be removed ?");
+            }
+
+            return _controlUnit;
+        }
+
+        #endregion
+
+        #region Singleton Pattern
+
+        /// <summary>
+        /// The instance is created on the first call, and later calls return that same object.
+        /// </summary>
+        public static LegacyAutomaticConfigurationModel GetInstance()
+        {
+            if (_instance == null)
+            {
+                _instance = new LegacyAutomaticConfigurationModel();
+            }
+
+            return _instance;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
+using MELSALIO.PSxBuilder.Interface.Product.Module;
+using MELSALIO.Common.Utilities;
+using MELSALIO.PSxBuilder.Interface.Product.Connectivity;
+using MELSALIO.PSxBuilder.Interface.Plant.Enum;
+
+namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
+{
+	public class ConfigurationConverterV3
+    {
+        /// <summary>
+        /// On any exception the error is logged, result stays false and null is returned.
+        /// </summary>
+        public static ConfigurationV2 Convert_ConfigurationLoadedFile_V3ToV2(ConfigurationV3 Conf, ref bool result)
+        {
+            result = false;
+            try
+            {
+                ConfigurationV2 OldConf = new ConfigurationV2();
+                OldConf.FileHash = Conf.FileHash;
+                OldConf.Version = Conf.Version;
+                OldConf.GlobalNode = new Global();
+                OldConf.GlobalNode.Type = Conf.Type;
+                // The bus list is copied but the bus objects are shared with the V3 instance.
+                OldConf.GlobalNode.Bus = new List<IConfBus>(Conf.Bus);
+                
+                result = true;
+                return OldConf;
+                
+            }
+            catch (Exception e)
+            {
+                ApplicationContext.Logger.Error(e.Message);                
+            }
+            return null;
+        }
+
+        public static ConfigurationV3 Convert_AutoConfigurationLoadedFile_V2ToV3(ConfigurationV2 Conf, ref bool result)
+        {
+            result = false;
+            
+            try
+            {
+                ConfigurationV3 NewConf = new ConfigurationV3();
+                NewConf.FileHash = Conf.FileHash;
+                NewConf.Version = Conf.Version;
+                NewConf.Type = Conf.GlobalNode.Type;
+                // The new list shares the bus objects with the V2 input, so the rack changes below
+                // also alter Conf.
+                NewConf.Bus = new List<IConfBus>(Conf.GlobalNode.Bus);
+                foreach (IConfBus bus in NewConf.Bus)
+                {
+                    // Every bus must be an IConfBusMxx and every rack both IConfRackV2 and
+                    // IConfRackV3; otherwise the cast throws and the catch returns null.
+                    foreach (IConfDrop drop in ((IConfBusMxx)bus).Drop)
+                    {
+                        foreach (IConfRack rack in drop.Rack)
+                        {
+                            // Devices of a V2 rack are moved into the module list of the V3 rack
+                            IConfRackV2 rackV2 = (IConfRackV2)rack;
+                            if (rackV2.Device != null)
+                            {
+                                ((IConfRackV3)rack).Module = new List<IConfModule>((IEnumerable<IConfModule>)rackV2.Device);
+                                // Devices are cleared after copying so each module lives only in
+                                // the V3 module list.
+                                rackV2.Device.Clear();                                
+                            }
+                        }
+                    }
+                }
+
+                // NetworkBus is always created, with an empty bus list when the V2 file had none.
+                NewConf.NetworkBus = new  Conf_ListNetworkBus();
+                if (Conf.GlobalNode.NetworkBus != null)
+                {
+                    NewConf.NetworkBus.BusList = new List<IConfNetworkBus>(Conf.GlobalNode.NetworkBus.BusList);
+                }
+                else
+                {
+                    NewConf.NetworkBus.BusList = new List<IConfNetworkBus>();
+                }
+                
+                result = true;
+                return NewConf;
+            }
+            catch(Exception e)
+            {
+                ApplicationContext.Logger.Error(e.Message);
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Microsoft.Practices.Prism.Modularity;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Practices.Unity;
+using MELSALIO.PSxBuilder.Resources.Controls;
+using ALVATRO.ToolPattern;
+using ALVATRO.ToolPattern.Modularity;
+using ALVATRO.ToolPattern.Unity.Services;
+using ALVATRO.ToolPattern.Presentation.Shell;
+
+namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core
+{
+    /// <summary>
+    /// Module entry point for the device bus configuration tool; it adds nothing to the base
+    /// Module.
+    /// </summary>
+    public class DeviceBusConfigurationModule : Module
+    {
+        public DeviceBusConfigurationModule(ModuleContext context)
+            : base(context)
+        {
+        }
+    }
+}

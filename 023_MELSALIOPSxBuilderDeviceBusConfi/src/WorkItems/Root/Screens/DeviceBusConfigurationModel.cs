@@ -1,0 +1,17 @@
+using ALVATRO.ToolPattern.Presentation.Data;
+using ALVATRO.ToolPattern.Presentation.ScreenControllers;
+using ALVATRO.ToolPattern.Presentation.Scope;
+
+namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
+{
+    /// <summary>
+    /// Empty model view; screen state lives in the nested view model.
+    /// </summary>
+    public class DeviceBusConfigurationModel : ModelView
+    {
+        public DeviceBusConfigurationModel()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,33 @@
+using MELSALIO.PSxBuilder.Interface.Plant;
+using MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.Base;
+using MELSALIO.Common.Utilities;
+
+namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
+{
+    /// <summary>
+    /// Holds no values that depend on statistics, so RefreshStatistics does nothing. It is only
+    /// attached to its section and control unit.
+    /// </summary>
+    public class AreaSummaryGroupContentViewModel : ChildViewModel<IControlUnit, SectionViewModel>, IContentViewModel
+    {
+
+        public void RefreshStatistics(IConfigurationStatistics statistics)
+        {
+        }
+
+        #region IContentViewModel
+
+        void IContentViewModel.AttachParent(SectionViewModel a)
+        {
+            this.AttachParent(a);
+        }
+
+        void IContentViewModel.AttachModel(IControlUnit a)
+        {
+            this.AttachModel(a);
+        }
+
+        #endregion
+
+    }
+}

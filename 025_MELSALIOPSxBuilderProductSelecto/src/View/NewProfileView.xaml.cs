@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.View
+{
+    /// <summary>
+    /// Interaction logic for NewProfileView.xaml
+    /// </summary>
+    public partial class NewProfileView : UserControl
+    {
+        /// <summary>
+        /// InitializeComponent loads the markup; this view holds no logic of its own.
+        /// </summary>
+        public NewProfileView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Data;
+using System.Collections.Generic;
+
+namespace MELSALIO.PSxBuilder.Utilities
+{
+    public static class DataSetLinqOperators
+    {
+        public static DataTable FillDataTable<T>(this IEnumerable<T> source)
+        {
+            return new ObjectShredder<T>().Shred(source, null, null);
+        }
+
+        public static DataTable FillDataTable<T>(this IEnumerable<T> source, DataTable table, LoadOption? options)
+        {
+            return new ObjectShredder<T>().Shred(source, table, options);
+        }       
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using MELSALIO.PSxBuilder.TS2;
+using System.Windows.Controls;
+using System.Windows;
+
+namespace MELSALIO.PSxBuilder.Utilities
+{
+    public static class GeneralExtensions
+    {
+      public static IEnumerable<T> Swap<T>(this ObservableCollection<T> source, int index1, int index2)
+      {
+          if (index1 == index2)
+              return source;
+          ObservableCollection<T> temp = source;
+          var aux = temp[index1];
+          temp[index1] = temp[index2];
+          temp[index2] = aux;
+          return temp;
+      }
+    }
+
+}

@@ -1,0 +1,584 @@
+using Microsoft.Practices.Prism.Logging;
+using MELSALIO.Common.Interface;
+using MELSALIO.Common.Interface.Application;
+using MELSALIO.Common.Utilities;
+using MELSALIO.PSxBuilder.EditorProject;
+using MELSALIO.PSxBuilder.Interface;
+using MELSALIO.PSxBuilder.Interface.External;
+using MELSALIO.PSxBuilder.Resources;
+using Stateless;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+
+using ALVATRO.ToolPattern.Controllers;
+using ALVATRO.ToolPattern.Presentation.Commands;
+using ALVATRO.ToolPattern.Presentation.ScreenControllers;
+using ALVATRO.ToolPattern.Presentation.UIComposition;
+using ALVATRO.ToolPattern.Wiring;
+using ALVATRO.ToolPattern.WorkItems;
+
+
+namespace MELSALIO.PSxBuilder.Utilities
+{
+    /// <summary>
+    /// Groups several single-screen controllers keyed by name and fans file, component, focus and
+    /// screen operations out to each of them.
+    /// </summary>
+    public abstract class MultipleScreenControllerBase<StateType, TriggerType, ControllerInterface> : ScreenController, ISingleScreenControllerSimplifiedInterface, IViewModelProperties, IBasicMethods, IFileProcessingOld, IUIPiloting, IComponentManagement where StateType : struct, IComparable, IFormattable, IConvertible where TriggerType : struct, IComparable, IFormattable, IConvertible where ControllerInterface : IController
+    {
+        private Dictionary<string, ISingleScreenControllerSimplifiedInterface> _SingleScreenControllerList;
+        private Type _StateType;
+        private bool _AllowAccessibility;
+        private bool _HasFocus;
+
+        public abstract string Name
+        {
+            get;
+        }
+        public MultipleScreenControllerBase(WorkItem workItem) : base(workItem)
+        {
+            _SingleScreenControllerList = new Dictionary<string, ISingleScreenControllerSimplifiedInterface>();
+        }
+
+        #region IViewModelProperties
+
+        public virtual bool IsInitialized
+        {
+            get;
+            protected set;
+        }
+        public virtual bool IsAccessible
+        {
+            get
+            {
+                // Accessible only when allowed, initialized and holding at least one controller;
+                // an empty list reads as not accessible whatever was set.
+                return (_AllowAccessibility) && (this.IsInitialized) && (_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0);
+            }
+            set
+            {
+                _AllowAccessibility = value;
+            }
+        }
+        public virtual bool IsVisible
+        {
+            get;
+            set;
+        }
+
+        public string CurrentScreen
+        {
+            get;
+            protected set;
+        }
+
+        public Visibility ViewIsVisible
+        {
+            get
+            {
+                // Indexes by CurrentScreen without checking it, so a null or unknown current
+                // screen throws here, unlike the setter, which checks.
+                if (_SingleScreenControllerList != null)
+                    return (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).ViewIsVisible;
+                else
+                    return Visibility.Collapsed;
+            }
+            set
+            {
+                if ((_SingleScreenControllerList != null) && (CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)) && (_SingleScreenControllerList[CurrentScreen] != null))
+                    (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).ViewIsVisible = value;
+            }
+        }
+
+        public bool HasFocus
+        {
+            get
+            {
+                return _HasFocus;
+            }
+            set
+            {
+                // Setting true forwards focus to the current controller before recording it;
+                // setting false only clears the local flag.
+                if (value)
+                {
+                    (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).HasFocus = true;
+                    _HasFocus = true;
+                }
+                else
+                    _HasFocus = false;
+            }
+        }
+
+        public bool CanLooseFocus
+        {
+            get
+            {
+                return (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).CanLooseFocus;
+            }
+        }
+
+        public bool IsDirty
+        {
+            get
+            {
+                if (_SingleScreenControllerList != null)
+                    return _SingleScreenControllerList.Any(v => (v.Value as IViewModelProperties).IsDirty);
+                return false;
+            }
+            set
+            {
+                if (_SingleScreenControllerList != null)
+                {
+                    foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+                    {
+                        (controller.Value as IViewModelProperties).IsDirty = value;
+                    }
+                }
+            }
+        }
+
+        public virtual string DisplayName => ResourceFinder.GetResource(Name);
+
+
+        #endregion IViewModelProperties
+
+        #region IFileProcessing
+        #endregion IFileProcessing
+        #region IComponentManagement
+        #endregion IComponentManagement
+
+        public virtual object StateMachine { get; set; }
+
+        public Dictionary<string, ISingleScreenControllerSimplifiedInterface> SingleScreenControllerList
+        {
+            get
+            {
+                return _SingleScreenControllerList;
+            }
+            // A null value is ignored. Initialization becomes the AND of all controllers' flags,
+            // so an empty dictionary counts as initialized.
+            protected set
+            {
+                if (value != null)
+                {
+                    _SingleScreenControllerList = value;
+                    bool initialized = true;
+
+                    foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+                    {
+                        initialized &= controller.Value.IsInitialized;
+                    }
+
+                    IsInitialized = initialized;
+                }
+            }
+        }
+        /// <summary>
+        /// Builds a state machine with one state per enum value. Each state's entry runs a public
+        /// "open_screen_" plus state-name method when one is found, otherwise InternalOpenScreen.
+        /// Each state permits OpenScreen to re-enter itself.
+        /// </summary>
+        public Stateless.StateMachine<State, ScreenFlowTriggerEnum> AddStateMachine<State>(State initialState = default(State)) where State : struct, IComparable, IFormattable, IConvertible, IEnumerable
+        {
+            Stateless.StateMachine<State, ScreenFlowTriggerEnum> ssm = new Stateless.StateMachine<State, ScreenFlowTriggerEnum>(initialState);
+            ssm.SetTriggerParameters<string>(ScreenFlowTriggerEnum.OpenScreen);
+
+            try
+            {
+                IEnumerable<State> states = Enum.GetValues(typeof(State)).Cast<State>();
+                foreach (State state in states)
+                {
+                    try
+                    {
+                        // GetMethod returns null when no such method exists, so the following call
+                        // throws and the catch configures the fallback entry action.
+                        MethodInfo open_screen_method = GetType().GetMethod("open_screen_" + state).MakeGenericMethod();
+                        ssm.Configure(state)
+                        .OnEntry(() => open_screen_method.Invoke(null, new object[] { state.ToString() }))
+                        .Permit(ScreenFlowTriggerEnum.OpenScreen, state);
+                    }
+                    catch
+                    {
+                        ssm.Configure(state)
+                        .OnEntry(() => InternalOpenScreen(state.ToString()))
+                        .Permit(ScreenFlowTriggerEnum.OpenScreen, state);
+                    }
+                }
+            }
+            catch
+            {
+
+            }
+
+            StateMachine = ssm;
+            // Remembered so the non-generic TriggerStateMachine can close the generic overload
+            // over the same state type.
+            _StateType = typeof(State);
+            return ssm;
+        }
+
+        public bool TriggerStateMachine<State>(string screen)
+        {
+            (StateMachine as Stateless.StateMachine<State, ScreenFlowTriggerEnum>).Fire(ScreenFlowTriggerEnum.OpenScreen);
+            return true;
+        }
+        public bool TriggerStateMachine(string screen)
+        {
+            try
+            {
+                // Any failure, including an unset state type, is reported as false rather than
+                // thrown.
+                MethodInfo TriggerStateMachine_method = GetType().GetMethod("TriggerStateMachine").MakeGenericMethod(_StateType);
+                return (bool)TriggerStateMachine_method.Invoke(null, new object[] { screen });
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+
+
+        public void AddSingleScreenController(ISingleScreenControllerSimplifiedInterface singleScreenController)
+        {
+            // Keyed by the controller's Name; adding one with an existing name replaces the
+            // earlier entry.
+            _SingleScreenControllerList[singleScreenController.Name] = singleScreenController;
+        }
+
+        public bool OnPutFocus()
+        {
+            // The index throws when CurrentScreen is null or unknown, before the try block can
+            // catch it.
+            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0) && (_SingleScreenControllerList[CurrentScreen] != null))
+            {
+                try
+                {
+                    bool focus = _SingleScreenControllerList[CurrentScreen].OnPutFocus();
+                    return focus;
+                }
+                catch
+                {
+
+                }
+            }
+            return false;
+        }
+
+        public bool OnLeaveFocus()
+        {
+            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0) && (_SingleScreenControllerList[CurrentScreen] != null))
+            {
+                try
+                {
+                    bool focus = _SingleScreenControllerList[CurrentScreen].OnLeaveFocus();
+                    return focus;
+                }
+                catch
+                {
+
+                }
+            }
+            return false;
+        }
+
+        public void UpdateModel()
+        {
+            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0))
+            {
+                foreach (var controller in _SingleScreenControllerList)
+                {
+                    // Each controller is updated independently; one throwing does not stop the
+                    // rest.
+                    try
+                    {
+                        controller.Value.UpdateModel();
+                    }
+                    catch
+                    {
+
+                    };
+                }
+            }
+
+        }
+
+        public void StartController()
+        {
+            Start();
+        }
+
+        protected override void Start()
+        {
+            base.Start();
+        }
+
+        /// <summary>
+        /// Only a null screen triggers an update; any named screen does nothing.
+        /// </summary>
+        public void UpdateModel(string screen = null)
+        {
+            if (screen == null)
+                UpdateModel();
+
+        }
+        /// <summary>
+        /// Succeeds if at least one controller succeeds (OR across all), so an empty list reports
+        /// failure. The same rule applies to the operations below.
+        /// </summary>
+        public IOperationResult New(string fileName = null)
+        {
+            // The file name is not passed on; each controller receives null.
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IFileProcessingOld).New(null).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.New_ComponentInitializationFailed);
+
+        }
+
+        public IOperationResult Open(string fileName = null)
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IFileProcessingOld).Open(null).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.Open_ComponentInitializationFailed);
+
+        }
+
+        public IOperationResult Convert(string fileName = null)
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IFileProcessingOld).Convert(null).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.Convert_ComponentInitializationFailed);
+
+        }
+
+        public IOperationResult Save(string fileName = null)
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IFileProcessingOld).Save(null).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.Save_ComponentInitializationFailed);
+
+        }
+
+        public IOperationResult Generate(string generationScenario = null)
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IFileProcessingOld).Generate(generationScenario).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.Generate_ComponentInitializationFailed);
+
+        }
+
+        public IOperationResult Check(string checkScenario = null)
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                // Calls New with the check scenario on each controller.
+                initialized |= (controller.Value as IFileProcessingOld).New(checkScenario).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.Check_ComponentInitializationFailed);
+
+        }
+
+        public IOperationResult Close()
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IFileProcessingOld).Close().IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.New_ComponentInitializationFailed);
+        }
+
+        public bool InternalOpenScreen(string screen)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// With a state machine, the request goes through TriggerStateMachine. Without one, a null
+        /// editor opens the first controller in dictionary order. A named editor becomes
+        /// CurrentScreen before lookup, so an unknown name is still stored as current.
+        /// </summary>
+        public IOperationResult OpenScreen(string editor = null)
+        {
+            ISingleScreenControllerSimplifiedInterface controller = null;
+
+            if (StateMachine != null)
+            {
+                if (TriggerStateMachine(editor))
+                {
+                    return OperationResult.GetGoodOperationResult();
+                }
+                else
+                    return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+            }
+            else
+            {
+                if (editor == null)
+                {
+                    try
+                    {
+                        controller = _SingleScreenControllerList.FirstOrDefault().Value;
+                        return (controller as IUIPiloting).OpenScreen();
+                    }
+                    catch
+                    {
+                        return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                    }
+
+                }
+                else
+                {
+                    try
+                    {
+                        CurrentScreen = editor;
+
+                        controller = _SingleScreenControllerList[editor];
+                        return (controller as IUIPiloting).OpenScreen();
+                    }
+                    catch
+                    {
+                        return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                    }
+                }
+            }
+        }
+
+        public IOperationResult InitComponent(string fileName = null)
+        {
+
+            bool initialized = false;
+            // Accessibility starts allowed and is ANDed with each controller's accessibility from
+            // the first success onward. Overall failure forces it off.
+            _AllowAccessibility = true;
+
+            // Execute runs before the contained controllers are initialized.
+            Execute();
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IComponentManagement).InitComponent(fileName).IsOperationSuccessful;
+                if (initialized)
+                {
+                    _AllowAccessibility &= controller.Value.IsAccessible;
+                }
+            }
+
+            if (initialized)
+            {
+                IsInitialized = true;
+                return OperationResult.GetGoodOperationResult();
+            }
+            else
+            {
+                _AllowAccessibility = false;
+                return OperationResult.GetBadOperationResult(ErrorEnum.InitComponent);
+            }
+        }
+
+        public IOperationResult StartComponent()
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IComponentManagement).StartComponent().IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.StartComponent);
+
+        }
+
+        public IOperationResult StopComponent()
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IComponentManagement).StopComponent().IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.StopComponent);
+
+        }
+
+        public IOperationResult ExitComponent(bool promptUser = true)
+        {
+            bool initialized = false;
+
+            foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
+            {
+                initialized |= (controller.Value as IComponentManagement).ExitComponent(promptUser).IsOperationSuccessful;
+            }
+
+            if (initialized)
+                return OperationResult.GetGoodOperationResult();
+            else
+                return OperationResult.GetBadOperationResult(ErrorEnum.ExitComponent);
+
+        }
+
+
+    }
+}

@@ -1,0 +1,156 @@
+using ALVATRO.ToolPattern.Logging;
+using ALVATRO.ToolPattern.Logging.Context;
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Text;
+
+namespace ALVATRO.Framework.Logging.Formatting
+{
+    /// <summary>
+    /// Writes category, message, messageId, parameter count, the parameters and then key/value
+    /// pairs of extensions, each followed by the delimiter. TimeStamp, level, ids and context
+    /// identity fields are not written.
+    /// </summary>
+    public class DelimitedTextFormatter : LogFormatterBase
+    {
+        private readonly char[] delimiter;
+
+        /// <summary>
+        /// Create default instance of DelimitedTextFormatter
+        /// </summary>
+        public DelimitedTextFormatter() : this(new[] { ';' })
+        {
+        }
+
+        /// <summary>
+        /// Create instance of DelimitedTextFormatter with a specified delimiter char
+        /// </summary>
+        public DelimitedTextFormatter(char[] delimiter)
+        {
+            // Every char in the array acts as a separator on Split; values that contain one will
+            // shift all the following tokens.
+            this.delimiter = delimiter;
+        }
+
+        #region ILogFormatter Members
+
+        protected override string GetString(ILogRecord record)
+        {
+            var builder = new StringBuilder();
+            AppendBody(builder, record);
+            AppendContext(builder, record);
+            return builder.ToString();
+        }
+
+        private void AppendBody(StringBuilder builder, ILogRecord record)
+        {
+            builder.Append(record.Category);
+            builder.Append(delimiter);
+            builder.Append(record.Message);
+            builder.Append(delimiter);
+            builder.Append(record.MessageId);
+            builder.Append(delimiter);
+
+            var parameters = record.MessageParams;
+            if (parameters != null && parameters.Length > 0)
+            {
+                builder.Append(parameters.Length);
+                builder.Append(delimiter);
+                foreach (object param in parameters)
+                {
+                    builder.Append(param.ToString());
+                    builder.Append(delimiter);
+                }
+            }
+            else
+            {
+                builder.Append(0);
+                builder.Append(delimiter);
+            }
+            // The line breaks are removed again in FillRecord before splitting, so they never
+            // change token positions.
+            builder.Append("\r\n");
+        }
+
+        private void AppendContext(StringBuilder builder, ILogRecord record)
+        {
+            ILogContext context = record.Context;
+            if (context != null && context.Extensions != null)
+            {
+                foreach (ILogExtension extension in context.Extensions)
+                {
+                    builder.Append(extension.Key);
+                    builder.Append(delimiter);
+                    builder.Append(ExtractInnerExceptionString(extension.Message ?? string.Empty));
+                    builder.Append(delimiter);
+                }
+                builder.Append("\r\n");
+            }
+        }
+
+        protected override void FillRecord(ILogRecord record, string message)
+        {
+            // For "cat;msg;id;1;p;k;v;" the tokens are cat, msg, id, 1, p, k, v and a trailing
+            // empty token.
+            string[] tokens = message.Replace("\r\n", "").Split(this.delimiter, StringSplitOptions.None);
+
+            int totalMethodParams = FillBody(tokens, record);
+            FillContext(tokens, record, totalMethodParams);
+        }
+
+        [SuppressMessage("Microsoft.Globalization", "CA1305:SpecifyIFormatProvider", MessageId = "System.Int32.Parse(System.String)", Justification = "ALVATRO Code")]
+        private static int FillBody(string[] tokens, ILogRecord record)
+        {
+            // At least five tokens are needed: three fields, the count, and the empty token that
+            // follows the final delimiter.
+            if (tokens.Length < 5)
+                throw new FormatException();
+
+            if (!string.IsNullOrEmpty(tokens[0]))
+            {
+                record.Category = tokens[0];
+            }
+            if (!string.IsNullOrEmpty(tokens[1]))
+            {
+                record.Message = tokens[1];
+            }
+            if (!string.IsNullOrEmpty(tokens[2]))
+            {
+                record.MessageId = tokens[2];
+            }
+            // A non-numeric count throws FormatException. A count larger than the tokens actually
+            // present throws IndexOutOfRangeException, which is not converted to an error record.
+            int totalMethodParams = String.IsNullOrEmpty(tokens[3]) ? 0 : Int32.Parse(tokens[3]);
+            if (totalMethodParams > 0)
+            {
+                record.MessageParams = new object[totalMethodParams];
+                for (int i = 0; i < totalMethodParams; i++)
+                {
+                    record.MessageParams[i] = tokens[4 + i];
+                }
+            }
+            return totalMethodParams;
+        }
+
+        private static void FillContext(string[] tokens, ILogRecord record, int messageParamsCount)
+        {
+            if (tokens.Length < 5 + messageParamsCount)
+            {
+                return;
+            }
+
+            var context = new LogContext();
+
+            // With no parameters i starts at 5, so the pairs are read from tokens 4 and 5, then 6
+            // and 7, and so on. An odd leftover token is ignored, and a context is still attached
+            // when there are no pairs.
+            for (int i = 5 + messageParamsCount; i < tokens.Length; i += 2)
+            {
+                context.Extensions.Add(new FormatterLogExtension(tokens[i - 1], tokens[i]));
+            }
+
+            record.Context = context;
+        }
+        #endregion ILogFormatter Members
+    }
+}

@@ -1,0 +1,20 @@
+namespace ALVATRO.Framework.Parameters.DomainModel
+{
+    using ALVATRO.ToolPattern.Parameters.Contexts;
+    using ALVATRO.Framework.Parameters.Contexts;
+
+    public class UserProfileScope : ScopeBase
+    {
+        public UserProfileScope() { }
+        
+        public UserProfileScope(string name) : base(name) { }
+
+        public override ValueId CreateValueId(IParameterContext[] parameterContexts)
+        {
+            var valueId = new ValueId(parameterContexts);
+            // Builds the key from the given contexts as they are, with no default context
+            // supplied; a null array yields an empty key.
+            return valueId;
+        }
+    }
+}

@@ -1,0 +1,69 @@
+namespace ALVATRO.Framework.Security.Entities
+{
+    using System;
+    using System.Runtime.Serialization;
+
+    using ToolPattern.Security.Entities;
+
+    /// <summary>
+    /// The validity day entity.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class RoleValidityDayEntity : IRoleValidityDayEntity
+    {
+        /// <summary>
+        /// Gets or sets the role validity day id.
+        /// </summary>
+        /// <value>
+        /// The role validity day id.
+        /// </value>
+        [DataMember]
+        public Guid RoleValidityDayId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the role validity id.
+        /// </summary>
+        /// <value>
+        /// The role validity id.
+        /// </value>
+        [DataMember]
+        public Guid RoleValidityId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the day of week.
+        /// </summary>
+        /// <value>
+        /// The day of week.
+        /// </value>
+        [DataMember]
+        public byte DayOfWeek { get; set; }
+
+        /// <summary>
+        /// Gets or sets from time.
+        /// </summary>
+        /// <value>
+        /// From time.
+        /// </value>
+        [DataMember]
+        public DateTime FromTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets to time.
+        /// </summary>
+        /// <value>
+        /// To time.
+        /// </value>
+        [DataMember]
+        public DateTime ToTime { get; set; }
+
+        /// <summary>
+        /// Gets or sets the type of the week.
+        /// </summary>
+        /// <value>
+        /// The type of the week.
+        /// </value>
+        [DataMember]
+        public byte WeekType { get; set; }
+    }
+}

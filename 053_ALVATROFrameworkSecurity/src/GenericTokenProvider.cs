@@ -1,0 +1,144 @@
+namespace ALVATRO.Framework.Security
+{
+    using System;
+    using System.IdentityModel.Selectors;
+    using System.IdentityModel.Tokens;
+
+    using ToolPattern.Security;
+
+    /// <summary>
+    /// Issues and renews GenericSecurityToken instances, exposing the base provider's operations
+    /// through ISecurityTokenProvider.
+    /// </summary>
+    public class GenericTokenProvider : SecurityTokenProvider, ISecurityTokenProvider
+    {
+        private TimeSpan defaultTokenTimeout;
+        private IAuthenticationCredentials credentials;
+
+        public GenericTokenProvider(TimeSpan defaultTokenTimeout)
+        {
+            this.defaultTokenTimeout = defaultTokenTimeout;
+        }
+        
+        public void Initialize(IAuthenticationCredentials credentials)
+        {
+            // The credentials are only stored; token issuing below does not read them.
+            ToolPattern.Requires.NotNull(credentials, "credentials");
+
+            this.credentials = credentials;
+        }
+
+        protected override SecurityToken GetTokenCore(TimeSpan timeout)
+        {
+            // Both bounds are UTC because the authenticator compares them with DateTime.UtcNow.
+            var utcNow = DateTime.UtcNow;
+            // For example, a 20-minute timeout at 10:00 UTC gives a window of 10:00 to 10:20.
+            var validTo = utcNow.AddTicks(timeout.Ticks);
+            var token = new GenericSecurityToken(utcNow, validTo);
+
+            return token;
+        }
+
+        /// <summary>
+        /// Return a new token valid for the default timeout.
+        /// </summary>
+        public SecurityToken GetToken()
+        {
+            // Use a default timeout for the token validity period.
+            return this.GetTokenCore(this.defaultTokenTimeout);
+        }
+
+        protected override SecurityToken RenewTokenCore(TimeSpan timeout, SecurityToken tokenToBeRenewed)
+        {
+            ToolPattern.Requires.NotNull(tokenToBeRenewed, "tokenToBeRenewed");
+
+
+            // Create a new expiration time based on the specified timeout.
+            var utcNow = DateTime.UtcNow;
+            // The new window starts at the moment of renewal, not at the old expiry.
+            var validTo = utcNow.AddTicks(timeout.Ticks);
+
+            // Use the identifier of the expiring token for its replacement.
+            return new GenericSecurityToken(tokenToBeRenewed.Id, utcNow, validTo);
+        }
+
+        /// <summary>
+        /// Return a new token for the existing token previously issued
+        /// by this provider, and whose validity period has expired.
+        /// </summary>
+        /// <param name="tokenToBeRenewed">An expired token previously issued by this provider.</param>
+
+        public SecurityToken RenewToken(SecurityToken tokenToBeRenewed)
+        {
+            ToolPattern.Requires.NotNull(tokenToBeRenewed, "tokenToBeRenewed");
+            // Use a default timeout for the token validity period.
+            return this.RenewTokenCore(this.defaultTokenTimeout, tokenToBeRenewed);
+
+
+        }
+
+
+        /// <summary>
+        /// The explicit interface members below only forward to the inherited SecurityTokenProvider
+        /// members.
+        /// </summary>
+        IAsyncResult ISecurityTokenProvider.BeginCancelToken(
+            TimeSpan p,
+            SecurityToken s,
+            AsyncCallback x,
+            object y)
+        {
+            return this.BeginCancelToken(p, s, x, y);
+        }
+
+        IAsyncResult ISecurityTokenProvider.BeginGetToken(
+            TimeSpan p,
+            AsyncCallback s,
+            object x)
+        {
+            return this.BeginGetToken(p, s, x);
+        }
+
+        IAsyncResult ISecurityTokenProvider.BeginRenewToken(
+            TimeSpan p,
+            SecurityToken s,
+            AsyncCallback x,
+            object y)
+        {
+            return this.BeginRenewToken(p, s, x, y);
+        }
+
+        void ISecurityTokenProvider.CancelToken(TimeSpan p, SecurityToken s)
+        {
+            this.CancelToken(p, s);
+        }
+
+        void ISecurityTokenProvider.EndCancelToken(IAsyncResult p)
+        {
+            this.EndCancelToken(p);
+        }
+
+        SecurityToken ISecurityTokenProvider.EndGetToken(IAsyncResult p)
+        {
+            return this.EndGetToken(p);
+        }
+
+        SecurityToken ISecurityTokenProvider.EndRenewToken(IAsyncResult p)
+        {
+            return this.EndRenewToken(p);
+        }
+
+        /// <summary>
+        /// base.GetToken checks the timeout and then calls GetTokenCore above.
+        /// </summary>
+        SecurityToken ISecurityTokenProvider.GetToken(TimeSpan p)
+        {
+            return base.GetToken(p);
+        }
+
+        SecurityToken ISecurityTokenProvider.RenewToken(TimeSpan p, SecurityToken s)
+        {
+            return base.RenewToken(p, s);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.ComponentModel;
+
+namespace ALVATRO.ToolPattern.Presentation.Contexts
+{
+    internal class UIContextRepositoryTypeDescriptionProvider : TypeDescriptionProvider
+    {
+        /// <summary>
+        /// A custom descriptor is given only for repository instances. Type-only queries and any
+        /// other object get null.
+        /// </summary>
+        public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
+        {
+            if (instance == null || !(instance is UIContextRepository))
+            {
+                return null;
+            }
+
+            return new UIContextRepositoryTypeDescriptor((UIContextRepository)instance);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Reflection;
+using Microsoft.Practices.Unity.InterceptionExtension;
+using SMBrickCase.GlobalModuleComponent.PostSharp;
+using SMBrickCase.GlobalModuleComponent.PostSharpAOP.CachingAopServices;
+
+namespace ALVATRO.ToolPattern.Aspects
+{
+    public class StandardPolicy : PolicyBase
+    {
+        public StandardPolicy(string name, IInterceptor[] interceptors)
+            : base(name, interceptors)
+        {
+        }
+
+        public override bool Matches(Type targetType, MethodBase method)
+        {
+            // Every method of every type matches, so the configured interceptors apply everywhere
+            // without per-method rules.
+            return true;
+        }
+    }
+}

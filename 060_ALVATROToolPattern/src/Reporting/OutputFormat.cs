@@ -1,0 +1,15 @@
+namespace ALVATRO.ToolPattern.Reporting
+{
+    /// <summary>
+    /// Defines the output formats fort the reporting service.
+    /// </summary>
+    public enum OutputFormat
+    {
+        /// <summary>
+        /// Selects the output document format passed to IReportingService.Render.
+        /// </summary>
+        DocX,
+        PDF,
+        HTML
+    }
+}

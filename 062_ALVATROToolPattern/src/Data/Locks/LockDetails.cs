@@ -1,0 +1,20 @@
+using Microsoft.Practices.ServiceLocation;
+
+namespace ALVATRO.ToolPattern.Data.Locks
+{
+	/// <summary>
+	/// Immutable pairing of the lock owner with the kind of lock held.
+	/// </summary>
+	public class LockDetails
+	{
+		public string Owner { get; private set; }
+
+		public LockType LockType { get; private set; }
+
+		public LockDetails(string owner, LockType lockType)
+		{
+			Owner = owner;
+			LockType = lockType;
+		}
+	}
+}
