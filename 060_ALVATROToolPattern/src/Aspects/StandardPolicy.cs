@@ -1,8 +1,5 @@
 using System;
 using System.Reflection;
-using Microsoft.Practices.Unity.InterceptionExtension;
-using SMBrickCase.GlobalModuleComponent.PostSharp;
-using SMBrickCase.GlobalModuleComponent.PostSharpAOP.CachingAopServices;
 
 namespace ALVATRO.ToolPattern.Aspects
 {
