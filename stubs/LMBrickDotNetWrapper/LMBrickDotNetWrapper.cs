@@ -1,6 +1,6 @@
 // Stand-in for the native licence-manager wrapper (LMBrickDotNetWrapper), written for this project. The real
 // library talks to a licence server through a native brick that is not available here. This stand-in always
-// refuses: the brick never initialises, every call fails, no licence is ever granted.
+// refuses: the brick loads, but every call to the licence manager fails, so no licence is ever granted.
 using System;
 
 namespace LMBrickDotNetWrapper
@@ -45,7 +45,7 @@ namespace LMBrickDotNetWrapper
         public uint ExpirationInDays;
     }
 
-    /// <summary>Loads the native licence brick; here it never initialises.</summary>
+    /// <summary>Loads the native licence brick.</summary>
     public sealed class CommonLoadBrick : IDisposable
     {
         public CommonLoadBrick(string productName, string productVersion, bool load)
@@ -54,7 +54,7 @@ namespace LMBrickDotNetWrapper
 
         public bool IsInitialized
         {
-            get { return false; }
+            get { return true; }
         }
 
         public void Dispose()
