@@ -478,5 +478,53 @@ namespace ALVATRO.ToolPattern
         {
             get { return ResourceManager.GetString("WrongSmtpSslFormat", resourceCulture); }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The configuration section '{0}' is not defined in '{1}'..
+        /// </summary>
+        internal static string ConfigurationSectionNotFound
+        {
+            get { return ResourceManager.GetString("ConfigurationSectionNotFound", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The configuration section '{0}' is of type '{1}', not '{2}'..
+        /// </summary>
+        internal static string ConfigurationSectionTypeMismatch
+        {
+            get { return ResourceManager.GetString("ConfigurationSectionTypeMismatch", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The value must not be empty or white space..
+        /// </summary>
+        internal static string NonEmptyStringExpected
+        {
+            get { return ResourceManager.GetString("NonEmptyStringExpected", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The '{0}' section must contain a 'license' or a 'freeLicense' element..
+        /// </summary>
+        internal static string LicensingLicenseMissing
+        {
+            get { return ResourceManager.GetString("LicensingLicenseMissing", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The licensing section must not contain both a '{0}' and a '{1}' element..
+        /// </summary>
+        internal static string LicensingAmbiguousLicense
+        {
+            get { return ResourceManager.GetString("LicensingAmbiguousLicense", resourceCulture); }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The module context is already initialized..
+        /// </summary>
+        internal static string ModuleContextInitialized
+        {
+            get { return ResourceManager.GetString("ModuleContextInitialized", resourceCulture); }
+        }
     }
 }
