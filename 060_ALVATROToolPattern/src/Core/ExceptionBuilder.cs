@@ -71,7 +71,7 @@ namespace ALVATRO.ToolPattern
             return new FileNotFoundException(Format(Messages.FileNotFound, fileName), fileName);
         }
 
-        private static string Format(string message, object[] args)
+        private static string Format(string message, params object[] args)
         {
             return args == null || args.Length == 0 ? message : string.Format(CultureInfo.CurrentCulture, message, args);
         }

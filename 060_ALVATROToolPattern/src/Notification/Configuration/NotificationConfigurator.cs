@@ -1,5 +1,5 @@
 using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern.Notification.Notifiers;
 
 namespace ALVATRO.ToolPattern.Notification.Configuration
