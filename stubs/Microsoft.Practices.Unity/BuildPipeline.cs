@@ -10,13 +10,15 @@ namespace Microsoft.Practices.Unity
 {
     internal class BuilderContext : IBuilderContext
     {
-        internal BuilderContext(UnityContainer container, NamedTypeBuildKey buildKey, object existing, ResolverOverride[] overrides)
+        /// <param name="outerPolicies">The container's policies, or for a nested build the policies of the build that started it.</param>
+        internal BuilderContext(UnityContainer container, NamedTypeBuildKey buildKey, object existing, ResolverOverride[] overrides, PolicyList outerPolicies)
         {
             Container = container;
             OriginalBuildKey = buildKey;
             BuildKey = buildKey;
             Existing = existing;
             Overrides = overrides ?? new ResolverOverride[0];
+            Policies = new PolicyList(outerPolicies);
         }
 
         public NamedTypeBuildKey OriginalBuildKey { get; }
@@ -27,10 +29,11 @@ namespace Microsoft.Practices.Unity
 
         public bool BuildComplete { get; set; }
 
-        public IPolicyList Policies
-        {
-            get { return Container.Policies; }
-        }
+        /// <summary>
+        /// Reads fall through to the container's policies; a policy set here lasts for this build and
+        /// the builds it starts (e.g. a strategy switching itself off for its nested build).
+        /// </summary>
+        public IPolicyList Policies { get; }
 
         internal UnityContainer Container { get; }
 
@@ -41,12 +44,14 @@ namespace Microsoft.Practices.Unity
 
         public object NewBuildUp(NamedTypeBuildKey newBuildKey)
         {
-            return Container.BuildUp(newBuildKey, null, Overrides, null);
+            return NewBuildUp(newBuildKey, null);
         }
 
         public object NewBuildUp(NamedTypeBuildKey newBuildKey, Action<IBuilderContext> childCustomizationBlock)
         {
-            return Container.BuildUp(newBuildKey, null, Overrides, childCustomizationBlock);
+            var child = new BuilderContext(Container, newBuildKey, null, Overrides, (PolicyList)Policies);
+            childCustomizationBlock?.Invoke(child);
+            return Container.Build(child);
         }
 
         /// <summary>The resolver of the last override that handles <paramref name="dependencyType"/>, or null.</summary>

@@ -103,7 +103,7 @@ namespace Microsoft.Practices.Unity
         {
             try
             {
-                return BuildUp(new NamedTypeBuildKey(t, name), existing, resolverOverrides, null);
+                return Build(new BuilderContext(this, new NamedTypeBuildKey(t, name), existing, resolverOverrides, Policies));
             }
             catch (Exception ex) when (!(ex is ResolutionFailedException))
             {
@@ -113,7 +113,7 @@ namespace Microsoft.Practices.Unity
 
         public void Teardown(object o)
         {
-            var context = new BuilderContext(this, new NamedTypeBuildKey(o.GetType(), null), o, new ResolverOverride[0]);
+            var context = new BuilderContext(this, new NamedTypeBuildKey(o.GetType(), null), o, null, Policies);
             var chain = strategies.MakeStrategyList();
             chain.ForEach(s => s.PreTearDown(context));
             Enumerable.Reverse(chain).ToList().ForEach(s => s.PostTearDown(context));
@@ -158,10 +158,8 @@ namespace Microsoft.Practices.Unity
         /// One build: PreBuildUp of each strategy in stage order until one sets BuildComplete, then
         /// PostBuildUp of those strategies in reverse order.
         /// </summary>
-        internal object BuildUp(NamedTypeBuildKey key, object existing, ResolverOverride[] overrides, Action<IBuilderContext> customize)
+        internal object Build(BuilderContext context)
         {
-            var context = new BuilderContext(this, key, existing, overrides);
-            customize?.Invoke(context);
             var chain = strategies.MakeStrategyList();
             int i = 0;
             for (; i < chain.Count; i++)

@@ -98,7 +98,7 @@ namespace ALVATRO.ToolPattern.Unity {
         }
 
         public static IUnityContainer RegisterSingleton(this IUnityContainer container, Type type, params InjectionMember[] injectionMembers) {
-            return RegisterSingleton(container, type, null, injectionMembers);
+            return RegisterSingleton(container, type, (string)null, injectionMembers);
         }
 
         public static IUnityContainer RegisterSingleton(this IUnityContainer container, Type type, string name, Func<object> factory) {
@@ -153,7 +153,7 @@ namespace ALVATRO.ToolPattern.Unity {
         }
 
         public static IUnityContainer RegisterHierarchical(this IUnityContainer container, Type type, params InjectionMember[] injectionMembers) {
-            return RegisterHierarchical(container, type, null, injectionMembers);
+            return RegisterHierarchical(container, type, (string)null, injectionMembers);
         }
 
         public static IUnityContainer RegisterHierarchical(this IUnityContainer container, Type type, string name, Func<object> factory) {
