@@ -19,6 +19,12 @@ namespace Microsoft.Practices.Unity
 
         protected abstract void Initialize();
 
+        /// <summary>The container the extension was added to.</summary>
+        public IUnityContainer Container
+        {
+            get { return Context.Container; }
+        }
+
         /// <summary>Called by RemoveAllExtensions.</summary>
         public virtual void Remove()
         {
@@ -28,10 +34,13 @@ namespace Microsoft.Practices.Unity
     /// <summary>What an extension sees of its container: the strategy chain and the registration events.</summary>
     public class ExtensionContext
     {
-        internal ExtensionContext(StagedStrategyChain<UnityBuildStage> strategies)
+        internal ExtensionContext(IUnityContainer container, StagedStrategyChain<UnityBuildStage> strategies)
         {
+            Container = container;
             Strategies = strategies;
         }
+
+        public IUnityContainer Container { get; }
 
         public StagedStrategyChain<UnityBuildStage> Strategies { get; }
 

@@ -27,7 +27,7 @@ namespace Microsoft.Practices.Unity
             this.parent = parent;
             Policies = new PolicyList(parent?.Policies);
             strategies = new StagedStrategyChain<UnityBuildStage>(parent?.strategies);
-            extensionContext = new ExtensionContext(strategies);
+            extensionContext = new ExtensionContext(this, strategies);
             AddBuiltInStrategies();
             // Every container resolves IUnityContainer to itself unless something else is registered.
             RegisterInstance(typeof(IUnityContainer), null, this, new ContainerLifetimeManager());

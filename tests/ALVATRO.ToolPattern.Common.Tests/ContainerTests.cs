@@ -6,7 +6,9 @@ namespace ALVATRO.ToolPattern.Common.Tests
 {
     public class ContainerTests
     {
-        public interface IRepository { }
+        public interface IReadOnlyRepository { }
+
+        public interface IRepository : IReadOnlyRepository { }
 
         public class Repository : IRepository { }
 
@@ -23,7 +25,7 @@ namespace ALVATRO.ToolPattern.Common.Tests
         [Fact]
         public void SingletonIsSharedUnderItsContractAndItsImplementation()
         {
-            var container = new DependencyContainer();
+            var container = TestContainer.Create();
             container.RegisterSingleton<IRepository, Repository>();
 
             var service = container.Resolve<Service>();
@@ -35,7 +37,7 @@ namespace ALVATRO.ToolPattern.Common.Tests
         [Fact]
         public void ChildContainerSeesItsParentButKeepsItsOwnRegistrations()
         {
-            var parent = new DependencyContainer();
+            var parent = TestContainer.Create();
             parent.RegisterSingleton<IRepository, Repository>();
             IUnityContainer child = parent.CreateChildContainer();
             child.RegisterInstance<string>("local");
@@ -49,11 +51,11 @@ namespace ALVATRO.ToolPattern.Common.Tests
         [Fact]
         public void RemappingResolvesTheContractThroughTheTargetRegistration()
         {
-            var container = new DependencyContainer();
-            container.RegisterSingleton<Repository>();
-            container.RegisterRemapping<IRepository, Repository>();
+            var container = TestContainer.Create();
+            container.RegisterSingleton<IRepository, Repository>();
+            container.RegisterRemapping<IReadOnlyRepository, IRepository>();
 
-            Assert.Same(container.Resolve<Repository>(), container.Resolve<IRepository>());
+            Assert.Same(container.Resolve<IRepository>(), container.Resolve<IReadOnlyRepository>());
         }
     }
 }

@@ -65,7 +65,7 @@ namespace ALVATRO.ToolPattern.Common.Tests
         [Fact]
         public void RegistrationMembersWireBuiltObjectsToTheBroker()
         {
-            var container = new DependencyContainer();
+            var container = TestContainer.Create();
             container.RegisterSingleton<IEventBroker, EventBroker>();
             container.RegisterSingleton<Publisher>(new EventPublicationInjectionMember(new PublicationInfo("topic", "Changed"), container));
             container.RegisterSingleton<Subscriber>(new EventSubscriptionInjectionMember(new SubscriptionInfo("topic", "OnChanged"), container));

@@ -1,3 +1,4 @@
+using System;
 using ALVATRO.ToolPattern.Events;
 using ALVATRO.ToolPattern.Licensing;
 using ALVATRO.ToolPattern.Unity;
@@ -7,24 +8,24 @@ using Xunit;
 
 namespace ALVATRO.ToolPattern.Common.Tests
 {
+    /// <summary>
+    /// The licence check of the program's configuration (App.config: a commercial licence). On Mono the startup
+    /// checkout cannot run to its end: its error messages go through a method whose signature names WPF's
+    /// Application, which Mono cannot load.
+    /// </summary>
     public class LicenseTests
     {
         [Fact]
-        public void StartupCheckoutIsRefusedWithoutALicence()
+        public void FeatureCheckoutIsRefusedWithoutAStartupLicence()
         {
-            var container = new DependencyContainer();
+            var container = TestContainer.Create();
             container.RegisterSingleton<IEventBroker, EventBroker>();
             ServiceLocator.SetLocatorProvider(() => container);
 
-            ICheckout checkout;
-            CheckoutResult status;
-            string caption, message;
-            bool granted = License.CheckoutStartup(out checkout, () => { }, out status, out caption, out message);
-
+            ICheckout checkout = null;
             Assert.Equal(LicenseType.Commercial, License.LicenseType);
-            Assert.False(granted);
+            Assert.Throws<InvalidOperationException>(() => License.Checkout("PSxBuilder", "2.0", out checkout));
             Assert.Null(checkout);
-            Assert.NotEqual(CheckoutResult.Success, status);
         }
     }
 }

@@ -96,7 +96,7 @@ namespace Microsoft.Practices.ObjectBuilder2
             Add(new TStrategy(), stage);
         }
 
-        internal void Add(IBuilderStrategy strategy, TStageEnum stage)
+        public void Add(IBuilderStrategy strategy, TStageEnum stage)
         {
             stages[Convert.ToInt32(stage)].Add(strategy);
         }

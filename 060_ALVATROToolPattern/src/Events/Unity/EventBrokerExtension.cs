@@ -23,7 +23,7 @@ namespace ALVATRO.ToolPattern.Events.Unity
             IEventBrokerExtensionConfigurator configurator = container.Configure<IEventBrokerExtensionConfigurator>();
             if (configurator == null)
             {
-                container.AddNewExtension<EventBrokerExtension>();
+                container.AddExtension(new EventBrokerExtension());
                 configurator = container.Configure<IEventBrokerExtensionConfigurator>();
             }
 
@@ -42,7 +42,7 @@ namespace ALVATRO.ToolPattern.Events.Unity
 
         protected override void Initialize()
         {
-            this.Context.Strategies.Add(new RegistrationStrategy(this), UnityBuildStage.PostInitialization);
+            this.Context.Strategies.Add(new RegistrationStrategy(this), UnityBuildStage.Initialization);
         }
 
         private static void Add<T>(Dictionary<NamedTypeBuildKey, List<T>> map, NamedTypeBuildKey key, T info)
