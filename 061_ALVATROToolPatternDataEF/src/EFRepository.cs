@@ -77,13 +77,13 @@ namespace ALVATRO.ToolPattern.Data.EF
         /// 获取全部数据
         /// </summary>
         /// <returns>全部数据</returns>
-        public override IEnumerable<TEntity> GetAll(FilterType filterType = FilterType.Default)
+        public override IEnumerable<TEntity> GetAll(FilterType filterType = FilterType.FilterCommitted)
         {
             try
             {
                 // Returns what the context tracks: stored rows plus pending adds and edits,
                 // without pending deletes.
-                if (filterType == FilterType.OnlyCommittedAndChanged)
+                if (filterType == FilterType.FilterAll)
                 {
                     return GetCommittedAndChangedEntites();
                 }
@@ -119,7 +119,7 @@ namespace ALVATRO.ToolPattern.Data.EF
         /// </summary>
         /// <param name="specification">查询条件</param>
         /// <returns>筛选过的数据信息</returns>
-        public override IEnumerable<TEntity> GetBySpecification(Specification<TEntity> specification, FilterType filterType = FilterType.Default)
+        public override IEnumerable<TEntity> GetBySpecification(Specification<TEntity> specification, FilterType filterType = FilterType.FilterCommitted)
         {
             // A specification without a predicate is rejected before any query is built.
             if (specification.Predicate == null)
@@ -132,7 +132,7 @@ namespace ALVATRO.ToolPattern.Data.EF
             {
                 IEnumerable<TEntity> entities;
 
-                if (filterType == FilterType.OnlyCommittedAndChanged)
+                if (filterType == FilterType.FilterAll)
                 {
                     // Here the predicate runs as compiled .NET code over tracked objects. In the
                     // other branch it is translated to SQL.
@@ -241,9 +241,9 @@ namespace ALVATRO.ToolPattern.Data.EF
 
                 // Changing is raised before the set changes and Changed after. If Add throws,
                 // Changed is never raised.
-                OnRepositoryChanging(RepositoryChangeType.Added, entity);
+                OnRepositoryChanging(RepositoryChangeType.Add, entity);
                 set.Add(entity);
-                OnRepositoryChanged(RepositoryChangeType.Added, entity);
+                OnRepositoryChanged(RepositoryChangeType.Add, entity);
             }
             catch(DataException ex)
             {
@@ -298,13 +298,13 @@ namespace ALVATRO.ToolPattern.Data.EF
 
             try
             {
-                OnRepositoryChanging(RepositoryChangeType.Modified, entity);
+                OnRepositoryChanging(RepositoryChangeType.Update, entity);
 
                 // Marking the entry Modified makes SaveChanges write every mapped property, not
                 // only the changed ones. Nothing is saved here.
                 DbContext.Entry(entity).State = EntityState.Modified;
 
-                OnRepositoryChanged(RepositoryChangeType.Modified, entity);
+                OnRepositoryChanged(RepositoryChangeType.Update, entity);
             }
             catch (DataException ex)
             {
@@ -345,10 +345,10 @@ namespace ALVATRO.ToolPattern.Data.EF
 
             try
             {
-                OnRepositoryChanging(RepositoryChangeType.Deleted, entity);
+                OnRepositoryChanging(RepositoryChangeType.Delete, entity);
                 // Only marks the entity deleted; the row is removed when the context saves.
                 Context.DeleteObject(entity);
-                OnRepositoryChanged(RepositoryChangeType.Deleted, entity);
+                OnRepositoryChanged(RepositoryChangeType.Delete, entity);
             }
             catch (DataException ex)
             {

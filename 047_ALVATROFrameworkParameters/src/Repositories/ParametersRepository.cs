@@ -28,7 +28,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		/// </summary>
 		/// <param name="filterType">Filter type to be applied.</param>
 		/// <returns>All instances in the repository.</returns>
-		public override IEnumerable<TEntity> GetAll( FilterType filterType = FilterType.All )
+		public override IEnumerable<TEntity> GetAll( FilterType filterType = FilterType.FilterAll )
 		{
 			return dataContext.GetTable<TEntity>();
 		}
@@ -39,7 +39,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		/// <param name="specification">The specification to use to retrieve instances.</param>
 		/// <param name="filterType">Filter type to be applied.</param>
 		/// <returns>The instances matching the provided specification.</returns>
-		public override IEnumerable<TEntity> GetBySpecification( Specification<TEntity> specification, FilterType filterType = FilterType.All )
+		public override IEnumerable<TEntity> GetBySpecification( Specification<TEntity> specification, FilterType filterType = FilterType.FilterAll )
 		{
 			// Materialized with ToList so that the query runs right away while the context is
 			// still alive.

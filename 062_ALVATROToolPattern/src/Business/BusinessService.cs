@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using ALVATRO.ToolPattern.ServiceModel;
 

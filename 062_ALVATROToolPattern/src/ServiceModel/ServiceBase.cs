@@ -1,6 +1,6 @@
 using System.ServiceModel;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using ALVATRO.ToolPattern;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Timers;
-using ALVATRO.ToolPattern.Common;
 using Timer = System.Timers.Timer;
 
 namespace ALVATRO.ToolPattern.Data.Locks
@@ -65,7 +64,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 {
                     return;
                 }
-                if (this.lockManagement == LockManagement.InMemory)
+                if (this.lockManagement == LockManagement.Standalone)
                 {
                     this.lockStore = new LockStoreInMemory();
                 }

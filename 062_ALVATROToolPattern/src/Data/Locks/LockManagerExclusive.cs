@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Collections.Generic;
-using ALVATRO.ToolPattern.Common;
 
 namespace ALVATRO.ToolPattern.Data.Locks
 {
@@ -37,7 +36,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 // Every kind of lock here requires the entity to be fully unlocked, so two read
                 // locks exclude each other just as write locks do. The check and the add run in
                 // the same write section, so no other caller can lock the entity in between.
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entity) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entity) == LockType.None)
                 {
                     // DateTime.Now is read inside the write section, so the recorded time is when
                     // the lock was granted, not when the call started waiting for the section.
@@ -70,7 +69,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 syncLock.EnterWriteLock();
                 // The store answers for the whole set at once, so one locked item refuses the
                 // entire collection and no item is added.
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entities) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entities) == LockType.None)
                 {
                     acquired = true;
                     // One timestamp is shared by all items, so every lock of the set is dated
@@ -108,7 +107,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 syncLock.EnterWriteLock();
                 // Whether a predicate conflicts with existing locks is decided by the store. This
                 // manager only requires the store to report Unlocked.
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(criteria) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(criteria) == LockType.None)
                 {
                     acquired = this.lockStore.AddLock<TEntityType, TIdentifier>(criteria, owner, timeout, DateTime.Now);
                 }
@@ -138,7 +137,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 syncLock.EnterWriteLock();
                 // This is the same condition as the read path. The lock type only changes what the
                 // store records.
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entity) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entity) == LockType.None)
                 {
                     acquired = this.lockStore.AddLock<TEntityType, TIdentifier>(entity, owner, LockType.Write, timeout, DateTime.Now);
                 }
@@ -166,7 +165,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
             try
             {
                 syncLock.EnterWriteLock();
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entities) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entities) == LockType.None)
                 {
                     // Once the set check passes the call reports success; the results of the
                     // individual adds are not consulted.

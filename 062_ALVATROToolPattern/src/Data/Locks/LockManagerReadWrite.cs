@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Collections.Generic;
-using ALVATRO.ToolPattern.Common;
 
 namespace ALVATRO.ToolPattern.Data.Locks
 {
@@ -38,7 +37,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 // Readers share. A read lock is granted while the entity is unlocked or only
                 // read-locked, and it is refused only when a write lock is held. The check and the
                 // add run in one write section, so a writer cannot get in between.
-                if (hasLock == LockType.Unlocked || hasLock == LockType.Read)
+                if (hasLock == LockType.None || hasLock == LockType.Read)
                 {
                     acquired = this.lockStore.AddLock<TEntityType, TIdentifier>(entity, owner, LockType.Read, timeout, DateTime.Now);
                 }
@@ -77,7 +76,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
 
                 // The store reports one state for the whole set, so any write-locked item refuses
                 // the whole collection and no item is locked.
-                if (hasLock == LockType.Unlocked || hasLock == LockType.Read)
+                if (hasLock == LockType.None || hasLock == LockType.Read)
                 {
                     foreach (var item in entities)
                     {
@@ -124,7 +123,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 var hasLock = this.lockStore.HasLock<TEntityType, TIdentifier>(criteria);
                 // Criteria locks share with existing read locks in the same way. There is no
                 // callback here, so a refusal simply returns false.
-                if (hasLock == LockType.Unlocked || hasLock == LockType.Read)
+                if (hasLock == LockType.None || hasLock == LockType.Read)
                 {
                     acquired = this.lockStore.AddLock<TEntityType, TIdentifier>(criteria, owner, timeout, DateTime.Now);
                 }
@@ -153,7 +152,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
             {
                 syncLock.EnterWriteLock();
                 // Writers are exclusive, so any existing lock, read or write, refuses the request.
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entity) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entity) == LockType.None)
                 {
                     acquired = this.lockStore.AddLock<TEntityType, TIdentifier>(entity, owner, LockType.Write, timeout, DateTime.Now);
                 }
@@ -188,7 +187,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
                 syncLock.EnterWriteLock();
                 // All items must be unlocked, so a single read lock on any of them refuses the
                 // whole set.
-                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entities) == LockType.Unlocked)
+                if (this.lockStore.HasLock<TEntityType, TIdentifier>(entities) == LockType.None)
                 {
                     // One shared timestamp, so every item of the set is dated identically.
                     var acquiredAt = DateTime.Now;

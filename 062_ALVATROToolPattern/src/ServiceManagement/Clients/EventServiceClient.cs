@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.ServiceModel;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using ALVATRO.ToolPattern.ServiceModel;
 using ALVATRO.ToolPattern.ServiceModel.Events;

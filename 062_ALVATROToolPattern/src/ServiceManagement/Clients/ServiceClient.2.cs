@@ -4,7 +4,7 @@ using System.Threading;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 {

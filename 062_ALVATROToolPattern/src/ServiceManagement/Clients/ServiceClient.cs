@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 {

@@ -2,7 +2,7 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern.ServiceManagement.Collaboration.Configuration;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.ServiceManagement.Collaboration;

@@ -4,7 +4,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
 	using System.ServiceModel.Dispatcher;
 	using System.ServiceModel;
 	using Microsoft.Practices.Unity;
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 
 	/// <summary>
 	/// Operation Invoker responsible for session 

@@ -1,4 +1,3 @@
-using ALVATRO.ToolPattern.Data.FileStorage.DataStructures;
 
 namespace ALVATRO.ToolPattern.Data.FileStorage.Filters
 {

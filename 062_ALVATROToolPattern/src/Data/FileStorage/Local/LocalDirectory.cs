@@ -149,7 +149,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Local {
 		/// <returns>LocalFile based on <see cref="IFile"/></returns>
 		public IFile CreateFile(string fileName) {
             // not exists real file, create new one
-			var fullpath = Path.Combine(DirectoryInfo.FullName, fileName);
+			var fullpath = System.IO.Path.Combine(DirectoryInfo.FullName, fileName);
 			// An existing file is left as is. The stream from Create is disposed at once so the
 			// file is not held open.
 			if (!File.Exists(fullpath))
@@ -166,7 +166,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Local {
 			}
 
 			var parentPath = directoryInfo.Parent.FullName;
-			var newPath = Path.Combine(parentPath, newName);
+			var newPath = System.IO.Path.Combine(parentPath, newName);
 			
 			MoveTo(newPath);
 		}
@@ -224,8 +224,8 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Local {
 		bool IsParentOf(LocalDirectory directory) {
 			// A separator is appended so "C:\data" is not taken as parent of "C:\data2":
 			// "C:\data2\" does not start with "C:\data\".
-			var dirPath = directory.DirectoryInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-			var ownPath = DirectoryInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			var dirPath = directory.DirectoryInfo.FullName.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+			var ownPath = DirectoryInfo.FullName.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
 			return dirPath.StartsWith(ownPath);
 		}
 

@@ -63,7 +63,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Local {
 			var dir = fileInfo.Directory.FullName;
 			// The file stays in its directory. MoveTo throws IOException if the new name already
 			// exists there.
-			var newPath = Path.Combine(dir, newName);
+			var newPath = System.IO.Path.Combine(dir, newName);
 
 			MoveTo(newPath);
 		}
@@ -83,7 +83,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Local {
 			Validate(directory);
 
 			var localDir = GetLocalDirectory(directory);
-			var newPath = Path.Combine(localDir.DirectoryInfo.FullName, Name);
+			var newPath = System.IO.Path.Combine(localDir.DirectoryInfo.FullName, Name);
 			// No overwrite: an existing file of the same name in the destination raises
 			// IOException.
 			var copiedFileInfo = fileInfo.CopyTo(newPath);
