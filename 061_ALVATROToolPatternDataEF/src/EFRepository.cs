@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using System.Data.Objects;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq;
 using ALVATRO.ToolPattern.Data.EF.Exceptions;
 using ALVATRO.ToolPattern.Data.Exceptions;
@@ -104,9 +104,9 @@ namespace ALVATRO.ToolPattern.Data.EF
                 // database failure is never swallowed here.
                 switch (result.PostAction)
                 {
-                    case HandlingPostAction.NotHandled:
+                    case HandlingPostAction.Rethrow:
                         throw;
-                    case HandlingPostAction.Relayed:
+                    case HandlingPostAction.Throw:
                         throw result.ExceptionToThrow;
                     default:
                         throw ExceptionBuilder.InvalidOperation(Messages.ExceptionCanNotBeSwallowed);
@@ -156,9 +156,9 @@ namespace ALVATRO.ToolPattern.Data.EF
                 HandlingResult result = exceptionPolicy.Handle(ex);
                 switch (result.PostAction)
                 {
-                    case HandlingPostAction.NotHandled:
+                    case HandlingPostAction.Rethrow:
                         throw;
-                    case HandlingPostAction.Relayed:
+                    case HandlingPostAction.Throw:
                         throw result.ExceptionToThrow;
                     default:
                         throw ExceptionBuilder.InvalidOperation(Messages.ExceptionCanNotBeSwallowed);
@@ -212,9 +212,9 @@ namespace ALVATRO.ToolPattern.Data.EF
                 HandlingResult result = exceptionPolicy.Handle(ex);
                 switch (result.PostAction)
                 {
-                    case HandlingPostAction.NotHandled:
+                    case HandlingPostAction.Rethrow:
                         throw;
-                    case HandlingPostAction.Relayed:
+                    case HandlingPostAction.Throw:
                         throw result.ExceptionToThrow;
                     default:
                         throw ExceptionBuilder.InvalidOperation(Messages.ExceptionCanNotBeSwallowed);
@@ -251,9 +251,9 @@ namespace ALVATRO.ToolPattern.Data.EF
                 HandlingResult result = exceptionPolicy.Handle(ex);
                 switch (result.PostAction)
                 {
-                    case HandlingPostAction.NotHandled:
+                    case HandlingPostAction.Rethrow:
                         throw;
-                    case HandlingPostAction.Relayed:
+                    case HandlingPostAction.Throw:
                         throw result.ExceptionToThrow;
                     default:
                         throw ExceptionBuilder.InvalidOperation(Messages.ExceptionCanNotBeSwallowed);
@@ -312,9 +312,9 @@ namespace ALVATRO.ToolPattern.Data.EF
                 HandlingResult result = exceptionPolicy.Handle(ex);
                 switch (result.PostAction)
                 {
-                    case HandlingPostAction.NotHandled:
+                    case HandlingPostAction.Rethrow:
                         throw;
-                    case HandlingPostAction.Relayed:
+                    case HandlingPostAction.Throw:
                         throw result.ExceptionToThrow;
                     default:
                         throw ExceptionBuilder.InvalidOperation(Messages.ExceptionCanNotBeSwallowed);
@@ -356,9 +356,9 @@ namespace ALVATRO.ToolPattern.Data.EF
                 HandlingResult result = exceptionPolicy.Handle(ex);
                 switch (result.PostAction)
                 {
-                    case HandlingPostAction.NotHandled:
+                    case HandlingPostAction.Rethrow:
                         throw;
-                    case HandlingPostAction.Relayed:
+                    case HandlingPostAction.Throw:
                         throw result.ExceptionToThrow;
                     default:
                         throw ExceptionBuilder.InvalidOperation(Messages.ExceptionCanNotBeSwallowed);

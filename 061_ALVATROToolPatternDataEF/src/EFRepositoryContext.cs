@@ -38,7 +38,7 @@ namespace ALVATRO.ToolPattern.Data.EF
 			}
 		}
 
-		private System.Data.Objects.ObjectContext Context
+		private System.Data.Entity.Core.Objects.ObjectContext Context
 		{
 			get
 			{
@@ -72,9 +72,9 @@ namespace ALVATRO.ToolPattern.Data.EF
 				HandlingResult result = exceptionPolicy.Handle(exception);
 				switch (result.PostAction)
 				{
-					case HandlingPostAction.ThrowNewException:
+					case HandlingPostAction.Throw:
 						throw result.ExceptionToThrow;
-					case HandlingPostAction.NotifyRethrow:
+					case HandlingPostAction.Rethrow:
 						// Rethrows the original exception, keeping its stack trace.
 						throw;
 					default:

@@ -1,4 +1,5 @@
 using System.Data.Common;
+using System.Data.Entity.Core.Common;
 
 namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
 {

@@ -1,5 +1,6 @@
 using System.Data.Common;
-using System.Data.Common.CommandTrees;
+using System.Data.Entity.Core.Common;
+using System.Data.Entity.Core.Common.CommandTrees;
 
 namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
 {

@@ -2,6 +2,7 @@
 
 using System;
 using System.Data.Common;
+using System.Data.Entity.Core.Common;
 using System.Data.SqlClient;
 using System.Diagnostics.CodeAnalysis;
 

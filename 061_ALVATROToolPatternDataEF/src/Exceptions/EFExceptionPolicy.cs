@@ -1,7 +1,8 @@
 using System;
 using System.Data;
 using System.Data.Entity.Validation;
-using System.Data.Objects;
+using System.Data.Entity.Core;
+using System.Data.Entity.Core.Objects;
 using System.Data.SqlClient;
 using System.Linq;
 using ALVATRO.ToolPattern.Data.Exceptions;
@@ -28,8 +29,8 @@ namespace ALVATRO.ToolPattern.Data.EF.Exceptions
             }
 
             // is it an optimistic concurrency exception?
-            var ocex = exception as System.Data.OptimisticConcurrencyException
-                       ?? exception.InnerException as System.Data.OptimisticConcurrencyException;
+            var ocex = exception as System.Data.Entity.Core.OptimisticConcurrencyException
+                       ?? exception.InnerException as System.Data.Entity.Core.OptimisticConcurrencyException;
 
             if (ocex != null)
             {
