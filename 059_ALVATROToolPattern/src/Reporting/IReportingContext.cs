@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using ALVATRO.ToolPattern.Reporting.Properties;
 
 #endregion
 

@@ -3,7 +3,6 @@ namespace ALVATRO.ToolPattern.Presentation.Commands
     using System;
     using System.ComponentModel;
     using System.Windows.Input;
-    using ALVATRO.ToolPattern.Common;
 
     /// <summary>
     /// Routed command model base

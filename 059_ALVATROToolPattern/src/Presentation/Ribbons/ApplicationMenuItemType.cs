@@ -1,6 +1,5 @@
 #region Using Directives
 using System.ComponentModel.Composition;
-using Microsoft.Practices.Prism.Regions;
 using ALVATRO.ToolPattern.ComponentModel;
 
 #endregion

@@ -2,10 +2,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Practices.ServiceLocation;
 using ALVATRO.ToolPattern.ComponentModel;
-using ALVATRO.ToolPattern.Presentation.Infrastructure;
-using ALVATRO.ToolPattern.Presentation.Services;
 
 
 #endregion

@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using ALVATRO.ToolPattern.ComponentModel;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
 

@@ -1,6 +1,5 @@
 namespace ALVATRO.ToolPattern.Presentation.Shell
 {
-    using Common;
     using ComponentModel;
     using System.Windows;
 

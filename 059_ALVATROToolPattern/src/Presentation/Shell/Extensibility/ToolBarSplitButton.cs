@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using ALVATRO.ToolPattern.Localization;
-using ALVATRO.ToolPattern.Modularity.Commands;
 
 namespace ALVATRO.ToolPattern.Presentation.Shell.Extensibility
 {
