@@ -32,7 +32,7 @@ namespace ALVATRO.ToolPattern.Modularity
         {
             Requires.NotNull(serviceType, "serviceType");
 
-            return Context.Container.Resolve(serviceType);
+            return Context.Container.Resolve(serviceType, null);
         }
 
         /// <summary>

@@ -23,6 +23,16 @@ namespace ALVATRO.ToolPattern.ComponentModel
             }
         }
 
+        /// <summary>Notifies the change of <paramref name="propertyName"/>, then of each property that depends on it.</summary>
+        protected void OnPropertyChanged(string propertyName, params string[] dependantProperties)
+        {
+            this.OnPropertyChanged(propertyName);
+            foreach (string dependant in dependantProperties)
+            {
+                this.OnPropertyChanged(dependant);
+            }
+        }
+
         /// <summary>Sets the field and notifies the change when the value differs; answers whether it changed.</summary>
         protected bool ChangeProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {

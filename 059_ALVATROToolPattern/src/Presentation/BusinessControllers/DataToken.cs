@@ -178,7 +178,7 @@ namespace ALVATRO.ToolPattern.Presentation.BusinessControllers
                     catch (Exception ex)
                     {
                         Status = DataStatus.Aborted;
-                        Logger.Error(Events.DataCallbackEvent, Messages.DataCallbackError, ex: ex);
+                        Logger.Error((uint)LogCategory.DataAccess, Messages.DataCallbackError, exception: ex);
                         // The exception is logged and handed to the result, so it does not escape
                         // the pool thread.
                         res.Complete(ex);

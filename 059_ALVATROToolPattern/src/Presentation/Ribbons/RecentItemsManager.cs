@@ -15,7 +15,7 @@ namespace ALVATRO.ToolPattern.Presentation.Ribbons
 	/// <summary>
 	/// Manager of the recent items.
 	/// </summary>
-	public class RecentItemsManager : ObservableCollection<IRecentItemViewModel>, IRecentItemsManager
+	public class RecentItemsManager : ObservableCollection<IRecentItemViewModel>, IRecentItemsManager, IController
 	{
 		private ILocalizedData localizedCategory;
 		private readonly IPersonalizationService personalizationService;
