@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Personalization;
@@ -15,7 +15,7 @@ namespace ALVATRO.ToolPattern.Presentation.Ribbons
 	/// <summary>
 	/// Manager of the recent items.
 	/// </summary>
-	public class RecentItemsManager : ObservableCollection<IRecentItemViewModel>, IRecentItemsManager
+	public class RecentItemsManager : ObservableCollection<IRecentItemViewModel>, IRecentItemsManager, IController
 	{
 		private ILocalizedData localizedCategory;
 		private readonly IPersonalizationService personalizationService;
