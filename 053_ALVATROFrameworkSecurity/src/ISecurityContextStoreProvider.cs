@@ -31,6 +31,13 @@ namespace ALVATRO.Framework.Security
         /// <param name="token">Security token</param>
         /// <returns>Context entry</returns>
         ContextStoreEntry GetStoredEntry(SecurityToken token);
+
+        /// <summary>
+        /// Get a stored context entry by a token id
+        /// </summary>
+        /// <param name="tokenId">Security token id of the stored context</param>
+        /// <returns>Context entry</returns>
+        ContextStoreEntry GetStoredEntry(Guid tokenId);
         
         /// <summary>
         /// Get a collection of stored keys

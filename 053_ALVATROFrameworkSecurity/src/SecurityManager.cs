@@ -5,7 +5,7 @@ namespace ALVATRO.Framework.Security
 	using System.ServiceModel;
 	using ALVATRO.ToolPattern;
 	using ALVATRO.ToolPattern.Security.Entities;
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 	using ALVATRO.ToolPattern.Presentation.Dialogs;
 	using ALVATRO.ToolPattern.Security;
 	using ALVATRO.ToolPattern.Security.Exceptions;
@@ -223,7 +223,7 @@ namespace ALVATRO.Framework.Security
 		/// this constructor runs.
 		/// </summary>
 		public SecurityManager(string securityServiceName, ISecuritySessionManager sessionManager)
-			: this(securityServiceName, sessionManager, Microsoft.Practices.ServiceLocation.ServiceLocator.Current) { }
+			: this(securityServiceName, sessionManager, CommonServiceLocator.ServiceLocator.Current) { }
 
 		public SecurityManager(string securityServiceName, ISecuritySessionManager sessionManager, IServiceLocator serviceLocator)
 			: this(serviceLocator)
@@ -236,7 +236,7 @@ namespace ALVATRO.Framework.Security
 		}
 		
 		public SecurityManager(ISecurityService securityService, ISecuritySessionManager sessionManager)
-			: this(securityService, sessionManager, Microsoft.Practices.ServiceLocation.ServiceLocator.Current) { }
+			: this(securityService, sessionManager, CommonServiceLocator.ServiceLocator.Current) { }
 
 		public SecurityManager(ISecurityService securityService, ISecuritySessionManager sessionManager, IServiceLocator serviceLocator)
 			: this(serviceLocator)

@@ -7,7 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
 using ALVATRO.Framework.Security.Communication;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern.Security;
 using AuthorizationContext = System.IdentityModel.Policy.AuthorizationContext;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using ALVATRO.Framework.Security.Administration.DTO;
-using ALVATRO.ToolPattern.Common;
 using ALVATRO.ToolPattern.ServiceManagement.Clients;
 using ALVATRO.ToolPattern.ServiceModel;
 

@@ -5,7 +5,7 @@ using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Threading;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern;
 using ALVATRO.Framework.Security.Exceptions;
 using ALVATRO.ToolPattern.Security;

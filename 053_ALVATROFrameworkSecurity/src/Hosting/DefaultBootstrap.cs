@@ -3,8 +3,6 @@ namespace ALVATRO.Framework.Security.Hosting
     using System;
     using Administration;
     using Communication;
-    using Components;
-    using Configuration;
     using ToolPattern.Configuration;
     using Microsoft.Practices.Unity;
 
@@ -18,14 +16,11 @@ namespace ALVATRO.Framework.Security.Hosting
     using ToolPattern.Hosting;
     using ToolPattern.Events;
     using ToolPattern.Events.Unity;
-    using ToolPattern.Events.Unity.Configuration;
     using ToolPattern.ServiceModel;
     using ToolPattern.ServiceModel.Exceptions;
 
     using ToolPattern.Unity;
 
-    using ToolPattern.Logging.Unity;
-    using ToolPattern.Logging.Unity.Configuration;
 
     using ToolPattern.Security;
     using ToolPattern.Security.Exceptions;
@@ -54,7 +49,7 @@ namespace ALVATRO.Framework.Security.Hosting
 
         private static void ConfigureToken(IUnityContainer container)
         {
-            container.RegisterSingleton<ISecurityTokenManager, SecurityTokenManager>();
+            container.RegisterSingleton<ISecurityTokenManager, Security.SecurityTokenManager>();
             // The timeout is read and parsed once, at registration. A missing or badly formatted
             // setting makes TimeSpan.Parse throw during bootstrap, for example "00:20:00" gives 20
             // minutes.
@@ -79,7 +74,7 @@ namespace ALVATRO.Framework.Security.Hosting
             container.RegisterSingleton<IEndpointBehavior, FaultTransportBehavior>(
                 "FaultTransport",
                 new InjectionConstructor(
-                    new[]
+                    (object)new[]
                     {
                             typeof(SecurityException),
                             typeof(ServiceException),
@@ -92,8 +87,8 @@ namespace ALVATRO.Framework.Security.Hosting
         {
             // The service locator is resolved here, at registration time, so it must already be
             // registered by then.
-            container.RegisterSingleton<ISecurityManager, SecurityManager>(
-                new InjectionConstructor(container.Resolve<Microsoft.Practices.ServiceLocation.IServiceLocator>()),
+            container.RegisterSingleton<Security.ISecurityManager, SecurityManager>(
+                new InjectionConstructor(container.Resolve<CommonServiceLocator.IServiceLocator>()),
                 new EventPublicationInjectionMember(
                     new PublicationInfo("http://vendor.example/workbench/security/loggedin", "LoggedIn"),
                     container),

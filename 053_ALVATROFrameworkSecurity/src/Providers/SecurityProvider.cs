@@ -3,7 +3,7 @@ namespace ALVATRO.Framework.Security.Providers
     using System;
     using System.ServiceModel;
     using System.ServiceModel.Channels;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using ALVATRO.ToolPattern;
     using ALVATRO.ToolPattern.Security;
     using ALVATRO.ToolPattern.Security.Entities;

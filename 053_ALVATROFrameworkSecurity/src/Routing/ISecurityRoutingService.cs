@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Microsoft.Practices.ServiceLocation;
-using ALVATRO.ToolPattern.Utils;
-using ALVATRO.ToolPattern.Client;
+using CommonServiceLocator;
 
 namespace ALVATRO.Framework.Security.Routing
 {

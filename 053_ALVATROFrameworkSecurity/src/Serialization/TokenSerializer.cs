@@ -4,7 +4,7 @@ using System.IdentityModel.Selectors;
 using System.IdentityModel.Tokens;
 using System.ServiceModel;
 using System.Xml;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Security;
 using Requires = ALVATRO.ToolPattern.Requires;
