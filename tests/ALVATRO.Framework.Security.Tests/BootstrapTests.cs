@@ -1,11 +1,12 @@
 using System;
 using System.IO;
+using System.IdentityModel.Selectors;
 using System.IdentityModel.Tokens;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.ServiceModel.Description;
+using ALVATRO.Framework.Security.Administration;
 using ALVATRO.Framework.Security.Communication;
-using ALVATRO.Framework.Security.Hosting;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Events;
 using ALVATRO.ToolPattern.Hosting;
@@ -56,6 +57,21 @@ namespace ALVATRO.Framework.Security.Tests
 
             Assert.Equal(TimeSpan.FromMinutes(20), token.ValidTo - token.ValidFrom);
             Assert.Same(this.container.Resolve<ISecurityTokenManager>(), this.container.Resolve<ISecurityTokenManager>());
+        }
+
+        [Fact]
+        public void BootstrapLeavesEachSecurityComponentResolvable()
+        {
+            this.Configure("<add key=\"Security.DefaultTokenTimeout\" value=\"00:20:00\" />");
+
+            Assert.IsType<SecurityManager>(this.container.Resolve<ISecurityManager>());
+            Assert.IsType<SecuritySessionManager>(this.container.Resolve<ISecuritySessionManager>());
+            Assert.IsType<SecurityServiceClient>(this.container.Resolve<ISecurityService>());
+            Assert.IsType<SecurityAdministrationServiceClient>(this.container.Resolve<ISecurityAdministrationService>());
+            Assert.IsType<GenericTokenAuthenticator>(this.container.Resolve<SecurityTokenAuthenticator>());
+            Assert.IsType<GenericTokenSerializer>(this.container.Resolve<SecurityTokenSerializer>());
+            Assert.IsType<SecurityContextMemoryStoreProvider>(this.container.Resolve<ISecurityContextStoreProvider>());
+            Assert.IsType<AuthClientEndpointBehavior>(this.container.Resolve<IEndpointBehavior>("AuthClient"));
         }
 
         [Fact]
