@@ -5,21 +5,9 @@ namespace ALVATRO.ToolPattern.Security.Entities
     /// <summary>
     /// A permission given to a role, with the value it has for that role.
     /// </summary>
-    public interface IRolePermissionEntity
+    public interface IRolePermissionEntity : IPermissionEntity
     {
         Guid RoleId { get; set; }
-
-        Guid PermissionId { get; set; }
-
-        int Id { get; set; }
-
-        Guid Guid { get; set; }
-
-        string PermissionName { get; set; }
-
-        bool DefaultValue { get; set; }
-
-        string Description { get; set; }
 
         int PermissionValue { get; set; }
     }
