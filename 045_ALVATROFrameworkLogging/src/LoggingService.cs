@@ -132,7 +132,7 @@ namespace ALVATRO.Framework.Logging
                                 case FormatterType.Binary:
                                     formatter = new Formatting.BinaryFormatter();
                                     break;
-                                case FormatterType.Separated:
+                                case FormatterType.DelimitedText:
                                     formatter = new Formatting.DelimitedTextFormatter();
                                     break;
                                 case FormatterType.Xml:

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Reflection;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.ComponentModel;
-using ALVATRO.ToolPattern.Properties;
 
 namespace ALVATRO.Framework.Modularity
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using ALVATRO.Framework.Logging.Data;
-using ALVATRO.Framework.Logging.Filters;
 using ALVATRO.Framework.Logging.Formatting;
 using ALVATRO.ToolPattern.ComponentModel;
 using ALVATRO.ToolPattern.Logging;

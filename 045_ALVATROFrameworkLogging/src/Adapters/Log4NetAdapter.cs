@@ -146,7 +146,7 @@ namespace ALVATRO.Framework.Logging.Adapters
                     return Warning;
                 case LogLevel.Error:
                     return Error;
-                case LogLevel.Critical:
+                case LogLevel.Fatal:
                     return Fatal;
                 default:
                     return Level.Off;

@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.Text;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Security.DataProtection;
-using ALVATRO.ToolPattern.Utils;
 
 namespace ALVATRO.Framework.Security.DataProtection.Encryptors
 {
