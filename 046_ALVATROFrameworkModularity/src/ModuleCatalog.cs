@@ -285,7 +285,7 @@ namespace ALVATRO.Framework.Modularity
                 // that id.
                 if (this.map.ContainsKey(item.ModuleManifest.Id))
                 {
-                    item.ChangeToErrorState(ModuleError.DuplicateKey,
+                    item.ChangeToErrorState(ModuleError.DuplicateName,
                         new DuplicateNameException(item.ModuleManifest.Id));
                 }
 
@@ -320,7 +320,7 @@ namespace ALVATRO.Framework.Modularity
                         {
                             // A missing dependency flags the host, but the loop still links the
                             // dependencies that were found.
-                            item.ChangeToErrorState(ModuleError.ModuleNotFound, new ModuleNotFoundException(dependency));
+                            item.ChangeToErrorState(ModuleError.DependencyNotFound, new ModuleNotFoundException(dependency));
                         }
                     }
                 }
@@ -344,7 +344,7 @@ namespace ALVATRO.Framework.Modularity
                     }
                     else if (!this.IsValid(item, errorMap))
                     {
-                        item.ChangeToErrorState(ModuleError.ModuleException,
+                        item.ChangeToErrorState(ModuleError.Invalid,
                             new InvalidModuleException(item.ModuleManifest.Id));
                     }
                 }

@@ -116,7 +116,7 @@ namespace ALVATRO.Framework.Modularity
         /// <summary>
         /// Only Running counts as active. Initializing and Unloading do not.
         /// </summary>
-        public bool IsActive => Status == ModuleStatus.Running;
+        public bool IsActive => Status == ModuleStatus.Active;
 
 
         public ModuleHost(ModuleManifest moduleManifest, IUnityContainer parentContainer)
@@ -159,7 +159,7 @@ namespace ALVATRO.Framework.Modularity
             }
             else
             {
-                ChangeStatus(ModuleStatus.Available);
+                ChangeStatus(ModuleStatus.Uninitialized);
             }
         }
 
@@ -169,7 +169,7 @@ namespace ALVATRO.Framework.Modularity
         private void Initialize()
         {
             ErrorInfo = null;
-            ChangeStatus(ModuleStatus.Available);
+            ChangeStatus(ModuleStatus.Uninitialized);
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace ALVATRO.Framework.Modularity
             CheckDisposed();
             CheckDependencies();
 
-            if (Status != ModuleStatus.Available)
+            if (Status != ModuleStatus.Uninitialized)
             {
                 throw ExceptionBuilder.InvalidOperation(Messages.InvalidModuleStatus, Status);
             }
@@ -204,7 +204,7 @@ namespace ALVATRO.Framework.Modularity
             moduleContext.Initialize();
 
             // If any earlier step throws, status stays Initializing.
-            ChangeStatus(ModuleStatus.Running);
+            ChangeStatus(ModuleStatus.Active);
         }
 
         protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
@@ -299,7 +299,7 @@ namespace ALVATRO.Framework.Modularity
             // A host may start only when every dependency is Running.
             foreach (var dHost in dependencies)
             {
-                if (dHost.Status != ModuleStatus.Running)
+                if (dHost.Status != ModuleStatus.Active)
                 {
                     throw ExceptionBuilder.InvalidOperation(Messages.DependencyNotRunning, dHost.ModuleManifest.Id);
                 }
@@ -310,7 +310,7 @@ namespace ALVATRO.Framework.Modularity
             // Unloading is refused while any dependent is Running.
             foreach (var dep in dependents)
             {
-                if (dep.Status == ModuleStatus.Running)
+                if (dep.Status == ModuleStatus.Active)
                 {
                     throw ExceptionBuilder.InvalidOperation(Messages.DependentModuleRunning, dep.ModuleManifest.Id);
                 }
@@ -341,7 +341,7 @@ namespace ALVATRO.Framework.Modularity
         /// </summary>
         private void DoDisposeModule()
         {
-            if (Status != ModuleStatus.Unloading)
+            if (Status != ModuleStatus.Disposing)
             {
                 throw ExceptionBuilder.InvalidOperation(Messages.InvalidModuleStatus, Status);
             }
@@ -350,7 +350,7 @@ namespace ALVATRO.Framework.Modularity
             {
                 moduleContext.Dispose();
             }
-            ChangeStatus(ModuleStatus.Unloaded);
+            ChangeStatus(ModuleStatus.Disposed);
 
             if (container != null)
             {
@@ -378,7 +378,7 @@ namespace ALVATRO.Framework.Modularity
             CheckDisposed();
             CheckDependents();
 
-            ChangeStatus(ModuleStatus.Unloading);
+            ChangeStatus(ModuleStatus.Disposing);
             DoDisposeModule();
 
             PrepareReInit();

@@ -129,7 +129,7 @@ namespace ALVATRO.Framework.Modularity
 
                 // Only Started modules are disposed, so Uninitialized or errored entries in the
                 // stack are skipped.
-                if (item.Status == ModuleStatus.Started)
+                if (item.Status == ModuleStatus.Active)
                 {
                     this.DisposeModule(item);
                 }
@@ -155,7 +155,7 @@ namespace ALVATRO.Framework.Modularity
 
             // The module and its dependents are stopped only when every one of them agrees.
             // Otherwise the call throws and nothing is disposed.
-            if (module.Status == ModuleStatus.Started)
+            if (module.Status == ModuleStatus.Active)
             {
                 if (checkCanStop && !this.CanStop(module))
                 {
@@ -367,7 +367,7 @@ namespace ALVATRO.Framework.Modularity
         {
             // Passing false skips the CanStop veto, so these modules are stopped unconditionally.
             // OnDemand modules are left running.
-            foreach (ModuleHost item in this.catalog.ModuleHosts.Where(m => !m.ModuleManifest.OnDemand && m.Status == ModuleStatus.Started))
+            foreach (ModuleHost item in this.catalog.ModuleHosts.Where(m => !m.ModuleManifest.OnDemand && m.Status == ModuleStatus.Active))
             {
                 this.Stop(item, false);
             }
@@ -547,7 +547,7 @@ namespace ALVATRO.Framework.Modularity
                 {
                     this.process.AddRange(
                         this.moduleHosts.Where(
-                            m => !m.ModuleManifest.OnDemand && m.Status == ModuleStatus.Started));
+                            m => !m.ModuleManifest.OnDemand && m.Status == ModuleStatus.Active));
 
                     // The first set of leaves is released while the lock is held, so Process
                     // cannot return before the handle is set.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Collections;
 using ALVATRO.ToolPattern.Modularity;

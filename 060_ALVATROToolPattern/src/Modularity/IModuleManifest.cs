@@ -98,6 +98,11 @@ namespace ALVATRO.ToolPattern.Modularity
         /// <summary>
         /// Indicates that module loaded is invalid.
         /// </summary>
-        Invalid
+        Invalid,
+
+        /// <summary>
+        /// Indicates that the module threw while it was initialized, checked or disposed.
+        /// </summary>
+        ModuleException
     }
 }

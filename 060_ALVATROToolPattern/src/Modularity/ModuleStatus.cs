@@ -39,5 +39,10 @@ namespace ALVATRO.ToolPattern.Modularity
 		/// The module is in the error state.
 		/// </summary>
 		Error,
+
+		/// <summary>
+		/// The module is in the catalog and not initialized: never started, or stopped since.
+		/// </summary>
+		Uninitialized,
 	}
 }
