@@ -39,7 +39,7 @@ namespace JaldaVex.Utility.Infrastructure
 		/// The hosting environment whose common application data path holds the parameter storage file.
 		/// </param>
 		public MyFileParametersProvider(IEnvironment environment)
-            : this(environment.CommonApplicationDataPath, "ParameterStorage.xml")
+            : this(environment.CommonApplicationDataPath, "ParametersStorage.xml")
 		{
 		    myMutex = new Mutex(false, "ParameterStorageMutex");
             _disposed = false;

@@ -30,11 +30,11 @@ namespace ALVATRO.Framework.Parameters.Exceptions
             return new InvalidParameterNameException(string.Format(Messages.InvalidParameterName, parameterName));
         }
 
-        public static ProviderNotFoundException ProviderNotFound(string providerName)
+        public static ProviderNotFoundException ProviderNotFound(string parameterName, string scopeName)
         {
             // This method throws instead of returning, so a "throw
             // ExceptionFactory.ProviderNotFound(...)" call never reaches its own throw.
-            throw new ProviderNotFoundException(string.Format(Messages.ProviderNotFound, providerName));
+            throw new ProviderNotFoundException(string.Format(Messages.ProviderNotFound, parameterName, scopeName));
         }
     }
 }

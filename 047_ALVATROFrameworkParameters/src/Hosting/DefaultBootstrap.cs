@@ -4,7 +4,6 @@ using Microsoft.Practices.Unity;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Events.Unity;
-using ALVATRO.ToolPattern.Events.Unity.Configuration;
 using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Parameters;

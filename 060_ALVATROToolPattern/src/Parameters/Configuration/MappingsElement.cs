@@ -8,5 +8,13 @@ namespace ALVATRO.ToolPattern.Parameters.Configuration
     /// </summary>
     public class MappingsElement : ConfigurationElement
     {
+        /// <summary>
+        /// Gets the <c>add</c> entries of the element.
+        /// </summary>
+        [ConfigurationProperty("", IsDefaultCollection = true)]
+        public MappingSettingsCollection Mappings
+        {
+            get { return (MappingSettingsCollection)this[""]; }
+        }
     }
 }

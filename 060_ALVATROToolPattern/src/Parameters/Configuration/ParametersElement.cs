@@ -8,5 +8,13 @@ namespace ALVATRO.ToolPattern.Parameters.Configuration
     /// </summary>
     public class ParametersElement : ConfigurationElement
     {
+        /// <summary>
+        /// Gets the <c>add</c> entries of the element.
+        /// </summary>
+        [ConfigurationProperty("", IsDefaultCollection = true)]
+        public ParameterSettingsCollection Parameters
+        {
+            get { return (ParameterSettingsCollection)this[""]; }
+        }
     }
 }
