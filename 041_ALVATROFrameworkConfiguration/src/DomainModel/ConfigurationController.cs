@@ -290,7 +290,7 @@ namespace ALVATRO.Framework.Configuration.DomainModel
 
             // Reference equality is required: an equal but separate section instance is not found
             // and triggers the external-section error.
-            Expression<Func<SectionMapping, bool>> condition = mapping => object.ReferenceEquals(section, mapping.Section);
+            Expression<Func<SectionMapping, bool>> condition = m => object.ReferenceEquals(section, m.Section);
             SectionMapping mapping = this.configurationDataStore.LoadAll<SectionMapping>(condition).FirstOrDefault();
             if (mapping == null)
             {
