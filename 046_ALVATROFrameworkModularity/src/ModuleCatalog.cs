@@ -178,9 +178,9 @@ namespace ALVATRO.Framework.Modularity
                 {
                     foreach (string directory in Directory.GetDirectories(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings.Directory)))
                     {
-                        // The full path is upper-cased so one file reached through different
-                        // casing or relative segments compares equal in the source set.
-                        string moduleConfigFile = Path.GetFullPath(Path.Combine(directory, this.configuration.Discovery.File)).ToUpperInvariant();
+                        // The full path is taken so one file reached through relative segments
+                        // compares equal in the source set (which ignores case).
+                        string moduleConfigFile = Path.GetFullPath(Path.Combine(directory, this.configuration.Discovery.File));
                         ModuleSource source = this.GetModuleSource(moduleConfigFile, false);
 
                         // A subfolder without the module file is skipped without any log entry.
@@ -205,8 +205,9 @@ namespace ALVATRO.Framework.Modularity
         private ModuleSource GetModuleSource(string config, bool throwIfError)
         {
             // Every source path is normalized the same way, so configured and discovered entries
-            // for one file collapse into a single set entry.
-            return new ModuleSource(Path.GetFullPath(config).ToUpperInvariant()) {Throw = throwIfError};
+            // for one file collapse into a single set entry. The path keeps its case, so the file is
+            // found on a file system that tells case apart.
+            return new ModuleSource(Path.GetFullPath(config)) {Throw = throwIfError};
         }
 
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", 
@@ -458,13 +459,13 @@ namespace ALVATRO.Framework.Modularity
 
         
         /// <summary>
-        /// Equality uses Config only. A HashSet keeps the first entry added, so a configured source
-        /// keeps Throw true even if discovery finds the same file later.
+        /// Equality uses Config only, ignoring case. A HashSet keeps the first entry added, so a configured
+        /// source keeps Throw true even if discovery finds the same file later.
         /// </summary>
         private class ModuleSourceCollection : HashSet<ModuleSource>
         {
             internal ModuleSourceCollection()
-                : base(new DynamicEqualityComparer<ModuleSource, string>(s => s.Config))
+                : base(new DynamicEqualityComparer<ModuleSource, string>(s => s.Config, StringComparer.OrdinalIgnoreCase))
             {
             }
         }

@@ -56,8 +56,9 @@ namespace ALVATRO.Framework.Parameters.Hosting
             container.RegisterType<IsolatedStorageParametersProvider>(new InjectionConstructor());
             // A singleton, so every resolve shares the same in-memory values.
             container.RegisterSingleton<MemoryParametersProvider>();
-            // Throws when there is no entry assembly, since GetEntryAssembly then returns null.
-            string pathParametersFolder = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            // Without an entry assembly (a test host) the folder of this assembly is used, as the isolated
+            // storage provider does.
+            string pathParametersFolder = Path.GetDirectoryName((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
             container.RegisterType<ReadOnlyFileParametersProvider>(
                 new InjectionConstructor(Path.Combine(pathParametersFolder, "Data", "ParametersStorage.xml")));
 

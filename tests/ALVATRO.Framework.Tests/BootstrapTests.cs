@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ALVATRO.Framework.Configuration;
+using ALVATRO.Framework.Logging;
+using ALVATRO.Framework.Modularity;
+using ALVATRO.Framework.Parameters.Repositories;
+using ALVATRO.ToolPattern.Configuration;
+using ALVATRO.ToolPattern.Events;
+using ALVATRO.ToolPattern.Extensibility;
+using ALVATRO.ToolPattern.Hosting;
+using ALVATRO.ToolPattern.Logging;
+using ALVATRO.ToolPattern.Logging.Service;
+using ALVATRO.ToolPattern.Modularity;
+using ALVATRO.ToolPattern.Parameters;
+using ALVATRO.ToolPattern.Parameters.Exceptions;
+using ALVATRO.ToolPattern.Security.DataProtection;
+using ALVATRO.ToolPattern.Unity;
+using CommonServiceLocator;
+using Microsoft.Practices.Unity;
+using Xunit;
+
+namespace ALVATRO.Framework.Tests
+{
+    /// <summary>
+    /// Runs the program's bootstrap over the test configuration (App.config): the framework parts that run
+    /// without WPF, in the program's order.
+    /// </summary>
+    public class BootstrapTests : IDisposable
+    {
+        private const string Width = "http://vendor.example/parameters/test/width";
+        private readonly string dataDirectory = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
+
+        private DependencyContainer Bootstrapped(List<double> progress = null)
+        {
+            DependencyContainer container = TestContainer.Create();
+            // Registered by the workbench and the extensibility part in the program; both need WPF there.
+            container.RegisterInstance<IEnvironment>(new TestEnvironment(this.dataDirectory));
+            container.RegisterInstance<IExtensibilityManager>(new TestExtensibilityManager());
+
+            Bootstrap.Run(container, progress == null ? (Action<double>)null : progress.Add);
+            return container;
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(this.dataDirectory))
+            {
+                Directory.Delete(this.dataDirectory, true);
+            }
+        }
+
+        [Fact]
+        public void RunConfiguresEveryListedComponentAndLeavesItsServicesResolvable()
+        {
+            var progress = new List<double>();
+            DependencyContainer container = this.Bootstrapped(progress);
+
+            Assert.Equal(new[] { 20.0, 40.0, 60.0, 80.0, 100.0 }, progress);
+            Assert.Same(container, ServiceLocator.Current);
+            Assert.Same(ApplicationConfigurationAccessor.Current, container.Resolve<IConfigurationAccessor>());
+            Assert.Same(container.Resolve<IEventBroker>(), container.Resolve<IEventBroker>());
+            Assert.IsType<LoggingService>(container.Resolve<ILoggingService>());
+            Assert.Same(container.Resolve<IConfigurationService>(), container.Resolve<IConfigurationService>());
+            Assert.NotNull(container.Resolve<IParametersService>());
+            Assert.NotNull(container.Resolve<IEncryptionService>());
+            // The manager takes the concrete catalog: it must be the registered (and initialized) singleton.
+            Assert.Same(container.Resolve<IModuleCatalog>(), container.Resolve<IModuleManager>().Catalog);
+        }
+
+        [Fact]
+        public void LoggingWritesThroughLog4NetToTheConfiguredFile()
+        {
+            DependencyContainer container = this.Bootstrapped();
+            string message = "written by the framework tests " + Guid.NewGuid();
+
+            container.Resolve<ILoggingService>().Write(new LogRecord { LogSource = "Tests", Level = LogLevel.Warning, Message = message });
+
+            string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", "framework-tests.log"));
+            // The adapter maps the program's levels onto log4net levels of its own, shown as level-1 to level-6.
+            Assert.Contains("level-4 Tests " + message, log);
+        }
+
+        [Fact]
+        public void ParametersAreSavedToTheStorageFileAndReadBack()
+        {
+            this.Bootstrapped().Resolve<IParametersService>().SetValue(Width, "User", 1024);
+
+            string storage = Path.Combine(this.dataDirectory, FileParametersProvider.ParametersFileName);
+            Assert.Contains("scope name=\"User\"", File.ReadAllText(storage));
+
+            // A new program reads the value from the file.
+            bool isDefault;
+            Assert.Equal(1024, this.Bootstrapped().Resolve<IParametersService>().GetValue<int>(Width, "User", out isDefault));
+            Assert.False(isDefault);
+        }
+
+        [Fact]
+        public void ParametersFollowTheScopePriorityAndFallBackToTheDefault()
+        {
+            IParametersService parameters = this.Bootstrapped().Resolve<IParametersService>();
+
+            Assert.Equal(800, parameters.GetValue<int>(Width));
+
+            parameters.SetValue(Width, "Machine", 640);
+            Assert.Equal(640, parameters.GetValue<int>(Width));
+
+            // The first scope of the strategy wins over the later ones.
+            parameters.SetValue(Width, 1280);
+            Assert.Equal(1280, parameters.GetValue<int>(Width));
+            Assert.Equal(640, parameters.GetValue<int>(Width, "Machine"));
+        }
+
+        [Fact]
+        public void ParametersRefuseValuesOfAnotherTypeAndUnknownNames()
+        {
+            IParametersService parameters = this.Bootstrapped().Resolve<IParametersService>();
+
+            Assert.Throws<ParameterTypeValidationException>(() => parameters.SetValue(Width, "wide"));
+            Assert.Throws<ParameterNotFoundException>(() => parameters.GetValue("http://vendor.example/parameters/test/unknown"));
+        }
+
+        [Fact]
+        public void TheModuleCatalogReadsTheModuleFilesAndLinksTheirDependencies()
+        {
+            IModuleCatalog catalog = this.Bootstrapped().Resolve<IModuleCatalog>();
+
+            Assert.Equal(new[] { "test/core", "test/tools" }, catalog.Modules.Select(m => m.ModuleManifest.Id).OrderBy(id => id));
+            Assert.Equal(ModuleStatus.Uninitialized, catalog["test/core"].Status);
+            Assert.Equal(ModuleStatus.Uninitialized, catalog["test/tools"].Status);
+            Assert.Equal(new[] { "test/core" }, catalog["test/tools"].ModuleManifest.Dependencies);
+            Assert.Equal("Tools", catalog["test/tools"].ModuleManifest.Name);
+        }
+
+        [Fact]
+        public void EncryptionRoundTrips()
+        {
+            IEncryptionService encryption = this.Bootstrapped().Resolve<IEncryptionService>();
+            byte[] data = Encoding.UTF8.GetBytes("a value to protect");
+
+            byte[] encrypted = encryption.Encrypt(data);
+
+            Assert.NotEqual(data, encrypted);
+            Assert.Equal(data, encryption.Decrypt(encrypted));
+        }
+    }
+}
