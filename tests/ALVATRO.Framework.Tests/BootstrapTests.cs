@@ -71,6 +71,16 @@ namespace ALVATRO.Framework.Tests
         }
 
         [Fact]
+        public void RunRefusesAListedTypeThatIsNoBootstrapBeforeConfiguringAnyComponent()
+        {
+            DependencyContainer container = TestContainer.Create();
+            container.RegisterInstance<IConfigurationAccessor>(new FileConfigurationAccessor(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configurations", "not-a-bootstrap.config")));
+
+            Assert.Throws<ArgumentException>(() => Bootstrap.Run(container, null));
+            Assert.False(container.IsTypeRegistered<ILoggingService>());
+        }
+
+        [Fact]
         public void LoggingWritesThroughLog4NetToTheConfiguredFile()
         {
             DependencyContainer container = this.Bootstrapped();
