@@ -15,7 +15,7 @@ namespace ALVATRO.Framework.Modularity
 {
     /// <summary>
     /// Hosts one module and owns its child container, assembly resolver and context. Status goes
-    /// Available, Initializing, Running, Unloading, Unloaded, then back to Available or Error.
+    /// Uninitialized, Initializing, Active, Disposing, Disposed, then back to Uninitialized or Error.
     /// </summary>
     [DebuggerDisplay("{ModuleManifest.Id}")]
     public class ModuleHost : DisposableBase, IModuleHost, INotifyPropertyChanged
@@ -114,7 +114,7 @@ namespace ALVATRO.Framework.Modularity
         public ICollection<ModuleHost> Dependencies => dependencies.ToReadOnlyCollection();
 
         /// <summary>
-        /// Only Running counts as active. Initializing and Unloading do not.
+        /// Only Active counts as active. Initializing and Disposing do not.
         /// </summary>
         public bool IsActive => Status == ModuleStatus.Active;
 
@@ -148,7 +148,7 @@ namespace ALVATRO.Framework.Modularity
 
         /// <summary>
         /// After an unload, a host with a recorded error goes back to Error with the same code and
-        /// exception, not to Available.
+        /// exception, not to Uninitialized.
         /// </summary>
         private void PrepareReInit()
         {
@@ -164,7 +164,7 @@ namespace ALVATRO.Framework.Modularity
         }
 
         /// <summary>
-        /// Clears any earlier error, so a new host always starts Available.
+        /// Clears any earlier error, so a new host always starts Uninitialized.
         /// </summary>
         private void Initialize()
         {
@@ -173,7 +173,7 @@ namespace ALVATRO.Framework.Modularity
         }
 
         /// <summary>
-        /// Needs a live host, every dependency Running and status Available. A failed check throws
+        /// Needs a live host, every dependency Active and status Uninitialized. A failed check throws
         /// InvalidOperationException before any status change.
         /// </summary>
         public void InitializeModule()
@@ -296,7 +296,7 @@ namespace ALVATRO.Framework.Modularity
 
         private void CheckDependencies()
         {
-            // A host may start only when every dependency is Running.
+            // A host may start only when every dependency is Active.
             foreach (var dHost in dependencies)
             {
                 if (dHost.Status != ModuleStatus.Active)
@@ -307,7 +307,7 @@ namespace ALVATRO.Framework.Modularity
         }
         private void CheckDependents()
         {
-            // Unloading is refused while any dependent is Running.
+            // Unloading is refused while any dependent is Active.
             foreach (var dep in dependents)
             {
                 if (dep.Status == ModuleStatus.Active)
@@ -319,7 +319,7 @@ namespace ALVATRO.Framework.Modularity
 
         /// <summary>
         /// Turns the exception from CheckDependents into true when at least one dependent is
-        /// Running.
+        /// Active.
         /// </summary>
         public bool AreDependentsRunning()
         {
@@ -336,7 +336,7 @@ namespace ALVATRO.Framework.Modularity
         }
 
         /// <summary>
-        /// The context is disposed while the container still exists. Unloaded is raised before the
+        /// The context is disposed while the container still exists. Disposed is raised before the
         /// container and resolver are released.
         /// </summary>
         private void DoDisposeModule()
@@ -370,7 +370,7 @@ namespace ALVATRO.Framework.Modularity
         }
 
         /// <summary>
-        /// Refused while a dependent is Running. Afterwards the host is Available, or back in Error
+        /// Refused while a dependent is Active. Afterwards the host is Uninitialized, or back in Error
         /// if it had one, and InitializeModule can run again.
         /// </summary>
         public void DisposeModule()

@@ -127,7 +127,7 @@ namespace ALVATRO.Framework.Modularity
             {
                 ModuleHost item = dependents.Pop();
 
-                // Only Started modules are disposed, so Uninitialized or errored entries in the
+                // Only Active modules are disposed, so Uninitialized or errored entries in the
                 // stack are skipped.
                 if (item.Status == ModuleStatus.Active)
                 {
