@@ -4,7 +4,6 @@ using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.DataExchange;
 using ALVATRO.ToolPattern.DataExchange.Strategies;
 using ALVATRO.ToolPattern.Events.Unity;
-using ALVATRO.ToolPattern.Events.Unity.Configuration;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Unity;
 
