@@ -2,7 +2,6 @@
 using System;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.Properties;
 using ALVATRO.ToolPattern.Logging;
 using ALVATRO.Framework.ExceptionHandling.Configuration;
 #endregion

@@ -127,7 +127,7 @@ namespace ALVATRO.Framework.Reporting
                     return Engine.OutputFormat.PDF;
                 case OutputFormat.Excel:
                     return Engine.OutputFormat.XLS;
-                case OutputFormat.Word:
+                case OutputFormat.DocX:
                     // Word output is produced as RTF.
                     return Engine.OutputFormat.RTF;
                 default:

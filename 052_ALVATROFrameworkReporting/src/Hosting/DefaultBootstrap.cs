@@ -30,7 +30,7 @@ namespace ALVATRO.Framework.Reporting.Hosting
 
         private static void Configure(IUnityContainer container)
         {
-            container.RegisterSingleton<IReportingService, ReportingService>();
+            container.RegisterSingleton<IReportingService, global::ALVATRO.Framework.Reporting.ReportingService>();
             // The "Reporting" name keeps this configurator apart from other IConfigure<ModuleBase>
             // registrations in the same container.
             container.RegisterSingleton<IConfigure<ModuleBase>, ReportingConfigure>("Reporting");

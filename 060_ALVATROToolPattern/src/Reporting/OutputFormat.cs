@@ -10,6 +10,10 @@ namespace ALVATRO.ToolPattern.Reporting
         /// </summary>
         DocX,
         PDF,
-        HTML
+        HTML,
+        /// <summary>
+        /// Excel workbook, rendered by the reporting service (052).
+        /// </summary>
+        Excel
     }
 }
