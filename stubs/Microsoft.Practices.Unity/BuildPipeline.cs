@@ -169,6 +169,14 @@ namespace Microsoft.Practices.Unity
 
         private static object Construct(BuilderContext context, Type type)
         {
+            // As in Unity, an array of T holds every named registration of T.
+            if (type.IsArray && type.GetArrayRank() == 1)
+            {
+                var items = context.Container.ResolveAll(type.GetElementType()).ToArray();
+                var array = Array.CreateInstance(type.GetElementType(), items.Length);
+                Array.Copy(items, array, items.Length);
+                return array;
+            }
             if (type.IsInterface || type.IsAbstract || type.ContainsGenericParameters || type.IsPrimitive || type.IsArray || type == typeof(string))
             {
                 throw new InvalidOperationException("The type " + type + " cannot be constructed; register a mapping, an instance or a factory for it.");
