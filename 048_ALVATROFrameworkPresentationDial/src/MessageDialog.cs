@@ -29,7 +29,7 @@ namespace ALVATRO.Framework.Presentation.Dialogs
         {
         }
 
-        public MessageDialogResult ShowDialog(string message, string caption = null, string title = null, MessageDialogButton button = MessageDialogButton.OK, MessageDialogImage icon = MessageDialogImage.Information, MessageDialogResult defaultResult = MessageDialogResult.None, MessageDialogDefaultButton defaultButton = MessageDialogDefaultButton.First, double? width = null, double? height = null, bool resizable = false, bool overlay = false)
+        public MessageDialogResult ShowDialog(string message, string caption = null, string title = null, MessageDialogButton button = MessageDialogButton.OK, MessageDialogImage icon = MessageDialogImage.Information, MessageDialogResult defaultResult = MessageDialogResult.None, MessageDialogDefaultButton defaultButton = MessageDialogDefaultButton.Button1, double? width = null, double? height = null, bool resizable = false, bool overlay = false)
         {
             // Off the UI thread the call is marshalled to the dispatcher and blocks until the user
             // answers.
@@ -82,7 +82,7 @@ namespace ALVATRO.Framework.Presentation.Dialogs
             }
         }
 
-        public MessageDialogResult ShowDialog(ILocalizedData message, ILocalizedData caption = null, ILocalizedData title = null, MessageDialogButton button = MessageDialogButton.OK, MessageDialogImage icon = MessageDialogImage.Information, MessageDialogResult defaultResult = MessageDialogResult.None, MessageDialogDefaultButton defaultButton = MessageDialogDefaultButton.First, double? width = null, double? height = null, bool resizable = false, bool overlay = false)
+        public MessageDialogResult ShowDialog(ILocalizedData message, ILocalizedData caption = null, ILocalizedData title = null, MessageDialogButton button = MessageDialogButton.OK, MessageDialogImage icon = MessageDialogImage.Information, MessageDialogResult defaultResult = MessageDialogResult.None, MessageDialogDefaultButton defaultButton = MessageDialogDefaultButton.Button1, double? width = null, double? height = null, bool resizable = false, bool overlay = false)
         {
             Requires.NotNull(message, "message");
 
