@@ -2,7 +2,6 @@ namespace ALVATRO.Framework.Presentation.Docking {
     using ALVATRO.ToolPattern;
     using ALVATRO.ToolPattern.Presentation;
     using ALVATRO.ToolPattern.Presentation.Docking;
-    using ALVATRO.ToolPattern.Presentation.Regions;
     using CommonServiceLocator;
     using Microsoft.Practices.Unity;
     using Prism.Regions;

@@ -229,16 +229,16 @@ namespace ALVATRO.Framework.Presentation.Docking
                 switch (layout.State)
                 {
                     case DockingState.Docked:
-                        ValidateAny(metadata.Options, DockingOptions.AllowDock | DockingOptions.AllowAutoHide, DockingState.Docked);
+                        ValidateAny(metadata.Options, DockingOptions.Docked | DockingOptions.AutoHide, DockingState.Docked);
                         break;
                     case DockingState.Tabbed:
-                        ValidateAll(metadata.Options, DockingOptions.AllowTabs, DockingState.Tabbed);
+                        ValidateAll(metadata.Options, DockingOptions.Tabbed, DockingState.Tabbed);
                         break;
                     case DockingState.AutoHide:
-                        ValidateAll(metadata.Options, DockingOptions.AllowDock | DockingOptions.AllowAutoHide, DockingState.AutoHide);
+                        ValidateAll(metadata.Options, DockingOptions.Docked | DockingOptions.AutoHide, DockingState.AutoHide);
                         break;
                     case DockingState.Floating:
-                        ValidateAll(metadata.Options, DockingOptions.AllowFloat, DockingState.Floating);
+                        ValidateAll(metadata.Options, DockingOptions.Floating, DockingState.Floating);
                         break;
                     default:
                         // Any default state outside the four known ones is rejected.
@@ -316,12 +316,12 @@ namespace ALVATRO.Framework.Presentation.Docking
                 BindingOperations.SetBinding(content, IconSourceProperty, images);
             }
             content.CanClose = metadata.AllowClose;
-            content.CanFloat = (metadata.Options & DockingOptions.AllowFloat) == DockingOptions.AllowFloat;
+            content.CanFloat = (metadata.Options & DockingOptions.Floating) == DockingOptions.Floating;
             // Allowing the item to be completely hidden loses the layout information and located child view-models.
             content.CanHide = false;
-            content.CanAutoHide = (metadata.Options & DockingOptions.AllowAutoHide) == DockingOptions.AllowAutoHide;
-            content.CanDocked = (metadata.Options & DockingOptions.AllowDock) == DockingOptions.AllowDock;
-            content.CanTabbed = (metadata.Options & DockingOptions.AllowTabs) == DockingOptions.AllowTabs;
+            content.CanAutoHide = (metadata.Options & DockingOptions.AutoHide) == DockingOptions.AutoHide;
+            content.CanDocked = (metadata.Options & DockingOptions.Docked) == DockingOptions.Docked;
+            content.CanTabbed = (metadata.Options & DockingOptions.Tabbed) == DockingOptions.Tabbed;
             // Movement is blocked only when no docking option at all is allowed.
             content.CanMove = (metadata.Options != DockingOptions.None);
 
@@ -344,9 +344,9 @@ namespace ALVATRO.Framework.Presentation.Docking
             {
                 metadata.DockingState = layout.State;
                 metadata.Trackable = layout.Trackable;
-                // Only the Disk track option marks the layout as persistent. Any other option
+                // Only the Persistent track option marks the layout as persistent. Any other option
                 // keeps it tracked in memory only.
-                metadata.Persistent = (layout.TrackOption == TrackOption.Disk);
+                metadata.Persistent = (layout.TrackOption == TrackOption.Persistent);
 
                 Initialize(content, layout.DockingProperties, metadata);
                 Initialize(content, layout.FloatingProperties, metadata);

@@ -50,13 +50,13 @@ namespace ALVATRO.Framework.Presentation.Docking
         internal DateTime LastActive { get; set; }
 
         /// <summary>
-        /// Defaults are resizable, visible and persistent. Trackable stays false, so GetPersistent
+        /// Defaults are resizable, docked and persistent. Trackable stays false, so GetPersistent
         /// reports false until it is set.
         /// </summary>
         private LayoutContentMetadata()
         {
             ResizeMode = ResizeMode.CanResize;
-            DockingState = DockingState.Visible;
+            DockingState = DockingState.Docked;
             Persistent = true;
         }
 

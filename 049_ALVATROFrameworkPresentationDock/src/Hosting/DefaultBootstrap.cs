@@ -3,7 +3,6 @@ using ALVATRO.Framework.Presentation.Docking.Layout;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Events.Unity;
-using ALVATRO.ToolPattern.Events.Unity.Configuration;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Presentation.Docking;
 
@@ -34,7 +33,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Hosting
             // ContextualDisplayMode publication.
             container.RegisterType<NotifyContextualSwitchRegionBehavior>(
                 new EventPublicationInjectionMember(
-                    new PublicationInfo("http://zallanex-electric.com/workbench/shell/contextualdisplaymodechange", "ContextualDisplayMode"),
+                    new PublicationInfo("http://vendor.example/workbench/shell/contextualdisplaymodechange", "ContextualDisplayMode"),
                     container));
         }
     }

@@ -399,7 +399,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
             {
                 // Left panel spans full height; documents and right panel sit above the bottom
                 // panel.
-                case DockingLayout.ServerIdea:
+                case DockingLayout.LeftBottomRight:
                     panel0.Orientation = Orientation.Horizontal;
                     panel1.Orientation = Orientation.Vertical;
                     panel2.Orientation = Orientation.Horizontal;
@@ -412,7 +412,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                     break;
                 // Right panel spans full height; left panel, documents and bottom panel share the
                 // remaining column.
-                case DockingLayout.VisualStudio:
+                case DockingLayout.RightBottomLeft:
                     panel0.Orientation = Orientation.Horizontal;
                     panel1.Orientation = Orientation.Vertical;
                     panel2.Orientation = Orientation.Horizontal;
@@ -424,7 +424,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                     panel1.Children.Add(pane1);
                     break;
                 // Bottom panel spans full width beneath a row of left, documents and right.
-                case DockingLayout.NetbeansIDE:
+                case DockingLayout.BottomLeftRight:
                     panel0.Orientation = Orientation.Vertical;
                     panel1.Orientation = Orientation.Horizontal;
                     panel0.Children.Add(panel1);
@@ -434,7 +434,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                     panel1.Children.Add(pane2);
                     break;
                 // Left and right span full height; bottom sits only under the documents.
-                case DockingLayout.XCoder:
+                case DockingLayout.LeftRightBottom:
                     panel0.Orientation = Orientation.Horizontal;
                     panel1.Orientation = Orientation.Vertical;
                     panel0.Children.Add(pane0);
@@ -455,7 +455,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// </summary>
         /// <param name="manager"></param>
         /// <param name="model"></param>
-        internal static LayoutAnchorable Content(DockingManager manager, object model)
+        internal static LayoutAnchorable Content(this DockingManager manager, object model)
         {
             return FindTree<LayoutAnchorable>(manager.Layout.Children, c => c.Content == model);
         }
@@ -465,7 +465,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// </summary>
         /// <param name="manager"></param>
         /// <param name="contentId"></param>
-        internal static LayoutAnchorable Content(DockingManager manager, string contentId)
+        internal static LayoutAnchorable Content(this DockingManager manager, string contentId)
         {
             return FindTree<LayoutAnchorable>(manager.Layout.Children, c => c.ContentId == contentId);
         }
@@ -474,7 +474,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// Find contents from layout manager
         /// </summary>
         /// <param name="manager"></param>
-        internal static IEnumerable<LayoutAnchorable> Content(DockingManager manager)
+        internal static IEnumerable<LayoutAnchorable> Content(this DockingManager manager)
         {
             return Content(manager.Layout.Children);
         }
@@ -507,7 +507,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// <summary>
         /// Find hidden from layout manager
         /// </summary>
-        internal static LayoutAnchorable Hidden(DockingManager manager, string contentId)
+        internal static LayoutAnchorable Hidden(this DockingManager manager, string contentId)
         {
             // Only the top level of the hidden list is searched, not nested containers.
             return Find<LayoutAnchorable>(manager.Layout.Hidden, c => c.ContentId == contentId);

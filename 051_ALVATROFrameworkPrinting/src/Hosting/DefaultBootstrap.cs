@@ -25,7 +25,7 @@ namespace ALVATRO.Framework.Printing.Hosting
         /// The extension contract under which the assembly's parameters configuration is published
         /// in Initialize.
         /// </summary>
-        private const String ContractName = "http://zallanex-electric.com/workbench/parameters/configuration";
+        private const String ContractName = "http://vendor.example/workbench/parameters/configuration";
         #region IBootstrap Members
 
         public String ComponentName => "Printing";

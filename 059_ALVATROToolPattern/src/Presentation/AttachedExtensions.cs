@@ -35,7 +35,7 @@ namespace ALVATRO.ToolPattern.Presentation
             element.SetValue(PropertyOf(typeof(T)), value);
         }
 
-        private static DependencyProperty PropertyOf(Type type)
+        internal static DependencyProperty PropertyOf(Type type)
         {
             lock (properties)
             {
