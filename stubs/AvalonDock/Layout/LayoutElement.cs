@@ -69,6 +69,24 @@ namespace Xceed.Wpf.AvalonDock.Layout
                 ((LayoutElement)child).Parent = null;
         }
 
+        /// <summary>Keeps the parent links of a container's children collection after a change of it.</summary>
+        internal static void UpdateParents(ILayoutContainer container, System.Collections.IList children, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null)
+            {
+                foreach (ILayoutElement child in e.OldItems)
+                {
+                    if (!children.Contains(child))
+                        Release(container, child);
+                }
+            }
+            if (e.NewItems != null)
+            {
+                foreach (ILayoutElement child in e.NewItems)
+                    Adopt(container, child);
+            }
+        }
+
         /// <summary>Tells the root of this element that the tree changed.</summary>
         internal void NotifyUpdated()
         {
@@ -138,19 +156,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
 
         private void OnChildrenCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.OldItems != null)
-            {
-                foreach (T child in e.OldItems)
-                {
-                    if (!children.Contains(child))
-                        Release(this, child);
-                }
-            }
-            if (e.NewItems != null)
-            {
-                foreach (T child in e.NewItems)
-                    Adopt(this, child);
-            }
+            UpdateParents(this, children, e);
             RaisePropertyChanged(nameof(ChildrenCount));
             NotifyUpdated();
         }

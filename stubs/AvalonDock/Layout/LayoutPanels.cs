@@ -7,18 +7,10 @@ using System.Windows.Controls;
 
 namespace Xceed.Wpf.AvalonDock.Layout
 {
-    public class LayoutPanel : LayoutGroup<ILayoutPanelElement>, ILayoutPanelElement, ILayoutOrientableGroup
+    /// <summary>A group laying its children out horizontally or vertically.</summary>
+    public abstract class LayoutOrientableGroup<T> : LayoutGroup<T>, ILayoutOrientableGroup where T : class, ILayoutElement
     {
         private Orientation orientation;
-
-        public LayoutPanel()
-        {
-        }
-
-        public LayoutPanel(ILayoutPanelElement firstChild)
-        {
-            Children.Add(firstChild);
-        }
 
         public Orientation Orientation
         {
@@ -34,10 +26,20 @@ namespace Xceed.Wpf.AvalonDock.Layout
         }
     }
 
-    public class LayoutAnchorablePaneGroup : LayoutGroup<ILayoutAnchorablePane>, ILayoutAnchorablePane, ILayoutOrientableGroup
+    public class LayoutPanel : LayoutOrientableGroup<ILayoutPanelElement>, ILayoutPanelElement
     {
-        private Orientation orientation;
+        public LayoutPanel()
+        {
+        }
 
+        public LayoutPanel(ILayoutPanelElement firstChild)
+        {
+            Children.Add(firstChild);
+        }
+    }
+
+    public class LayoutAnchorablePaneGroup : LayoutOrientableGroup<ILayoutAnchorablePane>, ILayoutAnchorablePane
+    {
         public LayoutAnchorablePaneGroup()
         {
             DockWidth = new GridLength(1.0, GridUnitType.Star);
@@ -50,28 +52,13 @@ namespace Xceed.Wpf.AvalonDock.Layout
             Children.Add(firstChild);
         }
 
-        public Orientation Orientation
-        {
-            get { return orientation; }
-            set
-            {
-                if (orientation != value)
-                {
-                    orientation = value;
-                    RaisePropertyChanged(nameof(Orientation));
-                }
-            }
-        }
-
         public GridLength DockWidth { get; set; }
 
         public GridLength DockHeight { get; set; }
     }
 
-    public class LayoutDocumentPaneGroup : LayoutGroup<ILayoutDocumentPane>, ILayoutDocumentPane, ILayoutOrientableGroup
+    public class LayoutDocumentPaneGroup : LayoutOrientableGroup<ILayoutDocumentPane>, ILayoutDocumentPane
     {
-        private Orientation orientation;
-
         public LayoutDocumentPaneGroup()
         {
         }
@@ -79,19 +66,6 @@ namespace Xceed.Wpf.AvalonDock.Layout
         public LayoutDocumentPaneGroup(LayoutDocumentPane firstChild)
         {
             Children.Add(firstChild);
-        }
-
-        public Orientation Orientation
-        {
-            get { return orientation; }
-            set
-            {
-                if (orientation != value)
-                {
-                    orientation = value;
-                    RaisePropertyChanged(nameof(Orientation));
-                }
-            }
         }
     }
 

@@ -196,20 +196,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
 
         private void OnOwnedCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            var collection = (System.Collections.IList)sender;
-            if (e.OldItems != null)
-            {
-                foreach (ILayoutElement element in e.OldItems)
-                {
-                    if (!collection.Contains(element))
-                        Release(this, element);
-                }
-            }
-            if (e.NewItems != null)
-            {
-                foreach (ILayoutElement element in e.NewItems)
-                    Adopt(this, element);
-            }
+            UpdateParents(this, (System.Collections.IList)sender, e);
             OnUpdated();
         }
     }
