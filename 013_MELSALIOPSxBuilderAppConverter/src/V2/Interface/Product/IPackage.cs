@@ -11,4 +11,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product
     int Quantity { get; set; }
     string Type { get; }
   }
+
+  /// <summary>
+  /// Any package, whatever the type of its object.
+  /// </summary>
+  public interface IPackage
+  {
+  }
 }

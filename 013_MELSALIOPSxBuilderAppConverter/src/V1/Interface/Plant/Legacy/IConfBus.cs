@@ -4,6 +4,14 @@ using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Enum;
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Legacy
 {
     /// <summary>
+    /// Legacy bus of the configuration file, named by Name.
+    /// </summary>
+    public interface IConfBus
+    {
+        string Name { get; set; }
+    }
+
+    /// <summary>
     /// Legacy object used by the ATVBuilder
     /// </summary>
     public interface IConfBusMxx

@@ -26,4 +26,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field
 	}
 
 	/*************************************************/
+
+	/// <summary>
+	/// Any field with multiple values, whatever their type.
+	/// </summary>
+	public interface IFilteredFieldWithMultipleValues
+	{
+	}
+
+	/*************************************************/
 }

@@ -26,4 +26,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field
     }
 
     /*************************************************/
+
+    /// <summary>
+    /// Any field with a single value chosen from a list, whatever its type.
+    /// </summary>
+    public interface IFilteredFieldWithSingleValue
+    {
+    }
+
+    /*************************************************/
 }

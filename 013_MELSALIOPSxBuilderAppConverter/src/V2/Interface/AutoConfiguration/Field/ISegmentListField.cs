@@ -24,4 +24,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field
     }
 
     /*************************************************/
+
+    public interface ISegmentListField<TSegmentField> : IFieldValue<IEnumerable<TSegmentField>>, ISegmentListField
+    {
+    }
+
+    /*************************************************/
 }

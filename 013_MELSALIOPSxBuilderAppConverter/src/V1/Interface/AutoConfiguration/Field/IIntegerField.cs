@@ -1,0 +1,12 @@
+using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.PlantConfiguration;
+using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
+
+namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.Field
+{
+    /// <summary>
+    /// Field holding an integer.
+    /// </summary>
+    public interface IIntegerField : IField<int>
+    {
+    }
+}

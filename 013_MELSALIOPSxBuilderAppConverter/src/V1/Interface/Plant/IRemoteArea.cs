@@ -1,0 +1,9 @@
+namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant
+{
+    /// <summary>
+    /// Remote area: an area made of drops.
+    /// </summary>
+    public interface IRemoteArea : IDropArea
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
+
+namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Category
+{
+    /// <summary>
+    /// Category holding a list of product packages.
+    /// </summary>
+    public interface IProductPackageListCategoryModel : ICategoryConfiguration, ICategoryDefinition, IConfigurationItem, IDynamicPropertyList
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
+
+namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field
+{
+    /// <summary>
+    /// Field holding one product package.
+    /// </summary>
+    public interface IProductPackageField : IPackageField<IProductPackage>
+    {
+    }
+}

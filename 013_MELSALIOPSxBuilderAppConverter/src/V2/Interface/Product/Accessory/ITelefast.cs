@@ -1,0 +1,9 @@
+namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Accessory
+{
+    /// <summary>
+    /// Telefast pre-wired accessory.
+    /// </summary>
+    public interface ITelefast : IProduct
+    {
+    }
+}
