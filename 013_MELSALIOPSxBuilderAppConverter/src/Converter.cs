@@ -11,8 +11,6 @@ using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V1.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Helpers;
-using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Implementation;
-using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.PackageDispatcher;
 using MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation;
@@ -37,8 +35,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.EventArgs;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Xml;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Settings;
 using ProfileManager = MELSALIO.PSxBuilder.AppConverter.V2.Catalog.ProfileManager;
 
 namespace MELSALIO.PSxBuilder.AppConverter

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using ALVATRO.ToolPattern.Client;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V1.Product;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Option;
-using MELSALIO.PSxBuilder.AppConverter.V1.Exception;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Helpers;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Mapping;
 using log4net;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Product

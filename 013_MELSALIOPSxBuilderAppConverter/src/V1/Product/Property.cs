@@ -1,8 +1,6 @@
 using System;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Mapping;
 using System.Xml.Serialization;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.PSxObject;
 using System.Threading;
 using System.Globalization;
 

@@ -16,7 +16,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.EventArgs;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Status;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration
 {

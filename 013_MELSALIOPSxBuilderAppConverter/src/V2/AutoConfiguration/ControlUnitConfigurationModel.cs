@@ -18,7 +18,6 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration
     using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
     using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
     using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
-    using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Converter;
 
     /// <summary>
     /// Data model for a control unit

@@ -10,11 +10,8 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.PriceManagers;
 using System.Linq;
 using System;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Logging;
 using MELSALIO.PSxBuilder.AppConverter.V2.Price;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Serializer.Document;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Serializer;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.BillOfMaterial;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs.Business.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.Project;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;

@@ -1,5 +1,3 @@
-using MELSALIO.PSxBuilder.AppConverter.V2.Engineering;
-using MELSALIO.PSxBuilder.AppConverter.V2.Exception.Manager;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.BillOfMaterial;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;

@@ -8,7 +8,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Manager.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Profile;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;

@@ -8,7 +8,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Logging;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
 {

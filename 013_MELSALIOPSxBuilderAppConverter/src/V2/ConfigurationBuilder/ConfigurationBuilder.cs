@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.State;
-using MELSALIO.PSxBuilder.AppConverter.V2.UILogic.StateManager;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Exception;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event;
@@ -17,14 +14,11 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Exception.Configuration;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Module;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
-using MELSALIO.Common.Patterns.Delegate;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.BusConfiguration;
 using MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.ConfigurationBuilder

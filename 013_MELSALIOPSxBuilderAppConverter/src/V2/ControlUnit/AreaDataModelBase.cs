@@ -1,7 +1,6 @@
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
-using MELSALIO.PSxBuilder.AppConverter.V2.Renderer;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.EventArgs;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product;
 

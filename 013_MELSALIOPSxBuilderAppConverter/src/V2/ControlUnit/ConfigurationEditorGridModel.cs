@@ -6,7 +6,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Exportor;
 using log4net;
 using MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.EventArgs;

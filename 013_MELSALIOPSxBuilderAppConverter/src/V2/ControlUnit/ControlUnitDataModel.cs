@@ -1,4 +1,3 @@
-using BusinessObjectsLayer.DataContainers;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Event;
@@ -53,7 +52,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 		/// <summary>
 		/// Gets or sets the name.
 		/// </summary>
-		override public string Name { get; set; }
+		public string Name { get; set; }
 
 		/// <summary>
 		/// Fonrage file hash.

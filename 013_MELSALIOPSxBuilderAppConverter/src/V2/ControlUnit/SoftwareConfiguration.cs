@@ -1,3 +1,4 @@
+using MELSALIO.PSxBuilder.AppConverter.V2.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit

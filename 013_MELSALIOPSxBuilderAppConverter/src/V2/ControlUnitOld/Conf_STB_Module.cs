@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Future;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Conf;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Module;
 #endregion Usings
 

@@ -10,7 +10,6 @@ using MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Future;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;

@@ -1,4 +1,3 @@
-using MELSALIO.PSxBuilder.AppConverter.V2.Conf_V2_Old;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using System.Collections.Generic;
 using System.Linq;

@@ -15,12 +15,10 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.Project;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper.File;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.OldEvents;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.PriceManagers;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.Visitor;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Discount
 {

@@ -1,6 +1,5 @@
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface
 {
-using MELSALIO.PSxBuilder.AppConverter.V2.Common.Object;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.Project;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;

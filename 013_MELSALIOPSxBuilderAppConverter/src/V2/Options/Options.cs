@@ -2,7 +2,6 @@ using System;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.ProjectInfo;
-using MELSALIO.PSxBuilder.AppConverter.V2.RecentOpenMenuManager.Internal;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.Project;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;

@@ -13,7 +13,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Module;
-using MELSALIO.PSxBuilder.AppConverter.V2.Plant.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;

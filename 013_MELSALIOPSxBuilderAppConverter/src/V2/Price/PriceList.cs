@@ -5,7 +5,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.LogHelper;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

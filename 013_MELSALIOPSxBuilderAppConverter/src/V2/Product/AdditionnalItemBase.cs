@@ -1,6 +1,5 @@
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 
-using MELSALIO.PSxBuilder.AppConverter.V2.Business;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
 {

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 
-using MELSALIO.PSxBuilder.AppConverter.V2.Business;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
 {

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Renderer;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 

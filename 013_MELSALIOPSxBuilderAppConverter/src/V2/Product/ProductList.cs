@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
-using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation.GenericCatalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Accessory;
 

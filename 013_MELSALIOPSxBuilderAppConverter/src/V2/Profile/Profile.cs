@@ -5,15 +5,12 @@ using System.Xml.Serialization;
 
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.RuleEngine;
-using MELSALIO.PSxBuilder.AppConverter.V2.Exception;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Logging.Util;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
-using MELSALIO.PSxBuilder.AppConverter.V2.Serializers;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 

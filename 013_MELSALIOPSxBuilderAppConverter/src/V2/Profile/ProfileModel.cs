@@ -12,7 +12,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
-using MELSALIO.PSxBuilder.AppConverter.V2.Serializers;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 

@@ -4,7 +4,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 
-using MELSALIO.PSxBuilder.AppConverter.V1.Exceptions;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.MetaModel;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.PlantConfiguration;

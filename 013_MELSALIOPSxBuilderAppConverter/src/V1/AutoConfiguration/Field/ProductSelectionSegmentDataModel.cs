@@ -1,5 +1,3 @@
-using MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Configuration;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.Configuration;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
 using System;

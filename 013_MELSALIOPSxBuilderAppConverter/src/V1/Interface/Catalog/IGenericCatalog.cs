@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Accessory;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Content;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Module;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.PhysicalTermination.Conector;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Rack;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Slot;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Catalog
 {

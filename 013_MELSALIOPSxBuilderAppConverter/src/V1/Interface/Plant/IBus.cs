@@ -10,7 +10,6 @@ using PlantScriptInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant
 using V1Model = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Model;
 
 using V1AutoConfig = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration;
-using V2EPlan = MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application.Task.EPlan;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant
 {

@@ -6,7 +6,6 @@ using ConfigurationModel = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoCon
 using PlantInternalInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Internal;
 using ManagerInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Manager;
 using Model = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Model;
-using V1Base = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Base;
 using LegacyPlantInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Legacy;
 using PlantValInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Validation;
 using PlantModuleInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Module;

@@ -1,4 +1,3 @@
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.PlantConfiguration.Structures;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant
 {

@@ -1,10 +1,8 @@
-using ALVATRO.ToolPattern.Client;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Unity
 {
     using System;
     using System.Collections.Generic;
-    using MELSALIO.PSxBuilder.AppConverter.V1.Interface.External;
     using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Internal;
 
     public interface IPServerDriver : IBasicMethods, IFileProcessing, IComponentManagement, IUnityDrv_ConfigurationMethods, IDisposable

@@ -2,7 +2,6 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Unity
 {
 using System;
 
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.External;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Internal;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using log4net;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Mapping;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Module.Specialized;
-using MELSALIO.PSxBuilder.Mapping;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Module;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
 

@@ -1,11 +1,8 @@
 using System.Xml.Serialization;
 using log4net;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Mapping;
-using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Option;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V1.Product;
 using MELSALIO.PSxBuilder.AppConverter.V1.Product.Option;
-using MELSALIO.PSxBuilder.Mapping;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Option;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Product.Option

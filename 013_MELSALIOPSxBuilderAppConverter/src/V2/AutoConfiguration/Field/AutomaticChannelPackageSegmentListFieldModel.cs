@@ -6,7 +6,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Area;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Node;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 {

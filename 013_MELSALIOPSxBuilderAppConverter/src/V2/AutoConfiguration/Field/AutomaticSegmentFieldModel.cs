@@ -1,7 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using MELSALIO.PSxBuilder.AppConverter.V2.Area.Common.ViewModel.TerminalBlock;
-using MELSALIO.PSxBuilder.AppConverter.V2.Common.Extension;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;

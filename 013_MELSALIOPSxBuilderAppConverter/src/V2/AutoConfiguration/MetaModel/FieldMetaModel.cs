@@ -5,9 +5,7 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.MetaModel;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Logging;
 using System;
 using System.Text.RegularExpressions;
 

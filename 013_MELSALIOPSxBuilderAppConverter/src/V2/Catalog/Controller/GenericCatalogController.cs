@@ -7,7 +7,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Translation;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller

@@ -7,21 +7,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
     using System;
     using System.Linq;
 
-    using Ancestry.Daisy.Conditions;
     using Ancestry.Daisy.Statements;
 
-    using ALVATRO.ToolPattern.Common.Exceptions;
 
     using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.RuleEngine;
-    using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.ErrorManagement;
 
     using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
     using MELSALIO.PSxBuilder.AppConverter.V2.Interface.OldEvents;
 
     using  MELSALIO.PSxBuilder.AppConverter.V2.Product;
     using  MELSALIO.PSxBuilder.AppConverter.V2.Interface.Event;
-    using ALVATRO.ToolPattern.Common.Xml;
-    using ALVATRO.ToolPattern.Common.Data;
     using System.Text.RegularExpressions;
     #endregion
 

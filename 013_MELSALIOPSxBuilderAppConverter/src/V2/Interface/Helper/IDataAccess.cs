@@ -1,5 +1,4 @@
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Enum;
-using ALVATRO.ToolPattern.KnowledgeBase;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper
 {

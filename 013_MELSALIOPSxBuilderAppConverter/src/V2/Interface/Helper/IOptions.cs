@@ -1,7 +1,6 @@
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.Project;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Serialization;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper
 {

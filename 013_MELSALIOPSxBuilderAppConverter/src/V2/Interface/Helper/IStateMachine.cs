@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.OldEvents;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Serialization;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.UI;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper
 {

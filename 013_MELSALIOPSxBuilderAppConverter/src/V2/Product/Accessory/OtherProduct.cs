@@ -1,7 +1,6 @@
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Accessory;
 
-using MELSALIO.PSxBuilder.AppConverter.V2.Business;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Accessory
 {

@@ -1,11 +1,9 @@
 using System;
 using Ancestry.Daisy.Program;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Automation;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Module;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
-using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation.GenericCatalog;
 using System.Xml.Serialization;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Module

@@ -7,7 +7,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
     /// <summary>
     /// The logger for PSx Common.
     /// </summary>
-    public class CommonLogger : ILogger
+    public class CommonLogger : Interface.Application.ILogger
     {
         /// <summary>
         /// Reads log4net settings from the application configuration file each time a logger is

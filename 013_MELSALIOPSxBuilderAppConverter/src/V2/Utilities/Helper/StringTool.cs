@@ -10,11 +10,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper
         /// Trims, lowercases and cuts from the last dot on, so " Abc.2 " gives "abc". A value with
         /// no dot is only trimmed and lowercased, and null gives null.
         /// </summary>
-        public static string ?RemoveVersionFromReference(string ?reference)
+        public static string RemoveVersionFromReference(string reference)
             {
             if (reference != null)
                 {
-                string? trimmedNewVersion = reference.Trim().ToLowerInvariant();
+                string trimmedNewVersion = reference.Trim().ToLowerInvariant();
                 int lastDotIndex = trimmedNewVersion.LastIndexOf('.');
                 if (lastDotIndex != -1)
                     {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using ConfigurationField = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.Field;
 using ConfigurationMetaModel = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.MetaModel;
-using ConfigurationSurvey = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.Survey;
 using ProductModel = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.PlantConfiguration

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using ConfigurationMetaModel = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.MetaModel;
-using ConfigurationSurvey = MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.Survey;
 using ModelInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Model;
 using ProductInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
 using PlantModuleInterface = MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Module;

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Category.Base;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
 

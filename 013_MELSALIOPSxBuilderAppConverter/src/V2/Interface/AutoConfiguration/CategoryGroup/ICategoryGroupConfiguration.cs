@@ -7,6 +7,7 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Category;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 
 /// <summary>
 /// A group of categories within an area, with its own fields and change delegates.

@@ -1,6 +1,5 @@
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Module;
-using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Software;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy
 {

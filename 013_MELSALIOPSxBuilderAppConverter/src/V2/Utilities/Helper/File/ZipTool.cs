@@ -3,7 +3,6 @@ using System.IO;
 using System.Diagnostics;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
-using MELSALIO.Common.ExcelLibrary.Utilities;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
 {
