@@ -171,7 +171,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
             {
                 ApplicationContext.Logger.Information($"Convertion pending in directory {directoryEventArgs.Directory.FullName}");
 
-                var _plantModel = new PlantModel();
+                var _plantModel = new V1.Plant.PlantModel();
 
                 // Loading plant
                 var _isPlantModelLoaded = _plantModel.LoadFromDir(directoryEventArgs.Directory.FullName);
@@ -212,7 +212,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 // remaining parts.
                 if(!_projectInfoResult.IsOperationSuccessful)
                 {
-                    var logevent = new Event(EventType.Notification)
+                    var logevent = new Event(EventType.Notification, null)
                     {
                         Message    = "Cannot convert project information",
                         Family     = "UserLog",
@@ -257,7 +257,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
 
                 // Only the two profile names are carried over at plant level. Everything else is
                 // rebuilt per control unit below.
-                var _plantDataModel = new PlantDataModel {
+                var _plantDataModel = new V2.Plant.PlantDataModel {
                     ControlNetworkProfileName    = _oldPlantModel.ControlNetworkProfileName,
                     SoftwareConfigurationProfileName = _oldPlantModel.SoftwareConfigurationProfileName,
                 };
@@ -298,7 +298,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 // not fail the conversion.
                 if(!_bomConversionResult.IsOperationSuccessful)
                 {
-                    var logevent = new Event(EventType.Notification)
+                    var logevent = new Event(EventType.Notification, null)
                     {
                         Message    = "Cannot convert bill of material",
                         Family     = "UserLog",
@@ -555,7 +555,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                     // to the user by its index and left out of the new profile.
                     if (_mainDevicePackage == null)
                     {
-                        var logEvent = new Event(EventType.Notification)
+                        var logEvent = new Event(EventType.Notification, null)
                         {
                             Message = $"Cannot convert part of profile {fileEventArgs.File.FullName} (subProfile {_oldProfile.SubProfiles.IndexOf(_oldProfilePackage)})",
                             Family = "UserLog",

@@ -302,7 +302,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
                                  // For example bus 1, drop 2, rack 3 gives "Bus 1/Drop 2/Rack 3".
                                  // With no drop number it gives "Bus 1/Rack 3".
                                  string locationFullName = string.Format("Bus {0}{1}/Rack {2}", bus.Num, drop.Num == null ? "" : string.Format("/Drop {0}", drop.Num), rack.Num);
-                                 AddBackPlane(plantGroup, areaGroup, rack, "BackPlane", topologicAddress, locationFullName, drop.UseRuggedizedHardware);
+                                 AddBackPlane(plantGroup, areaGroup, (Conf_Rack)rack, "BackPlane", topologicAddress, locationFullName, drop.UseRuggedizedHardware);
 
                                 foreach (var module in rack.Module)
                                 {

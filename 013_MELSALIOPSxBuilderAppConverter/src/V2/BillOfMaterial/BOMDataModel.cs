@@ -150,7 +150,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
             }
             else
             {
-                parent.AddItem(item, fireEvent: true);
+                parent.AddItem(item, generateChange: true);
                 return item;
             }
         }
@@ -161,7 +161,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
         {
             // With no parent the whole tree is replaced by the given item.
             if (parent == null) _rootItem = item;
-            else parent.AddItem(item, fireEvent: true);
+            else parent.AddItem(item, generateChange: true);
         }
 
         public void AddItems(IEnumerable<IItem> items)

@@ -15,6 +15,7 @@ using IProfile = MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.IProfile;
 using IItemPackage = MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.IItemPackage;
 using System.Threading;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product.Accessory;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product.Option;
 

@@ -80,7 +80,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
                 }
 
                 // refresh network bus
-                newConfV3.NetworkBus = new Conf_V2_Old.Conf_ListNetworkBus( );
+                newConfV3.NetworkBus = new Conf_ListNetworkBus( );
                 // Older files may have no network bus node; an empty list keeps NetworkBus.BusList
                 // non-null for later readers.
                 if (Conf.GlobalNode.NetworkBus != null)

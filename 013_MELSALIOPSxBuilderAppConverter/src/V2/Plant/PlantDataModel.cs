@@ -281,7 +281,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
         public void ResetPlant()
         {
             _softwareConfiguration = new ControlUnit.SoftwareConfiguration();
-            _controlNetwork = new ControlUnit.ControlNetwork();
+            _controlNetwork = new Product.ControlNetwork();
             // The manifest list is cleared in place, so references to ControlUnitManifests stay
             // valid. _controlUnitIndex is not reset, and new directories keep counting from where
             // they were.

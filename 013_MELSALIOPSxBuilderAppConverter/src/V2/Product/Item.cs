@@ -677,7 +677,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
         {
             // Only concrete Item children get depths; other IItem implementations stop the
             // recursion.
-            foreach (Product.Item childItem in _items.OfType<Product.Item>())
+            foreach (Item childItem in _items.OfType<Item>())
             {
                 childItem.Depth = this._depth + 1;
                 childItem.UpdateDepth();

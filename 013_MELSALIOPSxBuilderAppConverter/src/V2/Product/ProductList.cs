@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
+using static MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation.GenericCatalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Accessory;
 

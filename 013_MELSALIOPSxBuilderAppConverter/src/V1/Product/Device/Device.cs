@@ -1,6 +1,6 @@
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product.Device;
 
-namespace MELSALIO.PSxBuilder.AppConverter.V1.Product.Device
+namespace MELSALIO.PSxBuilder.AppConverter.V1.Product
 {
     /// <summary>
     /// Device product that adds nothing to Product beyond the IDevice contract.

@@ -87,7 +87,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			{
 				// A type with no object list in the catalogue is not a failure. The rule succeeds
 				// with nothing collected.
-				if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+				if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				{
 					return true;
 				}
@@ -397,7 +397,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			}
 			
 			IEnumerable<IDynamicPropertyList> objectList = null;
-			if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+			if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				return true;
 
 			// The flag tells downstream code whether an include query is running. The filter pass
@@ -419,7 +419,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			}
 			
 			IEnumerable<IDynamicPropertyList> objectList = null;
-			if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+			if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				return true;
 
 			this.Context["INCLUDE_QUERY_BEING_PROCEED"] = true;
@@ -481,7 +481,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			}
 			
 			IEnumerable<IDynamicPropertyList> objectList = null;
-			if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+			if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				return true;
 			
 			this.Context["CATALOG_SCOPE"] = Scope;

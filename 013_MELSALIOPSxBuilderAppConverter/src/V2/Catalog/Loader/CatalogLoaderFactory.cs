@@ -53,7 +53,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Loader
                 fileExtension = fileExtension.Substring(1).ToLower();
 
             // Get possible loader list
-            var pairs = _loaderAttributes.Where(pair => pair.Value.FileSuffixes.Contains(fileExtension));
+            var pairs = _loaderAttributes.Where(p => p.Value.FileSuffixes.Contains(fileExtension));
 
             // Check if FileSuffix has been found
             if (pairs.Count() == 0)

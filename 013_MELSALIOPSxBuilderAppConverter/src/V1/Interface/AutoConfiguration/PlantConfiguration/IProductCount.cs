@@ -17,6 +17,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.AutoConfiguration.PlantC
 
         int Count { get; set; }
 
+        string ProductReference { get; set; }
+
         /// <summary>
         /// A settable mutable list, so the accessories can be changed both in place and by swapping
         /// the whole list.

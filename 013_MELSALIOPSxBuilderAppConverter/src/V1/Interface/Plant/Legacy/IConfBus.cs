@@ -4,11 +4,10 @@ using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Enum;
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Legacy
 {
     /// <summary>
-    /// Legacy bus of the configuration file, named by Name.
+    /// Legacy bus of the configuration file: a bus master with its drops and its islands.
     /// </summary>
-    public interface IConfBus
+    public interface IConfBus : IConfBusMxx, IConfBusSTB
     {
-        string Name { get; set; }
     }
 
     /// <summary>

@@ -1,12 +1,9 @@
-using System.Collections.Generic;
-
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy
 {
     /// <summary>
-    /// Legacy bus of the configuration file, named by Name.
+    /// Legacy bus of the configuration file: a bus master with its drops and its islands.
     /// </summary>
-    public interface IConfBus
+    public interface IConfBus : IConfBusMxx, IConfBusSTB
     {
-        string Name { get; set; }
     }
 }

@@ -114,7 +114,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection
             return type;
         }
 
-        public static Type FindImplementationOf ( Type interfaceType )
+        public static Type FindImplementationOf ( this Type interfaceType )
         {
             return FindImplementationOf ( new[] { interfaceType } );
         }
