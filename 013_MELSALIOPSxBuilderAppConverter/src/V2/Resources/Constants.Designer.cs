@@ -879,7 +879,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Output.xml.
+        ///   Looks up a localized string similar to Plant.xml.
         /// </summary>
         public static string PLANT_XML_FILE {
             get {
