@@ -69,6 +69,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
         /// <summary>
         /// Version of the plant.
         /// </summary>
+        [XmlAttribute]
         public String Version
         {
             get { return version; }
