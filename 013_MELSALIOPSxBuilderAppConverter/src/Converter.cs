@@ -11,8 +11,6 @@ using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V1.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Helpers;
-using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Implementation;
-using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.PackageDispatcher;
 using MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation;
@@ -37,8 +35,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.EventArgs;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Xml;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Settings;
 using ProfileManager = MELSALIO.PSxBuilder.AppConverter.V2.Catalog.ProfileManager;
 
 namespace MELSALIO.PSxBuilder.AppConverter
@@ -175,7 +171,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
             {
                 ApplicationContext.Logger.Information($"Convertion pending in directory {directoryEventArgs.Directory.FullName}");
 
-                var _plantModel = new PlantModel();
+                var _plantModel = new V1.Plant.PlantModel();
 
                 // Loading plant
                 var _isPlantModelLoaded = _plantModel.LoadFromDir(directoryEventArgs.Directory.FullName);
@@ -216,7 +212,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 // remaining parts.
                 if(!_projectInfoResult.IsOperationSuccessful)
                 {
-                    var logevent = new Event(EventType.Notification)
+                    var logevent = new Event(EventType.Notification, null)
                     {
                         Message    = "Cannot convert project information",
                         Family     = "UserLog",
@@ -261,7 +257,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
 
                 // Only the two profile names are carried over at plant level. Everything else is
                 // rebuilt per control unit below.
-                var _plantDataModel = new PlantDataModel {
+                var _plantDataModel = new V2.Plant.PlantDataModel {
                     ControlNetworkProfileName    = _oldPlantModel.ControlNetworkProfileName,
                     SoftwareConfigurationProfileName = _oldPlantModel.SoftwareConfigurationProfileName,
                 };
@@ -302,7 +298,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 // not fail the conversion.
                 if(!_bomConversionResult.IsOperationSuccessful)
                 {
-                    var logevent = new Event(EventType.Notification)
+                    var logevent = new Event(EventType.Notification, null)
                     {
                         Message    = "Cannot convert bill of material",
                         Family     = "UserLog",
@@ -559,7 +555,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                     // to the user by its index and left out of the new profile.
                     if (_mainDevicePackage == null)
                     {
-                        var logEvent = new Event(EventType.Notification)
+                        var logEvent = new Event(EventType.Notification, null)
                         {
                             Message = $"Cannot convert part of profile {fileEventArgs.File.FullName} (subProfile {_oldProfile.SubProfiles.IndexOf(_oldProfilePackage)})",
                             Family = "UserLog",

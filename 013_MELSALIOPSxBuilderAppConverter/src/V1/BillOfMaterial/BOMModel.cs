@@ -1,4 +1,3 @@
-using ANSI = MELSALIO.Common.ExcelLibrary;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -7,7 +6,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit;
-using MELSALIO.PSxBuilder.AppConverter.V1.Events;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Model;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant;
@@ -15,13 +13,11 @@ using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Event;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V1.Network;
 using MELSALIO.PSxBuilder.AppConverter.V1.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V1.Product;
 using MELSALIO.PSxBuilder.AppConverter.V1.Profile;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.BaseClasses;
 using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Helpers;
-using MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Log;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File;
@@ -306,7 +302,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
                                  // For example bus 1, drop 2, rack 3 gives "Bus 1/Drop 2/Rack 3".
                                  // With no drop number it gives "Bus 1/Rack 3".
                                  string locationFullName = string.Format("Bus {0}{1}/Rack {2}", bus.Num, drop.Num == null ? "" : string.Format("/Drop {0}", drop.Num), rack.Num);
-                                 AddBackPlane(plantGroup, areaGroup, rack, "BackPlane", topologicAddress, locationFullName, drop.UseRuggedizedHardware);
+                                 AddBackPlane(plantGroup, areaGroup, (Conf_Rack)rack, "BackPlane", topologicAddress, locationFullName, drop.UseRuggedizedHardware);
 
                                 foreach (var module in rack.Module)
                                 {

@@ -10,11 +10,8 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.PriceManagers;
 using System.Linq;
 using System;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Logging;
 using MELSALIO.PSxBuilder.AppConverter.V2.Price;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.EventArgs;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Serializer.Document;
-using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Serializer;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Model.BillOfMaterial;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
@@ -153,7 +150,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
             }
             else
             {
-                parent.AddItem(item, fireEvent: true);
+                parent.AddItem(item, generateChange: true);
                 return item;
             }
         }
@@ -164,7 +161,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
         {
             // With no parent the whole tree is replaced by the given item.
             if (parent == null) _rootItem = item;
-            else parent.AddItem(item, fireEvent: true);
+            else parent.AddItem(item, generateChange: true);
         }
 
         public void AddItems(IEnumerable<IItem> items)

@@ -13,7 +13,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product.Module;
-using MELSALIO.PSxBuilder.AppConverter.V2.Plant.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
@@ -70,6 +69,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
         /// <summary>
         /// Version of the plant.
         /// </summary>
+        [XmlAttribute]
         public String Version
         {
             get { return version; }
@@ -282,7 +282,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
         public void ResetPlant()
         {
             _softwareConfiguration = new ControlUnit.SoftwareConfiguration();
-            _controlNetwork = new ControlUnit.ControlNetwork();
+            _controlNetwork = new Product.ControlNetwork();
             // The manifest list is cleared in place, so references to ControlUnitManifests stay
             // valid. _controlUnitIndex is not reset, and new directories keep counting from where
             // they were.

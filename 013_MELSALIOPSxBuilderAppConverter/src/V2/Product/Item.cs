@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.AppConverter.V2.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Enum;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Renderer;
 using MELSALIO.PSxBuilder.AppConverter.V2.Resources;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model;
 
@@ -678,7 +677,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
         {
             // Only concrete Item children get depths; other IItem implementations stop the
             // recursion.
-            foreach (Product.Item childItem in _items.OfType<Product.Item>())
+            foreach (Item childItem in _items.OfType<Item>())
             {
                 childItem.Depth = this._depth + 1;
                 childItem.UpdateDepth();

@@ -7,7 +7,6 @@ using MELSALIO.PSxBuilder.AppConverter.V2.Interface.AutoConfiguration.Metamodel;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Catalog;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Product;
 using MELSALIO.PSxBuilder.AppConverter.V2.Product;
-using MELSALIO.PSxBuilder.AppConverter.V2.Translation;
 using MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
@@ -88,7 +87,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			{
 				// A type with no object list in the catalogue is not a failure. The rule succeeds
 				// with nothing collected.
-				if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+				if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				{
 					return true;
 				}
@@ -398,7 +397,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			}
 			
 			IEnumerable<IDynamicPropertyList> objectList = null;
-			if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+			if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				return true;
 
 			// The flag tells downstream code whether an include query is running. The filter pass
@@ -420,7 +419,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			}
 			
 			IEnumerable<IDynamicPropertyList> objectList = null;
-			if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+			if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				return true;
 
 			this.Context["INCLUDE_QUERY_BEING_PROCEED"] = true;
@@ -482,7 +481,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			}
 			
 			IEnumerable<IDynamicPropertyList> objectList = null;
-			if (!Scope.TryGetObjectList(t, out objectList, retrieveCatalog : true))
+			if (!Scope.TryGetObjectList(t, out objectList, checkForInheritance : true))
 				return true;
 			
 			this.Context["CATALOG_SCOPE"] = Scope;

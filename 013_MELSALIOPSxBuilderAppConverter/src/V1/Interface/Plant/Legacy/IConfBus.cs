@@ -4,6 +4,13 @@ using MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Enum;
 namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant.Legacy
 {
     /// <summary>
+    /// Legacy bus of the configuration file: a bus master with its drops and its islands.
+    /// </summary>
+    public interface IConfBus : IConfBusMxx, IConfBusSTB
+    {
+    }
+
+    /// <summary>
     /// Legacy object used by the ATVBuilder
     /// </summary>
     public interface IConfBusMxx
