@@ -9,6 +9,17 @@ namespace JaldaVex.Business
     public static class FeedbackHelper
     {
         /// <summary>
+        /// <para>Method that constructs an input in the style of FeedBackMessageContext.xsd from a source and a message, with no navigation point.</para>
+        /// </summary>
+        /// <param name="source">location of the generation of this context</param>
+        /// <param name="message">description of the message that follows from this context</param>
+        /// <returns>context inside an xml format</returns>
+        public static string BuildTrace(string source, string message)
+        {
+            return BuildTrace(source, message, null, null);
+        }
+
+        /// <summary>
         /// <para>Method that constructs an input in the style of FeedBackMessageContext.xsd from three strings.</para>
         /// </summary>
         /// <param name="source">location of the generation of this context</param>

@@ -2,7 +2,7 @@ namespace JaldaVex.Business
 {
     using System;
     using System.Windows.Input;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using ALVATRO.ToolPattern.Presentation.Data;
     using ALVATRO.ToolPattern.Presentation.Shell;
 

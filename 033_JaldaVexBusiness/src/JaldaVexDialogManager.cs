@@ -7,7 +7,6 @@ namespace JaldaVex.Business
     using System.Windows;
     using System.Windows.Data;
     using JaldaVex.Business.Interfaces;
-    using JaldaVex.Presentation;
     using ALVATRO.ToolPattern;
     using ALVATRO.ToolPattern.Controllers;
     using ALVATRO.ToolPattern.Presentation.Dialogs;

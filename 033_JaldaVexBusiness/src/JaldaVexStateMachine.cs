@@ -237,7 +237,7 @@ namespace JaldaVex.Business
                     }
                 }
 
-                if (!String.IsNullOrEmpty(value) || String.IsNullOrWhiteSpace(value))
+                if (!String.IsNullOrWhiteSpace(value))
                 {
                     // The publisher is registered under the new subject and the subject stored
                     // only after the old one has been unregistered, so the event is published

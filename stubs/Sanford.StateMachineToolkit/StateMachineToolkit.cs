@@ -2,7 +2,8 @@
 // only the members JaldaVex.Business calls. It runs a hierarchical (UML-style) passive state machine: entering a
 // state descends through initial substates; an event is looked up on the current state, then on its ancestors;
 // the first transition whose guard passes fires: exit up to the common ancestor, actions, entry down to the
-// target (and its initial substates); TransitionCompleted is raised after each event.
+// target (and its initial substates); TransitionCompleted is raised after each event that fired a transition or
+// whose guard, action, exit or entry threw (the exception is in Error); an event nothing handles is dropped.
 using System;
 using System.Collections.Generic;
 
@@ -371,6 +372,7 @@ namespace Sanford.StateMachineToolkit
 
             this.ActionResult = null;
             Exception error = null;
+            bool handled = false;
             try
             {
                 Transition transition = null;
@@ -390,12 +392,19 @@ namespace Sanford.StateMachineToolkit
 
                 if (transition != null)
                 {
+                    handled = true;
                     this.Fire(transition, source, args);
                 }
             }
             catch (Exception ex)
             {
                 error = ex;
+            }
+
+            if (!handled && error == null)
+            {
+                // No state on the path to the root has a transition for this event (or no guard passed).
+                return;
             }
 
             this.OnTransitionCompleted(new TransitionCompletedEventArgs(this.currentState.ID, eventID, this.ActionResult, error));

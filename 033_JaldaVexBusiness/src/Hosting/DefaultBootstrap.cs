@@ -54,7 +54,7 @@ namespace JaldaVex.Business.Hosting
             // one later requests receive.
             container.RegisterSingleton<IStateMachinesConfiguration, StateMachinesConfiguration>();
 
-            StateMachinesConfiguration stateMachinesConfiguration = container.Resolve<StateMachinesConfiguration>();
+            IStateMachinesConfiguration stateMachinesConfiguration = container.Resolve<IStateMachinesConfiguration>();
             // State machines are created at bootstrap time, so configuration errors surface when
             // the library starts.
             stateMachinesConfiguration.CreateStateMachines(container);
