@@ -5,12 +5,11 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using JaldaVex.Business.Interfaces;
 
 using ALVATRO.ToolPattern;
-using ALVATRO.ToolPattern.Commands;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Personalization;
