@@ -479,7 +479,7 @@ namespace JaldaVex.Utility.FeedbackZone
             {
                 switch (feedbackEventArgs.Command)
                 {
-                    case FeedbackCommand.Append:
+                    case FeedbackCommand.PUT:
                         try
                         {
                             //this method is called, instead of only new GridRecord, in order to let the opportunity to override it for particular need
@@ -506,7 +506,7 @@ namespace JaldaVex.Utility.FeedbackZone
 
                         break;
 
-                    case FeedbackCommand.Clear:
+                    case FeedbackCommand.CLEAR:
                         // A token of zero or more reloads and recounts what the buffer still
                         // holds. A negative token empties the lines and zeroes the counters
                         // without reading the buffer.

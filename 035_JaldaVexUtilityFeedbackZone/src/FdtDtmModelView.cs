@@ -238,7 +238,7 @@ namespace JaldaVex.Utility.FeedbackZone
             {
                 // The lines shown here are not touched now. They change when a Clear command
                 // reaches OnNewTrace, which reloads them from the buffer.
-                this.bufferInputEvent(this, new FeedbackEventArgs(FeedbackCommand.Clear, FeedbackEventArgs.ClearAllToken));
+                this.bufferInputEvent(this, new FeedbackEventArgs(FeedbackCommand.CLEAR, FeedbackEventArgs.ClearAllToken));
             }
         }
 
@@ -301,7 +301,7 @@ namespace JaldaVex.Utility.FeedbackZone
             {
                 switch (feedbackEventArgs.Command)
                 {
-                    case FeedbackCommand.Append:
+                    case FeedbackCommand.PUT:
                         try
                         {
                             //this method is called, instead of only new GridRecord, in order to let the opportunity to override it for particular need
@@ -320,7 +320,7 @@ namespace JaldaVex.Utility.FeedbackZone
 
                         break;
 
-                    case FeedbackCommand.Clear:
+                    case FeedbackCommand.CLEAR:
                         // Every Clear, whatever its token, reloads what the buffer still holds
                         // rather than simply emptying the list.
                         this.LoadMessages(this.feedbackBuffer);

@@ -358,7 +358,7 @@ namespace JaldaVex.Utility.FeedbackZone
             if (this.bufferInputEvent != null)
             {
                 // publish the new feedback event
-                this.bufferInputEvent(this, new FeedbackEventArgs(FeedbackCommand.Clear, FeedbackEventArgs.ClearAllToken));
+                this.bufferInputEvent(this, new FeedbackEventArgs(FeedbackCommand.CLEAR, FeedbackEventArgs.ClearAllToken));
             }
         }
 
@@ -426,7 +426,7 @@ namespace JaldaVex.Utility.FeedbackZone
             {
                 switch (feedbacks.Command)
                 {
-                    case FeedbackCommand.Record:
+                    case FeedbackCommand.PUT:
                         try
                         {
                             // Live records carry the token given by the sender, while LoadMessages
@@ -446,7 +446,7 @@ namespace JaldaVex.Utility.FeedbackZone
 
                         break;
 
-                    case FeedbackCommand.Clear:
+                    case FeedbackCommand.CLEAR:
                         // A clear is handled by reloading from the buffer, so the pane shows
                         // whatever the buffer still holds.
                         this.LoadMessages(this.feedbackBuffer);

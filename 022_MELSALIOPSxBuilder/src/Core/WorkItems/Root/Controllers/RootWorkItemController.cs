@@ -548,7 +548,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         {
             if (_sendToFeedBackZone != null)
             {
-                _sendToFeedBackZone(this, new JaldaVex.Business.FeedbackEventArgs(JaldaVex.Business.FeedbackCommand.ClearAll, (string)JaldaVex.Business.FeedbackEventArgs.ClearAllToken));
+                _sendToFeedBackZone(this, new JaldaVex.Business.FeedbackEventArgs(JaldaVex.Business.FeedbackCommand.CLEAR, JaldaVex.Business.FeedbackEventArgs.ClearAllToken));
             }
         }
 
@@ -686,7 +686,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             if (_sendToFeedBackZone != null)
             {
                 //first clear all
-                _sendToFeedBackZone(this, new JaldaVex.Business.FeedbackEventArgs(JaldaVex.Business.FeedbackCommand.ClearAll, (string)JaldaVex.Business.FeedbackEventArgs.ClearAllToken));
+                _sendToFeedBackZone(this, new JaldaVex.Business.FeedbackEventArgs(JaldaVex.Business.FeedbackCommand.CLEAR, JaldaVex.Business.FeedbackEventArgs.ClearAllToken));
                 foreach (var element in errorList)
                 {
                     SendSingleEvent(element);

@@ -477,7 +477,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
       {
          // Clear the event list in the user feedback zone
          if (_sendToFeedBackZone != null)
-            _sendToFeedBackZone(this, new FeedbackEventArgs(FeedbackCommand.Clear, FeedbackEventArgs.ClearAllToken));
+            _sendToFeedBackZone(this, new FeedbackEventArgs(FeedbackCommand.CLEAR, FeedbackEventArgs.ClearAllToken));
       }
 
       public bool NotifyEvent(Object something)
@@ -664,7 +664,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
          if (_sendToFeedBackZone != null)
          {
             // Clear the event list in the user feedback zone
-            _sendToFeedBackZone(this, new FeedbackEventArgs(FeedbackCommand.Clear, FeedbackEventArgs.ClearAllToken));
+            _sendToFeedBackZone(this, new FeedbackEventArgs(FeedbackCommand.CLEAR, FeedbackEventArgs.ClearAllToken));
 
             foreach (IError error in errorList)
             {
