@@ -39,7 +39,7 @@ namespace JaldaVex.Utility.Infrastructure
 		/// The hosting environment whose common application data path holds the parameter storage file.
 		/// </param>
 		public MyFileParametersProvider(IEnvironment environment)
-            : this(environment.CommonApplicationDataPath, "ParameterStorage.xml")
+            : this(environment.CommonApplicationDataPath, FileParametersProvider.ParametersFileName)
 		{
 		    myMutex = new Mutex(false, "ParameterStorageMutex");
             _disposed = false;
@@ -84,10 +84,11 @@ namespace JaldaVex.Utility.Infrastructure
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "Exception is rethrown")]
 		protected override void SaveParameters(XmlDocument parametersXml)
 		{
+            bool owned = false;
             try
             {
                 // Waits at most 10000 ms for the lock held by other processes.
-                myMutex.WaitOne(10000);
+                owned = myMutex.WaitOne(10000);
                 parametersXml.Save(_fileName);
             }
             catch (Exception ex)
@@ -102,7 +103,10 @@ namespace JaldaVex.Utility.Infrastructure
             }
 			finally
             {
-                myMutex.ReleaseMutex();
+                if (owned)
+                {
+                    myMutex.ReleaseMutex();
+                }
             }
         }
 

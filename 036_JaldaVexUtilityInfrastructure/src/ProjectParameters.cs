@@ -91,12 +91,12 @@ namespace JaldaVex.Utility.Infrastructure
             // GetEntryAssembly returns null when there is no managed entry point, such as under
             // some hosts, and this line then throws.
             string basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-            // The file provider reads ParameterStorage.xml in a Data folder next to the entry
-            // executable, e.g. C:\App\Data\ParameterStorage.xml. The memory provider is a
+            // The file provider reads ParametersStorage.xml in a Data folder next to the entry
+            // executable, e.g. C:\App\Data\ParametersStorage.xml. The memory provider is a
             // container singleton, so every resolve shares one in-memory store.
             container.
-                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", "ParameterStorage.xml")).
-                RegisterType<MemoryParametersProvider>(new ContainerControlledLifetimeManager());
+                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
+                RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());
         }
     }
     
@@ -121,8 +121,8 @@ namespace JaldaVex.Utility.Infrastructure
         {
             string basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             container.
-                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", "ParameterStorage.xml")).
-                RegisterType<MemoryParametersProvider>(new ContainerControlledLifetimeManager());
+                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
+                RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());
         }
     }
 
@@ -165,8 +165,8 @@ namespace JaldaVex.Utility.Infrastructure
         {
             string basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             container.
-                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", "ParameterStorage.xml")).
-                RegisterType<MemoryParametersProvider>(new ContainerControlledLifetimeManager());
+                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
+                RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());
         } 
     }
     #endregion
