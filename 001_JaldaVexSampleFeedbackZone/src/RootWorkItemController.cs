@@ -7,6 +7,7 @@ namespace JaldaVex.Sample.FeedbackZone
     using ALVATRO.ToolPattern.Presentation.ScreenControllers;
     using ALVATRO.ToolPattern.WorkItems;
     using ALVATRO.ToolPattern.Events;
+    using JaldaVex.Utility.FeedbackZone;
 
     using System;
 
@@ -40,10 +41,12 @@ namespace JaldaVex.Sample.FeedbackZone
         {
             base.Configure();
 
-            // Both providers are resolved only so that they exist; neither reference is kept after
-            // Configure returns.
+            // Each provider is loaded into the model of its list, which then shows the buffer's
+            // messages and follows the buffer's output event.
             IFeedbackProvider outputFeedback = WorkItem.Container.Resolve<IFeedbackProvider>(OutputProviderName);
             IFeedbackProvider errorFeedback = WorkItem.Container.Resolve<IFeedbackProvider>(ErrorProviderName);
+            WorkItem.Container.Resolve<OutputModelView>().Load(outputFeedback);
+            WorkItem.Container.Resolve<ErrorModelView>().Load(errorFeedback);
 
             IEventBroker eventBroker = WorkItem.Container.Resolve<IEventBroker>();
 

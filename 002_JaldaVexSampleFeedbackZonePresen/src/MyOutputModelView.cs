@@ -1,12 +1,9 @@
 using System;
-using ALVATRO.UmlToolingFramework.UML.Classes.Kernel;
 using System.Windows;
 using System.Windows.Controls;
 using ALVATRO.ToolPattern.Presentation;
 using ALVATRO.ToolPattern.Events;
 using ALVATRO.ToolPattern.Localization;
-using ALVATRO.UmlToolingFramework.Extensions;
-using ALVATRO.UmlToolingFramework.UML;
 using JaldaVex.Utility.FeedbackZone;
 
 namespace JaldaVex.Sample.FeedbackZone.Presentation
