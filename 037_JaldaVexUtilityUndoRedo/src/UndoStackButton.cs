@@ -9,6 +9,7 @@ using ALVATRO.ToolPattern.ComponentModel;
 using ALVATRO.ToolPattern.Presentation.Data;
 using JaldaVex.Business;
 using ALVATRO.Workbench.Shell.ToolBars;
+using DefaultSplitButton = ALVATRO.Workbench.Shell.ToolBars.DefaultSplitButton;
 
 namespace JaldaVex.Utility.UndoRedo
 {
