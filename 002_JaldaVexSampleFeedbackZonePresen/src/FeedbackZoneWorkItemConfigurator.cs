@@ -9,7 +9,7 @@ namespace JaldaVex.Sample.FeedbackZone.Presentation
     using Microsoft.Practices.Unity;
 
     /// <summary>
-    /// Configures the feedback zone's work item with what its root controller resolves: the error and output
+    /// Configures the feedback zone's work item: its root controller and what that controller resolves: the error and output
     /// feedback providers, the models of the error and output lists (loaded with them by the root controller),
     /// their screens and the screen controllers "ErrorSC" and "OutputSC".
     /// The error buffer takes what is published on "SendToError" (the PSx Builder root controllers' traces);
@@ -35,6 +35,9 @@ namespace JaldaVex.Sample.FeedbackZone.Presentation
         protected override void ConfigureContainer(IUnityContainer container)
         {
             IEventBroker eventBroker = container.Resolve<IEventBroker>();
+
+            // The work item runs its root controller, which loads the lists and shows the error screen.
+            container.RegisterType<IWorkItemController, RootWorkItemController>();
 
             container.RegisterInstance<IFeedbackProvider>(
                 RootWorkItemController.ErrorProviderName,
