@@ -95,8 +95,8 @@ namespace JaldaVex.Utility.Infrastructure
             // executable, e.g. C:\App\Data\ParametersStorage.xml. The memory provider is a
             // container singleton, so every resolve shares one in-memory store.
             container.
-                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", "ParametersStorage.xml")).
-                RegisterType<MemoryParametersProvider>(new ContainerControlledLifetimeManager());
+                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
+                RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());
         }
     }
     
@@ -121,8 +121,8 @@ namespace JaldaVex.Utility.Infrastructure
         {
             string basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             container.
-                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", "ParametersStorage.xml")).
-                RegisterType<MemoryParametersProvider>(new ContainerControlledLifetimeManager());
+                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
+                RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());
         }
     }
 
@@ -165,8 +165,8 @@ namespace JaldaVex.Utility.Infrastructure
         {
             string basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             container.
-                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", "ParametersStorage.xml")).
-                RegisterType<MemoryParametersProvider>(new ContainerControlledLifetimeManager());
+                RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
+                RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());
         } 
     }
     #endregion
