@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Windows;
 using Infragistics.Windows.DataPresenter.Events;
-using ALVATRO.ToolPattern.Common;
 using ALVATRO.GraphicalToolbox.Timestamp;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Events;

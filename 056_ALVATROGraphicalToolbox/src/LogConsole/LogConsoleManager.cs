@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ALVATRO.GraphicalToolbox.LogConsole.Settings;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace ALVATRO.GraphicalToolbox.LogConsole
 {

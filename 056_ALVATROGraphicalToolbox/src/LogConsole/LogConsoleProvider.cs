@@ -16,7 +16,7 @@ using ALVATRO.ToolPattern.Logging.Analysis.Exceptions;
 using ALVATRO.ToolPattern.Logging.Analysis.Plugin;
 using ALVATRO.ToolPattern.Presentation;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Data;
 
 namespace ALVATRO.GraphicalToolbox.LogConsole

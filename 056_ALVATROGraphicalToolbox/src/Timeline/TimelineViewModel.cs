@@ -11,7 +11,6 @@ using System.Windows.Controls.Primitives;
 using ALVATRO.ToolPattern.Presentation;
 using System.ComponentModel;
 using ALVATRO.GraphicalToolbox.Timestamp;
-using Microsoft.Practices.Prism.Commands;
 using System.Windows.Input;
 using System.Windows.Threading;
 

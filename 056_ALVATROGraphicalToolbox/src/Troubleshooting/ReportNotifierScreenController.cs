@@ -3,7 +3,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
     using System;
     using System.Linq;
     using System.Windows.Threading;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using ALVATRO.GraphicalToolbox.Troubleshooting.Configuration;
     using ALVATRO.GraphicalToolbox.Troubleshooting.Screens;
     using ALVATRO.GraphicalToolbox.Troubleshooting.Services;

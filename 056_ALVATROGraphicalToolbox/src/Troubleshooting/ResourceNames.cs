@@ -8,7 +8,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
         /// <summary>
         /// Resource key.
         /// </summary>
-        public const string ResourceKey = "http://vendor.example/graphicaltoolbox/troubleshooting/workitemresources";
+        public const string ResourceKey = "http://zallanex-electric.com/graphicaltoolbox/troubleshooting/workitemresources";
 
         /// <summary>
         /// Ask for notification action message.

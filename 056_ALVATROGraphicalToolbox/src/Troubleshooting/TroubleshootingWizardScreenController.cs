@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 using ALVATRO.GraphicalToolbox.Controls.ErrorMessageBox;
 using ALVATRO.GraphicalToolbox.Resources;
@@ -11,8 +11,6 @@ using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Presentation;
 using ALVATRO.ToolPattern.Presentation.Dialogs;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
-using ALVATRO.ToolPattern.Troubleshooting.Data;
-using ALVATRO.ToolPattern.Troubleshooting.Services;
 using ALVATRO.ToolPattern.Unity;
 using ALVATRO.ToolPattern.WorkItems;
 

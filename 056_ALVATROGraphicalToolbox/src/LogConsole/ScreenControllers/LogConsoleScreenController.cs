@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.GraphicalToolbox.LogConsole.Screens;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.Presentation.ViewModels;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.ToolPattern.Presentation.Data;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Data;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Services;

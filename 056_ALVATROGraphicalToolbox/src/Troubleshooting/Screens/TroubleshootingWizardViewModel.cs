@@ -18,7 +18,7 @@ using ALVATRO.GraphicalToolbox.Troubleshooting.Dialogs;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Services;
 using ALVATRO.GraphicalToolbox.Troubleshooting.States;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Exceptions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace ALVATRO.GraphicalToolbox.Troubleshooting.Screens
 {

@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Services;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Localization;

@@ -2,7 +2,6 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
 {
     using System;
     using System.Collections.Generic;
-    using ALVATRO.ToolPattern.Context;
     using ALVATRO.GraphicalToolbox.Troubleshooting.Configuration;
     
     /// <summary>

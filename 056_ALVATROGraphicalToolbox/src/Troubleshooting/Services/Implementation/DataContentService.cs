@@ -6,7 +6,6 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
     using ALVATRO.ToolPattern;
     using ALVATRO.ToolPattern.ComponentModel;
     using ALVATRO.ToolPattern.Configuration;
-    using ALVATRO.ToolPattern.Context.Hosts;
     using ALVATRO.ToolPattern.Parameters;
     using ALVATRO.ToolPattern.Parameters.Contexts;
     using ALVATRO.GraphicalToolbox.Troubleshooting.Configuration;
