@@ -4,7 +4,6 @@ using Microsoft.Practices.Unity;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Events.Unity;
-using ALVATRO.ToolPattern.Events.Unity.Configuration;
 using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Parameters;
@@ -57,8 +56,9 @@ namespace ALVATRO.Framework.Parameters.Hosting
             container.RegisterType<IsolatedStorageParametersProvider>(new InjectionConstructor());
             // A singleton, so every resolve shares the same in-memory values.
             container.RegisterSingleton<MemoryParametersProvider>();
-            // Throws when there is no entry assembly, since GetEntryAssembly then returns null.
-            string pathParametersFolder = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            // Without an entry assembly (a test host) the folder of this assembly is used, as the isolated
+            // storage provider does.
+            string pathParametersFolder = Path.GetDirectoryName((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
             container.RegisterType<ReadOnlyFileParametersProvider>(
                 new InjectionConstructor(Path.Combine(pathParametersFolder, "Data", "ParametersStorage.xml")));
 
