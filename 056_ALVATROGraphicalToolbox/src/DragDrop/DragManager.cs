@@ -147,7 +147,7 @@ namespace ALVATRO.GraphicalToolbox.DragDrop
                 return new DataGridManager(dataGrid);
             }
 
-            TreeView treeView = target as TreeView;
+            System.Windows.Controls.TreeView treeView = target as System.Windows.Controls.TreeView;
             if (treeView != null)
             {
                 return new TreeViewManager(treeView);

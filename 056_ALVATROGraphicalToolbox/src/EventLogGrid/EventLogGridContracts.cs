@@ -18,6 +18,11 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
         /// <summary>
         /// The <see cref="UserActivity"/> view component.
         /// </summary>
-        UserActivity
+        UserActivity,
+
+        /// <summary>
+        /// The event log front panel view component.
+        /// </summary>
+        EventLogFrontPanel
     }
 }

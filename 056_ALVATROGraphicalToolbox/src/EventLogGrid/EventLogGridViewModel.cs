@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Windows;
-using Infragistics.Windows.DataPresenter.Events;
 using ALVATRO.GraphicalToolbox.Timestamp;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Events;

@@ -85,7 +85,7 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
 
             if (!string.IsNullOrEmpty(Settings.ResourceKey) && !string.IsNullOrEmpty(Settings.ResourceName))
             {
-                Title = ServiceLocator.GetService<ILocalizationProvider>().GetLocalizedData(Settings.ResourceKey, Settings.ResourceName);
+                Title = ServiceLocator.GetInstance<ILocalizationProvider>().GetLocalizedData(Settings.ResourceKey, Settings.ResourceName);
             }
 
             // ConfigureLogService always returns true, so IsServiceInitialized is always true

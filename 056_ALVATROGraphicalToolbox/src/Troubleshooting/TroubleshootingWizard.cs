@@ -49,7 +49,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
                     // First fallback is the application's own dialog. It can fail too, for example
                     // when the service locator is not set up.
                     IMessageDialog dialog = ServiceLocator.Current.GetInstance<IMessageDialog>();
-                    dialog.ShowDialog(string.Format(TroubleshootingWizardResources.ErrorRunningTroubleshootingWizardDetails, args.ExceptionObject), TroubleshootingWizardResources.ErrorRunningTroubleshootingWizard, TroubleshootingWizardResources.Error, MessageDialogButton.Ok, MessageDialogImage.Error);
+                    dialog.ShowDialog(string.Format(TroubleshootingWizardResources.ErrorRunningTroubleshootingWizardDetails, args.ExceptionObject), TroubleshootingWizardResources.ErrorRunningTroubleshootingWizard, TroubleshootingWizardResources.Error, MessageDialogButton.OK, MessageDialogImage.Error);
                 }
                 catch (Exception)
                 {

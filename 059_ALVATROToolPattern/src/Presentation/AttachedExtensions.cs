@@ -35,6 +35,16 @@ namespace ALVATRO.ToolPattern.Presentation
             element.SetValue(PropertyOf(typeof(T)), value);
         }
 
+        /// <summary>
+        /// Removes the value of type <typeparamref name="T"/> attached to <paramref name="element"/>.
+        /// </summary>
+        public static void ClearValue<T>(this DependencyObject element)
+        {
+            Requires.NotNull(element, "element");
+
+            element.ClearValue(PropertyOf(typeof(T)));
+        }
+
         private static DependencyProperty PropertyOf(Type type)
         {
             lock (properties)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 
 namespace ALVATRO.ToolPattern.ComponentModel
@@ -31,6 +32,18 @@ namespace ALVATRO.ToolPattern.ComponentModel
             {
                 this.OnPropertyChanged(dependant);
             }
+        }
+
+        /// <summary>Notifies the change of the property that <paramref name="property"/> reads, e.g. <c>() => Name</c>.</summary>
+        protected void OnPropertyChanged<T>(Expression<Func<T>> property)
+        {
+            MemberExpression member = property.Body as MemberExpression;
+            if (member == null)
+            {
+                throw new ArgumentException("The expression does not read a property.", "property");
+            }
+
+            this.OnPropertyChanged(member.Member.Name);
         }
 
         /// <summary>Sets the field and notifies the change when the value differs; answers whether it changed.</summary>

@@ -52,7 +52,8 @@ namespace ALVATRO.ToolPattern.Presentation.Dialogs
         Question,
         Warning,
         SafetyWarning,
-        Confirmation
+        Confirmation,
+        None
     }
 
     /// <summary>
