@@ -131,7 +131,7 @@ namespace ALVATRO.GraphicalToolbox.Timestamp
         {
             // Only the date of the current value is kept; timeOfDay then replaces the time part.
             DateTime localTime = DateTime; 
-            localTime = localTime.Date;
+            localTime = DateTime.SpecifyKind(localTime.Date, DateTimeKind.Unspecified);
             return new LocalTimestamp(TimeZoneInfo.ConvertTimeToUtc(localTime.Add(timeOfDay), TimeZoneInfo), TimeZoneInfo);
         }
 

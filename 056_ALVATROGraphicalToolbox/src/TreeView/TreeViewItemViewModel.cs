@@ -19,7 +19,7 @@ namespace ALVATRO.GraphicalToolbox.TreeView
             private set 
             {
                 if (object.ReferenceEquals(this, value))
-                    ExceptionBuilder.ArgumentNotValid("value", Messages.TreeViewItemParentError);
+                    throw ExceptionBuilder.ArgumentNotValid("value", Messages.TreeViewItemParentError);
 
                 this.parent = value;
                 this.OnPropertyChanged();
