@@ -1,40 +1,36 @@
 // Stand-in for the Infragistics WPF controls (outside library), written for this project:
-// the per-assembly string customizers. Each keeps one process-wide table of replacement texts, keyed by
-// the resource name of the control library; a null text removes the replacement.
+// the per-library string customizers. Each keeps one process-wide table of replacement texts, keyed by
+// the resource name of its control library; a null text removes the replacement.
 using System.Collections.Generic;
 
 namespace Infragistics.Windows.Resources
 {
-    /// <summary>The replacement texts of one control library.</summary>
-    public sealed class StringCustomizationTable
+    /// <summary>The replacement texts of the control library <typeparamref name="TLibrary"/> names.</summary>
+    public abstract class StringCustomizer<TLibrary> where TLibrary : StringCustomizer<TLibrary>
     {
-        private readonly Dictionary<string, string> texts = new Dictionary<string, string>();
-        private readonly object sync = new object();
+        private static readonly Dictionary<string, string> Texts = new Dictionary<string, string>();
 
-        internal void Set(string name, string value)
+        public static void SetCustomizedString(string name, string value)
         {
-            lock (sync)
+            lock (Texts)
             {
                 if (value == null)
                 {
-                    texts.Remove(name);
+                    Texts.Remove(name);
                 }
                 else
                 {
-                    texts[name] = value;
+                    Texts[name] = value;
                 }
             }
         }
     }
 
     /// <summary>Replacement texts of the general controls.</summary>
-    public static class Customizer
+    public sealed class Customizer : StringCustomizer<Customizer>
     {
-        private static readonly StringCustomizationTable Table = new StringCustomizationTable();
-
-        public static void SetCustomizedString(string name, string value)
+        private Customizer()
         {
-            Table.Set(name, value);
         }
     }
 }
@@ -42,13 +38,10 @@ namespace Infragistics.Windows.Resources
 namespace Infragistics.Windows.DataPresenter.Resources
 {
     /// <summary>Replacement texts of the data presenter (grid) controls.</summary>
-    public static class Customizer
+    public sealed class Customizer : Infragistics.Windows.Resources.StringCustomizer<Customizer>
     {
-        private static readonly Infragistics.Windows.Resources.StringCustomizationTable Table = new Infragistics.Windows.Resources.StringCustomizationTable();
-
-        public static void SetCustomizedString(string name, string value)
+        private Customizer()
         {
-            Table.Set(name, value);
         }
     }
 }
@@ -56,13 +49,10 @@ namespace Infragistics.Windows.DataPresenter.Resources
 namespace Infragistics.Windows.DockManager.Resources
 {
     /// <summary>Replacement texts of the dock manager controls.</summary>
-    public static class Customizer
+    public sealed class Customizer : Infragistics.Windows.Resources.StringCustomizer<Customizer>
     {
-        private static readonly Infragistics.Windows.Resources.StringCustomizationTable Table = new Infragistics.Windows.Resources.StringCustomizationTable();
-
-        public static void SetCustomizedString(string name, string value)
+        private Customizer()
         {
-            Table.Set(name, value);
         }
     }
 }
@@ -70,13 +60,10 @@ namespace Infragistics.Windows.DockManager.Resources
 namespace Infragistics.Windows.Editors.Resources
 {
     /// <summary>Replacement texts of the editor controls.</summary>
-    public static class Customizer
+    public sealed class Customizer : Infragistics.Windows.Resources.StringCustomizer<Customizer>
     {
-        private static readonly Infragistics.Windows.Resources.StringCustomizationTable Table = new Infragistics.Windows.Resources.StringCustomizationTable();
-
-        public static void SetCustomizedString(string name, string value)
+        private Customizer()
         {
-            Table.Set(name, value);
         }
     }
 }
@@ -84,13 +71,10 @@ namespace Infragistics.Windows.Editors.Resources
 namespace Infragistics.Windows.Ribbon.Resources
 {
     /// <summary>Replacement texts of the ribbon controls.</summary>
-    public static class Customizer
+    public sealed class Customizer : Infragistics.Windows.Resources.StringCustomizer<Customizer>
     {
-        private static readonly Infragistics.Windows.Resources.StringCustomizationTable Table = new Infragistics.Windows.Resources.StringCustomizationTable();
-
-        public static void SetCustomizedString(string name, string value)
+        private Customizer()
         {
-            Table.Set(name, value);
         }
     }
 }
