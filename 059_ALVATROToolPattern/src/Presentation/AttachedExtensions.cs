@@ -45,7 +45,7 @@ namespace ALVATRO.ToolPattern.Presentation
             element.ClearValue(PropertyOf(typeof(T)));
         }
 
-        private static DependencyProperty PropertyOf(Type type)
+        internal static DependencyProperty PropertyOf(Type type)
         {
             lock (properties)
             {
