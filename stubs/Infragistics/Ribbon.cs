@@ -1,7 +1,6 @@
-// Stand-in for Infragistics.Windows.Ribbon RibbonGroup and MenuTool (Infragistics WPF ribbon; not served by the
-// package registry), written for this project: JaldaVex.Utility.UndoRedo (037) derives a control from RibbonGroup
-// and places MenuTools in it from XAML (namespace http://infragistics.com/Ribbon). A group is a headed list of
-// tools; a menu tool is a menu item whose sub-items drop down.
+// Stand-in for the Infragistics WPF controls (outside library), written for this project:
+// the ribbon group and its menu tool, shown as a WPF HeaderedItemsControl and MenuItem. XAML
+// reaches them through the ribbon namespace URI.
 using System.Windows.Controls;
 using System.Windows.Markup;
 
@@ -9,10 +8,12 @@ using System.Windows.Markup;
 
 namespace Infragistics.Windows.Ribbon
 {
+    /// <summary>A group of tools in a ribbon tab.</summary>
     public class RibbonGroup : HeaderedItemsControl
     {
     }
 
+    /// <summary>A ribbon tool that opens a menu.</summary>
     public class MenuTool : MenuItem
     {
     }
