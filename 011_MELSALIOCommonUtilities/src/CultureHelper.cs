@@ -48,7 +48,7 @@ namespace MELSALIO.Common.Utilities
         /// </summary>
         /// <param name="stringToConvert"></param>
         /// <returns></returns>
-        public static double ConvertStringToDoubleWithInvariantCulture(string stringToConvert)
+        public static double ConvertStringToDoubleWithInvariantCulture(this string stringToConvert)
         {
             try
             {

@@ -1,5 +1,4 @@
 using System.Windows;
-using ALVATRO.ToolPattern.Presentation.Common;
 using ALVATRO.ToolPattern.Presentation.Data;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.Presentation.ViewModels;

@@ -84,7 +84,7 @@ namespace MELSALIO.Common.Utilities
         /// <param name="moduleName"> Name of the module in which the event is raised. Cannot contain '|' char.</param>
         /// <param name="className"> Name of the class in which the event is raised. Cannot contain '|' char. </param>
         /// <param name="duration">The duration value. -1 to stay until cleared.</param>
-        public Event(EventType type, string family, IEventArgs argument = null, string moduleName = null, string className = null, int duration = 0)
+        public Event(EventType type, string family = null, IEventArgs argument = null, string moduleName = null, string className = null, int duration = 0)
             : this(duration)
         {
             // Each setter rebuilds EventPath, so the final path reflects all four fields once the

@@ -8,7 +8,7 @@ namespace MELSALIO.Common.Utilities
     /// <summary>
     /// Wraps the items that changed. The sequence is stored as passed and may be lazy or null.
     /// </summary>
-    public class ItemListChangedEventArgs : EventArgs, IItemListChangedEventArgs
+    public class ItemListChangedEventArgs : System.EventArgs, IItemListChangedEventArgs
     {
         public ItemListChangedEventArgs(IEnumerable<IItem> changedItems)
         {

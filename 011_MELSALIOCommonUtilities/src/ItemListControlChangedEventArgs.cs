@@ -6,7 +6,7 @@ namespace MELSALIO.Common.Utilities
     /// <summary>
     /// Only reports whether the item list itself was updated; the value is fixed at construction.
     /// </summary>
-    public class ItemListControlChangedEventArgs : EventArgs, IItemListControlChangedEventArgs
+    public class ItemListControlChangedEventArgs : System.EventArgs, IItemListControlChangedEventArgs
     {
         private bool _isItemListUpdated;
         public ItemListControlChangedEventArgs(bool isItemListUpdated)

@@ -63,7 +63,7 @@ namespace MELSALIO.Common.Utilities
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public virtual void ChildPropertyChangedEventHandler(object sender, EventArgs e)
+        public virtual void ChildPropertyChangedEventHandler(object sender, System.EventArgs e)
         {
             // Typically, the parent will update one of its own
             // properties IIF one of its Child ViewModels properties

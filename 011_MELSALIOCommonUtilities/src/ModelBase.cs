@@ -73,49 +73,49 @@ namespace MELSALIO.Common.Utilities
             _isModelCheckedSuccessfully = false;
             _isModelConvertedSuccessfully = false;
 
-            _newOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _newOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.NEW_OK_MESSAGE,
                 IsDisplayed = false,
                 ClassName = GetType().Name,
                 Duration = 1
             };
-            _loadOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _loadOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.LOAD_OK_MESSAGE,
                 IsDisplayed = false,
                 ClassName = GetType().Name,
                 Duration = 1
             };
-            _closeOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _closeOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.CLOSE_OK_MESSAGE,
                 IsDisplayed = false,
                 ClassName = GetType().Name,
                 Duration = 1
             };
-            _saveOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _saveOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.SAVE_OK_MESSAGE,
                 IsDisplayed = false,
                 ClassName = GetType().Name,
                 Duration = 1
             };
-            _generationOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _generationOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.GENERATION_OK_MESSAGE,
                 IsDisplayed = false,
                 ClassName = GetType().Name,
                 Duration = 1
             };
-            _checkOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _checkOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.CHECK_OK_MESSAGE,
                 IsDisplayed = false,
                 ClassName = GetType().Name,
                 Duration = 1
             };
-            _convertionOperationSuccessful = new Event(EventCategoryEnum.Information)
+            _convertionOperationSuccessful = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.CONVERSION_OK_MESSAGE,
                 IsDisplayed = false,
@@ -125,7 +125,7 @@ namespace MELSALIO.Common.Utilities
 
             // IsValid receives the method itself, not its current value, so the flag is read when
             // the event is evaluated rather than here, when it is still false.
-            _newOperationFailure = new Event(EventCategoryEnum.Information)
+            _newOperationFailure = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.NEW_ERROR_MESSAGE,
                 IsDisplayed = true,
@@ -133,7 +133,7 @@ namespace MELSALIO.Common.Utilities
                 Duration = ErrorDuration,
                 IsValid = IsModelOpenedSuccessfully
             };
-            _loadOperationFailure = new Event(EventCategoryEnum.Information)
+            _loadOperationFailure = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.LOAD_ERROR_MESSAGE,
                 IsDisplayed = true,
@@ -141,7 +141,7 @@ namespace MELSALIO.Common.Utilities
                 Duration = ErrorDuration,
                 IsValid = IsModelOpenedSuccessfully
             };
-            _saveOperationFailure = new Event(EventCategoryEnum.Information)
+            _saveOperationFailure = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.SAVE_ERROR_MESSAGE,
                 IsDisplayed = true,
@@ -149,7 +149,7 @@ namespace MELSALIO.Common.Utilities
                 Duration = ErrorDuration,
                 IsValid = IsModelOpenedSuccessfully
             };
-            _generationOperationFailure = new Event(EventCategoryEnum.Information)
+            _generationOperationFailure = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.GENERATION_ERROR_MESSAGE,
                 IsDisplayed = true,
@@ -157,7 +157,7 @@ namespace MELSALIO.Common.Utilities
                 Duration = ErrorDuration,
                 IsValid = IsModelGeneratedSuccessfully
             };
-            _checkOperationFailure = new Event(EventCategoryEnum.Information)
+            _checkOperationFailure = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.CHECK_ERROR_MESSAGE,
                 IsDisplayed = true,
@@ -165,7 +165,7 @@ namespace MELSALIO.Common.Utilities
                 Duration = ErrorDuration,
                 IsValid = IsModelCheckedSuccessfully
             };
-            _convertionOperationFailure = new Event(EventCategoryEnum.Information)
+            _convertionOperationFailure = new Event(EventType.Information)
             {
                 Message = MELSALIO.Common.Resources.Translations.CONVERSION_ERROR_MESSAGE,
                 IsDisplayed = true,
@@ -260,17 +260,17 @@ namespace MELSALIO.Common.Utilities
         {
             if (fileName == null)
             {
-                return OperationResult.GetBadOperationResult(ErrorEnum.NullFileException);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
             }
             if (!File.Exists(fileName))
             {
                 ApplicationContext.Logger.Error("Cannot load file: "+fileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.LoadingFileError);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_FILE_NOT_FOUND);
             }
             if (SerializerType == null)
             {
                 ApplicationContext.Logger.Error("No serializer defined to load file: " + fileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.NoModelSerializerError);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_NO_SERIALIZER_DEFINED);
             }
 
             if (SerializedData != null)
@@ -291,7 +291,7 @@ namespace MELSALIO.Common.Utilities
                 if (SerializedData == null)
                 {
                     ApplicationContext.Logger.Error("Could not deserialize file: " + fileName);
-                    return OperationResult.GetBadOperationResult(ErrorEnum.DeserializationError);
+                    return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_DESERIALIZE);
                 }
 
                 // The path is recorded only after a successful read, so a failed load leaves
@@ -305,7 +305,7 @@ namespace MELSALIO.Common.Utilities
                 ApplicationContext.Logger.Error("An exception occuring while deserializing file: " + fileName + "." + e.InnerException);
                 Close();
 
-                return OperationResult.GetBadOperationResult(ErrorEnum.DeserializationError);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_DESERIALIZE);
             }
 
             ApplicationContext.Logger.Debug("File loaded: "+fileName);
@@ -331,13 +331,13 @@ namespace MELSALIO.Common.Utilities
             if (SerializerType == null)
             {
                 ApplicationContext.Logger.Error("No serializer defined to load file: " + fileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.NoModelSerializerError);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_NO_SERIALIZER_DEFINED);
             }
 
             if (SerializedData == null)
             {
                 ApplicationContext.Logger.Error("No data to be saved in file: " + fileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.NoDataToSerialize);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_SERIALIZE);
             }
 
             try
@@ -392,7 +392,7 @@ namespace MELSALIO.Common.Utilities
                 ApplicationContext.Logger.Error("An exception occuring while serializing file: " + fileName + ". " + e.InnerException);
                 // Any exception, including file access errors, is reported with the no-data error
                 // code.
-                return OperationResult.GetBadOperationResult(ErrorEnum.NoDataToSerialize);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_SERIALIZE);
             }
             ApplicationContext.Logger.Debug("File saved: " + fileName + " / File hash: " + SerializedData.FileHash);
             return OperationResult.GetGoodOperationResult();

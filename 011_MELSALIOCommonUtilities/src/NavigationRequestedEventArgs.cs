@@ -7,7 +7,7 @@ namespace MELSALIO.Common.Utilities
     /// EventArgs to be raised when requesting navigation
     /// from a ViewModel to its parent ViewModel.
     /// </summary>
-    public class NavigationRequestedEventArgs : EventArgs, INavigationRequestedEventArgs
+    public class NavigationRequestedEventArgs : System.EventArgs, INavigationRequestedEventArgs
     {
         #region Properties (1)
 

@@ -61,7 +61,7 @@ namespace MELSALIO.Common.Utilities
         /// <param name="maximumColumnCount">defines maximum amount of collected values. if omitted, all columns of the document will be considered</param>
         /// <param name="stopOnEmptyValue">if false, the processing will not stopp on the first missing value, instead the maximumColumnCount is the upper bound of cells to check</param>
         /// <returns>collected values of cells</returns>
-        public static List<string> GetRowValues(SLDocument document, int row, int column = 1, int maximumColumnCount = -1, bool stopOnEmptyValue = true)
+        public static List<string> GetRowValues(this SLDocument document, int row, int column = 1, int maximumColumnCount = -1, bool stopOnEmptyValue = true)
         {
             // get amount of columns
             if (maximumColumnCount == -1)

@@ -221,7 +221,7 @@ namespace MELSALIO.Common.Utilities
 
         public void OnPropertyChanged(string propertyName)
         {
-            OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+            base.OnPropertyChanged(propertyName);
         }
 
         // IDisposable Members

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows;
 using ALVATRO.ToolPattern.ComponentModel;
-using ALVATRO.ToolPattern.Presentation.Common;
 using ALVATRO.ToolPattern.Presentation.Data;
 using MELSALIO.Common.Interface.Helper;
 using MELSALIO.Common.Interface.Product;
@@ -26,7 +25,7 @@ namespace MELSALIO.Common.Utilities
         /// <summary>
         /// Raised when a property on this object has changed.
         /// </summary>
-        public override event PropertyChangedEventHandler PropertyChanged;
+        public new event PropertyChangedEventHandler PropertyChanged;
 
         #endregion       
 

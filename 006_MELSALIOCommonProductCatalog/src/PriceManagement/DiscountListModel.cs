@@ -42,7 +42,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		{
 			if (fileName == null)
 			{
-				return OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			IOperationResult operationResult = OperationResult.GetGoodOperationResult();
 			// XML files go through base loading and are then upgraded when their version differs;
@@ -57,7 +57,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			}
 			else if (fileName.EndsWith(Constants.XLSX_EXTENSION) && !this.LoadExcelFile(fileName))
 			{
-				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			if (operationResult.IsOperationSuccessful)
 			{

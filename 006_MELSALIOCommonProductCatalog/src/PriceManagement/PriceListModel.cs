@@ -53,7 +53,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		{
 			if (fileName == null)
 			{
-				return OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			IOperationResult operationResult = OperationResult.GetGoodOperationResult();
 			if (fileName.EndsWith(Constants.XML_EXTENSION))
@@ -62,7 +62,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			}
 			else if (fileName.EndsWith(Constants.XLSX_EXTENSION) && !this.LoadExcelFile(fileName))
 			{
-				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			if (operationResult.IsOperationSuccessful)
 			{

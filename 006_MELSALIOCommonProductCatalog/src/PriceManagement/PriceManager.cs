@@ -231,11 +231,11 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
             switch (type)
             {
                 case FILE_TYPE.PRICE_FILE:
-                    // Only a price load raises DATA_MODEL_UPDATED; a discount load updates its
+                    // Only a price load raises the ModelUpdated notification; a discount load updates its
                     // state silently.
                     this._priceListModel.Data.FileOriginalPath = path ?? defaultPath;
                     this._priceFilePath = this._priceListModel.Data.FileOriginalPath;
-                    ApplicationContext.EventManager.Raise(new MELSALIO.Common.Utilities.Event(MELSALIO.Common.Interface.Event.EventType.DATA_MODEL_UPDATED, "ModelUpdated", new ModelEventArgs(_priceListModel.Data), Constants.Common_Utilities_MODULE_NAME));
+                    ApplicationContext.EventManager.Raise(new MELSALIO.Common.Utilities.Event(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", new ModelEventArgs(_priceListModel.Data), Constants.Common_Utilities_MODULE_NAME));
                     break;
                 case FILE_TYPE.DISCOUNT_FILE:
                     this._discountListModel.Data.FileOriginalPath = path ?? defaultPath;

@@ -46,7 +46,7 @@ namespace MELSALIO.Common.ProductCatalog.Product
         public Item()
         {
             _identifier = System.Guid.NewGuid();
-            Status = PossibleChangeEnum.UNCHANGED;
+            Status = PossibleChangeEnum.Unchanged;
             Quantity = 1;
             Spare = 0;
         }
@@ -98,7 +98,7 @@ namespace MELSALIO.Common.ProductCatalog.Product
                 List<IItem> changedElements = new List<IItem>(_changes);
                 // An item that was removed reports only its own recorded changes, not those of its
                 // children.
-                if (Status == PossibleChangeEnum.OTHER_CHANGED)
+                if (Status == PossibleChangeEnum.Removed)
                     return _changes;
                 //return only first layer of modification since we return parent element
                 foreach (var item in _items)
@@ -419,8 +419,8 @@ namespace MELSALIO.Common.ProductCatalog.Product
             //changes
             if(generateChange)
             {
-                Status = PossibleChangeEnum.UNCHANGED;
-                item.Status = PossibleChangeEnum.SELF_CHANGED;
+                Status = PossibleChangeEnum.Unchanged;
+                item.Status = PossibleChangeEnum.Added;
                 // Somebody has added an element to another one, so modification has 
                 // proceeded on this one, we should emit a change on this item
                 // Item has changed, we then add it on change, with an emitter and a receiver
@@ -462,8 +462,8 @@ namespace MELSALIO.Common.ProductCatalog.Product
             }
             else if(generateChange)
             {
-                Status = PossibleChangeEnum.UNCHANGED;
-                item.Status = PossibleChangeEnum.OTHER_CHANGED;
+                Status = PossibleChangeEnum.Unchanged;
+                item.Status = PossibleChangeEnum.Removed;
                 // Item has changed, we then add it on change, with an emitter and a receiver
                 var change = (Item)Clone();
                 change.AddItem((IItem)item.Clone(), false);
@@ -632,7 +632,7 @@ namespace MELSALIO.Common.ProductCatalog.Product
             // that, they notify without recording.
             if (_changes.Count > 0)
             {
-                Status = PossibleChangeEnum.AUTHOR_CHANGED;
+                Status = PossibleChangeEnum.Modified;
                 _changes.Add((IItem)Clone());
             }
             //parent should also be notified

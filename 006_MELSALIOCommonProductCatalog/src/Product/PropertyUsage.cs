@@ -58,6 +58,14 @@ namespace MELSALIO.Common.ProductCatalog.Product
 
         public IProperty Property { get { return _property; } }
 
+        /// <summary>
+        /// A new usage of the same property, with this usage's value and flags.
+        /// </summary>
+        public IPropertyUsage Copy()
+        {
+            return new PropertyUsage(this);
+        }
+
         #endregion Major Methods
 
         #region Minor Methods

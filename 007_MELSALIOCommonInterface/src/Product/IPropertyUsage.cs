@@ -11,5 +11,10 @@ namespace MELSALIO.Common.Interface.Product
         string Value { get; set; }
         bool IncludedWhenRequired { get; set; }
         bool IsDefined { get; set; }
+
+        /// <summary>
+        /// A new usage of the same property, with this usage's value and flags.
+        /// </summary>
+        IPropertyUsage Copy();
     }
 }

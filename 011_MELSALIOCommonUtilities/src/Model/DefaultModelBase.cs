@@ -68,7 +68,7 @@ namespace MELSALIO.Common.Utilities.Model
             if (model == null)
             {
                 ApplicationContext.Logger.Error("Cannot check version if file was not deserialized");
-                return OperationResult.GetBadOperationResult(ErrorEnum.NotDeserialized);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_DESERIALIZE);
             }
 
             // An exact string match skips parsing. Otherwise the Version constructor throws on a
@@ -83,12 +83,12 @@ namespace MELSALIO.Common.Utilities.Model
             if (modelVersion.Major > CurrentMajorVersion)
             {
                 ApplicationContext.Logger.Warning("File major version is too high for file: " + LoadedFilePath);
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.VersionInvalid);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_HIGH);
             }
             if ((modelVersion.Major == CurrentMajorVersion) && (modelVersion.Minor > CurrentMinorVersion))
             {
                 ApplicationContext.Logger.Warning("File minor version is too high for file: " + LoadedFilePath);
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.VersionInvalid);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_HIGH);
             }
 
             if (modelVersion.Major >= CurrentMajorVersion && (modelVersion.Major != CurrentMajorVersion || modelVersion.Minor >= CurrentMinorVersion))
@@ -98,7 +98,7 @@ namespace MELSALIO.Common.Utilities.Model
 
             ApplicationContext.Logger.Warning("File version is too low. Trying to convert file: " + LoadedFilePath);
             ConvertionRequired = true;
-            IOperationResult loadResult = OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ConvertionRequired);
+            IOperationResult loadResult = OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_LOW);
             return loadResult;
         }
 
@@ -111,18 +111,18 @@ namespace MELSALIO.Common.Utilities.Model
 
             if (loadFileName == null)
             {
-                return OperationResult.GetBadOperationResult(ErrorEnum.NullValue);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
             }
 
             if (!File.Exists(loadFileName))
             {
                 ApplicationContext.Logger.Error("Cannot load file: " + loadFileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.FileDoesNotExists);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_FILE_NOT_FOUND);
             }
             if (SerializerType == null)
             {
                 ApplicationContext.Logger.Error("No serializer defined to load file: " + loadFileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.UnitialisedSerializer);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_NO_SERIALIZER_DEFINED);
             }
 
             // Cleared first so that a failed load leaves no model from a previous file.
@@ -148,13 +148,13 @@ namespace MELSALIO.Common.Utilities.Model
                 if (SerializedData == null)
                 {
                     ApplicationContext.Logger.Error("Could not deserialize file: " + loadFileName);
-                    return OperationResult.GetBadOperationResult(ErrorEnum.NotDeserialized);
+                    return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_DESERIALIZE);
                 }
 
                 LoadedFilePath = loadFileName;
                 ConvertionRequired = false;
                 // This runs inside the try, so an unparsable version string is reported as
-                // NotDeserialized. Its result is not returned: Load still reports success, and
+                // ERROR_CANNOT_DESERIALIZE. Its result is not returned: Load still reports success, and
                 // callers read ConvertionRequired.
                 CheckVersion();
 
@@ -163,7 +163,7 @@ namespace MELSALIO.Common.Utilities.Model
             {
                 ApplicationContext.Logger.Error("An exception occuring while deserializing file: " + loadFileName + "." + e.InnerException);
                 SerializedData = null;
-                return OperationResult.GetBadOperationResult(ErrorEnum.NotDeserialized);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_CANNOT_DESERIALIZE);
             }
 
             ApplicationContext.Logger.Debug("File loaded: " + loadFileName);
