@@ -1,8 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Reflection;
 
-using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 
 using ALVATRO.ToolPattern.Presentation.Commands;
 using ALVATRO.ToolPattern.Modularity;

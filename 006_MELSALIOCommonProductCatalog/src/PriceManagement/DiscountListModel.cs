@@ -119,10 +119,8 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			{
 				for (string tomatch = code.ToLower(); !string.IsNullOrEmpty(tomatch); tomatch = tomatch.Substring(0, tomatch.Length - 1))
 				{
-					// Substring throws when a rule code is shorter than the prefix tried;
-					// FindDiscountRate catches this and returns no discount.
 					result = (from d in ((IModel<DiscountListDataModel>)this).Data.Discounts
-					where d.Code.ToLowerInvariant().Substring(0, tomatch.Length) == tomatch && !DiscountListModel.anyRemainingCharacter.IsMatch(d.Code.ToLowerInvariant().Substring(tomatch.Length))
+					where d.Code.ToLowerInvariant().StartsWith(tomatch, StringComparison.Ordinal) && !DiscountListModel.anyRemainingCharacter.IsMatch(d.Code.ToLowerInvariant().Substring(tomatch.Length))
 					select d).FirstOrDefault<IDiscountItemDataModel>();
 					if (result != null)
 					{

@@ -126,7 +126,6 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				{
 					ApplicationContext.Logger.Error("Invalid price list file : Sheet '{0}' not found.", new object[]
 					{
-						true,
 						"PriceList"
 					});
 					bool result = false;
@@ -153,7 +152,6 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 							{
 								ApplicationContext.Logger.Error("Product reference is empty at row {0}, in '{1}' - The row will be ignored.", new object[]
 								{
-									true,
 									num,
 									filename
 								});

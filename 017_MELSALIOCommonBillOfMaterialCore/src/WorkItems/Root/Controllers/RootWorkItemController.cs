@@ -1,7 +1,6 @@
 using Microsoft.Practices.Unity;
 
 using ALVATRO.ToolPattern;
-using ALVATRO.ToolPattern.CommandRouter;
 using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.ToolPattern.Presentation.Shell;
 using MELSALIO.Common.BillOfMaterial.Core;
@@ -51,7 +50,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Controllers
                 // IRegionManager from this scope gets this view port.
                 viewPort = service.OpenViewPort(WorkItem.GetInstance<ToolMetadata>(), WorkItem);
                 //register the viewPort as the IRegionManager on to the scope of our WorkItem
-                WorkItem.Container.RegisterInstance<Microsoft.Practices.Prism.Regions.IRegionManager>(viewPort);
+                WorkItem.Container.RegisterInstance<Prism.Regions.IRegionManager>(viewPort);
             }
         }
 

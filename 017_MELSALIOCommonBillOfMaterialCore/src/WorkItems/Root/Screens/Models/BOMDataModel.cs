@@ -383,7 +383,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
 
                 // Matched by Identifier under parent. A missing match throws, so the result is
                 // never null.
-                if (!parent.TryFindFromIdentifier(item.Identifier, ref localElement))
+                if (!parent.TryFindFromIdentifier(item.Identifier, out localElement))
                 {
                     throw new InvalidOperationException("Item synchronization error");
                 }
@@ -484,7 +484,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
 
         public void LoadPrices(FILE_TYPE type, string filePath = null)
         {
-            PriceManager.Instance.LoadPricing(FILE_TYPE.V1, filePath);
+            PriceManager.Instance.LoadPricing(type, filePath);
         }
     }
 }

@@ -5,17 +5,11 @@ using MELSALIO.Common.Interface.EventArgs;
 using MELSALIO.Common.Interface.Model;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Interface.Project;
-using MELSALIO.Common.Interface.Sorting;
 using MELSALIO.Common.ProductCatalog.PriceManagement;
 using MELSALIO.Common.Resources;
-using MELSALIO.Common.ResourcesManager;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Utilities.EventArgs;
-using MELSALIO.PSxBuilder.Interface.Appendix;
 using MELSALIO.PSxBuilder.Interface.Plant;
-using MELSALIO.PSxBuilder.Interface.Process;
-using MELSALIO.PSxBuilder.Interface.Quotation;
-using MELSALIO.PSxBuilder.Utilities;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,32 +37,32 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
             Data = new BOMDataModel();
 
             _loadEvent = new EventEnabler(
-                new EventPattern(EventType.Raise, "Load", OnLoad, Common.Resources.Constants.PSxBuilder_MODULE_NAME)
+                new EventPattern(EventType.Action, "Load", OnLoad, Common.Resources.Constants.PSxBuilder_MODULE_NAME)
             );
 
             // Both modules raise the same "Save" event name, so a save from either writes the
             // material list.
             _saveEvent = new EventEnabler(
-                new EventPattern(EventType.Raise, "Save", OnSave, Common.Resources.Constants.PSxBuilder_MODULE_NAME),
-                new EventPattern(EventType.Raise, "Save", OnSave, Common.Resources.Constants.Converter_MODULE_NAME)
+                new EventPattern(EventType.Action, "Save", OnSave, Common.Resources.Constants.PSxBuilder_MODULE_NAME),
+                new EventPattern(EventType.Action, "Save", OnSave, Common.Resources.Constants.Converter_MODULE_NAME)
             );
 
             _updateEvent = new EventEnabler(
-                new EventPattern(EventType.Raise, "Update", OnUpdateQuotationModel, Common.Resources.Constants.Quotation_MODULE_NAME)
+                new EventPattern(EventType.Action, "Update", OnUpdateQuotationModel, Common.Resources.Constants.Quotation_MODULE_NAME)
             );
 
             _projectInfoUpdatedEvent = new EventEnabler(
-                new EventPattern(EventType.ModelUpdated, "ModelUpdated", OnProjectInformationUpdated, Common.Resources.Constants.ProjectInformation_MODULE_NAME)
+                new EventPattern(EventType.Notification, "ModelUpdated", OnProjectInformationUpdated, Common.Resources.Constants.ProjectInformation_MODULE_NAME)
             );
 
             // A query feedback carries project information the same way as a model update, so both
             // patterns share one handler.
             _projectInfoQueryFeedback = new EventEnabler(
-                new EventPattern(EventType.RaiseQuery, "QueryFeedback", OnProjectInformationUpdated, Common.Resources.Constants.ProjectInformation_MODULE_NAME)
+                new EventPattern(EventType.Query, "QueryFeedback", OnProjectInformationUpdated, Common.Resources.Constants.ProjectInformation_MODULE_NAME)
             );
 
             _statsUpdatedEvent = new EventEnabler(
-                new EventPattern(EventType.ModelUpdated, "ModelUpdated", OnPlantStatisticsUpdated, Common.Resources.BillOfMaterial.Constants.PlantEdition_MODULE_NAME)
+                new EventPattern(EventType.Notification, "ModelUpdated", OnPlantStatisticsUpdated, Common.Resources.BillOfMaterial.Constants.PlantEdition_MODULE_NAME)
             );
 
             ApplicationContext.EventManager.Subscribe(_loadEvent);
@@ -95,7 +89,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         private void ModelUpdated()
         {
             ModelEventArgs eventArgs = new ModelEventArgs(Data.RootItem);
-            ApplicationContext.EventManager.Raise(new Event(EventType.ModelUpdated, "ModelUpdated", eventArgs, Common.Resources.BillOfMaterial.Constants.BillOfMaterial_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ModelUpdated", eventArgs, Common.Resources.BillOfMaterial.Constants.BillOfMaterial_MODULE_NAME));
         }
 
         public IProjectInformation GetProjectInformation()
@@ -103,7 +97,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
             // The query only triggers other modules to answer; the answer arrives through
             // OnProjectInformationUpdated, so the returned value is whatever Data holds after the
             // raise.
-            ApplicationContext.EventManager.Raise(new Event(EventType.RaiseQuery, "CurrentModel", null, Common.Resources.BillOfMaterial.Constants.BillOfMaterial_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Query, "CurrentModel", null, Common.Resources.BillOfMaterial.Constants.BillOfMaterial_MODULE_NAME));
             return Data.ProjectInformation;
         }
 
@@ -150,14 +144,14 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
             Data.Plant = plant;
 
 
-            Data.LoadPrices(FILE_TYPE.ALL);
+            Data.LoadPrices(FILE_TYPE.PRICE_FILE);
 
 
-            // A discount of zero or less means no rate came from the file, so the default price
+            // A discount of zero or less means no rate came from the file, so the default discount
             // list is loaded.
             if(Data.GlobalDiscountRate <= 0)
             {
-                PriceManager.Instance.LoadPricing(FILE_TYPE.DEFAULT);
+                PriceManager.Instance.LoadPricing(FILE_TYPE.DISCOUNT_FILE);
             }
 
 
@@ -200,7 +194,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
             {
                 Save(new FileEventArgs(Path.Combine(directory.FullName, Common.Resources.BillOfMaterial.Constants.XML_OUTPUT_FILE)));
 
-                ApplicationContext.EventManager.Raise(new Event(EventType.ModelUpdated, "Save", new ModelEventArgs(Data), Common.Resources.BillOfMaterial.Constants.BillOfMaterial_MODULE_NAME));
+                ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "Save", new ModelEventArgs(Data), Common.Resources.BillOfMaterial.Constants.BillOfMaterial_MODULE_NAME));
             }
 
         }

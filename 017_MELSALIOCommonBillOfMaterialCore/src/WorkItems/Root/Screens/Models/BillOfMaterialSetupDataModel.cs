@@ -4,7 +4,6 @@ using System.Linq;
 using System.Globalization;
 using System.Xml.Serialization;
 using MELSALIO.Common.Interface;
-using ALVATRO.ToolPattern.Validation;
 using ALVATRO.ToolPattern.Presentation.Data;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface.Model;

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using ALVATRO.ToolPattern.Validation;
 using ALVATRO.ToolPattern.Presentation.Data;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface;

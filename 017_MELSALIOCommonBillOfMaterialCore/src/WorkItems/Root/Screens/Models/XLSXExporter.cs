@@ -7,7 +7,6 @@ using MELSALIO.Common.ExcelLibray;
 using MELSALIO.Common.Interface.Model;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Interface.Project;
-using MELSALIO.Common.Resources;
 using MELSALIO.Common.Resources.BillOfMaterial;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
@@ -98,9 +97,9 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         /// <param name="pattern">The pattern.</param>
         public void OnEventReceived(MELSALIO.Common.Interface.Event.IEvent theEvent, MELSALIO.Common.Interface.Event.IEventPattern pattern)
         {
-            // Only data-change events can carry new project information; every other event type is
+            // Only notifications can carry new project information; every other event type is
             // ignored.
-            if (theEvent.Type != MELSALIO.Common.Interface.Event.EventType.DataChanged)
+            if (theEvent.Type != MELSALIO.Common.Interface.Event.EventType.Notification)
             {
                 return;
             }

@@ -4,7 +4,6 @@ using System.Linq;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Resources.BillOfMaterial;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.Interface.ErrorBase;
 
 namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
 {

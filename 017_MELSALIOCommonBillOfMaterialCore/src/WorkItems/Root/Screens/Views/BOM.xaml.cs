@@ -1,19 +1,15 @@
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 
 
 using System.Windows;
 using System.Windows.Controls;
 
-using MELSALIO.Common.Utilities.Delegates;
-using Microsoft.Practices.ServiceLocation;
-using MELSALIO.Common.Interface.Dialogs;
+using CommonServiceLocator;
 
 using MELSALIO.Common.CustomControls;
 
-using MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Controllers;
 using MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels;
-using MELSALIO.Common.BillOfMaterial.Core.WorkItems.ShareScreens.ViewModels;
 namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Views
 {
     /// <summary>
