@@ -19,10 +19,22 @@ namespace MELSALIO.Common.Interface.Event
         /// </summary>
         Navigation = 4,
 
+        /// <summary>
+        /// A request that modules do a step of their work, the step named by the family (EventFamilies.NEW,
+        /// LOAD, SAVE, CONVERT, UPDATE, VALIDATE, DUPLICATE, ...) and raised under the requesting module's name.
+        /// </summary>
         Action = 5,
 
+        /// <summary>
+        /// A question (EventFamilies.CURRENT_MODEL, ...) and its answer (EventFamilies.QUERY_FEEDBACK), the
+        /// answer raised under the answering module's name.
+        /// </summary>
         Query = 6,
 
+        /// <summary>
+        /// The announcement of done work (EventFamilies.MODEL_UPDATED, SAVE, VALIDATE, ...), raised under the
+        /// name of the module whose model it is.
+        /// </summary>
         Notification = 7
     }
 }
