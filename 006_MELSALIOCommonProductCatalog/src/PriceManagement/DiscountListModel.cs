@@ -42,7 +42,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		{
 			if (fileName == null)
 			{
-				return OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			IOperationResult operationResult = OperationResult.GetGoodOperationResult();
 			// XML files go through base loading and are then upgraded when their version differs;
@@ -57,7 +57,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			}
 			else if (fileName.EndsWith(Constants.XLSX_EXTENSION) && !this.LoadExcelFile(fileName))
 			{
-				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			if (operationResult.IsOperationSuccessful)
 			{
@@ -119,10 +119,8 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			{
 				for (string tomatch = code.ToLower(); !string.IsNullOrEmpty(tomatch); tomatch = tomatch.Substring(0, tomatch.Length - 1))
 				{
-					// Substring throws when a rule code is shorter than the prefix tried;
-					// FindDiscountRate catches this and returns no discount.
 					result = (from d in ((IModel<DiscountListDataModel>)this).Data.Discounts
-					where d.Code.ToLowerInvariant().Substring(0, tomatch.Length) == tomatch && !DiscountListModel.anyRemainingCharacter.IsMatch(d.Code.ToLowerInvariant().Substring(tomatch.Length))
+					where d.Code.ToLowerInvariant().StartsWith(tomatch, StringComparison.Ordinal) && !DiscountListModel.anyRemainingCharacter.IsMatch(d.Code.ToLowerInvariant().Substring(tomatch.Length))
 					select d).FirstOrDefault<IDiscountItemDataModel>();
 					if (result != null)
 					{

@@ -53,7 +53,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		{
 			if (fileName == null)
 			{
-				return OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			IOperationResult operationResult = OperationResult.GetGoodOperationResult();
 			if (fileName.EndsWith(Constants.XML_EXTENSION))
@@ -62,7 +62,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			}
 			else if (fileName.EndsWith(Constants.XLSX_EXTENSION) && !this.LoadExcelFile(fileName))
 			{
-				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.FileLoadingError);
+				operationResult = OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 			}
 			if (operationResult.IsOperationSuccessful)
 			{
@@ -126,7 +126,6 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				{
 					ApplicationContext.Logger.Error("Invalid price list file : Sheet '{0}' not found.", new object[]
 					{
-						true,
 						"PriceList"
 					});
 					bool result = false;
@@ -153,7 +152,6 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 							{
 								ApplicationContext.Logger.Error("Product reference is empty at row {0}, in '{1}' - The row will be ignored.", new object[]
 								{
-									true,
 									num,
 									filename
 								});
