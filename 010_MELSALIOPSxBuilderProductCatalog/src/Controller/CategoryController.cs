@@ -1,5 +1,4 @@
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.Interface.Catalog.BaseLogicModel;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
 using MELSALIO.PSxBuilder.ProductCatalog.MetaModel;

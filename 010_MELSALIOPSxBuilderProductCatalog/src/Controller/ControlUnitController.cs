@@ -13,21 +13,14 @@ using MELSALIO.PSxBuilder.Interface.Product.Accessory;
 using MELSALIO.PSxBuilder.ProductCatalog.Product.Accessory;
 using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.Plant;
-using MELSALIO.PSxBuilder.ProductCatalog.AutoConfiguration;
 using MELSALIO.Common.ProductCatalog.Catalog;
-using MELSALIO.Common.Interface.Resources;
 using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using Ancestry.Daisy.Statements;
-using MELSALIO.PSxBuilder.Interface.Catalog.ExcelImport;
-using Ancestry.Daisy.Concurrency;
-using MELSALIO.PSxBuilder.Interface.Resources;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
 using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.Common.Interface.Plant.Base;
 using MELSALIO.Common.Interface.Application;
-using MELSALIO.PSxBuilder.Interface.Utilities;
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 {

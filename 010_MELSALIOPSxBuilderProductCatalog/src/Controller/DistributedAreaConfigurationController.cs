@@ -7,12 +7,10 @@ using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
 using MELSALIO.PSxBuilder.ProductCatalog.MetaModel;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.Common.ProductCatalog.Interface;
 using System.ComponentModel.Composition;
 using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.Interface.Q3D;
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 {

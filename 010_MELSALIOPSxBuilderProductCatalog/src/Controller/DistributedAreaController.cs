@@ -1,11 +1,8 @@
 using System;
 using Ancestry.Daisy.Statements;
 using MELSALIO.Common.ProductCatalog.Catalog;
-using MELSALIO.Common.ProductCatalog.Interface;
-using MELSALIO.Common.ProductCatalog.Interface.Layout;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.Interface.Q3D;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using Ancestry.Daisy.Statements;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.Interface.Catalog.BaseLogicModel;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;

@@ -5,18 +5,10 @@ using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
 using MELSALIO.PSxBuilder.ProductCatalog.MetaModel;
 using System;
 using System.Xml.XPath;
-using _referenceGroupFR = MELSALIO.PSxBuilder.Resources.Culture.FRFR.Group;
-using _referenceGroupEN = MELSALIO.PSxBuilder.Resources.Culture.ENUS.Group;
-using _referenceSegmentFR = MELSALIO.PSxBuilder.Resources.Culture.FRFR.Segment;
-using _referenceSegmentEN = MELSALIO.PSxBuilder.Resources.Culture.ENUS.Segment;
 using MELSALIO.PSxBuilder.Interface;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Plant;
-using MELSALIO.PSxBuilder.ProductCatalog.Model;
-using _applicationFR = MELSALIO.PSxBuilder.Resources.Culture.FRFR.Application;
-using _applicationEN = MELSALIO.PSxBuilder.Resources.Culture.ENUS.Application;
-using MELSALIO.PSxBuilder.Model;
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 {

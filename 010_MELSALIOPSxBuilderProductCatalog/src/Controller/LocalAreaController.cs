@@ -6,7 +6,6 @@ using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
-using MELSALIO.PSxBuilder.ProductCatalog.Controller.Rules;
 using MELSALIO.PSxBuilder.ProductCatalog.Plant;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;

@@ -5,10 +5,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
     using System.Linq;
     using System.Reflection;
 
-    using MELSALIO.Common.Interface.Correspondance;
     using MELSALIO.Common.Interface.Product;
     using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
-    using MELSALIO.PSxBuilder.ProductCatalog.Resources;
     using MELSALIO.Common.Interface.Catalog;
 
     using Ancestry.Daisy.Statements;

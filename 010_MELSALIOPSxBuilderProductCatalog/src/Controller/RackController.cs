@@ -6,16 +6,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
     using Ancestry.Daisy.Statements;
 
-    using MELSALIO.Common.Interface.Spreadsheet;
     using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
     using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
     using MELSALIO.PSxBuilder.ProductCatalog.Plant;
-    using MELSALIO.PSxBuilder.Interface.OutputFormat.OptionTickBox;
     using MELSALIO.PSxBuilder.Interface.Plant;
-    using MELSALIO.PSxBuilder.Interface.Vendor;
-    using MELSALIO.Common.Interface.HistoryChanged;
     using System.Linq.Expressions;
-    using MELSALIO.PSxBuilder.Interface.Generation;
 
     /// <summary>
     /// Rule controller that fills a rack package with accessories and with modules taken from a

@@ -2,12 +2,8 @@ using MELSALIO.Common.Interface.Catalog;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.Interface.UILabel;
-using MELSALIO.PSxBuilder.Interface.Units;
-using MELSALIO.PSxBuilder.Interface.Translation;
 using MELSALIO.PSxBuilder.ProductCatalog;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.Interface.Localization;
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Core
 {

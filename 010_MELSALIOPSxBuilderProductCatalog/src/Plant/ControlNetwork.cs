@@ -1,7 +1,6 @@
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.Common.Interface.Event;
 using MELSALIO.Common.Utilities;
-using MELSALIO.Common.Utilities.ApplicationContext;
 using MELSALIO.Common.Utilities.EventArgs;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using System.Xml.Serialization;

@@ -9,7 +9,6 @@ using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
-using MELSALIO.PSxBuilder.ProductCatalog.Plant.Legacy;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface.Application;

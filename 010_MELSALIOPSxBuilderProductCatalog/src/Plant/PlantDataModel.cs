@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.Common.ListPositioning;
 using MELSALIO.PSxBuilder.Interface.Manager.Enum;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.ProductCatalog.Catalog;
@@ -20,7 +19,6 @@ using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration;
 using MELSALIO.PSxBuilder.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration.Category;
-using MELSALIO.Common.ProductCatalog.Query.Abstract;
 using MELSALIO.Common.Interface.Model;
 using MELSALIO.Common.Utilities;
 

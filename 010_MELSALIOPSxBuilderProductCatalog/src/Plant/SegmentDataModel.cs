@@ -4,16 +4,11 @@ using System.Windows.Controls;
 using System.Xml;
 using System.Xml.Serialization;
 
-using MELSALIO.Common.ExcelLibrary;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.ProductCatalog.Catalog;
-using MELSALIO.Common.ProductCatalog.Product.Module;
-using MELSALIO.Common.ProductCatalog.Product.Module.Mini;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
-using MELSALIO.PSxBuilder.ProductCatalog.Filter;
-using MELSALIO.PSxBuilder.Resources.Localization;
 using MELSALIO.PSxBuilder.Utilities;
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Plant

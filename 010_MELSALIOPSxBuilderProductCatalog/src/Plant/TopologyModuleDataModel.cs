@@ -4,17 +4,13 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using MELSALIO.Common.Interface.Product;
-using MELSALIO.Common.Interface.Product.Module.Mini;
 using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.Common.Interface.Model;
-using MELSALIO.Common.ProductCatalog.Product.Module.Mini;
-using MELSALIO.Common.ProductCatalog.View.Mini;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base;
-using MELSALIO.PSxBuilder.ProductCatalog.Filter;
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 {

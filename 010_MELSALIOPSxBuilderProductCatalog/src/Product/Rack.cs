@@ -1,6 +1,5 @@
 #region using
 
-using MELSALIO.PSxBuilder.Utilities.General;
 
 using Convert = System.Convert;
 

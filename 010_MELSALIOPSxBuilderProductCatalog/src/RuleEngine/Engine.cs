@@ -11,7 +11,6 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
     using MELSALIO.Common.ProductCatalog.Catalog;
     using MELSALIO.PSxBuilder.Interface.Product.Option;
     using MELSALIO.PSxBuilder.Interface.Product;
-    using MELSALIO.PSxBuilder.Utilities.General;
 
     using System;
     using System.Collections.Generic;

@@ -6,8 +6,6 @@ using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.RuleEngine;
-using MELSALIO.PSxBuilder.Utilities.Extension;
-using MELSALIO.PSxBuilder.Utilities.Product;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,6 @@ using MELSALIO.Common.ProductCatalog.Product;
 
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.ProductCatalog.Catalog.Session;
 
 
 namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base

@@ -1,6 +1,5 @@
 using Ancestry.Daisy.Statements;
 using MELSALIO.Common.Interface.Product;
-using MELSALIO.Common.Utilities.Enum;
 using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.ProductCatalog.Plant;
