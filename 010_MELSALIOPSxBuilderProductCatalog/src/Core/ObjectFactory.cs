@@ -223,7 +223,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                 if (dynamicProperties.Count() != 0)
                 {
                     IPropertyUsage propertyDescriptor = dynamicProperties.FirstOrDefault(descriptor => descriptor.Name.Equals(item.Key));
-                    propertyDescriptor = propertyDescriptor.Copy();
+                    propertyDescriptor = propertyDescriptor?.Copy();
                     if (propertyDescriptor != null)
                     {
                         // "__IWR__" marks the property as included when required and leaves it

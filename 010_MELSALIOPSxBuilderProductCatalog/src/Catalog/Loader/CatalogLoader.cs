@@ -6,6 +6,7 @@ using System.Linq;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base;
 
 using MELSALIO.Common.Utilities;
+using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Interface.Catalog;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.ExcelLibray;
