@@ -6,6 +6,7 @@ using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface.Catalog;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
+using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
@@ -1217,7 +1218,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
             try
             {
-                AreaDefinition idef = _catalog.GetAreaMetaModelFrom(LOCAL);
+                IAreaDefinition idef = _catalog.GetAreaMetaModelFrom(LOCAL);
                 LocalAreaConfigurationModel configuration = new LocalAreaConfigurationModel(idef) { Id = 0 };
 
                 Context[CONTEXT_CURRENT_AREA_CONFIGURATION] = configuration;
@@ -1292,7 +1293,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
             try
             {
-                AreaDefinition iDef = _catalog.GetAreaMetaModelFrom(REMOTE);
+                IAreaDefinition iDef = _catalog.GetAreaMetaModelFrom(REMOTE);
                 RemoteAreaConfigurationModel configuration = new RemoteAreaConfigurationModel(iDef) { Id = id };
                 Context[CONTEXT_CURRENT_AREA_CONFIGURATION] = configuration;
 
@@ -1345,7 +1346,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
             try
             {
-                AreaDefinition idef = _catalog.GetAreaMetaModelFrom(DISTRIBUTED);
+                IAreaDefinition idef = _catalog.GetAreaMetaModelFrom(DISTRIBUTED);
                 DistributedAreaConfigurationModel configuration = new DistributedAreaConfigurationModel(idef);
                 configuration.Id = id;
 

@@ -144,9 +144,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 		        var area = Context.Get<IDistributedAreaConfiguration>(CONTEXT_CURRENT_AREA_CONFIGURATION);
 				var group = Context.Get<ICategoryGroupConfiguration>(CONTEXT_CURRENT_CATEGORY_GROUP);
 				var category = Context.Get<ICategoryConfiguration>(CONTEXT_CURRENT_CATEGORY);
-				// Selects the module pool for this area into the context before it is read on the
-				// next line.
-				InModulePool(area.Id);
+				// Selects the module pool of the area's first segment (island 0, segment 1, the
+				// pools the distributed headers create) before it is read on the next line.
+				InModulePool(area.Id, 0, 1, null);
 
 			    var pool = Context.Get<ModulePoolDataModel>(CONTEXT_CURRENT_MODULE_POOL);
 

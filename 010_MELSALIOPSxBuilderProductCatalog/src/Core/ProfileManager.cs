@@ -94,7 +94,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
 			{
                 new EventPattern()
                 {
-                    Type = EventType.ScreenChangedEvent.ToString(),
+                    Type = EventType.Notification.ToString(),
                     Family = "Navigation",
                     ModuleName = "MELSALIO.PSxBuilder.ProductSelector.Core",
                     OnEventRaised = OnSelectorExitEventReceived

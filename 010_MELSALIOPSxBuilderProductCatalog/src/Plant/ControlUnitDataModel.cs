@@ -298,7 +298,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             }
             else
             {
-                result.AddEvent("Number of minimum drop requested too important for selected CPU !", EventType.ConfigurableMandatoryError);
+                result.AddEvent("Number of minimum drop requested too important for selected CPU !", EventType.Error);
             }
 
             return result;
