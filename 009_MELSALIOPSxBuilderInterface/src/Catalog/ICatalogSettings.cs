@@ -1,4 +1,3 @@
-using MELSALIO.Common.Interface.Intellitool;
 
 namespace MELSALIO.PSxBuilder.Interface.Catalog
 {

@@ -1,5 +1,4 @@
 using MELSALIO.Common.Interface.Project;
-using MELSALIO.Common.Utilities.manager;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Internal;
 using MELSALIO.PSxBuilder.Interface.Manager;

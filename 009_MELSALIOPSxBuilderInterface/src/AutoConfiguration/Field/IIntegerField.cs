@@ -1,0 +1,9 @@
+namespace MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field
+{
+    /// <summary>
+    /// Field holding an integer.
+    /// </summary>
+    public interface IIntegerField : IFieldValue<int>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field
+{
+    /// <summary>
+    /// Field holding a string.
+    /// </summary>
+    public interface IStringField : IFieldValue<string>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MELSALIO.PSxBuilder.Interface.Product
+{
+    /// <summary>
+    /// Product package counted in channels.
+    /// </summary>
+    public interface IChannelPackage : IProductPackage
+    {
+    }
+}
