@@ -15,6 +15,8 @@ namespace MELSALIO.PSxBuilder.Interface.Plant.Enum
 
         Modbus = 2,
 
-        Profibus = 4
+        Profibus = 4,
+
+        FIP = 8
     }
 }
