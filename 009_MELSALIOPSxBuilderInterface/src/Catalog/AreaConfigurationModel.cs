@@ -27,6 +27,10 @@ namespace MELSALIO.PSxBuilder.Interface.Catalog
         /// </summary>
         FieldDelegate InternalFieldChangedDelegate { get; }
         /// <summary>
+        /// Whether the item is shown (and written to the generation script).
+        /// </summary>
+        bool IsVisible { get; }
+        /// <summary>
         /// When false, field changes are not passed up to the control unit.
         /// </summary>
         bool PropagateFieldChanges { get; set; }

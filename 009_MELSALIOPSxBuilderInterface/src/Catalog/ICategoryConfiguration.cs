@@ -22,6 +22,10 @@ namespace MELSALIO.PSxBuilder.Interface.Catalog
         /// True when every field holds its default value.
         /// </summary>
         bool IsDefault { get; }
+        /// <summary>
+        /// Whether the item is shown (and written to the generation script).
+        /// </summary>
+        bool IsVisible { get; }
 
         IFieldValue<TValue> GetField<TValue>(IFieldAssociation association);
         IFieldConfigurationModel GetField(string fieldName);

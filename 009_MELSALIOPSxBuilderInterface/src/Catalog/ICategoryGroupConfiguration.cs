@@ -17,6 +17,10 @@ namespace MELSALIO.PSxBuilder.Interface.Catalog
         FieldDelegate FieldChangedDelegate { get; set; }
         FieldDelegate InternalFieldChangedDelegate { get; }
         IReadOnlyDictionary<IFieldAssociation, IFieldConfigurationModel> Fields { get; }
+        /// <summary>
+        /// Whether the item is shown (and written to the generation script).
+        /// </summary>
+        bool IsVisible { get; }
 
         bool IsDefault { get; }
 
