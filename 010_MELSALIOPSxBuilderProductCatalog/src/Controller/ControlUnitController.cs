@@ -603,7 +603,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     // result is clamped to 0 when it is negative or when the position has passed
                     // the slot count. For example, a size of 12, position 4 and two bus-only slots
                     // at 8 and 10 gives 12 - 4 - 2 = 6.
-                    int emptyEthernetSlots = rack.RackStatus.Size - currentEthernetSlot;
+                    int emptyEthernetSlots = rack.Size - currentEthernetSlot;
 
                     try
                     {
@@ -690,7 +690,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     // On a rack that is still empty, the whole remaining quantity is placed at
                     // once when both the free slots and the limit allow it. The continue then ends
                     // the loop because quantityToInsert becomes 0.
-                    if (rack.FillStatus == RackStatus.VIRGIN || rack.FillStatus == RackStatus.NOSLOT)
+                    if (rack.FillStatus == RackStatus.Empty)
                     {
                         if (quantityToInsert <= firstRackSlotsLeft && quantityToInsert <= maxNumberOfModules)
                         {
@@ -1496,7 +1496,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                        string.Format(EventTranslations_EN.ERROR_ID_STB_ISLAND_MAX_CANOPEN_DEVICE, currentIsland.AreaName, 12),
                        new EventContext
                        {
-                           ErrorLevel = ErrorLevelEnum.Warning,
+                           ErrorLevel = ErrorLevelEnum.WARNING,
                            Location = new EventLocation
                            {
                                Publisher = this,
@@ -1514,7 +1514,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         string.Format(EventTranslations_EN.ERROR_ID_STB_ISLAND_LENGTH_IS_TOO_LONG, currentIsland.AreaName, 15),
                         new EventContext
                         {
-                            ErrorLevel = ErrorLevelEnum.Warning,
+                            ErrorLevel = ErrorLevelEnum.WARNING,
                             Location = new EventLocation
                             {
                                 Publisher = this,
@@ -1532,7 +1532,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         string.Format(EventTranslations_EN.ERROR_ID_STB_ISLAND_MODULE_NUMBER_IS_TOO_IMPORTANT, currentIsland.AreaName, 32),
                         new EventContext
                         {
-                            ErrorLevel = ErrorLevelEnum.Warning,
+                            ErrorLevel = ErrorLevelEnum.WARNING,
                             Location = new EventLocation
                             {
                                 Publisher = this,

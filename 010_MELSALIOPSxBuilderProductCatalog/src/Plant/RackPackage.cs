@@ -94,21 +94,21 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 
         /// <summary>
         /// Compares slots needed by the pool against rack size; e.g. pool 6 on a size-4 rack gives
-        /// OVERFLOW, pool 4 gives FULL.
+        /// TooManyModules, pool 4 gives Filled.
         /// </summary>
         public RackStatus FillStatus
         {
             get
             {
-                // A rack with no slots (none chosen or unknown) is always DISABLED.
-                if (Size == 0) return RackStatus.DISABLED;
+                // A rack with no slots (none chosen or unknown) is always NotCompletelyFilled.
+                if (Size == 0) return RackStatus.NotCompletelyFilled;
                 int numberOfSlots = GetModulePoolNumberOfSlots();
-                if ((numberOfSlots - Size) == 0) return RackStatus.FULL;
-                if ((numberOfSlots - Size) > 0) return RackStatus.OVERFLOW;
+                if ((numberOfSlots - Size) == 0) return RackStatus.Filled;
+                if ((numberOfSlots - Size) > 0) return RackStatus.TooManyModules;
                 // Reached only when the pool needs fewer slots than the rack has; then any nonzero
-                // slot need gives DISABLED and only an empty pool gives NOT_FULL.
-                if (numberOfSlots != 0) return RackStatus.DISABLED;
-                return RackStatus.NOT_FULL;
+                // slot need gives NotCompletelyFilled and only an empty pool gives Empty.
+                if (numberOfSlots != 0) return RackStatus.NotCompletelyFilled;
+                return RackStatus.Empty;
             }
         }
 
