@@ -8,15 +8,13 @@ using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Presentation;
 using ALVATRO.ToolPattern.Presentation.UIComposition;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
-using ALVATRO.ToolPattern.Wiring;
 using ALVATRO.ToolPattern.WorkItems;
 
 using ALVATRO.ToolPattern.ComponentModel;
 using ALVATRO.ToolPattern.Presentation.Shell;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
-using MELSALIO.PSxBuilder.EditorProject;
 
 namespace MELSALIO.PSxBuilder.Utilities
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using MELSALIO.PSxBuilder.TS2;
 using System.Windows.Controls;
 using System.Windows;
 

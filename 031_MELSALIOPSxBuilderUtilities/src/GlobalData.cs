@@ -5,8 +5,6 @@ using MELSALIO.Common.Interface.Application;
 
 namespace MELSALIO.PSxBuilder.Utilities
 {
-    public delegate void DataChangedEventHandler(object sender, string dataName);
-
     public class GlobalData
     {
         #region String Resources

@@ -1,8 +1,6 @@
-using Microsoft.Practices.Prism.Logging;
 using MELSALIO.Common.Interface;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.EditorProject;
 using MELSALIO.PSxBuilder.Interface;
 using MELSALIO.PSxBuilder.Interface.External;
 using MELSALIO.PSxBuilder.Resources;
@@ -18,7 +16,6 @@ using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Presentation.Commands;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.Presentation.UIComposition;
-using ALVATRO.ToolPattern.Wiring;
 using ALVATRO.ToolPattern.WorkItems;
 
 

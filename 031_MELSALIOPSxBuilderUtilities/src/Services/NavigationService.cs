@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using MELSALIO.PSxBuilder.Interface.Helpers;
 using MELSALIO.PSxBuilder.Resources;
-using ALVATRO.ToolPattern.Common;
 using ALVATRO.ToolPattern.Presentation.Dialogs;
 using MELSALIO.Common.Utilities;
 
