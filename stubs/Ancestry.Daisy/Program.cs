@@ -67,12 +67,13 @@ namespace Ancestry.Daisy.Program
         }
 
         /// <summary>
-        /// Runs the rule against the scope. The context is shared by every statement; a null context is replaced by
-        /// an empty one.
+        /// Runs the rule against the scope. The context is shared by every statement; a null context stays null (the
+        /// statements test Context for null: a run without context skips their context work, such as the criteria
+        /// calculation of the catalog queries).
         /// </summary>
         public IDaisyExecution Execute(T scope, ContextBundle context)
         {
-            var run = new RuleRun(_statementSet, _mode, context ?? new ContextBundle(), new ContextBundle());
+            var run = new RuleRun(_statementSet, _mode, context, new ContextBundle());
             var outcome = run.EvaluateBlock(_statements, scope);
             return new DaisyExecution { Outcome = outcome, Attachments = run.Attachments };
         }
