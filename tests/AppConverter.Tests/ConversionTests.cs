@@ -50,7 +50,11 @@ namespace AppConverter.Tests
 
                 var description = XDocument.Load(Path.Combine(project, "ProjectDescription.xml")).Root;
                 Assert.Equal("Bottling plant", (string)description.Element("Project").Attribute("Name"));
-                Assert.True(File.Exists(Path.Combine(project, "BOM.xml")));
+                // The bill of materials is rebuilt from the plant: each control unit's edition configuration lists its
+                // products per area, as the V1 BOM.xml did.
+                Assert.Equal(new[] { "Line 1/Filling rack/BMXCPS2000 x1", "Line 1/Filling rack/BMXP342020 x1", "Line 1/Filling rack/BMXDDI1602 x2",
+                                     "Line 2/Packing rack/BMEP582040 x1", "Line 2/Palletizer drop/BMXDDO1602 x1" },
+                             BomLines(XDocument.Load(Path.Combine(project, "BOM.xml")).Root));
                 // The originals are kept beside the converted project.
                 Assert.True(File.Exists(Path.Combine(workspace, "Temporary", "V1", "Plant.xml")));
                 Assert.True(new FileInfo(archive).Length > 0);
@@ -58,6 +62,15 @@ namespace AppConverter.Tests
                 Assert.Equal(0, run.Run("-t", workspace));
                 Assert.DoesNotContain("Unhandled Exception", run.Output);
             }
+        }
+
+        private static string[] BomLines(XElement billOfMaterial)
+        {
+            return billOfMaterial.Descendants("Item")
+                                 .Where(i => i.Attribute("Reference") != null)
+                                 .Select(i => string.Join("/", i.Ancestors("Item").Select(a => (string)a.Attribute("Location")).Where(l => l != null).Reverse())
+                                              + "/" + (string)i.Attribute("Reference") + " x" + ((int?)i.Attribute("Quantity") ?? 1))
+                                 .ToArray();
         }
 
         private static string CpuReference(XElement configuration)
