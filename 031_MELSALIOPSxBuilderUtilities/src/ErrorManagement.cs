@@ -15,6 +15,9 @@ using MELSALIO.Common.Utilities;
 
 namespace MELSALIO.PSxBuilder.Utilities
 {
+	// The function names below are this assembly's resources; the namespace MELSALIO.PSxBuilder.Resources would hide them.
+	using Resources = MELSALIO.PSxBuilder.Utilities.Properties.Resources;
+
 	/// <summary>
 	/// Manage Functional Error
 	/// </summary>
@@ -37,67 +40,67 @@ namespace MELSALIO.PSxBuilder.Utilities
 		/// </summary>
 		public static readonly List<IError> ERROR_LIST = new List<IError>() {
 
-            new Error(ErrorEnum.INTERNAL_ERR,                       ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_INTERNAL_ERR,		Resources.AUTO_CONFIGURATION_FUNCTION,	ErrorSeverityEnum.ERROR_BLOCKING),
-            new Error(ErrorEnum.TOO_MANY_DISCRETE_IO,		        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DISCRETE_IO,		Resources.AUTO_CONFIGURATION_FUNCTION,	ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-		    new Error(ErrorEnum.TOO_MANY_ANALOGIC_IO,		        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_ANALOGIC_IO,		Resources.AUTO_CONFIGURATION_FUNCTION,	ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.TOO_MANY_ETHERNET_IO,		        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_ETHERNET_IO,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-		    new Error(ErrorEnum.TOO_MANY_DEVICE,		            ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.TOO_MANY_DEVICE_ON_ETHERNET_RACKS,  ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_ON_ETHERNET_RACKS,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-		    new Error(ErrorEnum.TOO_MANY_DEVICE_ON_REMOTE,	        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_ON_REMOTE,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-		    new Error(ErrorEnum.TOO_MANY_DEVICE_FOR_CPU_ON_REMOTE,  ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_FOR_CPU_ON_REMOTE,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-		    new Error(ErrorEnum.ID_UNITY_NOT_READY,	                ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_ID_UNITYPRO_NOT_READY,		    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.SPARE_SLOT_PERCENT_TOO_BIG,         ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_SPARE_SLOT_PERCENT_TOO_BIG,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_MSG_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK,      ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_MSG_TOO_MANY_DEVICE_BME_ON_REMOTE_RACK,       ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_BME_ON_REMOTE_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ID_UNITY_CANNOT_CREATE_PROJECT,     ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT,		    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_MSG_NO_REMOTE_IO_FOR_SELECTED_CPU,            ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_NO_REMOTE_IO_FOR_SELECTED_CPU,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.MINIMUM_REMOTE_RACK_NUMBER_TOO_HIGH,ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_MINIMUM_REMOTE_RACK_NUMBER_TOO_HIGH,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.TOO_MANY_REMOTE_RACK,               ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_REMOTE_RACK,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.NO_POWER_SUPPLY_ENOUGH,             ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_NO_POWER_SUPPLY_ENOUGH,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-            new Error(ErrorEnum.ERROR_NO_REFERENCE_FOUND,   		ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_DEVICE_NOT_ADDED_IN_UNITY_BECAUSE_NO_ALTERNATIVE_REFERENCE,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.ERROR_ID_INTERNAL_ERROR,                       ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_INTERNAL_ERR,		Resources.AUTO_CONFIGURATION_FUNCTION,	ErrorSeverityEnum.ERROR_BLOCKING),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_DISCRETE_IO,		        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DISCRETE_IO,		Resources.AUTO_CONFIGURATION_FUNCTION,	ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+		    new Error(ErrorEnum.ERROR_ID_TOO_MANY_ANALOGIC_IO,		        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_ANALOGIC_IO,		Resources.AUTO_CONFIGURATION_FUNCTION,	ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_ETHERNET_IO,		        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_ETHERNET_IO,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+		    new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE,		            ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_ETHERNET_RACKS,  ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_ON_ETHERNET_RACKS,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+		    new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_REMOTE,	        ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_ON_REMOTE,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+		    new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_FOR_CPU_ON_REMOTE,  ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_FOR_CPU_ON_REMOTE,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+		    new Error(ErrorEnum.ERROR_ID_UNITYPRO_NOT_READY,	                ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_ID_UNITYPRO_NOT_READY,		    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_SPARE_SLOT_PERCENT_TOO_BIG,         ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_SPARE_SLOT_PERCENT_TOO_BIG,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK,      ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_REMOTE_RACK,       ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_DEVICE_BME_ON_REMOTE_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT,     ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT,		    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_NO_REMOTE_IO_FOR_SELECTED_CPU,            ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_NO_REMOTE_IO_FOR_SELECTED_CPU,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_MINIMUM_REMOTE_RACK_NUMBER_TOO_HIGH,ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_MINIMUM_REMOTE_RACK_NUMBER_TOO_HIGH,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_REMOTE_RACK,               ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_TOO_MANY_REMOTE_RACK,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_NO_POWER_SUPPLY_ENOUGH,             ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_NO_POWER_SUPPLY_ENOUGH,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.ERROR_ID_DEVICE_NOT_ADDED_IN_UNITY_BECAUSE_NO_ALTERNATIVE_REFERENCE,   		ErrorLevelEnum.ERROR_CRITICAL,		    EventTranslations_EN.ERROR_MSG_DEVICE_NOT_ADDED_IN_UNITY_BECAUSE_NO_ALTERNATIVE_REFERENCE,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
 
-            new Error(ErrorEnum.TOO_MANY_MODULES_DEFINED,           ErrorLevelEnum.ERROR_CRITICAL,		   EventTranslations_EN.ERROR_MSG_TOO_MANY_MODULES_DEFINED,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.TOO_MANY_ASI_MODULES_DEFINED,       ErrorLevelEnum.ERROR_CRITICAL,		   EventTranslations_EN.ERROR_MSG_TOO_MANY_ASI_MODULES_DEFINED,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.UPPER_RACK_LIMIT_REACHED,           ErrorLevelEnum.ERROR_CRITICAL,		   EventTranslations_EN.ERROR_MSG_UPPER_RACK_LIMIT_REACHED,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_MODULES,           ErrorLevelEnum.ERROR_CRITICAL,		   EventTranslations_EN.ERROR_MSG_TOO_MANY_MODULES_DEFINED,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_TOO_MANY_ASI_MODULES,       ErrorLevelEnum.ERROR_CRITICAL,		   EventTranslations_EN.ERROR_MSG_TOO_MANY_ASI_MODULES_DEFINED,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_UPPER_RACK_LIMIT_REACHED,           ErrorLevelEnum.ERROR_CRITICAL,		   EventTranslations_EN.ERROR_MSG_UPPER_RACK_LIMIT_REACHED,		Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
 
-            new Error(ErrorEnum.ERROR_STB_ISLAND_LENGTH_TOO_LARGE,  ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_ISLAND_LENGTH_TOO_LARGE,         Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_STB_TOO_MANY_CANOPEN_DEVICES, ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_TOO_MANY_CANOPEN_DEVICES,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_STB_TOO_MANY_MODULES,         ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_TOO_MANY_MODULES,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_STB_NOT_SUPPORTED_NETWORK_INTERFACE,ErrorLevelEnum.ERROR_CRITICAL,     EventTranslations_EN.ERROR_MSG_STB_DEVICE_NOT_ALLOWED_FOR_NETWORK_INTERFACE,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-            new Error(ErrorEnum.ERROR_STB_NO_INTER_SEGMENT_CABLE,   ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_NO_INTER_SEGMENT_CABLE_CONFIGURED,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
-
-
-            new Error(ErrorEnum.UNKNOW_TAG_IN_XML_FILE,		                    ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.ERROR_MSG_UNKNOWN_TAG_IN_XML_FILE,	                    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-		    new Error(ErrorEnum.WARNING_MSG_TOO_MANY_DEVICE,		            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_TOO_MANY_DEVICE,		                Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-		    new Error(ErrorEnum.WARNING_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK,   ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-		    new Error(ErrorEnum.WARNING_SPARESLOT_NOT_POSSIBLE_ON_REMOTE_RACK,  ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_SPARESLOT_NOT_POSSIBLE_ON_REMOTE_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-		    new Error(ErrorEnum.WARNING_DEVICE_NOT_ADDED_IN_UNITY,	            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_ID_DEVICE_NOT_ADDED_IN_UNITY,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
-            new Error(ErrorEnum.WARNING_RACK_NOT_ADDED_IN_UNITY,	            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_ID_RACK_NOT_ADDED_IN_UNITY,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
-            new Error(ErrorEnum.WARNING_DROP_NOT_ADDED_IN_UNITY,                ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DROP_NOT_ADDED_IN_UNITY,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
-            new Error(ErrorEnum.WARNING_DEVICE_NOT_ADDED_IN_LIST,               ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DEVICE_DIS_NOT_ADDED_IN_LIST,		    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
-            new Error(ErrorEnum.WARNING_ALTERNATIVE_REFERENCE_OLDER_THAN_UNITY, ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_ALTERNATIVE_REFERENCE_OLDER_THAN_UNITY,Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
-            new Error(ErrorEnum.WARNING_DEVICE_USED_FOR_SEVERAL_OPTIONS,        ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DEVICE_USED_FOR_SEVERAL_OPTIONS,       Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-            new Error(ErrorEnum.WARNING_DEVICE_NOT_IN_CATALOG,                  ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DEVICE_NOT_IN_CATALOG,                 Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-            new Error(ErrorEnum.ERROR_MSG_ETHERNET_RACK_IS_SELECTED,            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_ETHERNET_RACK_IS_SELECTED,             Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-            new Error(ErrorEnum.SLOT_NOT_FREE_TO_ADD_DEVICE,                    ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_SLOT_NOT_FREE_TO_ADD_DEVICE,           Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
-            new Error(ErrorEnum.HIGHER_POWERSUPPLY_SELECTED,                    ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_HIGHER_POWERSUPPLY_SELECTED,           Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.ERROR_ID_STB_ISLAND_LENGTH_TOO_LARGE,  ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_ISLAND_LENGTH_TOO_LARGE,         Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_STB_TOO_MANY_CANOPEN_DEVICES, ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_TOO_MANY_CANOPEN_DEVICES,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_STB_TOO_MANY_MODULES,         ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_TOO_MANY_MODULES,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_STB_DEVICE_NOT_ALLOWED_FOR_NETWORK_INTERFACE,ErrorLevelEnum.ERROR_CRITICAL,     EventTranslations_EN.ERROR_MSG_STB_DEVICE_NOT_ALLOWED_FOR_NETWORK_INTERFACE,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+            new Error(ErrorEnum.ERROR_ID_STB_NO_INTER_SEGMENT_CABLE_CONFIGURED,   ErrorLevelEnum.ERROR_CRITICAL,           EventTranslations_EN.ERROR_MSG_STB_NO_INTER_SEGMENT_CABLE_CONFIGURED,        Resources.V3_CONFIGURATOR_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
 
 
-            new Error(ErrorEnum.ERROR_GENERIC_CANNOT_CONNECT_TO_UNITY_PRO, ErrorLevelEnum.ERROR_CRITICAL,              EventTranslations_EN.ERROR_MSG_GENERIC_UNITY,           Resources.UNITY_DRIVER_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO),
-		    new Error(ErrorEnum.COMM_UNITY_PROBLEM,   ErrorLevelEnum.ERROR_CRITICAL,                                    EventTranslations_EN.ERROR_MSG_UNITY_BLOCKING_WARNING,  Resources.UNITY_DRIVER_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.WARNING_ID_UNKNOWN_TAG_IN_XML_FILE,		                    ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.ERROR_MSG_UNKNOWN_TAG_IN_XML_FILE,	                    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+		    new Error(ErrorEnum.WARNING_ID_TOO_MANY_DEVICE,		            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_TOO_MANY_DEVICE,		                Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+		    new Error(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK,   ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+		    new Error(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_REMOTE_RACK,  ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_SPARESLOT_NOT_POSSIBLE_ON_REMOTE_RACK,	Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+		    new Error(ErrorEnum.WARNING_ID_DEVICE_NOT_ADDED_IN_UNITY,	            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_ID_DEVICE_NOT_ADDED_IN_UNITY,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.WARNING_ID_RACK_NOT_ADDED_IN_UNITY,	            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_ID_RACK_NOT_ADDED_IN_UNITY,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.WARNING_ID_DROP_NOT_ADDED_IN_UNITY,                ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DROP_NOT_ADDED_IN_UNITY,		        Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.WARNING_ID_DEVICE_DIS_NOT_ADDED_IN_LIST,               ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DEVICE_DIS_NOT_ADDED_IN_LIST,		    Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.WARNING_ID_ALTERNATIVE_REFERENCE_OLDER_THAN_UNITY, ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_ALTERNATIVE_REFERENCE_OLDER_THAN_UNITY,Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.WARNING_ID_DEVICE_USED_FOR_SEVERAL_OPTIONS,        ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DEVICE_USED_FOR_SEVERAL_OPTIONS,       Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.WARNING_ID_DEVICE_NOT_IN_CATALOG,                  ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_DEVICE_NOT_IN_CATALOG,                 Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.WARNING_ID_ETHERNET_RACK_IS_SELECTED,            ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_ETHERNET_RACK_IS_SELECTED,             Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE,                    ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_SLOT_NOT_FREE_TO_ADD_DEVICE,           Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+            new Error(ErrorEnum.WARNING_ID_HIGHER_POWERSUPPLY_SELECTED,                    ErrorLevelEnum.ERROR_DEBUG,    EventTranslations_EN.WARNING_MSG_HIGHER_POWERSUPPLY_SELECTED,           Resources.AUTO_CONFIGURATION_FUNCTION,  ErrorSeverityEnum.ERROR_USER_POPUP),
+
+
+            new Error(ErrorEnum.ERROR_ID_GENERIC_UNITY, ErrorLevelEnum.ERROR_CRITICAL,              EventTranslations_EN.ERROR_MSG_GENERIC_UNITY,           Resources.UNITY_DRIVER_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO),
+		    new Error(ErrorEnum.ERROR_ID_GENERIC_UNITY_BLOCKING_WARNING,   ErrorLevelEnum.ERROR_CRITICAL,                                    EventTranslations_EN.ERROR_MSG_UNITY_BLOCKING_WARNING,  Resources.UNITY_DRIVER_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO),
            
             // XE1000
-            new Error(ErrorEnum.CAN_CASCADE_XBE1000_WITH_M340_ERROR, ErrorLevelEnum.ERROR_CRITICAL,               EventTranslations_EN.ERROR_MSG_NO_FREE_SLOT_FOR_XBE1000_MODULE,        Resources.GENERIC_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO),
+            new Error(ErrorEnum.ERROR_ID_GENERIC_NO_FREE_SLOT_FOR_XBE1000_MODULE, ErrorLevelEnum.ERROR_CRITICAL,               EventTranslations_EN.ERROR_MSG_NO_FREE_SLOT_FOR_XBE1000_MODULE,        Resources.GENERIC_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO),
 
 
 
             /** Error For Accessories */
-		    new Error(ErrorEnum.ACCESSORY_GENERATION_ERR,   ErrorLevelEnum.ERROR_CRITICAL,      EventTranslations_EN.ERROR_MSG_GENERATION_ERR,		                Resources.ACCESSORIES_FUNCTION,    ErrorSeverityEnum.ERROR_BLOCKING),
-		    new Error(ErrorEnum.NO_CFG_GENERATED,           ErrorLevelEnum.ERROR_WARNING,		EventTranslations_EN.ERROR_MSG_NO_CONFIGURATION_HAS_BEEN_GENERATED,	Resources.ACCESSORIES_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+		    new Error(ErrorEnum.ERROR_ID_GENERATION_ERR,   ErrorLevelEnum.ERROR_CRITICAL,      EventTranslations_EN.ERROR_MSG_GENERATION_ERR,		                Resources.ACCESSORIES_FUNCTION,    ErrorSeverityEnum.ERROR_BLOCKING),
+		    new Error(ErrorEnum.ERROR_ID_NO_XAF,           ErrorLevelEnum.ERROR_WARNING,		EventTranslations_EN.ERROR_MSG_NO_CONFIGURATION_HAS_BEEN_GENERATED,	Resources.ACCESSORIES_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
 
 
             /** Error for BOM */
-			new Error(ErrorEnum.NO_ACCESSORY,               ErrorLevelEnum.ERROR_WARNING,		EventTranslations_EN.ERROR_MSG_NO_ACCESSORY_HAS_BEEN_GENERATED,	Resources.BOM_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
+			new Error(ErrorEnum.ERROR_ID_NO_ACCESSORIES,               ErrorLevelEnum.ERROR_WARNING,		EventTranslations_EN.ERROR_MSG_NO_ACCESSORY_HAS_BEEN_GENERATED,	Resources.BOM_FUNCTION,    ErrorSeverityEnum.ERROR_AVERTING_SOLUTION),
 
 		};
 

@@ -341,7 +341,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.New_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_NEW);
 
         }
 
@@ -357,7 +357,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Open_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 
         }
 
@@ -373,7 +373,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Convert_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CONVERSION);
 
         }
 
@@ -389,7 +389,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Save_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
 
         }
 
@@ -405,7 +405,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Generate_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_GENERATION);
 
         }
 
@@ -422,7 +422,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Check_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CHECK);
 
         }
 
@@ -438,7 +438,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.New_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_NEW);
         }
 
         public bool InternalOpenScreen(string screen)
@@ -462,7 +462,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                     return OperationResult.GetGoodOperationResult();
                 }
                 else
-                    return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                    return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SCREEN_CHANGE);
             }
             else
             {
@@ -475,7 +475,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                     }
                     catch
                     {
-                        return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                        return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SCREEN_CHANGE);
                     }
 
                 }
@@ -490,7 +490,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                     }
                     catch
                     {
-                        return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                        return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SCREEN_CHANGE);
                     }
                 }
             }
@@ -524,7 +524,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             else
             {
                 _AllowAccessibility = false;
-                return OperationResult.GetBadOperationResult(ErrorEnum.InitComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_INITIALIZATION);
             }
         }
 
@@ -540,7 +540,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.StartComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_START);
 
         }
 
@@ -556,7 +556,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.StopComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_STOP);
 
         }
 
@@ -572,7 +572,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.ExitComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_EXIT);
 
         }
 

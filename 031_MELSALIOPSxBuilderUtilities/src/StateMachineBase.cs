@@ -886,16 +886,16 @@ namespace MELSALIO.PSxBuilder.Utilities
                 // If the state did not change, the trigger is reported as not accommodated, which
                 // also sets the error flag in RaiseEvent.
                 if (_StateMachine.State.Equals(prevState))
-                    this.RaiseEvent(new BuilderEvent(ErrorEnum.StateMachineCannotAccommodateEvent, (EventContext)null, null).NewEventFormat);
+                    this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE, (EventContext)null, null).NewEventFormat);
                 else
-                    this.RaiseEvent(new BuilderEvent(ErrorEnum.StateMachineChangedState, (EventContext)null, trigger.ToString()).NewEventFormat);
+                    this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_STATE_CHANGED, (EventContext)null, trigger.ToString()).NewEventFormat);
             }
             catch (Exception me)
             {
                 // Firing a trigger that the current state does not permit makes Stateless throw.
                 // The exception is turned into the same "cannot accommodate" event, so the queue
                 // keeps draining instead of stopping.
-                this.RaiseEvent(new BuilderEvent(ErrorEnum.StateMachineCannotAccommodateEvent, (EventContext)null, me.Message).NewEventFormat);
+                this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE, (EventContext)null, me.Message).NewEventFormat);
             }
         }
 
@@ -955,10 +955,10 @@ namespace MELSALIO.PSxBuilder.Utilities
 
             // Only the two state machine outcome events move the queue forward. Any other event a
             // derived class raises leaves the queue untouched.
-            if (theEvent.Message == ErrorEnum.StateMachineChangedState.ToString() || 
-                theEvent.Message == ErrorEnum.StateMachineCannotAccommodateEvent.ToString())
+            if (theEvent.Message == ErrorEnum.NOTIFICATION_STATE_CHANGED.ToString() || 
+                theEvent.Message == ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE.ToString())
             {
-                if (theEvent.Message == ErrorEnum.StateMachineCannotAccommodateEvent.ToString())
+                if (theEvent.Message == ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE.ToString())
                     this.AnErrorWasRaisedWhileSendingTrigger = true;
 
                 PopTrigger();
