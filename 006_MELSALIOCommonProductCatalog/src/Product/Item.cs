@@ -564,6 +564,7 @@ namespace MELSALIO.Common.ProductCatalog.Product
                 target.Type = Type;
                 target.Family = Family;
                 target.ListPrice = ListPrice;
+                target.Description = Description;
             }
             else
                 target.Product = this.Product;
