@@ -1,8 +1,6 @@
-using Microsoft.Practices.Prism.Logging;
 using MELSALIO.Common.Interface;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.EditorProject;
 using MELSALIO.PSxBuilder.Interface;
 using MELSALIO.PSxBuilder.Interface.External;
 using MELSALIO.PSxBuilder.Resources;
@@ -18,7 +16,6 @@ using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Presentation.Commands;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.Presentation.UIComposition;
-using ALVATRO.ToolPattern.Wiring;
 using ALVATRO.ToolPattern.WorkItems;
 
 
@@ -344,7 +341,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.New_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_NEW);
 
         }
 
@@ -360,7 +357,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Open_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 
         }
 
@@ -376,7 +373,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Convert_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CONVERSION);
 
         }
 
@@ -392,7 +389,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Save_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
 
         }
 
@@ -408,7 +405,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Generate_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_GENERATION);
 
         }
 
@@ -425,7 +422,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.Check_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CHECK);
 
         }
 
@@ -441,7 +438,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.New_ComponentInitializationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_NEW);
         }
 
         public bool InternalOpenScreen(string screen)
@@ -465,7 +462,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                     return OperationResult.GetGoodOperationResult();
                 }
                 else
-                    return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                    return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SCREEN_CHANGE);
             }
             else
             {
@@ -478,7 +475,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                     }
                     catch
                     {
-                        return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                        return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SCREEN_CHANGE);
                     }
 
                 }
@@ -493,7 +490,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                     }
                     catch
                     {
-                        return OperationResult.GetBadOperationResult(ErrorEnum.Open_UI_NotExisting);
+                        return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SCREEN_CHANGE);
                     }
                 }
             }
@@ -527,7 +524,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             else
             {
                 _AllowAccessibility = false;
-                return OperationResult.GetBadOperationResult(ErrorEnum.InitComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_INITIALIZATION);
             }
         }
 
@@ -543,7 +540,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.StartComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_START);
 
         }
 
@@ -559,7 +556,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.StopComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_STOP);
 
         }
 
@@ -575,7 +572,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             if (initialized)
                 return OperationResult.GetGoodOperationResult();
             else
-                return OperationResult.GetBadOperationResult(ErrorEnum.ExitComponent);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_EXIT);
 
         }
 
