@@ -11,7 +11,6 @@ using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Presentation;
 using ALVATRO.ToolPattern.Presentation.Shell;
 using ALVATRO.ToolPattern.Security;
-using ALVATRO.ToolPattern.Services;
 using ALVATRO.Workbench.Resources;
 
 namespace ALVATRO.Workbench.Hosting

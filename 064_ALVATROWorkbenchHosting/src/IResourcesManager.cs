@@ -1,5 +1,4 @@
 using ALVATRO.ToolPattern;
-using ALVATRO.Workbench.Resources.Native;
 
 namespace ALVATRO.Workbench.Hosting
 {

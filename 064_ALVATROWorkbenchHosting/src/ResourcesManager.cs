@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.ComponentModel;
-using ALVATRO.ToolPattern.Diagnostics;
 using ALVATRO.ToolPattern.Extensibility;
 
 namespace ALVATRO.Workbench.Hosting

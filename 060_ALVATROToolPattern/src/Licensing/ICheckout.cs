@@ -20,6 +20,12 @@ namespace ALVATRO.ToolPattern.Licensing
 
         /// <summary>Request failed due to virtual machine error occured.</summary>
         TrialVMError = 3,
+
+        /// <summary>No checkout was requested: there is no status to report.</summary>
+        None = 4,
+
+        /// <summary>A checkout is held but it is no full licence (a trial).</summary>
+        NoLicense = 5,
     }
 
     /// <summary>

@@ -65,16 +65,16 @@ namespace ALVATRO.Workbench.Hosting.Licensing
 
 			switch (LicenseSetting.LicenseType)
 			{
-				case LicenseType.Editable:
+				case LicenseType.Free:
 				case LicenseType.Commercial:
 					Checkout(suspend, resume);
 					break;
 
-				case LicenseType.Development:
+				case LicenseType.None:
 					break;
 
-				// Any licence type other than Editable, Commercial or Development is rejected
-				// rather than ignored.
+				// Any licence type other than Free, Commercial or None is rejected rather than
+				// ignored.
 				default:
 					throw ExceptionBuilder.NotSupported();
 			}

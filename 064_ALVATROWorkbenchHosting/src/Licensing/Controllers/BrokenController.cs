@@ -12,7 +12,6 @@ using ALVATRO.ToolPattern.Unity;
 using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.Workbench.Hosting.Licensing.Screens.Broken;
 using Microsoft.Practices.Unity;
-using Prism.Commands;
 
 namespace ALVATRO.Workbench.Hosting.Licensing.Controllers
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using Microsoft.Win32;
-using ALVATRO.Workbench.Resources.Native;
 
 namespace ALVATRO.Workbench.Hosting.Licensing.Controllers
 {

@@ -11,7 +11,6 @@ using ALVATRO.ToolPattern.Presentation.Dialogs;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
 using ALVATRO.ToolPattern.Resources;
 using Microsoft.Practices.Unity;
-using Prism.Commands;
 
 namespace ALVATRO.Workbench.Hosting.Licensing.Screens.Broken
 {

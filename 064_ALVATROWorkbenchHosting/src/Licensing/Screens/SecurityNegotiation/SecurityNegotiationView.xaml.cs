@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using ALVATRO.ToolPattern;
+using ALVATRO.ToolPattern.Presentation.Dialogs;
 
 namespace ALVATRO.Workbench.Hosting.Licensing.Screens.SecurityNegotiation
 {
@@ -24,6 +25,8 @@ namespace ALVATRO.Workbench.Hosting.Licensing.Screens.SecurityNegotiation
         public SecurityNegotiationView()
         {
             this.InitializeComponent();
+            // The dialog manager reads the metadata of every dialog view it shows.
+            Dialog.SetMetadata(this, new DialogMetadata { Title = SecurityNegotiationResources.Caption, StartupLocation = WindowStartupLocation.CenterScreen, IsOwned = false });
             var app = Application.Current;
             if (app != null)
             {
