@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using CommonServiceLocator;
 using Microsoft.Practices.Unity;
+using Prism;
 using Prism.Regions;
 using Prism.Regions.Behaviors;
 using ALVATRO.ToolPattern;

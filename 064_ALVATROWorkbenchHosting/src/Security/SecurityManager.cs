@@ -9,6 +9,7 @@ using System.ServiceModel.Channels;
 using System.Text;
 using System.Xml;
 using ALVATRO.ToolPattern;
+using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Security;
 using ALVATRO.Workbench.Hosting.Security;
 using ALVATRO.Workbench.Hosting.SecAuth4s;
@@ -26,6 +27,7 @@ namespace ALVATRO.Workbench.Hosting.Security
     {
         private const string ServiceName = "cs4sSecAuth_services";
         private const int Port = 8444;
+        private const string HostSetting = "Security.SecAuth4sHost";
 
         private string token;
         private CustomBinding binding;
@@ -292,6 +294,13 @@ namespace ALVATRO.Workbench.Hosting.Security
 
         private static EndpointAddress CreateEndpointAddress()
         {
+            // A configured host (this machine: 127.0.0.1) is taken instead of the first address of the host entry.
+            string configuredHost = ApplicationConfigurationAccessor.Current.AppSetting(SecurityManager.HostSetting);
+            if (!string.IsNullOrEmpty(configuredHost))
+            {
+                return new EndpointAddress(string.Format("https://{0}:{1}/{2}", configuredHost, SecurityManager.Port, ServiceName));
+            }
+
             var hostAddress =
                 Dns.GetHostEntry(Dns.GetHostName()).AddressList
                  .Where(ip => ip.AddressFamily == AddressFamily.InterNetwork)

@@ -16,7 +16,7 @@ using ALVATRO.ToolPattern.WorkItems;
 
 namespace ALVATRO.Workbench.Hosting.Licensing.Controllers
 {
-    public class CommercialController : Controller, ICommercialController
+    public class CommercialController : Controller, IWorkItemController, ICommercialController
     {
         private ICheckout checkout;
         private readonly CommercialDialogsEventArgs args;
