@@ -42,7 +42,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         #region Constant
 
         public static readonly string SaveVariantContract = "http://zallanex-electric.com/workbench/shell/toolbar/saveVariants";
-        public const string SaveAsMenuItemContract = "http://vendor.example/workbench/shell/toolbar";
+        public const string SaveAsMenuItemContract = "http://zallanex-electric.com/workbench/shell/toolbar";
 
         #endregion
         #region Attributes
@@ -141,7 +141,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 // "OnShellClosing" must match those members exactly; renaming either breaks the
                 // binding.
                 eventBroker.RegisterPublisher("SendToError", this, "_sendToFeedBackZone");
-                eventBroker.RegisterSubscriber("http://vendor.example/workbench/shell/closing", this, "OnShellClosing");
+                eventBroker.RegisterSubscriber("http://zallanex-electric.com/workbench/shell/closing", this, "OnShellClosing");
             }
 
             this.shell = shell;

@@ -99,7 +99,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
             // Register events
             eventBroker.RegisterPublisher("SendToError", this, "_sendToFeedBackZone");
-            eventBroker.RegisterSubscriber("http://vendor.example/workbench/shell/closing", this, "OnShellClosing");
+            eventBroker.RegisterSubscriber("http://zallanex-electric.com/workbench/shell/closing", this, "OnShellClosing");
          }
 
          // _shell is readonly and must be instantiated in the constructor
