@@ -16,14 +16,13 @@ using ALVATRO.ToolPattern.Presentation.UIComposition;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
 using ALVATRO.ToolPattern.Unity;
 using ALVATRO.ToolPattern.WorkItems;
-using ALVATRO.Workbench.Shell.Properties;
 using ALVATRO.Workbench.Shell.ViewModels;
 using ALVATRO.Workbench.Shell.Views;
 
 namespace ALVATRO.Workbench.Shell
 {
 	public class ApplicationController :
-		DependencyObject, IShellService, IWorkItemController
+		DependencyObject, IShell, IShellService, IWorkItemController
 	{
 		#region Fields
 

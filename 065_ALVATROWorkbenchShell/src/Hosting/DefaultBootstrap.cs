@@ -9,7 +9,6 @@ namespace ALVATRO.Workbench.Shell.Hosting
 	using ALVATRO.ToolPattern.Controllers;
 	using ALVATRO.ToolPattern.Events;
 	using ALVATRO.ToolPattern.Events.Unity;
-	using ALVATRO.ToolPattern.Events.Unity.Configuration;
 	using ALVATRO.ToolPattern.Extensibility;
 	using ALVATRO.ToolPattern.Hosting;
     using ALVATRO.ToolPattern.Localization;
@@ -77,6 +76,9 @@ namespace ALVATRO.Workbench.Shell.Hosting
             	new EventPublicationInjectionMember(new PublicationInfo("http://vendor.example/workbench/shell/dragover", "DragOver"), container),
             	new EventPublicationInjectionMember(new PublicationInfo("http://vendor.example/workbench/shell/dragleave", "DragLeave"), container),
             	new EventPublicationInjectionMember(new PublicationInfo("http://vendor.example/workbench/shell/drop", "Drop"), container));
+
+            // The brand information the window title and the tools read (ApplicationName setting).
+            container.RegisterSingleton<JaldaVex.Business.IBrandInformation, BrandInformation>(new InjectionConstructor());
 
             container.RegisterHierarchical<IRegionViewRegistry, RegionViewRegistry>();
             // The toggle command is a singleton so its subscription to the contextual display-mode

@@ -10,7 +10,7 @@ namespace ALVATRO.Workbench.Shell.ToolBars
     /// <summary>
     /// Base class for item that is used in default tool bar menu button items.
     /// </summary>
-    internal abstract class DefaultMenuButtonItem : ToolBarMenuButtonItem
+    public abstract class DefaultMenuButtonItem : ToolBarMenuButtonMenuItem
     {
         /// <summary>
         /// Specifies key for shell resources.
@@ -84,7 +84,7 @@ namespace ALVATRO.Workbench.Shell.ToolBars
         /// <summary>
         /// Gets icon.
         /// </summary>
-        public override ImageSource Icon
+        public override object Icon
         {
             get
             {

@@ -54,14 +54,14 @@ namespace ALVATRO.Workbench.Shell.Views
 
         public static RoutedEvent GetEvent(UIElement element)
         {
-            element.NotNull(nameof(element));
+            Requires.NotNull(element, nameof(element));
 
             return (RoutedEvent)element.GetValue(EventProperty);
         }
 
         public static void SetEvent(UIElement element, RoutedEvent value)
         {
-            element.NotNull(nameof(element));
+            Requires.NotNull(element, nameof(element));
 
             element.SetValue(EventProperty, value);
         }

@@ -91,14 +91,14 @@ namespace ALVATRO.Workbench.Shell.Views
 
         public static IWindowStateSettings GetSettings(DependencyObject component)
         {
-            component.NotNull(nameof(component));
+            Requires.NotNull(component, nameof(component));
 
             return (IWindowStateSettings)component.GetValue(SettingsProperty);
         }
 
         public static void SetSettings(DependencyObject component, IWindowStateSettings value)
         {
-            component.NotNull(nameof(component));
+            Requires.NotNull(component, nameof(component));
 
             component.SetValue(SettingsProperty, value);
         }
