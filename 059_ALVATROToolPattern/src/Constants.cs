@@ -80,8 +80,8 @@ namespace ALVATRO.ToolPattern
         {
             public static class Events
             {
-                public const string Started = "http://vendor.example/workbench/shell/started";
-                public const string Closing = "http://vendor.example/workbench/shell/closing";
+                public const string Started = "http://zallanex-electric.com/workbench/shell/started";
+                public const string Closing = "http://zallanex-electric.com/workbench/shell/closing";
                 public const string Closed = "http://vendor.example/workbench/shell/closed";
                 /// <summary>
                 /// The identifier reads contextualdisplaymodechange, which differs from the member
@@ -109,7 +109,7 @@ namespace ALVATRO.ToolPattern
                 public const string Help = "http://vendor.example/workbench/shell/help";
                 public const string Views = "http://vendor.example/workbench/shell/views";
                 public const string SupportingTools = "http://vendor.example/workbench/shell/tools";
-                public const string ToolBar = "http://vendor.example/workbench/shell/toolbar";
+                public const string ToolBar = "http://zallanex-electric.com/workbench/shell/toolbar";
             }
         }
     }

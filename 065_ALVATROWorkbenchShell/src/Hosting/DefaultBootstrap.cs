@@ -58,14 +58,14 @@ namespace ALVATRO.Workbench.Shell.Hosting
             container.RegisterSingleton<ApplicationController>(
             	new InjectionConstructor(new ResolvedParameter<IUnityContainer>()),
 				// Compatibility
-            	new EventPublicationInjectionMember(new PublicationInfo("http://vendor.example/workbench/shell/started", "Started"), container),
-            	new EventPublicationInjectionMember(new PublicationInfo("http://vendor.example/workbench/shell/closing", "Closing"), container),
+            	new EventPublicationInjectionMember(new PublicationInfo("http://zallanex-electric.com/workbench/shell/started", "Started"), container),
+            	new EventPublicationInjectionMember(new PublicationInfo("http://zallanex-electric.com/workbench/shell/closing", "Closing"), container),
             	new EventPublicationInjectionMember(new PublicationInfo("http://vendor.example/workbench/shell/closed", "Closed"), container),
             	new EventPublicationInjectionMember(new PublicationInfo(LicenseSetting.Identifier, "Exiting"), container));
             container.RegisterType<object, WindowView>("WindowView");
             container.RegisterType<WindowViewModel>(
                 new InjectionConstructor(
-                    new ExtensionPointInjectionValue(typeof(IExtensionPoint<ToolBarItem>), typeof(ToolBarItem), "http://vendor.example/workbench/shell/toolbar"),
+                    new ExtensionPointInjectionValue(typeof(IExtensionPoint<ToolBarItem>), typeof(ToolBarItem), "http://zallanex-electric.com/workbench/shell/toolbar"),
                     new ExtensionPointInjectionValue(typeof(IExtensionPoint<ViewModel>), typeof(ViewModel), "http://vendor.example/workbench/shell/projectmanager"),
                     new ResolvedParameter<ISecurityManager>(),
                     new ResolvedParameter<ILocalizationProvider>(),

@@ -5,10 +5,10 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
     /// </summary>
     public static class ShellEventPublications
     {
-        public const string ShellClosing = "http://vendor.example/workbench/shell/closing";
+        public const string ShellClosing = "http://zallanex-electric.com/workbench/shell/closing";
 
         public const string ShellClosed = "http://vendor.example/workbench/shell/closed";
 
-        public const string ShellStarted = "http://vendor.example/workbench/shell/started";
+        public const string ShellStarted = "http://zallanex-electric.com/workbench/shell/started";
     }
 }
