@@ -163,7 +163,8 @@ namespace JaldaVex.Utility.Infrastructure
 
         private static void Configure(IUnityContainer container)
         {
-            string basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            // Without an entry assembly (a test host) the folder of this assembly is used, as 047's bootstrap does.
+            string basePath = Path.GetDirectoryName((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
             container.
                 RegisterType<MyFileParametersProvider>(new InjectionConstructor(basePath + @"\Data", FileParametersProvider.ParametersFileName)).
                 RegisterType<ALVATRO.Framework.Parameters.Repositories.MemoryParametersProvider>(new ContainerControlledLifetimeManager());

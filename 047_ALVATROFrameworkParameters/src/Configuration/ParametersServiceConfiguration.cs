@@ -162,7 +162,9 @@ namespace ALVATRO.Framework.Parameters.Configuration
         private static Parameter CreateParameter(ParameterSettings settings)
         {
             Type type = (Type)Converters.TypeName.ConvertFrom(settings.TypeName);
-            object defaultValue = settings.DefaultValue == null
+            // A missing defaultValue attribute reads as empty text: no default (null) for a type other than string,
+            // whose converter cannot read empty text (dictionaries, settings objects).
+            object defaultValue = settings.DefaultValue == null || (settings.DefaultValue.Length == 0 && type != typeof(string))
                 ? null
                 : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(settings.DefaultValue);
 
