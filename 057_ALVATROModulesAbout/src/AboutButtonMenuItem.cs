@@ -9,11 +9,11 @@ namespace ALVATRO.Modules.About
     using ALVATRO.ToolPattern.Presentation.Commands;
     using ALVATRO.ToolPattern.Presentation.Shell;
     using ALVATRO.ToolPattern.Presentation.Shell.Extensibility;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System.Collections.Generic;
     using System.Windows.Ink;
 
-    public class AboutButtonMenuItem : ToolBarMenuButtonItem
+    public class AboutButtonMenuItem : ToolBarMenuButtonMenuItem
     {
         private List<string> EulaCulture = new List<string>() { "en", "de", "fr" , "es" , "it", "ja", "zh" , "pt"};
         private string EulaPath = "Eula"; 
@@ -37,7 +37,7 @@ namespace ALVATRO.Modules.About
 			get { return aboutButtonItemRoutedCommand; }
 		}
 
-		public override ImageSource Icon
+		public override object Icon
 		{
 			get { return new DrawingImage(((DrawingBrush)Application.Current.FindResource("Shape_AboutButton")).Drawing); }
 		}

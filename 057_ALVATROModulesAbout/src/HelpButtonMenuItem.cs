@@ -11,7 +11,7 @@ namespace ALVATRO.Modules.About
     using System.IO;
     using System.Diagnostics;
 
-    public class HelpButtonMenuItem : ToolBarMenuButtonItem
+    public class HelpButtonMenuItem : ToolBarMenuButtonMenuItem
     {
 
         private static readonly RoutedCommand HelpButtonItemRoutedCommand;
@@ -35,7 +35,7 @@ namespace ALVATRO.Modules.About
 			get { return HelpButtonItemRoutedCommand; }
 		}
 
-		public override ImageSource Icon
+		public override object Icon
 		{
 			get { return new DrawingImage(((DrawingBrush)Application.Current.FindResource("Shape_HelpButton")).Drawing); }
 		}

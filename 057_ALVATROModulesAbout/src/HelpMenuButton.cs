@@ -6,6 +6,7 @@ namespace ALVATRO.Modules.About
 	using ALVATRO.ToolPattern.Localization;
 	using ALVATRO.ToolPattern.Presentation.Shell.Extensibility;
 	using ALVATRO.Workbench.Shell.ToolBars;
+	using DefaultMenuButton = ALVATRO.Workbench.Shell.ToolBars.DefaultMenuButton;
 
 	public class HelpMenuButton : DefaultMenuButton
     {

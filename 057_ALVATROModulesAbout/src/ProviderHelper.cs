@@ -7,7 +7,7 @@ namespace ALVATRO.Modules.About
         /// <summary>
         /// This matches the key HelpMenuButton passes to its base, so both read one resource set.
         /// </summary>
-        private const string ResourceKey = "http://Zallanex-Electric/About/Toolbars";
+        internal const string ResourceKey = "http://Zallanex-Electric/About/Toolbars";
 
         internal static ILocalizedData Provide(ILocalizationProvider provider, string resourceName)
     {

@@ -1,6 +1,7 @@
 namespace ALVATRO.Modules.About
 {
     using System;
+    using System.ComponentModel.Composition.Hosting;
     using System.Windows.Threading;
     using ALVATRO.ToolPattern;
     using ALVATRO.ToolPattern.Client.About;
@@ -10,9 +11,7 @@ namespace ALVATRO.Modules.About
     using ALVATRO.ToolPattern.Presentation;
     using ALVATRO.ToolPattern.Presentation.Shell;
     using ALVATRO.ToolPattern.Presentation.Shell.Extensibility;
-    using ALVATRO.ToolPattern.Presentation.Shell.Services;
-    using ALVATRO.ToolPattern.Services;
-    using ALVATRO.ToolPattern.Services.Interfaces;
+    using ALVATRO.ToolPattern.Resources;
     using ALVATRO.ToolPattern.Unity;
     using ALVATRO.ToolPattern.WorkItems;
     using Microsoft.Practices.Unity;
@@ -31,6 +30,14 @@ namespace ALVATRO.Modules.About
         /// Menu items registered under this contract become the entries of the help menu button.
         /// </summary>
         public static readonly string HelpMenuContract = "http://zallanex-electric.com/workbench/shell/toolbar/helpMenu";
+
+        /// <summary>
+        /// The shell toolbar, the application resources merged into the application, and the
+        /// localization providers.
+        /// </summary>
+        private const string ToolBarContract = "http://zallanex-electric.com/workbench/shell/toolbar";
+        private const string ResourcesContract = "http://zallanex-electric.com/workbench/resources/application";
+        private const string LocalizationContract = "http://zallanex-electric.com/presentation/localization";
 
         #endregion
 
@@ -113,6 +120,18 @@ namespace ALVATRO.Modules.About
 
             // Retrieve the LocalizationProvider service.
 			localizationProvider = container.Resolve<ILocalizationProvider>();
+
+			// The help menu point and its About and Help items, the help menu button on the shell
+			// toolbar, the shapes they draw and the texts under the About toolbar key.
+			var resourceProvider = new ResourceProvider(new AboutResourceConfiguration());
+			extensibilityManager.Register(new AggregateCatalog(
+				new ExtensionPointCatalog(new IExtensionPointDefinition[] { new ExtensionPointDefinition(HelpMenuContract) }),
+				new ExtensionCatalog(
+					new ExtensionDefinition(LocalizationContract, () => resourceProvider),
+					new ExtensionDefinition(ResourcesContract, () => container.Resolve<Shapes>()),
+					new ExtensionDefinition(HelpMenuContract, () => container.Resolve<AboutButtonMenuItem>()),
+					new ExtensionDefinition(HelpMenuContract, () => container.Resolve<HelpButtonMenuItem>()),
+					new ExtensionDefinition(ToolBarContract, () => container.Resolve<ToolBarItem>("HelpMenuButton")))));
 
             // ShellLoaded is called when the shell publishes its started event.
             broker.RegisterSubscriber("http://zallanex-electric.com/workbench/shell/started", this.ShellLoaded);
