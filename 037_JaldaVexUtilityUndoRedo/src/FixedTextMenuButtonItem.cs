@@ -9,7 +9,7 @@ namespace JaldaVex.Utility.UndoRedo
     /// <summary>
     /// Menu button item that shows a fixed, non localized text as header and tool tip.
     /// </summary>
-    public abstract class FixedTextMenuButtonItem : ToolBarMenuButtonItem
+    public abstract class FixedTextMenuButtonItem : ToolBarMenuButtonMenuItem
     {
         private readonly ILocalizedData resource;
 
@@ -35,7 +35,7 @@ namespace JaldaVex.Utility.UndoRedo
         /// Gets the icon.
         /// </summary>
         /// <value>The icon.</value>
-        public override ImageSource Icon
+        public override object Icon
         {
             // No icon is shown, so menu entries display text only.
             get { return null; }

@@ -85,12 +85,12 @@ namespace JaldaVex.Utility.UndoRedo
         {
             // Only the undo command is refreshed; redo changes arrive separately through
             // RedoChanged.
-            Commands.RaiseCanExecuteChanged( undoCommandName );
+            Commands[ undoCommandName ].RaiseCanExecuteChanged();
         }
 
         private void OnRedoChanged( object sender, EventArgs args )
         {
-            Commands.RaiseCanExecuteChanged( redoCommandName );
+            Commands[ redoCommandName ].RaiseCanExecuteChanged();
         }
 
         private void UndoExecuted( object sender, ExecutedEventArgs<Object> args )
