@@ -105,7 +105,7 @@ namespace ALVATRO.Workbench.Tests
             string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Modules"), "module.config", SearchOption.AllDirectories);
             Assert.NotEmpty(files);
             Assert.Equal(files.Length, catalog.Modules.Count());
-            Assert.Contains(catalog.Modules, module => module.ModuleManifest.Id == "http://zallanex-electric.com/modules/about" && module.Status == ModuleStatus.Uninitialized);
+            Assert.Contains(catalog.Modules, module => module.ModuleManifest.Id == "http://zallanex-electric.com/workbench/modules/about" && module.Status == ModuleStatus.Uninitialized);
         }
     }
 }
