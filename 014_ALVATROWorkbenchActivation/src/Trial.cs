@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Controllers;
-using ALVATRO.ToolPattern.Presenters;
 using ALVATRO.ToolPattern.Resources;
 using ALVATRO.ToolPattern.Unity;
 using ALVATRO.ToolPattern.WorkItems;

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace ALVATRO.Workbench.Activation.Screens.Request
+{
+    public partial class RequestView : UserControl
+    {
+        public RequestView()
+        {
+            InitializeComponent();
+        }
+    }
+}
