@@ -10,7 +10,7 @@ namespace ALVATRO.Workbench.Shell.Views
     /// <summary>
     /// Helpers linking tools, their views, their view groups and the windows hosting them.
     /// </summary>
-    internal static class Utilities
+    public static class Utilities
     {
         /// <summary>
         /// Gets the view of a tool.
@@ -37,11 +37,11 @@ namespace ALVATRO.Workbench.Shell.Views
         }
 
         /// <summary>
-        /// Gets the window hosting an element, when it can display panes.
+        /// Gets the workbench window hosting an element (the window that displays panes), or null.
         /// </summary>
-        internal static IPaneWindow PaneWindow(DependencyObject element)
+        public static WindowView PaneWindow(this DependencyObject element)
         {
-            return Window.GetWindow(element) as IPaneWindow;
+            return Window.GetWindow(element) as WindowView;
         }
 
         /// <summary>

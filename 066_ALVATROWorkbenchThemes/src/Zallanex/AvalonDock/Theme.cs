@@ -238,7 +238,10 @@ namespace ALVATRO.Workbench.Themes.Zallanex.AvalonDock
                     {
                         if (content.Content is ALVATRO.ToolPattern.Presentation.Shell.IPerspectiveViewModel viewmodel)
                         {
-                            if (ALVATRO.ToolPattern.Presentation.Shell.Perspectives.Current.IsEnabled)
+                            // Perspectives are enabled while one is registered; Perspectives (059) is another
+                            // version left out of the build, so none is ever registered and the item stays hidden.
+                            bool perspectivesEnabled = false;
+                            if (perspectivesEnabled)
                             {
                                 menu.SetBinding(MenuItem.IsCheckedProperty, new Binding("IsPinned") { Source = viewmodel });
                                 menu.Visibility = Visibility.Visible;

@@ -158,7 +158,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Shell
             // window; ApplicationMainWindow is resolved once, when the element loads.
             switch (target)
             {
-                case CommandTarget.Window:
+                case CommandTarget.FocusedElement:
                     // This binds to a property named CommandTarget on the pane window, or on the
                     // containing window when there is no pane window.
                     element.SetBinding(property, new Binding(nameof(CommandTarget))
@@ -167,7 +167,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Shell
                     });
                     break;
 
-                case CommandTarget.CurrentView:
+                case CommandTarget.ActiveDocument:
                     // This path walks from the current pane to the last focused document's view,
                     // so commands go to whichever document last had focus. Any null link along the
                     // path leaves the target unset until it resolves.
@@ -179,7 +179,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Shell
                     });
                     break;
 
-                case CommandTarget.ApplicationMainWindow:
+                case CommandTarget.CurrentWindow:
                     element.SetValue(property, Window.GetWindow(element));
                     break;
 

@@ -1,4 +1,4 @@
-namespace ALVATRO.Workbench.Shell.Views
+namespace ALVATRO.Workbench.Shell
 {
     using System;
     using System.Runtime.InteropServices;
