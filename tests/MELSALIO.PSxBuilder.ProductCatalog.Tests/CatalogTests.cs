@@ -15,6 +15,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
     /// </summary>
     public class CatalogTests
     {
+        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = TestBuilderEnvironment.Instance;
+
         private static PACCatalog Catalog
         {
             get { return CatalogManager.Instance.GetCatalog<PACCatalog>(); }
@@ -26,7 +28,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
             PACCatalog catalog = Catalog;
 
             Assert.NotNull(catalog);
-            Assert.Equal("PAC", catalog.Family);
+            Assert.Equal(CatalogFamily.PAC_EDITION, catalog.Family);
             Assert.True(catalog.IsInitialized);
 
             MXXModule cpu = catalog.GetProductFromReference<MXXModule>("BMEP582040");
@@ -38,7 +40,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
             Assert.Equal(9, rack.SlotNumber);
 
             Assert.Equal(new[] { "Local", "Remote", "Distributed" }, catalog.GetAreaMetaModels().Select(area => area.Name));
-            Assert.Contains(PSxBuilderCatalogManager.PAC_CATALOG_NAME, CatalogManager.Instance.GetCatalogNames());
+            Assert.Equal(new[] { PSxBuilderCatalogManager.PAC_CATALOG_NAME }, CatalogManager.Instance.GetCatalogNames(CatalogFamily.PAC_EDITION));
         }
 
         [Fact]

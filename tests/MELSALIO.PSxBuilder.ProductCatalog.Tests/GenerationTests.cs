@@ -13,6 +13,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
     /// </summary>
     public class GenerationTests
     {
+        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = TestBuilderEnvironment.Instance;
+
         private const string Script =
             "Create ControlUnit 'Line 1'\n" +
             "\tCreate LocalArea\n" +
