@@ -15,7 +15,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
     /// </summary>
     public class CatalogTests
     {
-        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = TestBuilderEnvironment.Instance;
+        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = MELSALIO.PSxBuilder.Tests.TestBuilderEnvironment.Instance;
 
         private static PACCatalog Catalog
         {

@@ -13,7 +13,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
     /// </summary>
     public class GenerationTests
     {
-        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = TestBuilderEnvironment.Instance;
+        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = MELSALIO.PSxBuilder.Tests.TestBuilderEnvironment.Instance;
 
         private const string Script =
             "Create ControlUnit 'Line 1'\n" +

@@ -9,7 +9,14 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
 {
     public class ProfileTests
     {
-        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = TestBuilderEnvironment.Instance;
+        private readonly MELSALIO.PSxBuilder.Utilities.BuilderEnvironment _environment = MELSALIO.PSxBuilder.Tests.TestBuilderEnvironment.Instance;
+
+        public ProfileTests()
+        {
+            // The default profiles folder the program ships beside its resources (no default profile ships), which
+            // the profile manager copies into the user's profiles when it starts.
+            Directory.CreateDirectory(Path.Combine(this._environment.ResourcesPath, ProfileManager.PROFILE_DIRECTORY_PATH));
+        }
 
         [Fact]
         public void SavedProfileIsFoundAgainInTheProjectAndTheUserFolders()
