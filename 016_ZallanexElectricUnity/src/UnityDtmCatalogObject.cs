@@ -9,7 +9,7 @@ namespace Zallanex.Electric.Unity
     /// 
     /// A mighty wrapper around OEMFDTCOntainer.Runtime.IDTMCatalog.
     ///</summary>
-    internal class UnityDtmCatalogObject : IUnityDtmCatalogObject
+    internal class UnityDtmCatalogObject : IUnityDtmCatalogObject, IUnityDtmCatalogWrapper
     {
         #region Attributes
         #region Members

@@ -9,7 +9,7 @@ namespace Zallanex.Electric.Unity
     ///<summary>
     /// Imlementation of UnityEnvironment.
     ///</summary>
-    public class UnityEnvironmentInterface : IUnityEnvironmentInterface
+    public class UnityEnvironmentInterface : IUnityEnvironmentInterface, IEnvironment
     {
         #region Attributes
         #region Members

@@ -8,7 +8,7 @@ namespace Zallanex.Electric.Unity
     ///<summary>
     /// Implementation of IUnityLogEventListenerInterface.
     ///</summary>
-    public class UnitytLogEventListenerInterface : IUnitytLogEventListenerInterface
+    public class UnitytLogEventListenerInterface : IUnitytLogEventListenerInterface, ILogEventListener
     {
         #region Attributes
         #region Members
