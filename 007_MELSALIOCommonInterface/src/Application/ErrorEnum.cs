@@ -140,6 +140,16 @@ namespace MELSALIO.Common.Interface.Application
 
         ERROR_ID_GENERIC_UNITY_BLOCKING_WARNING = 2002,
 
+        /// <summary>
+        /// The Unity Pro driver gave up an operation: Unity Pro cannot be started in its state, or the call failed.
+        /// </summary>
+        COMPONENT_FORCED_TO_QUIT = 2003,
+
+        /// <summary>
+        /// The DTM catalog of Unity Pro could not be updated.
+        /// </summary>
+        UNITYERROR_UPDATE_DTMCATALOG_FAILURE = 2004,
+
         #endregion UnityPro
 
         #region Generation

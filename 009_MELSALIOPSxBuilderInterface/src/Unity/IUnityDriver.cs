@@ -6,7 +6,7 @@ using MELSALIO.Common.Interface;
 
 namespace MELSALIO.PSxBuilder.Interface.Unity
 {
-    public interface IUnityDriver : IBasicMethods, IFileProcessingOld, IUIPiloting, IComponentManagement, IUnityDrv_ConfigurationMethods, IUnityStatus
+    public interface IUnityDriver : IBasicMethods, IFileProcessingOld, IUIPiloting, IComponentManagement, IUnityDrv_ConfigurationMethods, IUnityStatus, System.IDisposable
     {
         IOperationResult ChangeUnityFrameVisibility(bool showFrame);
 

@@ -19,7 +19,11 @@ namespace MELSALIO.PSxBuilder.Interface.Unity
         UNITY_V8_1_INSTALLED,
         UNITY_V10_0_INSTALLED,
         UNITY_V11_0_INSTALLED,
-        UNITY_UPPER_INSTALLED
+        UNITY_UPPER_INSTALLED,
+        /// <summary>
+        /// An accepted version without a state of its own (08.00, or one between the named versions).
+        /// </summary>
+        UNITY_NOT_HANDLED
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
         public CHWCatalogObject()
         {
-            this.Warning = ErrorEnum.CPUERROR_OK;
+            this.Warning = ErrorEnum.ERROR_ID_NO_ERR;
         }
 
         public CHWCatalogObject(string pn, string de, string ve)
@@ -61,7 +61,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             this.PartNumber = pn;
             this.Designation = de;
             this.Version = ve;
-            this.Warning = ErrorEnum.CPUERROR_OK;
+            this.Warning = ErrorEnum.ERROR_ID_NO_ERR;
         }
 
         public CHWCatalogObject(string pn, string fa, string de, string ve)
@@ -70,7 +70,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             this.Family = fa;
             this.Designation = de;
             this.Version = ve;
-            this.Warning = ErrorEnum.CPUERROR_OK;
+            this.Warning = ErrorEnum.ERROR_ID_NO_ERR;
         }
 
         #region SerializationPrivateHWCat

@@ -247,7 +247,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void BeforeUpdated(object sender, OEMFDTContainer.Runtime.FoundDtmDeviceTypesEventArgs args)
         {
-            LogEvent(UnityLogEventTypeEnum.Info, "listener", String.Format("{0} - {1} : {2}", "before update", "", ""));
+            LogEvent(UnityLogEventTypeEnum.info, "listener", String.Format("{0} - {1} : {2}", "before update", "", ""));
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void Changed(object sender)
         {
-            LogEvent(UnityLogEventTypeEnum.Warning, "listener", String.Format("{0} - {1} : {2}", "Changed", "", ""));
+            LogEvent(UnityLogEventTypeEnum.warning, "listener", String.Format("{0} - {1} : {2}", "Changed", "", ""));
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void Disposed(object sender)
         {
-            LogEvent(UnityLogEventTypeEnum.Warning, "listener", String.Format("{0} - {1} : {2}", "Disposed", "", ""));
+            LogEvent(UnityLogEventTypeEnum.warning, "listener", String.Format("{0} - {1} : {2}", "Disposed", "", ""));
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void DtmError(object sender, string dtmId, string message)
         {
-            LogEvent(UnityLogEventTypeEnum.Error, "listener", String.Format("{0} - {1} : {2}", "DtmError", dtmId, message));
+            LogEvent(UnityLogEventTypeEnum.error, "listener", String.Format("{0} - {1} : {2}", "DtmError", dtmId, message));
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void FoundDtm(object sender, OEMFDTContainer.Runtime.FoundDtmEventArgs args)
         {
-            LogEvent(UnityLogEventTypeEnum.Info, "listener", String.Format("{0} - {1} : {2}", "foundDTM", args.ProgID, args.UseForDtmCatalogue));
+            LogEvent(UnityLogEventTypeEnum.info, "listener", String.Format("{0} - {1} : {2}", "foundDTM", args.ProgID, args.UseForDtmCatalogue));
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void FoundDtmLoaded(object sender, OEMFDTContainer.Runtime.FoundDtmLoadedEventArgs args)
         {
-            LogEvent(UnityLogEventTypeEnum.Info, "listener", String.Format("{0} - {1} : {2}", "foundDTMLoaded", args.ProgID, args.UseForDtmCatalogue));
+            LogEvent(UnityLogEventTypeEnum.info, "listener", String.Format("{0} - {1} : {2}", "foundDTMLoaded", args.ProgID, args.UseForDtmCatalogue));
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         public void Updated(object sender, string resultMessage)
         {
-            LogEvent(UnityLogEventTypeEnum.Info, "listener", String.Format("{0} - {1} : {2}", "Updated", "", resultMessage));
+            LogEvent(UnityLogEventTypeEnum.info, "listener", String.Format("{0} - {1} : {2}", "Updated", "", resultMessage));
             // Clearing this flag is the completion signal that the wait loop in Update polls for.
             IsRunning = false;
         }

@@ -1,5 +1,4 @@
 using MELSALIO.Common.Interface.Application;
-using MELSALIO.Common.Interface.CategoryCatalog;
 using MELSALIO.Common.Utilities;
 using System;
 using System.Collections.Generic;
@@ -762,7 +761,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// <param name="PartNumber">Part of the supply device to instantiate on diagrams</param>
         public void GetSupply(float Power3300, float Power24000, float Power24000V, string PartNumber, ref Device oSupply, out ErrorEnum Err_ID)
         {
-            Err_ID = ErrorEnum.NO_ERROR;
+            Err_ID = ErrorEnum.ERROR_ID_NO_ERR;
             // The requested part number is looked up first. Its 3.3 V and 24 V budgets are tested
             // against the needs, which are negative as in the overload above.
             this.GetDeviceInfo(FAMILY_SUPPLY, PartNumber, oSupply);
@@ -787,7 +786,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 if (null != oSupply)
                 {
                     // Demander à basculer sur un module sans Terminal block
-                    Err_ID = ErrorEnum.PS0_BUILDER_SUPPLY_NO_TERMINAL_NECESSARY;
+                    Err_ID = ErrorEnum.WARNING_ID_HIGHER_POWERSUPPLY_SELECTED;
                 }
                 else
                 {
@@ -795,7 +794,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     // the caller still gets it, together with the power error code.
                     oSupply = new Device();
                     GetDeviceInfo(FAMILY_SUPPLY, PartNumber, oSupply);
-                    Err_ID = ErrorEnum.PS0_BUILDER_BAD_PSX_POWER_OUT;
+                    Err_ID = ErrorEnum.ERROR_ID_NO_POWER_SUPPLY_ENOUGH;
                 }
             }
         }

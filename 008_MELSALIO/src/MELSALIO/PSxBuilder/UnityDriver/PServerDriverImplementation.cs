@@ -216,7 +216,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 UnityProServer.IOutputWindow outputWindow = _oAppUnityPro.OutputWindow;
                 // Only the "BUILD" tab of the output window is read.
-                string[] strErrorLines = outputWindow.GetContentsAsString("BUILD");
+                string[] strErrorLines = (string[])outputWindow.GetContentsAsString("BUILD");
                 foreach (string strErrorLine in strErrorLines)
                 {
                     errorList.Add(strErrorLine);

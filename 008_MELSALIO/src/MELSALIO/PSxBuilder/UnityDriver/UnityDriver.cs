@@ -4,7 +4,6 @@ using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
-using MELSALIO.PSxBuilder.Interface.Product.Slot;
 using MELSALIO.PSxBuilder.Interface.Unity;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.Resources;
@@ -151,114 +150,114 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             #region StateMachine
             // Starts in Unknown. The installation check at the end of the constructor moves it to
             // Installed or Not_Installed, and only from Installed can the tool be started.
-            _unity_StateMachine = new StateMachine<UNITY_STATE, UNITY_TRIGGER>(UNITY_STATE.Unknown);
+            _unity_StateMachine = new StateMachine<UNITY_STATE, UNITY_TRIGGER>(UNITY_STATE.UNITY_NOT_INITIALIZED);
 
             ProjectAnalyzeState.State = PROJECT_ANALYZE_STATE.PROJECT_NOT_ANALYZED;
 
-            _unity_StateMachine.Configure(UNITY_STATE.Unknown)
-                .Permit(UNITY_TRIGGER.Installed, UNITY_STATE.Installed)
-                .Permit(UNITY_TRIGGER.NotInstalled, UNITY_STATE.Not_Installed);
+            _unity_StateMachine.Configure(UNITY_STATE.UNITY_NOT_INITIALIZED)
+                .Permit(UNITY_TRIGGER.GoToWaitStart, UNITY_STATE.UNITY_WAITING_FOR_START)
+                .Permit(UNITY_TRIGGER.GoToUnityIsNotInstalledState, UNITY_STATE.UNITY_NOT_INSTALLED);
 
-            _unity_StateMachine.Configure(UNITY_STATE.Installed)
-                .Permit(UNITY_TRIGGER.StartUnity, UNITY_STATE.UnityStarted);
+            _unity_StateMachine.Configure(UNITY_STATE.UNITY_WAITING_FOR_START)
+                .Permit(UNITY_TRIGGER.UpdateDTMCatalog, UNITY_STATE.CHECK_DTM_CATALOG);
 
             // On entry each state performs its action and fires the next trigger itself, so a
             // single StartUnity runs the whole chain from catalog update to launch and hiding
             // during that one call.
-            _unity_StateMachine.Configure(UNITY_STATE.UnityStarted)
+            _unity_StateMachine.Configure(UNITY_STATE.CHECK_DTM_CATALOG)
                 .OnEntry(UpdateDTMCatalog)
-                .Permit(UNITY_TRIGGER.CatalogUpdated, UNITY_STATE.Unity_Initialized)
-                .Permit(UNITY_TRIGGER.CatalogNotUpdated, UNITY_STATE.UnityError);
+                .Permit(UNITY_TRIGGER.InitializeUnity, UNITY_STATE.UNITY_INITIALIZING)
+                .Permit(UNITY_TRIGGER.Error_UpdatingDTMCatalog, UNITY_STATE.UNITY_IN_ERROR);
 
-            _unity_StateMachine.Configure(UNITY_STATE.Not_Installed);
+            _unity_StateMachine.Configure(UNITY_STATE.UNITY_NOT_INSTALLED);
 
-            _unity_StateMachine.Configure(UNITY_STATE.UnityError)
-                .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.UnityExit);
+            _unity_StateMachine.Configure(UNITY_STATE.UNITY_IN_ERROR)
+                .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.EXITING);
 
-            _unity_StateMachine.Configure(UNITY_STATE.Unity_Initialized)
+            _unity_StateMachine.Configure(UNITY_STATE.UNITY_INITIALIZING)
                 .OnEntry(LaunchUnityPro)
-                .Permit(UNITY_TRIGGER.LaunchDone, UNITY_STATE.UnityHidden)
-                .Permit(UNITY_TRIGGER.LaunchNotDone, UNITY_STATE.UnityError);
+                .Permit(UNITY_TRIGGER.UnityInitialized, UNITY_STATE.NO_PROJECT_OPENED)
+                .Permit(UNITY_TRIGGER.Error_InitializingUnity, UNITY_STATE.UNITY_IN_ERROR);
 
-            _unity_StateMachine.Configure(UNITY_STATE.UnityHidden)
-              .Permit(UNITY_TRIGGER.NewProject, UNITY_STATE.NewProject)
-              .Permit(UNITY_TRIGGER.ImportProject, UNITY_STATE.ImportProject)
-              .Permit(UNITY_TRIGGER.ImportHW, UNITY_STATE.NewProjectFailed)
-              .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.UnityExit);
+            _unity_StateMachine.Configure(UNITY_STATE.NO_PROJECT_OPENED)
+              .Permit(UNITY_TRIGGER.NewProject, UNITY_STATE.CREATING_PROJECT)
+              .Permit(UNITY_TRIGGER.ImportProject, UNITY_STATE.IMPORTING_PROJECT)
+              .Permit(UNITY_TRIGGER.ImportHWCatalog, UNITY_STATE.IMPORTING_HARDWARE_CATALOG)
+              .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.EXITING);
 
             NewProjectTrigger = _unity_StateMachine.SetTriggerParameters<string>(UNITY_TRIGGER.NewProject);
 
-            _unity_StateMachine.Configure(UNITY_STATE.NewProject)
+            _unity_StateMachine.Configure(UNITY_STATE.CREATING_PROJECT)
                 .OnEntryFrom(NewProjectTrigger, (cpuPartNumber) => CreateNewProject(cpuPartNumber))
-                .Permit(UNITY_TRIGGER.NewSuccess, UNITY_STATE.ProjectOpened)
-                .Permit(UNITY_TRIGGER.NewFailed, UNITY_STATE.UnityHidden);
+                .Permit(UNITY_TRIGGER.ProjectCreated, UNITY_STATE.PROJECT_OPENED)
+                .Permit(UNITY_TRIGGER.Error_CreatingProject, UNITY_STATE.NO_PROJECT_OPENED);
 
             ImportProjectTrigger = _unity_StateMachine.SetTriggerParameters<string>(UNITY_TRIGGER.ImportProject);
-            _unity_StateMachine.Configure(UNITY_STATE.ImportProject)
+            _unity_StateMachine.Configure(UNITY_STATE.IMPORTING_PROJECT)
                 .OnEntryFrom(ImportProjectTrigger, (filename) => ImportUnityProject(filename))
-                .Permit(UNITY_TRIGGER.ImportSuccess, UNITY_STATE.ProjectOpened)
-                .Permit(UNITY_TRIGGER.ImportFailed, UNITY_STATE.UnityHidden);
+                .Permit(UNITY_TRIGGER.ProjectImported, UNITY_STATE.PROJECT_OPENED)
+                .Permit(UNITY_TRIGGER.Error_ImportingProject, UNITY_STATE.NO_PROJECT_OPENED);
 
             // Entry actions are bound to specific triggers only. Returning to ProjectOpened by
             // other triggers, such as Closed failure or AnalyzeSuccess, runs no entry action.
-            _unity_StateMachine.Configure(UNITY_STATE.ProjectOpened)
-                .OnEntryFrom(UNITY_TRIGGER.Hidden, HideUnityPro)
-                .OnEntryFrom(UNITY_TRIGGER.UnityFrameWasClosedByUser,UnityFrameWasClosedByUserEventSend )
-                .Permit(UNITY_TRIGGER.Visible, UNITY_STATE.UnityFrameVisible)
-                .Permit(UNITY_TRIGGER.Analyze, UNITY_STATE.ProjectAnalyzed)
-                .Permit(UNITY_TRIGGER.Export, UNITY_STATE.ProjectExported)
-                .Permit(UNITY_TRIGGER.Close, UNITY_STATE.ProjectClosed)
-                .Permit(UNITY_TRIGGER.Configuration, UNITY_STATE.ModifyConfigurationRequest)
-                .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.UnityExit);
+            _unity_StateMachine.Configure(UNITY_STATE.PROJECT_OPENED)
+                .OnEntryFrom(UNITY_TRIGGER.HideUnityFrame, HideUnityPro)
+                .OnEntryFrom(UNITY_TRIGGER.UserClosedUnityFrame,UnityFrameWasClosedByUserEventSend )
+                .Permit(UNITY_TRIGGER.ShowUnityFrame, UNITY_STATE.EDITING_PROJECT)
+                .Permit(UNITY_TRIGGER.AnalyzeProject, UNITY_STATE.ANALYZING_PROJECT)
+                .Permit(UNITY_TRIGGER.ExportProject, UNITY_STATE.EXPORTING_PROJECT)
+                .Permit(UNITY_TRIGGER.CloseProject, UNITY_STATE.CLOSING_PROJECT)
+                .Permit(UNITY_TRIGGER.UpdateConfiguration, UNITY_STATE.UPDATING_CONFIGURATION)
+                .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.EXITING);
 
-            _unity_StateMachine.Configure(UNITY_STATE.ModifyConfigurationRequest)
+            _unity_StateMachine.Configure(UNITY_STATE.UPDATING_CONFIGURATION)
                 .OnEntry( StartTimeOut_UpdateConfiguration)
-                .Permit(UNITY_TRIGGER.UpdateTimeout, UNITY_STATE.ErrorOfUpdatingConfiguration)
-                .Permit(UNITY_TRIGGER.ConfigurationSuccess, UNITY_STATE.ProjectOpened)
-                .Permit(UNITY_TRIGGER.ConfigurationHardwareFailed, UNITY_STATE.ErrorOfUpdatingConfiguration)
+                .Permit(UNITY_TRIGGER.Error_Timeout_UpdateConfiguration, UNITY_STATE.UPDATING_CONFIGURATION_ERROR)
+                .Permit(UNITY_TRIGGER.ConfigurationUpdated, UNITY_STATE.PROJECT_OPENED)
+                .Permit(UNITY_TRIGGER.Error_UpdatingConfiguration, UNITY_STATE.UPDATING_CONFIGURATION_ERROR)
                 .OnExit(StopTimeOut_UpdateConfiguration);
 
-            _unity_StateMachine.Configure(UNITY_STATE.ErrorOfUpdatingConfiguration)
-                .OnEntryFrom(UNITY_TRIGGER.UpdateTimeout, CheckTimeoutOfUpdatingConfiguration)
-                .OnEntryFrom(UNITY_TRIGGER.ConfigurationHardwareFailed, CheckErrorOfUpdatingConfiguration)
-                .Permit(UNITY_TRIGGER.StopWaitingAnswer, UNITY_STATE.ProjectOpened)
-                .Permit(UNITY_TRIGGER.ErrorOccurred, UNITY_STATE.UnityError);
+            _unity_StateMachine.Configure(UNITY_STATE.UPDATING_CONFIGURATION_ERROR)
+                .OnEntryFrom(UNITY_TRIGGER.Error_Timeout_UpdateConfiguration, CheckTimeoutOfUpdatingConfiguration)
+                .OnEntryFrom(UNITY_TRIGGER.Error_UpdatingConfiguration, CheckErrorOfUpdatingConfiguration)
+                .Permit(UNITY_TRIGGER.ErrorChecked, UNITY_STATE.PROJECT_OPENED)
+                .Permit(UNITY_TRIGGER.ErrorNotChecked, UNITY_STATE.UNITY_IN_ERROR);
 
-            _unity_StateMachine.Configure(UNITY_STATE.UnityFrameVisible)
+            _unity_StateMachine.Configure(UNITY_STATE.EDITING_PROJECT)
               .OnEntry(ShowUnityPro)
-              .Permit(UNITY_TRIGGER.Hidden, UNITY_STATE.ProjectOpened)
-              .Permit(UNITY_TRIGGER.VisibleFailed, UNITY_STATE.ProjectOpened)
-              .Permit(UNITY_TRIGGER.UnityFrameWasClosedByUser, UNITY_STATE.ProjectOpened)
-              .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.UnityExit);
+              .Permit(UNITY_TRIGGER.HideUnityFrame, UNITY_STATE.PROJECT_OPENED)
+              .Permit(UNITY_TRIGGER.Error_EditingProject, UNITY_STATE.PROJECT_OPENED)
+              .Permit(UNITY_TRIGGER.UserClosedUnityFrame, UNITY_STATE.PROJECT_OPENED)
+              .Permit(UNITY_TRIGGER.Exit, UNITY_STATE.EXITING);
 
-            _unity_StateMachine.Configure(UNITY_STATE.ProjectAnalyzed)
+            _unity_StateMachine.Configure(UNITY_STATE.ANALYZING_PROJECT)
               .OnEntry(AnalyzeUnityProject)
-              .Permit(UNITY_TRIGGER.AnalyzeSuccess, UNITY_STATE.ProjectOpened)
-              .Permit(UNITY_TRIGGER.AnalyzeFailed, UNITY_STATE.ProjectOpened);
+              .Permit(UNITY_TRIGGER.ProjectAnalyzed, UNITY_STATE.PROJECT_OPENED)
+              .Permit(UNITY_TRIGGER.Error_AnalyzingProject, UNITY_STATE.PROJECT_OPENED);
 
-            ExportProjectTrigger = _unity_StateMachine.SetTriggerParameters<string>(UNITY_TRIGGER.Export);
+            ExportProjectTrigger = _unity_StateMachine.SetTriggerParameters<string>(UNITY_TRIGGER.ExportProject);
 
-            _unity_StateMachine.Configure(UNITY_STATE.ProjectExported)
+            _unity_StateMachine.Configure(UNITY_STATE.EXPORTING_PROJECT)
                 .OnEntryFrom(ExportProjectTrigger, (filepath) => ExportUnityProject(filepath))
-                .Permit(UNITY_TRIGGER.ExportSuccess, UNITY_STATE.ProjectOpened)
-                .Permit(UNITY_TRIGGER.ExportFailed, UNITY_STATE.ProjectOpened);
+                .Permit(UNITY_TRIGGER.ProjectExported, UNITY_STATE.PROJECT_OPENED)
+                .Permit(UNITY_TRIGGER.Error_ExportingProject, UNITY_STATE.PROJECT_OPENED);
 
-            _unity_StateMachine.Configure(UNITY_STATE.ProjectClosed)
+            _unity_StateMachine.Configure(UNITY_STATE.CLOSING_PROJECT)
               .OnEntry(CloseProject)
-              .Permit(UNITY_TRIGGER.Closed, UNITY_STATE.UnityHidden)
-              .Permit(UNITY_TRIGGER.NotClosed, UNITY_STATE.ProjectOpened);
+              .Permit(UNITY_TRIGGER.ProjectClosed, UNITY_STATE.NO_PROJECT_OPENED)
+              .Permit(UNITY_TRIGGER.Error_ClosingProject, UNITY_STATE.PROJECT_OPENED);
 
             // Reached from UnityHidden through ImportHW. On success it returns to Unknown, from
             // which the installation must be detected again.
-            _unity_StateMachine.Configure(UNITY_STATE.NewProjectFailed)
+            _unity_StateMachine.Configure(UNITY_STATE.IMPORTING_HARDWARE_CATALOG)
                 .OnEntry(ImportHWCatalog)
-                .Permit(UNITY_TRIGGER.ImportHWSuccess, UNITY_STATE.Unknown)
-                .Permit(UNITY_TRIGGER.ImportHWFail, UNITY_STATE.UnityError);
+                .Permit(UNITY_TRIGGER.HWCatalogImported, UNITY_STATE.UNITY_NOT_INITIALIZED)
+                .Permit(UNITY_TRIGGER.Error_ImportingHWCatalog, UNITY_STATE.UNITY_IN_ERROR);
 
-            _unity_StateMachine.Configure(UNITY_STATE.UnityExit)
+            _unity_StateMachine.Configure(UNITY_STATE.EXITING)
                .OnEntry(ExitUnity)
-               .Permit(UNITY_TRIGGER.ExitDone, UNITY_STATE.Unknown)
-               .Permit(UNITY_TRIGGER.ExitNotDone, UNITY_STATE.UnityError);
+               .Permit(UNITY_TRIGGER.UnityExited, UNITY_STATE.UNITY_NOT_INITIALIZED)
+               .Permit(UNITY_TRIGGER.Error_Exiting, UNITY_STATE.UNITY_IN_ERROR);
 
             #endregion
 
@@ -320,7 +319,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 {
                     // The Close trigger runs CloseProject. On success the machine is back in
                     // UnityHidden, which is the only state that accepts NewProject.
-                    TryChangeStateStateMachine(UNITY_TRIGGER.Close);
+                    TryChangeStateStateMachine(UNITY_TRIGGER.CloseProject);
                 }
 
                 // Search reference of CPU card requested
@@ -334,13 +333,13 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     // call. A failure returns the machine to UnityHidden, which is how the failure
                     // is detected just below.
                     TryChangeStateStateMachine(this.NewProjectTrigger, module.Reference);
-                    if (this.CurrentState == UNITY_STATE.UnityHidden)
+                    if (this.CurrentState == UNITY_STATE.NO_PROJECT_OPENED)
                     {
-                        return OperationResult.GetBadOperationResult(ErrorEnum.NEW_PROJECT_ACTION_FAILED);
+                        return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT);
                     }
                     return OperationResult.GetGoodOperationResult();
                 }
-                return OperationResult.GetBadOperationResult(ErrorEnum.NEW_PROJECT_ACTION_FAILED);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT);
             }
             catch (Exception e)
             {
@@ -391,7 +390,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             try
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.Close);
+                TryChangeStateStateMachine(UNITY_TRIGGER.CloseProject);
                 return OperationResult.GetGoodOperationResult();
             }
             catch (Exception e)
@@ -414,7 +413,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             // Runs only from Installed, i.e. when the driver was created with the tool unused.
             // treatmentEnded blocks a second start while one is still in progress.
-            if (this.CurrentState == UNITY_STATE.Installed && treatmentEnded == true) //full auto mode init 
+            if (this.CurrentState == UNITY_STATE.UNITY_WAITING_FOR_START && treatmentEnded == true) //full auto mode init 
             {
                 treatmentEnded = false;
                 // The callback runs on a long-running worker task, so launching the tool does not
@@ -489,7 +488,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 // s timeout. It must be paired with ConfigurationSuccess or
                 // ConfigurationHardwareFailed below, which run even after an exception and bring
                 // the machine back to ProjectOpened.
-                TryChangeStateStateMachine(UNITY_TRIGGER.Configuration);
+                TryChangeStateStateMachine(UNITY_TRIGGER.UpdateConfiguration);
                 // Drops are always added with the pre-V10 drop reference and version 01.00,
                 // whatever version is installed.
                 string reference = UnityDriver.REMOTE_DROP_REFERENCE_BEFORE_V10;
@@ -500,10 +499,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 _log.Error("UnityDriver::AddDrop : Error catched : " + e.Message);
             }
-            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationSuccess : UNITY_TRIGGER.ConfigurationHardwareFailed);
+            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationUpdated : UNITY_TRIGGER.Error_UpdatingConfiguration);
             if (bResult == false)
             {
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.UPDATING_CONFIGURATION_ACTION_FAILED);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_AT_UNITY_CONFIGURATION);
             }
             return OperationResult.GetGoodOperationResult();
         }
@@ -513,7 +512,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             bool bResult = false;
             try
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.Configuration);
+                TryChangeStateStateMachine(UNITY_TRIGGER.UpdateConfiguration);
 
                 PACCatalog spac = CatalogManager.Instance.GetCatalog<PACCatalog>();
                 var rack = spac.GetProductFromReference<MELSALIO.PSxBuilder.Interface.Product.IRack>(reference);
@@ -529,10 +528,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 _log.Error("UnityDriver::ReplaceFirstRack : Error catched : " + e.Message);
             }
-            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationSuccess : UNITY_TRIGGER.ConfigurationHardwareFailed);
+            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationUpdated : UNITY_TRIGGER.Error_UpdatingConfiguration);
             if (bResult == false)
             {
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.UPDATING_CONFIGURATION_ACTION_FAILED);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_AT_UNITY_CONFIGURATION);
             }
             return OperationResult.GetGoodOperationResult();
         }
@@ -541,7 +540,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             bool bResult = false;
             try
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.Configuration);
+                TryChangeStateStateMachine(UNITY_TRIGGER.UpdateConfiguration);
                 var uProduct = this.GetUnityProduct(reference);
 
                 if (uProduct.IsSupported)
@@ -557,10 +556,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 _log.Error("UnityDriver::AddRack : Error catched : " + e.Message);
             }
-            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationSuccess : UNITY_TRIGGER.ConfigurationHardwareFailed);
+            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationUpdated : UNITY_TRIGGER.Error_UpdatingConfiguration);
             if (bResult == false)
             {
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.UPDATING_CONFIGURATION_ACTION_FAILED);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_AT_UNITY_CONFIGURATION);
             }
             return OperationResult.GetGoodOperationResult();
         }
@@ -570,7 +569,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             bool bResult = false;
             try
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.Configuration);
+                TryChangeStateStateMachine(UNITY_TRIGGER.UpdateConfiguration);
                 var uProduct = this.GetUnityProduct(reference);
 
                 if (uProduct.IsSupported == true)
@@ -631,10 +630,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 _log.Error("UnityDriver::AddDevice : Error catched : " + e.Message);
             }
-            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationSuccess : UNITY_TRIGGER.ConfigurationHardwareFailed);
+            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationUpdated : UNITY_TRIGGER.Error_UpdatingConfiguration);
             if (bResult == false)
             {
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.UPDATING_CONFIGURATION_ACTION_FAILED);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_AT_UNITY_CONFIGURATION);
             }
             return OperationResult.GetGoodOperationResult();
         }
@@ -644,7 +643,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             bool bResult = false;
             try
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.Configuration);
+                TryChangeStateStateMachine(UNITY_TRIGGER.UpdateConfiguration);
                 // The fourth argument is fixed at 0, as in AddRack.
                 bResult = this._oPServer.RemoveDevice(bus, drop, rack, 0, slot);
             }
@@ -652,10 +651,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 _log.Error("UnityDriver::RemoveDevice : Error catched : " + e.Message);
             }
-            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationSuccess : UNITY_TRIGGER.ConfigurationHardwareFailed);
+            TryChangeStateStateMachine(bResult ? UNITY_TRIGGER.ConfigurationUpdated : UNITY_TRIGGER.Error_UpdatingConfiguration);
             if (bResult == false)
             {
-                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.UPDATING_CONFIGURATION_ACTION_FAILED);
+                return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_AT_UNITY_CONFIGURATION);
             }
             return OperationResult.GetGoodOperationResult();
         }
@@ -710,7 +709,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 var cpus = intersection.Cast<IMXXModule>().Where((obj) => obj.Type == "CPU_MODULE").ToList();
                 // With no installation, no filtering is possible, so every CPU in the catalog is
                 // offered.
-                if (this.UnityInstallationState == UNITY_INSTALLATION_STATE.Not_Installed)
+                if (this.UnityInstallationState == UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED)
                 {
                     _compatibleCpuList.AddRange(cpus);
                 }
@@ -759,7 +758,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 var specifPac = CatalogManager.Instance.GetCatalog<PACCatalog>();
                 var racks = specifPac.ObjectList.Where(obj => obj is MELSALIO.PSxBuilder.Interface.Product.IRack).Cast<MELSALIO.PSxBuilder.Interface.Product.IRack>().ToList();
                 // Same caching and version/package filter as CompatibleCpuList, applied to racks.
-                if (this.UnityInstallationState == UNITY_INSTALLATION_STATE.Not_Installed)
+                if (this.UnityInstallationState == UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED)
                 {
                     _compatibleRackList.AddRange(racks);
                 }
@@ -810,7 +809,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             try
             {
-                TryChangeStateStateMachine(showFrame ? UNITY_TRIGGER.Visible : UNITY_TRIGGER.Hidden);
+                TryChangeStateStateMachine(showFrame ? UNITY_TRIGGER.ShowUnityFrame : UNITY_TRIGGER.HideUnityFrame);
                 return OperationResult.GetGoodOperationResult();
             }
             catch (Exception e)
@@ -826,7 +825,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             try
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.Analyze);
+                TryChangeStateStateMachine(UNITY_TRIGGER.AnalyzeProject);
                 return OperationResult.GetGoodOperationResult();
             }
             catch (Exception e)
@@ -880,7 +879,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             get
             {
-                if (this.UnityInstallationState != UNITY_INSTALLATION_STATE.Not_Installed)
+                if (this.UnityInstallationState != UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED)
                 {
                     string version = "UNITY_";
                     // Example: version 11.0 with package UNITY_XL gives "V11.0XL". Components are
@@ -902,17 +901,17 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         // State Not_Installed or Installed
         private void CheckUnityProInstalled()
         {
-            this.UnityInstallationState = UNITY_INSTALLATION_STATE.Not_Installed;
-            this.UnityPackage = UNITY_PACKAGE_INSTALLED.UNITY_NOT_INSTALLED;
+            this.UnityInstallationState = UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED;
+            this.UnityPackage = UNITY_PACKAGE_INSTALLED.NO_UNITY;
             this.UnityInstallPath = null;
 
-            TryChangeStateStateMachine(this.CheckUnityPackaging() == false ? UNITY_TRIGGER.NotInstalled : UNITY_TRIGGER.Installed);
+            TryChangeStateStateMachine(this.CheckUnityPackaging() == false ? UNITY_TRIGGER.GoToUnityIsNotInstalledState : UNITY_TRIGGER.GoToWaitStart);
         }
 
         // State Unity is started
         private void StartUnityPro()
         {
-            TryChangeStateStateMachine(UNITY_TRIGGER.StartUnity);
+            TryChangeStateStateMachine(UNITY_TRIGGER.UpdateDTMCatalog);
         }
 
         // State Unity Catalog Update
@@ -921,7 +920,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             bool bIsCatalogUpdated = true;
             // The catalog is always treated as updated, so UnityStarted moves straight on to
             // Unity_Initialized and the launch.
-            TryChangeStateStateMachine(bIsCatalogUpdated ? UNITY_TRIGGER.CatalogUpdated : UNITY_TRIGGER.CatalogNotUpdated);
+            TryChangeStateStateMachine(bIsCatalogUpdated ? UNITY_TRIGGER.InitializeUnity : UNITY_TRIGGER.Error_UpdatingDTMCatalog);
         }
 
         // State Unity Pro is launched
@@ -944,7 +943,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 {
                     // Launching alone is not enough; the server must also report itself
                     // initialized before the frame counts as hidden and ready.
-                    TryChangeStateStateMachine(_oPServer.IsInitialized ? UNITY_TRIGGER.LaunchDone : UNITY_TRIGGER.LaunchNotDone);
+                    TryChangeStateStateMachine(_oPServer.IsInitialized ? UNITY_TRIGGER.UnityInitialized : UNITY_TRIGGER.Error_InitializingUnity);
                 }
                 else
                 {
@@ -978,12 +977,12 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 {
                     if (bResult == true)
                     {
-                        TryChangeStateStateMachine(UNITY_TRIGGER.NewSuccess);
+                        TryChangeStateStateMachine(UNITY_TRIGGER.ProjectCreated);
                     }
                     else
                     {
                         _log.Error("UnityDriver::CreateNewProject : Cannot create the project !!!");
-                        TryChangeStateStateMachine(UNITY_TRIGGER.NewFailed);
+                        TryChangeStateStateMachine(UNITY_TRIGGER.Error_CreatingProject);
 
                     }
                 }
@@ -991,7 +990,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             catch (Exception e)
             {
                 _log.Error("UnityDriver::CreateNewProject : Error catched : " + e.Message);
-                TryChangeStateStateMachine(UNITY_TRIGGER.NewFailed);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_CreatingProject);
 
             }
         }
@@ -1000,7 +999,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             if (_oPServer.ShowUnityPro() == false)
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.VisibleFailed);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_EditingProject);
             }
             else
             {
@@ -1017,11 +1016,11 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             // The loop ends as soon as the state leaves UnityFrameVisible, including by the poll's
             // own UnityFrameWasClosedByUser trigger.
-            while (CurrentState == UNITY_STATE.UnityFrameVisible)
+            while (CurrentState == UNITY_STATE.EDITING_PROJECT)
             {
                 await Task.Delay(period);
                 CheckIfUnityFrameIsOpened(null, null);
-                if (CurrentState == UNITY_STATE.UnityExit)
+                if (CurrentState == UNITY_STATE.EXITING)
                 {
                     break;
                 }
@@ -1031,12 +1030,12 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
         private void CheckIfUnityFrameIsOpened (object sender, EventArgs e)
         {
-            if (CurrentState == UNITY_STATE.UnityFrameVisible)
+            if (CurrentState == UNITY_STATE.EDITING_PROJECT)
             {
                 if (_oPServer.IsUnityDisplayed == false)
                 {
                     // Generate a trigger to change state to Unity frame not visible
-                    TryChangeStateStateMachine(UNITY_TRIGGER.UnityFrameWasClosedByUser);
+                    TryChangeStateStateMachine(UNITY_TRIGGER.UserClosedUnityFrame);
                 }
             }
         }
@@ -1094,12 +1093,12 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 if (bResult == true)
                     bResult = ImportProject(TmpArchiveDirectory + _outputFileName);
 
-                TryChangeStateStateMachine(bResult == true ? UNITY_TRIGGER.ImportSuccess : UNITY_TRIGGER.ImportFailed);
+                TryChangeStateStateMachine(bResult == true ? UNITY_TRIGGER.ProjectImported : UNITY_TRIGGER.Error_ImportingProject);
             }
             catch (Exception e)
             {
                 _log.Error("Unity_Driver::ImportUnityProject : Error on PrepareAndImportFileForSizerContext : " + e.Message);
-                TryChangeStateStateMachine(UNITY_TRIGGER.ImportFailed);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_ImportingProject);
             }
         }
 
@@ -1137,16 +1136,16 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 resultGetError = CheckUnityBadWarning(out bAnalyzed);
                 resultAnalyze &= bAnalyzed;
 
-                ProjectAnalyzeState.State = (resultAnalyze == true) ? PROJECT_ANALYZE_STATE.PROJECT_ANALYZE_SUCCESS : PROJECT_ANALYZE_STATE.PROJECT_ANALYZE_ERROR;
+                ProjectAnalyzeState.State = (resultAnalyze == true) ? PROJECT_ANALYZE_STATE.PROJECT_ANALYZE_PASSED : PROJECT_ANALYZE_STATE.PROJECT_ANALYZE_FAILED;
 
                 // Update state machine with the trigger 
-                _unity_StateMachine.Fire(UNITY_TRIGGER.AnalyzeSuccess);
+                _unity_StateMachine.Fire(UNITY_TRIGGER.ProjectAnalyzed);
 
             }
             catch (Exception e)
             {
                 _log.Error("Unity_Driver::AnalyzeProject : " + e.Message);
-                TryChangeStateStateMachine(UNITY_TRIGGER.AnalyzeFailed);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_AnalyzingProject);
             }
         }
 
@@ -1179,18 +1178,18 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     {
                         _log.Error("UnityDriver::ExportProjectForSizerContext : Result = False : Bad extract of XEF File");
                     }
-                    TryChangeStateStateMachine(UNITY_TRIGGER.ExportSuccess);
+                    TryChangeStateStateMachine(UNITY_TRIGGER.ProjectExported);
                 }
                 else
                 {
                     _log.Error("Unity_Driver::ExportProjectForSizerContext : Result = False : project is not exported");
-                    TryChangeStateStateMachine(UNITY_TRIGGER.ExportFailed);
+                    TryChangeStateStateMachine(UNITY_TRIGGER.Error_ExportingProject);
                 }
             }
             catch (Exception e)
             {
                 _log.Error("Unity_Driver::ExportProjectForSizerContext : Error on Export : " + e.Message);
-                TryChangeStateStateMachine(UNITY_TRIGGER.ExportFailed);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_ExportingProject);
             }
 
         }
@@ -1206,17 +1205,17 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 if (bResult && (this.IsProjectOpened == false))
                 {
                     this.ProjectAnalyzeState.State = PROJECT_ANALYZE_STATE.PROJECT_NOT_ANALYZED;
-                    TryChangeStateStateMachine(UNITY_TRIGGER.Closed);
+                    TryChangeStateStateMachine(UNITY_TRIGGER.ProjectClosed);
                 }
                 else
                 {
-                    TryChangeStateStateMachine(UNITY_TRIGGER.NotClosed);
+                    TryChangeStateStateMachine(UNITY_TRIGGER.Error_ClosingProject);
                 }
             }
             catch (Exception e)
             {
                 _log.Error("UnityDriver::CloseProject : Error on Export : " + e.Message);
-                TryChangeStateStateMachine(UNITY_TRIGGER.NotClosed);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_ClosingProject);
             }
 
         }
@@ -1225,11 +1224,11 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             if (_oPServer.CloseUnity())
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.ExitDone);
+                TryChangeStateStateMachine(UNITY_TRIGGER.UnityExited);
             }
             else
             {
-                TryChangeStateStateMachine(UNITY_TRIGGER.ExitNotDone);
+                TryChangeStateStateMachine(UNITY_TRIGGER.Error_Exiting);
             }
         }
 
@@ -1238,20 +1237,20 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             // Both configuration-error handlers always fire StopWaitingAnswer, returning to
             // ProjectOpened instead of UnityError.
             bool bOK = true;
-            TryChangeStateStateMachine(bOK ? UNITY_TRIGGER.StopWaitingAnswer : UNITY_TRIGGER.ErrorOccurred);
+            TryChangeStateStateMachine(bOK ? UNITY_TRIGGER.ErrorChecked : UNITY_TRIGGER.ErrorNotChecked);
         }
 
         private void CheckTimeoutOfUpdatingConfiguration()
         {
             bool bOK = true;
-            TryChangeStateStateMachine(bOK ? UNITY_TRIGGER.StopWaitingAnswer : UNITY_TRIGGER.ErrorOccurred);
+            TryChangeStateStateMachine(bOK ? UNITY_TRIGGER.ErrorChecked : UNITY_TRIGGER.ErrorNotChecked);
         }
 
         private void ImportHWCatalog()
         {
             bool bOK = true;
             // Always succeeds and moves the machine back to Unknown.
-            TryChangeStateStateMachine(bOK ? UNITY_TRIGGER.ImportHWSuccess : UNITY_TRIGGER.ImportHWFail);
+            TryChangeStateStateMachine(bOK ? UNITY_TRIGGER.HWCatalogImported : UNITY_TRIGGER.Error_ImportingHWCatalog);
         }
         private void StartTimeOut_UpdateConfiguration()
         {
@@ -1275,7 +1274,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// </summary>
         private void Timeout_UpdateConfiguration(object sender, EventArgs e)
         {
-            TryChangeStateStateMachine(UNITY_TRIGGER.UpdateTimeout);
+            TryChangeStateStateMachine(UNITY_TRIGGER.Error_Timeout_UpdateConfiguration);
         }
 
         #endregion
@@ -1288,8 +1287,8 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 // Resets every installation property first, so a failed probe leaves the driver
                 // reporting "not installed" with version 0.0 and an empty path.
-                this.UnityInstallationState = UNITY_INSTALLATION_STATE.Not_Installed;
-                this.UnityPackage = UNITY_PACKAGE_INSTALLED.UNITY_NOT_INSTALLED;
+                this.UnityInstallationState = UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED;
+                this.UnityPackage = UNITY_PACKAGE_INSTALLED.NO_UNITY;
                 this.UnityMajorVersion = 0;
                 this.UnityMinorVersion = 0;
                 this.UnityInstallPath = "";
@@ -1351,9 +1350,9 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                                 // Versions 08.10, 10.00 and 11.00 map to named states. Any other
                                 // accepted version, 08.00 included, is reported as
                                 // UNITY_NOT_HANDLED but still counts as installed.
-                                this.UnityInstallationState = CompareTools.IsVersion1EqualsVersion2(sVersion, UNITY_VERSION_V8_1) ? UNITY_INSTALLATION_STATE.UNITY_8_10 :
-                                                               CompareTools.IsVersion1EqualsVersion2(sVersion, UNITY_VERSION_V10_0) ? UNITY_INSTALLATION_STATE.UNITY_10_0 :
-                                                               CompareTools.IsVersion1EqualsVersion2(sVersion, UNITY_VERSION_V11_0) ? UNITY_INSTALLATION_STATE.UNITY_11_0 : UNITY_INSTALLATION_STATE.UNITY_NOT_HANDLED;
+                                this.UnityInstallationState = CompareTools.IsVersion1EqualsVersion2(sVersion, UNITY_VERSION_V8_1) ? UNITY_INSTALLATION_STATE.UNITY_V8_1_INSTALLED :
+                                                               CompareTools.IsVersion1EqualsVersion2(sVersion, UNITY_VERSION_V10_0) ? UNITY_INSTALLATION_STATE.UNITY_V10_0_INSTALLED :
+                                                               CompareTools.IsVersion1EqualsVersion2(sVersion, UNITY_VERSION_V11_0) ? UNITY_INSTALLATION_STATE.UNITY_V11_0_INSTALLED : UNITY_INSTALLATION_STATE.UNITY_NOT_HANDLED;
                                 return true;
                             }
                         }

@@ -1,5 +1,4 @@
 using MELSALIO.PSxBuilder.Interface.Unity;
-using MELSALIO.PSxBuilder.Interface.Unity.Events;
 using MELSALIO.Common.Utilities;
 using System;
 using System.Collections.Generic;
@@ -92,7 +91,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         public UnityProduct(string reference, int majorVersion, int minorVersion, UNITY_PACKAGE_INSTALLED package)
         {
             //no packages installed
-            if (package == UNITY_PACKAGE_INSTALLED.NONE)
+            if (package == UNITY_PACKAGE_INSTALLED.NO_UNITY)
             {
                 IsSupported = false;
                 return;

@@ -1,6 +1,5 @@
 using MELSALIO.PSxBuilder.Interface.External;
 using MELSALIO.PSxBuilder.Interface.Unity;
-using MELSALIO.PSxBuilder.Interface.Unity.Events;
 using MELSALIO.Common.Utilities;
 using System.Collections.Generic;
 
