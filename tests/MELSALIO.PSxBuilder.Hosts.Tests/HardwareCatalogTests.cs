@@ -54,6 +54,19 @@ namespace MELSALIO.PSxBuilder.Hosts.Tests
         }
 
         [Fact]
+        public void DeviceInfoCarriesTheModuleVoltages()
+        {
+            CHWCatalogObject module = new CHWCatalogObject();
+
+            Assert.True(M580XmlHardwareCatalog.GetInstance().Root.GetDeviceInfo("Discrete", "BMX DDI 1602", module));
+
+            Assert.Equal(16, module.Channels);
+            Assert.True(module.V_24);
+            Assert.True(module.Vcc_24);
+            Assert.False(module.Vac);
+        }
+
+        [Fact]
         public void TooWeakSupplyIsReplacedByAStrongerOneOfItsVoltage()
         {
             Device supply = new Device();

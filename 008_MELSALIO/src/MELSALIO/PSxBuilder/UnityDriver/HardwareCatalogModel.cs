@@ -192,24 +192,23 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 if (Int32.TryParse(DeviceInfo.NbMaxModuleDistantIO, out result)) DeviceObj.NbMaxModuleDistantIO = result;
                 DeviceObj.SlotsNumber = DeviceInfo.SlotsNumber;
                 DeviceObj.Power3300 = DeviceInfo.Power3300;
-                // Only the exact texts "True" and "true" count as set, and every other text gives
-                // false.
-                DeviceObj.Vac = DeviceInfo.Vac.Equals("True") || DeviceInfo.Vac.Equals("true");
-                DeviceObj.V_24 = DeviceInfo.V_24.Equals("True") || DeviceInfo.V_24.Equals("true");
-                DeviceObj.V_48 = DeviceInfo.V_48.Equals("True") || DeviceInfo.V_48.Equals("true");
-                DeviceObj.V_110 = DeviceInfo.V_110.Equals("True") || DeviceInfo.V_110.Equals("true");
-                DeviceObj.V_125 = DeviceInfo.V_125.Equals("True") || DeviceInfo.V_125.Equals("true");
-                DeviceObj.V_220 = DeviceInfo.V_220.Equals("True") || DeviceInfo.V_220.Equals("true");
-                DeviceObj.Vcc_24 = DeviceInfo.Vcc_24.Equals("True") || DeviceInfo.Vcc_24.Equals("true");
+                // The catalog's flags are read as booleans already (see Device).
+                DeviceObj.Vac = DeviceInfo.Vac;
+                DeviceObj.V_24 = DeviceInfo.V_24;
+                DeviceObj.V_48 = DeviceInfo.V_48;
+                DeviceObj.V_110 = DeviceInfo.V_110;
+                DeviceObj.V_125 = DeviceInfo.V_125;
+                DeviceObj.V_220 = DeviceInfo.V_220;
+                DeviceObj.Vcc_24 = DeviceInfo.Vcc_24;
                 // These fields can be absent from the file, so they are tested for null before the
                 // comparison.
                 if (null != DeviceInfo.V_Exception) DeviceObj.V_Exception = DeviceInfo.V_Exception.Equals("True") || DeviceInfo.V_Exception.Equals("true");
                 if (null != DeviceInfo.NeedTerminalBlockForVac) DeviceObj.NeedTerminalBlockForVac = DeviceInfo.NeedTerminalBlockForVac.Equals("True") || DeviceInfo.NeedTerminalBlockForVac.Equals("true");
                 DeviceObj.Channels = DeviceInfo.Channels;
-                DeviceObj.MeasureVoltage = DeviceInfo.MeasureVoltage.Equals("True") || DeviceInfo.MeasureVoltage.Equals("true");
-                DeviceObj.MeasureCurrent = DeviceInfo.MeasureCurrent.Equals("True") || DeviceInfo.MeasureCurrent.Equals("true");
-                DeviceObj.HasThermocouple = DeviceInfo.HasThermocouple.Equals("True") || DeviceInfo.HasThermocouple.Equals("true");
-                DeviceObj.IsIsolated = DeviceInfo.IsIsolated.Equals("True") || DeviceInfo.IsIsolated.Equals("true");
+                DeviceObj.MeasureVoltage = DeviceInfo.MeasureVoltage;
+                DeviceObj.MeasureCurrent = DeviceInfo.MeasureCurrent;
+                DeviceObj.HasThermocouple = DeviceInfo.HasThermocouple;
+                DeviceObj.IsIsolated = DeviceInfo.IsIsolated;
                 if (null != DeviceInfo.IsDeviceAllowedOnLocalRack) DeviceObj.IsDeviceAllowedOnLocalRack = DeviceInfo.IsDeviceAllowedOnLocalRack.Equals("True") || DeviceInfo.IsDeviceAllowedOnLocalRack.Equals("true");
                 if (null != DeviceInfo.IsDeviceAllowedOnRemoteRack) DeviceObj.IsDeviceAllowedOnRemoteRack = DeviceInfo.IsDeviceAllowedOnRemoteRack.Equals("True") || DeviceInfo.IsDeviceAllowedOnRemoteRack.Equals("true");
             }
