@@ -17,6 +17,20 @@ namespace MELSALIO.PSxBuilder.Interface.Plant.Enum
 
         Profibus = 4,
 
-        FIP = 8
+        FIP = 8,
+
+        /// <summary>
+        /// A field network of the control unit (020's network-bus editor).
+        /// </summary>
+        FIELD = 16,
+
+        Safety = 32,
+
+        /// <summary>
+        /// A network reached through a gateway bus master.
+        /// </summary>
+        Gateway = 64,
+
+        Uni_Telway = 128
     }
 }
