@@ -6,7 +6,7 @@ using MELSALIO.Common.Interface;
 
 namespace MELSALIO.PSxBuilder.Interface.Unity
 {
-    public interface IUnityDriver : IBasicMethods, IFileProcessingOld, IUIPiloting, IComponentManagement, IUnityDrv_ConfigurationMethods, IUnityStatus
+    public interface IUnityDriver : IBasicMethods, IFileProcessingOld, IUIPiloting, IComponentManagement, IUnityDrv_ConfigurationMethods, IUnityStatus, IUnityInstallationDetails
     {
         IOperationResult ChangeUnityFrameVisibility(bool showFrame);
 
@@ -19,6 +19,12 @@ namespace MELSALIO.PSxBuilder.Interface.Unity
         IEnumerable<IRack> CompatibleRackList { get; }
 
         IUnityProduct GetUnityProduct(string reference);
+
+        /// <summary>
+        /// The product that Unity Pro names by this reference (the configuration builder's merge of the exported
+        /// project).
+        /// </summary>
+        IUnityProduct GetProductFromUnityReference(string reference);
     }
     /// <summary>
     /// Default argument values come from the type the call goes through and are compiled into
