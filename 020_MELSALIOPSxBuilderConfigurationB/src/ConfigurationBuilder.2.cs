@@ -1,6 +1,5 @@
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 {
-    using EventArgs;
     using DataModel;
     using ProductCatalog.Catalog;
     using ProductCatalog.Catalog.Base;
@@ -9,16 +8,13 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
     using MELSALIO.Common.Interface.Event;
     using MELSALIO.Common.Interface.EventArgs;
     using MELSALIO.Common.Interface.Product;
-    using MELSALIO.Common.Interface.Product.Attribute;
     using MELSALIO.Common.ProductCatalog.Catalog;
     using MELSALIO.PSxBuilder.Interface.Event;
     using MELSALIO.PSxBuilder.Interface.Plant;
     using MELSALIO.PSxBuilder.Interface.Plant.Event;
-    using MELSALIO.PSxBuilder.Interface.Plant.Instance;
     using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
     using MELSALIO.PSxBuilder.Interface.Product;
     using MELSALIO.PSxBuilder.Interface.Product.Module;
-    using MELSALIO.PSxBuilder.Interface.Product.Property;
     using MELSALIO.PSxBuilder.Utilities;
     using MELSALIO.Common.Utilities;
     using System;
@@ -27,7 +23,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
     using System.Linq;
     using System.Reflection;
     using System.Threading;
-    using UnityDriver;
 
     /// <summary>
     /// This class allows us to handle Unity features according to the user's context.
@@ -83,9 +78,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         /// <returns>True if Unity has been successfully instanciated; otherwise false.</returns>
         public bool CreateNewProjectInUnity(string cpuReference)
         {
-            if (_UnityDriver.New(cpuReference).IsOperationSuccessful == false)
+            if (((MELSALIO.Common.Interface.IBasicMethods)_UnityDriver).New(cpuReference).IsOperationSuccessful == false)
             {
-                RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_CREATE_INIT_ERROR, EventTranslations_EN.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT);
+                RaiseError(ErrorEnum.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT, EventTranslations_EN.ERROR_ID_UNITY_CANNOT_CREATE_PROJECT);
                 return false;
             }
 
@@ -233,7 +228,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
                 if (result == false)
                 {
-                    RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_NOT_READY_ERROR, EventTranslations_EN.ERROR_ID_UNITYPRO_NOT_READY);
+                    RaiseError(ErrorEnum.ERROR_ID_UNITYPRO_NOT_READY, EventTranslations_EN.ERROR_ID_UNITYPRO_NOT_READY);
                     return false;
                 }
 
@@ -241,7 +236,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
                 if (cpuReference == null)
                 {
-                    RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_NO_CPU_ERROR, EventTranslations_EN.ERROR_ID_NO_CPU_DETECTED_IN_CONFIGURATION);
+                    RaiseError(ErrorEnum.ERROR_ID_NO_CPU_DETECTED_IN_CONFIGURATION, EventTranslations_EN.ERROR_ID_NO_CPU_DETECTED_IN_CONFIGURATION);
                     return false;
                 }
 
@@ -312,7 +307,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                     result &= _UnityDriver.AddDrop(busType, _dropNum).IsOperationSuccessful;
                                     if (result == false)
                                     {
-                                        RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_ADDRACK_IN_DROP_ERROR, EventTranslations_EN.WARNING_ID_DROP_NOT_ADDED_IN_UNITY);
+                                        RaiseError(ErrorEnum.WARNING_ID_DROP_NOT_ADDED_IN_UNITY, EventTranslations_EN.WARNING_ID_DROP_NOT_ADDED_IN_UNITY);
                                     }
                                 }
 
@@ -351,7 +346,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                             result &= added = _UnityDriver.AddRack(newRackRef, busType, _dropNum, _rackNum).IsOperationSuccessful;
                                             if (added == false)
                                             {
-                                                RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_ADDRACK_IN_CPU_ERROR, EventTranslations_EN.WARNING_ID_RACK_NOT_ADDED_IN_UNITY);
+                                                RaiseError(ErrorEnum.WARNING_ID_RACK_NOT_ADDED_IN_UNITY, EventTranslations_EN.WARNING_ID_RACK_NOT_ADDED_IN_UNITY);
                                                 continue;
                                             }
                                         }
@@ -383,7 +378,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                                 else
                                                 {
                                                     //should not occur - fail safe
-                                                    RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_ADDRACK_NO_REMOTE_MODULE_ERROR, EventTranslations_EN.ERROR_ID_NO_REMOTE_MASTER_MODULE_COULD_BE_CREATED);
+                                                    RaiseError(ErrorEnum.ERROR_ID_NO_REMOTE_MASTER_MODULE_COULD_BE_CREATED, EventTranslations_EN.ERROR_ID_NO_REMOTE_MASTER_MODULE_COULD_BE_CREATED);
                                                     result = false;
                                                 }
                                             }
@@ -417,7 +412,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                                         Message = String.Format("The following module {0} could not be added in Unity project !", module.Ref),
                                                         Family = "UserLog",
                                                         ModuleName = this.ToString(),
-                                                        Type = EventType.ERROR,
+                                                        Type = EventType.Error,
                                                         Duration = -1
 
                                                     };
@@ -427,7 +422,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                         }
                                         catch
                                         {
-                                            RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_UNITY_ADD_DEVICE_ERROR, EventTranslations_EN.WARNING_ID_DEVICE_NOT_ADDED_IN_UNITY);
+                                            RaiseError(ErrorEnum.WARNING_ID_DEVICE_NOT_ADDED_IN_UNITY, EventTranslations_EN.WARNING_ID_DEVICE_NOT_ADDED_IN_UNITY);
                                             result = false;
                                         }
                                     }
@@ -439,7 +434,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             }
             catch
             {
-                RaiseError(ErrorEnum.PSXCONFIGURATIONBUILDER_INTERNAL, EventTranslations_EN.ERROR_ID_INTERNAL_ERROR);
+                RaiseError(ErrorEnum.ERROR_ID_INTERNAL_ERROR, EventTranslations_EN.ERROR_ID_INTERNAL_ERROR);
                 result = false;
             }
 

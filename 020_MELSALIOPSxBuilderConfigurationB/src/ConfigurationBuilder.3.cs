@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using MELSALIO.Common.Interface.Application;
-using MELSALIO.Common.Interface.Common;
 using MELSALIO.Common.Interface.Event;
 using MELSALIO.Common.Interface.EventArgs;
 using MELSALIO.Common.ProductCatalog.Catalog;
@@ -16,16 +15,12 @@ using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Plant;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.PSxBuilder.UnityDriver;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Accessory;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.Interface.Unity;
 using MELSALIO.PSxBuilder.Utilities;
-using MELSALIO.PSxBuilder.Utilities.Event;
-using MELSALIO.PSxBuilder.Utilities.Plant;
 using MELSALIO.Common.Interface.Product;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.Extensions;
 
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 {
@@ -61,7 +56,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 // still set Conf is carried on with.
                 if (!isOk && mConfigModel1.Conf == null)
                 {
-                    RaiseError(ErrorEnum.CANNOT_OPEN_THE_FILE, EventTranslations_EN.ERROR_ID_CANNOT_OPEN_EXPERT_TOOL_PROJECT_FILE);
+                    RaiseError(ErrorEnum.ERROR_ID_CANNOT_OPEN_EXPERT_TOOL_PROJECT_FILE, EventTranslations_EN.ERROR_ID_CANNOT_OPEN_EXPERT_TOOL_PROJECT_FILE);
                     return false;
                 }
                 // The expert tool file has to load as V2. Any other version ends the merge without
@@ -194,7 +189,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                 }
                                 else
                                 {
-                                    ApplicationContext.EventManager.Raise("Could not add external power supplies", EventType.ERROR, "UserLog", null, null);
+                                    ApplicationContext.EventManager.Raise("Could not add external power supplies", EventType.Error, "UserLog", null, null);
                                 }
                             }
                             foreach (IConfRack conf_Rack in conf_Drop.Rack)

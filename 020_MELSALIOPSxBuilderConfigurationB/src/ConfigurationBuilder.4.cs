@@ -1,40 +1,29 @@
 using Ancestry.Daisy.Program;
-using Ancestry.Daisy.Translator;
-using Ancestry.Daisy.Translator.Makers;
-using Ancestry.Daisy.Translator.Parser;
 using MELSALIO.Common.Interface.Application;
+using MELSALIO.Common.Interface.Event;
 using MELSALIO.Common.Interface.EventArgs;
-using MELSALIO.Common.Interface.Solution;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.Common.Resources;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Utilities.EventArgs;
-using MELSALIO.PSxBuilder.Addon.Addon;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.PlantFactory;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.Processor;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.Visitor;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Event;
+using MELSALIO.PSxBuilder.Interface.Internal;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Plant.Event;
 using MELSALIO.PSxBuilder.Interface.Plant.script;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
-using MELSALIO.PSxBuilder.ProductCatalog.Catalog.Source;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
-using MELSALIO.PSxBuilder.ProductCatalog.Core.Converter;
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using MELSALIO.PSxBuilder.ProductCatalog.Plant;
-using MELSALIO.PSxBuilder.ProductCatalog.Products.Group.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.RuleEngine;
-using MELSALIO.PSxBuilder.ProductCatalog.Utils.Parser;
-using MELSALIO.PSxBuilder.ProductCatalog.Utils.Parser.Connector;
-using MELSALIO.PSxBuilder.ProductCatalog.Utils.Translator;
 using MELSALIO.PSxBuilder.Resources;
+using Constants = MELSALIO.PSxBuilder.Resources.Constants;
 using MELSALIO.PSxBuilder.Utilities;
 using System;
 using System.Collections.Generic;
@@ -42,7 +31,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Product = MELSALIO.PSxBuilder.Interface.Product;
-using task = MELSALIO.Common.Interface.Threading.Task;
 
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 {
@@ -115,7 +103,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             {
                 CloseUnityProject();
             }
-            var result = _UnityDriver.Open(filePath).IsOperationSuccessful;
+            var result = ((MELSALIO.Common.Interface.IBasicMethods)_UnityDriver).Open(filePath).IsOperationSuccessful;
             // The result of Open is captured before waiting, so the return value reports only the
             // open call, not the analysis.
             WaitForUnityAnalyze();
@@ -148,7 +136,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             {
                 InitUnity();
             }
-            OptionsChanged?.Invoke(this, options);
+            _optionsChanged?.Invoke(this, options);
         }
 
         public void SaveOptions()
@@ -184,7 +172,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             {
                 // After a catalog exception, the rest of the initialization still runs and Init
                 // returns true.
-                RaiseError(ErrorEnum.SOFTWARE_EXCEPTION, EventTranslations_EN.ERROR_ID_CANNOT_RETRIEVE_LIST_OF_BUS_MASTER_IN_CATALOG);
+                RaiseError(ErrorEnum.ERROR_ID_CANNOT_RETRIEVE_LIST_OF_BUS_MASTER_IN_CATALOG, EventTranslations_EN.ERROR_ID_CANNOT_RETRIEVE_LIST_OF_BUS_MASTER_IN_CATALOG);
             }
             
             _errorManagement = ErrorManagement.GetInstance();
@@ -207,7 +195,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             _currentPlantFilePath = Path.Combine(_env.ProjectBaseFolder, Constants.PLANT_PSX);
             File.Copy(Path.Combine(_env.ResourcesPath, Constants.DEFAULT_PLANT_PSX), _currentPlantFilePath, true);
 
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "New", new FileEventArgs(_currentPlantFilePath),
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "New", new FileEventArgs(_currentPlantFilePath),
                                                              Constants.ConfigurationBuilder_MODULE_NAME));
 
             if (File.Exists(_currentPlantFilePath)) File.Delete(_currentPlantFilePath);
@@ -221,7 +209,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // The flag is reset before raising, so only a value set while this event is raised can
             // acknowledge the load.
             _projectEventReceived = false;
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Load", new FileEventArgs(filePath),
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Load", new FileEventArgs(filePath),
                                                  Constants.ConfigurationBuilder_MODULE_NAME));
             //We acknowledge the load only if we received a load event (which is not done when we load an old configuration xfc)
             if (_projectEventReceived)
@@ -240,14 +228,14 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             }
             // The flag is reset so the result reflects only this save request.
             _projectEventReceived = false;
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Save",
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Save",
                new FileEventArgs(filePath), Constants.ConfigurationBuilder_MODULE_NAME));
             return _projectEventReceived;
         }
 
         public void TriggerGeneration()
         {
-            ConfigurationGenerationRequested?.Invoke(this, null);
+            _generationRequired?.Invoke(this, null);
         }
 
         /// <summary> Create a new configuration, and force a Graph display concerning the new Configuration  </summary>
@@ -287,7 +275,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         public void RemoveControlUnit(IControlUnit controlUnit)
         {
             CurrentPlant.RemoveControlUnit(controlUnit);
-            ControlUnitRemoved?.Invoke(this, new ConfigurationImpactEventArgs(controlUnit));
+            _controllerChanged?.Invoke(this, new ConfigurationImpactEventArgs(controlUnit));
         }
 
         /// <summary> Fetch all Configurations of the current Plant </summary>
@@ -299,7 +287,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         /// <remarks> modify the Configuration </remarks>
         public async void ApplyModifications(bool deselectControlUnit = true)
         {
-            await ApplyModificationsAsync(deselectControlUnit);
+            ClearPreviousControlUnit(deselectControlUnit);
         }
 
 
@@ -307,7 +295,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         /// <remarks> get the Configuration in a saved state </remarks>
         public async void CancelModifications()
         {
-            await CancelModificationsAsync();
+            RestorePreviousControlUnit();
         }
 
         /// <summary> select a configuration </summary>
@@ -322,7 +310,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // closed before the selection is cleared.
             if (controlUnit == null && CurrentControlUnit != null)
             {
-                ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "ValidateModel",
+                ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "ValidateModel",
                                                                   new ModelEventArgs(CurrentControlUnit), Constants.PlantEdition_MODULE_NAME));
                 CloseUnityProject();
             }
@@ -335,7 +323,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // edition view is updated.
             ResetBusMasterModulesFromCurrentConfiguration();
             UpdateBusMasterModulesFromCurrentControlUnitAndAssociateThemToBus();
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Update",
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Update",
                                                                               new ModelEventArgs(controlUnit), Constants.PlantEdition_MODULE_NAME));
             return true;
 
@@ -382,7 +370,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         /// <returns>true if load is ok</returns>
         public bool LoadControlUnit()
         {
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Update",
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Update",
                                                               new ModelEventArgs(CurrentControlUnit), Constants.ConfigurationBuilder_MODULE_NAME));
             return true;
         }
@@ -393,7 +381,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         public bool UpdateControlUnit(ILegacyConfiguration configuration = null)
         {
             CurrentControlUnit.OldConfiguration = configuration;
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Update",
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Update",
                                                               new ModelEventArgs(CurrentControlUnit), Constants.ConfigurationBuilder_MODULE_NAME));
             return true;
         }
@@ -407,7 +395,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             if (configuration == null)
                 configuration = ControlUnitDataModel;
             UpdateControlUnit(configuration);
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Save",
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Save",
                                                      new DirectoryEventArgs(Path.Combine(_env.ProjectFolder, CurrentControlUnitFileInfo.Directory)), Constants.ConfigurationBuilder_MODULE_NAME));
             if (path != null)
                 File.Copy(CurrentControlUnitFileInfo.AccessoryEditionFile, path, true);
@@ -515,13 +503,13 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                     }
                     else
                     {
-                        ApplicationContext.EventManager.Raise("Configuration will not be generated in Unity", EventType.Info, "UserLog");
+                        ApplicationContext.EventManager.Raise("Configuration will not be generated in Unity", EventType.Information, "UserLog");
                     }
                 }
                 else
                 {
                     DisplayMessageProductNotSupportedByUnity(FindCpuReferenceFromConfiguration(CurrentControlUnit.OldConfiguration), GetCompatibleCPUList);
-                    ApplicationContext.EventManager.Raise("Configuration will not be generated in Unity", EventType.Info, "UserLog");
+                    ApplicationContext.EventManager.Raise("Configuration will not be generated in Unity", EventType.Information, "UserLog");
                 }
             }
 
@@ -542,7 +530,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // The bus masters are rebuilt from the final configuration before the edition module
             // is told to update.
             UpdateBusMasterModulesFromCurrentControlUnitAndAssociateThemToBus();
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Command, "Update",
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(EventType.Action, "Update",
                                                               new ModelEventArgs(CurrentControlUnit), Constants.ControlUnitEdition_MODULE_NAME));
 
             return true;

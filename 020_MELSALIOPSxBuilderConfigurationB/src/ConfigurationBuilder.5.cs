@@ -15,8 +15,6 @@ using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Controller.Base;
 using MELSALIO.PSxBuilder.Utilities;
-using MELSALIO.PSxBuilder.Utilities.Exceptions;
-using MELSALIO.Common.Utilities.ExceptionUtils;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.Resources;
 
@@ -88,13 +86,14 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 			// name yields one shared instance; the callers' reference comparison against the
 			// legacy bus list relies on that. Unlisted names fall back to "0", the same number as
 			// the local buses.
-			string number = busName switch
+			string number;
+			switch (busName)
 			{
-				"XBusMicro Basic" or "XBusM580" => "0",
-				"BusRIODIO" => "2",
-				DISTRIBUTED_BUS_NAME => "3",
-				_ => "0",
-			};
+				case "XBusMicro Basic": case "XBusM580": number = "0"; break;
+				case "BusRIODIO": number = "2"; break;
+				case DISTRIBUTED_BUS_NAME: number = "3"; break;
+				default: number = "0"; break;
+			}
 			item = new Conf_Bus { Name = busName, Num = number };
 			ConfBusList.Add(item);
 
@@ -116,7 +115,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 						Ref = rackPackage.Rack.Reference
 					};
 
-                    if (rackPackage.AccessoryPackageListDataModel is { Count: > 0 }) 
+                    if (rackPackage.AccessoryPackageListDataModel != null && rackPackage.AccessoryPackageListDataModel.Count > 0) 
                     {
 						rack.Accessories = new List<IConfAccessory>();
 						foreach (IAccessoryPackage accessoryPackage in rackPackage.AccessoryPackageListDataModel)
@@ -197,7 +196,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 								module.RuggedizedReference = slot.AssociatedModule.Reference;
 							}
 
-							if (slot.AssociatedModule.AssociatedAccessoryList is { Count: > 0 })
+							if (slot.AssociatedModule.AssociatedAccessoryList != null && slot.AssociatedModule.AssociatedAccessoryList.Count > 0)
 							{
 								module.Accessories = new List<IConfAccessory>();
 								foreach (IAccessoryPackage associatedAccessory in slot.AssociatedModule.AssociatedAccessoryList)
@@ -312,7 +311,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 									Pos = rackPos.ToString(),
 								};
 
-								if (modulePackage.AssociatedAccessoryList is { Count: > 0 })
+								if (modulePackage.AssociatedAccessoryList != null && modulePackage.AssociatedAccessoryList.Count > 0)
 								{
 									newModule.Accessories = new List<IConfAccessory>();
 									foreach (IAccessoryPackage accessoryPackage in modulePackage.AssociatedAccessoryList)

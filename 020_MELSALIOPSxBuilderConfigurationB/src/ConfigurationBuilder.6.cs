@@ -2,32 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
-using MELSALIO.PSxBuilder.Interface.Product.Rack;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
-using MELSALIO.PSxBuilder.PSxUnityDriverBuilder;
 using System.Linq.Expressions;
 using System.ComponentModel;
 using MELSALIO.PSxBuilder.Interface.Product;
-using MELSALIO.PSxBuilder.Interface.Product.MasterSlave;
 using System.Reflection;
-using MELSALIO.PSxBuilder.Interface.Application.Communication.OpenPCS;
-using MELSALIO.PSxBuilder.Interface.Application.Communication;
 using MELSALIO.PSxBuilder.Interface;
 using MELSALIO.PSxBuilder.Interface.Event;
 using MELSALIO.PSxBuilder.Utilities;
-using MELSALIO.PSxBuilder.Interface.Application;
-using MELSALIO.PSxBuilder.Interface.Product.Collections;
-using MELSALIO.PSxBuilder.Interface.Application.Communication.MasterSlave;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Validation;
 using System.Text.RegularExpressions;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
-using MELSALIO.PSxBuilder.Interface.Product.Collection;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.PSxBuilder.Interface.Application.MasterSlave;
 using MELSALIO.PSxBuilder.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Validation;
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder
@@ -332,7 +322,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                                     // "yes"; every other catalog module gives a
                                                     // Uni_Telway master.
                                                     tabType.Add((communicationModule.Type == "ETHERNET_COMMUNICATION_MODULE" || communicationModule.Type == "ETHERNET_COMMUNICATION_MODULE" || (communicationModule.Type == "CPU_MODULE" && communicationModule.GetPropertyValue("IsIOScanning") == "yes") ?
-                                                                      Interface.Plant.Enum.BusTypeEnum.EtherNet : Interface.Plant.Enum.BusTypeEnum.Uni_Telway));
+                                                                      Interface.Plant.Enum.BusTypeEnum.Ethernet : Interface.Plant.Enum.BusTypeEnum.Uni_Telway));
                                                     // A CPU_MODULE with IsModbus set to "yes" also gets
                                                     // a Uni_Telway entry, so one physical module can
                                                     // produce two dictionary keys, one per bus type. If
@@ -391,7 +381,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                                             ErrorEnum.ERROR_ID_CANNOT_ADD_BUS_MASTER_IN_DICTIONARY,
                                                             new EventContext()
                                                             {
-                                                                ErrorLevel = ErrorLevelEnum.Info,
+                                                                ErrorLevel = ErrorLevelEnum.INFO,
                                                                 Location = new EventLocation()
                                                                 {
                                                                     Publisher = null,

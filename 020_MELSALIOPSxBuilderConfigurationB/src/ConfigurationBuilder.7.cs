@@ -1,23 +1,16 @@
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 {
     using DataModel;
-    using Interface.Application;
     using Interface.AutoConfiguration.PlantConfiguration;
-    using Interface.Core;
-    using Interface.Email;
     using Interface.Event;
-    using Interface.EventArgs;
     using Interface.Events;
-    using Interface.Module;
     using Interface.Plant;
     using Interface.Plant.Event;
     using Interface.Plant.Legacy;
     using Interface.Plant.script;
     using Interface.Product;
-    using Login;
     using ProductCatalog.Core;
     using ProductCatalog.Plant;
-    using ProductCatalog.Templates;
     using Resources;
     using System;
     using System.Collections.Generic;
@@ -27,15 +20,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
     using System.Windows;
     using Utilities;
     using Utilities.Services;
-    using Application;
-    using Core;
-    using Event;
-    using UnityDriver;
     using MELSALIO.Common.Utilities;
     using MELSALIO.Common.Interface.Event;
     using MELSALIO.Common.Interface.Project;
     using MELSALIO.Common.Interface.Application;
-    using Controller = ProductCatalog.Plant.Controller;
 
     /// <summary>
     /// Provides methods to handle configuration modification and generation.
@@ -271,7 +259,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
             // Saving only raises the event for the current control unit's directory; the path
             // argument is not used here.
-            ApplicationContext.EventManager.Raise(new Event(EventType.Informational, "Save",
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Save",
                 new DirectoryEventArgs(Path.Combine(_env.ProjectFolder, CurrentControlUnitFileInfo.Directory)),
                 Constants.ConfigurationBuilder_MODULE_NAME));
 
@@ -487,9 +475,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         {
             // Forwarded only when a handler is attached and arguments are present; otherwise the
             // request is dropped.
-            if (bd != null && eventArgs != null)
+            if (_opRequested != null && eventArgs != null)
             {
-                bd(this, eventArgs);
+                _opRequested(this, eventArgs);
             }
         }
 
@@ -534,13 +522,13 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
         /// <summary>
         /// Raises a builder event whose context always matches and reports as occurring, with error
-        /// level None.
+        /// level NO_ERROR.
         /// </summary>
         private void RaiseError(ErrorEnum error, string message)
         {
             new BuilderEvent(error, new EventContext
             {
-                ErrorLevel = ErrorLevelEnum.None,
+                ErrorLevel = ErrorLevelEnum.NO_ERROR,
                 Location = new EventLocation
                 {
                     Publisher = this,

@@ -1,11 +1,8 @@
-using Ancestry.Daisy.ModelDriven;
-using Ancestry.Daisy.Runtime;
 using MELSALIO.Common.Interface.Event;
 using MELSALIO.Common.Interface.EventArgs;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Interface.Project;
 using MELSALIO.Common.ProductCatalog;
-using MELSALIO.Common.ProductCatalog.DataModel;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
@@ -14,21 +11,16 @@ using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Events;
 using MELSALIO.PSxBuilder.Interface.Internal;
 using MELSALIO.PSxBuilder.Interface.Manager;
-using MELSALIO.PSxBuilder.Interface.Manager.Event;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Event;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.Interface.Unity;
-using MELSALIO.PSxBuilder.ProductCatalog.Component;
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
-using MELSALIO.PSxBuilder.ProductCatalog.DataModel;
-using MELSALIO.PSxBuilder.ProductCatalog.ModuleList;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.PSxBuilder.UnityDriver;
 using MELSALIO.PSxBuilder.Utilities;
 using System;
 using System.Collections.Generic;
@@ -97,7 +89,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         private OptionsModel _optionsModel;
 
         // -- Unity Driver --
-        private UnityDriver.UnityDriver _UnityDriver;
+        private IUnityDriver _UnityDriver;
 
         private Dictionary<IConfNetworkBusMaster, IConfNetworkBus> _dictionaryBusMasterBus;
         
@@ -194,18 +186,18 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
             // The driver is built only after options are loaded, because whether the external
             // software is used comes from the options model.
-            _UnityDriver = UnityDriver.UnityDriver.GetInstance(_optionsModel.DataModel.IsUnityUsed);
+            _UnityDriver = UnityDriverLookup.GetInstance(_optionsModel.DataModel.IsUnityUsed);
             _dictionaryBusMasterBus = new Dictionary<IConfNetworkBusMaster, IConfNetworkBus>();
 
             // --Subscribe to unity events--
-            _UnityDriver.UnityFrameClosedByUserEvent += ManageProject;
+            UnityDriverLookup.SubscribeFrameClosedByUser(_UnityDriver, this, nameof(ManageProject));
 
             //subscribing to configurationChanged event in order to update the AutomaticConfiguration module in export xml on saving the project
             _projectUpdatedEvent =
-                new EventEnabler(new EventPattern(EventType.PROCESS_EXIT, "ModelUpdated", OnProjectUpdated, Constants.PSxBuilder_MODULE_NAME));
+                new EventEnabler(new EventPattern(EventType.Notification, "ModelUpdated", OnProjectUpdated, Constants.PSxBuilder_MODULE_NAME));
 
             _projectSavedEvent =
-                new EventEnabler(new EventPattern(EventType.PROCESS_EXIT, "Save", OnProjectSaved, Constants.PSxBuilder_MODULE_NAME));
+                new EventEnabler(new EventPattern(EventType.Notification, "Save", OnProjectSaved, Constants.PSxBuilder_MODULE_NAME));
 
             // Both subscriptions last for the life of the singleton; nothing here unsubscribes
             // them.
@@ -258,18 +250,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             this.AnalyzeAndExportProject(sendConfigurationChangedTrigger);
         }
 
-        private async void AnalyzeAndExportProject(bool sendConfigurationChangedTrigger = false)
-        {
-            // This method checks and sets the same flag that ManageProject sets before calling it.
-            if (this._UnityAnalyzeIsInProgress)
-            {
-                return;
-            }
-            this._UnityAnalyzeIsInProgress = true;
-
-            this.RefreshProject(sendConfigurationChangedTrigger, false);
-        }
-
         /// <summary>
         /// Destructor
         /// </summary>
@@ -278,7 +258,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // Shutdown is requested only when the driver reached a state in which it was installed
             // and initialized.
             if (_UnityDriver != null && _UnityDriver.CurrentState != UNITY_STATE.UNITY_NOT_INSTALLED
-                && _UnityDriver.CurrentState != UNITY_STATE.NOT_INITIALIZED)
+                && _UnityDriver.CurrentState != UNITY_STATE.UNITY_NOT_INITIALIZED)
             {
                 _UnityDriver.ExitComponent();
             }
@@ -535,9 +515,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             {
                 // Ready means used and in one of the three started or builder-opened states; other
                 // states, such as analyzing, are not ready.
-                return _optionsModel.DataModel.IsUnityUsed && (this._UnityDriver.CurrentState == UNITY_STATE.BUILDER_OPENED
-                    || this._UnityDriver.CurrentState == UNITY_STATE.UNITY_STARTED_HIDE
-                    || this._UnityDriver.CurrentState == UNITY_STATE.UNITY_STARTED
+                return _optionsModel.DataModel.IsUnityUsed && (this._UnityDriver.CurrentState == UNITY_STATE.NO_PROJECT_OPENED
+                    || this._UnityDriver.CurrentState == UNITY_STATE.PROJECT_OPENED
+                    || this._UnityDriver.CurrentState == UNITY_STATE.EDITING_PROJECT
                     );
             }
         }
@@ -559,9 +539,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             {
                 // Any state other than these three counts as initialized, including the
                 // not-installed state.
-                return _UnityDriver.CurrentState != UNITY_STATE.NOT_INITIALIZED
-                    && _UnityDriver.CurrentState != UNITY_STATE.INITIALIZATION_FAILED
-                    && _UnityDriver.CurrentState != UNITY_STATE.INITIALIZED_BUT_STOP_BY_USER;
+                return _UnityDriver.CurrentState != UNITY_STATE.UNITY_NOT_INITIALIZED
+                    && _UnityDriver.CurrentState != UNITY_STATE.UNITY_IN_ERROR
+                    && _UnityDriver.CurrentState != UNITY_STATE.UNITY_WAITING_FOR_START;
             }
         }
 
@@ -571,13 +551,13 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             {
                 // These states cover a project that is opening, open, being analyzed or closing,
                 // so "already opened" is still true while the software is closing.
-                return this._UnityDriver.CurrentState == UNITY_STATE.UNITY_STARTED_HIDE
-                    || this._UnityDriver.CurrentState == UNITY_STATE.UNITY_STARTED
-                    || this._UnityDriver.CurrentState == UNITY_STATE.PROJECT_OPENED_IS_ANALYZING
-                    || this._UnityDriver.CurrentState == UNITY_STATE.BUILDER_PROJECT_OPENED
+                return this._UnityDriver.CurrentState == UNITY_STATE.PROJECT_OPENED
+                    || this._UnityDriver.CurrentState == UNITY_STATE.EDITING_PROJECT
+                    || this._UnityDriver.CurrentState == UNITY_STATE.ANALYZING_PROJECT
                     || this._UnityDriver.CurrentState == UNITY_STATE.PROJECT_OPENED
-                    || this._UnityDriver.CurrentState == UNITY_STATE.UNITY_IS_CLOSING
-                    || this._UnityDriver.CurrentState == UNITY_STATE.PROJECT_IS_OPENING;
+                    || this._UnityDriver.CurrentState == UNITY_STATE.PROJECT_OPENED
+                    || this._UnityDriver.CurrentState == UNITY_STATE.CLOSING_PROJECT
+                    || this._UnityDriver.CurrentState == UNITY_STATE.IMPORTING_PROJECT;
             }
         }
         public bool IsUnityInstalled
@@ -620,7 +600,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             get
             {
                 // Only the visible started state counts; the hidden started state is not visible.
-                return _UnityDriver.CurrentState == UNITY_STATE.UNITY_STARTED;
+                return _UnityDriver.CurrentState == UNITY_STATE.EDITING_PROJECT;
             }
         }
 
@@ -633,7 +613,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 if (IsUnityInstalled)
                     return _UnityDriver.UnityPackage;
                 else
-                    return UNITY_PACKAGE_INSTALLED.NOT_INSTALLED;
+                    return UNITY_PACKAGE_INSTALLED.NO_UNITY;
             }
         }
         #endregion

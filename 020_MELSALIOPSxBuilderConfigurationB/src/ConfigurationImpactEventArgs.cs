@@ -49,7 +49,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         {
 
             PlantOld = plantOld; 
-            Type = ConfigurationChangeTypeEnum.PlantModelRefresh; 
+            Type = ConfigurationChangeTypeEnum.PLANT_CHANGE; 
 
         }
 
@@ -57,7 +57,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         {
 
             ControlUnit = controlUnit;
-            Type = ConfigurationChangeTypeEnum.ControllerRefresh; 
+            Type = ConfigurationChangeTypeEnum.CONTROL_UNIT_CHANGE; 
 
         }
 
@@ -65,7 +65,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         {
 
             SoftwareConfiguration = softwareConfiguration;
-            Type = ConfigurationChangeTypeEnum.PsPartsRefresh; 
+            Type = ConfigurationChangeTypeEnum.SOFTWARE_PROFILE_CHANGE; 
 
         }
 
@@ -74,7 +74,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         {
 
             ControlNetwork = network;
-            Type = ConfigurationChangeTypeEnum.NetworkRefresh; 
+            Type = ConfigurationChangeTypeEnum.CONTROL_NETWORK_CHANGE; 
 
         }
 

@@ -17,13 +17,13 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
             : this(true) { }
 
         /// <summary>
-        /// The bus type is fixed here so every gateway reports BUSTYPE_GATEWAY regardless of
+        /// The bus type is fixed here so every gateway reports Gateway regardless of
         /// caller.
         /// </summary>
         public Conf_NetworkGatewayBusMaster(bool addToDico = true)
             : base(addToDico)
         {
-            BusType = BusTypeEnum.BUSTYPE_GATEWAY;
+            BusType = BusTypeEnum.Gateway;
         }
 
         #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.Interface.Product.Connectivity;
 using MELSALIO.PSxBuilder.Interface.Plant.Enum;
 
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel

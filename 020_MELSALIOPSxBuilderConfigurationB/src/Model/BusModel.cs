@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using MELSALIO.Common.Interface.Exception;
 using MELSALIO.Common.Interface.Product;
 
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Validation;
-using MELSALIO.PSxBuilder.Interface.Exception;
 using MELSALIO.PSxBuilder.Interface.Manager.Enum;
 using MELSALIO.PSxBuilder.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;

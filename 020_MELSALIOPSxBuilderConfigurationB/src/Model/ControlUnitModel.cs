@@ -56,21 +56,21 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             (this as IModel<IControlUnit>).Data = new ControlUnitDataModel();
             // The same handler is registered for both the plant edition and the configuration
             // builder modules.
-            _loadEvent = new EventEnabler(new EventPattern(EventType.BusinessEvent, "Load", OnLoadControlUnit, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME), new EventPattern(EventType.BusinessEvent, "Load", OnLoadControlUnit, MELSALIO.PSxBuilder.Resources.Constants.ConfigurationBuilder_MODULE_NAME));
-            _saveEvent = new EventEnabler(new EventPattern(EventType.BusinessEvent, "Save", OnSaveControlUnit, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME), new EventPattern(EventType.BusinessEvent, "Save", OnSaveControlUnit, MELSALIO.PSxBuilder.Resources.Constants.ConfigurationBuilder_MODULE_NAME));
+            _loadEvent = new EventEnabler(new EventPattern(EventType.Action, "Load", OnLoadControlUnit, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME), new EventPattern(EventType.Action, "Load", OnLoadControlUnit, MELSALIO.PSxBuilder.Resources.Constants.ConfigurationBuilder_MODULE_NAME));
+            _saveEvent = new EventEnabler(new EventPattern(EventType.Action, "Save", OnSaveControlUnit, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME), new EventPattern(EventType.Action, "Save", OnSaveControlUnit, MELSALIO.PSxBuilder.Resources.Constants.ConfigurationBuilder_MODULE_NAME));
 
 
-            _autoConfSavedEvent = new EventEnabler(new EventPattern(EventType.BroadcastEvent, "Save", OnAutomaticConfigurationSaved, MELSALIO.PSxBuilder.Resources.Constants.AutoConfiguration_MODULE_NAME));
-            _controlUnitEditionSavedEvent = new EventEnabler(new EventPattern(EventType.BroadcastEvent, "Save", OnControlUnitEditionSaved, MELSALIO.PSxBuilder.Resources.Constants.ControlUnitEdition_MODULE_NAME));
+            _autoConfSavedEvent = new EventEnabler(new EventPattern(EventType.Notification, "Save", OnAutomaticConfigurationSaved, MELSALIO.PSxBuilder.Resources.Constants.AutoConfiguration_MODULE_NAME));
+            _controlUnitEditionSavedEvent = new EventEnabler(new EventPattern(EventType.Notification, "Save", OnControlUnitEditionSaved, MELSALIO.PSxBuilder.Resources.Constants.ControlUnitEdition_MODULE_NAME));
 
 
             // Updates from three modules all replace Data and reset both flags.
-            _updateEvent = new EventEnabler(new EventPattern(EventType.BusinessEvent, "Update", OnUpdate, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME), new EventPattern(EventType.BusinessEvent, "Update", OnUpdate, MELSALIO.PSxBuilder.Resources.Constants.ControlUnitEdition_MODULE_NAME), new EventPattern(EventType.BusinessEvent, "Update", OnUpdate, MELSALIO.PSxBuilder.Resources.Constants.ConfigurationBuilder_MODULE_NAME));
-            _validateEvent = new EventEnabler(new EventPattern(EventType.BusinessEvent, "ValidateModel", OnValidate, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME));
+            _updateEvent = new EventEnabler(new EventPattern(EventType.Action, "Update", OnUpdate, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME), new EventPattern(EventType.Action, "Update", OnUpdate, MELSALIO.PSxBuilder.Resources.Constants.ControlUnitEdition_MODULE_NAME), new EventPattern(EventType.Action, "Update", OnUpdate, MELSALIO.PSxBuilder.Resources.Constants.ConfigurationBuilder_MODULE_NAME));
+            _validateEvent = new EventEnabler(new EventPattern(EventType.Action, "ValidateModel", OnValidate, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME));
             
 
-            _automaticConfigurationUpdatedEvent = new EventEnabler(new EventPattern(EventType.BroadcastEvent, "ModelUpdated", OnAutomaticConfigurationUpdate, PSxBuilder.Resources.Constants.AutoConfiguration_MODULE_NAME));
-            _controlUnitEditionUpdatedEvent = new EventEnabler(new EventPattern(EventType.BroadcastEvent, "ModelUpdated", OnControlUnitEditionUpdate, PSxBuilder.Resources.Constants.ControlUnitEdition_MODULE_NAME));
+            _automaticConfigurationUpdatedEvent = new EventEnabler(new EventPattern(EventType.Notification, "ModelUpdated", OnAutomaticConfigurationUpdate, PSxBuilder.Resources.Constants.AutoConfiguration_MODULE_NAME));
+            _controlUnitEditionUpdatedEvent = new EventEnabler(new EventPattern(EventType.Notification, "ModelUpdated", OnControlUnitEditionUpdate, PSxBuilder.Resources.Constants.ControlUnitEdition_MODULE_NAME));
 
             // Subscriptions are never removed here, so each instance keeps getting these events
             // for as long as the event manager holds it.
@@ -92,12 +92,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
         { 
             // Sent under this module's name so that listeners see the whole control unit, not the
             // parts from each editor.
-            ApplicationContext.EventManager.Raise(new Event(EventType.BroadcastEvent, "ModelUpdated", new ModelEventArgs((this as IModel<IControlUnit>).Data as IDataModel), Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ModelUpdated", new ModelEventArgs((this as IModel<IControlUnit>).Data as IDataModel), Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
         }
         private void OnValidate(IEvent theEvent, IEventContextEventArgs theEventContext = null)
         {
             // Forwards the caller's arguments unchanged under this module's name.
-            ApplicationContext.EventManager.Raise(new Event(EventType.BroadcastEvent, "ValidateModel", theEvent.EventArgs, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ValidateModel", theEvent.EventArgs, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
         }
         private void OnUpdate(IEvent theEvent, IEventContextEventArgs theEventContext = null)
         {
@@ -112,7 +112,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             controlUnitEditionAlreadyUpdated = false;
           
             // Passes on the data taken from the incoming model, under this module's name.
-            ApplicationContext.EventManager.Raise(new Event(EventType.BusinessEvent, "Update", new ModelEventArgs((this as IModel<IControlUnit>).Data as IDataModel), Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Update", new ModelEventArgs((this as IModel<IControlUnit>).Data as IDataModel), Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
         }
 
         private void OnLoadControlUnit(IEvent theEvent, IEventContextEventArgs theEventContext = null)
@@ -144,7 +144,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 _confBuilder.MergeOldConfigurationWithNewControlUnitFormat((ConfigurationV3)(object)modelOldSchemaVersion.Conf, (ControlUnitDataModel)(this as IModel<IControlUnit>).Data.LastGeneratedTopology);
             }
             
-            ApplicationContext.EventManager.Raise(new Event(EventType.BusinessEvent, "Load", args, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Load", args, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
        }
 
         private void OnSaveControlUnit(IEvent theEvent, IEventContextEventArgs theEventContext = null)
@@ -187,7 +187,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
 
             }
             // Forwarded even when no legacy file was written, so the other editors always save.
-            ApplicationContext.EventManager.Raise(new Event(EventType.BusinessEvent, "Save", args, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Save", args, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
         }
 
         private void OnControlUnitEditionSaved(IEvent theEvent, IEventContextEventArgs theEventContext = null)
@@ -276,7 +276,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 // it in. The flag keeps them from sending ModelUpdated to the plant while the new
                 // unit is still being built.
                 _blockRaiseEventToPlant = true;
-                ApplicationContext.EventManager.Raise(new Event(EventType.BusinessEvent, "New", null, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+                ApplicationContext.EventManager.Raise(new Event(EventType.Action, "New", null, Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
                 _blockRaiseEventToPlant = false;
             }
 
@@ -318,7 +318,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             // The handlers of "Duplicate" fill Data.AutomaticConfiguration of the new, partially
             // filled unit, which is read right after. While the flag is set, neither update
             // handler raises ModelUpdated, so the plant never sees this half-built unit.
-            ApplicationContext.EventManager.Raise(new Event(EventType.BusinessEvent, "Duplicate", new ModelEventArgs(source.AutomaticConfiguration), Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Duplicate", new ModelEventArgs(source.AutomaticConfiguration), Resources.Constants.ControlUnitConfiguration_MODULE_NAME));
             _blockRaiseEventToPlant = false;
 
 

@@ -24,7 +24,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
     using IPlantModel = MELSALIO.PSxBuilder.Interface.Plant.IPlantModel;
     using IPlantOptions = MELSALIO.PSxBuilder.Interface.Plant.IPlantOptions;
     using IProfile = MELSALIO.PSxBuilder.Interface.Product.IProfile;
-    using IUnitConfiguration = MELSALIO.PSxBuilder.Interface.Plant.Legacy.IUnitConfiguration;
     using NetworkBus = MELSALIO.PSxBuilder.Interface.Plant.Legacy.IConfNetworkBus;
     using OnEventDelegate = MELSALIO.Common.Interface.Event.OnEventDelegate;
     using PlantDataModel = MELSALIO.PSxBuilder.ProductCatalog.Plant.PlantDataModel;
@@ -32,12 +31,11 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
     using PlantUpdatedDelegate = MELSALIO.PSxBuilder.Interface.Plant.PlantUpdatedDelegate;
     using Profile = MELSALIO.PSxBuilder.ProductCatalog.Product.Profile;
     using ProfileLocationEnum = MELSALIO.PSxBuilder.Interface.Manager.Enum.ProfileLocationEnum;
-    using ProfileModel = MELSALIO.PSxBuilder.ConfigurationBuilder.Model.ProfileModel;
     using ProfilePackage = MELSALIO.PSxBuilder.Interface.Plant.Legacy.IConfPackage;
     using ProjectContent = MELSALIO.Common.Resources.BillOfMaterial.Constants;
     using Event = MELSALIO.Common.Utilities.Event;
     using DirectoryEventArgs = MELSALIO.Common.Utilities.DirectoryEventArgs;
-    using EventArgs = MELSALIO.PSxBuilder.Resources.Constants;
+    using Constants = MELSALIO.PSxBuilder.Resources.Constants;
     using EventEnabler = MELSALIO.Common.Utilities.EventEnabler;
     using EventManager = MELSALIO.Common.Utilities.ApplicationContext;
     using EventPattern = MELSALIO.Common.Utilities.EventPattern;
@@ -169,47 +167,47 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
 
             // "New" is accepted from two modules, and both lead to the same handler.
             _createEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "New", this.OnNewPlant, EventArgs.PSxBuilder_MODULE_NAME),
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "New", this.OnNewPlant, EventArgs.ConfigurationBuilder_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "New", this.OnNewPlant, Constants.PSxBuilder_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "New", this.OnNewPlant, Constants.ConfigurationBuilder_MODULE_NAME),
             });
 
             _loadEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "Load", this.OnLoadPlant, EventArgs.PSxBuilder_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "Load", this.OnLoadPlant, Constants.PSxBuilder_MODULE_NAME),
             });
 
             _saveEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "Save", this.OnSavePlant, EventArgs.PSxBuilder_MODULE_NAME),
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "Save", this.OnSavePlant, EventArgs.Converter_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "Save", this.OnSavePlant, Constants.PSxBuilder_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "Save", this.OnSavePlant, Constants.Converter_MODULE_NAME),
             });
 
             // The price-list "ModelUpdated" event only triggers a plant update. The price data
             // itself is not stored here.
             _updateEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "Update", this.OnUpdatePlant, EventArgs.Converter_MODULE_NAME),
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Notify, "ModelUpdated", this.OnPriceUpdated, ProjectContent.Common_Utilities_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "Update", this.OnUpdatePlant, Constants.Converter_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", this.OnPriceUpdated, ProjectContent.Common_Utilities_MODULE_NAME),
             });
 
             _validateEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "ValidateModel", this.OnValidatePlant, EventArgs.PSxBuilder_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "ValidateModel", this.OnValidatePlant, Constants.PSxBuilder_MODULE_NAME),
             });
 
             // The validation notification from the control unit module leads back into a plant
             // update, not into a new validation request.
             _controlUnitValidatedEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Notify, "ValidateModel", this.OnControlUnitValidated, EventArgs.ControlUnitConfiguration_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Notification, "ValidateModel", this.OnControlUnitValidated, Constants.ControlUnitConfiguration_MODULE_NAME),
             });
 
             // This pattern names no source module, unlike the others.
             _queryEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Request, "CurrentModel", this.OnQueryModel),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Query, "CurrentModel", this.OnQueryModel),
             });
 
             _plantProfileUpdatedEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Update, "Update", this.OnPlantProfileUpdated, EventArgs.ProductCatalog_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Action, "Update", this.OnPlantProfileUpdated, Constants.ProductCatalog_MODULE_NAME),
             });
 
             _controlUnitUpdatedEvent = new EventEnabler(new IEventPattern[] {
-                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Notify, "ModelUpdated", this.OnControlUnitUpdated, EventArgs.ControlUnitConfiguration_MODULE_NAME),
+                new EventPattern(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", this.OnControlUnitUpdated, Constants.ControlUnitConfiguration_MODULE_NAME),
             });
 
             // All patterns are subscribed in the constructor, so every instance receives these
@@ -256,7 +254,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
         private void OnQueryModel(IEvent theEvent, IEventContextEventArgs theEventContext = null) {
             // The reply goes out as a separate "QueryFeedback" request that carries the current
             // plant, not as a return value.
-            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Request, "QueryFeedback", new ModelEventArgs(((IModel)this).Data), EventArgs.PlantEdition_MODULE_NAME));
+            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Query, "QueryFeedback", new ModelEventArgs(((IModel)this).Data), Constants.PlantEdition_MODULE_NAME));
         }
 
         /// <summary>
@@ -266,7 +264,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
         private void OnValidatePlant(IEvent theEvent, IEventContextEventArgs theEventContext = null) {
             // The request is forwarded as an update event that carries the plant, so that another
             // module carries out the validation.
-            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Update, "ValidateModel", new ModelEventArgs(((IModel)this).Data), EventArgs.PlantEdition_MODULE_NAME));
+            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Action, "ValidateModel", new ModelEventArgs(((IModel)this).Data), Constants.PlantEdition_MODULE_NAME));
         }
 
         /// <summary>
@@ -386,7 +384,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
 
             // Each handler that reacts to an external change ends up here, so one notification is
             // raised per handled event.
-            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Notify, "ModelUpdated", new ModelEventArgs(((IModel)this).Data), EventArgs.PlantEdition_MODULE_NAME));
+            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", new ModelEventArgs(((IModel)this).Data), Constants.PlantEdition_MODULE_NAME));
         }
 
         /// <summary>
@@ -485,8 +483,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 // The control unit is first sent as the target through "Update", and only then is
                 // "Load" raised for its directory. Swapping the two events would load the folder
                 // into the wrong unit.
-                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Update, "Update", new ModelEventArgs(manifest.ControlUnit), EventArgs.PlantEdition_MODULE_NAME));
-                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Update, "Load", new DirectoryEventArgs(manifestDirectoryPath), EventArgs.PlantEdition_MODULE_NAME));
+                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Action, "Update", new ModelEventArgs(manifest.ControlUnit), Constants.PlantEdition_MODULE_NAME));
+                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Action, "Load", new DirectoryEventArgs(manifestDirectoryPath), Constants.PlantEdition_MODULE_NAME));
 
                 // Only the manifests actually dispatched are counted.
                 controlUnitCount++;
@@ -680,12 +678,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
             // "Save" is raised. The two events must stay in that order so that each save applies
             // to the right unit.
             foreach (IControlUnitFileInfo manifest in ((IModel)this).Data.ControlUnitManifests) {
-                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Update, "Update", new ModelEventArgs(manifest.ControlUnit), EventArgs.PlantEdition_MODULE_NAME));
-                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Update, "Save", new DirectoryEventArgs(Path.Combine(filePath, manifest.Directory)), EventArgs.PlantEdition_MODULE_NAME));
+                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Action, "Update", new ModelEventArgs(manifest.ControlUnit), Constants.PlantEdition_MODULE_NAME));
+                EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Action, "Save", new DirectoryEventArgs(Path.Combine(filePath, manifest.Directory)), Constants.PlantEdition_MODULE_NAME));
             }
 
             // The notification is raised only after every control unit save event has been raised.
-            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Notify, "Save", new ModelEventArgs(((IModel)this).Data), EventArgs.PlantEdition_MODULE_NAME));
+            EventManager.EventManager.Raise(new Event(MELSALIO.Common.Interface.Event.EventType.Notification, "Save", new ModelEventArgs(((IModel)this).Data), Constants.PlantEdition_MODULE_NAME));
 
             // Kept current control unit
             if (currentControlUnit != null) {

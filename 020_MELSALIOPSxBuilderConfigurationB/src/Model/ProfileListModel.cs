@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
-using MELSALIO.PSxBuilder.Interface.Api.Catalog;
-using MELSALIO.PSxBuilder.Utilities.Catalog;
-using MELSALIO.PSxBuilder.Interface.PredefinedParameters;
 
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using MELSALIO.PSxBuilder.Interface.Plant.Validation;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.Utilities;
-using MELSALIO.PSxBuilder.Utilities.Resources;
 using MELSALIO.Common.Utilities;
 
 namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Validation
