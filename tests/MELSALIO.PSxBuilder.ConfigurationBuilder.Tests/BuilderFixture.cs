@@ -1,0 +1,69 @@
+using System.IO;
+using System.Reflection;
+using MELSALIO.Common.Interface.Event;
+using MELSALIO.Common.Interface.Project;
+using MELSALIO.Common.Utilities;
+using MELSALIO.Common.Utilities.EventArgs;
+using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
+using MELSALIO.PSxBuilder.Interface;
+using MELSALIO.PSxBuilder.Interface.Plant;
+using MELSALIO.PSxBuilder.Resources;
+using MELSALIO.PSxBuilder.Tests;
+using Xunit;
+
+namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
+{
+    [CollectionDefinition("Builder")]
+    public class BuilderCollection : ICollectionFixture<BuilderFixture>
+    {
+    }
+
+    /// <summary>
+    /// The configuration builder on the program's environment and the shipped catalog, with the Unity Pro driver of
+    /// a machine without Unity Pro, and a plant model that answers the project's plant events.
+    /// </summary>
+    public sealed class BuilderFixture
+    {
+        public BuilderFixture()
+        {
+            Environment = TestBuilderEnvironment.Instance;
+            // The program's folder of default product profiles (none ship with this build).
+            Directory.CreateDirectory(Path.Combine(Environment.ResourcesPath, "Profiles"));
+            Builder = ConfigurationBuilder.Instance;
+            Driver = new NotInstalledUnityDriver();
+            typeof(ConfigurationBuilder).GetField("_UnityDriver", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Builder, Driver);
+            PlantModel = new PlantModel();
+        }
+
+        public Utilities.BuilderEnvironment Environment { get; private set; }
+
+        public ConfigurationBuilder Builder { get; private set; }
+
+        public NotInstalledUnityDriver Driver { get; private set; }
+
+        public PlantModel PlantModel { get; private set; }
+
+        /// <summary>
+        /// A new plant announced as the open project, as the PSx Builder model (022) does after "New".
+        /// </summary>
+        public IPlant NewProject()
+        {
+            IPlant plant = PlantModel.Create();
+            var project = new TestProject { Plant = plant };
+            ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ModelUpdated", new ModelEventArgs(project), Constants.PSxBuilder_MODULE_NAME));
+            return plant;
+        }
+
+        /// <summary>
+        /// The PSx Builder project (022's model is not in this build): plant, project information, bill of material.
+        /// </summary>
+        private sealed class TestProject : IProject
+        {
+            public string FileHash { get; set; }
+            public string Version { get; set; }
+            public IProjectInformation ProjectInformation { get; set; }
+            public IPlant Plant { get; set; }
+            public Common.Interface.Model.IBillOfMaterial BillOfMaterial { get; set; }
+        }
+    }
+}
