@@ -7,6 +7,7 @@ using MELSALIO.Common.Utilities.EventArgs;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.Interface;
 using MELSALIO.PSxBuilder.Interface.Plant;
+using MELSALIO.PSxBuilder.ProductCatalog.Plant;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Tests;
 using Xunit;
@@ -48,7 +49,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
         /// </summary>
         public IPlant NewProject()
         {
-            IPlant plant = PlantModel.Create();
+            PlantDataModel plant = PlantModel.Create();
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Update", new ModelEventArgs(plant), Constants.Converter_MODULE_NAME));
             var project = new TestProject { Plant = plant };
             ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ModelUpdated", new ModelEventArgs(project), Constants.PSxBuilder_MODULE_NAME));
             return plant;
