@@ -21,6 +21,7 @@ using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.Resources;
+using MELSALIO.PSxBuilder.UnityDriver;
 using MELSALIO.PSxBuilder.Utilities;
 using System;
 using System.Collections.Generic;
@@ -89,7 +90,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         private OptionsModel _optionsModel;
 
         // -- Unity Driver --
-        private IUnityDriver _UnityDriver;
+        private UnityDriver.UnityDriver _UnityDriver;
 
         private Dictionary<IConfNetworkBusMaster, IConfNetworkBus> _dictionaryBusMasterBus;
         
@@ -186,11 +187,11 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
             // The driver is built only after options are loaded, because whether the external
             // software is used comes from the options model.
-            _UnityDriver = UnityDriverLookup.GetInstance(_optionsModel.DataModel.IsUnityUsed);
+            _UnityDriver = UnityDriver.UnityDriver.GetInstance(_optionsModel.DataModel.IsUnityUsed);
             _dictionaryBusMasterBus = new Dictionary<IConfNetworkBusMaster, IConfNetworkBus>();
 
             // --Subscribe to unity events--
-            UnityDriverLookup.SubscribeFrameClosedByUser(_UnityDriver, this, nameof(ManageProject));
+            _UnityDriver.UnityFrameClosedByUserEvent += ManageProject;
 
             //subscribing to configurationChanged event in order to update the AutomaticConfiguration module in export xml on saving the project
             _projectUpdatedEvent =

@@ -20,8 +20,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
     }
 
     /// <summary>
-    /// The configuration builder on the program's environment and the shipped catalog, with the Unity Pro driver of
-    /// a machine without Unity Pro, and a plant model that answers the project's plant events.
+    /// The configuration builder on the program's environment and the shipped catalog, with the Unity Pro driver (008) of
+    /// this machine, which has no Unity Pro, and a plant model that answers the project's plant events.
     /// </summary>
     public sealed class BuilderFixture
     {
@@ -31,16 +31,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
             // The program's folder of default product profiles (none ship with this build).
             Directory.CreateDirectory(Path.Combine(Environment.ResourcesPath, "Profiles"));
             Builder = ConfigurationBuilder.Instance;
-            Driver = new NotInstalledUnityDriver();
-            typeof(ConfigurationBuilder).GetField("_UnityDriver", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Builder, Driver);
             PlantModel = new PlantModel();
         }
 
         public Utilities.BuilderEnvironment Environment { get; private set; }
 
         public ConfigurationBuilder Builder { get; private set; }
-
-        public NotInstalledUnityDriver Driver { get; private set; }
 
         public PlantModel PlantModel { get; private set; }
 

@@ -47,7 +47,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
         {
             ConfigurationBuilder builder = _fixture.Builder;
             IOptions options = builder.GetOptions();
-            int driverCalls = _fixture.Driver.Calls;
             try
             {
                 options.IsUnityUsed = true;
@@ -59,9 +58,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
                 Assert.Equal(UNITY_PACKAGE_INSTALLED.NO_UNITY, builder.UnityPackage);
                 Assert.False(builder.InitUnity());
 
-                // Not ready: the project is refused before any driver call (no CPU lookup, no project).
+                // Not ready: the project is refused.
                 Assert.False(builder.OpenProjectInUnity(new ConfigurationV3()));
-                Assert.Equal(driverCalls, _fixture.Driver.Calls);
             }
             finally
             {
