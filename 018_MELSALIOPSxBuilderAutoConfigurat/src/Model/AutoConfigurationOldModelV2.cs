@@ -6,7 +6,6 @@ using System.Linq;
 using System.ComponentModel;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Utilities;
-using MELSALIO.Common.Enum;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Interface.Manager;
 using MELSALIO.PSxBuilder.Interface.Manager.Enum;
@@ -18,7 +17,6 @@ using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ProductCatalog;
 using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Model;
-using MELSALIO.PSxBuilder.ProductCatalog.DataAccessLayer;
 using MELSALIO.PSxControllerSizer.Interface.ToBeRemoved;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model

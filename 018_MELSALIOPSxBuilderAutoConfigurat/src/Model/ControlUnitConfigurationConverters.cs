@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 using MELSALIO.Common.Interface.Product;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.Model.Rules.Resource;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using MELSALIO.Common.ExcelLibray;
-using MELSALIO.Common.Interface.ProductCatalog;
 using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Resources;

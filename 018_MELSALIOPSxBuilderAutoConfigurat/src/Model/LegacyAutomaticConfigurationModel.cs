@@ -6,16 +6,9 @@ using MELSALIO.Common.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.ControlUnitConfiguration;
-using MELSALIO.PSxBuilder.ProductCatalog.ControlUnit.CPU;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
-using MELSALIO.PSxBuilder.ProductCatalog.Product.Capacity;
 using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
-using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Message;
-using MELSALIO.PSxBuilder.Utilities.Component;
-using MELSALIO.PSxBuilder.Utilities.Resource;
-using MELSALIO.PSxBuilder.Utilities.Collection;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model
 {

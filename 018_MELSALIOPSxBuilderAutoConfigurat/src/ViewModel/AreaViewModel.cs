@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Microsoft.Practices.Prism.Commands;
-using MELSALIO.Common.Interface.Constants;
 using MELSALIO.Common.Utilities;
-using MELSALIO.Common.Utilities.Localization;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Base;
-using MELSALIO.PSxBuilder.AutoConfiguration.Utils;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.Interface.Constants;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Utilities;
 

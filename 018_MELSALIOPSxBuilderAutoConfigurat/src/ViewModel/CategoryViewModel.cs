@@ -1,7 +1,6 @@
 using MELSALIO.Common.CustomControls;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Products.ViewModel;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel
 {

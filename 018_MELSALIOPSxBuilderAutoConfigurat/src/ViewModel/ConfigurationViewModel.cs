@@ -10,18 +10,15 @@ using Microsoft.Practices.Unity;
 using MELSALIO.Common.CustomControls;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Base;
-using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Cell;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Field;
 using MELSALIO.PSxBuilder.Interface;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.Interface.Constants;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.Resources;
-using ConfigurationItem = MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Base.ConfigurationItem;
 using IConfigurationItem = MELSALIO.PSxBuilder.Interface.Catalog.IConfigurationItem;
 #endregion
 

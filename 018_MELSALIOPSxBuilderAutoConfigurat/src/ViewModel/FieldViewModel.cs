@@ -105,9 +105,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         /// <remarks>
         /// Overridden to protect against future changes in base class.
         /// </remarks>
-        protected override void OnSubmit()
+        protected virtual void OnSubmit()
         {
-            base.OnSubmit();
         }
 
         /// <summary>
@@ -116,9 +115,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         /// <remarks>
         /// Overridden to protect against future changes in base class.
         /// </remarks>
-        protected override void OnReceived()
+        protected virtual void OnReceived()
         {
-            base.OnReceived();
         }
         /// <summary>
         /// Set the data to be managed by this view model
@@ -181,6 +179,22 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
                 Data.Value = value;
                 OnPropertyChanged("Value");
             }
+        }
+
+        /// <summary>
+        /// Whether the field is shown, as the model's visibility query decided
+        /// </summary>
+        public bool IsVisible
+        {
+            get { return Data.IsVisible; }
+        }
+
+        /// <summary>
+        /// Whether the field can be edited
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get { return Data.IsReadOnly; }
         }
 
         /// <summary>

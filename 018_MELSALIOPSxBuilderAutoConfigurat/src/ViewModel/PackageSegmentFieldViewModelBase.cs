@@ -5,7 +5,6 @@ using MELSALIO.PSxBuilder.Interface.Product;
 using System.Collections.ObjectModel;
 using System.Linq;
 using MELSALIO.Common.Interface.Product;
-using MELSALIO.PSxBuilder.Interface.DataSource;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel
 {

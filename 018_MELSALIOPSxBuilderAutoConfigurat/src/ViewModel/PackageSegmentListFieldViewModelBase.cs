@@ -6,7 +6,7 @@ using MELSALIO.PSxBuilder.Interface.Product;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using MELSALIO.Common.Interface.Product;
-using Microsoft.Practices.Prism;
+using Prism;
 using System.Linq;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel

@@ -29,7 +29,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             }
 
             // The cell is looked up once, when the property is set, and captured by the handler.
-            DataGridCell cell = dependencyObject.GetParent<DataGridCell>();
+            DataGridCell cell = ControlHelper.GetParent<DataGridCell>(dependencyObject);
             // Setting the width to 1 pixel and then back to Auto forces the column to remeasure.
             // Auto alone only grows, so without this step the column could never shrink when
             // content gets smaller.

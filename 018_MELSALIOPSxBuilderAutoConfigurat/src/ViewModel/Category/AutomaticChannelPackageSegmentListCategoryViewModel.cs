@@ -1,6 +1,5 @@
 using System.Linq;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Field;
-using MELSALIO.PSxBuilder.CustomControls;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Category
 {

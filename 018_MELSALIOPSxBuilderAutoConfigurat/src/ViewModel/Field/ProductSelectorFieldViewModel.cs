@@ -1,6 +1,5 @@
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel.Field
 {
-	using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Backup.Field;
 	using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 	using MELSALIO.PSxBuilder.Interface.Catalog;
 	using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Model;

@@ -39,17 +39,17 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel
         {
             _catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
             _createEvent = new EventEnabler(
-                new EventPattern(EventType.Request, "New", OnNewAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME));
+                new EventPattern(EventType.Action, "New", OnNewAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME));
             _loadEvent = new EventEnabler(
-                new EventPattern(EventType.Request, "Load", OnLoadAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME));
+                new EventPattern(EventType.Action, "Load", OnLoadAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME));
             // Save is handled for requests from both the control unit configuration module and the
             // configuration builder module.
             _saveEvent = new EventEnabler(
-                new EventPattern(EventType.Request, "Save", OnSaveAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME),
-                new EventPattern(EventType.Request, "Save", OnSaveAutomaticConfiguration, Constants.ConfigurationBuilder_MODULE_NAME));
+                new EventPattern(EventType.Action, "Save", OnSaveAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME),
+                new EventPattern(EventType.Action, "Save", OnSaveAutomaticConfiguration, Constants.ConfigurationBuilder_MODULE_NAME));
             _copyEvent = new EventEnabler(
-                new EventPattern(EventType.Request, "Duplicate", OnCopyAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME));
-            _updateEvent = new EventEnabler(new EventPattern(EventType.Request, "Update", OnUpdate, Constants.ControlUnitConfiguration_MODULE_NAME));
+                new EventPattern(EventType.Action, "Duplicate", OnCopyAutomaticConfiguration, Constants.ControlUnitConfiguration_MODULE_NAME));
+            _updateEvent = new EventEnabler(new EventPattern(EventType.Action, "Update", OnUpdate, Constants.ControlUnitConfiguration_MODULE_NAME));
 
             // The validate enabler is never subscribed here, so OnValidate is not reached through
             // these subscriptions.
@@ -144,7 +144,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel
             // The Save result is ignored; the Save shout is raised even when writing failed.
             Save(fileEventArgs);
             ApplicationContext.EventManager.Raise(
-                new Event(EventType.Shout,
+                new Event(EventType.Notification,
                           "Save",
                           new ModelEventArgs(Data),
                           Constants.AutoConfiguration_MODULE_NAME));
@@ -163,7 +163,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel
             // save there is no early return.
             ControlUnitConfigurationModel copy = Copy(content.GetDataModel<IControlUnitConfiguration>());
             ApplicationContext.EventManager.Raise(
-               new Event(EventType.Shout,
+               new Event(EventType.Notification,
                          "ModelUpdated",
                          new ModelEventArgs(copy),
                          Constants.AutoConfiguration_MODULE_NAME));
@@ -172,7 +172,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel
         void RaiseModelUpdatedEvent(IControlUnitConfiguration model)
         {
             ApplicationContext.EventManager.Raise(
-                           new Event(EventType.Shout,
+                           new Event(EventType.Notification,
                                      "ModelUpdated",
                                      new ModelEventArgs(model),
                                      Constants.AutoConfiguration_MODULE_NAME));

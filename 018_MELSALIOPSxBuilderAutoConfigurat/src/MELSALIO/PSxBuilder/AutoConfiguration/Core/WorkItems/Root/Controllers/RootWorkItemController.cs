@@ -1,7 +1,7 @@
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel;
-using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Regions;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Presentation.Shell;
