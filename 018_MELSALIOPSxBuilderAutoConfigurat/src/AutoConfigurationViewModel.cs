@@ -1,5 +1,6 @@
 using MELSALIO.Common.Interface.Model;
 using MELSALIO.Common.Utilities;
+using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Commands;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel;
 using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;

@@ -252,7 +252,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         // Generate
                         var model = new AutoConfigurationOldModelV2(_EventManagerName);
                         // The conversion takes Settings as filled by Init.
-                        model.Data = ControlUnitConfigurationConverters.Convert_AutoConfigurationLoadedFile_V3ToV2(Data as ControlUnitConfigurationModel, Settings, out bFinalResult);
+                        model.Data = ControlUnitConfigurationConverters.Convert_AutoConfigurationLoadedFile_V3ToV2(Data as ControlUnitConfigurationModel, Settings, ref bFinalResult);
                         bFinalResult = model.Generate(null,null,null,out strGenerationStatus, out bAnalyzeValid, UnityGeneration);
                         break;
                     case "03.00":

@@ -575,7 +575,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // Get site info corresponding to selected site type
                 retVal &= tmpRetVal = HWCat.GetCPUInfo(this.Data.CPU.Reference, this._CPU_Obj);
                 if (!tmpRetVal)
-                    RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Cannot access Private HWCat");
+                    RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Cannot access Private HWCat");
 
                 _Max_RemoteDropNumber = _CPU_Obj.NbMaxRIODIODrop;
                 Device cra = new Device();
@@ -631,7 +631,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             // analysis with false, before spares or modules of this area are read.
                             if (iRemoteRackNb > _CPU_Obj.NbMaxRIODIODrop)
                             {// Cannot generate more than 16 Drop !!!!!!!!!!
-                                RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MORE_THAN_15_REMOTE_DROP, "InitializeModulesList");
+                                RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_REMOTE_RACK, "InitializeModulesList");
                                 return false;
                             }
                             _ListOfRemoteArea.Add(currentRemoteArea );
@@ -657,7 +657,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 ? int.TryParse(RackNode.Spare.Slots.Replace("%", ""), out _localSpareSlotNumber)
                                 : int.TryParse(RackNode.Spare.Slots.Replace("%", ""), out _remoteSpareSlotNumber));
                             if (!tmpRetVal)
-                                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to get Spare definitions from data loaded");
+                                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to get Spare definitions from data loaded");
                         }
 
                         Modules oModules = RackNode.Modules;
@@ -683,7 +683,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         
                             if (!tmpRetVal)
                             {// Ethernet expert Device max number exceed ...
-                                RaiseErrorInList(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_MAX_ETH_DEVICE, "InitializeModulesList");
+                                RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_ETHERNET_IO, "InitializeModulesList");
                                 // Exceeding the Ethernet limit leaves the expert block, skipping
                                 // the counting, motion, third-party and communication modules of
                                 // this rack. Its analog and digital modules are still added.
@@ -749,7 +749,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add In Analog Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add In Analog Module");
                                 }
 
                                 foreach (Output Out in Analog.Output) // For each Output
@@ -765,7 +765,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add Out Analog Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add Out Analog Module");
 
                                 }
 
@@ -789,7 +789,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                         retVal &= tmpRetVal = iRemoteRackNb <= _CPU_Obj.NbMaxRIODIODrop;
                                         if (!tmpRetVal)
                                         {
-                                            RaiseErrorInList(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_MORE_THAN_15_REMOTE_DROP, "InitializeModulesList");
+                                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_REMOTE_RACK, "InitializeModulesList");
                                         }
                                 }
                                 // This analog total accumulates over local and remote racks alike,
@@ -801,7 +801,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 retVal &= tmpRetVal = iLocalNbIO <= iMaxAnalogDevice;
                                 if (!tmpRetVal)
                                 {// Max Available Analog device reached !!!
-                                    RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_ANALOG_DEVICE, "InitializeModulesList");
+                                    RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_ANALOGIC_IO, "InitializeModulesList");
                                 }
                             }
                         }
@@ -828,7 +828,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add Direct In Discrete Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add Direct In Discrete Module");
                                 }
 
                                 // For each Digital Input -> Alternative Current
@@ -843,7 +843,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add Altenative In Discrete Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add Altenative In Discrete Module");
                                 }
 
                                 // For each Digital Input -> TimeStamp
@@ -859,7 +859,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add Altenative In Discrete Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add Altenative In Discrete Module");
                                 }
 
                                 // For each Digital Module -> Direct Current
@@ -874,7 +874,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add Direct Out Discrete Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add Direct Out Discrete Module");
                                 }
 
                                 // For each Digital Module -> Alternative Current
@@ -889,7 +889,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     }
 
                                     if (!tmpRetVal)
-                                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList: Unable to Add Altenative Out Discrete Module");
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList: Unable to Add Altenative Out Discrete Module");
 
                                 }
 
@@ -910,7 +910,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                         retVal &= tmpRetVal = iRemoteRackNb <= _CPU_Obj.NbMaxRIODIODrop;
                                         if (!tmpRetVal)
                                         {
-                                            RaiseErrorInList(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_MORE_THAN_15_REMOTE_DROP, "InitializeModulesList");
+                                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_REMOTE_RACK, "InitializeModulesList");
                                         }
                                     }
                                 }
@@ -922,7 +922,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 retVal &= tmpRetVal = iLocalNbDis <= iMaxDiscreteDevice;
                                 if (!tmpRetVal)
                                 {// Max Available Discrete device reached !!!
-                                    RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_DISCRETE_DEVICE, "InitializeModulesList");
+                                    RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DISCRETE_IO, "InitializeModulesList");
                                 }
                             }
                         }
@@ -947,16 +947,16 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     if (!tmpRetVal)
                     {
                         if (nbMaxRemoteIOsSuported == 0)
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_REMOTE_DEVICE_FROM_REMOTE_DROP_PLC, "InitializeModulesList");
+                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_FOR_CPU_ON_REMOTE, "InitializeModulesList");
                         else
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_REMOTE_DEVICE, "InitializeModulesList");
+                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_REMOTE, "InitializeModulesList");
                     }
                 }
             }
             catch (Exception e)
             {
                 // Any exception makes the whole step fail, after logging through the error list.
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "InitializeModulesList : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "InitializeModulesList : Exception catched : " + e.Message);
                 retVal = false;
             }
 
@@ -982,11 +982,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 bRetVal = HWPrivateCatalog.GetInstance().currentHWPrivateCat.GetDeviceInfo(DeviceFamily, DevicePartNumber, info);
                 bRetVal = AddDeviceInList(NbIO, info, RackType, ref NbIOAdded);
                 if (!bRetVal)
-                    RaiseErrorInList(ErrorEnum.WARNING_ON_GENERATING_IO_MODULE, "Cannot add the following module: " + DevicePartNumber);
+                    RaiseErrorInList(ErrorEnum.WARNING_ID_DEVICE_DIS_NOT_ADDED_IN_LIST, "Cannot add the following module: " + DevicePartNumber);
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddAnalogModule : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddAnalogModule : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1001,7 +1001,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             {
                 if (Device == null)
                 {
-                    RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddDeviceInList: Invalid Parameters");
+                    RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddDeviceInList: Invalid Parameters");
                     return false;
                 }
 
@@ -1037,7 +1037,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddDeviceInList : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddDeviceInList : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1079,7 +1079,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "Function_modele : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "Function_modele : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1149,7 +1149,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     // limit. Going over it stops generation without filling this area.
                     if (RemoteRack_Number + RemoteETHRack_Number > _CPU_Obj.NbMaxRIODIODrop)
                     {// Cannot generate more than 16 Drop !!!!!!!!!!
-                        RaiseErrorInList(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_MORE_THAN_15_REMOTE_DROP, "GenerateXAFConfiguration");
+                        RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_REMOTE_RACK, "GenerateXAFConfiguration");
                         return false;
                     }
                     
@@ -1181,7 +1181,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         {
             if(RackItem == null)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddDeviceInList: Unvalid Parameters");
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddDeviceInList: Unvalid Parameters");
                 return false;
             }
 
@@ -1204,7 +1204,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     // list is used.
                     int.TryParse(sSelectedRack.Substring(6, 2), out NbSlotsSelectedRack);
                     SelectedRack = Racks.FirstOrDefault<Device>(p => p.SlotsNumber >= NbSlotsSelectedRack);
-                    RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_DEVICE_ONLY_ETH_CAPABLE_AND_SELECTED_RACK_IS_NOT, "GetFirstRackCandidate");
+                    RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_ETHERNET_RACKS, "GetFirstRackCandidate");
                 }
                 // When the selected rack is not Ethernet-capable and Ethernet is not required, the
                 // size search below is limited to non-Ethernet racks.
@@ -1235,7 +1235,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "GetFirstRackCandidate : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "GetFirstRackCandidate : Exception catched : " + e.Message);
             }
 
             return false;
@@ -1284,23 +1284,23 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             if (SpareSlot <= BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count()
                                 || RealNbSlotForLocalETHDevicesAvailable + SpareSlot - nbModuleETHPluggedWithCPU < 0)
                             {
-                                RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_LOCAL_ETHERNET_DEVICE_REACHED, "GetFirstRackCandidateForLocal");
+                                RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK, "GetFirstRackCandidateForLocal");
                                 return false;
                             }
                             // This simplifies to SpareSlot = number of forbidden slots, so the
                             // spare overlaps exactly the slots an Ethernet module cannot use.
                             SpareSlot = SpareSlot - (SpareSlot - BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count());
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_NOT_360_DEGRESS_FREE_SLOT, "GetFirstRackCandidateForLocal");
+                            RaiseErrorInList(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK, "GetFirstRackCandidateForLocal");
                         }
                         if (tmpRealNbSlotForLocalDevicesAvailable + SpareSlot - nbETHDevice < 0)
                         {
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_LOCAL_DEVICE_REACHED, "GetFirstRackCandidateForLocal");
+                            RaiseErrorInList(ErrorEnum.WARNING_ID_TOO_MANY_DEVICE, "GetFirstRackCandidateForLocal");
                             return false;
                         }
                         // The spare becomes the number of devices that did not fit, as computed
                         // from the usable slots.
                         SpareSlot = nbETHDevice - tmpRealNbSlotForLocalDevicesAvailable;
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_NOT_360_DEGRESS_FREE_SLOT, "GetFirstRackCandidateForLocal");
+                        RaiseErrorInList(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK, "GetFirstRackCandidateForLocal");
                     }
                 }
 
@@ -1316,7 +1316,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "GetFirstRackCandidateForLocal : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "GetFirstRackCandidateForLocal : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1340,7 +1340,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // so this fails instead of dividing by zero or a negative value.
                 if (realNbSlotAvailableForLocalDevicesInExtendedRack <= 0)
                 {
-                    RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_NO_FREE_SLOT_ON_LOCAL_EXTENDED_RACK, "GetFirstRackCandidateForLocalExtended");
+                    RaiseErrorInList(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE, "GetFirstRackCandidateForLocalExtended");
                     return false;
                 }
                     
@@ -1365,7 +1365,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     }
                     else
                     {
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_LOCAL_EXTENDED_DEVICE_REACHED, "GetFirstRackCandidateForLocalExtended");
+                        RaiseErrorInList(ErrorEnum.WARNING_ID_TOO_MANY_DEVICE, "GetFirstRackCandidateForLocalExtended");
                         bRetVal = false;
                     }
                 }
@@ -1380,7 +1380,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "GetFirstRackCandidateForLocal : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "GetFirstRackCandidateForLocal : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1436,11 +1436,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         if ((SpareSlots == 0) && (_Max_RemoteDropNumber * realNbSlotForDevicesAvailable < nbETHDevices))
                         {
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_REMOTE_ETHERNET_DEVICE_REACHED, "GetFirstRackCandidateForRemote");
+                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_REMOTE_RACK, "GetFirstRackCandidateForRemote");
                             return false;
                         }
                         
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_NOT_360_DEGRESS_FREE_SLOT_ON_REMOTE, "GetFirstRackCandidateForRemote");
+                        RaiseErrorInList(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_REMOTE_RACK, "GetFirstRackCandidateForRemote");
                     }
                 }
 
@@ -1553,7 +1553,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     // still not enough slot available => ERROR
                     if (nbModuleInArea > realNbSlotForDevicesAvailable)
                     {
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_NOT_ENOUGH_SLOTS_AVAILABLE_ON_REMOTE_DROP, "GetFirstRackCandidateOnRemoteForAllModules");
+                        RaiseErrorInList(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE, "GetFirstRackCandidateOnRemoteForAllModules");
                         return false;
                     }
 
@@ -1562,7 +1562,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     if (RemoteSpareSlots < _RemoteSpareSlotNumberbyRack
                         || ExtendedSpareSlots < _RemoteSpareSlotNumberbyRack)
                     {
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_NOT_360_DEGRESS_FREE_SLOT_ON_REMOTE, "GetFirstRackCandidateOnRemoteForAllModules");
+                        RaiseErrorInList(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_REMOTE_RACK, "GetFirstRackCandidateOnRemoteForAllModules");
                     }
                 }
             }
@@ -1645,7 +1645,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CreateProject : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CreateProject : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1665,7 +1665,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 bRetVal = HWPrivateCatalog.GetInstance().currentHWPrivateCat.GetDeviceInfo("Rack", LocalRack_PartNumber, HWCat_SelectedRack);
                 if (!bRetVal)
                 {
-                    RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CheckLocalRacksCapacity: Cannot access Private HWCat");
+                    RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CheckLocalRacksCapacity: Cannot access Private HWCat");
                 }
 
                 int realNbSlotForLocalDevicesAvailable = HWCat_SelectedRack.SlotsNumber - LocalRack_SpareSlots - _CPU_Obj.SlotsNumber;
@@ -1681,7 +1681,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CheckLocalRacksCapacity : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CheckLocalRacksCapacity : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -1733,7 +1733,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             // Ethernet-capable rack at least as large, with a warning.
                             HWCat_SelectedRack = Racks.FirstOrDefault<Device>(p => p.SlotsNumber >= HWCat.GetRack_SlotNumber(sSelectedLocalRackPartNumber));
                             iNbSlotsMaxRack = HWCat.GetRack_SlotNumber(HWCat_SelectedRack.PartNumber) - HWCat.GetCPUSize(Data.CPU.Reference);
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_DEVICE_ONLY_ETH_CAPABLE_AND_SELECTED_RACK_IS_NOT, "CalculationLocalRacksNumber");
+                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_ETHERNET_RACKS, "CalculationLocalRacksNumber");
                         }
                         tmpForBMEIOs = iNbSlotsMaxRack;
                         // On this rack, four slots cannot take Ethernet modules, so its Ethernet
@@ -1752,7 +1752,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         }
                         if (iNbDevicesWithEthernet > tmpForBMEIOs)
                         {
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_LOCAL_ETHERNET_DEVICE_REACHED, "CalculationLocalRacksNumber");
+                            RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK, "CalculationLocalRacksNumber");
                             return false;
                         }
                     }
@@ -1798,13 +1798,13 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 }
                                 if (iNbRealSlotNumber > iNbRealSlotNumberMaxRackCapacity)
                                 {
-                                    RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_LOCAL_EXTENDED_DEVICE_REACHED, "CalculationLocalRacksNumber");
+                                    RaiseErrorInList(ErrorEnum.WARNING_ID_TOO_MANY_DEVICE, "CalculationLocalRacksNumber");
                                     return false;
                                 }
                             }
                             // This warning is raised whenever the selected extended rack was too
                             // small for the need, even when a larger one solved it.
-                            RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_SELECTED_EXT_RACK_TOO_SMALL, "CalculationLocalRacksNumber");
+                            RaiseErrorInList(ErrorEnum.ERROR_ID_UPPER_RACK_LIMIT_REACHED, "CalculationLocalRacksNumber");
                         }
                     }
                     LocalRack_PartNumber = HWCat_SelectedRack.PartNumber;
@@ -1839,7 +1839,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CalculationLocalRacksNumber : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CalculationLocalRacksNumber : Exception catched : " + e.Message);
                 return false;
             }
 
@@ -1884,7 +1884,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 var bridgeRackExt = Data.Selection.Racks.Rack.FirstOrDefault<Rack>(p => p.Type.Equals(EXTENDED_RACK));
                 if (bridgeRackRemote == null || bridgeRackExt == null)
                 {
-                    RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CalculationRemoteRacksNumber : Selected Rack not initialized");
+                    RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CalculationRemoteRacksNumber : Selected Rack not initialized");
                     return false;
                 }
                 
@@ -1919,7 +1919,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     {
                         HWCat_SelectedEthRack = ethernetRackList.FirstOrDefault<Device>(p => p.SlotsNumber >= HWCat_SelectedRack.SlotsNumber);
                         remoteEthRackSlotNumber = HWCat_SelectedEthRack.SlotsNumber - 1;
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_DEVICE_ONLY_ETH_CAPABLE_AND_SELECTED_RACK_IS_NOT, "CalculationRemoteRacksNumber");
+                        RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_ETHERNET_RACKS, "CalculationRemoteRacksNumber");
                     }
                     // At least one Ethernet drop is created as soon as the area holds an Ethernet
                     // module.
@@ -1946,7 +1946,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     }
                     if (iNbDevicesWithEthernet > remainingSlotNumber)
                     {
-                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_REMOTE_ETHERNET_DEVICE_REACHED, "CalculationRemoteRacksNumber");
+                        RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_REMOTE_RACK, "CalculationRemoteRacksNumber");
                         return false;
                     }
 
@@ -2120,7 +2120,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CheckLocalRacksCapacity : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CheckLocalRacksCapacity : Exception catched : " + e.Message);
                 return false;
             }
 
@@ -2429,7 +2429,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CheckLocalRacksCapacity : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CheckLocalRacksCapacity : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -2488,7 +2488,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             }
                             if (currentPos > 12)
                             {
-                                RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_MAX_LOCAL_ETHERNET_DEVICE_REACHED, "FillUpLocalBus");
+                                RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK, "FillUpLocalBus");
                                 return false;
                             }
                         }
@@ -2563,7 +2563,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "FillUpLocalBus : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "FillUpLocalBus : Exception catched : " + e.Message);
                 bRetVal = false;
             }
             return bRetVal;
@@ -2835,7 +2835,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "FillUpRemoteBus : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "FillUpRemoteBus : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -2860,7 +2860,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "Function_modele : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "Function_modele : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -2912,7 +2912,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "Function_modele : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "Function_modele : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -2941,7 +2941,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "Function_modele : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "Function_modele : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -2975,7 +2975,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     // A device may carry a catalog warning. It is raised with the device's bus,
                     // drop, rack and position appended.
-                    if (DeviceInfo.Warning != ErrorEnum.SUCCESS)
+                    if (DeviceInfo.Warning != ErrorEnum.ERROR_ID_NO_ERR)
                     {
                         string strErrorMessage = _errorManagement.GetErrorFromId(DeviceInfo.Warning).Message +
                             " (" + Translations_EN.AutoConfiguration_TOPOLOGIC_DEVICE_ADDRESS +
@@ -2985,16 +2985,16 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 }
                 else
                 {
-                    string strMessage = _errorManagement.GetErrorFromId(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_TOPOLOGIC_SLOT_FULL).Message +
+                    string strMessage = _errorManagement.GetErrorFromId(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE).Message +
                        " (" + Translations_EN.AutoConfiguration_TOPOLOGIC_DEVICE_ADDRESS +
                        " \\" + iBus + "." + iDrop + "\\" + iRack + "." + iPos + ")";
-                    RaiseErrorInList(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_TOPOLOGIC_SLOT_FULL, "AutoConfigurationOldModel::AddDevice", strMessage);
+                    RaiseErrorInList(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE, "AutoConfigurationOldModel::AddDevice", strMessage);
                     bRetVal = false;
                 }
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "Function_modele : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "Function_modele : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -3047,7 +3047,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     // no supply is inserted.
                     if (sFamily == "")
                     {
-                        RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddPowerSupply : Device not found in Private HWCatalog");
+                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddPowerSupply : Device not found in Private HWCatalog");
                         return false;
                     }
 
@@ -3091,23 +3091,23 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     }
                     else
                     {
-                        string strMessage = _errorManagement.GetErrorFromId(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_TOPOLOGIC_SLOT_FULL).Message +
+                        string strMessage = _errorManagement.GetErrorFromId(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE).Message +
                            " (" + Translations_EN.AutoConfiguration_TOPOLOGIC_DEVICE_ADDRESS +
                            " \\" + iBus + "." + iDrop + "\\" + iRack + "." + oSupplyToAdd.Pos + ")";
-                        RaiseErrorInList(ErrorEnum.ERROR_ON_GLOBAL_ANALYSIS_TOPOLOGIC_SLOT_FULL, "AutoConfigurationOldModel::AddDevice", strMessage);
+                        RaiseErrorInList(ErrorEnum.WARNING_ID_SLOT_NOT_FREE_TO_ADD_DEVICE, "AutoConfigurationOldModel::AddDevice", strMessage);
                         bRetVal = false;
                     }
                     
                 }
                 catch (Exception e)
                 {
-                    RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddPowerSupply : Exception catched : " + e.Message);
+                    RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddPowerSupply : Exception catched : " + e.Message);
                     bRetVal = false;
                 }
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "AddPowerSupply : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "AddPowerSupply : Exception catched : " + e.Message);
                 bRetVal = false;
             }
 
@@ -3161,9 +3161,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     // the extension module needs one slot.
                                     if (nbModule >= NbSlot)
                                     {
-                                        sMessage = _errorManagement.GetErrorFromId(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_XBE10000_DEVICE_CONSUMMING_1_SLOT).Message +
+                                        sMessage = _errorManagement.GetErrorFromId(ErrorEnum.ERROR_ID_GENERIC_NO_FREE_SLOT_FOR_XBE1000_MODULE).Message +
                                             " (" + oBus.Name + " \\ Rack : " + oRack.Num + ")";
-                                        RaiseErrorInList(ErrorEnum.WARNING_ON_GLOBAL_ANALYSIS_XBE10000_DEVICE_CONSUMMING_1_SLOT, "CheckFreeSlotsForXBE1000Device", sMessage);
+                                        RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC_NO_FREE_SLOT_FOR_XBE1000_MODULE, "CheckFreeSlotsForXBE1000Device", sMessage);
                                     }
                                 }
                             }
@@ -3174,7 +3174,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "CheckFreeSlotsForXBE1000Device : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "CheckFreeSlotsForXBE1000Device : Exception catched : " + e.Message);
                 return false;
             }
 
@@ -3191,7 +3191,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         {
             // Generic errors are only logged, never added to the error list. This keeps them out
             // of the warning count and the blocking check.
-            if (ID != ErrorEnum.GENERIC_ERROR)
+            if (ID != ErrorEnum.ERROR_ID_GENERIC)
             {
                 _errorManagement.AddErrorFromId(ID, CustomMessage);
             }
@@ -3232,7 +3232,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
             catch (Exception e)
             {
-                RaiseErrorInList(ErrorEnum.GENERIC_ERROR, "BlockingIssues : Exception catched : " + e.Message);
+                RaiseErrorInList(ErrorEnum.ERROR_ID_GENERIC, "BlockingIssues : Exception catched : " + e.Message);
                 // An exception while counting errors is treated as non-blocking.
                 bBlocking = false;
             }

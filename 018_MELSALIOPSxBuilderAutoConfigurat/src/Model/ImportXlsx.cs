@@ -275,7 +275,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     // Only the first column group is a local area. Every later group is created as
                     // a remote area.
-                    string typeAreaCPUBasic = indexColumnArea == 1 ? Translations_EN.AutoConfiguration_AREA_TYPE_LOCAL : Translations_EN.AutoConfiguration_AREA_TYPE_REMOTE;
+                    string typeAreaCPUBasic = indexColumnArea == 1 ? GlobalData.AREA_TYPE_LOCAL : GlobalData.AREA_TYPE_REMOTE;
                     AreaMetaModel areaTypeCPUBasic = CatalogManager.Instance.GetCatalog<PACCatalog>().GetAreaMetaModelFrom(typeAreaCPUBasic);
                     if (null == areaTypeCPUBasic)
                         throw new InvalidOperationException("Unknown area type");
@@ -380,7 +380,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 int arIndex = LOCAL_COLUMN_FIRST + (indexColumnArea - 1) * DISTRIBUTED_COLUMN_SIZE;
                 while (excelFile.GetCellValueAsString(1, arIndex).Length != 0) {
 
-                    AreaMetaModel areaType = CatalogManager.Instance.GetCatalog<PACCatalog>().GetAreaMetaModelFrom(Translations_EN.AutoConfiguration_AREA_TYPE_DISTRIBUTED);
+                    AreaMetaModel areaType = CatalogManager.Instance.GetCatalog<PACCatalog>().GetAreaMetaModelFrom(AREA_DISTRIBUTED);
                     if (null == areaType)
                         throw new InvalidOperationException("Unknown area type");
 
