@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using MELSALIO.Common.ProductCatalog.Catalog;
+using MELSALIO.Common.Utilities;
+using MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel;
+using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model;
+using MELSALIO.PSxBuilder.Interface.Catalog;
+using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
+using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
+using MELSALIO.PSxBuilder.Tests;
+using MELSALIO.PSxBuilder.Utilities;
+using Xunit;
+
+namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
+{
+    /// <summary>
+    /// The automatic configuration saved and loaded in its file formats: V3 (the area configuration), V2 (racks of
+    /// the older sizer) and the workbook, through the file models (V1 picks the format by the file's version).
+    /// </summary>
+    [Collection("Environment")]
+    public class FormatTests
+    {
+        private const string ManagerName = "AutoConfiguration";
+
+        public FormatTests()
+        {
+            BuilderEnvironment unused = TestBuilderEnvironment.Instance;
+        }
+
+        private static ControlUnitConfigurationModel LocalAndRemote()
+        {
+            PACCatalog catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
+            var configuration = new ControlUnitConfigurationModel(true);
+            catalog.FillAreaFromFullFieldAssociationList(configuration.GetLocalArea(), configuration);
+            configuration.AddArea(catalog.CreateArea(GlobalData.AREA_TYPE_REMOTE, configuration), true);
+            configuration.CPUReference = "BMEP582040";
+            return configuration;
+        }
+
+        [Fact]
+        public void V3IsSavedAndLoadedBackWithItsAreasAndCpu()
+        {
+            ControlUnitConfigurationModel configuration = LocalAndRemote();
+            string file = Workbook.NewFile(".xml");
+
+            Assert.True(new AutoConfigurationOldModelV3(ManagerName, configuration).Save(file));
+            var loader = new AutoConfigurationOldModel(ManagerName);
+            Assert.True(loader.Load(file));
+
+            var loaded = Assert.IsType<ControlUnitConfigurationModel>(loader.Data);
+            Assert.Equal("3.0", loaded.Version);
+            Assert.Equal("BMEP582040", loaded.CPUReference);
+            Assert.Equal(configuration.Areas.Select(area => area.Name), loaded.Areas.Select(area => area.Name));
+            Assert.Equal(configuration.Areas.Select(area => area.AreaName), loaded.Areas.Select(area => area.AreaName));
+        }
+
+        [Fact]
+        public void WorkbookIsLoadedAsV3ThroughTheFileModel()
+        {
+            string file = Workbook.Configuration("BMEP582040", new[] { "Main" }, new[] { "Island 1" });
+
+            var loader = new AutoConfigurationOldModel(ManagerName);
+            Assert.True(loader.Load(file));
+
+            var loaded = Assert.IsType<ControlUnitConfigurationModel>(loader.Data);
+            Assert.Equal(new[] { "Local", "Distributed" }, loaded.Areas.Select(area => area.Name));
+        }
+
+        [Fact]
+        public void V2IsLoadedWithItsRemoteAreas()
+        {
+            string file = V2File("02.00", "Local", "remote 1", "remote 3");
+
+            var model = new AutoConfigurationOldModelV2(ManagerName);
+            Assert.True(model.Load(file));
+
+            Assert.Equal("BMXP342020", model.Data.CPU.Reference);
+            Assert.Equal(2, model.RemoteAreaNumber);
+        }
+
+        [Fact]
+        public void V2OfAnotherVersionIsRefused()
+        {
+            Assert.False(new AutoConfigurationOldModelV2(ManagerName).Load(V2File("01.00", "Local")));
+        }
+
+        [Fact]
+        public void FileThatIsNeitherXmlNorWorkbookIsRefused()
+        {
+            string file = Workbook.NewFile(".txt");
+            File.WriteAllText(file, "AutoConfiguration");
+
+            var loader = new AutoConfigurationOldModel(ManagerName);
+            Assert.False(loader.Load(file));
+            Assert.Null(loader.Data);
+        }
+
+        [Fact]
+        public void DuplicatedAreaGetsANameOfItsOwn()
+        {
+            var model = new AutomaticConfigurationModel();
+            model.New();
+            IAreaConfiguration local = model.Data.GetLocalArea();
+
+            IAreaConfiguration first = model.DuplicateArea(local);
+            model.Data.AddArea(first, true);
+            IAreaConfiguration second = model.DuplicateArea(local);
+
+            Assert.Equal(local.Name, first.Name);
+            Assert.NotEqual(local.AreaName, first.AreaName);
+            Assert.NotEqual(first.AreaName, second.AreaName);
+            // The copy is not added by the duplication itself.
+            Assert.DoesNotContain(second, model.Data.Areas);
+        }
+
+        private static string V2File(string version, params string[] cabinets)
+        {
+            var data = new AutoConfigurationV2
+            {
+                Version = version,
+                CPU = new CPU { Reference = "BMXP342020" },
+                IODefinition = new IODefinition
+                {
+                    Rack = cabinets.Select(name => new Rack { Cabinet = new Cabinet { Name = name } }).ToList()
+                }
+            };
+
+            string file = Workbook.NewFile(".xml");
+            using (var stream = File.Create(file))
+            {
+                new XmlSerializer(typeof(AutoConfigurationV2)).Serialize(stream, data);
+            }
+            return file;
+        }
+    }
+}
