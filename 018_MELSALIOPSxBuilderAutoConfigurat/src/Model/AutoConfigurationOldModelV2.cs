@@ -16,7 +16,6 @@ using MELSALIO.PSxBuilder.ConfigurationBuilder;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ProductCatalog;
-using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Model;
 using MELSALIO.PSxControllerSizer.Interface.ToBeRemoved;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model
@@ -3062,7 +3061,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 Device oPSWModel = new Device();
 
                 ErrorEnum error = 0;
-                HWCat.GetSupply(Need3300WPower, Need24DCVoltPower, Need120VACPower, Data.Selection.PowerSupply.Selected, ref oPSWModel, ref error);
+                HWCat.GetSupply(Need3300WPower, Need24DCVoltPower, Need120VACPower, Data.Selection.PowerSupply.Selected, ref oPSWModel, out error);
 
                 // Errors from the supply choice are formatted with bus, drop and rack indexes as
                 // their arguments.
@@ -3202,12 +3201,12 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 {
                     // Only errors and warnings are logged. Other categories stop at the first
                     // matching entry without logging.
-                    if (error.Category == ErrorLevelEnum.Error)
+                    if (error.Category == ErrorLevelEnum.ERROR)
                     {
                         _log.Error(error.Message, new object[0]);
                         break;
                     }
-                    if (error.Category != ErrorLevelEnum.Warning)
+                    if (error.Category != ErrorLevelEnum.WARNING)
                         break;
                     _log.Warning(error.Message, new object[0]);
                     break;
@@ -3225,8 +3224,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // auto-configuration error of blocking or error severity is recorded.
                 if (!InputResult)
                 {
-                    int nbBlockingErrors = _errorManagement.GetErrorList().Count(p => (string)p.Location == MELSALIO.PSxBuilder.Utilities.Properties.Resources.AUTO_CONFIGURATION_FUNCTION && p.Severity == ErrorSeverityEnum.Blocking);
-                    int nbErrors = _errorManagement.GetErrorList().Count(p => (string)p.Location == MELSALIO.PSxBuilder.Utilities.Properties.Resources.AUTO_CONFIGURATION_FUNCTION && p.Severity == ErrorSeverityEnum.Error);
+                    int nbBlockingErrors = _errorManagement.GetErrorList().Count(p => (string)p.Location == MELSALIO.PSxBuilder.Utilities.Properties.Resources.AUTO_CONFIGURATION_FUNCTION && p.Severity == ErrorSeverityEnum.ERROR_BLOCKING);
+                    int nbErrors = _errorManagement.GetErrorList().Count(p => (string)p.Location == MELSALIO.PSxBuilder.Utilities.Properties.Resources.AUTO_CONFIGURATION_FUNCTION && p.Severity == ErrorSeverityEnum.ERROR_AVERTING_SOLUTION);
                     bBlocking = nbBlockingErrors + nbErrors > 0;
                 }
             }
