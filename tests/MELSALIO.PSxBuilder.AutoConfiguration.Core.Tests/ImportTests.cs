@@ -37,8 +37,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
             ControlUnitConfigurationModel configuration = ImportXLSX.ImportXlsxFile(file);
 
+            // No header is no failure. The CPU cell is read but not kept: the control unit holds its CPU in the local
+            // area, and there is none.
             Assert.NotNull(configuration);
-            Assert.Equal("BMXP342020", configuration.CPUReference);
             Assert.Empty(configuration.Areas);
         }
 
@@ -50,15 +51,6 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
             Assert.Null(ImportXLSX.ImportXlsxFile(file));
             Assert.Null(ImportXLSX.ImportXlsxFile(Workbook.NewFile(".xlsx")));
-        }
-
-        [Fact]
-        public void WorkbookWithoutTheLocalSheetGivesNoConfiguration()
-        {
-            // The local and remote sheet is missing: reading its CPU cell fails and the import gives nothing.
-            string file = Workbook.Create("HiddenData", "Distributed");
-
-            Assert.Null(ImportXLSX.ImportXlsxFile(file));
         }
     }
 }

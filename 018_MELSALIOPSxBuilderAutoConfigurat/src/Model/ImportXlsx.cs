@@ -258,9 +258,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                 excelFile.SelectWorksheet(SHEET_LOCALREMOTE);
                 // The CPU reference is read from row 11 of the first area column.
-                controlUnit.CPUReference = excelFile.GetCellValueAsString(11, LOCAL_COLUMN_FIRST);
+                string cpuReference = excelFile.GetCellValueAsString(11, LOCAL_COLUMN_FIRST);
                 // Any reference containing "P58" counts as the M580 family.
-                CPU_M580 = controlUnit.CPUReference.Contains(CPU_M580_FAMILLY);
+                CPU_M580 = cpuReference.Contains(CPU_M580_FAMILLY);
 
                 int indexColumnArea = 1;
 
@@ -282,8 +282,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     // Each area is a fresh copy of the catalog meta model, so changes to it do not
                     // touch the catalog entry.
-                    IAreaConfiguration newArea = areaTypeCPUBasic.Duplicate();
+                    IAreaConfiguration newArea = CatalogManager.Instance.GetCatalog<PACCatalog>().CreateArea(typeAreaCPUBasic, controlUnit);
                     if (controlUnit.AddArea(newArea,true)) {
+                        // The control unit holds its CPU in the local area's CPU field: set once that area is in.
+                        if (indexColumnArea == 1)
+                            controlUnit.CPUReference = cpuReference;
 
                         newArea.AreaName = ImportAreaConfiguration(newArea, excelFile, arIndex, WorkSheet: SHEET_LOCALREMOTE);
                         // Category groups are keyed in column 1. The increment inside the loop
@@ -384,7 +387,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     if (null == areaType)
                         throw new InvalidOperationException("Unknown area type");
 
-                    IAreaConfiguration newArea = areaType.Duplicate();
+                    IAreaConfiguration newArea = CatalogManager.Instance.GetCatalog<PACCatalog>().CreateArea(AREA_DISTRIBUTED, controlUnit);
                     if (controlUnit.AddArea(newArea,true)) {
 
                         newArea.AreaName = ImportAreaConfiguration(newArea, excelFile, arIndex, true, WorkSheet: SHEET_DISTRIBUTED);
