@@ -27,7 +27,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
         public FormatTests()
         {
-            BuilderEnvironment unused = TestBuilderEnvironment.Instance;
+            BuilderEnvironment environment = TestBuilderEnvironment.Instance;
+            // The program's folder of default product profiles (none ship with this build).
+            Directory.CreateDirectory(Path.Combine(environment.ResourcesPath, "Profiles"));
         }
 
         private static ControlUnitConfigurationModel LocalAndRemote()
