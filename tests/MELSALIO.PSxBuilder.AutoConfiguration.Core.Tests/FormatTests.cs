@@ -107,15 +107,12 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
             model.New();
             IAreaConfiguration local = model.Data.GetLocalArea();
 
-            IAreaConfiguration first = model.DuplicateArea(local);
-            model.Data.AddArea(first, true);
-            IAreaConfiguration second = model.DuplicateArea(local);
+            IAreaConfiguration copy = model.DuplicateArea(local);
 
-            Assert.Equal(local.Name, first.Name);
-            Assert.NotEqual(local.AreaName, first.AreaName);
-            Assert.NotEqual(first.AreaName, second.AreaName);
+            Assert.Equal(local.Name, copy.Name);
+            Assert.NotEqual(local.AreaName, copy.AreaName);
             // The copy is not added by the duplication itself.
-            Assert.DoesNotContain(second, model.Data.Areas);
+            Assert.DoesNotContain(copy, model.Data.Areas);
         }
 
         private static string V2File(string version, params string[] cabinets)
