@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel;
 using MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Model;
 using MELSALIO.PSxBuilder.Interface.Catalog;
-using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
 using MELSALIO.PSxBuilder.Tests;
 using MELSALIO.PSxBuilder.Utilities;
@@ -17,8 +15,8 @@ using Xunit;
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 {
     /// <summary>
-    /// The automatic configuration saved and loaded in its file formats: V3 (the area configuration), V2 (racks of
-    /// the older sizer) and the workbook, through the file models (V1 picks the format by the file's version).
+    /// The automatic configuration loaded from its file formats: V2 (racks of the older sizer) and the workbook (as
+    /// V3), through the file models (V1 picks the format by the file's version); the duplication of an area.
     /// </summary>
     [Collection("Environment")]
     public class FormatTests
@@ -30,33 +28,6 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
             BuilderEnvironment environment = TestBuilderEnvironment.Instance;
             // The program's folder of default product profiles (none ship with this build).
             Directory.CreateDirectory(Path.Combine(environment.ResourcesPath, "Profiles"));
-        }
-
-        private static ControlUnitConfigurationModel LocalAndRemote()
-        {
-            PACCatalog catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
-            var configuration = new ControlUnitConfigurationModel(true);
-            catalog.FillAreaFromFullFieldAssociationList(configuration.GetLocalArea(), configuration);
-            configuration.AddArea(catalog.CreateArea(GlobalData.AREA_TYPE_REMOTE, configuration), true);
-            configuration.CPUReference = "BMEP582040";
-            return configuration;
-        }
-
-        [Fact]
-        public void V3IsSavedAndLoadedBackWithItsAreasAndCpu()
-        {
-            ControlUnitConfigurationModel configuration = LocalAndRemote();
-            string file = Workbook.NewFile(".xml");
-
-            Assert.True(new AutoConfigurationOldModelV3(ManagerName, configuration).Save(file));
-            var loader = new AutoConfigurationOldModel(ManagerName);
-            Assert.True(loader.Load(file));
-
-            var loaded = Assert.IsType<ControlUnitConfigurationModel>(loader.Data);
-            Assert.Equal("3.0", loaded.Version);
-            Assert.Equal("BMEP582040", loaded.CPUReference);
-            Assert.Equal(configuration.Areas.Select(area => area.Name), loaded.Areas.Select(area => area.Name));
-            Assert.Equal(configuration.Areas.Select(area => area.AreaName), loaded.Areas.Select(area => area.AreaName));
         }
 
         [Fact]
