@@ -280,7 +280,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     if (null == areaTypeCPUBasic)
                         throw new InvalidOperationException("Unknown area type");
 
-                    // Each area is a fresh copy of the catalog meta model, so changes to it do not
+                    // Each area is a fresh copy of the catalog's template area, so changes to it do not
                     // touch the catalog entry.
                     IAreaConfiguration newArea = CatalogManager.Instance.GetCatalog<PACCatalog>().CreateArea(typeAreaCPUBasic, controlUnit);
                     if (controlUnit.AddArea(newArea,true)) {
