@@ -43,6 +43,23 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
         }
 
         [Fact]
+        public void V3IsSavedAndLoadedBackWithItsAreasAndCpu()
+        {
+            var loader = new AutoConfigurationOldModel(ManagerName);
+            Assert.True(loader.Load(Workbook.Configuration("BMEP582040", new[] { "Main" }, new[] { "Island 1" })));
+            var configuration = (ControlUnitConfigurationModel)loader.Data;
+            string file = Workbook.NewFile(".xml");
+
+            Assert.True(new AutoConfigurationOldModelV3(ManagerName, configuration).Save(file));
+            var reloader = new AutoConfigurationOldModel(ManagerName);
+            Assert.True(reloader.Load(file));
+
+            var loaded = Assert.IsType<ControlUnitConfigurationModel>(reloader.Data);
+            Assert.Equal("BMEP582040", loaded.CPUReference);
+            Assert.Equal(configuration.Areas.Select(area => area.Name), loaded.Areas.Select(area => area.Name));
+        }
+
+        [Fact]
         public void V2IsLoadedWithItsRemoteAreas()
         {
             string file = V2File("02.00", "Local", "remote 1", "remote 3");

@@ -11,6 +11,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
     /// <summary>
     /// An automatic configuration imported from a configuration workbook, on the areas of the shipped catalog.
     /// </summary>
+    [Collection("Environment")]
     public class ImportTests
     {
         [Fact]

@@ -396,7 +396,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
                 //Now perform the dependencies update
                 foreach (var area in viewModels)
                 {
-                    catalog.UpdateAreaDependentFields(area, this);
+                    catalog.UpdateAreaDependentFields(area, this, true);
                     area.UpdateVisibility();
                 }
             }
