@@ -1,7 +1,7 @@
 using ALVATRO.ToolPattern;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.Report.Core.WorkItems.Root.Controllers;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using MELSALIO.PSxBuilder.Report.Core.WorkItems.Root.Screens;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.WorkItems;

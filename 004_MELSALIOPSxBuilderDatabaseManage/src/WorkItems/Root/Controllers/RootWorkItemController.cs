@@ -3,12 +3,15 @@ namespace MELSALIO.PSxBuilder.DatabaseManagement.Core.WorkItems.Root.Controllers
     using ALVATRO.ToolPattern;
     using ALVATRO.ToolPattern.Presentation.Shell;
     using ALVATRO.ToolPattern.WorkItems;
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Prism.Regions;
+    using CommonServiceLocator;
+    using Prism.Regions;
     using Microsoft.Practices.Unity;
 
     public partial class RootWorkItemController : WorkItemController
     {
+        private readonly IShell shell;
+        private IViewPort viewPort;
+
         public RootWorkItemController(IShell shell, WorkItem workItem) : base(workItem)
         {
             Requires.NotNull(shell, "shell");

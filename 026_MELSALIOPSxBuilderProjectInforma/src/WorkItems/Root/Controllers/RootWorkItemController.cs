@@ -1,17 +1,13 @@
 using ALVATRO.ToolPattern;
-using ALVATRO.ToolPattern.Communication;
 using ALVATRO.ToolPattern.Presentation.Shell;
-using ALVATRO.ToolPattern.ObjectBuilder;
 using ALVATRO.ToolPattern.WorkItems;
-using ALVATRO.ToolPattern.ScreenNavigation;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
-using ALVATRO.ToolPattern.Presentation.Modes;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using System.Windows.Controls;
 
 
@@ -42,7 +38,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Controllers
                 viewPort = shellService.OpenViewPort(WorkItem.GetInstance<ToolMetadata>(), WorkItem);
                 // Registering the view port as this work item's IRegionManager lets screens
                 // resolved from the same container place their views inside it.
-                WorkItem.Container.RegisterInstance<Microsoft.Practices.Prism.Regions.IRegionManager>(viewPort);
+                WorkItem.Container.RegisterInstance<Prism.Regions.IRegionManager>(viewPort);
             }
         }
 

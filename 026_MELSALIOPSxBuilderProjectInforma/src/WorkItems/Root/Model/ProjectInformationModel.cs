@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Serialization;
 
 using MELSALIO.PSxBuilder.Interface;
-using MELSALIO.PSxBuilder.Interface.Model;
 using MELSALIO.PSxBuilder.Interface.Internal;
 using ALVATRO.ToolPattern;
 using MELSALIO.PSxBuilder.Interface.Plant.ProjectInformation;
@@ -15,9 +14,9 @@ using MELSALIO.Common.Interface.EventArgs;
 using MELSALIO.Common.Interface.Project;
 using MELSALIO.Common.Utilities.EventArgs;
 using MELSALIO.Common.Utilities;
-using MELSALIO.Common.Utilities.UI;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.PSxBuilder.Resources;
+using Constants = MELSALIO.PSxBuilder.Resources.Constants;
 
 namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
 {
@@ -50,27 +49,27 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
         {
             mCreateEvent = new EventEnabler
                 (
-                new EventPattern(Common.Interface.Event.EventType.SessionEventType_Info, "New", OnNewProjectInfo, Constants.PSxBuilder_MODULE_NAME)
+                new EventPattern(Common.Interface.Event.EventType.Action, "New", OnNewProjectInfo, Constants.PSxBuilder_MODULE_NAME)
                 );
             // Load and Save are answered both for the builder and for the converter module names;
             // New and ValidateModel only for the builder.
             mLoadEvent = new EventEnabler
                 (
-                new EventPattern(Common.Interface.Event.EventType.SessionEventType_Info, "Load", OnLoadProjectInfo, Constants.PSxBuilder_MODULE_NAME),
-                new EventPattern(Common.Interface.Event.EventType.SessionEventType_Info, "Load", OnLoadProjectInfo, Constants.Converter_MODULE_NAME)
+                new EventPattern(Common.Interface.Event.EventType.Action, "Load", OnLoadProjectInfo, Constants.PSxBuilder_MODULE_NAME),
+                new EventPattern(Common.Interface.Event.EventType.Action, "Load", OnLoadProjectInfo, Constants.Converter_MODULE_NAME)
                 );
             mSaveEvent = new EventEnabler
                 (
-                new EventPattern(Common.Interface.Event.EventType.SessionEventType_Info, "Save", OnSaveProjectInfo, Constants.PSxBuilder_MODULE_NAME),
-                new EventPattern(Common.Interface.Event.EventType.SessionEventType_Info, "Save", OnSaveProjectInfo, Constants.Converter_MODULE_NAME)
+                new EventPattern(Common.Interface.Event.EventType.Action, "Save", OnSaveProjectInfo, Constants.PSxBuilder_MODULE_NAME),
+                new EventPattern(Common.Interface.Event.EventType.Action, "Save", OnSaveProjectInfo, Constants.Converter_MODULE_NAME)
                 );
             mValidateEvent = new EventEnabler
                 (
-                    new EventPattern(Common.Interface.Event.EventType.SessionEventType_Info, "ValidateModel", OnValidateProjectInfo, Constants.PSxBuilder_MODULE_NAME)
+                    new EventPattern(Common.Interface.Event.EventType.Action, "ValidateModel", OnValidateProjectInfo, Constants.PSxBuilder_MODULE_NAME)
                 );
             mQueryEvent = new EventEnabler
                 (
-                    new EventPattern(Common.Interface.Event.EventType.SessionEventType_Query, "CurrentModel", OnQueryModel)
+                    new EventPattern(Common.Interface.Event.EventType.Query, "CurrentModel", OnQueryModel)
                 );
 
             ApplicationContext.EventManager.Subscribe(mCreateEvent);
@@ -88,7 +87,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
         private void OnValidateProjectInfo(IEvent theEvent, IEventContextEventArgs theEventContext = null)
         {
             // Send feedback action
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.SessionEventType_Info, "ActionFeedback", null, Constants.ProjectInformation_MODULE_NAME, null));
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.Action, "ActionFeedback", null, Constants.ProjectInformation_MODULE_NAME, null));
         }
 
         /// <summary>
@@ -184,7 +183,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
         {
             // Replies to the CurrentModel query with the current data model, which is null until a
             // load has succeeded.
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.SessionEventType_Query, "QueryFeedback", new ModelEventArgs(mDataModel), Constants.ProjectInformation_MODULE_NAME, null));
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.Query, "QueryFeedback", new ModelEventArgs(mDataModel), Constants.ProjectInformation_MODULE_NAME, null));
         }
         #endregion
 
@@ -194,7 +193,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
         /// </summary>
         private void ModelUpdated()
         {
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.SessionEventType_Notification, "ModelUpdated", new ModelEventArgs(mDataModel), Constants.ProjectInformation_MODULE_NAME,null));
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.Notification, "ModelUpdated", new ModelEventArgs(mDataModel), Constants.ProjectInformation_MODULE_NAME,null));
         }
 
         #region IProjectInformationModel Members
@@ -245,7 +244,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
             }
 
             // Raised only after the writer has been closed, so listeners see a complete file.
-            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.SessionEventType_Notification, "Save", new ModelEventArgs(mDataModel), Constants.ProjectInformation_MODULE_NAME,null));
+            ApplicationContext.EventManager.Raise(new Common.Utilities.Event(Common.Interface.Event.EventType.Notification, "Save", new ModelEventArgs(mDataModel), Constants.ProjectInformation_MODULE_NAME,null));
             return true;
         }
         /// <summary>

@@ -1,7 +1,5 @@
 using ALVATRO.ToolPattern;
-using ALVATRO.ToolPattern.Communication;
 using ALVATRO.ToolPattern.Presentation.Shell;
-using ALVATRO.ToolPattern.Presentation.Modes;
 using ALVATRO.ToolPattern.Presentation.Data;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using System.Windows;

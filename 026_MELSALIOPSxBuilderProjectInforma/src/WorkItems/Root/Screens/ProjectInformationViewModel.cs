@@ -7,6 +7,7 @@ using System.IO;
 using MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model;
 using MELSALIO.PSxBuilder.Interface.Internal;
 using MELSALIO.PSxBuilder.Resources;
+using Constants = MELSALIO.PSxBuilder.Resources.Constants;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface.Application;
 

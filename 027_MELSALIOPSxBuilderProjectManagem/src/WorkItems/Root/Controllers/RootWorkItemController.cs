@@ -4,8 +4,7 @@ using ALVATRO.ToolPattern;
 
 namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Controllers
 {
-    using Microsoft.Practices.Prism.Logging;
-    using Microsoft.Practices.Prism.Regions;
+    using Prism.Regions;
     using Microsoft.Practices.Unity;
 
     using MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Screens;
@@ -18,6 +17,12 @@ namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Controllers
 
     public partial class RootWorkItemController : WorkItemController
     {
+        private readonly IShell shell;
+        private IViewPort viewPort;
+        private ExtensibilityScreenController extScreenController;
+        private WorkItem workItem;
+        private readonly string ProjectInformationModuleId;
+
         public RootWorkItemController(IShell shell, WorkItem workItem)
             : base(workItem)
         {
@@ -56,7 +61,7 @@ namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Controllers
             // Runs the module only when its catalog entry exists and is inactive, so an already
             // active module is not started again.
             var mMData = modules[ProjectInformationModuleId];
-            if (mMData != null && mMData.Status == ModuleStatus.InActive)
+            if (mMData != null && mMData.Status == ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(ProjectInformationModuleId);
             }

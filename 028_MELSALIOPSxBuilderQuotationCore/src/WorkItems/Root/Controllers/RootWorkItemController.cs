@@ -1,4 +1,4 @@
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 using System;
 using ALVATRO.Framework.Modularity;
@@ -75,19 +75,19 @@ namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Controllers
             extScreenController.Execute();
 
             // Each module is started only when it is in the catalog and its status is still
-            // Unknown, so a module that is already running or loaded is not started twice.
+            // Uninitialized, so a module that is already running or loaded is not started twice.
             var mm = workItem.GetInstance<IModuleManager>();
             var catalog = mm.Catalog;
             
             IModuleHost moduleHost;
             moduleHost = catalog[BillOfMaterialModuleId];
-            if (moduleHost != null && moduleHost.Status == ModuleStatus.Unknown)
+            if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
                 mm.Run(BillOfMaterialModuleId);
             }
 
             moduleHost = catalog[ReportModuleId];
-            if (moduleHost != null && moduleHost.Status == ModuleStatus.Unknown)
+            if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
                 mm.Run(ReportModuleId);
             }

@@ -24,7 +24,7 @@ namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens
         public QuotationModel()
         {
             _plantUpdatedEvent = new MELSALIO.Common.Utilities.EventEnabler(
-                new MELSALIO.Common.Utilities.EventPattern(MELSALIO.Common.Interface.Event.EventType.Message, "ModelUpdated", OnPlantUpdated, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME));
+                new MELSALIO.Common.Utilities.EventPattern(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", OnPlantUpdated, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME));
 
             // Subscription happens once per instance, at construction.
             Common.Utilities.ApplicationContext.EventManager.Subscribe(_plantUpdatedEvent);

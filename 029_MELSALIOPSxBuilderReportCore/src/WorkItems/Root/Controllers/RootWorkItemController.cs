@@ -2,7 +2,7 @@ using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using MELSALIO.PSxBuilder.Report.Core.WorkItems.Root.Screens;
 using ALVATRO.ToolPattern;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.Report.Core;
 
@@ -14,6 +14,9 @@ namespace MELSALIO.PSxBuilder.Report.Core.WorkItems.Root.Controllers
     public class RootWorkItemController
         : WorkItemController
     {
+        private readonly ALVATRO.ToolPattern.Presentation.Shell.IShell shell;
+        private ALVATRO.ToolPattern.Presentation.Shell.IViewPort viewPort;
+
         /// <summary>
         /// Initializes the root work item controller.
         /// </summary>

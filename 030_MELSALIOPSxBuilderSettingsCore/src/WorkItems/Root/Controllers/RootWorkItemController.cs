@@ -1,5 +1,5 @@
-using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Regions;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 
 using ALVATRO.ToolPattern;
@@ -10,6 +10,9 @@ namespace MELSALIO.PSxBuilder.Settings.Core.WorkItems.Root.Controllers
 {
 	public partial class RootWorkItemController : WorkItemController
 	{
+        private readonly IShell shell;
+        private IViewPort viewPort;
+
         #region Constructors (1) 
 
         public RootWorkItemController(IShell shell, WorkItem workItem)

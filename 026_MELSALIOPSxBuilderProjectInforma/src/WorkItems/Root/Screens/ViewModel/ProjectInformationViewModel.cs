@@ -13,8 +13,8 @@ using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface.Project;
 using System.Threading.Tasks;
 using MELSALIO.PSxBuilder.Resources;
+using Constants = MELSALIO.PSxBuilder.Resources.Constants;
 using MELSALIO.PSxBuilder.Interface.Internal;
-using MELSALIO.PSxBuilder.Utilities.Manager;
 using MELSALIO.Common.Interface.Event;
 using MELSALIO.Common.Utilities.EventArgs;
 
@@ -229,7 +229,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens.Vie
             // ModelUpdated notifications raised under the project information module name rebuild
             // this view whenever a model is created or loaded.
             _updateEvent = new EventEnabler(
-                new EventPattern(Common.Interface.Event.EventType.SessionEventType_Notification, "ModelUpdated", OnModelUpdated, Constants.ProjectInformation_MODULE_NAME)
+                new EventPattern(Common.Interface.Event.EventType.Notification, "ModelUpdated", OnModelUpdated, Constants.ProjectInformation_MODULE_NAME)
                 );
             // Subscribe for ProjectInfo model updated event
             ApplicationContext.EventManager.Subscribe(_updateEvent);

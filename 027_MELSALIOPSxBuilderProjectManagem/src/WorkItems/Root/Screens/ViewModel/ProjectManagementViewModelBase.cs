@@ -13,7 +13,6 @@ namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Screens.View
 
     using ALVATRO.Framework.Modularity;
     using ALVATRO.ToolPattern.Modularity;
-    using ALVATRO.ToolPattern.Presentation.Proxies;
     using ALVATRO.ToolPattern.Presentation.UIComposition;
 
     /// <summary>
