@@ -1,4 +1,3 @@
-using ALVATRO.ToolPattern.Composition;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.WorkItems;
 

@@ -4,7 +4,6 @@ using System;
 using ALVATRO.Framework.Modularity;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.ComponentModel;
-using ALVATRO.ToolPattern.Composition;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Presentation.Shell;
 using ALVATRO.ToolPattern.Presentation.UIComposition;

@@ -1,13 +1,9 @@
 using MELSALIO.Common.Interface.EventArgs;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Utilities;
-using MELSALIO.Common.Utilities.ContextHelpers;
 using MELSALIO.Common.Utilities.EventArgs;
-using MELSALIO.PSxBuilder.Interface.Enum;
 using MELSALIO.PSxBuilder.Interface.Plant;
-using MELSALIO.PSxBuilder.ProductCatalog.Builder;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.PSxBuilder.Utilities.Events.Args;
 using System;
 using System.Timers;
 using ALVATRO.ToolPattern.Presentation.Data;
@@ -50,7 +46,7 @@ namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens
             ModelEventArgs Args = new ModelEventArgs(plantItem);
 
             Common.Utilities.ApplicationContext.EventManager.Raise(
-                new Common.Utilities.Event(Common.Interface.Event.EventType.Command, "Update", Args, Constants.Quotation_MODULE_NAME));
+                new Common.Utilities.Event(Common.Interface.Event.EventType.Action, "Update", Args, Constants.Quotation_MODULE_NAME));
         }
     }
 }

@@ -1,8 +1,6 @@
 using MELSALIO.PSxBuilder.Interface.Helpers;
 using MELSALIO.PSxBuilder.Utilities;
-using MELSALIO.PSxBuilder.Utilities.Events;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.PSxBuilder.Utilities.Events.Args;
 using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens.ViewModel;

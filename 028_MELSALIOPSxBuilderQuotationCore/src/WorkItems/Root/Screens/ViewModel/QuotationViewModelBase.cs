@@ -4,7 +4,6 @@ using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Utilities.EventArgs;
 using MELSALIO.PSxBuilder.Interface.Helpers;
 using MELSALIO.PSxBuilder.Interface.Plant;
-using MELSALIO.PSxBuilder.Utilities.Annotations;
 namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens.ViewModel
 {
 
