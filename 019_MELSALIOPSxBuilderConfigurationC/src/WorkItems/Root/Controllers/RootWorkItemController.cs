@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Screens;
 using MELSALIO.PSxBuilder.Resources;
@@ -51,7 +51,7 @@ namespace MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Controllers
                 // Registers the viewport as this work item's Prism region manager. The cast throws
                 // if the viewport does not implement IRegionManager. The step is skipped when the
                 // shell is not an IShellService.
-                WorkItem.Container.RegisterInstance<Microsoft.Practices.Prism.Regions.IRegionManager>((Microsoft.Practices.Prism.Regions.IRegionManager)viewPort);
+                WorkItem.Container.RegisterInstance<Prism.Regions.IRegionManager>((Prism.Regions.IRegionManager)viewPort);
             }
 
             #region navigation builder
@@ -84,13 +84,13 @@ namespace MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Controllers
             // A module is run only when it is in the catalog and still NotStarted. A module that
             // is missing or already running is left alone.
             var module = catalog[PlantEditionModuleId];
-            if (module != null && module.Status == ALVATRO.ToolPattern.Modularity.ModuleStatus.NotStarted)
+            if (module != null && module.Status == ALVATRO.ToolPattern.Modularity.ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(PlantEditionModuleId);
             }
 
             module = catalog[ControlUnitConfigurationModuleId];
-            if (module != null && module.Status == ALVATRO.ToolPattern.Modularity.ModuleStatus.NotStarted)
+            if (module != null && module.Status == ALVATRO.ToolPattern.Modularity.ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(ControlUnitConfigurationModuleId);
             }
@@ -98,10 +98,10 @@ namespace MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Controllers
             #endregion
 
             // Initialize first view to be shown - PlantEditionView
-            Screens.ConfigurationViewModel viewModelController = WorkItem.GetInstance<Screens.ConfigurationViewModel>(Constants.BuilderViewModel_ConfigurationViewModel);
+            Screens.ConfigurationViewModel viewModelController = WorkItem.GetInstance<Screens.ConfigurationViewModel>("ConfigurationViewModel");
             // The plant editing screen is shown first. This runs last, once the modules have been
             // started.
-            viewModelController.Navigate(Constants.BuilderViewModel_PlantEditionViewModel);
+            viewModelController.Navigate(Resources.Constants.BuilderViewModel_PlantEditionViewModel);
         }
 
         public override bool CanDispose()
@@ -122,13 +122,13 @@ namespace MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Controllers
             IModuleCatalog catalog = moduleManager.Catalog;
 
             var module = catalog[PlantEditionModuleId];
-            if (module != null && module.Status != ALVATRO.ToolPattern.Modularity.ModuleStatus.Stopped)
+            if (module != null && module.Status != ALVATRO.ToolPattern.Modularity.ModuleStatus.Uninitialized)
             {
                 moduleManager.Stop(PlantEditionModuleId);
             }
 
             module = catalog[ControlUnitConfigurationModuleId];
-            if (module != null && module.Status != ALVATRO.ToolPattern.Modularity.ModuleStatus.Stopped)
+            if (module != null && module.Status != ALVATRO.ToolPattern.Modularity.ModuleStatus.Uninitialized)
             {
                 moduleManager.Stop(ControlUnitConfigurationModuleId);
             }

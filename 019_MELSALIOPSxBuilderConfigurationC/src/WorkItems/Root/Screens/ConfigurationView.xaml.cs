@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.Common.Interface.Application;
