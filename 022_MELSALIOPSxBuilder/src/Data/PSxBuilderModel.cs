@@ -70,49 +70,49 @@ namespace MELSALIO.PSxBuilder.Data
             // existing one.
             _newEvent =
                new EventEnabler(
-                       new EventPattern(EventType.Input, "New",
+                       new EventPattern(EventType.Action, "New",
                                         OnLoadProject, Constants.ConfigurationBuilder_MODULE_NAME));
             _loadEvent =
                 new EventEnabler(
-                        new EventPattern(EventType.Input, "Load",
+                        new EventPattern(EventType.Action, "Load",
                                          OnLoadProject, Constants.ConfigurationBuilder_MODULE_NAME));
             // The three editors all raise the same event names, so the publishing module name is
             // what routes each event to its handler.
             _plantUpdatedEvent =
-                new EventEnabler(new EventPattern(EventType.Output, "ModelUpdated",
+                new EventEnabler(new EventPattern(EventType.Notification, "ModelUpdated",
                         OnPlantUpdate, Constants.PlantEdition_MODULE_NAME));
             _projectInfoUpdatedEvent =
-               new EventEnabler(new EventPattern(EventType.Output, "ModelUpdated",
+               new EventEnabler(new EventPattern(EventType.Notification, "ModelUpdated",
                        OnProjectInfoUpdate, Constants.ProjectInformation_MODULE_NAME));
             _billOfMaterialUpdatedEvent =
-               new EventEnabler(new EventPattern(EventType.Output, "ModelUpdated",
+               new EventEnabler(new EventPattern(EventType.Notification, "ModelUpdated",
                        OnBillOfMaterialUpdate, Constants.BillOfMaterial_MODULE_NAME));
 
             _saveEvent =
                 new EventEnabler(
-                        new EventPattern(EventType.Input, "Save",
+                        new EventPattern(EventType.Action, "Save",
                                          OnSaveProject, Constants.ConfigurationBuilder_MODULE_NAME));
             _plantSavedEvent =
-               new EventEnabler(new EventPattern(EventType.Output, "Save",
+               new EventEnabler(new EventPattern(EventType.Notification, "Save",
                        OnPlantSaved, Constants.PlantEdition_MODULE_NAME));
             _projectInfoSavedEvent =
-               new EventEnabler(new EventPattern(EventType.Output, "Save",
+               new EventEnabler(new EventPattern(EventType.Notification, "Save",
                        OnProjectInfoSaved, Constants.ProjectInformation_MODULE_NAME));
             _billOfMaterialSavedEvent =
-               new EventEnabler(new EventPattern(EventType.Output, "Save",
+               new EventEnabler(new EventPattern(EventType.Notification, "Save",
                        OnBillOfMaterialSaved, Constants.BillOfMaterial_MODULE_NAME));
 
             _plantValidatedEvent =
                 new EventEnabler(
-                        new EventPattern(EventType.Output, "ValidateModel",
+                        new EventPattern(EventType.Notification, "ValidateModel",
                                          OnPlantValidated, Constants.PlantEdition_MODULE_NAME));
             _projectInfoValidatedEvent =
                 new EventEnabler(
-                        new EventPattern(EventType.Output, "ValidateModel",
+                        new EventPattern(EventType.Notification, "ValidateModel",
                                          OnProjectInfoValidated, Constants.ProjectInformation_MODULE_NAME));
             _billOfMaterialValidatedEvent =
                 new EventEnabler(
-                        new EventPattern(EventType.Output, "ValidateModel",
+                        new EventPattern(EventType.Notification, "ValidateModel",
                                          OnBillOfMaterialValidated, Constants.BillOfMaterial_MODULE_NAME));
             // Register event to the event manager.
             ApplicationContext.EventManager.Subscribe(_newEvent);
@@ -251,7 +251,7 @@ namespace MELSALIO.PSxBuilder.Data
             if (!File.Exists(fileName))
             {
                 ApplicationContext.Logger.Error("The plant file '{0}' does not exist.", fileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.PsxPathFileDoesNotExist);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_FILE_NOT_FOUND);
             }
 
             _workingPath = ApplicationContext.Environment.ProjectFolder;
@@ -265,7 +265,7 @@ namespace MELSALIO.PSxBuilder.Data
             catch
             {
                 ApplicationContext.Logger.Error("Unable to load the plant '{0}' - Error while decompressing", fileName);
-                return OperationResult.GetBadOperationResult(ErrorEnum.PsxFileCannotBeLoaded);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
             }
 
             // Upgrades the unpacked files in place; a failed conversion does not stop the open.
@@ -273,8 +273,8 @@ namespace MELSALIO.PSxBuilder.Data
             if (convertResult.IsOperationSuccessful)
             {
                 var message = string.Format("Project file '{0}' was converted successfully", fileName);
-                ApplicationContext.Logger.Error(message);
-                ApplicationContext.EventManager.Raise(message, EventType.Log, "UserLog");
+                ApplicationContext.Logger.Information(message);
+                ApplicationContext.EventManager.Raise(message, EventType.Information, "UserLog");
             }
 
             // The file is remembered before the editors reply, so a later save without a name
@@ -283,14 +283,14 @@ namespace MELSALIO.PSxBuilder.Data
             // Flags are cleared before raising, since the handlers are expected to run during
             // Raise.
             ResetEventReception();
-            ApplicationContext.EventManager.Raise(new Event(EventType.Input, "Load", new DirectoryEventArgs(_workingPath), Constants.PSxBuilder_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Load", new DirectoryEventArgs(_workingPath), Constants.PSxBuilder_MODULE_NAME));
             // The combined model is published after the editors have loaded, so it carries
             // whatever they sent back.
-            ApplicationContext.EventManager.Raise(new Event(EventType.Output,
+            ApplicationContext.EventManager.Raise(new Event(EventType.Notification,
                 "ModelUpdated", new ModelEventArgs(Data), Constants.PSxBuilder_MODULE_NAME));
             // Any editor that did not reply fails the whole open.
             if (!(_plantEventReceived && _projectInfoEventReceived && _billOfMaterialEventReceived))
-                return OperationResult.GetBadOperationResult(ErrorEnum.PsxFileCannotBeLoaded);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
 
             return OperationResult.GetGoodOperationResult();
         }
@@ -307,9 +307,9 @@ namespace MELSALIO.PSxBuilder.Data
                 fileName = _currentFile;
             ResetEventReception();
             // The editors write their data into the working folder before it is packed.
-            ApplicationContext.EventManager.Raise(new Event(EventType.Input, "Save", new DirectoryEventArgs(_workingPath), Constants.PSxBuilder_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Save", new DirectoryEventArgs(_workingPath), Constants.PSxBuilder_MODULE_NAME));
             if (!(_plantEventReceived && _projectInfoEventReceived && _billOfMaterialEventReceived))
-                return OperationResult.GetBadOperationResult(ErrorEnum.PsxFileCannotBeSaved);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
             var result = true;
             try
             {
@@ -330,12 +330,12 @@ namespace MELSALIO.PSxBuilder.Data
             if (result)
             {
                 // Other modules are told about the save only after the archive was written.
-                ApplicationContext.EventManager.Raise(new Event(EventType.Output,
+                ApplicationContext.EventManager.Raise(new Event(EventType.Notification,
                     "Save", new ModelEventArgs(Data), Constants.PSxBuilder_MODULE_NAME));
                 return OperationResult.GetGoodOperationResult();
             }
             ApplicationContext.Logger.Error("Unable to save the plant '{0}' - Error while decompressing", fileName);
-            return OperationResult.GetBadOperationResult(ErrorEnum.PsxFileCannotBeSaved);
+            return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
         }
 
         /// <summary>
@@ -349,10 +349,10 @@ namespace MELSALIO.PSxBuilder.Data
             if (fileName == null)
                 fileName = DefaultFileName;
             ResetEventReception();
-            ApplicationContext.EventManager.Raise(new Event(EventType.Input, "Convert",
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Convert",
                 new FileEventArgs(Path.Combine(_workingPath, fileName)), Constants.PSxBuilder_MODULE_NAME));
             if (!(_plantEventReceived && _projectInfoEventReceived && _billOfMaterialEventReceived))
-                return OperationResult.GetBadOperationResult(ErrorEnum.PsxFileCannotBeConverted);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CONVERSION);
             return OperationResult.GetGoodOperationResult();
         }
 
@@ -366,9 +366,9 @@ namespace MELSALIO.PSxBuilder.Data
             ResetEventReception();
             // The validation request carries no arguments; success means all three editors
             // replied, not what they found.
-            ApplicationContext.EventManager.Raise(new Event(EventType.Input, "ValidateModel", null, Constants.PSxBuilder_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "ValidateModel", null, Constants.PSxBuilder_MODULE_NAME));
             if (!(_plantEventReceived && _projectInfoEventReceived && _billOfMaterialEventReceived))
-                return OperationResult.GetBadOperationResult(ErrorEnum.PsxFileValidationFailed);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CHECK);
             return OperationResult.GetGoodOperationResult();
         }
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using ALVATRO.Framework.Modularity;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.WorkItems;
@@ -52,17 +52,17 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             IModuleCatalog catalog = mm.Catalog;
             IModuleHost module =
                 catalog[ProjectManagementModuleId];
-            if (module != null && module.Status == ModuleStatus.Exist)
+            if (module != null && module.Status == ModuleStatus.Uninitialized)
             {
                 mm.Run(ProjectManagementModuleId);
             }
             module = catalog[ConfigurationModuleId];
-            if (module != null && module.Status == ModuleStatus.Exist)
+            if (module != null && module.Status == ModuleStatus.Uninitialized)
             {
                 mm.Run(ConfigurationModuleId);
             }
             module = catalog[QuotationModuleId];
-            if (module != null && module.Status == ModuleStatus.Exist)
+            if (module != null && module.Status == ModuleStatus.Uninitialized)
             {
                 mm.Run(QuotationModuleId);
             }
@@ -80,17 +80,17 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             IModuleCatalog catalog = mm.Catalog;
             IModuleHost module =
                 catalog[ProjectManagementModuleId];
-            if (module != null && module.Status != ModuleStatus.Closed)
+            if (module != null && module.Status != ModuleStatus.Uninitialized)
             {
                 mm.Stop(ProjectManagementModuleId);
             }
             module = catalog[ConfigurationModuleId];
-            if (module != null && module.Status != ModuleStatus.Closed)
+            if (module != null && module.Status != ModuleStatus.Uninitialized)
             {
                 mm.Stop(ConfigurationModuleId);
             }
             module = catalog[QuotationModuleId];
-            if (module != null && module.Status != ModuleStatus.Closed)
+            if (module != null && module.Status != ModuleStatus.Uninitialized)
             {
                 mm.Stop(QuotationModuleId);
             }

@@ -1,7 +1,4 @@
 using System;
-using MELSALIO.PSxBuilder.Interface.External.Configurations;
-using MELSALIO.PSxBuilder.Interface.External.Configurations.Model;
-using MELSALIO.PSxBuilder.Interface.Internal.GUI;
 using MELSALIO.PSxBuilder.Services.Interfaces;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Presentation.BusinessControllers;
@@ -22,6 +19,7 @@ using MELSALIO.PSxBuilder.Resources;
 using FileEventArgs = MELSALIO.Common.Utilities.FileEventArgs;
 using IOperationResult = MELSALIO.Common.Interface.Application.IOperationResult;
 using MELSALIO.Common.ProductCatalog.Catalog;
+using MELSALIO.Common.Interface.Catalog;
 using BuilderEnvironment = MELSALIO.PSxBuilder.Utilities.BuilderEnvironment;
 
 namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
@@ -100,7 +98,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             // Returns before _currentFileInfo is touched, so a null name leaves the current file
             // unchanged.
             if (fileName == null)
-                return OperationResult.GetBadOperationResult(ErrorEnum.UnexistingFileName);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_FILE_NOT_FOUND);
 
             _currentFileInfo = new FileInfo(fileName);
 
@@ -143,7 +141,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         public IOperationResult Save(string fileName = null)
         {
             if (fileName == null)
-                return OperationResult.GetBadOperationResult(ErrorEnum.InvalidFileName);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
 
             var result = ((IModel)_model).Save(new FileEventArgs(fileName));
             if(!result.IsOperationSuccessful)

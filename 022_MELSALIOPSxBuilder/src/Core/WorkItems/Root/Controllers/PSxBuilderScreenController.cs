@@ -1,16 +1,13 @@
 using System.Windows;
 using Microsoft.Practices.Unity;
-using ALVATRO.ToolPattern.Configuration.Services.Interfaces;
 using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.WorkItems;
 using MELSALIO.PSxBuilder.Data;
 
 using MELSALIO.PSxBuilder.Resources;
-using ALVATRO.ToolPattern.Exceptions.Presentation;
 using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.Utilities.Exceptions.Controller;
 
 
 namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
 using MELSALIO.Common.Interface.Event;
@@ -33,6 +33,8 @@ using ALVATRO.ToolPattern.Presentation.Dialogs;
 using ALVATRO.ToolPattern.Presentation.Shell;
 using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.Workbench.Shell;
+using Constants = MELSALIO.PSxBuilder.Resources.Constants;
+using Event = MELSALIO.Common.Utilities.Event;
 
 namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
 {
@@ -184,13 +186,10 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                     category = FeedbackCategory.Warning;
                     break;
                 case EventType.Error:
-                    category = FeedbackCategory.Information;
-                    break;
-                case EventType.Debug:
-                    category = FeedbackCategory.Information;
+                    category = FeedbackCategory.Error;
                     break;
                 default:
-                    category = FeedbackCategory.Error;
+                    category = FeedbackCategory.Information;
                     break;
             }
             string message = theEvent.Message;
@@ -264,7 +263,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 NavigationService.Instance.ShowNavigationPopup();
                 await Task.Run(() =>
                 {
-                    ApplicationContext.EventManager.Raise(new Event(EventType.Command,
+                    ApplicationContext.EventManager.Raise(new Event(EventType.Navigation,
                                                                     "Navigation",
                                                                     new ScreenChangedEventArgs(Constants.BuilderViewModel_PlantEditionViewModel),
                                                                     Constants.PSxBuilder_MODULE_NAME));
@@ -337,7 +336,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 string fileName = SelectProject(DIALOG_BOX.OPEN_DIALOG_BOX);
 
                 NavigationService.Instance.ShowNavigationPopup();
-                ApplicationContext.EventManager.Raise(new Event(EventType.Command,
+                ApplicationContext.EventManager.Raise(new Event(EventType.Navigation,
                                                                 "Navigation",
                                                                 new
                                                                     ScreenChangedEventArgs(
@@ -392,7 +391,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             IModuleHost moduleHost = moduleCatalog[SelectorManagementModuleId];
             // Only modules found in the catalog and currently Stopped are run. A missing module is
             // skipped silently.
-            if (moduleHost != null && moduleHost.Status == ModuleStatus.Stopped)
+            if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(SelectorManagementModuleId);
             }
@@ -401,19 +400,19 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             // modules run.
             ProductSelectorManager.Instance.CloseSelector();
             moduleHost = moduleCatalog[ProjectManagementModuleId];
-            if (moduleHost != null && moduleHost.Status == ModuleStatus.Stopped)
+            if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(ProjectManagementModuleId);
             }
 
             moduleHost = moduleCatalog[ConfigurationModuleId];
-            if (moduleHost != null && moduleHost.Status == ModuleStatus.Stopped)
+            if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(ConfigurationModuleId);
             }
 
             moduleHost = moduleCatalog[QuotationModuleId];
-            if (moduleHost != null && moduleHost.Status == ModuleStatus.Stopped)
+            if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
                 moduleManager.Run(QuotationModuleId);
             }
@@ -506,25 +505,25 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             IModuleManager moduleManager = workItem.GetInstance<IModuleManager>();
             IModuleCatalog moduleCatalog = moduleManager.Catalog;
             IModuleHost moduleHost = moduleCatalog[ProjectManagementModuleId];
-            if (moduleHost != null && moduleHost.Status != ModuleStatus.Unloaded)
+            if (moduleHost != null && moduleHost.Status != ModuleStatus.Uninitialized)
             {
                 moduleManager.Stop(ProjectManagementModuleId);
             }
 
             moduleHost = moduleCatalog[ConfigurationModuleId];
-            if (moduleHost != null && moduleHost.Status != ModuleStatus.Unloaded)
+            if (moduleHost != null && moduleHost.Status != ModuleStatus.Uninitialized)
             {
                 moduleManager.Stop(ConfigurationModuleId);
             }
 
             moduleHost = moduleCatalog[QuotationModuleId];
-            if (moduleHost != null && moduleHost.Status != ModuleStatus.Unloaded)
+            if (moduleHost != null && moduleHost.Status != ModuleStatus.Uninitialized)
             {
                 moduleManager.Stop(QuotationModuleId);
             }
 
             moduleHost = moduleCatalog[SelectorManagementModuleId];
-            if (moduleHost != null && moduleHost.Status != ModuleStatus.Unloaded)
+            if (moduleHost != null && moduleHost.Status != ModuleStatus.Uninitialized)
             {
                 moduleManager.Stop(SelectorManagementModuleId);
             }
@@ -544,7 +543,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         /// Sends the ClearAll command with its token, which empties the feedback panel. Nothing
         /// happens without subscribers.
         /// </summary>
-        public void ClearEventList(ErrorLevelEnum Type = ErrorLevelEnum.Errors)
+        public void ClearEventList(ErrorLevelEnum Type = ErrorLevelEnum.ERROR)
         {
             if (_sendToFeedBackZone != null)
             {
@@ -704,10 +703,10 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 string category = FeedbackCategory.Information;
                 switch (error.Category)
                 {
-                    case ErrorLevelEnum.Errors:
+                    case ErrorLevelEnum.ERROR:
                         category = FeedbackCategory.Error;
                         break;
-                    case ErrorLevelEnum.Warnings:
+                    case ErrorLevelEnum.WARNING:
                         category = FeedbackCategory.Warning;
                         break;
                 }
@@ -726,10 +725,10 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 string category = FeedbackCategory.Information;
                 switch (theEvent.ErrorLevel)
                 {
-                    case ErrorLevelEnum.Errors:
+                    case ErrorLevelEnum.ERROR:
                         category = FeedbackCategory.Error;
                         break;
-                    case ErrorLevelEnum.Warnings:
+                    case ErrorLevelEnum.WARNING:
                         category = FeedbackCategory.Warning;
                         break;
                 }

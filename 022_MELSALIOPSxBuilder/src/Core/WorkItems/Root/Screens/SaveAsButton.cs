@@ -5,7 +5,6 @@ using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.PSxBuilder.Utilities.Services;
 using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Presentation.Commands;
-using ALVATRO.ToolPattern.Presentation.Utilities;
 using ALVATRO.Workbench.Shell.ToolBars;
 
 using EventArgs = System.EventArgs;
@@ -40,7 +39,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Screens
         /// Initialize the instance of <see cref="SaveAsButton"/>.
         /// </summary>
         public SaveAsButton(ILocalizationProvider provider)
-            : base(provider: provider, resourceSet: ResourceKeys.PSXBuildeResKey, key: "SaveAsToolTip", image: "PSXBuilder_WiredCmdSaveAs", iconIndex: 31)
+            : base(provider, ResourceKeys.PSXBuildeResKey, "SaveAsToolTip", "PSXBuilder_WiredCmdSaveAs", 31)
         {
 
             // Each instance adds handlers to the shared static command, so every button built runs

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using MELSALIO.Common.Utilities;
-using MELSALIO.Common.Utilities.Serialization;
 using MELSALIO.PSxBuilder.Core.Model;
 using MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers;
 using MELSALIO.PSxBuilder.Data;

@@ -1,5 +1,4 @@
 using MELSALIO.Common.Utilities;
-using ALVATRO.ToolPattern.Utilities.Serialization.Adapter.Xml;
 using ALVATRO.ToolPattern.Presentation.Data;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Utilities;

@@ -9,7 +9,6 @@ using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.Common.Utilities;
 using EventArgs = MELSALIO.Common.Utilities.EventArgs;
 using FileEventArgs = MELSALIO.Common.Utilities.FileEventArgs;
-using ALVATRO.ToolPattern.Configuration.Services.Interfaces;
 using ALVATRO.ToolPattern.WorkItems;
 
 namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Screens.Main

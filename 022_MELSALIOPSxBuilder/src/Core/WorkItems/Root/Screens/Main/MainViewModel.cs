@@ -1,11 +1,9 @@
 using System.Windows;
 using MELSALIO.Common.Utilities;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
-using ALVATRO.ToolPattern.Configuration.Services.Interfaces;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
-using ALVATRO.Workbench.Shell.Papers;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers;
 using MELSALIO.PSxBuilder.Data;
@@ -14,7 +12,6 @@ using MELSALIO.PSxBuilder.Utilities.Services;
 using EventArgs = System.EventArgs;
 
 
-using MELSALIO.PSxBuilder.Utilities.Exceptions.Controller;
 
 namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Screens.Main
 {

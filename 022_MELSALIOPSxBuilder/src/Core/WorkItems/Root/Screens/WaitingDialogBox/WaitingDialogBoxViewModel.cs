@@ -3,12 +3,9 @@ using MELSALIO.Common.Interface.Application;
 using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Presentation.Data;
 using ALVATRO.ToolPattern.Presentation.Dialogs;
-using ALVATRO.ToolPattern.Presentation.Events.Navigation;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
-using ALVATRO.ToolPattern.Presentation.StateMachines;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
 using ALVATRO.ToolPattern.WorkItems;
-using MELSALIO.PSxBuilder.Utilities.Plugins;
 using MELSALIO.PSxBuilder.Utilities.Services;
 
 namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Screens.WaitingDialogBox
