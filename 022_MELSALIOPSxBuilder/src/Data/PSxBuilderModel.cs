@@ -318,7 +318,7 @@ namespace MELSALIO.PSxBuilder.Data
                 if (File.Exists(fileName))
                     File.Delete(fileName);
                 // Packs everything in the working folder into the archive.
-                if (!ZipTool.Zip(_workingPath + "\\*", fileName, true))
+                if (!ZipTool.Zip(Path.Combine(_workingPath, "*"), fileName, true))
                     result = false;
             }
             catch (Exception e)

@@ -1,0 +1,83 @@
+using System.IO;
+using MELSALIO.Common.Interface.Event;
+using MELSALIO.Common.Interface.EventArgs;
+using MELSALIO.Common.Interface.Model;
+using MELSALIO.Common.Interface.Project;
+using MELSALIO.Common.Utilities;
+using MELSALIO.Common.Utilities.EventArgs;
+using MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models;
+using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
+using MELSALIO.PSxBuilder.Data;
+using MELSALIO.PSxBuilder.Resources;
+using MELSALIO.PSxBuilder.Tests;
+using MELSALIO.PSxBuilder.Utilities;
+using Xunit;
+
+namespace MELSALIO.PSxBuilder.Modules.Tests
+{
+    /// <summary>
+    /// A project file (.psx, a zip of the project folder) through the tool's project model (022 PSxBuilderModel):
+    /// the plant (020 PlantModel) and the bill of material (017 BOMModel) answer its requests.
+    /// </summary>
+    public class ProjectFileTests
+    {
+        private readonly BuilderEnvironment _env = TestBuilderEnvironment.Instance;
+
+        [Fact]
+        public void NewProjectFromTheTemplateIsSavedAsPsxAndOpenedAgain()
+        {
+            // The program's folder of default product profiles (none ship with this build).
+            Directory.CreateDirectory(Path.Combine(_env.ResourcesPath, "Profiles"));
+            var plant = new PlantModel();
+            var billOfMaterial = new BOMModel();
+            var projectInformation = new ProjectInformationAnswer();
+            var project = new PSxBuilderModel();
+
+            // New: the template where ResourcesPath points, copied into a new workspace (as the business controller does).
+            _env.CreateNewWorkspace();
+            string newProject = Path.Combine(_env.ProjectBaseFolder, Constants.PLANT_PSX);
+            File.Copy(Path.Combine(_env.ResourcesPath, Constants.DEFAULT_PLANT_PSX), newProject, true);
+            Assert.True(((IModel)project).Load(new FileEventArgs(newProject)).IsOperationSuccessful);
+            Assert.NotNull(project.Data.Plant);
+
+            string saved = Path.Combine(_env.SavedApplicationsDirectoryPath, "Plant 1" + ".psx");
+            Assert.True(((IModel)project).Save(new FileEventArgs(saved)).IsOperationSuccessful);
+            Assert.True(File.Exists(saved));
+
+            // Open: a new workspace, the archive unpacked into it and loaded by the editors again.
+            _env.CreateNewWorkspace();
+            Assert.False(File.Exists(Path.Combine(_env.ProjectFolder, Constants.PLANT_XML_FILE)));
+            Assert.True(((IModel)project).Load(new FileEventArgs(saved)).IsOperationSuccessful);
+            Assert.True(File.Exists(Path.Combine(_env.ProjectFolder, Constants.PLANT_XML_FILE)));
+            Assert.Same(plant.DataModel, project.Data.Plant);
+        }
+
+        /// <summary>
+        /// The project-information editor's answers (026 is not in this build): the project information on "Load",
+        /// "Save" done on "Save".
+        /// </summary>
+        private sealed class ProjectInformationAnswer
+        {
+            private readonly EventEnabler _events;
+
+            public ProjectInformationAnswer()
+            {
+                _events = new EventEnabler(
+                    new EventPattern(EventType.Action, "Load", OnLoad, Constants.PSxBuilder_MODULE_NAME),
+                    new EventPattern(EventType.Action, "Save", OnSave, Constants.PSxBuilder_MODULE_NAME));
+                ApplicationContext.EventManager.Subscribe(_events);
+            }
+
+            private void OnLoad(IEvent theEvent, IEventContextEventArgs context = null)
+            {
+                ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ModelUpdated",
+                    new ModelEventArgs(new ConfigurationBuilder.DataModel.Settings()), Constants.ProjectInformation_MODULE_NAME));
+            }
+
+            private void OnSave(IEvent theEvent, IEventContextEventArgs context = null)
+            {
+                ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "Save", null, Constants.ProjectInformation_MODULE_NAME));
+            }
+        }
+    }
+}
