@@ -1,10 +1,7 @@
-using Microsoft.Practices.Prism.Modularity;
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
-using MELSALIO.PSxBuilder.Resources.Controls;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Modularity;
-using ALVATRO.ToolPattern.Unity.Services;
 using ALVATRO.ToolPattern.Presentation.Shell;
 
 namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core

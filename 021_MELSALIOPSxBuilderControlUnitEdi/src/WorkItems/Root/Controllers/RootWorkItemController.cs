@@ -1,8 +1,7 @@
-using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Regions;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 using ALVATRO.ToolPattern;
-using ALVATRO.ToolPattern.Client;
 using ALVATRO.ToolPattern.Presentation.Shell;
 using ALVATRO.ToolPattern.WorkItems;
 

@@ -11,12 +11,10 @@ using MELSALIO.Common.Interface.EventArgs;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ConfigurationBuilder;
 using MELSALIO.PSxBuilder.Utilities;
-using MELSALIO.PSxBuilder.Interface.Hydro;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.Common.Interface.Model;
-using MELSALIO.Common.UI;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Interface.Helper;
 using MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.ConfigurationEditorGrid;
@@ -44,7 +42,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
         /// <summary>
         /// These singletons are read once, when the model is constructed.
         /// </summary>
-        private ConfigurationBuilder _confBuilder = ConfigurationBuilder.Instance;
+        private ConfigurationBuilder.ConfigurationBuilder _confBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
         private BuilderEnvironment _envPath = (BuilderEnvironment)ApplicationContext.Environment;
         private GlobalData _globalData = GlobalData.GetInstance();
 
@@ -82,10 +80,10 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             //Raise the event to notify the control unit configuration file has been saved.
             
             ApplicationContext.EventManager.Raise(
-                new Event(EventType.UPDATE,
+                new Event(EventType.Notification,
                     "Save",
                     new ModelEventArgs(ConfigurationEditorGridModelProperty.Root),
-                    Constants.ControlUnitEdition.MODULE_NAME));
+                    Constants.ControlUnitEdition_MODULE_NAME));
 
         }
 
@@ -124,10 +122,10 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
         private void RaiseModelUpdatedEvent(ILegacyConfiguration data)
         {
             ApplicationContext.EventManager.Raise(
-                new Event(EventType.UPDATE,
+                new Event(EventType.Notification,
                     "ModelUpdated",
                     new ModelEventArgs(data),
-                    Constants.ControlUnitEdition.MODULE_NAME));
+                    Constants.ControlUnitEdition_MODULE_NAME));
 
         }
 
@@ -172,13 +170,13 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             // Actions are subscribed under the control unit configuration module name. This model
             // raises its own notifications under the edition module name.
             _createEvent = new EventEnabler(
-                new EventPattern(EventType.ACTION, "New", OnNewControlUnit, Constants.ControlUnitConfiguration.MODULE_NAME));
+                new EventPattern(EventType.Action, "New", OnNewControlUnit, Constants.ControlUnitConfiguration_MODULE_NAME));
             _loadEvent = new EventEnabler(
-                new EventPattern(EventType.ACTION, "Load", OnLoadControlUnit, Constants.ControlUnitConfiguration.MODULE_NAME));
+                new EventPattern(EventType.Action, "Load", OnLoadControlUnit, Constants.ControlUnitConfiguration_MODULE_NAME));
             _saveEvent = new EventEnabler(
-                new EventPattern(EventType.ACTION, "Save", OnSaveControlUnit, Constants.ControlUnitConfiguration.MODULE_NAME));
+                new EventPattern(EventType.Action, "Save", OnSaveControlUnit, Constants.ControlUnitConfiguration_MODULE_NAME));
             _controlUnitUpdateEvent = new EventEnabler(
-                new EventPattern(EventType.ACTION, "Update", OnControlUnitUpdate, Constants.ControlUnitConfiguration.MODULE_NAME));
+                new EventPattern(EventType.Action, "Update", OnControlUnitUpdate, Constants.ControlUnitConfiguration_MODULE_NAME));
 
             ApplicationContext.EventManager.Subscribe(_createEvent);
             ApplicationContext.EventManager.Subscribe(_loadEvent);
@@ -189,12 +187,12 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             _EventManagerName = EventManagerName;
             // These entries register the results, database, schema and resource file names that
             // this editor later retrieves.
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESULTS, Constants.ControlUnitEdition.ACCESSORIES_RESULTS);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition.XML_FILE);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.SCHEMA, Constants.ControlUnitEdition.XSD_FILE);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESOURCES, Constants.ControlUnitEdition.RESSOURCE_XML);
+            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESULTS, Constants.ControlUnitEdition_ACCESSORIES_RESULTS);
+            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition_XML_FILE);
+            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.SCHEMA, Constants.ControlUnitEdition_XSD_FILE);
+            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESOURCES, Constants.ControlUnitEdition_RESSOURCE_XML);
             // The default database is stored under the default name derived from the same key.
-            _envPath.Store(_envPath.DefaultName(EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition.DEFAULT_XML_FILE);
+            _envPath.Store(_envPath.DefaultName(EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition_DEFAULT_XML_FILE);
         }
 
         public string AccessoryPreferenceFile

@@ -1,8 +1,7 @@
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens;
 using ALVATRO.ToolPattern;
-using ALVATRO.ToolPattern.Presentation.Regions;
 using ALVATRO.ToolPattern.Presentation.Shell;
 using ALVATRO.ToolPattern.WorkItems;
 

@@ -1,6 +1,5 @@
 using ALVATRO.ToolPattern.Presentation.Data;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
-using ALVATRO.ToolPattern.Presentation.Scope;
 
 namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
 {

@@ -2,17 +2,11 @@ using System.Windows;
 using MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens.ViewModel;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Plant.Validation;
-using MELSALIO.PSxBuilder.Interface.PovCatalog;
-using MELSALIO.PSxBuilder.Interface.Services.Identity;
-using MELSALIO.PSxBuilder.Resources.Commands;
-using MELSALIO.PSxBuilder.Resources.Controls.Messages;
 using MELSALIO.PSxBuilder.Utilities;
 using ALVATRO.ToolPattern.Presentation;
-using ALVATRO.ToolPattern.Unity.Services;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.Interface.Product;
-using MELSALIO.PSxBuilder.Interface.ProductCatalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 

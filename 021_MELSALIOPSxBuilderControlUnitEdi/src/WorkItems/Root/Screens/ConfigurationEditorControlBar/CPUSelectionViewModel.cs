@@ -192,7 +192,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
             var devicesCPU = new System.Collections.Generic.List<Device>();
 			// The M580 catalog list is filled only for the BOTH, EXPERT and NONE package states;
 			// the M340 list always is.
-			if (ConfigurationBuilder.Instance.UnityPackage == UNITY_PACKAGE_INSTALLED.BOTH || ConfigurationBuilder.Instance.UnityPackage == UNITY_PACKAGE_INSTALLED.EXPERT || ConfigurationBuilder.Instance.UnityPackage == UNITY_PACKAGE_INSTALLED.NONE)
+			if (ConfigurationBuilder.Instance.UnityPackage == UNITY_PACKAGE_INSTALLED.UNITY_XLS || ConfigurationBuilder.Instance.UnityPackage == UNITY_PACKAGE_INSTALLED.UNITY_XL || ConfigurationBuilder.Instance.UnityPackage == UNITY_PACKAGE_INSTALLED.NO_UNITY)
 			{
 				M580XmlHardwareCatalog.GetInstance().Root.InitializeCPUList(ref devicesCPU);
 			}

@@ -7,12 +7,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using MELSALIO.Common.CustomControls.Utility;
 using MELSALIO.Common.Interface.Helper;
 using MELSALIO.Common.Interface.Model;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.ConfigurationEditorGrid;
-using MELSALIO.PSxBuilder.ControlUnitEdition.ViewModel;
 using MELSALIO.PSxBuilder.Interface.Manager;
 using MELSALIO.PSxBuilder.Interface.Manager.Enum;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
@@ -253,42 +251,41 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                 // through to the default text.
                 switch (ConfBuilder.UnityState)
                 {
-                    case UNITY_STATE.UNITY_NOT_INIT:
-                    case UNITY_STATE.UNITY_CLOSED:
-                    case UNITY_STATE.UNITY_HIDDEN:
-                    case UNITY_STATE.UNITY_INIT_WAITING:
+                    case UNITY_STATE.UNITY_NOT_INITIALIZED:
+                    case UNITY_STATE.EXITING:
+                    case UNITY_STATE.UNITY_INITIALIZING:
+                    case UNITY_STATE.UNITY_WAITING_FOR_START:
                         return "Unity is not initialized";
-                    case UNITY_STATE.UNITY_ERROR:
+                    case UNITY_STATE.UNITY_IN_ERROR:
                         return "Unity is in error state";
-                    case UNITY_STATE.NO_UNITY_USED:
+                    case UNITY_STATE.UNITY_NOT_INSTALLED:
                         return "Unity is not installed";
-                    case UNITY_STATE.UNITY_OPENED:
-                    case UNITY_STATE.UNITY_INIT_DONE:
+                    case UNITY_STATE.NO_PROJECT_OPENED:
                         return "No project is opened in Unity";
-                    case UNITY_STATE.UNITY_NEW_CONF:
+                    case UNITY_STATE.CREATING_PROJECT:
                         return "Creating project in Unity...";
-                    case UNITY_STATE.UNITY_OPEN_CONF:
+                    case UNITY_STATE.IMPORTING_PROJECT:
                         return "Opening project in Unity...";
-                    case UNITY_STATE.UNITY_CONF_LOADED:
+                    case UNITY_STATE.PROJECT_OPENED:
                         {
                             // Once the project is loaded, the text depends on the analysis result.
                             // Any result other than OK or KO counts as not analyzed.
-                            if (ConfBuilder.ProjectAnalyzeState.State == PROJECT_ANALYZE_STATE.ANAlYZE_OK)
+                            if (ConfBuilder.ProjectAnalyzeState.State == PROJECT_ANALYZE_STATE.PROJECT_ANALYZE_PASSED)
                             {
                                 return "Project analyze completed successfully";
                             }
-                            else if (ConfBuilder.ProjectAnalyzeState.State == PROJECT_ANALYZE_STATE.ANAlYZE_KO)
+                            else if (ConfBuilder.ProjectAnalyzeState.State == PROJECT_ANALYZE_STATE.PROJECT_ANALYZE_FAILED)
                             {
                                 return "Project has some errors or warnings...";
                             }
 
                             return "Project not analyzed";
                         }
-                    case UNITY_STATE.UNITY_CHG_CONF:
+                    case UNITY_STATE.EDITING_PROJECT:
                         return "Project is currently edited with Unity";
 
-                    case UNITY_STATE.ANALYZING:
-                    case UNITY_STATE.LOADING:
+                    case UNITY_STATE.ANALYZING_PROJECT:
+                    case UNITY_STATE.UPDATING_CONFIGURATION:
                         return "Project analyze pending...";
                     default:
                         return "Unknown state";
@@ -436,7 +433,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                 ConfBuilder.OpenProjectInUnity(null);
                 // Polls every 500 ms and only leaves once Unity is neither loading nor analyzing.
                 // Any other state, errors included, ends the wait.
-                while ((ConfBuilder.UnityState == UNITY_STATE.LOADING) || (ConfBuilder.UnityState == UNITY_STATE.ANALYZING))
+                while ((ConfBuilder.UnityState == UNITY_STATE.IMPORTING_PROJECT) || (ConfBuilder.UnityState == UNITY_STATE.ANALYZING_PROJECT))
                 {
                     Thread.Sleep(500);
                 }

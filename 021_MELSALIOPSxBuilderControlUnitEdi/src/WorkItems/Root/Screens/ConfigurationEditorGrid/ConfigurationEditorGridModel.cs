@@ -114,7 +114,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
             _confModel.Save(path);
 
             // Raise Model update event
-            ApplicationContext.EventManager.Raise(new MELSALIO.Common.Utilities.Event(MELSALIO.Common.Interface.Event.EventType.OnModelChanged, "ModelUpdated", new MELSALIO.Common.Utilities.EventArgs.ModelEventArgs(this.Root), Resources.Constants.ControlUnitEdition_MODULE_NAME));
+            ApplicationContext.EventManager.Raise(new MELSALIO.Common.Utilities.Event(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", new MELSALIO.Common.Utilities.EventArgs.ModelEventArgs(this.Root), Resources.Constants.ControlUnitEdition_MODULE_NAME));
 
             // True is returned once the event has been raised. Failures inside the conversion
             // model are not reported through this value.

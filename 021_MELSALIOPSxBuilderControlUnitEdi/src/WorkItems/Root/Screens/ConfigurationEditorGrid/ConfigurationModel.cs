@@ -79,7 +79,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
     
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
-    public class Rack : MELSALIO.PSxBuilder.Interface.Plant.Legacy.IItemWithAccessory {
+    public class Rack : IItemWithAccessory {
         
         /// <summary>
         /// The selection state is saved in the file, so it is restored when the file is read back.
@@ -126,7 +126,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
     
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
-    public class Device : MELSALIO.PSxBuilder.Interface.Plant.Legacy.IItemWithAccessory {
+    public class Device : IItemWithAccessory {
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public bool IsSelected {get; set;}
@@ -164,7 +164,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
     /// are written.
     /// </summary>
     [System.SerializableAttribute()]
-    public class Accessory : MELSALIO.PSxBuilder.Interface.Plant.Legacy.IAccessory {
+    public class Accessory : IAccessory {
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Ref {get; set;}

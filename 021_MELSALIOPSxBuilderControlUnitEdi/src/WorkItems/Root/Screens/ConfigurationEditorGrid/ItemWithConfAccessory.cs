@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Resources;
-using MELSALIO.PSxBuilder.Interface.Hydro;
 using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ConfigurationBuilder;

@@ -10,7 +10,6 @@ using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ConfigurationBuilder;
 using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.PSxBuilder.Interface.Plant;
-using MELSALIO.PSxBuilder.Interface.Hydro;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Manager;
 using MELSALIO.PSxBuilder.Interface.ToBeRemoved;
@@ -43,7 +42,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
     {
         private ConfigurationEditorUIList _visibleUI;
         private ConfigurationEditorModel _model;
-        private ConfigurationBuilder _configuration;
+        private ConfigurationBuilder.ConfigurationBuilder _configuration;
         private GlobalData _globalData = GlobalData.GetInstance();
         private IEnvironment _envPath = MELSALIO.Common.Utilities.ApplicationContext.Environment;
         private IErrorManager _errorManagement = ErrorManagement.GetInstance();
@@ -63,12 +62,12 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
 
         public bool Init()
         {
-            _configuration = ConfigurationBuilder.Instance;
+            _configuration = ConfigurationBuilder.ConfigurationBuilder.Instance;
 
             // It listens for the ModelUpdated notifications that the editor model raises after
             // New, Load or Update.
             EventEnabler update = new EventEnabler(
-                new EventPattern(EventType.UPDATE, "ModelUpdated", OnControlUnitModelUpdated, Constants.ControlUnitEdition.MODULE_NAME));
+                new EventPattern(EventType.Notification, "ModelUpdated", OnControlUnitModelUpdated, Constants.ControlUnitEdition_MODULE_NAME));
             ApplicationContext.EventManager.Subscribe(update);
 
             ConfigurationEditorControlBarViewModelProperty = new ConfigurationEditorControlBarViewModel(_EventManager);

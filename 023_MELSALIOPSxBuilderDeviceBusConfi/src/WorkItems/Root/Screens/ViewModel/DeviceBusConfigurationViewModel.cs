@@ -564,7 +564,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                 // (cas utilisé pour réinitialisé la list.
                 if (this.Model != null && value == null)
                 {
-                    this.Configuration.UpdateDeviceList(Model, null);
+                    this.Configuration.UpdateDeviceList(Model, (IConfPackageList)null);
                 }
                 RaisePropertyChanged("DeviceProfilList");
             }

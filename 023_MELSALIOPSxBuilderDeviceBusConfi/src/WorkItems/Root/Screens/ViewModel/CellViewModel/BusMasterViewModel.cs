@@ -308,7 +308,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                     list.Select(kvp => kvp.Key.AreaName).Distinct().ToList();
                 // Serial buses cannot be mastered through a gateway, so only other bus types get
                 // the extra "Gateway" area.
-                if (Type != BusTypeEnum.Serial)
+                if (Type != BusTypeEnum.Uni_Telway)
                     areaList.Add("Gateway");
                 return areaList;
             }

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
-using MELSALIO.PSxBuilder.ConfigurationBuilder.Enum;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Validation;
 using MELSALIO.PSxBuilder.Interface.Manager;
 using MELSALIO.PSxBuilder.Interface.Manager.Enum;
@@ -18,8 +17,6 @@ using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens;
-using ALVATRO.ToolPattern.Client;
-using ALVATRO.ToolPattern.Common;
 
 namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens.ViewModel.CellViewModel
 {
@@ -294,7 +291,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                 if (Parent == null || Parent.Model == null)
                 {
                     logger.Error("the Bus owner of that profile list is null.");
-                    return BusTypeEnum.Undefined;
+                    return BusTypeEnum.NotSet;
                 }
 
                 return Parent.Model.EnumType;

@@ -1,6 +1,5 @@
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.Interface.Product;
-using MELSALIO.PSxBuilder.Interface.ProductCatalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using MELSALIO.Common.Utilities;
 using System;
@@ -13,7 +12,6 @@ using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.Interface.Manager;
 using MELSALIO.PSxBuilder.Interface.Manager.Enum;
-using MELSALIO.Common.Utilities.Commands;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Validation;
 using MELSALIO.PSxBuilder.Interface.Plant.Validation;
