@@ -1,4 +1,4 @@
-using Microsoft.Practices.Prism.Regions;
+using Prism.Regions;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens;
 using ALVATRO.ToolPattern;

@@ -1,5 +1,3 @@
-using MELSALIO.Common.Utilities.Logging;
-using MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.Presenters;
 using MELSALIO.PSxBuilder.Utilities;
 using System;
 using System.Windows;

@@ -1,5 +1,5 @@
 #region Using Directives
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel;
 #endregion
 

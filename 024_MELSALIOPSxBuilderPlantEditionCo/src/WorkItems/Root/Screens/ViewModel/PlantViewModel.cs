@@ -98,7 +98,7 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
 
             // The handler runs for the data model update event named "ModelUpdated" and rebuilds
             // this screen from the plant passed in that event.
-            var eventEnabler = new EventEnabler(new IEventPattern[] { new EventPattern(EventType.DataModelUpdate, "ModelUpdated", OnPlantModelUpdated, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME) });
+            var eventEnabler = new EventEnabler(new IEventPattern[] { new EventPattern(EventType.Notification, "ModelUpdated", OnPlantModelUpdated, MELSALIO.PSxBuilder.Resources.Constants.PlantEdition_MODULE_NAME) });
             ApplicationContext.EventManager.Subscribe(eventEnabler);
 
             // Reading these properties fills in the default profiles on first use, so the data
