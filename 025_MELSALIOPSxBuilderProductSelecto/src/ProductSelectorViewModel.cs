@@ -15,7 +15,6 @@ using MELSALIO.PSxBuilder.Resources;
 using JaldaVex.Business;
 using Stateless;
 using System.Windows;
-using ALVATRO.ToolPattern.Common;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.WorkItems;
 
@@ -148,8 +147,8 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens {
 
       // Subscription to the navigation events
       var subs = new EventEnabler(new EventPattern {
-        Type = EventType.Request.ToString(),
-        ModuleName = "MELSALIO.PSxBuilder.ProductSelector.Core",
+        Type = EventType.Action.ToString(),
+        ModuleName = Constants.ProductSelector_MODULE_NAME,
         OnEventRaised = OnNavigationEventReceived
       });
       ApplicationContext.EventManager.Subscribe(subs);

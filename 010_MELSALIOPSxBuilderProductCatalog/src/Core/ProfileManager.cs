@@ -96,7 +96,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                 {
                     Type = EventType.Notification.ToString(),
                     Family = "Navigation",
-                    ModuleName = "MELSALIO.PSxBuilder.ProductSelector.Core",
+                    ModuleName = Constants.ProductSelector_MODULE_NAME,
                     OnEventRaised = OnSelectorExitEventReceived
                 }
 			};

@@ -19,7 +19,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
 
     // Creation of the Go to profile edition event
     private readonly Event _goToProfileEditionEvent = new Event {
-      Type = EventType.Request,
+      Type = EventType.Action,
       ModuleName = Constants.ProductSelector_MODULE_NAME,
       Family = "GoTo",
       EventArgs = new ScreenChangedEventArgs { ScreenName = ProductSelectorViewModel.PROFILE_EDITION_SCREEN }

@@ -5,7 +5,6 @@ using MELSALIO.Common.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Model;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base;
-using MELSALIO.PSxBuilder.Utilities.Profile;
 using System.Windows;
 using MELSALIO.Common.ProductCatalog.Catalog;
 

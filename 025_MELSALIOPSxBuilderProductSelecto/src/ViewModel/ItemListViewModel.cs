@@ -8,11 +8,9 @@ using System.Windows.Data;
 using System.ComponentModel;
 using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Model;
 using MELSALIO.Common.Interface.Product;
-using MELSALIO.PSxBuilder.Utilities.Profile;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.Common.Utilities;
-using MELSALIO.PSxBuilder.Interface.Rule;
 using System.Windows;
 
 #endregion << Using >>

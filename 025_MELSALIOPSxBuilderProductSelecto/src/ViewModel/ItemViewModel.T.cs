@@ -1,4 +1,3 @@
-using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Command;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Helper;

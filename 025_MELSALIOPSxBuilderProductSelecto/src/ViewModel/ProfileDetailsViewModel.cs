@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IProduct = MELSALIO.Common.Interface.Product.IProduct;
 using System.Windows;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Product;

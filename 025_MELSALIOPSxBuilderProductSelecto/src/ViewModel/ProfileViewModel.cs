@@ -13,8 +13,6 @@ using MELSALIO.PSxBuilder.Interface.Manager.Enum;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Core;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
-using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Commands.StaticDelegateCommands;
-using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.ViewModel;
 using MELSALIO.PSxBuilder.Resources;
 
 namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewModel

@@ -13,7 +13,6 @@ using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Model;
-using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.View.Settings;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Utilities;
 using MELSALIO.Common.Interface.Catalog;
@@ -42,21 +41,20 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
 
         public SelectorViewModel()
         {
-            _applyEvent = new Event(EventLevel.ApplicationLevel)
+            _applyEvent = new Event()
             {
-                Type = EventType.Publish,
+                Type = EventType.Action,
                 ModuleName = Constants.ProductSelector_MODULE_NAME,
                 Family = "Apply"
             };
 
-            _cancelEvent = new Event(EventLevel.ApplicationLevel)
+            _cancelEvent = new Event()
             {
-                Type = EventType.Publish,
+                Type = EventType.Action,
                 ModuleName = Constants.ProductSelector_MODULE_NAME,
                 Family = "Cancel"
             };
 
-            ViewModelDictionary[ScreenList.SETTINGS_VIEW] = new SettingsViewModel();
             _itemPackageSelectionChangedDelegate = new ItemPackageDelegate(OnItemPackageSelected);
             _itemPackageDeletedDelegate = new ItemPackageDelegate(OnItemPackageDelegate);
         }
