@@ -7,8 +7,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using Prism.Regions;
+using CommonServiceLocator;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
 
@@ -18,6 +18,7 @@ using MELSALIO.Common.Interface.Application;
 using MELSALIO.Common.Utilities;
 
 using MELSALIO.PSxBuilder.Resources;
+using Constants = MELSALIO.PSxBuilder.Resources.Constants;
 using MELSALIO.PSxBuilder.Interface.Event;
 using MELSALIO.PSxBuilder.Interface.External;
 using MELSALIO.PSxBuilder.Interface.Manager;
@@ -113,7 +114,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
          {
             Type = MELSALIO.Common.Interface.Event.EventType.Notification.ToString(),
             Family = "Navigation",
-            ModuleName = "SE.PSxBuilder.ProductSelector.Core",
+            ModuleName = Constants.ProductSelector_MODULE_NAME,
             OnEventRaised = OnNavigationEventReceived
          };
 
@@ -148,7 +149,6 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
                feedbackLevel = FeedbackCategory.Warning;
                break;
             case EventType.Information:
-            case EventType.Debug:
                feedbackLevel = FeedbackCategory.Information;
                break;
             default:
@@ -322,7 +322,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
          // Runs the module only when the catalog holds it in Loaded state. Otherwise startup
          // continues without it.
-         if (mh != null && mh.Status == ModuleStatus.Loaded)
+         if (mh != null && mh.Status == ModuleStatus.Uninitialized)
          {
             mm.Run(ProductSelectorModuleId);
          }
@@ -455,7 +455,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
          IModuleHost mh = mc[ProductSelectorModuleId];
 
          // Stops the module in every state except Failed, including when it never ran.
-         if (mh != null && mh.Status != ModuleStatus.Failed)
+         if (mh != null && mh.Status != ModuleStatus.Error)
          {
             mm.Stop(ProductSelectorModuleId);
          }

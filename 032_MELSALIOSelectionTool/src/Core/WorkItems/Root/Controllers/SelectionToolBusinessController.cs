@@ -105,7 +105,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
         {
             if (fileName == null)
             {
-                return OperationResult.GetBadOperationResult(ErrorEnum.NullOrEmptyParam);
+                return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
             }
 
             // An empty string throws ArgumentException here; only null gets the bad result.

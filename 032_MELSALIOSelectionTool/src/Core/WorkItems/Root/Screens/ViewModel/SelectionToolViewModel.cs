@@ -37,13 +37,13 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Screens.ViewModel
             // This decides the final state: Floating under the builder workbench, otherwise
             // Tabbed, overriding the earlier assignment.
             _state = _useBuilderWorkbench ? FLOATING_WINDOW : TABBED_WINDOW;
-            // Only NavigationTabChanged events from the product selector module reach the handler;
+            // Only the product selector's notifications (its screen changes) reach the handler;
             // until one arrives the title stays "Selection".
             EventEnabler navigationEvents = new EventEnabler(
             	new EventPattern()
             	{
-            		Type = EventType.NavigationTabChanged.ToString(),
-            		ModuleName = "MELSALIO.PSxBuilder.ProductSelector.Core",
+            		Type = EventType.Notification.ToString(),
+            		ModuleName = Constants.ProductSelector_MODULE_NAME,
             		OnEventRaised = OnNavigationEventReceived
             	}
 			);
