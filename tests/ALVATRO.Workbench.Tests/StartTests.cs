@@ -107,5 +107,20 @@ namespace ALVATRO.Workbench.Tests
             Assert.Equal(files.Length, catalog.Modules.Count());
             Assert.Contains(catalog.Modules, module => module.ModuleManifest.Id == "http://zallanex-electric.com/workbench/modules/about" && module.Status == ModuleStatus.Uninitialized);
         }
+
+        /// <summary>
+        /// The quotation module (028) looks up the bill of material (017) and the report (029) in the catalog by id
+        /// before running them; an id missing from the catalog throws there and the quotation's start fails.
+        /// </summary>
+        [Fact]
+        public void TheModulesTheQuotationRunsAreInTheCatalog()
+        {
+            IModuleCatalog catalog = this.Started().Resolve<IModuleCatalog>();
+
+            foreach (string id in new[] { "http://zallanex-electric.com/2014/modules/MELSALIO.Common.BillOfMaterial", "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Report" })
+            {
+                Assert.Equal(ModuleStatus.Uninitialized, catalog[id].Status);
+            }
+        }
     }
 }
