@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models;
 using MELSALIO.Common.ExcelLibray;
+using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
@@ -24,13 +25,23 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
     {
         private readonly BuilderEnvironment _env = TestBuilderEnvironment.Instance;
 
-        [Fact]
-        public void QuotedPlantIsListedAndExportedToTheWorkbook()
+        /// <summary>
+        /// The program has one bill and one quotation; a bill left from another test would take the same item tree
+        /// and set its own user data on it (the models never leave the bus).
+        /// </summary>
+        private static readonly BOMModel BillOfMaterial = new BOMModel();
+
+        private static readonly QuotationModel Quotation = new QuotationModel();
+
+        /// <summary>
+        /// A control unit "Line1" whose area holds one rack with two discrete input modules.
+        /// </summary>
+        private Conf_Rack NewPlant(string area, out PlantModel plant)
         {
             var rack = new Conf_Rack { Ref = "BMXXBP0800" };
             rack.Module.Add(new Conf_Module { Ref = "BMXDDI1602" });
             rack.Module.Add(new Conf_Module { Ref = "BMXDDI1602" });
-            var drop = new Conf_Drop { AreaName = "Hall" };
+            var drop = new Conf_Drop { AreaName = area };
             drop.Rack.Add(rack);
             var bus = new Conf_Bus();
             bus.Drop.Add(drop);
@@ -38,24 +49,23 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
             configuration.Bus.Add(bus);
 
             _env.CreateNewWorkspace();
-            var plant = new PlantModel();
+            plant = new PlantModel();
             plant.DataModel.AddControlUnit(new ControlUnitDataModel { Name = "Line1", OldConfiguration = configuration });
-            var billOfMaterial = new BOMModel();
-            // The export the list (BOMViewModel, whose grid interface needs WPF) makes over the bill and its setup.
-            var export = new BOMExport(billOfMaterial.SetupModel.Data, billOfMaterial, () => !billOfMaterial.SetupModel.Data.ArePriceHidden);
-            var quotation = new QuotationModel();
-            string file = Path.Combine(_env.SavedApplicationsDirectoryPath, "Plant 1.xlsx");
-            try
-            {
-                plant.RaisePlantUpdate();
+            return rack;
+        }
 
-                Assert.True(export.Export(file, BOMExportFormat.PSxBuilder));
-            }
-            finally
-            {
-                // The bill listens to the price manager until disposed.
-                billOfMaterial.Data.Dispose();
-            }
+        [Fact]
+        public void QuotedPlantIsListedAndExportedToTheWorkbook()
+        {
+            PlantModel plant;
+            this.NewPlant("Hall", out plant);
+            // The export the list (BOMViewModel, whose grid interface needs WPF) makes over the bill and its setup.
+            var export = new BOMExport(BillOfMaterial.SetupModel.Data, BillOfMaterial, () => !BillOfMaterial.SetupModel.Data.ArePriceHidden);
+            string file = Path.Combine(_env.SavedApplicationsDirectoryPath, "Plant 1.xlsx");
+
+            plant.RaisePlantUpdate();
+
+            Assert.True(export.Export(file, BOMExportFormat.PSxBuilder));
 
             SLDocument workbook = new SLDocument(file);
             workbook.SelectWorksheet("BOM by reference");
@@ -63,6 +73,31 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
                 Enumerable.Range(4, 2).Select(row => workbook.GetCellValueAsString(row, 1) + ";" + workbook.GetCellValueAsString(row, 2)).ToArray());
             workbook.SelectWorksheet("Project summary");
             Assert.Equal("Line1", workbook.GetCellValueAsString(4, 2));
+        }
+        /// <summary>
+        /// The spare count the user gave a product of the bill is kept when the plant changes and the quotation
+        /// rebuilds the bill.
+        /// </summary>
+        [Fact]
+        public void SpareCountIsKeptWhenThePlantIsQuotedAgain()
+        {
+            PlantModel plant;
+            Conf_Rack rack = this.NewPlant("Store", out plant);
+            plant.RaisePlantUpdate();
+            Product("BMXDDI1602").Spare = 1;
+
+            rack.Module.Add(new Conf_Module { Ref = "BMXDDO1602" });
+            plant.RaisePlantUpdate();
+
+            Assert.Equal(1, Product("BMXDDI1602").Spare);
+            Assert.Equal(0, Product("BMXDDO1602").Spare);
+        }
+
+        private static IItem Product(string reference)
+        {
+            IItem unit = Assert.Single(BillOfMaterial.Data.RootItem.Items);
+            IItem area = Assert.Single(unit.Items);
+            return area.Items.Single(item => item.Reference == reference);
         }
     }
 }
