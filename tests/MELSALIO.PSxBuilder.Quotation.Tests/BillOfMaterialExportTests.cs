@@ -26,17 +26,20 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
         private readonly BuilderEnvironment _env = TestBuilderEnvironment.Instance;
 
         /// <summary>
-        /// The program has one bill and one quotation; a bill left from another test would take the same item tree
-        /// and set its own user data on it (the models never leave the bus).
+        /// The program has one plant, one quotation and one bill: a bill left from another test would take the same
+        /// item tree and set its own user data on it, a plant left from another test would announce its own plant
+        /// (the models never leave the bus). The quotation is kept for its subscription.
         /// </summary>
         private static readonly BOMModel BillOfMaterial = new BOMModel();
 
         private static readonly QuotationModel Quotation = new QuotationModel();
 
+        private static readonly PlantModel Plant = new PlantModel();
+
         /// <summary>
         /// A control unit "Line1" whose area holds one rack with two discrete input modules.
         /// </summary>
-        private Conf_Rack NewPlant(string area, out PlantModel plant)
+        private Conf_Rack NewPlant(string area)
         {
             var rack = new Conf_Rack { Ref = "BMXXBP0800" };
             rack.Module.Add(new Conf_Module { Ref = "BMXDDI1602" });
@@ -49,21 +52,20 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
             configuration.Bus.Add(bus);
 
             _env.CreateNewWorkspace();
-            plant = new PlantModel();
-            plant.DataModel.AddControlUnit(new ControlUnitDataModel { Name = "Line1", OldConfiguration = configuration });
+            Plant.DataModel.ResetPlant();
+            Plant.DataModel.AddControlUnit(new ControlUnitDataModel { Name = "Line1", OldConfiguration = configuration });
             return rack;
         }
 
         [Fact]
         public void QuotedPlantIsListedAndExportedToTheWorkbook()
         {
-            PlantModel plant;
-            this.NewPlant("Hall", out plant);
+            this.NewPlant("Hall");
             // The export the list (BOMViewModel, whose grid interface needs WPF) makes over the bill and its setup.
             var export = new BOMExport(BillOfMaterial.SetupModel.Data, BillOfMaterial, () => !BillOfMaterial.SetupModel.Data.ArePriceHidden);
             string file = Path.Combine(_env.SavedApplicationsDirectoryPath, "Plant 1.xlsx");
 
-            plant.RaisePlantUpdate();
+            Plant.RaisePlantUpdate();
 
             Assert.True(export.Export(file, BOMExportFormat.PSxBuilder));
 
@@ -81,13 +83,12 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
         [Fact]
         public void SpareCountIsKeptWhenThePlantIsQuotedAgain()
         {
-            PlantModel plant;
-            Conf_Rack rack = this.NewPlant("Store", out plant);
-            plant.RaisePlantUpdate();
+            Conf_Rack rack = this.NewPlant("Store");
+            Plant.RaisePlantUpdate();
             Product("BMXDDI1602").Spare = 1;
 
             rack.Module.Add(new Conf_Module { Ref = "BMXDDO1602" });
-            plant.RaisePlantUpdate();
+            Plant.RaisePlantUpdate();
 
             Assert.Equal(1, Product("BMXDDI1602").Spare);
             Assert.Equal(0, Product("BMXDDO1602").Spare);
