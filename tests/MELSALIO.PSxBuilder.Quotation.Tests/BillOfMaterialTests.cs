@@ -21,7 +21,7 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
     /// Default_BOM.xlsx template where the program's ResourcesPath points.
     /// </summary>
     [Collection("Environment")]
-    public class BillOfMaterialExportTests
+    public class BillOfMaterialTests
     {
         private readonly BuilderEnvironment _env = TestBuilderEnvironment.Instance;
 
@@ -76,6 +76,7 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
             workbook.SelectWorksheet("Project summary");
             Assert.Equal("Line1", workbook.GetCellValueAsString(4, 2));
         }
+
         /// <summary>
         /// The spare count the user gave a product of the bill is kept when the plant changes and the quotation
         /// rebuilds the bill.
