@@ -107,5 +107,30 @@ namespace ALVATRO.Workbench.Tests
             Assert.Equal(files.Length, catalog.Modules.Count());
             Assert.Contains(catalog.Modules, module => module.ModuleManifest.Id == "http://zallanex-electric.com/workbench/modules/about" && module.Status == ModuleStatus.Uninitialized);
         }
+
+        /// <summary>
+        /// The ids under which the PSx Builder tool (022), the Configuration (019), Project Management (027),
+        /// Quotation (028) and Selection Tool (032) modules run the others: a module declared under another id is
+        /// never run.
+        /// </summary>
+        [Fact]
+        public void EveryModuleIdThatAToolRunsIsInTheCatalog()
+        {
+            string[] ids =
+            {
+                "http://zallanex-electric.com/2014/modules/MELSALIO.SelectionTool",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.ProjectManagement",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Configuration",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Quotation",
+                "http://zallanex-electric.com/2014/modules/SE.PSxBuilder.PlantEdition",
+                "http://zallanex-electric.com/2014/modules/SE.PSxBuilder.ControlUnitConfiguration",
+                "http://zallanex-electric.com/2014/modules/SE.PSxBuilder.ProductSelector",
+                "http://vendor.example/2014/modules/MELSALIO.PSxBuilder.ProjectInformation",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Report",
+            };
+            IModuleCatalog catalog = this.Started().Resolve<IModuleCatalog>();
+
+            Assert.All(ids, id => Assert.True(catalog[id] != null && catalog[id].ModuleManifest.OnDemand, id));
+        }
     }
 }
