@@ -333,13 +333,14 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                 validationError.AddError("No bus master module is available.");
             }
 
-            // This reads the cached list as last built; it is not rebuilt here.
-            if (_modulesList == null || _modulesList.Count() < 1)
+            // This reads the list as last built (built on first read, as for a bus just loaded); it is not rebuilt
+            // here.
+            if (ModulesList.Count() < 1)
             {
                 validationError.Result = false;
                 validationError.AddError(string.Format("No bus master module is available in {0} area.", LocatedArea));
             }
-            if (CommunicationMaster == null || !_modulesList.Contains(CommunicationMaster))
+            if (CommunicationMaster == null || !ModulesList.Contains(CommunicationMaster))
             {
                 validationError.Result = false;
                 validationError.AddError("Bus master is not set. Please assign one or add a communication module.");
@@ -378,7 +379,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                         {
                             // A gateway master is valid when its display name is in the gateway
                             // list, even though it is not in the area module list.
-                            if (_modulesList.Contains(CommunicationMaster) || ModulesGatewayRefList.Contains(CommunicationMaster.DisplayModuleName))
+                            if (ModulesList.Contains(CommunicationMaster) || ModulesGatewayRefList.Contains(CommunicationMaster.DisplayModuleName))
                             {
                                 // A valid master also triggers validation of the device profiles,
                                 // which depend on it.
