@@ -25,8 +25,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
         }
 
         /// <summary>
-        /// Saved as the XML attribute "Value". Only a getter is overridden here; the setter is
-        /// inherited.
+        /// Saved as the XML attribute "Value". Both accessors are overridden: a property that overrides only its
+        /// getter is read-only to the XmlSerializer, which then writes no "Value" and reads none back.
         /// </summary>
         [XmlAttribute("Value")]
         public override TValue Value
@@ -34,6 +34,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             get
             {
                 return base.Value;
+            }
+            set
+            {
+                base.Value = value;
             }
         }
         
