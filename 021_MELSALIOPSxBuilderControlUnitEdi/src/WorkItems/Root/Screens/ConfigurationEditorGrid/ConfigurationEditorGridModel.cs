@@ -99,6 +99,21 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         /// </summary>
         /// <param name="path">The path.</param>
         /// <returns></returns>
+        /// <summary>
+        /// Reads a saved configuration into Root through the same conversion model Save writes with
+        /// (the editor model's Load and the control bar's XAF merge call it).
+        /// </summary>
+        public override bool Load(string path)
+        {
+            if (!_confModel.Load(path))
+            {
+                return false;
+            }
+
+            _dataModel = _confModel.Conf as ILegacyConfiguration;
+            return _dataModel != null;
+        }
+
         public override bool Save(string path)
         {
             // With no root there is nothing to write. The caller gets false and no model-changed

@@ -1,0 +1,81 @@
+using System.IO;
+using System.Linq;
+using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
+using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
+using MELSALIO.PSxBuilder.ConfigurationBuilder.Tests;
+using MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens;
+using MELSALIO.PSxBuilder.Interface.Plant;
+using MELSALIO.PSxBuilder.Resources;
+using Xunit;
+
+namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
+{
+    [Collection("Builder")]
+    public class ControlUnitEditionTests
+    {
+        private readonly BuilderFixture _fixture;
+        private readonly ConfigurationEditorModel _editor;
+
+        public ControlUnitEditionTests(BuilderFixture fixture)
+        {
+            _fixture = fixture;
+            _editor = EditorFixture.Editor;
+        }
+
+        private static ConfigurationV3 Edition(string comment)
+        {
+            var configuration = new ConfigurationV3 { Version = "03.00", Comment = comment };
+            configuration.Bus.Add(new Conf_Bus { Num = "0", Name = "Local bus" });
+            return configuration;
+        }
+
+        [Fact]
+        public void SelectedControlUnitIsHandedToTheEditorAndItsEditionIsWrittenOnSave()
+        {
+            ConfigurationBuilder.ConfigurationBuilder builder = _fixture.Builder;
+            _fixture.NewProject();
+            IControlUnit unit = builder.CreateControlUnit();
+            unit.OldConfiguration = Edition("first");
+
+            Assert.True(builder.SelectControlUnit(unit));
+            Assert.Same(unit.OldConfiguration, _editor.ConfigurationEditorGridModelProperty.Root);
+
+            string raw = builder.CurrentControlUnitFileInfo.RawGeneratedFile;
+            Assert.True(builder.SaveControlUnit(raw, unit.OldConfiguration));
+            Assert.True(File.Exists(builder.CurrentControlUnitFileInfo.AccessoryEditionFile));
+            Assert.True(File.Exists(raw));
+            builder.SelectControlUnit(null);
+        }
+
+        [Fact]
+        public void EachControlUnitEditionIsSavedWithThePlantAndLoadedBack()
+        {
+            ConfigurationBuilder.ConfigurationBuilder builder = _fixture.Builder;
+            _fixture.NewProject();
+            IControlUnit first = builder.CreateControlUnit();
+            first.OldConfiguration = Edition("first");
+            IControlUnit second = builder.CreateControlUnit();
+            second.OldConfiguration = Edition("second");
+
+            string folder = _fixture.Environment.ProjectFolder;
+            Assert.True(_fixture.PlantModel.Save(folder));
+
+            var loaded = new PlantModel();
+            Assert.True(loaded.Load(folder));
+
+            Assert.Equal(new[] { "first", "second" }, loaded.DataModel.ControlUnits.Select(unit => ((ConfigurationV3)unit.OldConfiguration)?.Comment));
+        }
+    }
+
+    internal static class EditorFixture
+    {
+        public static readonly ConfigurationEditorModel Editor = Create();
+
+        private static ConfigurationEditorModel Create()
+        {
+            var editor = new ConfigurationEditorModel(Constants.ControlUnitEdition_EVENT_MANAGER_NAME);
+            editor.Init(null);
+            return editor;
+        }
+    }
+}
