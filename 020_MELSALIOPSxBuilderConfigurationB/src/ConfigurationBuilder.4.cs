@@ -341,10 +341,14 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // The old name is kept because the plant looks up the control unit by its previous
             // name.
             var name = controlUnit.Name;
-            // The model is renamed first and the plant second. If the plant rename fails, the
-            // model keeps the new name and the method returns false.
+            // The model is renamed first and the plant second. If the plant rename fails (the
+            // name is another unit's), the model takes its old name back and the method returns false.
             if (!_controlUnitModel.Rename(controlUnit, newName)) return false;
-            if (!CurrentPlant.RenameControlUnit(name, newName)) return false;
+            if (!CurrentPlant.RenameControlUnit(name, newName))
+            {
+                controlUnit.Name = name;
+                return false;
+            }
             CurrentPlant.RaisePlantUpdate();
             return true;
         }
