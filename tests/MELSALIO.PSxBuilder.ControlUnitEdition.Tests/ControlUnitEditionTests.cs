@@ -10,6 +10,11 @@ using Xunit;
 
 namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
 {
+    /// <summary>
+    /// The control-unit editor's model (021 ConfigurationEditorModel, the model its editor and control-bar view models
+    /// load and save through; those derive from a base with a WPF Visibility and cannot load under Mono), answering the
+    /// configuration builder (020) and the plant through 020's ControlUnitModel relay.
+    /// </summary>
     [Collection("Builder")]
     public class ControlUnitEditionTests
     {
@@ -29,6 +34,10 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
             return configuration;
         }
 
+        /// <summary>
+        /// Edit (plant view) selects the unit; the control bar's Edit saves it before opening Unity Pro: the builder
+        /// copies the editor's accessory edition file to the raw generated file, so the editor must have written it.
+        /// </summary>
         [Fact]
         public void SelectedControlUnitIsHandedToTheEditorAndItsEditionIsWrittenOnSave()
         {
@@ -44,9 +53,14 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
             Assert.True(builder.SaveControlUnit(raw, unit.OldConfiguration));
             Assert.True(File.Exists(builder.CurrentControlUnitFileInfo.AccessoryEditionFile));
             Assert.True(File.Exists(raw));
+            // Deselected again, as the builder does after the edition is applied.
             builder.SelectControlUnit(null);
         }
 
+        /// <summary>
+        /// Each unit's edition is written to its folder when the plant is saved and read back into that unit when the
+        /// plant is loaded (the grid model had no Load: every unit came back without its configuration).
+        /// </summary>
         [Fact]
         public void EachControlUnitEditionIsSavedWithThePlantAndLoadedBack()
         {
@@ -67,6 +81,9 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
         }
     }
 
+    /// <summary>
+    /// One editor model for the test run, as the program holds one; Init creates its grid model.
+    /// </summary>
     internal static class EditorFixture
     {
         public static readonly ConfigurationEditorModel Editor = Create();
