@@ -95,11 +95,6 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         }
 
         /// <summary>
-        /// Saves the specified path.
-        /// </summary>
-        /// <param name="path">The path.</param>
-        /// <returns></returns>
-        /// <summary>
         /// Reads a saved configuration into Root through the same conversion model Save writes with
         /// (the editor model's Load and the control bar's XAF merge call it).
         /// </summary>
@@ -114,6 +109,11 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
             return _dataModel != null;
         }
 
+        /// <summary>
+        /// Saves the specified path.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns></returns>
         public override bool Save(string path)
         {
             // With no root there is nothing to write. The caller gets false and no model-changed
