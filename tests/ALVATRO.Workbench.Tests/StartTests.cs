@@ -109,18 +109,29 @@ namespace ALVATRO.Workbench.Tests
         }
 
         /// <summary>
-        /// The quotation module (028) looks up the bill of material (017) and the report (029) in the catalog by id
-        /// before running them; an id missing from the catalog throws there and the quotation's start fails.
+        /// The ids under which the PSx Builder tool (022), the Configuration (019), Project Management (027),
+        /// Quotation (028) and Selection Tool (032) modules run the others: a module declared under another id is
+        /// never run.
         /// </summary>
         [Fact]
-        public void TheModulesTheQuotationRunsAreInTheCatalog()
+        public void EveryModuleIdThatAToolRunsIsInTheCatalog()
         {
+            string[] ids =
+            {
+                "http://zallanex-electric.com/2014/modules/MELSALIO.SelectionTool",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.ProjectManagement",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Configuration",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Quotation",
+                "http://zallanex-electric.com/2014/modules/SE.PSxBuilder.PlantEdition",
+                "http://zallanex-electric.com/2014/modules/SE.PSxBuilder.ControlUnitConfiguration",
+                "http://zallanex-electric.com/2014/modules/SE.PSxBuilder.ProductSelector",
+                "http://vendor.example/2014/modules/MELSALIO.PSxBuilder.ProjectInformation",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Report",
+                "http://zallanex-electric.com/2014/modules/MELSALIO.Common.BillOfMaterial",
+            };
             IModuleCatalog catalog = this.Started().Resolve<IModuleCatalog>();
 
-            foreach (string id in new[] { "http://zallanex-electric.com/2014/modules/MELSALIO.Common.BillOfMaterial", "http://zallanex-electric.com/2014/modules/MELSALIO.PSxBuilder.Report" })
-            {
-                Assert.Equal(ModuleStatus.Uninitialized, catalog[id].Status);
-            }
+            Assert.All(ids, id => Assert.True(catalog[id] != null && catalog[id].ModuleManifest.OnDemand, id));
         }
     }
 }

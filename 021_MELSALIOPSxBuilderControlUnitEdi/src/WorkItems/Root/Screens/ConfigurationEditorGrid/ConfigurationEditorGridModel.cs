@@ -95,6 +95,21 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         }
 
         /// <summary>
+        /// Reads a saved configuration into Root through the same conversion model Save writes with
+        /// (the editor model's Load and the control bar's XAF merge call it).
+        /// </summary>
+        public override bool Load(string path)
+        {
+            if (!_confModel.Load(path))
+            {
+                return false;
+            }
+
+            _dataModel = _confModel.Conf as ILegacyConfiguration;
+            return _dataModel != null;
+        }
+
+        /// <summary>
         /// Saves the specified path.
         /// </summary>
         /// <param name="path">The path.</param>
