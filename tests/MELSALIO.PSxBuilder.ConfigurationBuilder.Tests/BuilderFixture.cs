@@ -32,6 +32,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
             Directory.CreateDirectory(Path.Combine(Environment.ResourcesPath, "Profiles"));
             Builder = ConfigurationBuilder.Instance;
             PlantModel = new PlantModel();
+            // The automatic-configuration (018) and control-unit edition (021) models, as the program sets them up.
+            AutomaticConfiguration = new AutoConfiguration.Core.ViewModel.AutomaticConfigurationModel();
+            ControlUnitEdition = new ControlUnitEdition.Core.WorkItems.Root.Screens.ConfigurationEditorModel(Constants.ControlUnitEdition_MODULE_NAME);
+            ControlUnitEdition.Init(string.Empty);
         }
 
         public Utilities.BuilderEnvironment Environment { get; private set; }
@@ -39,6 +43,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
         public ConfigurationBuilder Builder { get; private set; }
 
         public PlantModel PlantModel { get; private set; }
+
+        public AutoConfiguration.Core.ViewModel.AutomaticConfigurationModel AutomaticConfiguration { get; private set; }
+
+        public ControlUnitEdition.Core.WorkItems.Root.Screens.ConfigurationEditorModel ControlUnitEdition { get; private set; }
 
         /// <summary>
         /// A new plant announced as the open project, as the PSx Builder model (022) does after "New".
