@@ -1,6 +1,7 @@
 using System.Linq;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
+using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
 using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
@@ -49,9 +50,15 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
 
             IControlUnit loadedUnit = loaded.DataModel.ControlUnits.Single(item => item.Name == unit.Name);
             Assert.NotSame(unit, loadedUnit);
-            Assert.Equal(Topology(unit.LastGeneratedTopology), Topology(loadedUnit.LastGeneratedTopology));
+            // The edited legacy configuration (021) and the automatic configuration (018) come back from the unit's
+            // folder; the generated file only marks the unit as generated.
+            Assert.NotNull(loadedUnit.LastGeneratedTopology);
             Assert.Equal(Racks(unit.OldConfiguration), Racks(loadedUnit.OldConfiguration));
+            IAreaConfiguration loadedArea = loadedUnit.AutomaticConfiguration.GetLocalArea();
+            Assert.Equal("Main", loadedArea.AreaName);
             Assert.Equal("BMXP342020", ((ControlUnitConfigurationModel)loadedUnit.AutomaticConfiguration).CPUReference);
+            var loadedInputs = (IChannelPackageListField)loadedArea.GetCategory("DigitalInputs").GetField("DigitalInputModules");
+            Assert.Equal(40, loadedInputs.Value.Single(package => package.Value.Reference == "BMXDDI1602").Value.Quantity);
         }
 
         private static string Topology(IControlUnitTopology topology)

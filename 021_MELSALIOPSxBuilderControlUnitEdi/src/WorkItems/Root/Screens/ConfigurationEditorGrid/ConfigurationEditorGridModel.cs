@@ -95,6 +95,18 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         }
 
         /// <summary>
+        /// Loads the specified path into the root.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns></returns>
+        public override bool Load(string path)
+        {
+            bool loaded = _confModel.Load(path);
+            _dataModel = _confModel.Conf as ILegacyConfiguration;
+            return loaded;
+        }
+
+        /// <summary>
         /// Saves the specified path.
         /// </summary>
         /// <param name="path">The path.</param>
