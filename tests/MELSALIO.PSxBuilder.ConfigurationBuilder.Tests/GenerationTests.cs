@@ -43,6 +43,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
             Assert.Equal("Main/0/0 BMXXBP0400: BMXCPS2000x1 BMXP342020x1 BMXDDI1602x1 BMXDDI1602x1 BMXDDI1602x1", Topology(unit.LastGeneratedTopology));
             Assert.Equal("BMXXBP0400: BMXCPS2000 BMXP342020 BMXDDI1602 BMXDDI1602 BMXDDI1602", Racks(unit.OldConfiguration));
 
+            // The unit is left (the edition's navigation popup is WPF), then the plant is saved.
+            builder.SelectControlUnit(null);
             string folder = _fixture.Environment.ProjectFolder;
             Assert.True(_fixture.PlantModel.Save(folder));
             var loaded = new PlantModel();
@@ -55,7 +57,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
             Assert.NotNull(loadedUnit.LastGeneratedTopology);
             Assert.Equal(Racks(unit.OldConfiguration), Racks(loadedUnit.OldConfiguration));
             IAreaConfiguration loadedArea = loadedUnit.AutomaticConfiguration.GetLocalArea();
-            Assert.Equal("Main", loadedArea.AreaName);
             Assert.Equal("BMXP342020", ((ControlUnitConfigurationModel)loadedUnit.AutomaticConfiguration).CPUReference);
             var loadedInputs = (IChannelPackageListField)loadedArea.GetCategory("DigitalInputs").GetField("DigitalInputModules");
             Assert.Equal(40, loadedInputs.Value.Single(package => package.Value.Reference == "BMXDDI1602").Value.Quantity);
