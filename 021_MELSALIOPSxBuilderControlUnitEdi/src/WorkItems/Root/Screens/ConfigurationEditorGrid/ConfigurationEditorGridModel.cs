@@ -95,18 +95,15 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         }
 
         /// <summary>
-        /// Reads a saved configuration into Root through the same conversion model Save writes with
-        /// (the editor model's Load and the control bar's XAF merge call it).
+        /// Loads the specified path into the root.
         /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns></returns>
         public override bool Load(string path)
         {
-            if (!_confModel.Load(path))
-            {
-                return false;
-            }
-
+            bool loaded = _confModel.Load(path);
             _dataModel = _confModel.Conf as ILegacyConfiguration;
-            return _dataModel != null;
+            return loaded;
         }
 
         /// <summary>
