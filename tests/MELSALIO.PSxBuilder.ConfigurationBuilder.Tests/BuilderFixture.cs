@@ -32,7 +32,19 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
             Directory.CreateDirectory(Path.Combine(Environment.ResourcesPath, "Profiles"));
             Builder = ConfigurationBuilder.Instance;
             PlantModel = new PlantModel();
-            // The automatic-configuration (018) and control-unit edition (021) models, as the program sets them up.
+        }
+
+        /// <summary>
+        /// The automatic-configuration (018) and control-unit edition (021) models, as the program sets them up (once:
+        /// they stay on the event bus).
+        /// </summary>
+        public void StartEditors()
+        {
+            if (AutomaticConfiguration != null)
+            {
+                return;
+            }
+
             AutomaticConfiguration = new AutoConfiguration.Core.ViewModel.AutomaticConfigurationModel();
             ControlUnitEdition = new ControlUnitEdition.Core.WorkItems.Root.Screens.ConfigurationEditorModel(Constants.ControlUnitEdition_MODULE_NAME);
             ControlUnitEdition.Init(string.Empty);

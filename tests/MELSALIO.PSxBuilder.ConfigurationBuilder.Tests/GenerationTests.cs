@@ -17,6 +17,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
         public GenerationTests(BuilderFixture fixture)
         {
             _fixture = fixture;
+            _fixture.StartEditors();
         }
 
         /// <summary>
