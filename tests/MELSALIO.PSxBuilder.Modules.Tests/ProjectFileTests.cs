@@ -6,6 +6,7 @@ using MELSALIO.Common.Interface.Project;
 using MELSALIO.Common.Utilities;
 using MELSALIO.Common.Utilities.EventArgs;
 using MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models;
+using MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.Data;
 using MELSALIO.PSxBuilder.Resources;
@@ -17,7 +18,8 @@ namespace MELSALIO.PSxBuilder.Modules.Tests
 {
     /// <summary>
     /// A project file (.psx, a zip of the project folder) through the tool's project model (022 PSxBuilderModel):
-    /// the plant (020 PlantModel) and the bill of material (017 BOMModel) answer its requests.
+    /// the plant (020 PlantModel), the project information (026 ProjectInformationModel) and the bill of material
+    /// (017 BOMModel) answer its requests.
     /// </summary>
     public class ProjectFileTests
     {
@@ -30,7 +32,7 @@ namespace MELSALIO.PSxBuilder.Modules.Tests
             Directory.CreateDirectory(Path.Combine(_env.ResourcesPath, "Profiles"));
             var plant = new PlantModel();
             var billOfMaterial = new BOMModel();
-            var projectInformation = new ProjectInformationAnswer();
+            var projectInformation = new ProjectInformationModel();
             var project = new PSxBuilderModel();
 
             // New: the template where ResourcesPath points, copied into a new workspace (as the business controller does).
@@ -50,34 +52,7 @@ namespace MELSALIO.PSxBuilder.Modules.Tests
             Assert.True(((IModel)project).Load(new FileEventArgs(saved)).IsOperationSuccessful);
             Assert.True(File.Exists(Path.Combine(_env.ProjectFolder, Constants.PLANT_XML_FILE)));
             Assert.Same(plant.DataModel, project.Data.Plant);
-        }
-
-        /// <summary>
-        /// The project-information editor's answers (026 is not in this build): the project information on "Load",
-        /// "Save" done on "Save".
-        /// </summary>
-        private sealed class ProjectInformationAnswer
-        {
-            private readonly EventEnabler _events;
-
-            public ProjectInformationAnswer()
-            {
-                _events = new EventEnabler(
-                    new EventPattern(EventType.Action, "Load", OnLoad, Constants.PSxBuilder_MODULE_NAME),
-                    new EventPattern(EventType.Action, "Save", OnSave, Constants.PSxBuilder_MODULE_NAME));
-                ApplicationContext.EventManager.Subscribe(_events);
-            }
-
-            private void OnLoad(IEvent theEvent, IEventContextEventArgs context = null)
-            {
-                ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "ModelUpdated",
-                    new ModelEventArgs(new ConfigurationBuilder.DataModel.Settings()), Constants.ProjectInformation_MODULE_NAME));
-            }
-
-            private void OnSave(IEvent theEvent, IEventContextEventArgs context = null)
-            {
-                ApplicationContext.EventManager.Raise(new Event(EventType.Notification, "Save", null, Constants.ProjectInformation_MODULE_NAME));
-            }
+            Assert.Equal("EUR", projectInformation.DataModel.Prices);
         }
     }
 }
