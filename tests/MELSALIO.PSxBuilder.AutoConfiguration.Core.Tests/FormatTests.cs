@@ -25,9 +25,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
         public FormatTests()
         {
-            BuilderEnvironment environment = TestBuilderEnvironment.Instance;
-            // The program's folder of default product profiles (none ship with this build).
-            Directory.CreateDirectory(Path.Combine(environment.ResourcesPath, "Profiles"));
+            _ = TestBuilderEnvironment.Instance;
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
         public ScreenModelTests()
         {
-            BuilderEnvironment();
+            _ = TestBuilderEnvironment.Instance;
             _screenModel = new AutomaticConfigurationModel();
             _controlUnits = new ControlUnitModel();
         }
@@ -122,13 +122,6 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
             Assert.Same(column, grid.AreaViewModels.Single());
             Assert.Same(unit.AutomaticConfiguration.GetLocalArea(), column.Data);
-        }
-
-        private static void BuilderEnvironment()
-        {
-            PSxBuilder.Utilities.BuilderEnvironment environment = TestBuilderEnvironment.Instance;
-            // The program's folder of default product profiles (none ship with this build).
-            Directory.CreateDirectory(Path.Combine(environment.ResourcesPath, "Profiles"));
         }
 
         /// <summary>

@@ -28,8 +28,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
         public BuilderFixture()
         {
             Environment = TestBuilderEnvironment.Instance;
-            // The program's folder of default product profiles (none ship with this build).
-            Directory.CreateDirectory(Path.Combine(Environment.ResourcesPath, "Profiles"));
             Builder = ConfigurationBuilder.Instance;
             PlantModel = new PlantModel();
         }

@@ -24,7 +24,8 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
         public ControlUnitEditionTests(BuilderFixture fixture)
         {
             _fixture = fixture;
-            _editor = EditorFixture.Editor;
+            _fixture.StartEditors();
+            _editor = _fixture.ControlUnitEdition;
         }
 
         private static ConfigurationV3 Edition(string comment)
@@ -78,21 +79,6 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
             Assert.True(loaded.Load(folder));
 
             Assert.Equal(new[] { "first", "second" }, loaded.DataModel.ControlUnits.Select(unit => ((ConfigurationV3)unit.OldConfiguration)?.Comment));
-        }
-    }
-
-    /// <summary>
-    /// One editor model for the test run, as the program holds one; Init creates its grid model.
-    /// </summary>
-    internal static class EditorFixture
-    {
-        public static readonly ConfigurationEditorModel Editor = Create();
-
-        private static ConfigurationEditorModel Create()
-        {
-            var editor = new ConfigurationEditorModel(Constants.ControlUnitEdition_EVENT_MANAGER_NAME);
-            editor.Init(null);
-            return editor;
         }
     }
 }

@@ -28,8 +28,6 @@ namespace MELSALIO.PSxBuilder.Modules.Tests
         [Fact]
         public void NewProjectFromTheTemplateIsSavedAsPsxAndOpenedAgain()
         {
-            // The program's folder of default product profiles (none ship with this build).
-            Directory.CreateDirectory(Path.Combine(_env.ResourcesPath, "Profiles"));
             var plant = new PlantModel();
             var billOfMaterial = new BOMModel();
             var projectInformation = new ProjectInformationModel();

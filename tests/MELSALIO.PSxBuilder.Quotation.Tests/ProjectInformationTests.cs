@@ -19,9 +19,7 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
     {
         public ProjectInformationTests()
         {
-            var environment = TestBuilderEnvironment.Instance;
-            // The program's folder of default product profiles (none ship with this build).
-            Directory.CreateDirectory(Path.Combine(environment.ResourcesPath, "Profiles"));
+            _ = TestBuilderEnvironment.Instance;
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace MELSALIO.PSxBuilder.Tests
 {
     /// <summary>
     /// The program's own environment (BuilderEnvironment), made the application's environment once for all
-    /// tests, with its saved-applications folder moved to a temporary folder.
+    /// tests, with its saved-applications folder moved to a temporary folder and an (empty) profiles folder.
     /// </summary>
     internal static class TestBuilderEnvironment
     {
@@ -25,6 +25,8 @@ namespace MELSALIO.PSxBuilder.Tests
                         __instance = (BuilderEnvironment)Activator.CreateInstance(typeof(BuilderEnvironment), true);
                         __instance.SavedApplicationsDirectoryPath = Directory.CreateDirectory(
                             Path.Combine(Path.GetTempPath(), "psxbuilder-tests-" + Guid.NewGuid().ToString("N"))).FullName;
+                        // The program's folder of default product profiles (none ship with this build).
+                        Directory.CreateDirectory(Path.Combine(__instance.ResourcesPath, "Profiles"));
                         ApplicationContext.ForceEnvironment(__instance);
                     }
 
