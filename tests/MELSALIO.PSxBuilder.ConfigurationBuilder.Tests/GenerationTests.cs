@@ -45,6 +45,11 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Tests
             Assert.Equal("Main/0/0 BMXXBP0400: BMXCPS2000x1 BMXP342020x1 BMXDDI1602x1 BMXDDI1602x1 BMXDDI1602x1", Topology(unit.LastGeneratedTopology));
             Assert.Equal("BMXXBP0400: BMXCPS2000 BMXP342020 BMXDDI1602 BMXDDI1602 BMXDDI1602", Racks(unit.OldConfiguration));
 
+            // The plant's statistics: 48 digital inputs placed (three 16-channel modules), 40 configured.
+            IConfigurationStatistics statistics = _fixture.PlantModel.DataModel.UpdateControlUnitStatistics(unit);
+            Assert.Equal(48, statistics.DigitalInputCounts["Local"]);
+            Assert.Equal(40, statistics.ConfiguredDigitalInputCounts["Local"]);
+
             // The unit is left (the edition's navigation popup is WPF), then the plant is saved.
             builder.SelectControlUnit(null);
             string folder = _fixture.Environment.ProjectFolder;

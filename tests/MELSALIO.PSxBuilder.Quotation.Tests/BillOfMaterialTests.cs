@@ -3,6 +3,7 @@ using System.Linq;
 using MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models;
 using MELSALIO.Common.ExcelLibray;
 using MELSALIO.Common.Interface.Product;
+using MELSALIO.Common.ProductCatalog.PriceManagement;
 using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
@@ -61,6 +62,8 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
         public void QuotedPlantIsListedAndExportedToTheWorkbook()
         {
             this.NewPlant("Hall");
+            // The shipped price list, as the bill loads it with the project.
+            BillOfMaterial.Data.LoadPrices(FILE_TYPE.PRICE_FILE);
             // The export the list (BOMViewModel, whose grid interface needs WPF) makes over the bill and its setup.
             var export = new BOMExport(BillOfMaterial.SetupModel.Data, BillOfMaterial, () => !BillOfMaterial.SetupModel.Data.ArePriceHidden);
             string file = Path.Combine(_env.SavedApplicationsDirectoryPath, "Plant 1.xlsx");
@@ -71,10 +74,12 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
 
             SLDocument workbook = new SLDocument(file);
             workbook.SelectWorksheet("BOM by reference");
-            Assert.Equal(new[] { "1;BMXXBP0800", "2;BMXDDI1602" },
-                Enumerable.Range(4, 2).Select(row => workbook.GetCellValueAsString(row, 1) + ";" + workbook.GetCellValueAsString(row, 2)).ToArray());
+            Assert.Equal(new[] { "1;BMXXBP0800;230", "2;BMXDDI1602;260" },
+                Enumerable.Range(4, 2).Select(row => workbook.GetCellValueAsString(row, 1) + ";" + workbook.GetCellValueAsString(row, 2) + ";" + workbook.GetCellValueAsString(row, 4)).ToArray());
             workbook.SelectWorksheet("Project summary");
             Assert.Equal("Line1", workbook.GetCellValueAsString(4, 2));
+            // The local digital inputs the two 16-channel modules give.
+            Assert.Equal("32", workbook.GetCellValueAsString(9, 4));
         }
 
         /// <summary>

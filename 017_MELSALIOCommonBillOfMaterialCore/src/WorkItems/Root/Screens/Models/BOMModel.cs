@@ -172,6 +172,8 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
             Dictionary<string, int> spareCounts = Data.GetSpareCounts().ToDictionary(pair => pair.Key, pair => pair.Value);
 
             IItem item = (IItem)eventArgs.Data;
+            // The quotation's items carry references only; the price list gives their list prices.
+            Data.UpdatePrices(item);
             InsertPreviousUserData(item, manualItems, spareCounts, Data.GlobalDiscountRate);
             Data.ClearItems();
             Data.AddItem(item);
