@@ -51,6 +51,11 @@ namespace MELSALIO.PSxBuilder.Modules.Tests
             Assert.True(File.Exists(Path.Combine(_env.ProjectFolder, Constants.PLANT_XML_FILE)));
             Assert.Same(plant.DataModel, project.Data.Plant);
             Assert.Equal("EUR", projectInformation.DataModel.Prices);
+
+            // A failed open names its cause.
+            var missing = ((IModel)project).Load(new FileEventArgs(Path.Combine(_env.SavedApplicationsDirectoryPath, "Missing.psx")));
+            Assert.False(missing.IsOperationSuccessful);
+            Assert.Equal("File not found.", Assert.Single(missing.IssueList).Message);
         }
     }
 }
