@@ -1,9 +1,11 @@
 #region Using Directives
 
 using System;
+using System.Reflection;
 using log4net;
 using log4net.Config;
 using MELSALIO.Common.Interface.Application;
+using MELSALIO.Common.Interface.Event;
 
 #endregion
 
@@ -38,6 +40,20 @@ namespace MELSALIO.Common.Utilities
         }
 
         /// <summary>
+        /// Logs an error message and, when raiseEvent is set, raises it as a "UserLog" event (as a failed
+        /// operation result raises its issues).
+        /// </summary>
+        /// <param name="message">Message format</param>
+        /// <param name="raiseEvent">Whether the message is also raised as an event</param>
+        /// <param name="arguments">(Optional) Arguments for string formatting</param>
+        public void Error(string message, bool raiseEvent, params object[] arguments)
+        {
+            Error(message, arguments);
+            if (raiseEvent)
+                OperationResult.ForgeIssue(String.Format(message, arguments), Assembly.GetCallingAssembly().GetName().Name).Raise();
+        }
+
+        /// <summary>
         /// Logs an warning message
         /// </summary>
         /// <param name="message">Message format</param>
@@ -46,6 +62,19 @@ namespace MELSALIO.Common.Utilities
         {
             Console.WriteLine("[Warning] {0}", String.Format(message, arguments));
             _logger.WarnFormat(message, arguments);
+        }
+
+        /// <summary>
+        /// Logs a warning message and, when raiseEvent is set, raises it as a "UserLog" event.
+        /// </summary>
+        /// <param name="message">Message format</param>
+        /// <param name="raiseEvent">Whether the message is also raised as an event</param>
+        /// <param name="arguments">(Optional) Arguments for string formatting</param>
+        public void Warning(string message, bool raiseEvent, params object[] arguments)
+        {
+            Warning(message, arguments);
+            if (raiseEvent)
+                OperationResult.ForgeIssue(String.Format(message, arguments), Assembly.GetCallingAssembly().GetName().Name, EventType.Warning).Raise();
         }
 
         /// <summary>

@@ -82,8 +82,20 @@ namespace MELSALIO.Common.Tests
             string discounts = this.Workbook("Discount_V2.xlsx", new object[] { "IO", "Modules", 900.0 });
 
             PriceListModel model = new PriceListModel();
+            IEvent logged = null;
+            EventEnabler subscriber = new EventEnabler(new EventPattern(EventType.Error, "UserLog", (theEvent, context) => logged = theEvent));
+            ApplicationContext.EventManager.Subscribe(subscriber);
+            try
+            {
+                Assert.False(((IModel)model).Load(new FileEventArgs(discounts)).IsOperationSuccessful);
+            }
+            finally
+            {
+                ApplicationContext.EventManager.Unsubscribe(subscriber);
+            }
 
-            Assert.False(((IModel)model).Load(new FileEventArgs(discounts)).IsOperationSuccessful);
+            // The error is logged with its value and raised for the user's log.
+            Assert.Equal("Invalid price list file : Sheet 'PriceList' not found.", logged.Message);
         }
 
         [Fact]

@@ -124,10 +124,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				// The price sheet must be the first sheet of the workbook.
 				if (sheetNames.Count == 0 || !sheetNames[0].Equals("PriceList"))
 				{
-					ApplicationContext.Logger.Error("Invalid price list file : Sheet '{0}' not found.", new object[]
-					{
-						"PriceList"
-					});
+					ApplicationContext.Logger.Error("Invalid price list file : Sheet '{0}' not found.", true, "PriceList");
 					bool result = false;
 					return result;
 				}
@@ -150,35 +147,22 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 						{
 							if (string.IsNullOrEmpty(rowValues2[0]))
 							{
-								ApplicationContext.Logger.Error("Product reference is empty at row {0}, in '{1}' - The row will be ignored.", new object[]
-								{
-									num,
-									filename
-								});
+								ApplicationContext.Logger.Error("Product reference is empty at row {0}, in '{1}' - The row will be ignored.", true, num, filename);
 								continue;
 							}
 							if (rowValues2.Count > 0 && string.IsNullOrEmpty(rowValues2[1]))
 							{
-								ApplicationContext.Logger.Warning(string.Format("Product has no designation at row {0}, in '{1}'", num, filename), new object[]
-								{
-									true
-								});
+								ApplicationContext.Logger.Warning(string.Format("Product has no designation at row {0}, in '{1}'", num, filename), true);
 							}
 							if (rowValues2.Count > 1 && string.IsNullOrEmpty(rowValues2[2]))
 							{
-								ApplicationContext.Logger.Warning(string.Format("Product has no price defined at row {0}, in '{1}'", num, filename), new object[]
-								{
-									true
-								});
+								ApplicationContext.Logger.Warning(string.Format("Product has no price defined at row {0}, in '{1}'", num, filename), true);
 								// A missing price is stored as zero so the row is still loaded.
 								rowValues2[2] = "0";
 							}
 							if (rowValues2.Count > 2 && string.IsNullOrEmpty(rowValues2[3]))
 							{
-								ApplicationContext.Logger.Warning(string.Format("Product has no codification defined at row {0}, in '{1}'", num, filename), new object[]
-								{
-									true
-								});
+								ApplicationContext.Logger.Warning(string.Format("Product has no codification defined at row {0}, in '{1}'", num, filename), true);
 							}
 						}
 						// A row with fewer than four cells throws here, and the catch abandons the
@@ -197,11 +181,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				}
 				if (list.Count == 0)
 				{
-					ApplicationContext.Logger.Error("No price loaded from '{0}'", new object[]
-					{
-						true,
-						filename
-					});
+					ApplicationContext.Logger.Error("No price loaded from '{0}'", true, filename);
 					bool result = false;
 					return result;
 				}
@@ -213,11 +193,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			}
 			catch
 			{
-				ApplicationContext.Logger.Error("Error while loading price list '{0}'", new object[]
-				{
-					true,
-					filename
-				});
+				ApplicationContext.Logger.Error("Error while loading price list '{0}'", true, filename);
 			}
 			return false;
 		}

@@ -7,7 +7,14 @@ namespace MELSALIO.Common.Interface.Application
     {
         void Error(string message, params object[] arguments);
 
+        /// <summary>
+        /// As Error(message, arguments); with raiseEvent the message is also raised as a "UserLog" event.
+        /// </summary>
+        void Error(string message, bool raiseEvent, params object[] arguments);
+
         void Warning(string message, params object[] arguments);
+
+        void Warning(string message, bool raiseEvent, params object[] arguments);
 
         void Debug(string message, params object[] arguments);
 
