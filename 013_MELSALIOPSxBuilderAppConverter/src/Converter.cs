@@ -255,9 +255,10 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 
                 var _oldPlantModel = _plantModel.DataModel;
 
-                // Only the two profile names are carried over at plant level. Everything else is
-                // rebuilt per control unit below.
+                // Only the plant's name and its two profile names are carried over at plant level.
+                // Everything else is rebuilt per control unit below.
                 var _plantDataModel = new V2.Plant.PlantDataModel {
+                    Name                         = _oldPlantModel.Name,
                     ControlNetworkProfileName    = _oldPlantModel.ControlNetworkProfileName,
                     SoftwareConfigurationProfileName = _oldPlantModel.SoftwareConfigurationProfileName,
                 };

@@ -36,6 +36,7 @@ namespace AppConverter.Tests
                 var project = Path.Combine(workspace, "Project");
                 var plant = XDocument.Load(Path.Combine(project, "Plant.xml")).Root;
                 Assert.Equal("02.00", (string)plant.Attribute("Version"));
+                Assert.Equal("Sample plant", (string)plant.Element("Name"));
                 var units = plant.Element("ControlUnits").Elements("ControlUnit").ToList();
                 Assert.Equal(new[] { "Line 1", "Line 2" }, units.Select(u => (string)u.Attribute("Name")));
 
@@ -47,6 +48,10 @@ namespace AppConverter.Tests
                 Assert.Single(first.Elements("Local"));
                 Assert.Empty(first.Elements("Remote"));
                 Assert.Single(second.Elements("Remote"));
+                // Each area keeps its name (a string field's value).
+                Assert.Equal(new[] { "Filling rack", "Packing rack", "Palletizer drop" },
+                             new[] { first, second }.SelectMany(c => c.Descendants("String").Where(f => (string)f.Attribute("Name") == "Name"))
+                                                    .Select(f => (string)f.Attribute("Value")));
 
                 var description = XDocument.Load(Path.Combine(project, "ProjectDescription.xml")).Root;
                 Assert.Equal("Bottling plant", (string)description.Element("Project").Attribute("Name"));

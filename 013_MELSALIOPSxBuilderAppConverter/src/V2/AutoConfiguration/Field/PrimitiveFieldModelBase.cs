@@ -20,10 +20,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
         {
         }
 
+        /// <summary>
+        /// Both accessors are overridden: a property that overrides only its getter is read-only to the
+        /// XmlSerializer, which then writes no "Value" and reads none back.
+        /// </summary>
         [XmlAttribute("Value")]
         public override TValue Value
         {
             get { return base.Value; }
+            set { base.Value = value; }
         }
 
         public override bool CheckValue(TValue value)
