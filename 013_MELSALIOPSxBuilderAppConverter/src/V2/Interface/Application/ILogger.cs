@@ -14,11 +14,21 @@ public interface ILogger
     void Error(string message, params object[] arguments);
 
     /// <summary>
+    /// Logs an error message; with raiseEvent it is also raised as a "UserLog" event
+    /// </summary>
+    void Error(string message, bool raiseEvent, params object[] arguments);
+
+    /// <summary>
     /// Logs a warning message 
     /// </summary>
     /// <param name="message"> The message </param>
     /// <param name="arguments"> the arguments </param>
     void Warning(string message, params object[] arguments);
+
+    /// <summary>
+    /// Logs a warning message; with raiseEvent it is also raised as a "UserLog" event
+    /// </summary>
+    void Warning(string message, bool raiseEvent, params object[] arguments);
 
     /// <summary>
     /// Logs a debug message 

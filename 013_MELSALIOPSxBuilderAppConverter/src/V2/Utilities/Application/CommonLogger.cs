@@ -1,6 +1,8 @@
 using System;
+using System.Reflection;
 using log4net.Core;
 using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Application;
+using MELSALIO.PSxBuilder.AppConverter.V2.Interface.Event;
 
 namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
 {
@@ -33,6 +35,27 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
         {
             Console.WriteLine("[Warning] {0}", string.Format(message, arguments));
             _logger.WarnFormat(message, arguments);
+        }
+
+        /// <summary>
+        /// As Error and Warning above; with raiseEvent the message is also raised as a "UserLog" event, as
+        /// Helper.File.Log does.
+        /// </summary>
+        public void Error(string message, bool raiseEvent, params object[] arguments)
+        {
+            Error(message, arguments);
+            if (raiseEvent) RaiseEvent(string.Format(message, arguments), Assembly.GetCallingAssembly().GetName().Name, EventType.Error);
+        }
+
+        public void Warning(string message, bool raiseEvent, params object[] arguments)
+        {
+            Warning(message, arguments);
+            if (raiseEvent) RaiseEvent(string.Format(message, arguments), Assembly.GetCallingAssembly().GetName().Name, EventType.Warning);
+        }
+
+        private static void RaiseEvent(string issue, string callingAssembly, EventType eventType)
+        {
+            ApplicationContext.EventManager.Raise(new Event.Event { Message = issue, Family = "UserLog", ModuleName = callingAssembly, Type = eventType, Duration = -1 });
         }
 
         public void Debug(string message, params object[] arguments)

@@ -52,6 +52,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             if (raiseEvent) RaiseEvent(warningText, Assembly.GetCallingAssembly().GetName().Name, EventType.Warning);
         }
 
+        public void Warning(string message, bool raiseEvent, params object[] arguments)
+        {
+            Warning(string.Format(message, arguments), raiseEvent);
+        }
+
         public void Debug(string debugText)
         {
             // Debug and Information are written at Warn level, so they appear whenever warnings
