@@ -1,15 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 using ALVATRO.Framework.Modularity;
+using ALVATRO.ToolPattern.ComponentModel;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.Parameters;
+using ALVATRO.ToolPattern.Resources;
 using ALVATRO.ToolPattern.Unity;
 using ALVATRO.Workbench.App;
 using CommonServiceLocator;
@@ -20,24 +26,23 @@ namespace ALVATRO.Workbench.Tests
 {
     /// <summary>
     /// The program's configuration (the start part's App.config, which is this test's configuration) run through the
-    /// start's registrations and the bootstrap to its end, without a window. Mono has no WPF: the bootstraps whose
-    /// Configure needs it are left out of the list (<see cref="WpfBootstraps"/>), and the extensibility manager that
-    /// one of them registers (its constructor asks for the WPF application) is a test double.
+    /// start's registrations and the bootstrap to its end, without a window, with the real extensibility manager over
+    /// the program's extension points. Mono has no WPF: the bootstraps whose Configure needs it are left out of the
+    /// list (<see cref="WpfBootstraps"/>), and the manager is made without its constructor, which reads the WPF
+    /// application (<see cref="ExtensibilityManagerWithoutWpf"/>).
     /// </summary>
     [Collection("The program (service locator)")]
     public class StartTests : IDisposable
     {
         /// <summary>
-        /// Extensibility: the manager's constructor reads System.Windows.Application. Workbench: region adapters for
-        /// WPF controls and the application's resource dictionaries. Shell: the main window and its views.
+        /// Clipboard: its Win32 hook. Printing: its views. Workbench: region adapters for WPF controls and the
+        /// application's resource dictionaries. (Shell: the main window and its views; see <see cref="ShellInitializer"/>.)
         /// </summary>
         private static readonly string[] WpfBootstraps =
         {
-            "ALVATRO.ToolPattern.Extensibility.Hosting.DefaultBootstrap",
             "ALVATRO.Framework.Clipboard.Hosting.DefaultBootstrap",
             "ALVATRO.Framework.Printing.Hosting.DefaultBootstrap",
             "ALVATRO.Workbench.Hosting.DefaultBootstrap",
-            "ALVATRO.Workbench.Shell.Hosting.DefaultBootstrap",
         };
 
         private readonly string dataDirectory = Path.Combine(Path.GetTempPath(), "workbench-tests-" + Guid.NewGuid().ToString("N"));
@@ -55,11 +60,15 @@ namespace ALVATRO.Workbench.Tests
         }
 
         /// <summary>
-        /// The program's configuration without the bootstraps that need WPF.
+        /// The program's configuration without the bootstraps that need WPF; the shell's initializer keeps its place
+        /// (<see cref="ShellInitializer"/>).
         /// </summary>
         private FileConfigurationAccessor ConfigurationWithoutWpf()
         {
             XDocument document = XDocument.Load(ProgramConfiguration);
+            document.Root.Element("bootstrap").Elements("add")
+                .Single(add => ((string)add.Attribute("type")).StartsWith("ALVATRO.Workbench.Shell.Hosting.DefaultBootstrap,", StringComparison.Ordinal))
+                .SetAttributeValue("type", typeof(ShellInitializer).AssemblyQualifiedName);
             document.Root.Element("bootstrap").Elements("add")
                 .Where(add => WpfBootstraps.Any(type => ((string)add.Attribute("type")).StartsWith(type + ",", StringComparison.Ordinal)))
                 .Remove();
@@ -71,7 +80,7 @@ namespace ALVATRO.Workbench.Tests
         {
             DependencyContainer container = TestContainer.Create();
             container.RegisterInstance<IConfigurationAccessor>(this.ConfigurationWithoutWpf());
-            container.RegisterInstance<IExtensibilityManager>(new TestExtensibilityManager());
+            container.RegisterSingleton(typeof(ExtensibilityManager), ExtensibilityManagerWithoutWpf);
 
             ProgramServices.Register(container);
             Assert.IsType<ProgramEnvironment>(container.Resolve<IEnvironment>());
@@ -81,6 +90,37 @@ namespace ALVATRO.Workbench.Tests
 
             Bootstrap.Run(container, progress == null ? (Action<double>)null : progress.Add);
             return container;
+        }
+
+        /// <summary>
+        /// The shell's bootstrap in the list, without its Configure (the main window and its views need WPF).
+        /// </summary>
+        private sealed class ShellInitializer : IBootstrap, IInitialize<IUnityContainer>
+        {
+            private readonly object shell = Activator.CreateInstance(Type.GetType("ALVATRO.Workbench.Shell.Hosting.DefaultBootstrap, ALVATRO.Workbench.Shell", true), true);
+
+            public string ComponentName => "Shell";
+
+            public void Configure(IUnityContainer container)
+            {
+            }
+
+            public void Initialize(IUnityContainer container) => ((IInitialize<IUnityContainer>)this.shell).Initialize(container);
+        }
+
+        /// <summary>
+        /// The manager as its constructor makes it where there is no WPF application (no dispatcher: calls are
+        /// serialized by a lock).
+        /// </summary>
+        private static object ExtensibilityManagerWithoutWpf()
+        {
+            var manager = FormatterServices.GetUninitializedObject(typeof(ExtensibilityManager));
+            var aggregate = new AggregateCatalog();
+            Type composition = typeof(ExtensibilityManager).GetNestedType("ExtensibilityContainer", BindingFlags.NonPublic);
+            typeof(ExtensibilityManager).GetField("aggregate", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, aggregate);
+            typeof(ExtensibilityManager).GetField("container", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(manager, Activator.CreateInstance(composition, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { aggregate }, null));
+            return manager;
         }
 
         [Fact]
@@ -100,7 +140,18 @@ namespace ALVATRO.Workbench.Tests
         [Fact]
         public void TheModuleCatalogListsEveryModuleFileOfTheProgram()
         {
-            IModuleCatalog catalog = this.Started().Resolve<IModuleCatalog>();
+            // The program started from another folder than its own.
+            string current = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            IModuleCatalog catalog;
+            try
+            {
+                catalog = this.Started().Resolve<IModuleCatalog>();
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(current);
+            }
 
             string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Modules"), "module.config", SearchOption.AllDirectories);
             Assert.NotEmpty(files);
@@ -132,6 +183,31 @@ namespace ALVATRO.Workbench.Tests
             IModuleCatalog catalog = this.Started().Resolve<IModuleCatalog>();
 
             Assert.All(ids, id => Assert.True(catalog[id] != null && catalog[id].ModuleManifest.OnDemand, id));
+        }
+
+        /// <summary>
+        /// What the workbench (064) and shell (065) bootstraps resolve at start beyond the services above (its culture
+        /// controller takes them, and a personalization service that holds the WPF application): the points the
+        /// resources manager and the main window take (declared; their values are WPF objects), and the texts the main
+        /// window and its toolbar read, which the shell's initializer maps once every bootstrap is configured.
+        /// </summary>
+        [Fact]
+        public void TheWorkbenchAndTheShellFindWhatTheyResolveAtStart()
+        {
+            DependencyContainer container = this.Started();
+
+            ExportProvider extensionPoints = container.Resolve<ExportProvider>();
+            Assert.All(
+                new[] { "http://zallanex-electric.com/workbench/resources/application", "http://zallanex-electric.com/workbench/shell/toolbar", "http://vendor.example/workbench/shell/projectmanager" },
+                point => Assert.Single(extensionPoints.GetExports<IExtensionPoint>(point)));
+
+            IResourceService resources = container.Resolve<IResourceService>();
+            IResourceManager commands = resources.GetResourceManager("http://zallanex-electric.com/workbench/localization/ShellCommandsResources");
+            Assert.Equal("F11", commands.GetString("ToggleModeCommandShortcut", CultureInfo.InvariantCulture));
+            Assert.Equal("Escape", commands.GetString("ReturnFromFullScreenCommandShortcut", CultureInfo.InvariantCulture));
+            // The buttons that the program's toolbar lists.
+            IResourceManager toolBar = resources.GetResourceManager("http://zallanex-electric.com/workbench/localization/toolbar");
+            Assert.All(new[] { "New", "Open", "Save", "Print", "FullScreen" }, name => Assert.NotNull(toolBar.GetString(name, CultureInfo.InvariantCulture)));
         }
     }
 }

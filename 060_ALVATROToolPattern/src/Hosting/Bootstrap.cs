@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
+using ALVATRO.ToolPattern.ComponentModel;
 using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Events;
 using ALVATRO.ToolPattern.Presentation;
@@ -13,7 +14,8 @@ namespace ALVATRO.ToolPattern.Hosting
 {
     /// <summary>
     /// Configures the program's container: sets the service locator and the UI dispatcher, registers the base
-    /// services, then runs the bootstrap components that the <c>bootstrap</c> section lists, in its order.
+    /// services, then runs the bootstrap components that the <c>bootstrap</c> section lists, in its order; the
+    /// components that also initialize (<see cref="IInitialize{T}"/>) do so once all are configured, in the same order.
     /// </summary>
     public static class Bootstrap
     {
@@ -41,6 +43,11 @@ namespace ALVATRO.ToolPattern.Hosting
                 {
                     progress((i + 1) * 100.0 / components.Count);
                 }
+            }
+
+            foreach (IInitialize<IUnityContainer> component in components.OfType<IInitialize<IUnityContainer>>())
+            {
+                component.Initialize(container);
             }
         }
 

@@ -1,10 +1,12 @@
 namespace ALVATRO.Workbench.Shell.Hosting
 {
+	using System.Collections.Generic;
 	using Microsoft.Practices.Unity;
 	using Prism.Regions;
 	using ALVATRO.Framework.Presentation.Docking;
 	using ALVATRO.Framework.Presentation.StatusBars;
     using ALVATRO.ToolPattern;
+    using ALVATRO.ToolPattern.ComponentModel;
     using ALVATRO.ToolPattern.Configuration;
 	using ALVATRO.ToolPattern.Controllers;
 	using ALVATRO.ToolPattern.Events;
@@ -17,16 +19,18 @@ namespace ALVATRO.Workbench.Shell.Hosting
     using ALVATRO.ToolPattern.Presentation.Shell;
     using ALVATRO.ToolPattern.Presentation.Shell.Extensibility;
     using ALVATRO.ToolPattern.Presentation.ViewModels;
+    using ALVATRO.ToolPattern.Resources;
     using ALVATRO.ToolPattern.Security;
     using ALVATRO.ToolPattern.Unity;
 	using ALVATRO.ToolPattern.Licensing;
 	using Xceed.Wpf.AvalonDock;
 
 	using ALVATRO.Workbench.Shell.Commands;
+	using ALVATRO.Workbench.Shell.Resources;
 	using ALVATRO.Workbench.Shell.ViewModels;
 	using ALVATRO.Workbench.Shell.Views;
 
-    internal class DefaultBootstrap : IBootstrap, IConfigure<IUnityContainer>
+    internal class DefaultBootstrap : IBootstrap, IConfigure<IUnityContainer>, IInitialize<IUnityContainer>
     {
         /// <summary>
         /// Gets the name of the component.
@@ -148,6 +152,28 @@ namespace ALVATRO.Workbench.Shell.Hosting
 
             // Initialize commands
             container.Resolve<ICommandRepository>();
+        }
+
+        /// <summary>
+        /// Publishes the shell's texts (its window's commands and the toolbar buttons) to the resource service once
+        /// every component is configured.
+        /// </summary>
+        void IInitialize<IUnityContainer>.Initialize(IUnityContainer container)
+        {
+            Requires.NotNull(container, nameof(container));
+
+            var resourceProvider = new ResourceProvider(new ResourceConfiguration());
+            container.Resolve<IExtensibilityManager>().Register(new ExtensionCatalog(
+                new ExtensionDefinition("http://zallanex-electric.com/presentation/localization", () => resourceProvider)));
+        }
+
+        private class ResourceConfiguration : IResourceConfiguration
+        {
+            public IEnumerable<ResourceMapping> CreateResourceMappings()
+            {
+                yield return new ResourceMapping("http://zallanex-electric.com/workbench/localization/ShellCommandsResources", new ResourceManagerAdapter(typeof(ShellCommandsResources)));
+                yield return new ResourceMapping("http://zallanex-electric.com/workbench/localization/toolbar", new ResourceManagerAdapter(typeof(ToolBarResources)));
+            }
         }
     }
 }

@@ -259,7 +259,7 @@ namespace ALVATRO.Workbench.Shell.ViewModels
                 (string)localizationProvider.GetLocalizedData(CommandResourceKey, "ToggleModeCommandShortcut").Data);
             this.BindGestures(
                 "ReturnFromFullScreen", 
-                (string)localizationProvider.GetLocalizedData(CommandResourceKey, " ReturnFromFullScreenCommandName").Data,
+                (string)localizationProvider.GetLocalizedData(CommandResourceKey, "ReturnFromFullScreenCommandName").Data,
                 (string)localizationProvider.GetLocalizedData(CommandResourceKey, "ReturnFromFullScreenCommandShortcut").Data);
         }
 

@@ -26,11 +26,13 @@ using JaldaVex.Business;
 using ALVATRO.Framework.Modularity;
 using ALVATRO.ToolPattern;
 using ALVATRO.ToolPattern.Events;
+using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.Presentation;
 using ALVATRO.ToolPattern.Presentation.Commands;
 using ALVATRO.ToolPattern.Presentation.Dialogs;
 using ALVATRO.ToolPattern.Presentation.Shell;
+using ALVATRO.ToolPattern.Resources;
 using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.Workbench.Shell;
 using Constants = MELSALIO.PSxBuilder.Resources.Constants;
@@ -419,6 +421,11 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
 
             base.Start();
 
+            // The texts of the Save As button, under the PSx Builder toolbar key.
+            var toolbarTexts = new ResourceProvider(new ToolbarsResourceConfiguration());
+            WorkItem.GetInstance<IExtensibilityManager>().Register(new ExtensionCatalog(
+                new ExtensionDefinition("http://zallanex-electric.com/presentation/localization", () => toolbarTexts)));
+
             IShellService service = shell as IShellService;
             if (service != null)
             {
@@ -757,5 +764,16 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         }
 
         #endregion
+
+        /// <summary>
+        /// Maps the PSx Builder toolbar key to the tool's toolbar texts.
+        /// </summary>
+        private class ToolbarsResourceConfiguration : IResourceConfiguration
+        {
+            public IEnumerable<ResourceMapping> CreateResourceMappings()
+            {
+                yield return new ResourceMapping(ResourceKeys.PSXBuildeResKey, new ResourceManagerAdapter(typeof(Resource.Toolbars)));
+            }
+        }
     }
 }
