@@ -240,7 +240,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Automatic configuration.
+        ///   Looks up a localized string similar to AutoConfigurationViewModel.
         /// </summary>
         public static string BuilderViewModel_AutoConfigurationViewModel
         {
@@ -248,7 +248,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to BOM.
+        ///   Looks up a localized string similar to BillOfMaterialViewModel.
         /// </summary>
         public static string BuilderViewModel_BillOfMaterialViewModel
         {
@@ -256,7 +256,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to PSxBuilder.
+        ///   Looks up a localized string similar to ConfigurationViewModel.
         /// </summary>
         public static string BuilderViewModel_ConfigurationViewModel
         {
@@ -264,7 +264,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to View.
+        ///   Looks up a localized string similar to ControlUnitConfigurationViewModel.
         /// </summary>
         public static string BuilderViewModel_ControlUnitConfigurationViewModel
         {
@@ -272,7 +272,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Control unit.
+        ///   Looks up a localized string similar to ControlUnitEditionViewModel.
         /// </summary>
         public static string BuilderViewModel_ControlUnitEditionViewModel
         {
@@ -280,7 +280,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Networks.
+        ///   Looks up a localized string similar to DeviceBusConfigurationViewModel.
         /// </summary>
         public static string BuilderViewModel_DeviceBusConfigurationViewModel
         {
@@ -288,7 +288,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Plant topology.
+        ///   Looks up a localized string similar to PlantEditionViewModel.
         /// </summary>
         public static string BuilderViewModel_PlantEditionViewModel
         {
@@ -296,7 +296,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to General.
+        ///   Looks up a localized string similar to ProjectInformationViewModel.
         /// </summary>
         public static string BuilderViewModel_ProjectInformationViewModel
         {
@@ -304,7 +304,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Project.
+        ///   Looks up a localized string similar to ProjectManagementViewModel.
         /// </summary>
         public static string BuilderViewModel_ProjectManagementViewModel
         {
@@ -312,7 +312,7 @@ namespace MELSALIO.PSxBuilder.Resources
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Quote.
+        ///   Looks up a localized string similar to QuotationViewModel.
         /// </summary>
         public static string BuilderViewModel_QuotationViewModel
         {

@@ -1,5 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
+using ALVATRO.ToolPattern.Configuration;
+using ALVATRO.ToolPattern.Presentation.ViewModels;
+using ALVATRO.ToolPattern.WorkItems;
+using Microsoft.Practices.Unity.Configuration;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Model;
 using MELSALIO.PSxBuilder.ConfigurationBuilder.Tests;
@@ -56,6 +61,21 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Tests
             Assert.True(File.Exists(raw));
             // Deselected again, as the builder does after the edition is applied.
             builder.SelectControlUnit(null);
+        }
+
+        /// <summary>
+        /// The plant view navigates to the control-unit screen by its constant, and 031's NavigationViewModel finds a
+        /// screen by its type name: the module's work item registers that screen. Its registrations are read, not
+        /// applied: the screen and its editor view need WPF.
+        /// </summary>
+        [Fact]
+        public void TheModulesWorkItemRegistersTheScreenThatNavigationNames()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Modules", "ControlUnitEdition", WorkItemConfigurator.DefaultConfigFileName);
+            UnityConfigurationSection section = new FileConfigurationAccessor(file).GetSection<UnityConfigurationSection>("unity");
+
+            RegisterElement screen = section.Containers.Single().Registrations.Single(registration => Type.GetType(registration.TypeName, false) == typeof(ViewModel));
+            Assert.Equal(Constants.BuilderViewModel_ControlUnitConfigurationViewModel, Type.GetType(screen.MapToName).Name);
         }
 
         /// <summary>
