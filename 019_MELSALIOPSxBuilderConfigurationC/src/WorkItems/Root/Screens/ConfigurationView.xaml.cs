@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using Prism.Regions;
+using ALVATRO.ToolPattern.Presentation.Docking;
+using Dock = ALVATRO.ToolPattern.Presentation.Docking.Dock;
 using Microsoft.Practices.Unity;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.Common.Interface.Application;
@@ -14,11 +16,13 @@ namespace MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Screens
     {
         
         /// <summary>
-        /// The markup holds only an empty Grid, and the code-behind adds nothing beyond loading it.
+        /// The markup holds only an empty Grid; the view carries the dock metadata with which the
+        /// "Main" docking region shows it, as a tab.
         /// </summary>
         public ConfigurationView()
         {
             InitializeComponent();
+            Dock.SetMetadata(this, new DockMetadata { Title = "Configuration", Options = DockingOptions.Tabbed, DefaultLayout = new Layout { State = DockingState.Tabbed } });
         }
     }
 }

@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using ALVATRO.ToolPattern.Presentation.Docking;
+using Dock = ALVATRO.ToolPattern.Presentation.Docking.Dock;
 
 namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Screens
 {
@@ -13,6 +15,8 @@ namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Screens
         {
             // Loads the XAML layout; must run before any named element is used.
             InitializeComponent();
+            // Shown by the "Main" docking region as a tab.
+            Dock.SetMetadata(this, new DockMetadata { Title = "Project", Options = DockingOptions.Tabbed, DefaultLayout = new Layout { State = DockingState.Tabbed } });
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using ALVATRO.ToolPattern.Presentation.Docking;
+using Dock = ALVATRO.ToolPattern.Presentation.Docking.Dock;
 
 namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens
 {
@@ -10,6 +12,8 @@ namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens
         {
             // The XAML declares no content, so this loads an empty control.
             InitializeComponent();
+            // Shown by the "Main" docking region as a tab.
+            Dock.SetMetadata(this, new DockMetadata { Title = "Quotation", Options = DockingOptions.Tabbed, DefaultLayout = new Layout { State = DockingState.Tabbed } });
         }
 
         #endregion
