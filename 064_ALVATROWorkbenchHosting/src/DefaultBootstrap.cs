@@ -158,7 +158,8 @@ namespace ALVATRO.Workbench.Hosting
       }
       /// <summary>
       /// Same as for modules but per work item, with its own presentation conductor and no
-      /// parameters configuration.
+      /// parameters configuration. Its extensibility configuration reads the work item's file in its
+      /// base directory (a module's WorkItem.config), whose extensions the work item resolves.
       /// </summary>
       private class WorkItemConfigure : IConfigure<WorkItem>
       {
@@ -166,15 +167,16 @@ namespace ALVATRO.Workbench.Hosting
          {
             Requires.NotNull(workItem, "workItem");
 
-            Configure(workItem.Container);
+            Configure(workItem.Container, workItem.BaseDirectory);
          }
-         private void Configure(IUnityContainer container)
+         private void Configure(IUnityContainer container, string baseDirectory)
          {
             Requires.NotNull(container, "container");
 
             container.RegisterSingleton<IResourceProvider, ResourceProvider>();
             container.RegisterSingleton<IResourceConfiguration, ResourceConfiguration>();
-            container.RegisterSingleton<IExtensibilityConfiguration, ExtensibilityConfiguration>();
+            container.RegisterSingleton<IExtensibilityConfiguration, ExtensibilityConfiguration>(new InjectionConstructor(
+               new FileConfigurationAccessor(baseDirectory, WorkItemConfigurator.DefaultConfigFileName), new ResolvedParameter<IServiceLocator>()));
             container.RegisterSingleton<IPresentationConductor, PresentationConductor>();
          }
       }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using ALVATRO.ToolPattern.Configuration;
+using ALVATRO.ToolPattern.Extensibility;
+using ALVATRO.ToolPattern.Extensibility.Configuration;
 using ALVATRO.ToolPattern.Modularity;
 using ALVATRO.ToolPattern.Unity;
 using ALVATRO.ToolPattern.WorkItems;
@@ -115,6 +117,10 @@ namespace ALVATRO.ToolPattern.Client.Tests
                 "</container></unity></configuration>");
             var configure = new CountingConfigure();
             this.container.RegisterInstance<IConfigure<ModuleBase>>(configure);
+            // The extensions of the work item's file join the program's extension points (none here).
+            this.container.RegisterInstance<IExtensibilityManager>(new TestExtensibilityManager());
+            this.container.RegisterInstance<IExtensibilityConfiguration>(new ExtensibilityConfiguration(
+                new FileConfigurationAccessor(this.directory, WorkItemConfigurator.DefaultConfigFileName), this.container));
             var moduleContainer = this.container.CreateChildContainer();
             var host = new Host { ModuleManifest = new Manifest { BaseDirectory = this.directory } };
             var context = new ModuleContext(host, moduleContainer);

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Windows.Threading;
 using System.Xml.Linq;
 using ALVATRO.Framework.Modularity;
 using ALVATRO.ToolPattern.ComponentModel;
@@ -14,11 +16,17 @@ using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Localization;
 using ALVATRO.ToolPattern.Modularity;
+using ALVATRO.ToolPattern.Modularity.Configuration;
 using ALVATRO.ToolPattern.Parameters;
+using ALVATRO.ToolPattern.Presentation.Shell;
+using ALVATRO.ToolPattern.Presentation.UIComposition;
+using ALVATRO.ToolPattern.Presentation.ViewModels;
 using ALVATRO.ToolPattern.Resources;
 using ALVATRO.ToolPattern.Unity;
+using ALVATRO.ToolPattern.WorkItems;
 using ALVATRO.Workbench.App;
 using CommonServiceLocator;
+using MELSALIO.PSxBuilder.Utilities;
 using Microsoft.Practices.Unity;
 using Xunit;
 
@@ -91,6 +99,42 @@ namespace ALVATRO.Workbench.Tests
             Bootstrap.Run(container, progress == null ? (Action<double>)null : progress.Add);
             return container;
         }
+
+        /// <summary>
+        /// The started program with what the workbench's bootstrap (064, whose Configure needs WPF) registers for work
+        /// items: the program's presentation conductor (on the UI thread's dispatcher) and the configuration of every
+        /// new work item.
+        /// </summary>
+        private DependencyContainer StartedWithWorkItems()
+        {
+            DependencyContainer container = this.Started();
+            container.RegisterInstance(Dispatcher.CurrentDispatcher);
+            container.RegisterSingleton<IPresentationConductor, PresentationConductor>();
+            container.RegisterSingleton(typeof(IConfigure<WorkItem>), Type.GetType("ALVATRO.Workbench.Hosting.DefaultBootstrap+WorkItemConfigure, ALVATRO.Workbench.Hosting", true));
+            return container;
+        }
+
+        /// <summary>
+        /// A copy of a module's folder of the program (its assembly, module file and work-item file) whose work-item
+        /// file keeps the registrations that <paramref name="keep"/> selects: those of types that need WPF cannot be
+        /// configured under Mono.
+        /// </summary>
+        private string ModuleFolder(string name, Func<string, bool> keep)
+        {
+            string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Modules", name);
+            string folder = Directory.CreateDirectory(Path.Combine(this.dataDirectory, name)).FullName;
+            foreach (string file in Directory.GetFiles(source))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+
+            XDocument workItem = XDocument.Load(Path.Combine(source, WorkItemConfigurator.DefaultConfigFileName));
+            workItem.Descendants("register").Where(register => !keep((string)register.Attribute("type"))).Remove();
+            workItem.Save(Path.Combine(folder, WorkItemConfigurator.DefaultConfigFileName));
+            return folder;
+        }
+
+        private static string ScreensOf(string tool) => "http://zallanex-electric.com/2014/modules/" + tool + "/screens";
 
         /// <summary>
         /// The shell's bootstrap in the list, without its Configure (the main window and its views need WPF).
@@ -208,6 +252,71 @@ namespace ALVATRO.Workbench.Tests
             // The buttons that the program's toolbar lists.
             IResourceManager toolBar = resources.GetResourceManager("http://zallanex-electric.com/workbench/localization/toolbar");
             Assert.All(new[] { "New", "Open", "Save", "Print", "FullScreen" }, name => Assert.NotNull(toolBar.GetString(name, CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// The screen controller of each navigating tool (019, 027, 028, 032) as its work-item file registers it (the
+        /// file's other registrations open the tool in WPF's shell): built with the tool's own extension point, which
+        /// the program declares, and the region of the tool's view that shows the screens.
+        /// </summary>
+        [Fact]
+        public void EachToolsScreenControllerTakesItsExtensionPointAndRegion()
+        {
+            DependencyContainer container = this.StartedWithWorkItems();
+            // The shell is a WPF window, none under Mono: the controller keeps it for its start.
+            container.RegisterType<IShell>(new InjectionNullReferenceBuild());
+            var tools = new Dictionary<string, string>
+            {
+                { "Configuration", "MELSALIO.PSxBuilder.Configuration" },
+                { "ProjectManagement", "MELSALIO.PSxBuilder.ProjectManagement" },
+                { "Quotation", "MELSALIO.PSxBuilder.Quotation" },
+                { "SelectionTool", "MELSALIO.SelectionTool" },
+            };
+
+            foreach (KeyValuePair<string, string> tool in tools)
+            {
+                string folder = this.ModuleFolder(tool.Key, type => type.StartsWith(typeof(ExtensibilityScreenController).FullName + ",", StringComparison.Ordinal));
+                var controller = WorkItemFactory.CreateRoot<IWorkItemConfigurator>(container, folder).GetInstance<ExtensibilityScreenController>();
+
+                var screens = (IExtensionPoint<ViewModel>)typeof(ExtensibilityScreenController)
+                    .GetField("viewModelExtensionPoint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller);
+                Assert.Equal(ScreensOf(tool.Value), screens.ContractName);
+                Assert.Equal(tool.Key + "Region", controller.RegionName);
+            }
+        }
+
+        /// <summary>
+        /// Each sub-module, run as the module manager runs it (its host, module file and root work item configured from
+        /// its work-item file, without the root controller and its tool metadata, which open a view port in WPF's
+        /// shell), lists its screen under the extension point of the tool that runs it while it runs, and withdraws it
+        /// when it stops. (The screens themselves are not created: their base view model holds a WPF type.)
+        /// </summary>
+        [Fact]
+        public void ASubModuleListsItsScreenUnderItsToolsPointWhileItRuns()
+        {
+            DependencyContainer container = this.StartedWithWorkItems();
+            ExportProvider extensionPoints = container.Resolve<ExportProvider>();
+            // The extensions of a tool's point (beside the point itself), left uncreated.
+            Func<string, int> listed = tool => extensionPoints.GetExports<object, IDictionary<string, object>>(ScreensOf(tool))
+                .Count(export => AttributedModelServices.GetTypeIdentity(typeof(object)).Equals(export.Metadata["ExportTypeIdentity"]));
+            var modules = new Dictionary<string, string>
+            {
+                { "PlantEdition", "MELSALIO.PSxBuilder.Configuration" },
+                { "ProjectInformation", "MELSALIO.PSxBuilder.ProjectManagement" },
+                { "BillOfMaterial", "MELSALIO.PSxBuilder.Quotation" },
+                { "Report", "MELSALIO.PSxBuilder.Quotation" },
+            };
+
+            foreach (KeyValuePair<string, string> module in modules)
+            {
+                string folder = this.ModuleFolder(module.Key, type => !type.StartsWith(typeof(IWorkItemController).FullName + ",", StringComparison.Ordinal) && !type.Contains(".ToolMetadata,"));
+                var host = new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
+
+                host.InitializeModule();
+                Assert.Equal(1, listed(module.Value));
+                host.DisposeModule();
+                Assert.Equal(0, listed(module.Value));
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
+using System.ComponentModel.Composition.Primitives;
 using System.Linq;
 using Microsoft.Practices.Unity;
+using ALVATRO.ToolPattern.Extensibility;
 using ALVATRO.ToolPattern.Unity;
 using ALVATRO.ToolPattern.WorkItems;
 
@@ -9,6 +11,7 @@ namespace ALVATRO.ToolPattern.Modularity
     public abstract class Module : ModuleBase
     {
         private WorkItem workItem;
+        private ComposablePartCatalog extensions;
 
         // Gets the module's root work item.
         protected WorkItem RootWorkItem
@@ -30,6 +33,11 @@ namespace ALVATRO.ToolPattern.Modularity
             IUnityContainer parentContainer = this.GetService<IUnityContainer>();
             workItem = ConfigureRoot(parentContainer);
             workItem.Run();
+
+            // The extensions of the root work item's configuration (a sub-module's screen under its tool's extension
+            // point) join the program's extension points while the module runs; the work item resolves them.
+            extensions = workItem.GetInstance<IExtensibilityConfiguration>().CreateCatalog();
+            workItem.GetInstance<IExtensibilityManager>().Register(extensions);
         }
 
         // Configure the root work item.
@@ -46,6 +54,11 @@ namespace ALVATRO.ToolPattern.Modularity
             // this block.
             if (disposing && workItem != null)
             {
+                if (extensions != null)
+                {
+                    workItem.GetInstance<IExtensibilityManager>().Unregister(extensions);
+                    extensions = null;
+                }
                 workItem.Dispose();
                 workItem = null;
 
