@@ -35,6 +35,9 @@ namespace MELSALIO.PSxBuilder.Utilities
             // keeps this instance reachable.
             NavigationService.Instance.NavigationPopupEvent += NavigationPopupEventHandler;
 
+            // Attaches the regions extension (IExtensionAware<IRegionsExtension>): the tool's view gets its own region
+            // manager, whose region shows the screens of the screen controller.
+            Initialize();
         }
 
         // ICommands are part of Solid Mvvm pattern

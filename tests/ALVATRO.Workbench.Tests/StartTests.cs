@@ -116,8 +116,8 @@ namespace ALVATRO.Workbench.Tests
 
         /// <summary>
         /// A copy of a module's folder of the program (its assembly, module file and work-item file) whose work-item
-        /// file keeps the registrations that <paramref name="keep"/> selects: those of types that need WPF cannot be
-        /// configured under Mono.
+        /// file keeps the registrations that <paramref name="keep"/> selects, without the screens' views: those of types
+        /// that need WPF cannot be configured under Mono.
         /// </summary>
         private string ModuleFolder(string name, Func<string, bool> keep)
         {
@@ -130,6 +130,8 @@ namespace ALVATRO.Workbench.Tests
 
             XDocument workItem = XDocument.Load(Path.Combine(source, WorkItemConfigurator.DefaultConfigFileName));
             workItem.Descendants("register").Where(register => !keep((string)register.Attribute("type"))).Remove();
+            // The views, injected into the screens' View property, are WPF controls.
+            workItem.Descendants("property").Where(property => (string)property.Attribute("name") == "View").Remove();
             workItem.Save(Path.Combine(folder, WorkItemConfigurator.DefaultConfigFileName));
             return folder;
         }
@@ -309,7 +311,7 @@ namespace ALVATRO.Workbench.Tests
 
             foreach (KeyValuePair<string, string> module in modules)
             {
-                string folder = this.ModuleFolder(module.Key, type => !type.StartsWith(typeof(IWorkItemController).FullName + ",", StringComparison.Ordinal) && !type.Contains(".ToolMetadata,"));
+                string folder = this.ModuleFolder(module.Key, type => !type.StartsWith(typeof(IWorkItemController).FullName + ",", StringComparison.Ordinal) && !type.Contains(".ToolMetadata,") && !type.StartsWith("System.Object,", StringComparison.Ordinal));
                 var host = new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
 
                 host.InitializeModule();
