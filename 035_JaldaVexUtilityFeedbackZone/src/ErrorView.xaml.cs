@@ -5,7 +5,9 @@ namespace JaldaVex.Utility.FeedbackZone
 	using System.Windows.Controls;
 	using JaldaVex.Presentation.Views;
 	using ALVATRO.ToolPattern.Events;
+	using ALVATRO.ToolPattern.Presentation.Docking;
 	using ALVATRO.ToolPattern.Presentation.Screens;
+	using Dock = ALVATRO.ToolPattern.Presentation.Docking.Dock;
 
 	[Screen("ErrorOutput", "Error list", "Zones.Node.Messages", Responsible = typeof(ErrorModelView), DefaultLayout = ScreenLayout.Docked)]
 	[GenericInstance]
@@ -29,6 +31,8 @@ namespace JaldaVex.Utility.FeedbackZone
 			eventBroker.RegisterPublisher(OutputViewModel.InternalGotoSourceEvent, this, "internalGotoSource");
 
 			InitializeComponent();
+			// Shown by the shell's "Main" docking region docked at its bottom, as its screen's default layout says.
+			Dock.SetMetadata(this, new DockMetadata { Title = "Error list", Options = DockingOptions.Docked | DockingOptions.AutoHide, DefaultLayout = new Layout { State = DockingState.Docked, DockingProperties = new DockingProperties { Position = DockingPosition.Bottom } } });
 		}
 
 		/// <summary>

@@ -141,7 +141,8 @@ namespace Microsoft.Practices.Unity
 
     /// <summary>
     /// The default plan: calls the constructor chosen by InjectionConstructor, else the public one with
-    /// the most parameters, resolving each parameter; then sets the InjectionProperty properties.
+    /// the most parameters, resolving each parameter; then sets the InjectionProperty properties and
+    /// calls the InjectionMethod methods.
     /// Dependency overrides of the Resolve call win over both.
     /// </summary>
     internal class ConstructorBuildPlan : IBuildPlanPolicy
@@ -164,6 +165,13 @@ namespace Microsoft.Practices.Unity
                     var property = type.GetProperty(pair.Key) ?? throw new InvalidOperationException("The type " + type + " has no property " + pair.Key + ".");
                     property.SetValue(context.Existing, ResolveDependency(builder, property.PropertyType, pair.Value, type));
                 }
+            }
+            var methods = context.Policies.Get<MethodsPolicy>(context.BuildKey);
+            foreach (var call in methods?.Methods ?? Enumerable.Empty<Tuple<string, InjectionParameterValue[]>>())
+            {
+                var method = type.GetMethods().FirstOrDefault(m => m.Name == call.Item1 && Matches(m.GetParameters(), call.Item2))
+                    ?? throw new InvalidOperationException("The type " + type + " has no method " + call.Item1 + " matching the InjectionMethod values.");
+                Invoke(() => method.Invoke(context.Existing, method.GetParameters().Select((p, i) => ResolveDependency(builder, p.ParameterType, call.Item2[i], type)).ToArray()));
             }
         }
 
@@ -199,9 +207,14 @@ namespace Microsoft.Practices.Unity
             }
             var parameters = constructor.GetParameters();
             var arguments = parameters.Select((p, i) => ResolveDependency(context, p.ParameterType, policy?.Values[i], type)).ToArray();
+            return Invoke(() => constructor.Invoke(arguments));
+        }
+
+        private static object Invoke(Func<object> call)
+        {
             try
             {
-                return constructor.Invoke(arguments);
+                return call();
             }
             catch (TargetInvocationException ex)
             {

@@ -12,6 +12,18 @@ namespace Microsoft.Practices.Unity
     public abstract class InjectionMember
     {
         public abstract void AddPolicies(Type serviceType, Type implementationType, string name, IPolicyList policies);
+
+        /// <summary>The policy set here for <paramref name="key"/>, set first if there is none.</summary>
+        internal static TPolicy LocalPolicy<TPolicy>(IPolicyList policies, NamedTypeBuildKey key) where TPolicy : class, IBuilderPolicy, new()
+        {
+            var policy = policies.GetNoDefault<TPolicy>(key, true);
+            if (policy == null)
+            {
+                policy = new TPolicy();
+                policies.Set(policy, key);
+            }
+            return policy;
+        }
     }
 
     /// <summary>Selects the constructor whose parameters match the given values (values, or InjectionParameterValue objects).</summary>
@@ -49,14 +61,25 @@ namespace Microsoft.Practices.Unity
 
         public override void AddPolicies(Type serviceType, Type implementationType, string name, IPolicyList policies)
         {
-            var key = new NamedTypeBuildKey(implementationType, name);
-            var policy = policies.GetNoDefault<PropertiesPolicy>(key, true);
-            if (policy == null)
-            {
-                policy = new PropertiesPolicy();
-                policies.Set(policy, key);
-            }
-            policy.Properties[propertyName] = value;
+            LocalPolicy<PropertiesPolicy>(policies, new NamedTypeBuildKey(implementationType, name)).Properties[propertyName] = value;
+        }
+    }
+
+    /// <summary>Calls a method after construction and property injection, with the given values (values, or InjectionParameterValue objects).</summary>
+    public class InjectionMethod : InjectionMember
+    {
+        private readonly string methodName;
+        private readonly InjectionParameterValue[] parameterValues;
+
+        public InjectionMethod(string methodName, params object[] methodParameters)
+        {
+            this.methodName = methodName;
+            parameterValues = methodParameters.Select(InjectionParameterValue.ToParameter).ToArray();
+        }
+
+        public override void AddPolicies(Type serviceType, Type implementationType, string name, IPolicyList policies)
+        {
+            LocalPolicy<MethodsPolicy>(policies, new NamedTypeBuildKey(implementationType, name)).Methods.Add(Tuple.Create(methodName, parameterValues));
         }
     }
 
@@ -74,6 +97,12 @@ namespace Microsoft.Practices.Unity
     internal class PropertiesPolicy : IBuilderPolicy
     {
         internal readonly Dictionary<string, InjectionParameterValue> Properties = new Dictionary<string, InjectionParameterValue>();
+    }
+
+    /// <summary>Methods to call by name, in order of registration, with their values.</summary>
+    internal class MethodsPolicy : IBuilderPolicy
+    {
+        internal readonly List<Tuple<string, InjectionParameterValue[]>> Methods = new List<Tuple<string, InjectionParameterValue[]>>();
     }
 
     /// <summary>A value for a constructor parameter or property, turned into a resolver at build time.</summary>

@@ -1,21 +1,29 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Events;
+using ALVATRO.ToolPattern.Presentation.ScreenControllers;
+using ALVATRO.ToolPattern.Presentation.UIComposition;
+using ALVATRO.ToolPattern.Presentation.ViewModels;
 using ALVATRO.ToolPattern.WorkItems;
 using JaldaVex.Business;
 using JaldaVex.Sample.FeedbackZone;
-using JaldaVex.Sample.FeedbackZone.Presentation;
 using Microsoft.Practices.Unity;
 using Xunit;
 
 namespace JaldaVex.Tests
 {
     /// <summary>
-    /// The feedback zone as the sample module configures it: what the PSx Builder root controllers publish on
-    /// "SendToError" reaches the error buffer, its count and categories. (The error list's model, 035
-    /// ErrorModelView, holds WPF images and cannot be loaded under Mono.)
+    /// The feedback zone's work item configured from the module's own WorkItem.config (as the module catalog finds it in
+    /// Modules\FeedbackZone): what the PSx Builder root controllers publish on "SendToError" reaches the error buffer,
+    /// its count and categories, and the error screen is shown in the shell's "Main" region. The lists' models and the
+    /// error screen hold WPF images and the error view is a WPF control, types that Mono cannot load: their
+    /// registrations are left out, the screen and its view read with stand-ins under their names. (The PSx Builder root
+    /// controller, which forwards 031's "UserLog" errors on "SendToError", takes the shell, whose window is WPF's.)
     /// </summary>
-    public class FeedbackZoneTests
+    public class FeedbackZoneTests : IDisposable
     {
         /// <summary>Publishes on "SendToError" the way 022 and 032's root controllers do.</summary>
         private class TracePublisher
@@ -35,23 +43,47 @@ namespace JaldaVex.Tests
 
         private readonly IEventBroker broker = new EventBroker();
         private readonly TracePublisher publisher = new TracePublisher();
+        private readonly RecordingConductor conductor = new RecordingConductor();
+        private readonly string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         private readonly WorkItem workItem;
+        private readonly IFeedbackProvider errorProvider;
 
         public FeedbackZoneTests()
         {
+            XDocument configuration = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Modules", "FeedbackZone", "WorkItem.config"));
+            configuration.Descendants("register").Where(register => ((string)register.Attribute("type")).Contains("ModelView")).Remove();
+            configuration.Descendants("register").Single(register => (string)register.Attribute("name") == "ErrorOutput").SetAttributeValue("mapTo", typeof(StandInScreen).AssemblyQualifiedName);
+            configuration.Descendants("register").Single(register => (string)register.Attribute("name") == "ErrorView").SetAttributeValue("mapTo", typeof(StandInView).AssemblyQualifiedName);
+            Directory.CreateDirectory(directory);
+            configuration.Save(Path.Combine(directory, WorkItemConfigurator.DefaultConfigFileName));
             var container = TestContainer.Create();
             container.RegisterInstance<IEventBroker>(broker);
-            workItem = WorkItem.CreateRoot(container, Path.GetTempPath(), new FeedbackZoneWorkItemConfigurator());
+            container.RegisterInstance<IPresentationConductor>(conductor);
+            workItem = WorkItemFactory.CreateRoot<IWorkItemConfigurator>(container, directory);
+            // As the root controller does when it loads the error list.
+            errorProvider = workItem.Container.Resolve<IFeedbackProvider>(RootWorkItemController.ErrorProviderName);
             broker.RegisterPublisher("SendToError", publisher, "_sendToFeedBackZone");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(directory, true);
         }
 
         private IFeedbackBuffer ErrorBuffer
         {
-            get
-            {
-                IFeedbackProvider provider = workItem.Container.Resolve<IFeedbackProvider>(RootWorkItemController.ErrorProviderName);
-                return provider.GetBuffer(FeedbackZoneWorkItemConfigurator.ErrorBufferName);
-            }
+            get { return errorProvider.GetBuffer("ErrorTitle"); }
+        }
+
+        [Fact]
+        public void TheErrorScreenIsShownInTheMainRegionUntilTheConsoleTabIsDisposed()
+        {
+            workItem.Container.Resolve<SingleScreenController>("ErrorSC").Execute();
+            ViewModel screen = workItem.GetInstance<ViewModel>("ErrorOutput");
+            workItem.Container.Resolve<CompositeController>("ConsoleTabCC").Dispose();
+
+            Assert.IsType<StandInView>(screen.View);
+            Assert.Equal(new[] { Tuple.Create("Add", "Main", screen), Tuple.Create("Activate", "Main", screen), Tuple.Create("Remove", "Main", screen) }, conductor.Calls);
         }
 
         [Fact]

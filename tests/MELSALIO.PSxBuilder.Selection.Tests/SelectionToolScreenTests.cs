@@ -1,15 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using ALVATRO.ToolPattern.Controllers;
 using ALVATRO.ToolPattern.Presentation.ScreenControllers;
 using ALVATRO.ToolPattern.Presentation.UIComposition;
 using ALVATRO.ToolPattern.Presentation.ViewModels;
 using ALVATRO.ToolPattern.WorkItems;
 using Microsoft.Practices.Unity;
-using Prism.Regions;
 using Xunit;
 
 namespace MELSALIO.PSxBuilder.Selection.Tests
@@ -51,39 +48,6 @@ namespace MELSALIO.PSxBuilder.Selection.Tests
             ViewModel screen = workItem.GetInstance<ViewModel>("SelectionToolViewModel");
             Assert.IsType<StandInView>(screen.View);
             Assert.Equal(new[] { Tuple.Create("Add", "Main", screen), Tuple.Create("Activate", "Main", screen) }, conductor.Calls);
-        }
-
-        public sealed class StandInScreen : ViewModel
-        {
-            public StandInScreen(IController controller)
-                : base(controller)
-            {
-            }
-        }
-
-        public sealed class StandInView
-        {
-        }
-
-        private sealed class RecordingConductor : IPresentationConductor
-        {
-            public List<Tuple<string, string, ViewModel>> Calls { get; } = new List<Tuple<string, string, ViewModel>>();
-
-            public void AddViewModel(string regionName, ViewModel viewModel) => Calls.Add(Tuple.Create("Add", regionName, viewModel));
-
-            public void Activate(string regionName, ViewModel viewModel) => Calls.Add(Tuple.Create("Activate", regionName, viewModel));
-
-            public void RemoveViewModel(string regionName, ViewModel viewModel) => Calls.Add(Tuple.Create("Remove", regionName, viewModel));
-
-            public void Deactivate(string regionName, ViewModel viewModel) => Calls.Add(Tuple.Create("Deactivate", regionName, viewModel));
-
-            public bool Contains(string regionName, ViewModel viewModel) => throw new NotSupportedException();
-
-            public IRegion FindRegion(string regionName) => throw new NotSupportedException();
-
-            public void AddRegionManager(IRegionManager regionManager) => throw new NotSupportedException();
-
-            public bool RemoveRegionManager(IRegionManager regionManager) => throw new NotSupportedException();
         }
     }
 }

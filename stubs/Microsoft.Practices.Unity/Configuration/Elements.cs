@@ -2,12 +2,13 @@
 // the elements of the "unity" section and the base classes that section extensions derive from.
 //   <container name="">  <register type="" mapTo="" name="">  <lifetime type="singleton"/>
 //     <constructor><param name="" value=""/> or <param name=""><dependency name="" type=""/></param></constructor>
-//     <property name="" value=""/>  </register>  <instance type="" name="" value=""/>  </container>
+//     <property name="" value=""/>  <method name=""><param .../></method>  </register>  <instance type="" name="" value=""/>  </container>
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using Microsoft.Practices.Unity.Configuration.ConfigurationHelpers;
 
@@ -158,6 +159,7 @@ namespace Microsoft.Practices.Unity.Configuration
             }
             var member = elementName == "constructor" ? Read<ConstructorElement>(reader)
                 : elementName == "property" ? Read<PropertyElement>(reader)
+                : elementName == "method" ? Read<MethodElement>(reader)
                 : UnityConfigurationSection.ReadExtensionElement<InjectionMemberElement>(elementName, reader);
             if (member != null)
             {
@@ -223,16 +225,25 @@ namespace Microsoft.Practices.Unity.Configuration
             get { return "constructor"; }
         }
 
-        /// <summary>Selects the constructor whose parameter names are exactly the &lt;param&gt; names.</summary>
         public override IEnumerable<InjectionMember> GetInjectionMembers(IUnityContainer container, Type fromType, Type targetType, string name)
         {
-            var constructor = targetType.GetConstructors().FirstOrDefault(c =>
-                    c.GetParameters().Length == parameters.Count && parameters.All(p => c.GetParameters().Any(cp => cp.Name == p.Name)))
+            var constructor = Select(targetType.GetConstructors())
                 ?? throw new ConfigurationErrorsException("The type " + targetType + " has no constructor with the parameters named in the configuration.");
-            var values = constructor.GetParameters()
-                .Select(cp => parameters.First(p => p.Name == cp.Name).GetValue(container, cp.ParameterType) ?? new ResolvedParameter(cp.ParameterType))
+            return new[] { new InjectionConstructor(Values(container, constructor)) };
+        }
+
+        /// <summary>Selects the member whose parameter names are exactly the &lt;param&gt; names.</summary>
+        protected TMember Select<TMember>(IEnumerable<TMember> members) where TMember : MethodBase
+        {
+            return members.FirstOrDefault(m =>
+                m.GetParameters().Length == parameters.Count && parameters.All(p => m.GetParameters().Any(mp => mp.Name == p.Name)));
+        }
+
+        protected object[] Values(IUnityContainer container, MethodBase member)
+        {
+            return member.GetParameters()
+                .Select(mp => parameters.First(p => p.Name == mp.Name).GetValue(container, mp.ParameterType) ?? new ResolvedParameter(mp.ParameterType))
                 .ToArray();
-            return new[] { new InjectionConstructor(values) };
         }
 
         protected override bool OnDeserializeUnrecognizedElement(string elementName, XmlReader reader)
@@ -243,6 +254,29 @@ namespace Microsoft.Practices.Unity.Configuration
             }
             parameters.Add(Read<ParameterElement>(reader));
             return true;
+        }
+    }
+
+    /// <summary>&lt;method&gt;: like &lt;constructor&gt;, a method called after construction, chosen by its name too.</summary>
+    internal class MethodElement : ConstructorElement
+    {
+        [ConfigurationProperty("name", IsRequired = true)]
+        public string Name
+        {
+            get { return (string)this["name"]; }
+            set { this["name"] = value; }
+        }
+
+        public override string Key
+        {
+            get { return "method:" + Name; }
+        }
+
+        public override IEnumerable<InjectionMember> GetInjectionMembers(IUnityContainer container, Type fromType, Type targetType, string name)
+        {
+            var method = Select(targetType.GetMethods().Where(m => m.Name == Name))
+                ?? throw new ConfigurationErrorsException("The type " + targetType + " has no method " + Name + " with the parameters named in the configuration.");
+            return new[] { new InjectionMethod(Name, Values(container, method)) };
         }
     }
 
