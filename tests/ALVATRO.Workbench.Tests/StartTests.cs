@@ -289,7 +289,8 @@ namespace ALVATRO.Workbench.Tests
         /// Each sub-module, run as the module manager runs it (its host, module file and root work item configured from
         /// its work-item file, without the root controller and its tool metadata, which open a view port in WPF's
         /// shell), lists its screen under the extension point of the tool that runs it while it runs, and withdraws it
-        /// when it stops. (The screens themselves are not created: their base view model holds a WPF type.)
+        /// when it stops. (The screens themselves are not created: their base view model holds a WPF type.) So does the PSx
+        /// Builder tool (022) with its Save As button on the shell toolbar (a WPF command, not created either).
         /// </summary>
         [Fact]
         public void ASubModuleListsItsScreenUnderItsToolsPointWhileItRuns()
@@ -297,14 +298,15 @@ namespace ALVATRO.Workbench.Tests
             DependencyContainer container = this.StartedWithWorkItems();
             ExportProvider extensionPoints = container.Resolve<ExportProvider>();
             // The extensions of a tool's point (beside the point itself), left uncreated.
-            Func<string, int> listed = tool => extensionPoints.GetExports<object, IDictionary<string, object>>(ScreensOf(tool))
+            Func<string, int> listed = point => extensionPoints.GetExports<object, IDictionary<string, object>>(point)
                 .Count(export => AttributedModelServices.GetTypeIdentity(typeof(object)).Equals(export.Metadata["ExportTypeIdentity"]));
             var modules = new Dictionary<string, string>
             {
-                { "PlantEdition", "MELSALIO.PSxBuilder.Configuration" },
-                { "ProjectInformation", "MELSALIO.PSxBuilder.ProjectManagement" },
-                { "BillOfMaterial", "MELSALIO.PSxBuilder.Quotation" },
-                { "Report", "MELSALIO.PSxBuilder.Quotation" },
+                { "PlantEdition", ScreensOf("MELSALIO.PSxBuilder.Configuration") },
+                { "ProjectInformation", ScreensOf("MELSALIO.PSxBuilder.ProjectManagement") },
+                { "BillOfMaterial", ScreensOf("MELSALIO.PSxBuilder.Quotation") },
+                { "Report", ScreensOf("MELSALIO.PSxBuilder.Quotation") },
+                { "PSxBuilder", "http://zallanex-electric.com/workbench/shell/toolbar" },
             };
 
             foreach (KeyValuePair<string, string> module in modules)
@@ -312,10 +314,11 @@ namespace ALVATRO.Workbench.Tests
                 string folder = this.ModuleFolder(module.Key, type => !type.StartsWith(typeof(IWorkItemController).FullName + ",", StringComparison.Ordinal) && !type.Contains(".ToolMetadata,"));
                 var host = new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
 
+                int before = listed(module.Value);
                 host.InitializeModule();
-                Assert.Equal(1, listed(module.Value));
+                Assert.Equal(before + 1, listed(module.Value));
                 host.DisposeModule();
-                Assert.Equal(0, listed(module.Value));
+                Assert.Equal(before, listed(module.Value));
             }
         }
     }
