@@ -158,8 +158,8 @@ namespace ALVATRO.Workbench.Hosting
       }
       /// <summary>
       /// Same as for modules but per work item, with its own presentation conductor and no
-      /// parameters configuration. Its extensibility configuration reads the work item's file in its
-      /// base directory (a module's WorkItem.config), whose extensions the work item resolves.
+      /// parameters configuration. Its extensibility and resource configurations read the work item's file
+      /// in its base directory (a module's WorkItem.config), whose extensions the work item resolves.
       /// </summary>
       private class WorkItemConfigure : IConfigure<WorkItem>
       {
@@ -173,10 +173,10 @@ namespace ALVATRO.Workbench.Hosting
          {
             Requires.NotNull(container, "container");
 
+            var configuration = new FileConfigurationAccessor(baseDirectory, WorkItemConfigurator.DefaultConfigFileName);
             container.RegisterSingleton<IResourceProvider, ResourceProvider>();
-            container.RegisterSingleton<IResourceConfiguration, ResourceConfiguration>();
-            container.RegisterSingleton<IExtensibilityConfiguration, ExtensibilityConfiguration>(new InjectionConstructor(
-               new FileConfigurationAccessor(baseDirectory, WorkItemConfigurator.DefaultConfigFileName), new ResolvedParameter<IServiceLocator>()));
+            container.RegisterSingleton<IResourceConfiguration, ResourceConfiguration>(new InjectionConstructor(configuration));
+            container.RegisterSingleton<IExtensibilityConfiguration, ExtensibilityConfiguration>(new InjectionConstructor(configuration, new ResolvedParameter<IServiceLocator>()));
             container.RegisterSingleton<IPresentationConductor, PresentationConductor>();
          }
       }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -6,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Runtime.Serialization;
 using System.Windows.Threading;
 using System.Xml.Linq;
@@ -136,6 +138,19 @@ namespace ALVATRO.Workbench.Tests
             return folder;
         }
 
+        /// <summary>
+        /// The names of the resources that an assembly of the program's folder holds for WPF's pack URIs (its
+        /// <c>.g.resources</c>, read without WPF).
+        /// </summary>
+        private static ISet<string> ComponentResources(string assemblyName)
+        {
+            Assembly assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assemblyName + ".dll"));
+            using (var reader = new ResourceReader(assembly.GetManifestResourceStream(assemblyName + ".g.resources")))
+            {
+                return new HashSet<string>(reader.Cast<DictionaryEntry>().Select(entry => (string)entry.Key));
+            }
+        }
+
         private static string ScreensOf(string tool) => "http://zallanex-electric.com/2014/modules/" + tool + "/screens";
 
         /// <summary>
@@ -254,6 +269,42 @@ namespace ALVATRO.Workbench.Tests
             // The buttons that the program's toolbar lists.
             IResourceManager toolBar = resources.GetResourceManager("http://zallanex-electric.com/workbench/localization/toolbar");
             Assert.All(new[] { "New", "Open", "Save", "Print", "FullScreen" }, name => Assert.NotNull(toolBar.GetString(name, CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// The theme that the start merges into the application's resources (App.config's application resources
+        /// extension, 066): each dictionary that its Resources.xaml merges by pack URI is a resource of its assembly.
+        /// </summary>
+        [Fact]
+        public void EveryDictionaryThatTheThemeMergesIsInItsAssembly()
+        {
+            XDocument theme = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Themes", "Zallanex", "Resources.xaml"));
+            string[] sources = theme.Descendants().Select(element => (string)element.Attribute("Source")).Where(source => source != null && source.Contains(";component/")).ToArray();
+
+            Assert.NotEmpty(sources);
+            Assert.All(sources, source => Assert.Contains(
+                Path.ChangeExtension(source.Substring(source.IndexOf(";component/", StringComparison.Ordinal) + ";component/".Length), ".baml").ToLowerInvariant(),
+                ComponentResources(source.Substring(1, source.IndexOf(';') - 1))));
+        }
+
+        /// <summary>
+        /// The feedback zone (001), run as the module manager runs it (its work-item file without its registrations, whose
+        /// lists and screens hold WPF types): while it runs, its work item serves the lists' texts under 035's key through
+        /// the program's resource service; the icons that its lists load by pack URI are in 038, in the program's folder.
+        /// </summary>
+        [Fact]
+        public void TheFeedbackZoneServesItsTextsAndItsIconsAreInTheProgramsFolder()
+        {
+            DependencyContainer container = this.StartedWithWorkItems();
+            string folder = this.ModuleFolder("FeedbackZone", type => false);
+            var host = new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
+
+            host.InitializeModule();
+            IResourceManager texts = container.Resolve<IResourceService>().GetResourceManager("http://zallanex-electric.com/workbench/localization/FeedbackZoneResources");
+
+            Assert.Equal("3 Error(s)", string.Format(CultureInfo.InvariantCulture, texts.GetString("NbErrorsMsg", CultureInfo.InvariantCulture), 3));
+            Assert.Subset(ComponentResources("JaldaVex.Workbench.Resources"), new HashSet<string> { "resources/misc/eventlogerror.png_", "resources/misc/eventlogwarn.png_", "resources/misc/eventloginfo.png_" });
+            host.DisposeModule();
         }
 
         /// <summary>
