@@ -151,6 +151,12 @@ namespace ALVATRO.Workbench.Tests
             }
         }
 
+        /// <summary>
+        /// The host of the module in <paramref name="folder"/>, made as the module manager makes it from its module file.
+        /// </summary>
+        private static ModuleHost HostOf(string folder, IUnityContainer container) =>
+            new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
+
         private static string ScreensOf(string tool) => "http://zallanex-electric.com/2014/modules/" + tool + "/screens";
 
         /// <summary>
@@ -297,7 +303,7 @@ namespace ALVATRO.Workbench.Tests
         {
             DependencyContainer container = this.StartedWithWorkItems();
             string folder = this.ModuleFolder("FeedbackZone", type => false);
-            var host = new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
+            var host = HostOf(folder, container);
 
             host.InitializeModule();
             IResourceManager texts = container.Resolve<IResourceService>().GetResourceManager("http://zallanex-electric.com/workbench/localization/FeedbackZoneResources");
@@ -365,7 +371,7 @@ namespace ALVATRO.Workbench.Tests
             foreach (KeyValuePair<string, string> module in modules)
             {
                 string folder = this.ModuleFolder(module.Key, type => !type.StartsWith(typeof(IWorkItemController).FullName + ",", StringComparison.Ordinal) && !type.Contains(".ToolMetadata,") && !type.StartsWith("System.Object,", StringComparison.Ordinal));
-                var host = new ModuleHost(new ModuleManifest(new FileConfigurationAccessor(folder, "module.config").GetSection<ModuleSection>("module", true), folder, folder), container);
+                var host = HostOf(folder, container);
 
                 int before = listed(module.Value);
                 host.InitializeModule();
