@@ -77,15 +77,18 @@ namespace MELSALIO.Common.CustomControls
         {
             base.OnCurrentCellChanged(e);
 
-            // row is null when the current cell's row has not been generated, and the FindChildren
-            // call below would then fail.
+            // row is null when the current cell's row has not been generated, and nothing is
+            // focused then.
             var row = (DataGridRow) ItemContainerGenerator.ContainerFromItem(CurrentCell.Item);
             int columnIndex = Columns.IndexOf(CurrentCell.Column);
             // IndexOf gives -1 when there is no current column, for example after the current cell
             // is cleared.
-            if (columnIndex < 0)
+            if (columnIndex < 0 || row == null)
                 return;
-            var presenter = ControlHelper.FindChildren<DataGridCellsPresenter>(row)[0];
+            var presenters = ControlHelper.FindChildren<DataGridCellsPresenter>(row);
+            if (presenters.Count == 0)
+                return;
+            var presenter = presenters[0];
 
             var cell = presenter.ItemContainerGenerator.ContainerFromIndex(columnIndex) as DataGridCell;
             var list = ControlHelper.FindChildren<ContentPresenter>(cell);
@@ -125,11 +128,12 @@ namespace MELSALIO.Common.CustomControls
 
         private void RemoveDynamicColumnFrom(object item)
         {
-            // Single throws when no column, or more than one column, was created for this item,
-            // for example if the item was added before a definition was set or appears twice in
-            // the source.
+            // No column may exist for this item, for example if it was added before a definition
+            // was set; when it appears twice in the source, one of its columns is removed.
             ExtendedDataGridColumn column =
-                Columns.OfType<ExtendedDataGridColumn>().Single(col => col.DataContext == item);
+                Columns.OfType<ExtendedDataGridColumn>().FirstOrDefault(col => col.DataContext == item);
+            if (column == null)
+                return;
             Columns.Remove(column);
             column.Dispose();
         }
