@@ -80,8 +80,9 @@ namespace MELSALIO.Common.CustomControls
 
 			if (Header == null || _useDefaultHeader)
 			{
-				// The returned binding expression is discarded; only the flag below changes.
+				// The header set here from Reference is refreshed on every product change.
 				this.GetBindingExpression(HeaderProperty);
+				Header = Reference;
 				_useDefaultHeader = true;
 			}
 
