@@ -317,13 +317,14 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
             model.Save(new MELSALIO.Common.Utilities.FileEventArgs(defaultXmlPath));
 
             // The model is already loaded with the new data at this point, so a refused overwrite
-            // still leaves the in-memory pricing changed.
+            // reloads the in-memory pricing from the file that is kept.
             if (this.CanOverwrite(model, defaultPath))
             {
                 model.Save(new MELSALIO.Common.Utilities.FileEventArgs(defaultPath));
             }
             else
             {
+                model.Load(new MELSALIO.Common.Utilities.FileEventArgs(defaultPath));
                 return false; // Fail
             }
 
