@@ -101,7 +101,7 @@ namespace MELSALIO.Common.ProductCatalog.Product
                 bestMatchingGroup.Name = group.Name;
                 // An inheriting group takes this node's discount, not the discount of the matched
                 // node.
-                bestMatchingGroup.Discount = group.Discount != NO_DISCOUNT_VALUE ? group.Discount : Discount;
+                bestMatchingGroup.Discount = group.IsDiscountDefined ? group.Discount : Discount;
                 return bestMatchingGroup;
             }
 
