@@ -57,8 +57,8 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             try
             {
-                // Update catches its own exceptions and logs them, so this returns true even when
-                // the update timed out or failed inside Update.
+                // Update logs its own exceptions and rethrows them, so a timeout or failure
+                // inside Update makes this return false.
                 Update();
                 return true;
             }
@@ -204,11 +204,16 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     {
                         this.Save();
                     }
+                    else
+                    {
+                        throw new TimeoutException("DTM catalog update did not complete");
+                    }
                 }
             }
             catch
             {
                 ApplicationContext.Logger.Error("Error while updating DTM catalog", false);
+                throw;
             }
         }
 
