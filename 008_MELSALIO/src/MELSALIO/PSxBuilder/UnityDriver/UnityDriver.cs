@@ -1069,8 +1069,9 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 if (!File.Exists(sPathFile))
                 {
-                    // A missing source file returns without firing ImportSuccess or ImportFailed,
-                    // so the machine stays in ImportProject.
+                    // A missing source file fails the import and returns the machine to
+                    // NO_PROJECT_OPENED.
+                    TryChangeStateStateMachine(UNITY_TRIGGER.Error_ImportingProject);
                     return;
                 }
 
@@ -1123,10 +1124,11 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 bool resultAnalyze = _oPServer.AnalyzeProject();
 
                 bool resultGetError = _oPServer.GetErrorListAsString(_unityAnalyzeErrorList);
-                // If the error list cannot be read, the method returns without firing a trigger,
-                // so the machine stays in ProjectAnalyzed with the state left at NOT_ANALYZED.
+                // If the error list cannot be read, the analysis fails and the machine returns to
+                // PROJECT_OPENED with the state left at NOT_ANALYZED.
                 if (resultGetError == false)
                 {
+                    TryChangeStateStateMachine(UNITY_TRIGGER.Error_AnalyzingProject);
                     return;
                 }
 
@@ -1535,9 +1537,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 if (File.Exists(Path.Combine(sPath, sZEFFileName)) == true)
                 {
                     oProc = Process.Start(pInfo);
-                    // Waits at most 500 ms. If the archiver is still running, bRes is false and
-                    // the extraction counts as failed even if the archiver later completes.
-                    bRes = oProc.WaitForExit(500);
+                    // Waits for the archiver to finish; the existence check below decides the
+                    // result.
+                    oProc.WaitForExit();
+                    bRes = true;
                 }
 
                 if (bRes == true)
@@ -1657,7 +1660,8 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
                 // Execute
                 Process oProc = Process.Start(pInfo);
-                bRes = oProc.WaitForExit(500);
+                oProc.WaitForExit();
+                bRes = true;
 
                 // Check the extracted xef file existence
                 if (bRes == true)
@@ -1714,7 +1718,8 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
                 // Execute
                 Process oProc = Process.Start(pInfo);
-                bRes = oProc.WaitForExit(500);
+                oProc.WaitForExit();
+                bRes = true;
 
                 if (bRes == true)
                     bRes = File.Exists(sZefFilePath);
