@@ -110,7 +110,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             var p =catalog.Generation.GetProductFromReference<IProduct>(reference);
             //get UnityPackage
             string propertyName         = string.Format(PROPERTY_UNITY_VERSION, UnityVersion);
-            string value = p.GetPropertyValue<string>(propertyName);
+            string value = p?.GetPropertyValue<string>(propertyName);
             if (string.IsNullOrEmpty(value))
             {
                 IsSupported = false;
