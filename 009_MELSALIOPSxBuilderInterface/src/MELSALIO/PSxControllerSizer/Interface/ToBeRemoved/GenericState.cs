@@ -36,7 +36,7 @@ namespace MELSALIO.PSxControllerSizer.Interface.ToBeRemoved
        {
            // Two different instances are equal here when their state names match, because the
            // names are compared as strings.
-           return st1.ToString() == st2.ToString();
+           return ReferenceEquals(st1, st2) || (!ReferenceEquals(st1, null) && !ReferenceEquals(st2, null) && st1.ToString() == st2.ToString());
        }
        ///////////////////////////////////////////////////////
        public override bool Equals(object o){
@@ -50,7 +50,7 @@ namespace MELSALIO.PSxControllerSizer.Interface.ToBeRemoved
        public static bool operator !=(GenericState st1, GenericState st2)
        {
            // This is the string inequality of the two names, so it is always the opposite of ==.
-           return st1.ToString() != st2.ToString();
+           return !(st1 == st2);
        }
     }
 }
