@@ -147,7 +147,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
         public virtual IRuleResult FilterByCategoryList<T>(IUserFilter filter, IProfile profile, IItemPackage targetItemPackage, string expectedClassName = null, bool excludeSelectedProduct = true)
         {
             //Correctif 37473
-            bool refItemPackageIsDifferentOfExpected = targetItemPackage != null && targetItemPackage.Item.GetType().Name != expectedClassName;
+            bool refItemPackageIsDifferentOfExpected = targetItemPackage != null && targetItemPackage.Item.GetType().Name != (expectedClassName ?? typeof(T).Name);
 
             try
             {
@@ -355,7 +355,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
                 // A cached entry is used only if it is the requested type, a subclass of it, or an
                 // implementation of it. Otherwise the engine is queried again.
                 if (product.GetType() == objectType || product.GetType().IsSubclassOf(objectType) || product.GetType().GetInterfaces().Contains(objectType))
+                {
+                    if (product is IProduct && ((IProduct)product).Obsolete && ((IProduct)product).ReplacementProduct != null)
+                        return ((IProduct)product).ReplacementProduct;
                     return product;
+                }
             }
 
             string query = string.Format(GET_PRODUCT_BY_REF_QUERY, type, reference);
