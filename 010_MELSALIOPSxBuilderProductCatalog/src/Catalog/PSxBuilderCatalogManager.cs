@@ -133,7 +133,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog
         /// <returns></returns>
         public static bool IsValidCatalogName(string value)
         {
-            return VALID_CATALOG_NAME_REGEX.IsMatch(value);
+            return Regex.IsMatch(value, "\\A(?:" + VALID_CATALOG_NAME_REGEX + ")\\z", RegexOptions.IgnoreCase);
         }
 
         private void CheckCatalogs()
