@@ -42,9 +42,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Category
 
         private void ApplyGenerationScenario()
         {
-            // The profile field is not checked for null here. OnFieldChanged can reach this method
-            // with only the count list and the global count set, which throws.
-            if (ProductCountList == null || _globalCountField == null) return;
+            // OnFieldChanged can reach this method before all fields are added, so each one is
+            // checked for null here.
+            if (ProductCountList == null || _globalCountField == null || _automaticGenerationProfileField == null) return;
 
             // If only one product is allowed, automatic generation is switched back to manual
             if (ProductCountList.AllowedProducts.Count(pair => pair.Value) == 1 && _automaticGenerationProfileField.Value == "Automatic")
