@@ -98,7 +98,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Category
         /// </summary>
         void ApplyGenerationScenario()
         {
-            if (SegmentListField == null)
+            if (SegmentListField == null || _automaticGenerationProfileField == null)
             {
                 return;
             }
