@@ -397,13 +397,16 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
                 #region add reference in list
 
-                // The list is only extended when the key already exists. Otherwise the key is set
-                // to null, so a list must be put in Context beforehand for references to be
-                // recorded.
+                // The list is extended when the key already exists; otherwise a new list holding
+                // this reference is created.
                 if (Context.ContainsKey(CONTEXT_REFERENCE_LIST))
                 {
                     referenceList = Context.Get<List<string>>(CONTEXT_REFERENCE_LIST) ?? new List<string>();
                     referenceList.Add(reference);
+                }
+                else
+                {
+                    referenceList = new List<string> { reference };
                 }
 
                 Context[CONTEXT_REFERENCE_LIST] = referenceList;
