@@ -377,9 +377,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                     // A product offering exactly one value in a category implies that value.
                     if (criteriaList.Count == 1)
                     {
-                        // Dictionary.Add throws if a second product also implies a single value
-                        // for the same category name.
-                        implicitDictionary.Add(cat.Name, criteriaList[0].Value);
+                        // A later product implying a single value for the same category name
+                        // overwrites the earlier entry.
+                        implicitDictionary[cat.Name] = criteriaList[0].Value;
                     }
                 }
             }
@@ -631,8 +631,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                 fullCategoryList.AddRange(propCats);
             }
 
-            // Holds the user's current selections. On the non-empty path below it is dereferenced
-            // without a null check.
+            // Holds the user's current selections. It may be null when the context has no
+            // category filter.
             var filter = base.Context.Get<IUserFilter>("CategoryFilter");
 
             // With no matching products, only the existing selections can be shown. BuildFilter
@@ -679,6 +679,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
             // Flags pairs the user already chose in both lists, so a chosen value survives the
             // filtering below even if every product has it.
+            if (filter != null)
             foreach (var cat in filter.Categories)
             {
                 foreach (var crit in cat.Criterias)
