@@ -84,9 +84,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 if (modulePoolList != null)
                 {
-                    // Dictionary.Add throws on a name already present. The catch then swallows it,
-                    // so the drop keeps the new pool while the list keeps the older one.
-                    modulePoolList.Add(modulePoolName, modulePool);
+                    // A pool with the same name is replaced, so the list always holds the pool
+                    // the drop is linked to.
+                    modulePoolList[modulePoolName] = modulePool;
                     this.Context[DropController.CONTEXT_MODULE_POOL_LIST] = modulePoolList;
                 }
 
@@ -105,7 +105,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             }
             catch
             {
-                return true;
+                throw;
             }
         }
 
@@ -117,8 +117,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 var modulePoolName = string.Format(FORMAT_MODULE_POOL_NAME_FOR_RACK, areaId, dropId, rackId);
                 var modulePool = new ModulePoolDataModel() { Name = modulePoolName };
 
-                // The rack must already exist at this index. Otherwise the exception is swallowed
-                // and no pool is registered.
+                // The rack must already exist at this index. Otherwise the exception is passed
+                // on and no pool is registered.
                 this.Scope.RackList[rackId].AssociatedModulePool = modulePool;
 
                 Dictionary<string, ModulePoolDataModel> modulePoolList;
@@ -134,7 +134,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 if (modulePoolList != null)
                 {
-                    modulePoolList.Add(modulePoolName, modulePool);
+                    modulePoolList[modulePoolName] = modulePool;
                     this.Context[DropController.CONTEXT_MODULE_POOL_LIST] = modulePoolList;
                 }
 
@@ -151,7 +151,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             }
             catch
             {
-                return true;
+                throw;
             }
         }
 
@@ -349,7 +349,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         var analogReserveFlag = modulePackage.Module.Type == "ANALOGIC_MODULE" || modulePackage.Module.Type == "HART_ANALOGIC_MODULE";
 
                         // Apply reserve
-                        channelCount = channelCount + (digitalReserveFlag ? digitalReserveChannelCount : 0)+ (analogReserveFlag ? analogicReserveChannelCount : 0);
+                        var referenceChannelCount = channelCount + (digitalReserveFlag ? digitalReserveChannelCount : 0)+ (analogReserveFlag ? analogicReserveChannelCount : 0);
 
                         var moduleChannelCount = modulePackage.Module.ChannelNumber;
                         if (moduleChannelCount == 0)
@@ -363,8 +363,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         // This is ceiling division. Example: 37 channels on 16-channel modules
                         // gives 2 plus 1, so 3 modules.
                         modulePackage.Quantity +=
-                        (channelCount / moduleChannelCount) +
-                        (channelCount % moduleChannelCount == 0 ? 0 : 1);
+                        (referenceChannelCount / moduleChannelCount) +
+                        (referenceChannelCount % moduleChannelCount == 0 ? 0 : 1);
 
                         // Add solution to pool context if necessary
                         if (modulePool != null && !existingInPoolFlag)
@@ -417,9 +417,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     this.Context.Get<Dictionary<string, ModulePoolDataModel>>(CONTEXT_MODULE_POOL_LIST)[modulePool.Name] = modulePool;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // Do nothing...
+                ApplicationContext.Logger.Error($"Module generation failed: {ex.Message}");
+                return false;
             }
             
             return true;
@@ -559,7 +560,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             }
             catch
             {
-                return true;
+                return false;
             }
         }
 
