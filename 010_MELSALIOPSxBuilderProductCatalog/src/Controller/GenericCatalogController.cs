@@ -318,6 +318,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
             // This relies on GetProductList having left its result in the ProductList attachment.
             var products = Attachments.Get<IEnumerable<IDynamicPropertyList>>(GenericCatalogController.PRODUCT_LIST);
+            if (products == null)
+            {
+                return false;
+            }
 
             // The values are lazily evaluated, so Count and later readers enumerate the products
             // again.
@@ -365,9 +369,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             if (extractAssociationsOnly)
             {
                 var usedInputAssociations = this.Context.Get<IEnumerable<IFieldAssociation>>(GenericCatalogController.USED_INPUT_ASSOCIATION_LIST);
-                // Associations are matched by prefix here, as for fields below. In extract mode
+                // Associations are matched by full name, as for fields below. In extract mode
                 // only the association is recorded, and no product filtering happens.
-                IFieldAssociation usedInputAssociation = usedInputAssociations.SingleOrDefault(f => fieldName.StartsWith(this.ForgeFieldName(f)));
+                IFieldAssociation usedInputAssociation = usedInputAssociations.SingleOrDefault(f => fieldName == this.ForgeFieldName(f) || fieldName.StartsWith(this.ForgeFieldName(f) + "."));
 
                 List<IFieldAssociation> usedOutputAssociations = this.Attachments.Get<List<IFieldAssociation>>(GenericCatalogController.USED_OUTPUT_ASSOCIATION_LIST) ?? new List<IFieldAssociation>();
                 if (!usedOutputAssociations.Contains(usedInputAssociation))
@@ -382,10 +386,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             IEnumerable<IFieldConfigurationModel> usedInputFields = this.Context.Get<IEnumerable<IFieldConfigurationModel>>(GenericCatalogController.USED_INPUT_FIELD_LIST);
             List<IDynamicPropertyList> catalog = this.Context.Get<List<IDynamicPropertyList>>(GenericCatalogController.PRODUCT_LIST);
 
-            // The input field is matched by prefix, so "Area.Group.Category.Field.Price" selects
-            // the field "Area.Group.Category.Field". SingleOrDefault throws if two fields share
-            // that prefix.
-            IFieldConfigurationModel usedInputField = usedInputFields.SingleOrDefault(f => fieldName.StartsWith(this.ForgeFieldName(f)));
+            // The input field is matched by its full name, alone or followed by a dot, so
+            // "Area.Group.Category.Field.Price" selects the field "Area.Group.Category.Field".
+            // SingleOrDefault throws if two fields share that name.
+            IFieldConfigurationModel usedInputField = usedInputFields.SingleOrDefault(f => fieldName == this.ForgeFieldName(f) || fieldName.StartsWith(this.ForgeFieldName(f) + "."));
             if (usedInputField == null)
                 return true;
 
