@@ -22,8 +22,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
     [Matches(@"Generate Category '([\/\w\s-_;,.#]*)'")]
     public Boolean GenerateCategory(String key, Func<IIsland, Boolean> proceed)
     {
-      // Every exception from lookup or the next steps is swallowed, and the method always reports
-      // a match.
+      // Every exception from lookup or the next steps is logged, and the method then reports
+      // no match.
       try
       {
         IAreaConfiguration areaConfiguration = Context.Get<IAreaConfiguration>(CONTEXT_CURRENT_AREA_CONFIGURATION);
@@ -52,7 +52,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
         proceed(island);
       }
-      catch { }
+      catch (Exception ex)
+      {
+        MELSALIO.Common.Utilities.ApplicationContext.Logger.Error($"Category {key} generation failed: {ex.Message}");
+        return false;
+      }
       return true;
     }
   }
