@@ -42,6 +42,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 			    // Works on a duplicate of the catalog meta model, so changes made by nested rules
 			    // do not touch the catalog entry.
 			    var cgs = cgMetaModel.Duplicate();
+			    var dropCgs = cgs as IDropCategoryGroupConfiguration;
+			    if (dropCgs == null)
+			        return false;
 
 				//Get current area configuration
 				var area = Context.Get<IAreaConfiguration>(CONTEXT_CURRENT_AREA_CONFIGURATION);
@@ -50,9 +53,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 				// one.
 				Context[CONTEXT_CURRENT_CATEGORY_GROUP] = cgs;
 		        
-		        // The cast throws if the duplicate is not a drop category group; that is swallowed
-		        // after the group has already been added to the area.
-		        proceed((IDropCategoryGroupConfiguration)cgs);
+		        // The duplicate is known to be a drop category group at this point.
+		        proceed(dropCgs);
             }
             catch
             {
