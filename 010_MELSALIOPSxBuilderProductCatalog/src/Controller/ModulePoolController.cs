@@ -23,6 +23,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 var package = new ModulePackageDataModel();
                 // The quantity defaults to 1 unless a nested rule overrides it.
                 Context[CONTEXT_CURRENT_QUANTITY] = 1;
+                Context[CONTEXT_CURRENT_REFERENCE] = null;
                 proceed(package);
                 var reference = Context.Get<string>(CONTEXT_CURRENT_REFERENCE);
                 // A module without a selected reference is dropped and is never added to the pool.
