@@ -214,7 +214,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 // pool's list is being enumerated above.
                 foreach (var package in modulePackagesToRemove)
                 {
-                    this.Scope.AssociatedModulePool.ModulePackageList.Remove(package);
+                    modulePool.ModulePackageList.Remove(package);
                 }
 
                 foreach (var package in removedModuleCounter.Keys)
