@@ -40,12 +40,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 this.Context[CONTEXT_CURRENT_CATEGORY_GROUP] = categoryGroupConfiguration;
 
-                // Any exception, including a failed cast or an unknown key, is swallowed and the
-                // statement still succeeds.
+                // Any exception, including a failed cast or an unknown key, is passed on to the
+                // caller.
                 proceed((IDropCategoryGroupConfiguration)categoryGroupConfiguration);
             }
             catch
             {
+                throw;
             }
 
             return true;
