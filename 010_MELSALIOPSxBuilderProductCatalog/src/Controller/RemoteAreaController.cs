@@ -47,9 +47,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
-                return true;
+                this._log.Error("Create drop " + id + " failed: " + ex.Message);
+                return false;
             }
         }
 
@@ -66,13 +67,18 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 this.Context[CONTEXT_CURRENT_DROP] = drop;
                 return proceed(drop);
             }
-            catch
+            catch (Exception ex)
             {
                 // An out-of-range id is only logged and the statement still succeeds without
                 // running the nested statements.
                 if (id >= this.Scope.DropList.Count)
                 {
                     this._log.Error("Drop id too big. Fallback to last drop");
+                }
+                else
+                {
+                    this._log.Error("Using drop " + id + " failed: " + ex.Message);
+                    return false;
                 }
             }
 
