@@ -242,10 +242,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                             existingPackage.Module.Type == "DIGITAL_OUTPUT";
                         var isAnalogic = existingPackage.Module.Type == "ANALOG_INPUT" ||
                             existingPackage.Module.Type == "ANALOG_OUTPUT";
-                        // ChannelCount is increased on every pass of this loop, so the reserve
-                        // builds up across references. Each later reference is sized against the
-                        // higher running total.
-                        ChannelCount += (isDigital ? reservedDigitalChannel : 0) + (isAnalogic ? reservedAnalogChannel : 0);
+                        // The reserve is added to a per-reference count, so each reference is
+                        // sized against the base channel count plus its own reserve.
+                        var referenceChannelCount = ChannelCount + (isDigital ? reservedDigitalChannel : 0) + (isAnalogic ? reservedAnalogChannel : 0);
                         var genericChannelCount = existingPackage.Module.ChannelNumber;
                         // A zero channel number is logged and treated as 1, so the division below
                         // never divides by zero.
@@ -256,8 +255,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         }
                         // Ceiling division: 20 channels on 8-channel modules gives 2 modules plus
                         // 1 for the remainder, so 3.
-                        existingPackage.Quantity += (ChannelCount / genericChannelCount) +
-                                                    ((ChannelCount % genericChannelCount == 0) ? 0 : 1);
+                        existingPackage.Quantity += (referenceChannelCount / genericChannelCount) +
+                                                    ((referenceChannelCount % genericChannelCount == 0) ? 0 : 1);
 
                         var catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
                         var product = catalog.GetProductFromReference<ISTBModule>(reference);
@@ -267,7 +266,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         {
                             existingPackage.AssociatedDeviceList.Add(new ProductPackage()
                             {
-                                Quantity = ChannelCount
+                                Quantity = referenceChannelCount
                             });
                         }
 
@@ -322,8 +321,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                ApplicationContext.Logger.Error($"Module generation failed: {ex.Message}");
+                return false;
             }
 
             return true;
@@ -406,12 +407,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         {
             try
             {
-                // When the segment has no list, the new list below is never attached to Scope, so
-                // the added accessories are not kept on it.
+                // When the segment has no list, a new list is created and attached to Scope, so
+                // the added accessories are kept on it.
                 var accessoryPackageList = Scope.AccessoryPackageListDataModel;
                 if (accessoryPackageList == null)
                 {
                     accessoryPackageList = new List<IAccessoryPackage>();
+                    Scope.AccessoryPackageListDataModel = accessoryPackageList;
                 }
                 else
                 {
@@ -456,9 +458,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 if (modulePoolList != null)
                 {
-                    // Dictionary.Add throws on a duplicate name. The exception is caught, the pool
-                    // is then left out of the list, and the scope is still linked to it.
-                    modulePoolList.Add(modulePoolName, modulePool);
+                    // A pool with the same name is replaced, so the list always holds the pool
+                    // the scope is linked to.
+                    modulePoolList[modulePoolName] = modulePool;
                     Context[CONTEXT_MODULE_POOL_LIST] = modulePoolList;                    
                 }
 
@@ -589,9 +591,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 // pool list while enumerating it would throw.
                 foreach (var package in listToRemove)
                 {
-                    // Removal uses the segment's associated pool even when a different pool was
+                    // Removal uses the pool the packages were copied from, which may have been
                     // picked through the context.
-                    Scope.AssociatedModulePool.ModulePackageList.Remove(package);
+                    association.ModulePackageList.Remove(package);
                 }
 
                 foreach (var package in listToUpdate.Keys)
@@ -599,8 +601,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     package.Quantity = listToUpdate[package];
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ApplicationContext.Logger.Error($"Module copy failed: {ex.Message}");
+                return false;
             }
 
             return true;
