@@ -239,14 +239,15 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
 
                 foreach (string filepath in profilePathList)
                 {
-                    // Once a project file is seen, profileLocation stays LocalSelection for every
-                    // later path in the loop, including user-folder files.
+                    // A project file is looked up as LocalSelection; other files keep the
+                    // requested location.
+                    ProfileLocationEnum fileLocation = profileLocation;
                     if (filepath.StartsWith(ProfileManager.ProjectProfilesDirectoryPath))
                     {
-                        profileLocation = ProfileLocationEnum.LocalSelection;
+                        fileLocation = ProfileLocationEnum.LocalSelection;
                     }
 
-                    IProfile profile = GetProfile(Path.GetFileNameWithoutExtension(filepath), type, forceReload, profileLocation);
+                    IProfile profile = GetProfile(Path.GetFileNameWithoutExtension(filepath), type, forceReload, fileLocation);
                     // Project files are listed before user files, so when both folders hold a
                     // profile with the same name the project one is kept.
                     if (profile != null && profileList.All(p => p.Name != profile.Name)) //prevent duplicate profiles
@@ -302,10 +303,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
             {
                 lock (_quickProfileAccess)
                 {
-                    // Any cached key beginning with the name matches, so the first entry whose
-                    // "name/family" key starts with this name wins; a name that is a prefix of
-                    // another profile's name can pick up that other profile.
-                    KeyValuePair<string, IProfile> profKeyValue = _quickProfileAccess.FirstOrDefault(el => el.Key.StartsWith(name));
+                    // The first cached entry whose "name/family" key starts with this name
+                    // followed by the separator wins.
+                    string namePrefix = string.Format(QUICK_PROFILE_ACCESS_KEY, name, "");
+                    KeyValuePair<string, IProfile> profKeyValue = _quickProfileAccess.FirstOrDefault(el => el.Key.StartsWith(namePrefix));
                     if (!string.IsNullOrEmpty(profKeyValue.Key))
                     {
                         tempProfile = profKeyValue.Value;
@@ -677,10 +678,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
         {
 
             string currentFolderPath = ProjectProfilesDirectoryPath;
-            // ToolDefault with a family searches that user family folder; every other case starts
-            // in the project folder, searched recursively across all families.
+            // ToolDefault with a family searches that user family folder; other cases with a
+            // family search that project family folder, and without a family the project folder
+            // is searched recursively across all families.
             if (profileLocation == ProfileLocationEnum.ToolDefault && family != "")
                 currentFolderPath = Path.Combine(UserProfilesDirectoryPath, family);
+            else if (!string.IsNullOrEmpty(family))
+                currentFolderPath = Path.Combine(ProjectProfilesDirectoryPath, family);
 
             if (Directory.Exists(currentFolderPath))
             {
