@@ -23,7 +23,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         public bool Equals(IAutomaticSegmentField other)
         {
             // Requires matching module kind and quantity in addition to the base comparison; when
-            // these do not all match, the result falls back to the base comparison alone.
+            // these do not all match, the result is false.
             if (other != null && 
                 base.Equals(other) &&
                 ModuleKind == other.ModuleKind &&
@@ -31,7 +31,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
             {
                 return true;
             }
-            return base.Equals(other);
+            return false;
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association=null)
