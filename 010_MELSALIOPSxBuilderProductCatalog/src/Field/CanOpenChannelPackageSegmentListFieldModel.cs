@@ -73,10 +73,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
                 base.RemoveLastSegment();
             }
 
-            if (last == null) 
+            if (last == null || !Value.Any()) 
                 return;
             // The choices from the removed segment move to the new last one; if the base removal
-            // left no segments, Last() throws.
+            // left no segments, there is nothing to move them to.
             ISegmentField<IChannelPackage> newLast = Value.Last();
             newLast.Value = last.Value;
         }
