@@ -46,7 +46,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
                 if( value == null )
                     return;
 
+                foreach( IPackageField<TPackage> oldField in _values.Where(v => v != null) )
+                    oldField.ChangedDelegate -= ChangedDelegate;
                 _values = value.ToList();
+                foreach( IPackageField<TPackage> newField in _values.Where(v => v != null) )
+                    newField.ChangedDelegate += ChangedDelegate;
                 NotifyValueChanged();
             }
         }
