@@ -99,8 +99,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         {
             get
             {
-                // Reads from the selected product, so this throws when nothing is selected.
-                return SelectedProduct.Reference;
+                // Reads from the selected product, or the stored reference when nothing is selected.
+                return SelectedProduct != null ? SelectedProduct.Reference : _reference;
             }
             set
             {
@@ -233,7 +233,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
         {
-            var target = new ProductPackageSelectionSegmentFieldModel(Association);
+            var target = new ProductPackageSelectionSegmentFieldModel(association ?? Association);
             // Copies the base values and index, then the inner selection field, which CopyTo alone
             // does not copy.
             this.CopyTo(target);
