@@ -42,12 +42,19 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 
         Dictionary<IProduct, int> _FullProductList;
         List<IAccessoryPackage> _AssociatedAccessoryList;
+        List<AccessoryPackageDataModel> _SerializedAccessoryList;
 
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get
+            {
+                if (_SerializedAccessoryList != null && _AssociatedAccessoryList != null && _AssociatedAccessoryList.Count == 0)
+                    _AssociatedAccessoryList.AddRange(_SerializedAccessoryList);
+                _SerializedAccessoryList = null;
+                return _AssociatedAccessoryList;
+            }
+            set { _AssociatedAccessoryList = value; _SerializedAccessoryList = null; }
         }
 
         /// <summary>
@@ -59,7 +66,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
-                return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+                var list = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+                if (list.Count == 0)
+                    _SerializedAccessoryList = list;
+                return list;
             }
             set
             {
@@ -70,11 +80,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlIgnore]
         public Dictionary<IProduct, int> FullProductList 
         { 
-            // Adds into the same dictionary on every read, so the totals keep growing. For
-            // example, an own quantity of 2 read twice gives 2 and then 4.
+            // Rebuilt from the own quantity and the nested packages on every read.
             get
             {
                 int count;
+                _FullProductList.Clear();
                 foreach(var innerAccessoryPackage in AssociatedAccessoryList)
                 {
                     // TryGetValue sets count to 0 when the product is missing, so new products
