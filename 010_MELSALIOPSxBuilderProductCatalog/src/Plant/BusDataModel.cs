@@ -9,6 +9,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
     public class BusDataModel : DynamicPropertyList, IBus
     {
         private List<IIsland> _IslandListDataModel;
+        private List<IslandDataModel> _SerializedIslandList;
+        private int _SerializedIslandCount;
 
         public BusDataModel()
         {
@@ -18,8 +20,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlIgnore]
         public List<IIsland> IslandListDataModel
         {
-            get { return _IslandListDataModel; }
-            set { _IslandListDataModel = value; }
+            get { AddSerializedIslands(); return _IslandListDataModel; }
+            set { _SerializedIslandList = null; _IslandListDataModel = value; }
         }
 
         /// <summary>
@@ -31,13 +33,25 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
-                return _IslandListDataModel.Cast<IslandDataModel>().ToList();
+                AddSerializedIslands();
+                _SerializedIslandList = _IslandListDataModel.Cast<IslandDataModel>().ToList();
+                _SerializedIslandCount = _SerializedIslandList.Count;
+                return _SerializedIslandList;
             }
             set
             {
                 // Replaces the whole list with a new copy of the deserialized islands.
+                _SerializedIslandList = null;
                 _IslandListDataModel = ((value.Cast<IIsland>()).ToList());
             }
+        }
+
+        private void AddSerializedIslands()
+        {
+            if (_SerializedIslandList == null || _SerializedIslandList.Count <= _SerializedIslandCount)
+                return;
+            _IslandListDataModel.AddRange(_SerializedIslandList.Skip(_SerializedIslandCount).Cast<IIsland>());
+            _SerializedIslandCount = _SerializedIslandList.Count;
         }
     }
 }
