@@ -20,6 +20,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
     public class ControlUnitDataModel : Item, IControlUnit, IControlUnitTopology
     {
         List<IBus> _busListDataModel;
+        List<BusDataModel> _serializedBusList;
         private string _comment;
         private bool _userChangedComment;
         public ControlUnitDataModel()
@@ -89,24 +90,51 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlIgnore]
         public List<IBus> BusListDataModel
         {
-            get { return _busListDataModel; }
-            set { _busListDataModel = value; }
+            get
+            {
+                MergeSerializedBusList();
+                return _busListDataModel;
+            }
+            set
+            {
+                _serializedBusList = null;
+                _busListDataModel = value;
+            }
+        }
+
+        private void MergeSerializedBusList()
+        {
+            if (_serializedBusList == null)
+            {
+                return;
+            }
+            foreach (var bus in _serializedBusList)
+            {
+                if (!_busListDataModel.Contains(bus))
+                {
+                    _busListDataModel.Add(bus);
+                }
+            }
+            _serializedBusList = null;
         }
 
         /// <summary>
         /// Serialization goes through this property. Every bus in the list must be a BusDataModel,
-        /// or Cast throws. The getter returns a copy, so items added to the returned list are not
-        /// stored.
+        /// or Cast throws. The getter returns a copy; items added to the returned list are merged
+        /// into the bus list on its next access.
         /// </summary>
         [XmlArray("Buses")]
         public List<BusDataModel> SerializedBusList
         {
             get
             {
-                return _busListDataModel.Cast<BusDataModel>().ToList();
+                MergeSerializedBusList();
+                _serializedBusList = _busListDataModel.Cast<BusDataModel>().ToList();
+                return _serializedBusList;
             }
             set
             {
+                _serializedBusList = null;
                 // A null value throws here, because Cast enumerates its source.
                 _busListDataModel = value.Cast<IBus>().ToList();
             }
