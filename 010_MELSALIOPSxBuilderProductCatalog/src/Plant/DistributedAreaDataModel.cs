@@ -21,6 +21,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         /// </summary>
         List<IIsland> _IslandListDataModel;
 
+        [NonSerialized]
+        List<IslandDataModel> _serializedIslands;
+
+        [NonSerialized]
+        int _serializedIslandCount;
+
         #endregion
 
         #region Constructor
@@ -69,23 +75,42 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
+                TakeLoadedIslands();
                 return _IslandListDataModel;
             }
             set
             {
+                _serializedIslands = null;
                 _IslandListDataModel = value;
             }
         }
 
         /// <summary>
-        /// Every island must be an IslandDataModel or the Cast throws. The getter returns a copy,
-        /// so adding to it does not change the area.
+        /// Every island must be an IslandDataModel or the Cast throws. The getter returns a copy;
+        /// islands added to it replace the area's islands on the next access.
         /// </summary>
         [XmlElement("Island")]
         public List<IslandDataModel> SerializableIslandList
         {
-            get { return _IslandListDataModel.Cast<IslandDataModel>().ToList(); }
-            set { _IslandListDataModel = value.Cast<IIsland>().ToList(); }
+            get
+            {
+                TakeLoadedIslands();
+                _serializedIslands = _IslandListDataModel.Cast<IslandDataModel>().ToList();
+                _serializedIslandCount = _serializedIslands.Count;
+                return _serializedIslands;
+            }
+            set
+            {
+                _serializedIslands = null;
+                _IslandListDataModel = value.Cast<IIsland>().ToList();
+            }
+        }
+
+        private void TakeLoadedIslands()
+        {
+            if (_serializedIslands != null && _serializedIslands.Count > _serializedIslandCount)
+                _IslandListDataModel = _serializedIslands.Skip(_serializedIslandCount).Cast<IIsland>().ToList();
+            _serializedIslands = null;
         }
 
         public string PowerSupplyKind { get; set; }
@@ -122,15 +147,21 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 
         List<ISegment> _segments = new List<ISegment>();
 
+        List<SegmentDataModel> _serializedSegments;
+
+        int _serializedSegmentCount;
+
         [XmlIgnore]
         public List<ISegment> SegmentList
         {
             get
             {
+                TakeLoadedSegments();
                 return _segments;
             }
             set
             {
+                _serializedSegments = null;
                 _segments = value;
             }
         }
@@ -141,14 +172,25 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
-                // Every segment must be a SegmentDataModel. This returns a new list, so changes to
-                // it are lost.
-                return _segments.Cast<SegmentDataModel>().ToList();
+                // Every segment must be a SegmentDataModel. This returns a new list; segments added
+                // to it are appended to SegmentList on its next access.
+                TakeLoadedSegments();
+                _serializedSegments = _segments.Cast<SegmentDataModel>().ToList();
+                _serializedSegmentCount = _serializedSegments.Count;
+                return _serializedSegments;
             }
             set
             {
+                _serializedSegments = null;
                 _segments = value.Cast<ISegment>().ToList();
             }
+        }
+
+        private void TakeLoadedSegments()
+        {
+            if (_serializedSegments != null && _serializedSegments.Count > _serializedSegmentCount)
+                _segments.AddRange(_serializedSegments.Skip(_serializedSegmentCount).Cast<ISegment>());
+            _serializedSegments = null;
         }
 
         #endregion
