@@ -40,9 +40,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 		[XmlAttribute("Reference")]
         public string Reference
         {
-            // Throws when no option has been resolved, for example after a reference the catalog
+            // Returns null when no option has been resolved, for example after a reference the catalog
             // did not find.
-            get { return Object.Reference; }
+            get { return Object == null ? null : Object.Reference; }
             set
             {
                 // Replaces Object with the catalog result, which may be null if the reference is
