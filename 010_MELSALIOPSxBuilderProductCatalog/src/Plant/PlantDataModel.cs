@@ -522,7 +522,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 var oldConfiguration = controlUnit.OldConfiguration;
                 foreach (IConfBus confBus in oldConfiguration.Bus)
                 {
-                    if (confBus.Drop == null) continue;
+                    if (confBus.Drop != null)
 
                     foreach (IConfDrop confDrop in confBus.Drop)
                     {
