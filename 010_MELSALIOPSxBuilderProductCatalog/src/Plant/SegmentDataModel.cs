@@ -35,12 +35,14 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         public IModulePool AssociatedModulePool { get; set; }
 
         private List<IModulePackage> _ModulePackageListDataModel;
+        // Filled by the serializer on load; moved into _ModulePackageListDataModel on next access.
+        private List<ModulePackageDataModel> _LoadedModulePackageList;
 
         [XmlIgnore]
         public List<IModulePackage> ModulePackageList
         {
-            get { return _ModulePackageListDataModel; }
-            set { _ModulePackageListDataModel = value; }
+            get { ApplyLoadedModulePackageList(); return _ModulePackageListDataModel; }
+            set { _ModulePackageListDataModel = value; _LoadedModulePackageList = null; }
         }
 
         /// <summary>
@@ -50,22 +52,39 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlElement("Module")]
         public List<ModulePackageDataModel> SerializedModulePackageList
         {
-            // Returns a new list each time, so adding to the result does not change the segment.
-            get { return _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList(); }
+            // Returns a new list each time. When the segment has no modules the list is kept, so
+            // items the serializer adds to it on load reach the segment.
+            get
+            {
+                ApplyLoadedModulePackageList();
+                var list = _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList();
+                if (list.Count == 0) _LoadedModulePackageList = list;
+                return list;
+            }
             set
             {
-                // On load the serializer's list replaces the field entirely.
+                // A list set here replaces the field entirely.
                 _ModulePackageListDataModel = value.Cast<IModulePackage>().ToList();
+                _LoadedModulePackageList = null;
             }
         }
 
+        private void ApplyLoadedModulePackageList()
+        {
+            if (_LoadedModulePackageList == null || _LoadedModulePackageList.Count == 0) return;
+            _ModulePackageListDataModel = _LoadedModulePackageList.Cast<IModulePackage>().ToList();
+            _LoadedModulePackageList = null;
+        }
+
         private List<IAccessoryPackage> _AccessoryPackageListDataModel;
+        // Filled by the serializer on load; moved into _AccessoryPackageListDataModel on next access.
+        private List<AccessoryPackageDataModel> _LoadedAccessoryPackageList;
 
         [XmlIgnore]
         public List<IAccessoryPackage> AccessoryPackageListDataModel
         {
-            get { return _AccessoryPackageListDataModel; }
-            set { _AccessoryPackageListDataModel = value; }
+            get { ApplyLoadedAccessoryPackageList(); return _AccessoryPackageListDataModel; }
+            set { _AccessoryPackageListDataModel = value; _LoadedAccessoryPackageList = null; }
         }
 
         /// <summary>
@@ -75,11 +94,25 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlElement("Accessory")]
         public List<AccessoryPackageDataModel> SerializedAccessoryPackageList
         {
-            get { return _AccessoryPackageListDataModel.Cast<AccessoryPackageDataModel>().ToList(); }
+            get
+            {
+                ApplyLoadedAccessoryPackageList();
+                var list = _AccessoryPackageListDataModel.Cast<AccessoryPackageDataModel>().ToList();
+                if (list.Count == 0) _LoadedAccessoryPackageList = list;
+                return list;
+            }
             set
             {
                 _AccessoryPackageListDataModel = value.Cast<IAccessoryPackage>().ToList();
+                _LoadedAccessoryPackageList = null;
             }
+        }
+
+        private void ApplyLoadedAccessoryPackageList()
+        {
+            if (_LoadedAccessoryPackageList == null || _LoadedAccessoryPackageList.Count == 0) return;
+            _AccessoryPackageListDataModel = _LoadedAccessoryPackageList.Cast<IAccessoryPackage>().ToList();
+            _LoadedAccessoryPackageList = null;
         }
     }
 }
