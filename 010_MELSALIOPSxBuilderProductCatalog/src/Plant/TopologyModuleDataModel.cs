@@ -73,11 +73,32 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         public int Position { get; set; }
 
         private List<IOptionPackage> _AssociatedOptionList;
+        private List<OptionPackageDataModel> _SerializedOptionList;
         [XmlIgnore]
         public List<IOptionPackage> AssociatedOptionList
         {
-            get { return _AssociatedOptionList; }
-            set { _AssociatedOptionList = value; }
+            get
+            {
+                if (_SerializedOptionList != null)
+                {
+                    AppendNewItems(_AssociatedOptionList, _SerializedOptionList);
+                    _SerializedOptionList = null;
+                }
+                return _AssociatedOptionList;
+            }
+            set
+            {
+                _SerializedOptionList = null;
+                _AssociatedOptionList = value;
+            }
+        }
+
+        private static void AppendNewItems<TTarget, TSource>(List<TTarget> target, List<TSource> source)
+        {
+            for (int i = target.Count; i < source.Count; i++)
+            {
+                target.Add((TTarget)(object)source[i]);
+            }
         }
 
         /// <summary>
@@ -87,19 +108,37 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlElement("OptionPackage")]
         public List<OptionPackageDataModel> SerializedAssociatedOptionList
         {
-            get { return _AssociatedOptionList.Cast<OptionPackageDataModel>().ToList(); }
+            get
+            {
+                _SerializedOptionList = AssociatedOptionList.Cast<OptionPackageDataModel>().ToList();
+                return _SerializedOptionList;
+            }
             set
             {
+                _SerializedOptionList = null;
                 _AssociatedOptionList = value.Cast<IOptionPackage>().ToList();
             }
         }
 
         private List<IAccessoryPackage> _AssociatedAccessoryList;
+        private List<AccessoryPackageDataModel> _SerializedAccessoryList;
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get
+            {
+                if (_SerializedAccessoryList != null)
+                {
+                    AppendNewItems(_AssociatedAccessoryList, _SerializedAccessoryList);
+                    _SerializedAccessoryList = null;
+                }
+                return _AssociatedAccessoryList;
+            }
+            set
+            {
+                _SerializedAccessoryList = null;
+                _AssociatedAccessoryList = value;
+            }
         }
 
         /// <summary>
@@ -109,9 +148,14 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         [XmlElement("AccessoryPackage")]
         public List<AccessoryPackageDataModel> SerializedAssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
+            get
+            {
+                _SerializedAccessoryList = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+                return _SerializedAccessoryList;
+            }
             set
             {
+                _SerializedAccessoryList = null;
                 _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList();
             }
         }
@@ -127,15 +171,15 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 
 
         /// <summary>
-        /// Adds into the same dictionary on every read, so accessory and option counts grow with
-        /// each access. For example, one accessory of quantity 2 reads as 2, then 4 on the next
-        /// read. The module entry stays at 1.
+        /// Rebuilds the same dictionary on every read, so a previously returned instance reflects
+        /// the latest read. The module entry stays at 1.
         /// </summary>
         [XmlIgnore]
         public Dictionary<IProduct, int> FullProductList
         {
             get
             {
+                _FullProductList.Clear();
                 foreach (var item in AssociatedAccessoryList)
                 {
                     foreach (var productItem in item.FullProductList)
@@ -348,6 +392,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             set { Module.NotSold = value; }
         }
         
+        [XmlIgnore]
         public IDiscountGroup DiscountGroup
         {
             get { return Module.DiscountGroup; }
