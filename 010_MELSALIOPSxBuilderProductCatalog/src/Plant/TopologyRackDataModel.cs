@@ -40,6 +40,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         List<IOptionPackage> _AssociatedOptionList;
         List<IAccessoryPackage> _AssociatedAccessoryList;
 
+        /// <summary>
+        /// Handed to the serializer while the matching list is empty; items it receives on load
+        /// are taken into the list on its next read.
+        /// </summary>
+        List<OptionPackageDataModel> _PendingOptionList;
+        List<AccessoryPackageDataModel> _PendingAccessoryList;
+
         #endregion
 
 
@@ -103,10 +110,16 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
+                if (_PendingOptionList != null && _PendingOptionList.Count > 0)
+                {
+                    _AssociatedOptionList = _PendingOptionList.Cast<IOptionPackage>().ToList();
+                    _PendingOptionList = null;
+                }
                 return _AssociatedOptionList;
             }
             set
             {
+                _PendingOptionList = null;
                 _AssociatedOptionList = value;
             }
         }
@@ -120,7 +133,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
-                // Returns a new list, so items added to the returned list are not kept.
+                // While the list is empty the pending list is returned so that items added on load
+                // are kept; otherwise a new list is returned and items added to it are not kept.
+                if (AssociatedOptionList.Count == 0)
+                {
+                    if (_PendingOptionList == null) _PendingOptionList = new List<OptionPackageDataModel>();
+                    return _PendingOptionList;
+                }
                 return _AssociatedOptionList.Cast<OptionPackageDataModel>().ToList();
             }
 
@@ -128,6 +147,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             {
                 // Replaces the whole list; a null value throws here.
                 _AssociatedOptionList = value.Cast<IOptionPackage>().ToList();
+                _PendingOptionList = null;
             }
         }
 
@@ -136,10 +156,16 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
+                if (_PendingAccessoryList != null && _PendingAccessoryList.Count > 0)
+                {
+                    _AssociatedAccessoryList = _PendingAccessoryList.Cast<IAccessoryPackage>().ToList();
+                    _PendingAccessoryList = null;
+                }
                 return _AssociatedAccessoryList;
             }
             set
             {
+                _PendingAccessoryList = null;
                 _AssociatedAccessoryList = value;
             }
         }
@@ -153,12 +179,18 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             get
             {
+                if (AssociatedAccessoryList.Count == 0)
+                {
+                    if (_PendingAccessoryList == null) _PendingAccessoryList = new List<AccessoryPackageDataModel>();
+                    return _PendingAccessoryList;
+                }
                 return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
             }
 
             set
             {
                 _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList();
+                _PendingAccessoryList = null;
             }
         }
 
