@@ -263,8 +263,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
 
                 // If the add handler throws, the field is already stored and is removed here; if
                 // Add itself failed on a duplicate, the existing field with that association is
-                // removed too.
-                if (_fields.ContainsKey(field.Association))
+                // kept.
+                IFieldConfigurationModel storedField;
+                if (_fields.TryGetValue(field.Association, out storedField) && ReferenceEquals(storedField, field))
                     _fields.Remove(field.Association);
 
                 ApplicationContext.Logger.Error(string.Format("The field {0} could not be added", field.Association.Field));
