@@ -57,7 +57,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Field
         }
 
         /// <summary>
-        /// Only Catalog is copied after the base state. ProfileName is not copied. The cast throws
+        /// Catalog and ProfileName are copied after the base state. The cast throws
         /// if the target does not implement IProductSelectorField.
         /// </summary>
         public override void CopyTo(IFieldValue<IProductPackage> target)
@@ -65,14 +65,17 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Field
             base.CopyTo(target);
             var productSelectorTarget = (IProductSelectorField)target;
             productSelectorTarget.Catalog = Catalog;
+            var selectorModelTarget = target as ProductSelectorFieldModel;
+            if (selectorModelTarget != null)
+                selectorModelTarget.ProfileName = ProfileName;
         }
 
         // ============================================================================ Copying
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
         {
             // Creating a ProductSelectorFieldModel keeps Catalog through the overridden CopyTo.
-            // The association argument is not used.
-            ProductSelectorFieldModel copy = new ProductSelectorFieldModel(Association);
+            // The association argument is used when given, otherwise the current association.
+            ProductSelectorFieldModel copy = new ProductSelectorFieldModel(association ?? Association);
             CopyTo(copy);
             return copy;
         }
