@@ -543,9 +543,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
                     filteredProducts = sourceList;
                 }
 
-                // If sourceList is null, filteredProducts still has a null ProductList and Any()
-                // throws ArgumentNullException.
-                _anyProductCanBeDisplayed = filteredProducts.ProductList.Any();
+                // If sourceList is null, filteredProducts still has a null ProductList, so no
+                // product can be displayed.
+                _anyProductCanBeDisplayed = filteredProducts.ProductList != null && filteredProducts.ProductList.Any();
             }
             else
             {
