@@ -289,9 +289,12 @@ namespace MELSALIO.Common.Utilities
             if (!isRaised) return;
 
             // Call the delegates of the event itself
-            if (raise && theEvent.OnEventRaised != null)
+            if (raise)
             {
-                theEvent.OnEventRaised(theEvent, new EventRaisedContextEventArgs());
+                if (theEvent.OnEventRaised != null)
+                {
+                    theEvent.OnEventRaised(theEvent, new EventRaisedContextEventArgs());
+                }
             }
             else if (theEvent.OnEventCancelled != null)
             {
