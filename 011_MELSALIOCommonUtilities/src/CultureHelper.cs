@@ -93,6 +93,7 @@ namespace MELSALIO.Common.Utilities
             catch (Exception)
             {
                 // try alternative decimal/digit group separator
+                _formatName = null;
                 string s = stringToConvert.Trim();
 
                 // detect decimal separator
@@ -111,8 +112,8 @@ namespace MELSALIO.Common.Utilities
                     idx = s.LastIndexOfAny(new[] { ',', ' ' }, idx);
                     if (idx != -1)
                     {
-                        // These changes stay in the cache and affect later conversions with the
-                        // same culture.
+                        // These changes last only for this call; the next call rebuilds the
+                        // cached format.
                         _lastConversionFormatUsed.CurrencyGroupSeparator
                             = _lastConversionFormatUsed.NumberGroupSeparator
                             = s[idx].ToString();
