@@ -250,7 +250,7 @@ namespace MELSALIO.Common.Utilities
                             {
                                 lock (__lock)
                                 {
-                                    __discoveredImplementations.Add(__allInterface, type);
+                                    __discoveredImplementations[__allInterface] = type;
                                 }
                                 return type;
                             }
@@ -354,6 +354,8 @@ namespace MELSALIO.Common.Utilities
             // Returns the member's DescriptionAttribute text when present, otherwise its name. For
             // example, a member Red marked Description("Bright red") gives "Bright red".
             FieldInfo fi = value.GetType().GetField(value.ToString());
+            if (fi == null)
+                return value.ToString();
 
             DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes
                 (typeof(DescriptionAttribute), false);
