@@ -217,6 +217,7 @@ namespace MELSALIO.Common.Utilities
         public void Update()
         {
             _nestedViewModel.Update();
+            OnPropertyChanged(string.Empty);
         }
 
         public void OnPropertyChanged(string propertyName)
