@@ -361,15 +361,22 @@ namespace MELSALIO.PSxBuilder.AppConverter
 
             try
             {
-                // The existing archive is removed first, so the zip tool always writes a new file.
-                // If zipping then fails, the old archive is already gone.
-                if (outputFile.Exists)
-                    outputFile.Delete();
+                // The archive is first written to a temporary file, so the zip tool always writes a
+                // new file. The existing archive is replaced only once zipping has succeeded.
+                var _tmpOutputFile = Path.Combine(outputFile.DirectoryName, Path.GetFileNameWithoutExtension(outputFile.Name) + ".tmp" + outputFile.Extension);
+                if (File.Exists(_tmpOutputFile))
+                    File.Delete(_tmpOutputFile);
 
                 // The "\*" pattern packs the contents of the project folder, not the folder
                 // itself, so the archive root matches the unpacked layout.
-                if (!ZipTool.Zip(ApplicationContext.Environment.ProjectFolder + "\\*", outputFile.FullName, true))
+                if (!ZipTool.Zip(ApplicationContext.Environment.ProjectFolder + "\\*", _tmpOutputFile, true))
                     _isOperationFailed = true;
+                else
+                {
+                    if (outputFile.Exists)
+                        outputFile.Delete();
+                    File.Move(_tmpOutputFile, outputFile.FullName);
+                }
             }
             catch (Exception ex)
             {
@@ -535,6 +542,8 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 // The catalog is looked up once per profile. Every package of every sub-profile is
                 // resolved against it.
                 _v2Catalog = V2.Catalog.CatalogManager.Instance.GetCatalog(_oldProfile.CatalogName);
+                if (_v2Catalog == null)
+                    return OperationResult.GetBadOperationResult($"Cannot find catalog {_oldProfile.CatalogName} for profile {fileEventArgs.File.FullName}");
 
                 foreach (var _oldProfilePackage in _oldProfile.SubProfiles)
                 {
@@ -569,6 +578,11 @@ namespace MELSALIO.PSxBuilder.AppConverter
                     }
                     
                     var _mainProduct = _v2Catalog.GetProductFromReference<IProduct>(_mainDevicePackage.Reference);
+                    if (_mainProduct == null)
+                    {
+                        ApplicationContext.Logger.Error($"Cannot find product {_mainDevicePackage.Reference} in catalog {_oldProfile.CatalogName}");
+                        continue;
+                    }
                     var _mainPackage = new ItemPackage
                     {
                         Item        = _mainProduct,
@@ -592,6 +606,11 @@ namespace MELSALIO.PSxBuilder.AppConverter
                             continue;
 
                         var _product = _v2Catalog.GetProductFromReference<IProduct>(_devicePackage.Reference);
+                        if (_product == null)
+                        {
+                            ApplicationContext.Logger.Error($"Cannot find product {_devicePackage.Reference} in catalog {_oldProfile.CatalogName}");
+                            continue;
+                        }
                         var _package = new ItemPackage
                         {
                             Item        = _product,
@@ -661,9 +680,16 @@ namespace MELSALIO.PSxBuilder.AppConverter
             #endregion
 
             // File.Copy without the overwrite flag throws if the destination already exists. It
-            // also throws if the source file is missing, and neither case is caught here.
-            File.Copy(Path.Combine(directoryEventArgs.Directory.FullName, Constants.ProjectInformation_XML_FILE),
-                      Path.Combine(ApplicationContext.Environment.ProjectFolder, Constants.ProjectInformation_XML_FILE));
+            // also throws if the source file is missing; both cases give a bad result.
+            try
+            {
+                File.Copy(Path.Combine(directoryEventArgs.Directory.FullName, Constants.ProjectInformation_XML_FILE),
+                          Path.Combine(ApplicationContext.Environment.ProjectFolder, Constants.ProjectInformation_XML_FILE));
+            }
+            catch (Exception ex)
+            {
+                return OperationResult.GetBadOperationResult(ex.Message);
+            }
             
             ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Load",
                                                             new DirectoryEventArgs(ApplicationContext.Environment.ProjectFolder),
@@ -848,16 +874,27 @@ namespace MELSALIO.PSxBuilder.AppConverter
             if (field is ISegmentField<IChannelPackage> || field is ISegmentField<IProductPackage>)
             {
                 var _oldField = (IProductCountListPerSegment) oldField;
-                var _newField = (ISegmentField<IChannelPackage>) field;
+                var _newField = field as ISegmentField<IChannelPackage>;
+                var _newProductField = field as ISegmentField<IProductPackage>;
 
                 foreach (var _productCount in _oldField.ChannelCounts)
                 {
                     // Quantities are matched by product reference. Old references with no
                     // counterpart in the new field are dropped silently.
-                    IPackageField<IChannelPackage> _targetProduct = _newField.Value.FirstOrDefault(p => p.Value.Reference == _productCount.ProductReference);
+                    if (_newField != null)
+                    {
+                        IPackageField<IChannelPackage> _targetProduct = _newField.Value.FirstOrDefault(p => p.Value.Reference == _productCount.ProductReference);
 
-                    if (_targetProduct != null)
-                        _targetProduct.Value.Quantity = _productCount.Count;
+                        if (_targetProduct != null)
+                            _targetProduct.Value.Quantity = _productCount.Count;
+                    }
+                    else
+                    {
+                        IPackageField<IProductPackage> _targetProductPackage = _newProductField.Value.FirstOrDefault(p => p.Value.Reference == _productCount.ProductReference);
+
+                        if (_targetProductPackage != null)
+                            _targetProductPackage.Value.Quantity = _productCount.Count;
+                    }
                 }
             }
             else if (field is ICanOpenChannelPackageSegmentListField
@@ -1028,6 +1065,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 CPUReference     = oldControlUnitConfiguration.CPUReference,
                 RequiresGeneration = oldControlUnitConfiguration.RequiresGeneration
             };
+            var _areaMap = new Dictionary<object, V2.Interface.AutoConfiguration.Area.IAreaConfiguration>();
 
             foreach (var _oldArea in oldControlUnitConfiguration.Areas)
             {
@@ -1066,6 +1104,8 @@ namespace MELSALIO.PSxBuilder.AppConverter
                 if (_v2Area == null)
                     continue;
 
+                _areaMap[_oldArea] = _v2Area;
+
                 if (_oldArea is ILocalAreaConfiguration)
                     continue;
 
@@ -1095,8 +1135,9 @@ namespace MELSALIO.PSxBuilder.AppConverter
                     
             foreach (var _oldArea in oldControlUnitConfiguration.Areas)
             {
-                // Each old area is paired with the new area at the same position in the two lists.
-                var _v2Area       = areas[indexList.IndexOf(_oldArea)];
+                // Each old area is paired with the new area that was built from it.
+                if (!_areaMap.TryGetValue(_oldArea, out var _v2Area))
+                    continue;
 
                 #region Fullfils Area Information (that are the same)
 
