@@ -28,15 +28,18 @@ namespace System.ArrayExtensions
     {
         public int[] Position;
         private int[] maxLengths;
+        private int[] lowerBounds;
 
         public ArrayTraverse(Array array)
         {
             maxLengths = new int[array.Rank];
+            lowerBounds = new int[array.Rank];
             for (int i = 0; i < array.Rank; ++i)
             {
-                maxLengths[i] = array.GetLength(i) - 1;
+                lowerBounds[i] = array.GetLowerBound(i);
+                maxLengths[i] = array.GetUpperBound(i);
             }
-            Position = new int[array.Rank];
+            Position = (int[])lowerBounds.Clone();
         }
 
         /// <summary>
@@ -52,7 +55,7 @@ namespace System.ArrayExtensions
                     Position[i]++;
                     for (int j = 0; j < i; j++)
                     {
-                        Position[j] = 0;
+                        Position[j] = lowerBounds[j];
                     }
                     return true;
                 }
