@@ -319,7 +319,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Area
 				return false;
 			}
 
-			// An unknown category still throws from GetCategory instead of returning false.
+			// An unknown category returns false.
+			if (!this.HasCategory(ids[0]))
+			{
+				return false;
+			}
+
 			return this.GetCategory(ids[0]).TryGetField(ids[1], out foundField);
 		}
 
