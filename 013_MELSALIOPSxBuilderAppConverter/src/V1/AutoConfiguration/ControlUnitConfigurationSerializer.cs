@@ -23,7 +23,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration
                 Root,
                 String.Empty);
 
-            // Every exception is swallowed, so a failed save gives no signal and may leave a
+            // Exceptions are passed on to the caller; a failed save may still leave a
             // partly written file.
             try
             {
@@ -32,7 +32,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration
                     serializer.Serialize(writer, controlUnit);
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         public ControlUnitConfigurationDataModel Deserialize(string filePath)
