@@ -72,9 +72,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Field
 
         public override object Clone()
         {
-            // Returns the same instance, not a copy, so changes to the "clone" also change this
-            // field.
-            return this;
+            // Returns a shallow copy of this field, so changes to the clone's own members do not
+            // change this field.
+            return MemberwiseClone();
         }
     }
 }
