@@ -81,9 +81,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Field
             }
             set
             {
-                // A reference the catalog cannot resolve may store null in slot 0, which makes the
-                // getter throw on the next save.
+                // A reference the catalog cannot resolve is not stored, so slot 0 never holds null.
                 var acc = CatalogHelper.GetProductFromReference<IAccessory>(value, "PACCatalog", false);
+                if (acc == null)
+                    return;
                 // Replaces slot 0 instead of appending, so reading the attribute back never grows
                 // the list.
                 if (_accessories.Count == 0)
