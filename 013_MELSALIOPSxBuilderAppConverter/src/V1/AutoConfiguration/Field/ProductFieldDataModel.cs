@@ -34,7 +34,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Field
 
                 return _product;
             }
-            set { _product = value; }
+            set
+            {
+                _product = value;
+                _productReference = value != null ? value.Reference : null;
+            }
         }
 
         [XmlAttribute("Product")]
@@ -42,11 +46,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Field
         {
             get
             {
-                // When no reference is stored, it comes from Product; if both are empty, Product
-                // is null and this throws.
+                // When no reference is stored, it comes from Product; if both are empty, the
+                // reference stays null.
                 if (string.IsNullOrEmpty(_productReference))   // 2. serialisation
                 {
-                    _productReference = Product.Reference;
+                    IProduct product = Product;
+                    _productReference = product != null ? product.Reference : null;
                 }
 
                 return _productReference;
