@@ -55,6 +55,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
         /// </summary>
         private string _LastUserHash;
 
+        private bool _saveFailed;
         private Materials _configuredItems;
         private Materials _bomForSpare;
         private Materials _userItems;
@@ -405,9 +406,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
         {
 			// Both hashes are refreshed from the written files, so the next
 			// LoadAdditionalReferences sees the user file as unchanged.
+			_saveFailed = false;
 			this._LastLoadedHash=SerialiseList(fileName, Configuration);
             this._LastUserHash = SerialiseList(BOMUserInputsFilePath, AddedItems);
-            return true;
+            return !_saveFailed;
         }
 
         public bool MergeAdditionalReferences(string fileName)
@@ -631,13 +633,17 @@ string description, string location, string topologicAddress, bool useRuggedized
                         }
                         var conf = new Conf_Module { Ref = packageProperty.Object.Reference };
                         conf.Description = packageProperty.Object.ShortDescription;
+                        ItemGroup targetGroup = subGroup != null ? subGroup : group;
+                        Item existing = targetGroup.Items.FirstOrDefault(it => it.Name == conf.Ref) as Item;
+                        var previous = existing != null ? existing.Quantity : 0;
                         Item item = AddModule(group, subGroup, conf, fullLocationName, topologicAddress, false);
                         item.MaterialType = materialType;
-                        // This assignment replaces whatever count AddModule left on a reused item.
+                        // The count computed here is added to the count a reused item already had.
                         // A package quantity of 0 counts as 1. For example profile quantity 2,
                         // package quantity 0 and device quantity 3 give 2 * 1 * 3 = 6.
                         item.Quantity = profileProperty.Quantity * (packageProperty.Quantity == 0 ? 1 : packageProperty.Quantity);
                         item.Quantity *= quantity;
+                        item.Quantity += previous;
                     }
                 }
             }
@@ -665,6 +671,7 @@ string description, string location, string topologicAddress, bool useRuggedized
                 catch (Exception error)
                 {
                     ApplicationContext.Logger.Error(string.Format("Error saving {1}:{0}", error.Message, fileName));
+                    _saveFailed = true;
                 }
 			    // The hash is taken even after a failed write, so it reflects whatever file is on
 			    // disk.
