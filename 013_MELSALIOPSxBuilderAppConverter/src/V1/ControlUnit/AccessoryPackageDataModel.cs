@@ -19,6 +19,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 		private readonly Dictionary<IProduct, int> _fullProductList;
 		private List<IAccessoryPackage> _associatedAccessoryList;
+		private List<AccessoryPackageDataModel> _serializedAccessoryList;
 
 		#endregion
 
@@ -54,8 +55,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		[XmlIgnore]
 		public List<IAccessoryPackage> AssociatedAccessoryList
 		{
-			get { return _associatedAccessoryList; }
-			set { _associatedAccessoryList = value; }
+			get
+			{
+				if(_serializedAccessoryList != null)
+				{
+					_associatedAccessoryList.AddRange(_serializedAccessoryList.Skip(_associatedAccessoryList.Count).Cast<IAccessoryPackage>().ToList());
+					_serializedAccessoryList = null;
+				}
+				return _associatedAccessoryList;
+			}
+			set { _associatedAccessoryList = value; _serializedAccessoryList = null; }
 		}
 
 		#endregion
@@ -67,17 +76,18 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		{
 			// Every associated package must be an AccessoryPackageDataModel, otherwise the cast
 			// throws during serialization.
-			get { return _associatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-			set { _associatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+			get { return _serializedAccessoryList = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
+			set { _associatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); _serializedAccessoryList = null; }
 		}
 		[XmlIgnore]
 		public Dictionary<IProduct, int> FullProductList
 		{
-			// Quantities are added onto the stored dictionary on every read, so reading twice
-			// doubles each count. Same-product entries are merged, e.g. children of 2 and 3 give
+			// The stored dictionary is rebuilt on every read. Same-product entries are merged,
+			// e.g. children of 2 and 3 give
 			// 5.
 			get
 			{
+				_fullProductList.Clear();
 				foreach(var accessoryPackage in AssociatedAccessoryList)
 				{
 					int count;
