@@ -16,6 +16,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
         private List<IIsland> _IslandListDataModel;
 
+        private List<IslandDataModel> _pendingIslandList;
+
         #endregion
 
         #region Constructors and Destructors
@@ -32,18 +34,31 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [XmlIgnore]
         public List<IIsland> IslandListDataModel
         {
-            get { return _IslandListDataModel; }
-            set { _IslandListDataModel = value; }
+            get { ApplyPendingIslands(); return _IslandListDataModel; }
+            set { _pendingIslandList = null; _IslandListDataModel = value; }
+        }
+
+        private void ApplyPendingIslands()
+        {
+            if (_pendingIslandList == null) return;
+            _IslandListDataModel.AddRange(_pendingIslandList);
+            _pendingIslandList = null;
         }
 
         [XmlArray("Islands")]
         public List<IslandDataModel> SerializedIslandList
         {
-            // Returns a new list, so adding to it during serialization does not change the bus;
+            // Returns a new list; for an empty bus its items are taken into the bus on next access;
             // every island must be an IslandDataModel or the cast throws.
-            get { return _IslandListDataModel.Cast<IslandDataModel>().ToList(); }
+            get
+            {
+                ApplyPendingIslands();
+                if (_IslandListDataModel.Count > 0) return _IslandListDataModel.Cast<IslandDataModel>().ToList();
+                _pendingIslandList = new List<IslandDataModel>();
+                return _pendingIslandList;
+            }
             // Replaces the backing list with a copy of the deserialized items.
-            set { _IslandListDataModel = value.Cast<IIsland>().ToList(); }
+            set { _pendingIslandList = null; _IslandListDataModel = value.Cast<IIsland>().ToList(); }
         }
         #endregion
     }
