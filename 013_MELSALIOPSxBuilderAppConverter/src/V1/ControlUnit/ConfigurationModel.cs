@@ -114,6 +114,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 								return false;
 							ConfigurationModelV3 lCMV3 = new ConfigurationModelV3(null);
 							Conf = lCMV3.Convert_V2ToV3(_Conf.Conf);
+							if (Conf == null)
+								return false;
 							break;
 						}
 					case SIZER_VERSION_3:
