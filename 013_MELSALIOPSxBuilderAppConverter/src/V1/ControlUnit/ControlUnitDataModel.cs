@@ -68,10 +68,20 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             set { _PartialAreaListDataModel = (value); }
         }
 
+        private List<BusDataModel> _SerializedBusList;
+
         [XmlIgnore]
-        public List<IBus> BusListDataModel { get { return _BusListDataModel; } set { _BusListDataModel = value; } }
+        public List<IBus> BusListDataModel { get { SyncSerializedBusList(); return _BusListDataModel; } set { _SerializedBusList = null; _BusListDataModel = value; } }
         [XmlArray(ElementName = "Buses")]
-        public List<BusDataModel> SerializedBusList { get { return _BusListDataModel.Cast<BusDataModel>().ToList(); } set { _BusListDataModel = value.Cast<IBus>().ToList(); } }
+        public List<BusDataModel> SerializedBusList { get { SyncSerializedBusList(); _SerializedBusList = _BusListDataModel.Cast<BusDataModel>().ToList(); return _SerializedBusList; } set { _SerializedBusList = null; _BusListDataModel = value.Cast<IBus>().ToList(); } }
+
+        private void SyncSerializedBusList()
+        {
+            if (_SerializedBusList != null && (_BusListDataModel == null || !_SerializedBusList.Cast<IBus>().SequenceEqual(_BusListDataModel)))
+                _BusListDataModel = _SerializedBusList.Cast<IBus>().ToList();
+
+            _SerializedBusList = null;
+        }
 
         private List<IProperty> _PropertyList;
 
@@ -471,7 +481,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             IOperationResult opResult = OperationResult.GetGoodOperationResult();
 
             // This sum does two jobs: it totals the module count for the whole area and, in remote
-            // areas, checks each rack against its drop's adapter.
+            // areas, checks each drop's total against its drop's adapter.
             Int32 iCount = area.DropList.Sum(d =>
             {
 
@@ -483,19 +493,18 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
                 {
                     Int32 iRackTotal = r.AssociatedModulePool.ModulePackageList.Sum(m => m.Module.Type == sModuleType ? m.Quantity : 0);
 
-                    // In remote mode each rack's count is checked against the limit on its own
-                    // rather than the drop total, and the last failure found overwrites any
-                    // earlier one.
-                    if (ncCpu == null && nPlc != null)
-                    {
-                        IOperationResult result2 = CheckCountExpertModulesByDrop(d, iRackTotal, maxPropertyName, issue, (IMXXModule)(nPlc.Module));
-
-                        if (!result2.IsOperationSuccessful)
-                            opResult = result2;
-                    }
-
                     return iRackTotal;
                 });
+
+                // In remote mode each drop's total is checked against the limit, and the last
+                // failure found overwrites any earlier one.
+                if (ncCpu == null && nPlc != null)
+                {
+                    IOperationResult result2 = CheckCountExpertModulesByDrop(d, iTotal, maxPropertyName, issue, (IMXXModule)(nPlc.Module));
+
+                    if (!result2.IsOperationSuccessful)
+                        opResult = result2;
+                }
 
                 return iTotal;
             });
