@@ -44,11 +44,17 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 			set { SerializedNetworkBus = value as Conf_ListNetworkBus; }
 		}
 
-		/// <summary>
-		/// XmlSerializer only maps public members, so this private property is not read or written
-		/// as the BusList element.
-		/// </summary>
 		[XmlElement("BusList", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+		public Conf_ListNetworkBus BusListSerialized
+		{
+			get { return SerializedNetworkBus; }
+			set { SerializedNetworkBus = value; }
+		}
+
+		/// <summary>
+		/// XmlSerializer only maps public members, so this private property is read and written
+		/// as the BusList element through BusListSerialized.
+		/// </summary>
 		private Conf_ListNetworkBus SerializedNetworkBus { get; set; }
 		#endregion
 	}
