@@ -13,6 +13,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 	public class IslandDataModel: ScopedObjectBase, IIsland
 	{
 		List<ISegment> _segments;
+		List<SegmentDataModel> _serializedSegments;
 
 		#region Constructor
 		public IslandDataModel()
@@ -30,19 +31,28 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [XmlIgnore]
         public List<ISegment> SegmentList
         {
-            get { return _segments; }
-            set { _segments = value; }
+            get { ApplySerializedSegments(); return _segments; }
+            set { _serializedSegments = null; _segments = value; }
         }
 
         /// <summary>
-        /// Returns a fresh copy, so callers must assign through the setter to change the island;
+        /// Returns a fresh copy; items added to it are taken into an island that has no segments yet,
+        /// as when it is loaded. Otherwise callers must assign through the setter to change the island;
         /// every segment must be a SegmentDataModel or the cast throws.
         /// </summary>
         [XmlArray( "Segments" )]
         public List<SegmentDataModel> SerializedSegmentList
         {
-            get { return this._segments.Cast<SegmentDataModel>().ToList(); }
-            set { this._segments = value.Cast<ISegment>().ToList(); }
+            get { ApplySerializedSegments(); _serializedSegments = this._segments.Cast<SegmentDataModel>().ToList(); return _serializedSegments; }
+            set { _serializedSegments = null; this._segments = value.Cast<ISegment>().ToList(); }
+        }
+
+        private void ApplySerializedSegments()
+        {
+            if ( _serializedSegments != null && _segments.Count == 0 && _serializedSegments.Count > 0 )
+                _segments = _serializedSegments.Cast<ISegment>().ToList();
+            // The copy is taken at most once, so segments cleared after a save do not come back.
+            _serializedSegments = null;
         }
 
         #endregion
