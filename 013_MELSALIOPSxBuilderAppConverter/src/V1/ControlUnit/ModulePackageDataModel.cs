@@ -81,14 +81,27 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         }
 
         private List<IOptionPackage> _associatedOptionList;
+        private List<OptionPackageDataModel> _loadedOptionList;
+        private int _loadedOptionCount;
+
+        private void MergeLoadedOptions()
+        {
+            if( this._loadedOptionList == null )
+                return;
+            this._associatedOptionList.AddRange( this._loadedOptionList.Skip( this._loadedOptionCount ).Cast<IOptionPackage>() );
+            this._loadedOptionList = null;
+        }
+
         [System.Xml.Serialization.XmlIgnore]
         public List<IOptionPackage> AssociatedOptionList
         {
             get {
+                MergeLoadedOptions();
                 return this._associatedOptionList;
                 }
             set
             {
+                this._loadedOptionList = null;
                 this._associatedOptionList = value;
             }
         }
@@ -96,17 +109,35 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [System.Xml.Serialization.XmlElement( "OptionPackage" )]
         public List<OptionPackageDataModel> SerializedAssociatedOptionList
         {
-            get { return this._associatedOptionList.Cast<OptionPackageDataModel>().ToList(); }
-            set { this._associatedOptionList = value.Cast<IOptionPackage>().ToList(); }
+            get
+            {
+                MergeLoadedOptions();
+                this._loadedOptionList = this._associatedOptionList.Cast<OptionPackageDataModel>().ToList();
+                this._loadedOptionCount = this._loadedOptionList.Count;
+                return this._loadedOptionList;
+            }
+            set { this._loadedOptionList = null; this._associatedOptionList = value.Cast<IOptionPackage>().ToList(); }
         }
 
         private List<IAccessoryPackage> _associatedAccessoryList;
+        private List<AccessoryPackageDataModel> _loadedAccessoryList;
+        private int _loadedAccessoryCount;
+
+        private void MergeLoadedAccessories()
+        {
+            if( this._loadedAccessoryList == null )
+                return;
+            this._associatedAccessoryList.AddRange( this._loadedAccessoryList.Skip( this._loadedAccessoryCount ).Cast<IAccessoryPackage>() );
+            this._loadedAccessoryList = null;
+        }
+
         [System.Xml.Serialization.XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get {return this._associatedAccessoryList;}
+            get {MergeLoadedAccessories(); return this._associatedAccessoryList;}
             set
             {
+                this._loadedAccessoryList = null;
                 this._associatedAccessoryList = value;
             }
         }
@@ -116,8 +147,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         {
             // Every accessory package must be an AccessoryPackageDataModel, or the cast throws;
             // the returned list is a copy.
-            get { return this._associatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-            set { this._associatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+            get
+            {
+                MergeLoadedAccessories();
+                this._loadedAccessoryList = this._associatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+                this._loadedAccessoryCount = this._loadedAccessoryList.Count;
+                return this._loadedAccessoryList;
+            }
+            set { this._loadedAccessoryList = null; this._associatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
         }
 
        
