@@ -20,6 +20,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
     {
         private List<IModulePackage> _ModulePackageListDataModel;
 
+        private List<ModulePackageDataModel> _PendingSerializedModulePackageList;
+
         /// <summary>
         /// Constructor
         /// </summary>
@@ -38,8 +40,24 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [XmlIgnore]
         public List<IModulePackage> ModulePackageList
         {
-            get { return _ModulePackageListDataModel; }
-            set { _ModulePackageListDataModel = value; }
+            get
+            {
+                TakePendingSerializedPackages();
+                return _ModulePackageListDataModel;
+            }
+            set
+            {
+                _PendingSerializedModulePackageList = null;
+                _ModulePackageListDataModel = value;
+            }
+        }
+
+        private void TakePendingSerializedPackages()
+        {
+            if (_PendingSerializedModulePackageList == null || _PendingSerializedModulePackageList.Count == 0)
+                return;
+            _ModulePackageListDataModel.AddRange(_PendingSerializedModulePackageList);
+            _PendingSerializedModulePackageList = null;
         }
 
         /// <summary>
@@ -53,6 +71,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         {
             get
             {
+                TakePendingSerializedPackages();
+                if (_ModulePackageListDataModel.Count == 0)
+                {
+                    // Packages added to this list are taken into the pool on the next access.
+                    _PendingSerializedModulePackageList = new List<ModulePackageDataModel>();
+                    return _PendingSerializedModulePackageList;
+                }
                 // Returns a new list on each call, so adding to it does not change the pool. Every
                 // entry must be a ModulePackageDataModel, or Cast throws InvalidCastException.
                 return _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList();
@@ -60,6 +85,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             set
             {
                 // Replaces the whole list with the deserialized packages. A null value throws.
+                _PendingSerializedModulePackageList = null;
                 _ModulePackageListDataModel = (value.Cast<IModulePackage>()).ToList();
             }
         }
