@@ -18,6 +18,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
     {
         private Dictionary<IProduct, int> _FullProductList;
         private List<IAccessoryPackage> _AssociatedAccessoryList;
+        private List<AccessoryPackageDataModel> _DeserializedAccessoryList;
 
         /// <summary>
         /// Constructor
@@ -69,8 +70,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get { MergeDeserializedAccessories(); return _AssociatedAccessoryList; }
+            set { _DeserializedAccessoryList = null; _AssociatedAccessoryList = value; }
         }
 
         /// <summary>
@@ -82,10 +83,25 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [XmlElement("AccessoryPackage")]
         public List<AccessoryPackageDataModel> SerializedAccessoryList
         {
-            // Builds a new list on each read. Entries that are not AccessoryPackageDataModel make
-            // Cast throw.
-            get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-            set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+            // Builds a new list on each read; when there are no accessories, items added to the
+            // returned list are merged on the next access. Entries that are not
+            // AccessoryPackageDataModel make Cast throw.
+            get
+            {
+                MergeDeserializedAccessories();
+                _DeserializedAccessoryList = _AssociatedAccessoryList.Count == 0 ? new List<AccessoryPackageDataModel>() : null;
+                return _DeserializedAccessoryList ?? _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+            }
+            set { _DeserializedAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+        }
+
+        private void MergeDeserializedAccessories()
+        {
+            if (_DeserializedAccessoryList != null)
+            {
+                _AssociatedAccessoryList.AddRange(_DeserializedAccessoryList.Cast<IAccessoryPackage>());
+                _DeserializedAccessoryList = null;
+            }
         }
 
         /// <summary>
