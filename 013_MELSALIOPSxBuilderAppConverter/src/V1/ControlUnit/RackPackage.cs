@@ -104,6 +104,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
                 if (Rack == null) return;
 
+                SlotList.Clear();
+
                 if (Rack != null && Rack.SlotNumber > 0)
                 {
                     for (int i = 0; i < Rack.SlotNumber; i++)
@@ -114,7 +116,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
                             SupportsBusX = true,
                             Position = i,
                         };
-                        // Slots are appended to SlotList without clearing it first.
+                        // Slots are appended to SlotList, which was cleared for the new rack.
                         SlotList.Add(Slot);
                     }
                 }
