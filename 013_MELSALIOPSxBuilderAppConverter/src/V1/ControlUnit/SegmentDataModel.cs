@@ -19,6 +19,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
     {
         private List<IModulePackage> _ModulePackageListDataModel;
         private List<IAccessoryPackage> _AccessoryPackageListDataModel;
+        private List<ModulePackageDataModel> _pendingModulePackages;
+        private List<AccessoryPackageDataModel> _pendingAccessoryPackages;
         private int _Id;
         private float _length;
         private int _auxPowerSupplyNumber;
@@ -72,7 +74,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         [XmlIgnore]
         public List<IModulePackage> ModulePackageList
         {
-            get { return _ModulePackageListDataModel; }
+            get { ApplyPendingModulePackages(); return _ModulePackageListDataModel; }
             set { _ModulePackageListDataModel = value; }
         }
 
@@ -81,14 +83,20 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         {
             // Returns a new list on each read. Every entry must be a ModulePackageDataModel, or
             // Cast throws.
-            get { return _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList(); }
+            get
+            {
+                ApplyPendingModulePackages();
+                var list = _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList();
+                if (list.Count == 0) _pendingModulePackages = list;
+                return list;
+            }
             set { _ModulePackageListDataModel = value.Cast<IModulePackage>().ToList(); }
         }
 
         [XmlIgnore]
         public List<IAccessoryPackage> AccessoryPackageListDataModel
         {
-            get { return _AccessoryPackageListDataModel; }
+            get { ApplyPendingAccessoryPackages(); return _AccessoryPackageListDataModel; }
             set { _AccessoryPackageListDataModel = value; }
         }
 
@@ -97,8 +105,28 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
         {
             // Returns a new list on each read. Every entry must be an AccessoryPackageDataModel,
             // or Cast throws.
-            get { return _AccessoryPackageListDataModel.Cast<AccessoryPackageDataModel>().ToList(); }
+            get
+            {
+                ApplyPendingAccessoryPackages();
+                var list = _AccessoryPackageListDataModel.Cast<AccessoryPackageDataModel>().ToList();
+                if (list.Count == 0) _pendingAccessoryPackages = list;
+                return list;
+            }
             set { _AccessoryPackageListDataModel = value.Cast<IAccessoryPackage>().ToList(); }
+        }
+
+        private void ApplyPendingModulePackages()
+        {
+            if (_pendingModulePackages != null && _ModulePackageListDataModel != null && _ModulePackageListDataModel.Count == 0)
+                _ModulePackageListDataModel.AddRange(_pendingModulePackages.Cast<IModulePackage>());
+            _pendingModulePackages = null;
+        }
+
+        private void ApplyPendingAccessoryPackages()
+        {
+            if (_pendingAccessoryPackages != null && _AccessoryPackageListDataModel != null && _AccessoryPackageListDataModel.Count == 0)
+                _AccessoryPackageListDataModel.AddRange(_pendingAccessoryPackages.Cast<IAccessoryPackage>());
+            _pendingAccessoryPackages = null;
         }
     }
 }
