@@ -66,7 +66,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Discount
 
         private string _strVal;
         private string _code;
-        private double _doubleValue = 0;
+        private double _doubleValue = 1000;
 
         #endregion Private Fields
 
