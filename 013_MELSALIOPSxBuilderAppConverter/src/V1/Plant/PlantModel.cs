@@ -450,13 +450,34 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Plant
         {
             // The working directory is resolved from the unit's list position, so it must run
             // before the unit is removed from the list below.
+            var removedIndex = _plant.ControlUnits.IndexOf(controlUnit);
             Directory.Delete(GetControlUnitWorkingDirectoryPath(controlUnit), true);
             if (!_controlUnits.Remove(controlUnit.Name))
                 throw new InvalidOperationException("The specified control unit was not found in the plant's cache.");
-            // Units after the removed one shift down a position, so their folder number no longer
-            // matches their new index.
+            // Units after the removed one shift down a position, so their folders are renamed to
+            // match their new index.
             Directory.Delete(Path.Combine(ApplicationContext.Environment.TmpProjectFolder, GetControlUnitTmpDirectoryPath(controlUnit)), true);
-            _plant.ControlUnits.Remove(controlUnit);
+            if (_plant.ControlUnits.Remove(controlUnit))
+            {
+                for (int i = removedIndex; i < _plant.ControlUnits.Count; ++i)
+                {
+                    ShiftControlUnitDirectory(ApplicationContext.Environment.ProjectFolder, i);
+                    ShiftControlUnitDirectory(ApplicationContext.Environment.TmpProjectFolder, i);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Move the control unit folder of the next position down to the given position.
+        /// </summary>
+        /// <param name="root">Folder holding the control unit folders.</param>
+        /// <param name="index">Target position.</param>
+        void ShiftControlUnitDirectory(string root, int index)
+        {
+            var source = Path.Combine(root, CONTROL_UNIT_DIRECTORY_PREFIX + (index + 1));
+            var target = Path.Combine(root, CONTROL_UNIT_DIRECTORY_PREFIX + index);
+            if (Directory.Exists(source) && !Directory.Exists(target))
+                Directory.Move(source, target);
         }
 
         /// <summary>
