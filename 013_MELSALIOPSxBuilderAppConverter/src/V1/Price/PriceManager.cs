@@ -241,6 +241,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Price
             if (this._priceCollection != null)
             {
                 this._priceCollection = null;
+                this._pricesMap = null;
             }
 
 
