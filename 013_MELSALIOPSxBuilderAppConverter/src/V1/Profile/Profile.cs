@@ -157,7 +157,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Profile
         {
             get
             {
-                return Packages.ToArray();
+                return Packages == null ? new object[0] : Packages.ToArray();
             }
             // Unlike Profile.XmlPackages there is no null branch, so a null array throws here.
             set
