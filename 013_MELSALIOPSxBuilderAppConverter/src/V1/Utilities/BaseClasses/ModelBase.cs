@@ -462,13 +462,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.BaseClasses
         }
 
         /// <summary>
-        /// Opens the requested file first unless it is already loaded; a null name compared with a
-        /// loaded path forces an open of the default file.
+        /// Opens the requested file first unless it is already loaded; a null name stands for the
+        /// default file in the project folder, as in InternalOpen.
         /// </summary>
         public override IOperationResult Convert(string fileName = null)
         {
             // open the file first when it is not the one already loaded
-            if (fileName != LoadedFilePath || SerializedData == null)
+            string requestedPath = Path.Combine(Environment.ProjectFolder, fileName ?? DefaultFileName);
+            if (requestedPath != LoadedFilePath || SerializedData == null)
             {
                 IOperationResult OpenResult = Open(fileName);
                 if (!OpenResult.IsOperationSuccessful)
