@@ -28,7 +28,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.GenericTools
         {
             //Decompress file name
             byte[] bytes = new byte[sizeof(int)];
-            int Readed = zipStream.Read(bytes, 0, sizeof(int));
+            int Readed = ReadFully(zipStream, bytes, sizeof(int));
             if (Readed < sizeof(int))
                 return false;
 
@@ -37,7 +37,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.GenericTools
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < iNameLen; i++)
             {
-                zipStream.Read(bytes, 0, sizeof(char));
+                if (ReadFully(zipStream, bytes, sizeof(char)) < sizeof(char))
+                    return false;
                 char c = BitConverter.ToChar(bytes, 0);
                 sb.Append(c);
             }
@@ -48,11 +49,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.GenericTools
 
             //Decompress file content
             bytes = new byte[sizeof(int)];
-            zipStream.Read(bytes, 0, sizeof(int));
+            if (ReadFully(zipStream, bytes, sizeof(int)) < sizeof(int))
+                return false;
             int iFileLen = BitConverter.ToInt32(bytes, 0);
 
             bytes = new byte[iFileLen];
-            zipStream.Read(bytes, 0, bytes.Length);
+            if (ReadFully(zipStream, bytes, bytes.Length) < bytes.Length)
+                return false;
 
             string sFilePath = Path.Combine(sDir, sFileName);
             if (!IsInsideDirectory(sDir, sFilePath))
@@ -73,6 +76,19 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.GenericTools
             if (!sRoot.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 sRoot += Path.DirectorySeparatorChar;
             return Path.GetFullPath(sPath).StartsWith(sRoot, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static int ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int total = 0;
+            while (total < count)
+            {
+                int n = stream.Read(buffer, total, count - total);
+                if (n <= 0)
+                    break;
+                total += n;
+            }
+            return total;
         }
 
         public static void CompressDirectory(string sInDir, string sOutFile, ProgressDelegate progress)
