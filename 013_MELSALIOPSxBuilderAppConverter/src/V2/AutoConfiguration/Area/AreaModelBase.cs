@@ -684,10 +684,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
             // When propagation is switched off, neither dependent fields nor outside subscribers
             // are notified.
             if (!_propagateFieldChanges) return;
-            if (_fieldDependencies == null) return;
-
             List<IFieldConfigurationModel> fields = null;
-            if (_fieldDependencies.TryGetValue(field, out fields))
+            if (_fieldDependencies != null && _fieldDependencies.TryGetValue(field, out fields))
             {
                 foreach (var fieldThatIsDependent in fields)
                 {
