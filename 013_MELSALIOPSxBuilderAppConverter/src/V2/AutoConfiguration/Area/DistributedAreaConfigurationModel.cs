@@ -107,6 +107,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
         /// </summary>
         public void AddSegment()
         {
+            int segmentCount = SegmentCount;
             Debug.Assert(CanAddSegment);
 
             foreach (var fieldSegmentList in Fields.Values.OfType<ISegmentListField>())
@@ -123,7 +124,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
 
             // The cached count is raised only after every list has grown, keeping CanAddSegment
             // consistent with the fields.
-            SegmentCount++;
+            SegmentCount = segmentCount + 1;
         }
 
         /// <summary>
@@ -132,6 +133,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
         /// <param name="index">index of the segment</param>
         public void RemoveSegment(int index)
         {
+            int segmentCount = SegmentCount;
             Debug.Assert(CanRemoveSegment);
 
             foreach (var fieldSegmentList in Fields.Values.OfType<ISegmentListField>())
@@ -141,7 +143,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
                 fieldSegmentList.RemoveLastSegment();
             }
 
-            SegmentCount--;
+            SegmentCount = segmentCount - 1;
         }
 
         /// <summary>
