@@ -47,8 +47,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
 
         private void ApplyGenerationScenario()
         {
-            // Does nothing until the count list and the global count are both present.
-            if (this.ProductCountList == null || this._globalCountField == null) return;
+            // Does nothing until the count list, the global count and the profile are all present.
+            if (this.ProductCountList == null || this._globalCountField == null || this._automaticGenerationProfileField == null) return;
 
             // When exactly one product is allowed, Automatic is switched to Manual. That
             // assignment is expected to raise a change, which reapplies the scenario through
