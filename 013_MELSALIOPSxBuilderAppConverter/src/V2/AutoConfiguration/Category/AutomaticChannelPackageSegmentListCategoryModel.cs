@@ -61,7 +61,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
 
         private void ApplyGenerationScenario()
         {
-            if (SegmentListField == null)
+            if (SegmentListField == null || _automaticGenerationProfileField == null)
                 return;
 
             // With exactly one allowed product, automatic mode is forced to "Manual"; the
