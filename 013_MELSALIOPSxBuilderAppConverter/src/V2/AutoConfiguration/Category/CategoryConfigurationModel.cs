@@ -266,10 +266,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
         {
             Debug.Assert(field != null);
 
+            bool added = false;
             try
             {
                 field.ChangedDelegate = this._internalFieldChangedDelegate;
                 this._fields.Add(field.Association, field);
+                added = true;
 
                 if (this._fieldAddedDelegate != null)
                     this._fieldAddedDelegate(field);
@@ -279,7 +281,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
                 if (field.ChangedDelegate != null)
                     field.ChangedDelegate = null;
 
-                if (this._fields.ContainsKey(field.Association))
+                if (added && this._fields.ContainsKey(field.Association))
                     this._fields.Remove(field.Association);
 
                 ApplicationContext.Logger.Error(String.Format("The field {0} could not be added", field.Association.Field));
