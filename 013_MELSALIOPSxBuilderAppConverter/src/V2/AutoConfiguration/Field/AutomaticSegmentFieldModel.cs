@@ -38,15 +38,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
 		public bool Equals(IAutomaticSegmentField other)
 		{
-			// The extra checks only add another way to return true, so equality depends on
-			// base.Equals alone.
+			// Equal only when the base fields, module kind and global quantity all
+			// match.
 			if (other != null
 			    && base.Equals(other)
 			    && ModuleKind == other.ModuleKind
 			    && GlobalQuantity == other.GlobalQuantity)
 				return true;
 
-			return base.Equals(other);
+			return false;
 		}
 
 		public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
