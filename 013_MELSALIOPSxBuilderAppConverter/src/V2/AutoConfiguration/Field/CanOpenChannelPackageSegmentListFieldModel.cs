@@ -89,13 +89,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 				base.RemoveLastSegment();
 			}
 
-			if (oldLastSegment == null)
+			if (oldLastSegment == null || !Value.Any())
 				return;
 
 			// Reset the value of the reference field associated
 			var segment = Value.Last();
 			// The removed segment's packages are copied back onto the new last segment. If that
-			// removal emptied the list, Last() throws.
+			// removal emptied the list, nothing is copied.
 			segment.Value = oldLastSegment.Value.Copy();
 		}
 
