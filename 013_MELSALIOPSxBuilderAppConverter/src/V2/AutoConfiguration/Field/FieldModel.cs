@@ -335,7 +335,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
                 // HasProductFilter becomes true whenever anything drops out.
                 _allowedProducts = _allowedProducts.Keys.ToDictionary(key => key, value => false);
                 IRuleResult ruleResult = _lastFilteredQueryResult ?? _association.DataQueryResult;
-                foreach (IProduct product in productList.Where(product => ruleResult.ProductList.Contains(product)))
+                foreach (IProduct product in productList.Where(product => ruleResult.ProductList != null && ruleResult.ProductList.Contains(product)))
                 {
                     _allowedProducts[product] = true;
                 }
@@ -472,7 +472,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
             }
             catch (Exception)
             {
-                ApplicationContext.Logger.Error("Cannot parse value {0} !", ruleResult.Attachements["ReturnedValue"]);
+                ApplicationContext.Logger.Error("Cannot parse value {0} !", ruleResult.Attachements.ContainsKey("ReturnedValue") ? ruleResult.Attachements["ReturnedValue"] : null);
             }
         }
         #endregion
