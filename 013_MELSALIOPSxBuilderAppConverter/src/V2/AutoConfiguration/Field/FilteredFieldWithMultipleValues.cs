@@ -142,10 +142,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 			base.CopyTo(target);
 			target.DefaultValue = this.DefaultValue.ToList();
 			target.Value = this.Value.ToList();
-			// ToList throws if AvailableList or FilteredList is still null, because both
+			// AvailableList or FilteredList may still be null, because both
 			// constructors set them to null.
-			target.AvailableList = this.AvailableList.ToList();
-			target.FilteredList = this.FilteredList.ToList();
+			target.AvailableList = this.AvailableList == null ? null : this.AvailableList.ToList();
+			target.FilteredList = this.FilteredList == null ? null : this.FilteredList.ToList();
 		}
 
 		public void CopyTo(IFieldValue<IEnumerable<TValue>> target)
@@ -156,8 +156,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 			// This assumes the target also implements IFilteredFieldWithMultipleValues; otherwise
 			// totarget is null.
 			var totarget = (target as IFilteredFieldWithMultipleValues<TValue>);
-			totarget.AvailableList = this.AvailableList.ToList();
-			totarget.FilteredList = this.FilteredList.ToList();
+			totarget.AvailableList = this.AvailableList == null ? null : this.AvailableList.ToList();
+			totarget.FilteredList = this.FilteredList == null ? null : this.FilteredList.ToList();
 		}
 		#endregion
 		
