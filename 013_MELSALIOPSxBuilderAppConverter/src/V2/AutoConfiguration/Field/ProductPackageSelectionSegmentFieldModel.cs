@@ -88,7 +88,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
         {
             // The getter reads the selected product, not the stored reference, so it can differ
             // from what was last assigned.
-            get { return SelectedProduct.Reference; }
+            get { return SelectedProduct != null ? SelectedProduct.Reference : null; }
             set
             {
                 _reference = value;
@@ -181,7 +181,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
             var defaultRef = this.GetDefaultValue();
             // Yields null when no filtered entry matches the default reference, for example when
             // the filtered list is empty.
-            DefaultValue = _productPackageSelectionFieldModel.FilteredList.FirstOrDefault(p => p.Value.Reference == defaultRef);
+            DefaultValue = _productPackageSelectionFieldModel.FilteredList != null ? _productPackageSelectionFieldModel.FilteredList.FirstOrDefault(p => p.Value.Reference == defaultRef) : null;
             Reference = defaultRef;
         }
 
