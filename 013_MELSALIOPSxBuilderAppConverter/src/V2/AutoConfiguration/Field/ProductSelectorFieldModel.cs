@@ -50,13 +50,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
             base.CopyTo(target);
             // The cast throws when the target is not a product selector field.
             var target2 = (IProductSelectorField) target;
-            // ProfileName is not copied, so a duplicate starts without a profile.
+            // ProfileName is copied when the target is a product selector field model.
             target2.Catalog = this.Catalog;
+            var targetModel = target as ProductSelectorFieldModel;
+            if (targetModel != null)
+                targetModel.ProfileName = this.ProfileName;
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
         {
-            var cloned = new ProductSelectorFieldModel(this.Association);
+            var cloned = new ProductSelectorFieldModel(association ?? this.Association);
             this.CopyTo(cloned);
 
             return cloned;
