@@ -212,7 +212,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
             // Each segment is duplicated so the target owns its own segment instances.
             var values = Value.Select(segment => segment.Duplicate()).Cast<TSegmentField>().ToList();
 
-            target.Value = values;
+            target.Clear();
+            foreach (var segment in values)
+                target.AddValue(segment);
+
+            target.Value = target._values;
         }
     }
 }
