@@ -62,7 +62,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
         public IEnumerable<string> KnownLocations 
         { 
             // Rebuilt on every read by walking the whole tree, so the result reflects the current
-            // items. AddAdditionalItem depends on this having been read first.
+            // items. AddAdditionalItem reads it to refresh the dictionary before each lookup.
             get 
             { 
                 if (_knownLocations == null) _knownLocations = new Dictionary<string, IItem>();
@@ -136,8 +136,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
         public IItem AddAdditionalItem(IItem item)
         {
             IItem parent;
-            // Throws if KnownLocations has never been read, because the dictionary is still null.
+            // KnownLocations is read first so the dictionary reflects the current tree.
             // The lookup uses FullLocation, while the emptiness check uses Location.
+            var knownLocations = KnownLocations;
             if (string.IsNullOrEmpty(item.Location) || !_knownLocations.TryGetValue(item.FullLocation, out parent)) throw new InvalidOperationException("Orphan item");
 
             IItem otherItem;
