@@ -7,8 +7,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
     public class BillOfMaterialSetupModel : ModelBase<BillOfMaterialSetupDataModel>
     {
         /// <summary>
-        /// One shared instance; every model built with the default constructor holds the same
-        /// object, so changes through one are seen by all.
+        /// One shared instance of the default values; every model built with the default constructor
+        /// holds its own copy of these values.
         /// </summary>
         public static readonly BillOfMaterialSetupDataModel Default = new BillOfMaterialSetupDataModel()
         {
@@ -18,7 +18,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
 
         public BillOfMaterialSetupModel() : base()
         {
-            Data = Default;
+            Data = new BillOfMaterialSetupDataModel()
+            {
+                IsItemListUpdated = Default.IsItemListUpdated,
+                ArePriceHidden = Default.ArePriceHidden
+            };
         }
 
         public override string DefaultFileName
