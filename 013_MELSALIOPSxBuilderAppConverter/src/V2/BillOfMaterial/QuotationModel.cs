@@ -28,9 +28,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
 			{	new EventPattern(EventType.Notification, "ModelUpdated", OnBillOfMaterialUpdated, Constants.BillOfMaterial_MODULE_NAME),
 			});
 
-			// Only plant updates are subscribed here; the bill of material handler is prepared but
-			// not subscribed in this constructor.
+			// Plant and bill of material updates are both subscribed in this constructor.
 			ApplicationContext.EventManager.Subscribe(_plantUpdatedEvent);
+			ApplicationContext.EventManager.Subscribe(_billOfMaterialUpdatedEvent);
 		}
 
 
