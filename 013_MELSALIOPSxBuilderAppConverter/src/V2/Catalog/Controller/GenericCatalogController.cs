@@ -519,8 +519,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 		public bool GetMandatory(string type, Func<IProduct, bool> proceed)
 		{
 			var profile = (IItemPackage) this.Context["Profile"];
+			var ObjectType = Type.GetType(typeof(Product.Product).Namespace + '.' + type);
 			
-			return profile.Items.Any(obj => proceed((IProduct) obj.Item));
+			return profile.Items.Any(obj => ObjectType != null && ObjectType.IsInstanceOfType(obj.Item) && proceed((IProduct) obj.Item));
 		}
 		
 		[Matches(REQUIRES_MULTIPLE_INSTANCES_OF_PRODUCT_RULE)]
@@ -568,6 +569,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 				return false;
 			
 			var productList = this.Attachments.Get<IEnumerable<IDynamicPropertyList>>(PRODUCT_LIST);
+			if (productList == null)
+				return false;
 			// Duplicate property values are collapsed, so products sharing a value contribute it
 			// once.
 			var stringList = productList.Select(product => product.GetPropertyValue(propertyName)).Distinct();
