@@ -266,7 +266,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                 {
                     var criteriaList = GetCriteriaListFromCategory(obj, category);
                     if (criteriaList.Count == 1)
-                        dictionary.Add(category.Name, criteriaList[0].Value);
+                        dictionary[category.Name] = criteriaList[0].Value;
                 }
             }
             if (dictionary.Count > 0)
@@ -300,7 +300,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                         if (categoryFilter != null)
                         {
                             var oldUserCategory = categoryFilter.FirstOrDefault(c => c.Name == tempCat.Name);
-                            if (oldUserCategory != null)
+                            if (oldUserCategory != null && tempCrit != null)
                                 oldUserCriteria = oldUserCategory.Criterias.FirstOrDefault(ct => ct.Value == tempCrit.Value);
                         }
                         // Only values that product lists and that were not in the earlier user
@@ -416,6 +416,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                 var obj = (GenericObjectType)item;
                 // Builds one association per distinct category and value across the full list. A
                 // pair already collected from an earlier product is skipped.
+                if (obj.PropertyList == null) continue;
                 var filteredList = obj.PropertyList.Where(prop => prop.IsDefined && prop.IsCriteria && !prop.IncludedWhenRequired && !fullCategoryList.Any(cat => cat.Category == prop.Name && cat.Criteria == prop.Value));
                 var associationList = filteredList.Select(prop => new { prop, category = new CategoryCriteriaAssociation() { Category = prop.Name, CategoryDisplayName = prop.DisplayName, Criteria = prop.Value, PropertyObj = prop } });
                 var assList = associationList.Select(a => a.category);
@@ -438,6 +439,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
             foreach (var item in resultList)
             {
                 var obj = (GenericObjectType)item;
+                if (obj.PropertyList == null) continue;
                 var filteredList = obj.PropertyList.Where(prop => prop.IsDefined && prop.IsCriteria && !prop.IncludedWhenRequired);
                 var associationList = filteredList.Select(prop => new { prop, category = new CategoryCriteriaAssociation() { Category = prop.Name, CategoryDisplayName = prop.DisplayName, Criteria = prop.Value, PropertyObj = prop } });
                 var assList = associationList.Select(a => a.category);
