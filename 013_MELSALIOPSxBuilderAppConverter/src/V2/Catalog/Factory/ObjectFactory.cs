@@ -255,7 +255,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Factory
           // Matches by exact, case-sensitive name; a key with no descriptor yields null here.
           interfaces.Product.IPropertyUsage descriptor = dynamicProperties.FirstOrDefault(p => p.Name.Equals(pair.Key));
 
-          descriptor = descriptor.Copy();
+          descriptor = descriptor?.Copy();
           
           if (descriptor != null)
           {
