@@ -181,9 +181,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
         /// </summary> 
         public virtual IRuleResult FilterByCategoryList<T>(IUserFilter filter, IProfile profile, IItemPackage targetItemPackage, string expectedClassName = null, bool excludeSelectedProduct = true)
         {
-            // Computed before the default for expectedClassName is applied, so with a null class
-            // name any target package counts as inherited.
-            var isInheritedProduct = targetItemPackage != null && targetItemPackage.Item.GetType().Name != expectedClassName;
+            // Compared against the default class name when no expectedClassName is given.
+            var isInheritedProduct = targetItemPackage != null && targetItemPackage.Item.GetType().Name != (expectedClassName ?? typeof(T).Name);
 
             try
             {
@@ -381,7 +380,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
             var productCacheKey = objectType.Name + ":" + reference;
 
             //chached
-            if (_cachedObjects.TryGetValue(productCacheKey, out product) && (product.GetType() == objectType || product.GetType().IsSubclassOf(objectType) || product.GetType().GetInterfaces().Contains(objectType))) return product;
+            bool isCached;
+            lock (_cachedObjects) isCached = _cachedObjects.TryGetValue(productCacheKey, out product);
+            if (isCached && (product.GetType() == objectType || product.GetType().IsSubclassOf(objectType) || product.GetType().GetInterfaces().Contains(objectType))) return product;
 
             string query = string.Format(GET_PRODUCT_BY_REF_QUERY, objectTypeName, reference);
 
@@ -408,9 +409,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
 
                     try
                     {
-                        // Only the insert is locked; the lookup above reads the dictionary without
-                        // the lock, and ContainsKey keeps a second thread's result from throwing
-                        // on a duplicate key.
+                        // The insert and the lookup above share the lock, and ContainsKey keeps a
+                        // second thread's result from throwing on a duplicate key.
                         Monitor.Enter(_cachedObjects);
                         if (!_cachedObjects.ContainsKey(productCacheKey)) _cachedObjects.Add(productCacheKey, product);
                     }
