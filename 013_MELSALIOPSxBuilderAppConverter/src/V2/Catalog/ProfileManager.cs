@@ -457,13 +457,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
                 foreach (string file in profileFileCollection)
                 {
 
-                    // Once any file under the project folder is met, profileLocation stays
-                    // PROJECT_LOCATION for every later file in the loop, including the user-folder
-                    // ones.
-                    if (file.StartsWith(ProjectProfilesDirectoryPath))
-                        profileLocation = Interface.Manager.Enum.ProfileLocationEnum.PROJECT_LOCATION;
+                    // A file under the project folder is looked up in the project folder only;
+                    // other files keep the requested location.
+                    var fileLocation = file.StartsWith(ProjectProfilesDirectoryPath)
+                        ? Interface.Manager.Enum.ProfileLocationEnum.PROJECT_LOCATION : profileLocation;
 
-                    var profile = GetProfile(Path.GetFileNameWithoutExtension(file), type, forceLoad: forceReload, profileLocation: profileLocation);
+                    var profile = GetProfile(Path.GetFileNameWithoutExtension(file), type, forceLoad: forceReload, profileLocation: fileLocation);
                     // Names are unique in the result; the first file found wins, and project files
                     // are collected before user files.
                     if (profile != null && profileList.All(p => p.Name != profile.Name))
@@ -507,7 +506,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
                 lock (_quickProfileAccess)
                 {
 
-                    var filteredProfile = _quickProfileAccess.FirstOrDefault(el=>el.Key.StartsWith(name));
+                    var filteredProfile = _quickProfileAccess.FirstOrDefault(el=>el.Key.StartsWith(string.Format(QUICK_PROFILE_ACCESS_KEY, name, "")));
                     if(!string.IsNullOrEmpty(filteredProfile.Key))
                         result = filteredProfile.Value;
                 }
@@ -800,7 +799,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             if (_productSelector.CurrentCatalogName != null && createNewProfile)
             {
 
-                CreateEmptyProfile();
+                CreateEmptyProfile(profileName);
             }
 
             // Snapshot before showing, so later selector edits are not seen in the baseline.
