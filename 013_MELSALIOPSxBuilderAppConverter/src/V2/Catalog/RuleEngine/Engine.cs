@@ -231,7 +231,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.RuleEngine
                 int indexInutil = checkSelect.Match(rule).Index;
                 regleSelected = rule.Substring(0, lengthRegle + indexInutil) + "\n";
                 // Skips the one character after the match, assumed to be the separating space.
-                rule = "\t" + rule.Substring(lengthRegle + indexInutil + 1).TrimStart(new char[] { });
+                rule = "\t" + rule.Substring(Math.Min(lengthRegle + indexInutil + 1, rule.Length)).TrimStart(new char[] { });
             }
 
             // The greedy ".*" matches up to the last "Then" on the line.
