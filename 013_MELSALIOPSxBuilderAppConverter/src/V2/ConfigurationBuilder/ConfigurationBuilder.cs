@@ -185,8 +185,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ConfigurationBuilder
             {
                 // The setter looks up the manifest holding the given unit; null or a unit absent
                 // from the plant leaves no current file info, so CurrentControlUnit then reads
-                // back null. This throws if no project has been loaded yet.
-                CurrentControlUnitFileInfo = CurrentPlant.ControlUnitManifests.FirstOrDefault(c => c.ControlUnit == value);
+                // back null. With no project loaded there is no current file info either.
+                CurrentControlUnitFileInfo = CurrentPlant != null ? CurrentPlant.ControlUnitManifests.FirstOrDefault(c => c.ControlUnit == value) : null;
             }
         }
 
@@ -661,7 +661,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ConfigurationBuilder
 
                                     // Only a CPU can add a second Modbus entry; for an Ethernet
                                     // module the list stays at one type even if IsModbus is "yes".
-                                    if (busMasterModule.Type == "CPU_MODULE" && busMasterModule.GetPropertyValue("IsModbus") == "yes")
+                                    if (busMasterModule.Type == "CPU_MODULE" && busMasterModule.GetPropertyValue("IsModbus") == "yes" && !busTypeSubList.Contains(BusTypeEnum.Modbus))
                                         busTypeSubList.Add(BusTypeEnum.Modbus);
 
                                     foreach (BusTypeEnum busType in busTypeSubList)
