@@ -18,6 +18,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         #region Private Member
         private Dictionary<IProduct, int> _FullProductList;
         private List<IAccessoryPackage> _AssociatedAccessoryList;
+        // Packages added by the serializer to the list handed out by SerializedAccessoryList.
+        private List<AccessoryPackageDataModel> _PendingAccessoryList;
 
         #endregion
 
@@ -51,25 +53,31 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         }
         
         [XmlIgnore]
-        public List<IAccessoryPackage> AssociatedAccessoryList { get { return _AssociatedAccessoryList; } set { _AssociatedAccessoryList = value; } }
+        public List<IAccessoryPackage> AssociatedAccessoryList
+        {
+            get { if (_PendingAccessoryList != null) { _AssociatedAccessoryList.AddRange(_PendingAccessoryList); _PendingAccessoryList = null; } return _AssociatedAccessoryList; }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value; }
+        }
 
         [XmlElement("AccessoryPackage")]
         public List<AccessoryPackageDataModel> SerializedAccessoryList { 
             // Every associated package must be an AccessoryPackageDataModel, otherwise the cast
-            // throws on save.
-            get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
+            // throws on save. While empty, the returned list is kept so that packages added to it
+            // are picked up.
+            get { var list = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); _PendingAccessoryList = list.Count == 0 ? list : null; return list; }
             
             // A null value throws here.
-            set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
         }
 
         [XmlIgnore]
         public Dictionary<IProduct, int> FullProductList
         {
-            // Adds counts into the stored dictionary on every read, so totals grow with each
-            // access; e.g. a package of 2 read twice reports 4.
+            // Rebuilds the stored dictionary on every read, so totals reflect the current
+            // packages; e.g. a package of 2 read twice reports 2.
             get
             {
+                _FullProductList = new Dictionary<IProduct, int>();
                 foreach (var item in AssociatedAccessoryList)
                 {
                     int count;
