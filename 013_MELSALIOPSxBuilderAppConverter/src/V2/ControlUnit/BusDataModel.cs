@@ -28,13 +28,24 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         private List<IIsland> _IslandListDataModel;
 
+        // Islands added by the serializer to the list handed out by SerializedIslandList.
+        private List<IslandDataModel> _PendingSerializedIslands;
+
         #region Public Properties
 
         [XmlIgnore]
         public List<IIsland> IslandListDataModel
         {
-            get { return _IslandListDataModel; }
-            set { _IslandListDataModel = value; }
+            get
+            {
+                if (_PendingSerializedIslands != null)
+                {
+                    _IslandListDataModel.AddRange(_PendingSerializedIslands.Cast<IIsland>());
+                    _PendingSerializedIslands = null;
+                }
+                return _IslandListDataModel;
+            }
+            set { _PendingSerializedIslands = null; _IslandListDataModel = value; }
         }
 
         [XmlArray("Islands")]
@@ -42,7 +53,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         {
             // Every island must be an IslandDataModel; any other IIsland makes the cast throw
             // during serialization.
-            get { return IslandListDataModel.Cast<IslandDataModel>().ToList(); }
+            get
+            {
+                if (IslandListDataModel.Count == 0)
+                    return _PendingSerializedIslands = new List<IslandDataModel>();
+                return IslandListDataModel.Cast<IslandDataModel>().ToList();
+            }
             // A null value from the serializer would throw here.
             set { IslandListDataModel = value.Cast<IIsland>().ToList(); }
         }
