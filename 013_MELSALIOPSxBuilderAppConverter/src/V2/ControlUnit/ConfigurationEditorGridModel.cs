@@ -62,9 +62,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         public override bool Load(string path)
         {
-            // The load result is ignored, and the cast throws when the loaded configuration is not
+            // A failed load returns false, and the cast throws when the loaded configuration is not
             // ConfigurationV3.
             bool loaded = this._confModel.Load(path);
+            if (!loaded)
+                return false;
             this._dataModel = (ControlUnitOld.ConfigurationV3)this._confModel.Conf;
             return true;
         }
@@ -77,10 +79,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
             // The current root is pushed back into the configuration model before writing.
             this._confModel.Conf = this._dataModel;
             bool saved = this._confModel.Save(path);
+            if (!saved)
+                return false;
 
             ModelEventArgs args = new ModelEventArgs(this.Root);
-            // The ModelUpdated notification is raised after every save attempt, whatever the save
-            // result.
+            // The ModelUpdated notification is raised only after a successful save.
             ApplicationContext.EventManager.Raise(new Utilities.Event.Event(EventType.Notification,
                                                                             "ModelUpdated",
                                                                             args,
