@@ -85,7 +85,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 			// The file name is fixed, so each project folder holds one edited configuration file
 			// and a later save overwrites it.
 			FileEventArgs fileArgs = new FileEventArgs(Path.Combine(args.Directory.FullName, Constants.EDITED_XAF_FILE_NAME));
-			Save(fileArgs.File.FullName);
+			if (!Save(fileArgs.File.FullName))
+				return;
 			
 			// Notify to configuration editor that a save happened
             ApplicationContext.EventManager.Raise(new Event(
