@@ -30,6 +30,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 		private List<IBus> _BusListDataModel;
 
 		/// <summary>
+		/// Last list handed out by SerializedBusList. Buses added to it are merged into
+		/// _BusListDataModel the next time BusListDataModel is read.
+		/// </summary>
+		private List<BusDataModel> _SerializedBusList;
+
+		/// <summary>
 		/// Constructor.
 		/// </summary>
 		public ControlUnitDataModel()
@@ -94,11 +100,17 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 		{
 			get
 			{
+				if (_SerializedBusList != null)
+				{
+					_BusListDataModel.AddRange(_SerializedBusList.Where(b => !_BusListDataModel.Contains(b)).ToList());
+					_SerializedBusList = null;
+				}
 				return _BusListDataModel;
 			}
 
 			set
 			{
+				_SerializedBusList = null;
 				_BusListDataModel = value;
 			}
 		}
@@ -113,16 +125,17 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 			get
 			{
 				// Each element is cast to BusDataModel, so an IBus of any other type makes Cast
-				// throw InvalidCastException while serializing. ToList returns a new list, so
-				// adding to the returned list does not change the model.
-				return _BusListDataModel.Cast<BusDataModel>().ToList();
+				// throw InvalidCastException while serializing. The returned list is kept, and
+				// buses added to it are merged into the model when BusListDataModel is next read.
+				_SerializedBusList = BusListDataModel.Cast<BusDataModel>().ToList();
+				return _SerializedBusList;
 			}
 
 			set
 			{
 				// The deserialized list is copied into a new IBus list, replacing whatever buses
 				// were held before.
-				_BusListDataModel = value.Cast<IBus>().ToList();
+				BusListDataModel = value.Cast<IBus>().ToList();
 			}
 		}
 
@@ -444,19 +457,20 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 			{
 				// For main area, check for fractionnary drop overflow (check mainly if an Ethernet module is present in remaining slots)
 				var cra = d.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(m => m.Module.Type == "RIO_DROP_ADAPTOR_MODULE");
-				return d.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m =>
+				var dropCount = d.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m =>
 				{
 					if (m.Module.Type != moduleType)
 						return 0;
-					// Dynamic check of the module quantity authorized
-					if (cpu == null && cra != null)
-					{
-						var opResCheck = CheckCountExpertModulesByDrop(d, m.Quantity, maxPropertyName, issue, (IMXXModule)cra.Module);
-						if (!opResCheck.IsOperationSuccessful)
-							opResult = opResCheck;
-					}
 					return m.Quantity;
 				}));
+				// Dynamic check of the module quantity authorized
+				if (cpu == null && cra != null)
+				{
+					var opResCheck = CheckCountExpertModulesByDrop(d, dropCount, maxPropertyName, issue, (IMXXModule)cra.Module);
+					if (!opResCheck.IsOperationSuccessful)
+						opResult = opResCheck;
+				}
+				return dropCount;
 			});
 
 			// With a CPU, the area-wide total is checked once against the CPU's limit, and the
