@@ -164,8 +164,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
             automaticConfigurationAlreadyUpdated = false;
             controlUnitEditionAlreadyUpdated = false;
 
-            // The generated file is optional; without it LastGeneratedTopology keeps its current
-            // value, and the Load action is still forwarded.
+            // The generated file is optional; without it LastGeneratedTopology is cleared, and the
+            // Load action is still forwarded.
             string hashtableFileName = Path.Combine(args.Directory.FullName, Constants.GENERATED_XAF_FILE_NAME);
 
             // Convert legacy hashtable integration into new topology format
@@ -179,6 +179,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                 // previously loaded unit never leaks into this one. The cast assumes the loaded
                 // Conf is a ConfigurationV3.
                 _confBuilder.MergeOldConfigurationWithNewControlUnitFormat((ControlUnitOld.ConfigurationV3)legacyHashTableModel.Conf, (ControlUnitDataModel)Data.LastGeneratedTopology,false);
+            }
+            else
+            {
+                Data.LastGeneratedTopology = null;
             }
 
             // Events are linked to control unit model update
@@ -514,10 +518,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                             confsegment.Index = segment.Index;
                             confsegment.Length = segment.Length;
                             confsegment.NbAuxPowerSupply = segment.NbAuxPowerSupply;
-                            // The segment's accessory list starts empty in the copy; segment-level
-                            // accessories of the source are not carried over.
+                            // The segment's accessory list is rebuilt in the copy and holds the
+                            // source's segment-level accessories.
                             confsegment.Accessories =
                                 new System.Collections.Generic.List<Interface.Plant.Legacy.IConfAccessory>();
+                            foreach (var accessory in segment.Accessories)
+                            {
+                                Interface.Plant.Legacy.IConfAccessory modulade = accessory;
+                                confsegment.Accessories.Add(modulade);
+                            }
                             foreach (var module in segment.Module)
                             {
                                 var confSTBModules = new ControlUnitOld.Conf_STB_Module();
