@@ -19,6 +19,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         private float _length;
         private int _nbModulesConfigured;
         private List<ISegment> _segments = new List<ISegment>();
+        // Segments added by the serializer to the list handed out by SerializedSegmentList.
+        private List<SegmentDataModel> _pendingSegments;
 
         public IslandDataModel() { 
             _segments = new List<ISegment>();
@@ -34,10 +36,19 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         public int NbModulesConfigured { get => _nbModulesConfigured; set => _nbModulesConfigured = value; }
 
         [XmlIgnore]
-        public List<ISegment> SegmentList { get => _segments; set => _segments = value; }
+        public List<ISegment> SegmentList
+        {
+            get { if (_pendingSegments != null) { _segments.AddRange(_pendingSegments); _pendingSegments = null; } return _segments; }
+            set { _pendingSegments = null; _segments = value; }
+        }
 
         [XmlArray("Segments")]
-        public List<SegmentDataModel> SerializedSegmentList { get => _segments.Cast<SegmentDataModel>().ToList(); set => _segments = value.Cast<ISegment>().ToList(); }
+        public List<SegmentDataModel> SerializedSegmentList
+        {
+            // While empty, the returned list is kept so that segments added to it are picked up.
+            get { var list = SegmentList.Cast<SegmentDataModel>().ToList(); _pendingSegments = list.Count == 0 ? list : null; return list; }
+            set { _pendingSegments = null; _segments = value.Cast<ISegment>().ToList(); }
+        }
         /// <summary>
         /// Sums segment length and module count for the island. With countModulePool true, modules
         /// come from each segment's associated pool and segment-level cable accessories are added;
@@ -85,7 +96,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
                     // Extension kits, power supplies and the network interface add length but are
                     // not counted as configured modules.
-                    if (package.Module.Type != "KIT_EXTENSION_BOS" &&
+                    if (package.Module != null &&
+                        package.Module.Type != "KIT_EXTENSION_BOS" &&
                         package.Module.Type != "KIT_EXTENSION_EOS" &&
                         package.Module.Type != "KIT_AUX_POWER_SUPPLY" &&
                         package.Module.Type != "POWER_SUPPLY_PDM" &&
