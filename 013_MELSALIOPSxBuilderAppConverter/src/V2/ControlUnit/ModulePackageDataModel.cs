@@ -56,29 +56,29 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public List<IOptionPackage> AssociatedOptionList
         {
-            get => _AssociatedOptionList;
-            set => _AssociatedOptionList = value;
+            get { MergeSerialized(_serializedOptionList, _AssociatedOptionList); _serializedOptionList = null; return _AssociatedOptionList; }
+            set { _serializedOptionList = null; _AssociatedOptionList = value; }
         }
 
         [XmlElement("OptionPackage")] 
         public List<OptionPackageDataModel> SerializedAssociatedOptionList
         {
-            get => _AssociatedOptionList.Cast<OptionPackageDataModel>().ToList();
-            set => _AssociatedOptionList = value.Cast<IOptionPackage>().ToList();
+            get => _serializedOptionList = AssociatedOptionList.Cast<OptionPackageDataModel>().ToList();
+            set => AssociatedOptionList = value.Cast<IOptionPackage>().ToList();
         }
 
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get => _AssociatedAccessoryList;
-            set => _AssociatedAccessoryList = value;
+            get { MergeSerialized(_serializedAccessoryList, _AssociatedAccessoryList); _serializedAccessoryList = null; return _AssociatedAccessoryList; }
+            set { _serializedAccessoryList = null; _AssociatedAccessoryList = value; }
         }
 
         [XmlElement("AccessoryPackage")] 
         public List<AccessoryPackageDataModel> SerializedAssociatedAccessoryList
         {
-            get => _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
-            set => _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList();
+            get => _serializedAccessoryList = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+            set => AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList();
         }
         /// <summary>
         /// Devices are not serialized, so they are lost on an XML round trip.
@@ -93,10 +93,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public Dictionary<IProduct, int> FullProductList
         { 
-            // Counts accumulate into the stored dictionary on every read, so two reads give
-            // doubled totals. Example: Quantity 2 read twice reports 4 for the module.
+            // The totals are rebuilt on every read, so repeated reads report the same counts.
             get
             {
+                _FullProductList = new Dictionary<IProduct, int>();
                 int count;
                 foreach (var package in AssociatedAccessoryList)
                 {
@@ -134,7 +134,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         private List<IAccessoryPackage> _AssociatedAccessoryList;
         private List<IProductPackage> _AssociatedDeviceList;
         private string _setReference = null;
+        private List<OptionPackageDataModel> _serializedOptionList;
+        private List<AccessoryPackageDataModel> _serializedAccessoryList;
 
         #endregion
+
+        private static void MergeSerialized<TItem, TBase>(List<TItem> pending, List<TBase> target) where TItem : TBase
+        {
+            if (pending == null) return;
+            foreach (var item in pending)
+                if (!target.Any(t => ReferenceEquals(t, item))) target.Add(item);
+        }
     }
 }
