@@ -13,6 +13,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
     {
         private List<IModulePackage> _ModulePackageListDataModel;
         private List<IAccessoryPackage> _AccessoryPackageListDataModel;
+        private List<ModulePackageDataModel> _PendingModulePackageList;
+        private List<AccessoryPackageDataModel> _PendingAccessoryPackageList;
 
         public SegmentDataModel()
         {
@@ -46,8 +48,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public List<IModulePackage> ModulePackageList
         {
-            get { return _ModulePackageListDataModel; }
-            set { _ModulePackageListDataModel = value; }
+            get { FlushPendingModulePackages(); return _ModulePackageListDataModel; }
+            set { _PendingModulePackageList = null; _ModulePackageListDataModel = value; }
         }
 
         /// <summary>
@@ -56,8 +58,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlElement("Module")]
         public List<ModulePackageDataModel> SerializedModulePackageList
         {
-            get { return _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList(); }
-            set { _ModulePackageListDataModel = value.Cast<IModulePackage>().ToList(); }
+            get
+            {
+                FlushPendingModulePackages();
+                var list = _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList();
+                _PendingModulePackageList = list.Count == 0 ? list : null;
+                return list;
+            }
+            set { _PendingModulePackageList = null; _ModulePackageListDataModel = value.Cast<IModulePackage>().ToList(); }
         }
 
         /// <summary>
@@ -66,8 +74,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public List<IAccessoryPackage> AccessoryPackageListDataModel
         {
-            get { return _AccessoryPackageListDataModel; }
-            set { _AccessoryPackageListDataModel = value; }
+            get { FlushPendingAccessoryPackages(); return _AccessoryPackageListDataModel; }
+            set { _PendingAccessoryPackageList = null; _AccessoryPackageListDataModel = value; }
         }
 
         /// <summary>
@@ -76,8 +84,28 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlElement("Accessory")]
         public List<AccessoryPackageDataModel> SerializedAccessoryPackageList
         {
-            get { return _AccessoryPackageListDataModel.Cast<AccessoryPackageDataModel>().ToList(); }
-            set { _AccessoryPackageListDataModel = value.Cast<IAccessoryPackage>().ToList(); }
+            get
+            {
+                FlushPendingAccessoryPackages();
+                var list = _AccessoryPackageListDataModel.Cast<AccessoryPackageDataModel>().ToList();
+                _PendingAccessoryPackageList = list.Count == 0 ? list : null;
+                return list;
+            }
+            set { _PendingAccessoryPackageList = null; _AccessoryPackageListDataModel = value.Cast<IAccessoryPackage>().ToList(); }
+        }
+
+        private void FlushPendingModulePackages()
+        {
+            if (_PendingModulePackageList == null) return;
+            _ModulePackageListDataModel.AddRange(_PendingModulePackageList.Cast<IModulePackage>());
+            _PendingModulePackageList = null;
+        }
+
+        private void FlushPendingAccessoryPackages()
+        {
+            if (_PendingAccessoryPackageList == null) return;
+            _AccessoryPackageListDataModel.AddRange(_PendingAccessoryPackageList.Cast<IAccessoryPackage>());
+            _PendingAccessoryPackageList = null;
         }
     }
 }
