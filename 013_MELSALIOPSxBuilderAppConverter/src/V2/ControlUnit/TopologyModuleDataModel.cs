@@ -33,6 +33,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         private Dictionary<IProduct, int> _FullProductList = null;
         private List<IOptionPackage> _AssociatedOptionList = null;
         private List<IAccessoryPackage> _AssociatedAccessoryList = null;
+        // Packages added by the serializer to the lists handed out by the serialized views.
+        private List<OptionPackageDataModel> _PendingOptionList = null;
+        private List<AccessoryPackageDataModel> _PendingAccessoryList = null;
         private int _Position = 0;
         private IProduct _ReplacementProduct = null;
         private string _Label = null;
@@ -46,8 +49,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         {
             _AssociatedOptionList = new List<IOptionPackage>();
             _AssociatedAccessoryList = new List<IAccessoryPackage>();
-            // Kept as a field, so the totals in FullProductList build up across reads instead of
-            // starting over.
+            // Kept as a field; FullProductList rebuilds it on each read.
             _FullProductList = new Dictionary<IProduct, int>();
             // Fetched once per type; later instances reuse the cached catalogue.
             if (_CatalogInstance == null)
@@ -109,8 +111,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public List<IOptionPackage> AssociatedOptionList
         {
-            get { return _AssociatedOptionList; }
-            set { _AssociatedOptionList = value; }
+            get { if (_PendingOptionList != null) { _AssociatedOptionList.AddRange(_PendingOptionList); _PendingOptionList = null; } return _AssociatedOptionList; }
+            set { _PendingOptionList = null; _AssociatedOptionList = value; }
         }
 
         /// <summary>
@@ -120,17 +122,17 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlElement("OptionPackage")]
         public List<OptionPackageDataModel> SerializedAssociatedOptionList
         {
-            // Returns a new list, so items added to the result are not stored.
-            get { return _AssociatedOptionList.Cast<OptionPackageDataModel>().ToList(); }
-            set { _AssociatedOptionList = value.Cast<IOptionPackage>().ToList(); }
+            // Returns a new list; while empty, it is kept so that items added to it are picked up.
+            get { var list = AssociatedOptionList.Cast<OptionPackageDataModel>().ToList(); _PendingOptionList = list.Count == 0 ? list : null; return list; }
+            set { _PendingOptionList = null; _AssociatedOptionList = value.Cast<IOptionPackage>().ToList(); }
         }
 
 
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get { if (_PendingAccessoryList != null) { _AssociatedAccessoryList.AddRange(_PendingAccessoryList); _PendingAccessoryList = null; } return _AssociatedAccessoryList; }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value; }
         }
 
         /// <summary>
@@ -139,8 +141,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlElement("AccessoryPackage")]
         public List<AccessoryPackageDataModel> SerializedAssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-            set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+            get { var list = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); _PendingAccessoryList = list.Count == 0 ? list : null; return list; }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
         }
 
         #endregion
@@ -162,10 +164,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public Dictionary<IProduct, int> FullProductList
         {
-            // Adds the package quantities onto the stored dictionary each time, so repeated reads
-            // keep raising them: a package with 2 of a product gives 2, then 4.
+            // Rebuilds the dictionary from the package quantities on each read.
             get
             {
+                _FullProductList = new Dictionary<IProduct, int>();
                 foreach (IAccessoryPackage accessoryPackage in AssociatedAccessoryList)
                 {
                     foreach (KeyValuePair<IProduct, int> pair in accessoryPackage.FullProductList)
