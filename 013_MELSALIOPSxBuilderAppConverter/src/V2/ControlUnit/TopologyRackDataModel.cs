@@ -31,11 +31,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         private static GenericCatalog _CatalogInstance = null;
         private IRack _Rack = null;
         /// <summary>
-        /// Kept between reads, so totals build up across reads of FullProductList.
+        /// Rebuilt on each read of FullProductList.
         /// </summary>
         private Dictionary<IProduct, int> _FullProductList = null;
         private List<IOptionPackage> _AssociatedOptionList = null;
         private List<IAccessoryPackage> _AssociatedAccessoryList = null;
+        private List<OptionPackageDataModel> _LoadedOptionList = null;
+        private List<AccessoryPackageDataModel> _LoadedAccessoryList = null;
         private int _Position = 0;
 
         #endregion
@@ -102,8 +104,17 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public List<IOptionPackage> AssociatedOptionList
         {
-            get { return _AssociatedOptionList; }
-            set { _AssociatedOptionList = value; }
+            get
+            {
+                if (_LoadedOptionList != null && _LoadedOptionList.Count > 0 &&
+                    (_AssociatedOptionList == null || _AssociatedOptionList.Count == 0))
+                {
+                    _AssociatedOptionList = _LoadedOptionList.Cast<IOptionPackage>().ToList();
+                    _LoadedOptionList = null;
+                }
+                return _AssociatedOptionList;
+            }
+            set { _AssociatedOptionList = value; _LoadedOptionList = null; }
         }
 
         [XmlElement("OptionPackage")]
@@ -111,7 +122,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         {
             // Casts each package to the concrete model; other implementations make serialization
             // throw.
-            get { return _AssociatedOptionList.Cast<OptionPackageDataModel>().ToList(); }
+            // While empty, the returned list is kept so that items added to it are picked up.
+            get
+            {
+                List<OptionPackageDataModel> list = AssociatedOptionList.Cast<OptionPackageDataModel>().ToList();
+                _LoadedOptionList = list.Count == 0 ? list : null;
+                return list;
+            }
             set { _AssociatedOptionList = value.Cast<IOptionPackage>().ToList(); }
         }
 
@@ -119,15 +136,29 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get
+            {
+                if (_LoadedAccessoryList != null && _LoadedAccessoryList.Count > 0 &&
+                    (_AssociatedAccessoryList == null || _AssociatedAccessoryList.Count == 0))
+                {
+                    _AssociatedAccessoryList = _LoadedAccessoryList.Cast<IAccessoryPackage>().ToList();
+                    _LoadedAccessoryList = null;
+                }
+                return _AssociatedAccessoryList;
+            }
+            set { _AssociatedAccessoryList = value; _LoadedAccessoryList = null; }
         }
 
         [XmlElement("AccessoryPackage")]
         public List<AccessoryPackageDataModel> SerializedAssociatedAccessoryList
         {
-            // Returns a copy; changes to it are not stored.
-            get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
+            // Returns a copy; while empty, items added to it are picked up on the next read.
+            get
+            {
+                List<AccessoryPackageDataModel> list = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList();
+                _LoadedAccessoryList = list.Count == 0 ? list : null;
+                return list;
+            }
             set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
         }
 
@@ -147,10 +178,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlIgnore]
         public Dictionary<IProduct, int> FullProductList
         {
-            // Package quantities are added to the stored dictionary on every read, so they grow
-            // each time it is read.
+            // The dictionary is rebuilt from the package quantities on every read.
             get
             {
+                _FullProductList = new Dictionary<IProduct, int>();
                 foreach (IAccessoryPackage accessoryPackage in AssociatedAccessoryList)
                 {
                     foreach (KeyValuePair<IProduct, int> pair in accessoryPackage.FullProductList)
