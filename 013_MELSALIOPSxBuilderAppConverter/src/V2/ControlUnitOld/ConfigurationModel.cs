@@ -168,7 +168,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
         public bool Save(ConfigurationV3 model)
         {
             ConfigurationModelV3 configModelV3 = new ConfigurationModelV3(model);
-            return configModelV3.Save(model);
+            return configModelV3.Save(UNITPRO_XAF);
         }
         
         #endregion Base implementation
