@@ -52,6 +52,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.ToBeRemoved
         /// <summary>Check if a state equal this one.</summary>
         public static bool operator ==(GenericState st1, GenericState st2)
         {
+            if (ReferenceEquals(st1, null) || ReferenceEquals(st2, null))
+                return ReferenceEquals(st1, st2);
             return st1.ToString() == st2.ToString();
         }
 
@@ -71,7 +73,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.ToBeRemoved
         /// <summary>Check if a state not equals this one.</summary>
         public static bool operator !=(GenericState st1, GenericState st2)
         {
-            return st1.ToString() != st2.ToString();
+            return !(st1 == st2);
         }
         #endregion
 
