@@ -739,10 +739,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
                     // Compute information for devices
                     foreach (IConfIsland island in bus.Island)
                     {
-                        // Each island adds its area with a count of 0 before its modules are read.
-                        // Island statistics are keyed by IslandKey, and a later island with the
-                        // same key replaces an earlier one.
-                        statistics.ModuleCounts.Add(island.AreaName, 0);
+                        // The first island of each area adds that area with a count of 0 before its
+                        // modules are read. Island statistics are keyed by IslandKey, and a later
+                        // island with the same key replaces an earlier one.
+                        if (!statistics.ModuleCounts.ContainsKey(island.AreaName))
+                            statistics.ModuleCounts.Add(island.AreaName, 0);
                         statistics.AreaStatistics[island.IslandKey] = new IslandStatistics {Length = island.Length, NbModulesConfigured = island.NbModulesConfigured};
                         foreach (IConfSegment segment in island.Segment)
                         {
