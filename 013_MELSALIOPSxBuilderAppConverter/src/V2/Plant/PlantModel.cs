@@ -403,7 +403,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
             if(currentCU != null)
                 ConfigurationBuilder.ConfigurationBuilder.Instance.ApplyModifications(false);
 
-            string directoryName = ApplicationContext.Environment.ProjectFolder;
+            string directoryName = filePath;
 
             // Serializing the plant into its index file
             string projectFullName = Path.Combine(directoryName, INDEX_FILE_NAME);
@@ -430,10 +430,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
             // device on each network bus, and each bus infrastructure profile. Lookups that return
             // null are dropped, so the list holds only profiles found in writable locations.
             List<IProfile> usedProfileList = new List<IProfile>();
+            bool usedProfileListComplete = true;
             ProfileManager profileManagerInstance = ProfileManager.Instance;
             // Collecting, copying and deleting profiles each have their own try block. A failure
-            // in one step is only logged at debug level, and the later steps and the control unit
-            // saves still run.
+            // in one step is logged at debug level, and the later steps and the control unit
+            // saves still run, but no project profile is deleted when collecting failed.
             try
             {
                 // Storing current user profile in project folder
@@ -462,6 +463,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
             }
             catch
             {
+                usedProfileListComplete = false;
                 ApplicationContext.Logger.Debug("Error while retrieving profile list in use from current project");
             }
 
@@ -483,7 +485,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
             {
                 // A project profile is kept when any used profile has the same Name. Only the name
                 // is compared, so two profiles sharing a name count as one.
-                List<IProfile> toDelete = projectProfileList.Where(p => !usedProfileList.Any(used => used != null && used.Name == p.Name)). ToList();
+                List<IProfile> toDelete = usedProfileListComplete
+                    ? projectProfileList.Where(p => !usedProfileList.Any(used => used != null && used.Name == p.Name)). ToList()
+                    : new List<IProfile>();
                 foreach (IProfile prof in toDelete)
                 {
                     profileManagerInstance.DeleteFromProject(prof);
