@@ -243,7 +243,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Controller
                     return (!listValues.Contains(propValue) ||(Context != null && Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && includeRequired.IsPropertyIncludedWhenRequired));
                 }
                 else
-                    return Scope.PropertyList.Any(p => p.Name == criteria && !listValues.Contains(p.Value)) || (Context != null && Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && includeRequired.IsPropertyIncludedWhenRequired) || !Scope.PropertyList.Any(p => p.Name == criteria);
+                    return Scope.PropertyList.Any(p => p.Name == criteria && (p.Value == null || !p.Value.Split(';').Intersect(listValues).Any())) || (Context != null && Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && includeRequired.IsPropertyIncludedWhenRequired) || !Scope.PropertyList.Any(p => p.Name == criteria);
             }
             catch
             {
@@ -292,9 +292,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Controller
                             valueToCompare = valueToCompare.ToUpperInvariant();
                         }
 
-                        return p.Name == criteria && (usageValue == valueToCompare ||
-                            (Context != null && Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && includeRequired.IsPropertyIncludedWhenRequired));
-                    });
+                        return p.Name == criteria && usageValue == valueToCompare;
+                    }) || (Context != null && Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && includeRequired.IsPropertyIncludedWhenRequired);
             }
             catch
             {
