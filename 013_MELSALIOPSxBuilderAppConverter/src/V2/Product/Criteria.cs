@@ -46,10 +46,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
             get
             {
                 // Without an explicit display name the text is the value followed by the unit,
-                // e.g. Value "5" and Unit "kg" gives "5 kg".
+                // e.g. Value "5" and Unit "kg" gives "5 kg"; name-value criteria have no unit and show the value alone.
                 if (_displayName == null)
                 {
-                    return Value + " " + Unit;
+                    return _name != null ? Value : Value + " " + Unit;
                 }
                 else
                     return _displayName;
