@@ -118,9 +118,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
             if (match != null && match.Code == group.Code)
             {
                 match.Name = group.Name;
-                // group.Discount never reads as -1 (the setter stores 0), so this takes the new
-                // group's value even when its discount is undefined.
-                match.Discount = group.Discount != NO_DISCOUNT_VALUE ? group.Discount : Discount;
+                // An undefined discount keeps the existing group's one, or inherits this node's.
+                match.Discount = group.IsDiscountDefined ? group.Discount : (match.IsDiscountDefined ? match.Discount : Discount);
                 return match;
             }
 
