@@ -230,7 +230,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
             }
         }
 
-        [DefaultValue(0)]
+        [DefaultValue(-1)]
         [XmlAttribute]
         public int DiscountRate {
             get
