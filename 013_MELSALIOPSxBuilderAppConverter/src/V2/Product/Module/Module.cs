@@ -7,6 +7,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Module
     /// <summary>
     /// Base product for rack modules, carrying the per-module channel and slot counts.
     /// </summary>
+    [Serializable]
     public class Module : Product, IModule
     {
         public const string MODULE_TYPE_CANOPEN = "KIT_EXTENSION_CANOPEN";
