@@ -66,7 +66,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Profile
                 Data.RemoveEmptyReference();
 
                 // On profile view header, we use file name display instead profile name
-                string fileName = Path.GetFileNameWithoutExtension(fileInfo.File.FullName);
+                string fileName = Path.GetFileNameWithoutExtension(fileInfo != null ? fileInfo.File.FullName : DefaultFileName);
                 // We set profile name with file name
                 Data.Name = fileName;
             }
