@@ -82,7 +82,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ProjectInfo
 
             // The file is written before the author comparison, and the comparison runs whether or
             // not the save succeeded.
-            Save(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE));
+            if (!Save(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE)) && _dataModel != null)
+                ApplicationContext.Logger.Error("The project information file could not be written.");
 
             // Test pour changement auteur
             if (_dataModel != null && !AreSameIdentityCard(_lastAuthorIdentity, _dataModel.DocumentOwner))
@@ -102,14 +103,18 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ProjectInfo
             DirectoryInfo directory = eventArgs.Directory;           
             if (directory == null) return;
 
-            Load(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE));
+            if (!Load(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE)))
+            {
+                _dataModel = null;
+                ApplicationContext.Logger.Error("The project information file could not be loaded.");
+            }
             // The author as loaded is stored as a copy, so later edits to DocumentOwner do not
             // alter this reference and a change of author can still be detected at save time.
             if (_dataModel != null && _dataModel.DocumentOwner != null)
                 _lastAuthorIdentity = _dataModel.DocumentOwner.Copy();
 
-            // ModelUpdated is raised even when Load fails; listeners then get either the previous
-            // model or null if nothing was ever loaded.
+            // ModelUpdated is raised even when Load fails; the model is then cleared, so listeners
+            // get null.
             ModelUpdated();
         }
 
