@@ -172,11 +172,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
             if (!callbackCalled)
                 return;
 
-            // When raise is true but the event has no OnEventRaised, this falls through and calls
-            // OnEventCancelled.
+            // When raise is true but the event has no OnEventRaised, no event callback is
+            // called.
             if (raise && theEvent.OnEventRaised != null)
                 theEvent.OnEventRaised(theEvent, new Utilities.EventArgs.EventRaisedContextEventArgs());
-            else if (theEvent.OnEventCancelled != null)
+            else if (!raise && theEvent.OnEventCancelled != null)
                 theEvent.OnEventCancelled(theEvent, new Utilities.EventArgs.EventCancelledContextEventArgs());
         }
 
