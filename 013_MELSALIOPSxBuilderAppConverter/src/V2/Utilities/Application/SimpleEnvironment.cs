@@ -107,7 +107,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
             if (string.IsNullOrEmpty(temporaryProjectFolderToUse))
             {
                 // _temporaryDirectory is still null here on a new instance; DeleteWorkspace
-                // catches and logs the resulting failure, but still only after the lock release.
+                // then skips the session folder and only cleans the older workspaces.
                 DeleteWorkspace();
                 CreateNewWorkspace(GenerateTemporaryFolderName(TemporaryProjectsPath), false);
             }
@@ -198,7 +198,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
                 // cannot be deleted.
                 LockWorkspace(false);
 
-                var sessionDirectory = Path.Combine(TemporaryProjectsPath, _temporaryDirectory);
+                var sessionDirectory = _temporaryDirectory == null ? null : Path.Combine(TemporaryProjectsPath, _temporaryDirectory);
 
                 if (Directory.Exists(sessionDirectory))
                 {
