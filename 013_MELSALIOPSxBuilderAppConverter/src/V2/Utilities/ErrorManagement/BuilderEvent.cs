@@ -43,7 +43,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.ErrorManagement
             {
                 Event.Event ev = new Event.Event(0)
                 {
-                    Message = string.IsNullOrEmpty(Translation) ? Location : Translation,
+                    Message = !string.IsNullOrEmpty(CustomMessage) ? CustomMessage : (string.IsNullOrEmpty(Translation) ? Location : Translation),
                     Family = "UserLog",
                     ModuleName = Publisher,
                     Duration = -1
@@ -163,7 +163,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.ErrorManagement
         {
             if (_EventContext != null)
             {
-                string message = "NEW EVENT: " + Type.ToString() + ": " + Translation + " in " + Publisher + " at " + Location;
+                string message = "NEW EVENT: " + Type.ToString() + ": " + (string.IsNullOrEmpty(CustomMessage) ? Translation : CustomMessage) + " in " + Publisher + " at " + Location;
 
                 switch (_EventContext.ErrorLevel)
                 {
