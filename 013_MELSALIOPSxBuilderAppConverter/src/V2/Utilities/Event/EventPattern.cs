@@ -36,7 +36,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event
         /// <summary>
         /// Event type.
         /// </summary>
-        public new String Type { get { return _type; } set { _type = value; } }
+        public new String Type { get { return _type; } set { _type = value; UpdateEventPath(); } }
 
         /// <summary>
         /// Return true if event path is matching pattern t. E.g. : should return true in case of a call such as
