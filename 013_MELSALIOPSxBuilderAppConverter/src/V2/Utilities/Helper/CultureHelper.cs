@@ -57,15 +57,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper
 		{
 			try
 			{
-				// GetCulture also returns CurrentCulture, so both branches use the same culture.
-				CultureInfo culture = useCurrentCuture ? CultureInfo.CurrentCulture : GetCulture();
+				// False selects the invariant culture.
+				CultureInfo culture = useCurrentCuture ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture;
 				if (culture == null)
 				{
 					culture = CultureInfo.CurrentCulture;
 				}
 
-				// The clone is refreshed only when the culture name changes, so separators guessed
-				// by the fallback below stay in effect for later calls with the same culture.
+				// The clone is refreshed when the culture name changes or after the fallback below
+				// has guessed separators.
 				if (_lastConversionFormatUsed == null || _formatName != culture.EnglishName)
 				{
 					_lastConversionFormatUsed = culture.NumberFormat.Clone() as NumberFormatInfo;
@@ -76,6 +76,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper
 			}
 			catch (Exception)
 			{
+				_formatName = null;
 				// Clean the string of strange characters
 				string valueToParse = stringToConvert.Trim();
 
@@ -94,10 +95,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper
 				index = index - 1;
 				if (index > 0)
 				{
-					// Searches backwards from just before the decimal mark for ',' or ' ' as the
-					// group separator. In "1.234,5" neither appears before index 4, so the group
-					// separator keeps its culture value.
-					index = valueToParse.LastIndexOfAny(new[] { ',', ' ' }, index);
+					// Searches backwards from just before the decimal mark for ',', '.' or ' ' as the
+					// group separator. In "1.234,5" the '.' at index 1 becomes the group separator.
+					index = valueToParse.LastIndexOfAny(new[] { ',', '.', ' ' }, index);
 					if (index != -1)
 					{
 						_lastConversionFormatUsed.NumberGroupSeparator =
