@@ -116,12 +116,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
                 {
                     // Stoppe le Watcher
                     var fsw = _fsw;
+                    if (fsw == null)
+                        return;
                     fsw.EnableRaisingEvents = false;
 
                     // Invoke callback
                     try
                     {
-                        _modif(Path.Combine(_path, _file));
+                        _modif(e.FullPath);
                     }
                     catch (Exception oException)
                     {
