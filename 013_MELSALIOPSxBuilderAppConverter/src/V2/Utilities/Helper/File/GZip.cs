@@ -27,7 +27,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
         {
             //Decompress file name
             byte[] bytes = new byte[sizeof(int)];
-            int Readed = zipStream.Read(bytes, 0, sizeof(int));
+            int Readed = ReadFully(zipStream, bytes, sizeof(int));
             if (Readed < sizeof(int)) return false;
 
             int iNameLen = BitConverter.ToInt32(bytes, 0);
@@ -35,7 +35,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < iNameLen; i++)
             {
-                zipStream.Read(bytes, 0, sizeof(char));
+                ReadFully(zipStream, bytes, sizeof(char));
                 char c = BitConverter.ToChar(bytes, 0);
                 sb.Append(c);
             }
@@ -47,7 +47,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
 
             //Decompress file content
             bytes = new byte[sizeof(int)];
-            zipStream.Read(bytes, 0, sizeof(int));
+            ReadFully(zipStream, bytes, sizeof(int));
             int iFileLen = BitConverter.ToInt32(bytes, 0);
 
             bytes = new byte[iFileLen];
@@ -71,6 +71,18 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
                 outFile.Write(bytes, 0, iFileLen);
 
             return true;
+        }
+
+        private static int ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int total = 0;
+            while (total < count)
+            {
+                int read = stream.Read(buffer, total, count - total);
+                if (read == 0) break;
+                total += read;
+            }
+            return total;
         }
 
         private static bool IsInsideDirectory(string sDir, string sFilePath)
