@@ -158,9 +158,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection
                         {
                             lock ( __lock )
                             {
-                                // Unlike the indexer in TryFindType, Add throws if the signature
-                                // is already present.
-                                __discoveredImplementations.Add ( signature , type = currentType );
+                                // Like TryFindType, the indexer allows two threads to store the
+                                // same signature.
+                                __discoveredImplementations [ signature ] = type = currentType;
                             }
 
                             return type;
@@ -238,6 +238,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection
         public static string GetEnumDescription ( Enum value )
         {
             var fi = value.GetType ().GetField ( value.ToString () );
+            if ( fi == null )
+                return value.ToString ();
 
             var attributes =
                 (System.ComponentModel.DescriptionAttribute[])fi.GetCustomAttributes (
