@@ -11,7 +11,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.PriceManagers
         /// get a separate instance.
         /// </summary>
         private static DiscountManager _instance;
-        private readonly IDiscountGroup _discountRoot;
+        private IDiscountGroup _discountRoot;
 
         private DiscountManager()
         {
@@ -26,12 +26,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.PriceManagers
 
         public void Clear()
         {
-            var children = _discountRoot.Children;
-            foreach (IDiscountGroup group in children)
-            {
-                // Iterates the root's live Children collection while deleting.
-                group.Delete(_discountRoot);
-            }
+            // A new empty root drops every group; DiscountGroup.Delete moves a group's children to
+            // the given parent and does not detach the group itself.
+            _discountRoot = new DiscountGroup(null, null, 0);
         }
 
         public IDiscountGroup Add(string code, string groupName = null, int sellingRate = -1)
