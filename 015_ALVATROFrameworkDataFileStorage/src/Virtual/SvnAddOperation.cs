@@ -81,7 +81,7 @@ namespace ALVATRO.Framework.Data.FileStorage.Virtual
             Collection<SvnStatusEventArgs> statusCollection;
             string mappingPhysicalFullPath = elementCasted.GetMappingPhysicalFullPath();
 
-            svnClient.GetStatus(mappingPhysicalFullPath, out statusCollection);
+            svnClient.GetStatus(mappingPhysicalFullPath, new SvnStatusArgs {Depth = SvnDepth.Empty}, out statusCollection);
             // A parent is added only while it is still unversioned; the first versioned parent
             // ends the climb, so folders above it are never queried.
             if (statusCollection.FirstOrDefault(x => x.LocalContentStatus == SvnStatus.NotVersioned) != null)
