@@ -16,6 +16,13 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         public BOMDataModelV1(){ }
 
         [XmlElement("item")]
+        public List<BOMItemDataModelV1> ItemList
+        {
+            get => _items;
+            set => Items = value;
+        }
+
+        [XmlIgnore]
         public IEnumerable<BOMItemDataModelV1> Items
         {
             get => _items;
