@@ -30,7 +30,11 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         /// </summary>
         public BillOfMaterialSetupModel()
         {
-            (this as IModel<BillOfMaterialSetupDataModel>).Data = Default;
+            (this as IModel<BillOfMaterialSetupDataModel>).Data = new BillOfMaterialSetupDataModel()
+            {
+                    IsItemListUpdated = Default.IsItemListUpdated,
+                    ArePriceHidden = Default.ArePriceHidden
+            };
         }
 
         #endregion
@@ -41,7 +45,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         public override string DefaultFileName
         {
             // Every setup model uses the file name from Constants.SETUP_FILE_NAME. New models
-            // start from the static Default data, with item list updates on and prices shown.
+            // start from a copy of the static Default data, with item list updates on and prices shown.
             get { return Constants.SETUP_FILE_NAME; }
         }
         
