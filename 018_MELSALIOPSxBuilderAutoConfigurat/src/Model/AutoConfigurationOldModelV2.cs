@@ -1938,7 +1938,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     while (iNbDevicesWithEthernet > remainingSlotNumber && HWCat_SelectedEthRack.SlotsNumber < MAX_SLOT_NUMBER_OF_RACK)
                     {                            
                         HWCat_SelectedEthRack = ethernetRackList.FirstOrDefault<Device>(p => p.SlotsNumber > HWCat_SelectedEthRack.SlotsNumber);
-                        remoteEthRackSlotNumber = HWCat_SelectedRack.SlotsNumber - 1;
+                        remoteEthRackSlotNumber = HWCat_SelectedEthRack.SlotsNumber - 1;
                         remainingSlotNumber = RemoteETHRack_Number * remoteEthRackSlotNumber;
                         if (HWCat_SelectedEthRack.PartNumber.Equals(AutoConfigurationOldModelV2.BME_XBP_1200))
                             remainingSlotNumber -= RemoteETHRack_Number * BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count();
@@ -2714,7 +2714,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         int iModulelefttoFill = remainingSlotNumber - _RemoteAreaDeviceList.Count  - (RemoteETHRack_Number + RemoteRack_Number + ExtendedRack_Number) * iBalancedRackSlotNumber;
                         bool bOnExtRack = false;
                         int currentDrop = currentIDrop;
-                        int currentExtendedDrop = -1;
+                        int currentExtendedDrop = indeFrstDrop - 1;
                         // Non-Ethernet filling restarts from the area's first drop and walks
                         // forward. The earlier Ethernet drop index is kept in currentDrop.
                         currentIDrop = indeFrstDrop;
