@@ -433,11 +433,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         //────────────────────────────── Creq_ana_ARTx_E_IB ────────────────────────────
 
-                        AddAnalogicInputModuleToTheList(CATEGORY_ANA_CV_ISOLATED_INPUT, BMXART0814, area, ref ANAinLst, true, false, false, true, true);
+                        AddAnalogicInputModuleToTheList(CATEGORY_ANA_THERMOCOUPLE_INPUT, BMXART0814, area, ref ANAinLst, true, false, false, true, true);
 
                         //────────────────────────────── Creq_ana_ARTx_E_IC ────────────────────────────
 
-                        AddAnalogicInputModuleToTheList(CATEGORY_ANA_CV_ISOLATED_INPUT, BMXART0814, area, ref ANAinLst, true, false, true, false, false);
+                        AddAnalogicInputModuleToTheList(CATEGORY_ANA_HART_INPUT, BMXART0814, area, ref ANAinLst, true, false, true, false, false);
 
                         rackModel.Analogic.Input = ANAinLst;
 
@@ -495,10 +495,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 							#region V3 to V2 for BMXEHC0200
 							IProductPackage productPackage;
                             // FirstOrDefault yields null when no entry carries this reference, and
-                            // reading .Value on it then throws. That exception reaches the outer
-                            // catch, so the whole conversion returns null with result left false.
-                            productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)localField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(BMXEHC0200)).Value;
+                            // the module is then skipped.
+                            productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)localField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(BMXEHC0200))?.Value;
 
+                            if (productPackage != null)
+                            {
                             Expert BMXEHC0200_Module = new Expert();
                             BMXEHC0200_Module.Designation = BMXEHC0200_DESIGNATION;
                             BMXEHC0200_Module.Reference = StringTool.ConvertReferenceToPartNumber(productPackage.Object.Reference);
@@ -511,14 +512,17 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                                         (productPackage.Quantity % BMXEHC0200_NBCH == 0 ? 0 : 1)).ToString();
 
                             rackModel.Modules.Counting.Add(BMXEHC0200_Module);
+                            }
 							#endregion
 
 							#region V3 to V2 for BMXEHC0800
 							// Any entry in the container whose reference does not match is
-							// skipped, and a missing match ends the conversion in the same way as
+							// skipped, and a missing match skips the module in the same way as
 							// above.
-							productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)localField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(BMXEHC0800)).Value;
+							productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)localField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(BMXEHC0800))?.Value;
 
+							if (productPackage != null)
+							{
 							Expert BMXEHC0800_Module = new Expert();
 							BMXEHC0800_Module.Designation = BMXEHC0800_DESIGNATION;
 							BMXEHC0800_Module.Reference = StringTool.ConvertReferenceToPartNumber(productPackage.Object.Reference);
@@ -529,6 +533,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 														(productPackage.Quantity % BMXEHC0800_NBCH == 0 ? 0 : 1)).ToString();
 
 							rackModel.Modules.Counting.Add(BMXEHC0800_Module);
+							}
 							#endregion
                         }
 
@@ -542,10 +547,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         {
 							#region V3 to V2 for BMXEAE0300
 							// The same lookup by reference applies here. An SSI category whose
-							// container holds no BMXEAE0300 entry ends the conversion in the outer
-							// catch.
-							IProductPackage productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)localField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(BMXEAE0300)).Value;
+							// container holds no BMXEAE0300 entry adds no module.
+							IProductPackage productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)localField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(BMXEAE0300))?.Value;
 
+							if (productPackage != null)
+							{
 							Expert BMXEAE0300_Module = new Expert();
                             BMXEAE0300_Module.Designation = BMXEAE0300_DESIGNATION;
                             BMXEAE0300_Module.Reference = StringTool.ConvertReferenceToPartNumber(productPackage.Object.Reference);
@@ -556,6 +562,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                                         (productPackage.Quantity % BMXEAE0300_NBCH == 0 ? 0 : 1)).ToString();
 
                             rackModel.Modules.Counting.Add(BMXEAE0300_Module);
+                            }
 							#endregion
                         }
 
@@ -673,14 +680,13 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 IProductPackage productPackage = null;
                 if (HardCodedReference != null)
                 {
-                    // An entry that is absent makes FirstOrDefault return null, and reading .Value
-                    // on it throws. That exception is not caught here, so it reaches the caller's
-                    // outer handler.
-                    productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)oField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(HardCodedReference)).Value;
+                    // An entry that is absent makes FirstOrDefault return null, and null is then
+                    // returned to the caller.
+                    productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)oField)).Value.FirstOrDefault(ch => (((IFieldValue<IProductPackage>)ch).Value).Object.Reference.Equals(HardCodedReference))?.Value;
                 }
                 else
                 {
-                    productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)oField)).Value.FirstOrDefault().Value;
+                    productPackage = ((IFieldValue<IEnumerable<IPackageField<IProductPackage>>>)((IProductPackageListField)oField)).Value.FirstOrDefault()?.Value;
                 }
                 return productPackage;
 
@@ -718,7 +724,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         }
 
         /// <summary>
-        /// Appends one V2 output for the module. The Relay and Triacs arguments are not copied onto
+        /// Appends one V2 output for the module. The Relay and Triacs arguments are copied onto
         /// the output in this method.
         /// </summary>
         private static bool AddDigitalOutputModuleToTheList(String Category, String HardCodedReference, IAreaConfiguration area, ref List<Output> list, String Voltage, bool PositiveLogic = true, bool NegativeLogic = false, bool Relay = false, bool Triacs = false)
@@ -736,6 +742,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             DC_output.Text = new string[] { productPackage.Quantity.ToString() };
             DC_output.PositiveLogic = PositiveLogic;
             DC_output.NegativeLogic = NegativeLogic;
+            DC_output.Relay = Relay;
+            DC_output.Triacs = Triacs;
 
             list.Add(DC_output);
 
@@ -758,6 +766,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 Reference = StringTool.ConvertReferenceToPartNumber(productPackage.Object.Reference),
             };
             analog_input.Text = new string[] { productPackage.Quantity.ToString() };
+            list.Add(analog_input);
 
             return true;
         }
@@ -777,6 +786,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 Reference = StringTool.ConvertReferenceToPartNumber(productPackage.Object.Reference),
             };
             analog_output.Text = new string[] { productPackage.Quantity.ToString() };
+            list.Add(analog_output);
 
             return true;
         }
@@ -816,6 +826,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     Category category = new Category();
                     category.Name = CATEGORY_AREA_NAME;
+                    categoryGroup.Category.Add(category);
                     category.Field = new List<Field>();
 
                     Field field = new Field();
@@ -826,6 +837,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     category = new Category();
                     category.Name = CATEGORY_COMMENT;
+                    categoryGroup.Category.Add(category);
                     category.Field = new List<Field>();
 
                     field = new Field();
@@ -836,6 +848,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     category = new Category();
                     category.Name = CATEGORY_RUGGEDIZED;
+                    categoryGroup.Category.Add(category);
                     category.Field = new List<Field>();
 
                     field = new Field();
@@ -847,6 +860,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     category = new Category();
                     category.Name = CATEGORY_GROUPMODULE_TYPE;
+                    categoryGroup.Category.Add(category);
                     category.Field = new List<Field>();
 
                     field = new Field();
