@@ -266,7 +266,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                 // An empty header cell here means the sheet defines no areas. That case counts as
                 // success, not failure.
-                if (excelFile.GetCellValueAsString(1, indexColumnArea * 4).Length == 0)
+                if (excelFile.GetCellValueAsString(1, LOCAL_COLUMN_FIRST).Length == 0)
                     return true;
 
                 int arIndex = LOCAL_COLUMN_FIRST + (indexColumnArea - 1) * LOCAL_COLUMN_SIZE;
@@ -306,6 +306,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         arIndex = LOCAL_COLUMN_FIRST + (indexColumnArea - 1) * LOCAL_COLUMN_SIZE;
                     } else {
                         indexColumnArea++;
+                        arIndex = LOCAL_COLUMN_FIRST + (indexColumnArea - 1) * LOCAL_COLUMN_SIZE;
                     }
                 }
 
