@@ -20,7 +20,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             // Accepts any IConvertible, e.g. the string "True" or a nonzero number; null gives
             // false.
             bool visible = System.Convert.ToBoolean(values[0]);
-            ContentControl content = (ContentControl)values[1];
+            ContentControl content = values[1] as ContentControl;
 
             return visible;
 
