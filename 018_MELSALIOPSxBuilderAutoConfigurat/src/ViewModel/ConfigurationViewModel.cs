@@ -214,6 +214,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             }
 
 
+            // Data refers to the new model before new areas are added, so nested view models
+            // created below receive it.
+            if (DataModel != null)
+                DataModel.Data = dataModel;
+
             // Adds view models only for model areas not yet shown by reference and named in the
             // allowed associations. With a unique area set, only that one area is added, which
             // limits a nested view model to its own area.
@@ -223,8 +228,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
                     AddAreaViewModel(area);
             }
 
-            // The base call runs last, so Data still refers to the old model while the areas above
-            // are reconciled.
+            // The base call runs last, so its update also covers the areas added above.
             base.SetData(dataModel);
         }
 
@@ -381,7 +385,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         protected override void OnDispose()
         {
             base.OnDispose();
-            if (Data != null)
+            if (Data != null && _listenAreaVisibility)
                 Data.UpdateDelegate = null;
         }
 
