@@ -49,6 +49,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             set
             {
                 Value.Object = value;
+                Data.NotifyValueChanged();
             }
         }
 
