@@ -40,6 +40,14 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             _packageListViewModel = new PackageListFieldViewModelBase<IFilteredFieldWithMultipleValues<IPackageField<TPackage>>, TPackage>(model.PackageListField, fieldUpdatedDelegate);
             // ItemViewModels is the inner list's collection itself, not a copy.
             _itemViewModels = _packageListViewModel.ItemViewModels;
+            // The items are rebuilt once through this class's factory, so a derived class gets
+            // its own item view models.
+            for (int i = 0; i < _itemViewModels.Count; i++)
+            {
+                PackageFieldViewModelBase<IPackageField<TPackage>, TPackage> itemViewModel = _itemViewModels[i];
+                _itemViewModels[i] = CreateNewPackageFieldViewModel(itemViewModel.Data);
+                itemViewModel.Dispose();
+            }
             Update();
         }
         
