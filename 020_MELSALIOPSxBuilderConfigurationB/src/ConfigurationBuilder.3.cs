@@ -130,7 +130,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                         // Only a hot-standby CPU gets its accessories from the
                                         // builder CPU with the same reference in the builder's
                                         // first rack. If no builder module has that reference,
-                                        // cpu_from_builder is null and this throws.
+                                        // the accessories are left as they are.
                                         bool isHotStandBy = cpu_product.GetPropertyValue<bool>("IsHotStandby");
 
                                         if (isHotStandBy)
@@ -143,7 +143,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
                                             // The expert tool CPU now holds the same Accessories
                                             // object as the builder CPU, not a copy.
-                                            cpuModule.Accessories = cpu_from_builder.Accessories; 
+                                            if (cpu_from_builder != null)
+                                                cpuModule.Accessories = cpu_from_builder.Accessories; 
                                         }
                                     }
 
