@@ -412,11 +412,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             //Change infraProfile and Device name in all opened plants if needed
             foreach (IControlUnit controlUnit in CurrentPlant.ControlUnits)
             {
-                if (controlUnit.OldConfiguration != null)
+                ConfigurationV3 oldConfiguration = controlUnit.OldConfiguration as ConfigurationV3;
+                if (oldConfiguration != null && oldConfiguration.NetworkBus != null && oldConfiguration.NetworkBus.BusList != null)
                 {
-                    // The cast assumes the old configuration is a ConfigurationV3 with a non-null
-                    // NetworkBus.
-                    foreach (IConfNetworkBus cfNetworkBus in (controlUnit.OldConfiguration as ConfigurationV3).NetworkBus.BusList)
+                    // Only old configurations that are ConfigurationV3 with a network bus list are
+                    // updated.
+                    foreach (IConfNetworkBus cfNetworkBus in oldConfiguration.NetworkBus.BusList)
                     {
                         if (cfNetworkBus.DeviceList != null && cfNetworkBus.DeviceList.DeviceList != null)
                         {
@@ -426,9 +427,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                     e.newProfile.CatalogFamily == "Device")
                                 {
                                     cfPackage.ProfileName = e.newProfile.Name;
-                                    // Returns after the first rename, so at most one reference
+                                    // Continues after each rename, so every matching reference
                                     // across all control units is changed.
-                                    return;
+                                    continue;
                                 }
                             }
 
@@ -436,7 +437,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                 e.newProfile.CatalogFamily == "Network")
                             {
                                 cfNetworkBus.InfraProfile.ProfileName = e.newProfile.Name;
-                                return;
+                                continue;
                             }
                         }
                     }
