@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using MELSALIO.Common.ExcelLibray;
 using MELSALIO.Common.Interface.Event;
@@ -57,6 +58,27 @@ namespace MELSALIO.Common.Tests
             Assert.Null(PriceManager.Instance.FindPrice("UNKNOWN"));
             // The workbook was converted to the project's price list.
             Assert.True(File.Exists(Path.Combine(this._environment.ProjectFolder, Resources.BillOfMaterial.Constants.PRICE_XML)));
+        }
+
+        [Fact]
+        public void RefusedNewPricingKeepsThePricesInUse()
+        {
+            string kept = this.Workbook("PriceFile_V2.xlsx", new object[] { "TSXP57", "Processor", 100.0, "PLC1" });
+            string refused = this.Workbook("PriceFile_V2.xlsx", new object[] { "TSXP57", "Processor", 999.0, "PLC1" });
+            Assert.True(PriceManager.Instance.LoadPricing(FILE_TYPE.PRICE_FILE, kept));
+
+            EventHandler<PriceListUpdatedEventArgs> refuse = (sender, args) => args.Overwrite = false;
+            PriceManager.Instance.PricingDiscovered += refuse;
+            try
+            {
+                Assert.False(PriceManager.Instance.LoadPricing(FILE_TYPE.PRICE_FILE, refused));
+            }
+            finally
+            {
+                PriceManager.Instance.PricingDiscovered -= refuse;
+            }
+
+            Assert.Equal(100.0, PriceManager.Instance.FindPrice("TSXP57").LocalizedListPrice);
         }
 
         [Fact]
