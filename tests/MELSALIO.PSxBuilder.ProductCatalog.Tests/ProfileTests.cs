@@ -42,6 +42,21 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
         }
 
         [Fact]
+        public void ProfileOnlyInTheUserFolderIsListedBesideProjectProfiles()
+        {
+            var projectProfile = new Profile { Name = "Filler", CatalogName = "PACCatalog", CatalogFamily = "PACCatalog" };
+            var userProfile = new Profile { Name = "Capper", CatalogName = "PACCatalog", CatalogFamily = "PACCatalog" };
+            Assert.True(ProfileManager.Instance.Save(projectProfile));
+            Assert.True(ProfileManager.Instance.Save(userProfile));
+            File.Delete(Path.Combine(ProfileManager.ProjectProfilesDirectoryPath, "PACCatalog", "Capper.pfl"));
+
+            var names = ProfileManager.Instance.GetProfileList("PACCatalog", forceReload: true).Select(profile => profile.Name);
+
+            Assert.Contains("Filler", names);
+            Assert.Contains("Capper", names);
+        }
+
+        [Fact]
         public void ProfileWithoutNameIsNotSaved()
         {
             var profile = new Profile { Name = string.Empty, CatalogName = "PACCatalog", CatalogFamily = "PACCatalog" };
