@@ -67,5 +67,34 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
                 new[] { "BMXDDI1602:1", "BMXAMI0410:1" },
                 rack.AssociatedModulePool.ModulePackageList.Select(module => module.Reference + ":" + module.Quantity));
         }
+
+        [Fact]
+        public void ModulesCopiedFromTheDropPoolLeaveThatPool()
+        {
+            const string script =
+                "Create ControlUnit 'Line 2'\n" +
+                "\tCreate LocalArea\n" +
+                "\t\tCreate Drop 0\n" +
+                "\t\t\tCreate Rack 0\n" +
+                "\t\t\t\tWith Reference 'BMXXBP0800'\n" +
+                "\t\t\tCreate ModulePool 'Area0.Drop0.Rack0'\n" +
+                "\t\t\tCreate ModulePool 'Area0.Drop0'\n" +
+                "\t\t\t\tCreate Module\n" +
+                "\t\t\t\t\tWith Reference 'BMXDDI1602'\n" +
+                "\t\t\t\t\tWith Quantity 2\n" +
+                "\tUsing LocalArea\n" +
+                "\t\tUsing Drop 0\n" +
+                "\t\t\tUsing Rack 0\n" +
+                "\t\t\t\tCopy all Module\n" +
+                "\t\t\t\t\tIn ModulePool 'Area0.Drop0'\n";
+
+            var result = Engine.GetInstance().Execute(script, new PlantDataModel(), new ContextBundle(), false);
+
+            Assert.True(result.Result);
+            ControlUnitDataModel controlUnit = Assert.IsType<ControlUnitDataModel>(result.Attachements["CURRENT_TOPOLOGY"]);
+            IDrop drop = ((ILocalArea)controlUnit.PartialAreaListDataModel.Single()).DropList.Single();
+            Assert.Equal(new[] { "BMXDDI1602", "BMXDDI1602" }, drop.RackList.Single().ModulePackageList.Select(module => module.Reference));
+            Assert.Empty(drop.AssociatedModulePool.ModulePackageList);
+        }
     }
 }
