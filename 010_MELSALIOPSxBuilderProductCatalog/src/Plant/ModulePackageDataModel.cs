@@ -27,6 +27,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 		private Dictionary<IProduct, int> _FullProductList;
 	    private List<IOptionPackage> _AssociatedOptionList;
 		private List<IAccessoryPackage> _AssociatedAccessoryList;
+		private List<OptionPackageDataModel> _SerializedOptionList;
+		private List<AccessoryPackageDataModel> _SerializedAccessoryList;
 		private List<IProductPackage> _AssociatedDeviceList;
 		private string _setReference;
 		#endregion Fields
@@ -108,31 +110,40 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 		[XmlIgnore]
 	    public List<IOptionPackage> AssociatedOptionList
 	    {
-            get { return _AssociatedOptionList; }
-            set { _AssociatedOptionList = value; }
+            get { AppendNewItems(_AssociatedOptionList, ref _SerializedOptionList); return _AssociatedOptionList; }
+            set { _SerializedOptionList = null; _AssociatedOptionList = value; }
 	    }
 		[XmlElement( "OptionPackage" )]
 		public List<OptionPackageDataModel> SerializedAssociatedOptionList
 		{
 			// The cast throws if a list holds an IOptionPackage that is not an
-			// OptionPackageDataModel, so only concrete data models can be saved to XML.
-			get { return _AssociatedOptionList.Cast<OptionPackageDataModel>().ToList(); }
-			set { _AssociatedOptionList = value.Cast<IOptionPackage>().ToList(); }
+			// OptionPackageDataModel, so only concrete data models can be saved to XML. Items the
+			// serializer adds to the returned copy on load are taken into the list on its next read.
+			get { return _SerializedOptionList = AssociatedOptionList.Cast<OptionPackageDataModel>().ToList(); }
+			set { _SerializedOptionList = null; _AssociatedOptionList = value.Cast<IOptionPackage>().ToList(); }
 		}
 
 	    [XmlIgnore]
 	    public List<IAccessoryPackage> AssociatedAccessoryList
 	    {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get { AppendNewItems(_AssociatedAccessoryList, ref _SerializedAccessoryList); return _AssociatedAccessoryList; }
+            set { _SerializedAccessoryList = null; _AssociatedAccessoryList = value; }
 	    }
 		[XmlElement( "AccessoryPackage" )]
 		public List<AccessoryPackageDataModel> SerializedAssociatedAccessoryList
 		{
 			// Same constraint as the option list: every entry must be an AccessoryPackageDataModel
 			// for the cast to succeed.
-			get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-			set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+			get { return _SerializedAccessoryList = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
+			set { _SerializedAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+		}
+
+		private static void AppendNewItems<TTarget, TSource>( List<TTarget> target, ref List<TSource> source )
+		{
+			if ( source != null )
+				for ( int i = target.Count; i < source.Count; i++ )
+					target.Add( (TTarget)(object)source[ i ] );
+			source = null;
 		}
 
 	    /// <summary>
