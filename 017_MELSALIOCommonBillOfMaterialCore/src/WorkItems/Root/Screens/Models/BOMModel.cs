@@ -157,7 +157,11 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
 
             // A failed setup load falls back to the defaults instead of keeping partial data.
             if (_setupModel.Load().IsOperationSuccessful == false)
-                _setupModel.Data = BillOfMaterialSetupModel.Default;
+                _setupModel.Data = new BillOfMaterialSetupDataModel()
+                {
+                    IsItemListUpdated = BillOfMaterialSetupModel.Default.IsItemListUpdated,
+                    ArePriceHidden = BillOfMaterialSetupModel.Default.ArePriceHidden
+                };
 
             ModelUpdated();
         }
