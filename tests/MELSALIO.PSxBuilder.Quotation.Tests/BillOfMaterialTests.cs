@@ -82,6 +82,16 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
             Assert.Equal("32", workbook.GetCellValueAsString(9, 4));
         }
 
+        [Fact]
+        public void PriceHidingOfOneSetupLeavesANewSetupShowingPrices()
+        {
+            var setup = new BillOfMaterialSetupModel();
+            setup.Data.ArePriceHidden = true;
+
+            Assert.False(new BillOfMaterialSetupModel().Data.ArePriceHidden);
+            Assert.False(BillOfMaterialSetupModel.Default.ArePriceHidden);
+        }
+
         /// <summary>
         /// The spare count the user gave a product of the bill is kept when the plant changes and the quotation
         /// rebuilds the bill.
