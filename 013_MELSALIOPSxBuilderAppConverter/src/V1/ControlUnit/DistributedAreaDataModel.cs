@@ -18,6 +18,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 	{
 		List<IIsland> _IslandListDataModel;
+		List<IslandDataModel> _serializedIslands;
+		int _serializedIslandCount;
 
 		#region Constructor
 		public DistributedAreaDataModel()
@@ -61,21 +63,34 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		[XmlIgnore]
 		public List<IIsland> IslandList
 		{
-			get { return _IslandListDataModel; }
-			set { _IslandListDataModel = value; }
+			get { TakeLoadedIslands(); return _IslandListDataModel; }
+			set { _serializedIslands = null; _IslandListDataModel = value; }
 		}
 
 	    /// <summary>
-	    /// Builds a new list each call, so adding items to the returned list does not change the
-	    /// area; every island must be an IslandDataModel or the cast throws.
+	    /// Builds a new list each call; islands added to it replace the area's islands on the next
+	    /// access, as when it is loaded. Every island must be an IslandDataModel or the cast throws.
 	    /// </summary>
 	    [XmlElement( "Island" )]
 	    public List<IslandDataModel> SerializableIslandList
 	    {
-            get { return _IslandListDataModel.Cast<IslandDataModel>().ToList(); }
+            get
+            {
+                TakeLoadedIslands();
+                _serializedIslands = _IslandListDataModel.Cast<IslandDataModel>().ToList();
+                _serializedIslandCount = _serializedIslands.Count;
+                return _serializedIslands;
+            }
             // The setter replaces the whole island list.
-            set { _IslandListDataModel = value.Cast<IIsland>().ToList(); }
+            set { _serializedIslands = null; _IslandListDataModel = value.Cast<IIsland>().ToList(); }
 	    }
+
+        private void TakeLoadedIslands()
+        {
+            if (_serializedIslands != null && _serializedIslands.Count > _serializedIslandCount)
+                _IslandListDataModel = _serializedIslands.Skip(_serializedIslandCount).Cast<IIsland>().ToList();
+            _serializedIslands = null;
+        }
 
 
         public string PowerSupplyKind { get; set; }
