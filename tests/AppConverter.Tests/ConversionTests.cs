@@ -69,6 +69,21 @@ namespace AppConverter.Tests
             }
         }
 
+        [Fact]
+        public void Convert_WithoutAProjectDescription_StillConvertsThePlant()
+        {
+            using (var run = new ConverterRun())
+            {
+                var workspace = run.CopySample();
+                File.Delete(Path.Combine(workspace, "Project", "ProjectDescription.xml"));
+
+                Assert.Equal(1, run.Run("-c", workspace, Path.Combine(run.Folder, "converted.psx")));
+                Assert.DoesNotContain("Unhandled Exception", run.Output);
+                var plant = XDocument.Load(Path.Combine(workspace, "Project", "Plant.xml")).Root;
+                Assert.Equal("02.00", (string)plant.Attribute("Version"));
+            }
+        }
+
         private static string[] BomLines(XElement billOfMaterial)
         {
             return billOfMaterial.Descendants("Item")
