@@ -158,7 +158,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
             // stale data from a previous project.
             if (!_setupModel.Load().IsOperationSuccessful)
             {
-                _setupModel.Data = BillOfMaterialSetupModel.Default;
+                _setupModel.Data = new BillOfMaterialSetupModel().Data;
             }
 
             ModelUpdated();
