@@ -41,24 +41,26 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         }
 
         private List<IAccessoryPackage> _AssociatedAccessoryList;
+        // Packages added by the serializer to the list handed out by SerializedAccessoryList.
+        private List<AccessoryPackageDataModel> _PendingAccessoryList;
 
         [XmlIgnore]
         public List<IAccessoryPackage> AssociatedAccessoryList
         {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get { if (_PendingAccessoryList != null) { _AssociatedAccessoryList.AddRange(_PendingAccessoryList); _PendingAccessoryList = null; } return _AssociatedAccessoryList; }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value; }
         }
 
         /// <summary>
-        /// Serialized view over the same list: the getter builds a fresh copy, so adding to the
-        /// returned list changes nothing, and every entry must be an AccessoryPackageDataModel or
-        /// the cast throws.
+        /// Serialized view over the same list: the getter builds a fresh copy, kept while empty so
+        /// that packages added to it are picked up, and every entry must be an
+        /// AccessoryPackageDataModel or the cast throws.
         /// </summary>
         [XmlElement("AccessoryPackage")]
         public List<AccessoryPackageDataModel> SerializedAccessoryList
         {
-            get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-            set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+            get { var list = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); _PendingAccessoryList = list.Count == 0 ? list : null; return list; }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
         }
 
         private Dictionary<IProduct, int> _FullProductList;
