@@ -9,6 +9,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
     public class ModulePoolDataModel : DynamicPropertyList, IModulePool
     {
         private List<IModulePackage> _ModulePackageListDataModel;
+        // Packages added by the serializer to the list handed out by the serialized view.
+        private List<ModulePackageDataModel> _PendingModulePackageList;
         private string _name;
 
         /// <summary>
@@ -21,14 +23,23 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         #region Element Lists
         [XmlIgnore]
-        public List<IModulePackage> ModulePackageList { get => _ModulePackageListDataModel; set => _ModulePackageListDataModel = value; }
+        public List<IModulePackage> ModulePackageList
+        {
+            get { if (_PendingModulePackageList != null) { _ModulePackageListDataModel.AddRange(_PendingModulePackageList); _PendingModulePackageList = null; } return _ModulePackageListDataModel; }
+            set { _PendingModulePackageList = null; _ModulePackageListDataModel = value; }
+        }
 
         /// <summary>
         /// The serializer copy casts each package to ModulePackageDataModel; any other
-        /// IModulePackage implementation makes serialization throw.
+        /// IModulePackage implementation makes serialization throw. While empty, the copy is kept so
+        /// that packages added to it are picked up.
         /// </summary>
         [XmlElement("ModulePackage")]
-        public List<ModulePackageDataModel> SerializedModulePackageListDataModel { get => _ModulePackageListDataModel.Cast<ModulePackageDataModel>().ToList(); set => _ModulePackageListDataModel = value.Cast<IModulePackage>().ToList(); }
+        public List<ModulePackageDataModel> SerializedModulePackageListDataModel
+        {
+            get { var list = ModulePackageList.Cast<ModulePackageDataModel>().ToList(); _PendingModulePackageList = list.Count == 0 ? list : null; return list; }
+            set { _PendingModulePackageList = null; _ModulePackageListDataModel = value.Cast<IModulePackage>().ToList(); }
+        }
         #endregion
         
         #region Specific attributes - Getters / Setters
