@@ -10,6 +10,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
     public class DistributedAreaDataModel : AreaDataModelBase, IDistributedArea
     {
         private List<IIsland> _IslandListDataModel;
+        // Last list handed out by SerializableIslandList and its length then; islands the
+        // serializer adds to it replace the area's islands on the next access.
+        [NonSerialized]
+        private List<IslandDataModel> _serializedIslands;
+        [NonSerialized]
+        private int _serializedIslandCount;
         private string _powerSupplyKind;
         private string _networkInterfaceReference;
 
@@ -40,14 +46,31 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         #region Element Lists
         [XmlIgnore]        
-        public List<IIsland> IslandList { get => _IslandListDataModel; set => _IslandListDataModel = value; }
+        public List<IIsland> IslandList { get { TakeLoadedIslands(); return _IslandListDataModel; } set { _serializedIslands = null; _IslandListDataModel = value; } }
 
         /// <summary>
         /// The XML serializer reads through this copy; every element must be an IslandDataModel or
-        /// the cast throws.
+        /// the cast throws. Islands read into the copy replace the default island on the next access.
         /// </summary>
         [XmlElement("Island")]
-        public List<IslandDataModel> SerializableIslandList { get => _IslandListDataModel.Cast<IslandDataModel>().ToList(); set => _IslandListDataModel = value.Cast<IIsland>().ToList(); }
+        public List<IslandDataModel> SerializableIslandList
+        {
+            get
+            {
+                TakeLoadedIslands();
+                _serializedIslands = _IslandListDataModel.Cast<IslandDataModel>().ToList();
+                _serializedIslandCount = _serializedIslands.Count;
+                return _serializedIslands;
+            }
+            set { _serializedIslands = null; _IslandListDataModel = value.Cast<IIsland>().ToList(); }
+        }
+
+        private void TakeLoadedIslands()
+        {
+            if (_serializedIslands != null && _serializedIslands.Count > _serializedIslandCount)
+                _IslandListDataModel = _serializedIslands.Skip(_serializedIslandCount).Cast<IIsland>().ToList();
+            _serializedIslands = null;
+        }
 
         #endregion
 
