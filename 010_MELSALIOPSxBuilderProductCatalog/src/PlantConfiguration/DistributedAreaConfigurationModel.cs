@@ -99,6 +99,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
         /// </summary>
         public void AddSegment()
         {
+            int segmentCount = SegmentCount;
             foreach (var segmentListField in Fields.Values.OfType<ISegmentListField>())
             {
                 // Cable segment lists are skipped once they hold MaximumSegmentCount - 1 segments,
@@ -108,7 +109,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             }
             // The cached count is incremented rather than re-read from the fields, so it must stay
             // in step with every AddNewSegment and RemoveLastSegment call.
-            SegmentCount++;
+            SegmentCount = segmentCount + 1;
         }
 
         /// <summary>
@@ -119,11 +120,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
         {
             // The index argument is not used; every segment list drops its last segment regardless
             // of the index passed.
+            int segmentCount = SegmentCount;
             foreach (var segmentListField in Fields.Values.OfType<ISegmentListField>())
             {
                 segmentListField.RemoveLastSegment();
             }
-            SegmentCount--;
+            SegmentCount = segmentCount - 1;
         }
 
         public void RemoveLastSegment()
