@@ -223,7 +223,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             // Segments are duplicated so that the target does not share segment instances, or
             // their change subscriptions, with this list.
             List<TSegmentField> values = Value.Select(segment => segment.Duplicate()).Cast<TSegmentField>().ToList();
-            target.Value = values;
+            target.Clear();
+            foreach (TSegmentField segment in values)
+            {
+                target.AddValue(segment);
+            }
+            target.Value = target._values;
         }
     }
 
