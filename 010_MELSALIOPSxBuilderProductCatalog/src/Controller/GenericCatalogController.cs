@@ -264,11 +264,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         public bool GetMandatory(string type, Func<IProduct, bool> proceed)
         {
             IItemPackage catalog = (IItemPackage)Context["Profile"];
+            Type ObjectType = System.Type.GetType(typeof(PSxBuilder.ProductCatalog.Product.Product).Namespace + "." + type);
 
-            // Any single item in the selected package that satisfies the inner statement meets the
-            // requirement. The type name is not used.
+            // Any single item of the named type in the selected package that satisfies the inner
+            // statement meets the requirement.
             return catalog.Items.Any(
-                obj => proceed((IProduct)obj.Item));
+                obj => ObjectType != null && ObjectType.IsInstanceOfType(obj.Item) && proceed((IProduct)obj.Item));
         }
 
         [Matches(GenericCatalogController.REQUIRES_MULTIPLE_INSTANCES_OF_PRODUCT_RULE)]
