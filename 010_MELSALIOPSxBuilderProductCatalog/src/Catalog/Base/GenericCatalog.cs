@@ -350,7 +350,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
             IDynamicPropertyList product = null;
             string key = objectType.Name + ":" + reference;
 
-            if (_cachedObjects.TryGetValue(key, out product))
+            bool isCached;
+            lock (_cachedObjects)
+                isCached = _cachedObjects.TryGetValue(key, out product);
+            if (isCached)
             {
                 // A cached entry is used only if it is the requested type, a subclass of it, or an
                 // implementation of it. Otherwise the engine is queried again.
