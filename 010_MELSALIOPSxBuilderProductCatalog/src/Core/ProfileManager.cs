@@ -638,7 +638,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
             {
                 // ProfileType set by BuildingBlockPanel or CreateFrom method (if not null), creating new profile
                 if (createNewProfile)
-                { CreateEmptyProfile(null); }
+                { CreateEmptyProfile(profileName); }
             }
 
             if (_productSelector.Profile != null)
