@@ -236,7 +236,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
                 
                 // Skips one character after the match, taken to be the separator, and indents the
                 // rest one level under the head.
-                rule = "\t" + rule.Substring(lenghtOfIfSelect + indexOfIfSelect +1).TrimStart();
+                rule = "\t" + rule.Substring(Math.Min(lenghtOfIfSelect + indexOfIfSelect +1, rule.Length)).TrimStart();
             }
 
             // Greedy pattern: it matches up to the last "Then" on the line.
