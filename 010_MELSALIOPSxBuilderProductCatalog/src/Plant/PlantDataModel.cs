@@ -601,7 +601,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 
                     foreach (IConfIsland confIsland in confBus.Island)
                     {
-                        newStatistics.ModuleCounts.Add(confIsland.AreaName, 0);
+                        if (!newStatistics.ModuleCounts.ContainsKey(confIsland.AreaName))
+                            newStatistics.ModuleCounts.Add(confIsland.AreaName, 0);
                         newStatistics.AreaStatistics[confIsland.IslandKey] = new IslandStatistics
                         {
                             Length = confIsland.Length,
