@@ -244,12 +244,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 bool isValid = false;
 
-                // Entry values are compared whole here, without splitting on ';'. If no entry
-                // passes, the result is true only when no entry carries this name at all, so an
-                // absent property counts as not in the list.
+                // Entry values are split on ';' as in the IN check. If no entry passes, the result
+                // is true only when no entry carries this name at all, so an absent property
+                // counts as not in the list.
                 if (!this.Scope.PropertyList.Any(
                     p =>
-                    p.Name == criteria && !listValues.Contains(p.Value)
+                    p.Name == criteria && (p.Value == null || !listValues.Intersect(p.Value.Split(';')).Any())
                     || (this.Context != null && this.Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && IsPropertyIncludedWhenRequired == true)))
                 {
                     isValid = !this.Scope.PropertyList.Any(
@@ -298,7 +298,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 }
 
                 // True when no entry with this name equals the value, so an absent property counts
-                // as different.
+                // as different, or when the include-when-required override applies.
                 return !this.Scope.PropertyList.Any(p =>                         
                     {
                         var scopePropertyValue = p.Value;
@@ -310,9 +310,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                             checkedValue = checkedValue.ToUpperInvariant();
                         }
 
-                        return p.Name == criteria && (scopePropertyValue == checkedValue 
-                            || (this.Context != null && this.Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && IsPropertyIncludedWhenRequired == true));
-                        });
+                        return p.Name == criteria && scopePropertyValue == checkedValue;
+                        })
+                    || (this.Context != null && this.Context.Get<bool>("INCLUDE_QUERY_BEING_PROCEED") && IsPropertyIncludedWhenRequired == true);
             }
             catch
             {
