@@ -134,12 +134,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Product
         [XmlAttribute]
         public string DisplayName
         {
-            // Falls back to value and unit, for example "24 V", until a display name is set.
+            // Falls back to value and unit, for example "24 V", until a display name is set;
+            // name-value criteria have no unit and show the value alone.
             get
             {
                 if (this._displayName == null)
                 {
-                    return this.Value + " " + this.Unit;
+                    return this._name != null ? this.Value : this.Value + " " + this.Unit;
                 }
                 return this._displayName;
 
