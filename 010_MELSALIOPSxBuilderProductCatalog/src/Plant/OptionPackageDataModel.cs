@@ -19,6 +19,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 		#region Fields
 		private Dictionary<IProduct, int> _FullProductList ;
 		private List<IAccessoryPackage> _AssociatedAccessoryList;
+		// Packages added by the serializer to the list handed out by SerializedAccessoryList.
+		private List<AccessoryPackageDataModel> _PendingAccessoryList;
 
 		#endregion Fields
 
@@ -54,15 +56,19 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 		[XmlIgnore]
 	    public List<IAccessoryPackage> AssociatedAccessoryList
 	    {
-            get { return _AssociatedAccessoryList; }
-            set { _AssociatedAccessoryList = value; }
+            get { if (_PendingAccessoryList != null) { _AssociatedAccessoryList.AddRange(_PendingAccessoryList); _PendingAccessoryList = null; } return _AssociatedAccessoryList; }
+            set { _PendingAccessoryList = null; _AssociatedAccessoryList = value; }
 	    }
 
+		/// <summary>
+		/// The getter builds a fresh copy, kept while empty so that packages the serializer adds
+		/// to it are picked up.
+		/// </summary>
 		[XmlElement( "AccessoryPackage" )]
 		public List<AccessoryPackageDataModel> SerializedAccessoryList
 		{
-			get { return _AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
-			set { _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
+			get { var list = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); _PendingAccessoryList = list.Count == 0 ? list : null; return list; }
+			set { _PendingAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
 		}
 		
 		/// <summary>
