@@ -68,8 +68,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 {
                     return;
                 }
-                // Slots are appended, never cleared, so setting Reference twice leaves the slots
-                // of both racks in the list.
+                // The slots of a previous rack are cleared, so setting Reference again replaces
+                // them with the slots of the new rack.
+                SlotList.Clear();
                 for (int i = 0; i < Rack.SlotNumber; i++)
                 {
                     // A slot supports Ethernet only on an Ethernet rack and when its index is not
