@@ -382,7 +382,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
             //chached
             bool isCached;
             lock (_cachedObjects) isCached = _cachedObjects.TryGetValue(productCacheKey, out product);
-            if (isCached && (product.GetType() == objectType || product.GetType().IsSubclassOf(objectType) || product.GetType().GetInterfaces().Contains(objectType))) return product;
+            if (isCached && (product.GetType() == objectType || product.GetType().IsSubclassOf(objectType) || product.GetType().GetInterfaces().Contains(objectType)))
+            {
+                var cachedProduct = product as IProduct;
+                if (cachedProduct != null && cachedProduct.Obsolete && cachedProduct.ReplacementProduct != null) return cachedProduct.ReplacementProduct;
+                return product;
+            }
 
             string query = string.Format(GET_PRODUCT_BY_REF_QUERY, objectTypeName, reference);
 
