@@ -155,9 +155,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
 
         public static bool IsValidCatalogName(string value)
         {
-            // The pattern is not anchored, so any value containing one lower-case letter or digit
-            // matches.
-            return VALID_CATALOG_NAME_REGEX.IsMatch(value);
+            // The pattern is anchored here, so the whole value must match it.
+            return Regex.IsMatch(value, "\\A(?:" + VALID_CATALOG_NAME_REGEX + ")\\z", RegexOptions.IgnoreCase);
         }
 
         #endregion Public Methods
