@@ -37,7 +37,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
                 if (value == null) return;
                 // The incoming sequence is materialised so later changes to its source do not
                 // alter the stored list; a null assignment is ignored and keeps the current list.
+                foreach (var oldField in _values.Where(v => v != null)) oldField.ChangedDelegate -= ChangedDelegate;
                 _values = value.ToList();
+                foreach (var newField in _values.Where(v => v != null)) newField.ChangedDelegate += ChangedDelegate;
 
                 NotifyValueChanged();
             }
