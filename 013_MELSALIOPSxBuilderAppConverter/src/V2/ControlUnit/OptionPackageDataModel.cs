@@ -34,9 +34,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         [XmlAttribute("Reference")]
         public string Reference
         {
-            get { return Object.Reference; }
+            get { return Object == null ? null : Object.Reference; }
             // The XML attribute holds only the catalog reference, so deserializing looks the
-            // option up again in the catalog and the getter reads it back from that object.
+            // option up again in the catalog and the getter reads it back from that object, or
+            // gives null when the catalog did not find it.
             set { Object = CatalogManager.Instance.GetCatalog<PACCatalog>().GetProductFromReference<IOption>(value); }
         }
 
