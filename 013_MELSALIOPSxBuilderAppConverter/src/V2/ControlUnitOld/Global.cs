@@ -58,11 +58,17 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
             set => SerializedNetworkBus = value as Conf_ListNetworkBus;
         }
 
-        /// <summary>
-        /// XmlSerializer only handles public members, so this private property is not read or
-        /// written by it.
-        /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("BusList", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Conf_ListNetworkBus BusListSerialized
+        {
+            get => SerializedNetworkBus;
+            set => SerializedNetworkBus = value;
+        }
+
+        /// <summary>
+        /// XmlSerializer only handles public members, so this private property is read and
+        /// written as the BusList element through BusListSerialized.
+        /// </summary>
         private Conf_ListNetworkBus SerializedNetworkBus
         {
             get => busListField;
