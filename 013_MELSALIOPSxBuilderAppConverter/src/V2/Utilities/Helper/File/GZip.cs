@@ -35,7 +35,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < iNameLen; i++)
             {
-                ReadFully(zipStream, bytes, sizeof(char));
+                if (ReadFully(zipStream, bytes, sizeof(char)) < sizeof(char)) return false;
                 char c = BitConverter.ToChar(bytes, 0);
                 sb.Append(c);
             }
@@ -47,7 +47,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
 
             //Decompress file content
             bytes = new byte[sizeof(int)];
-            ReadFully(zipStream, bytes, sizeof(int));
+            if (ReadFully(zipStream, bytes, sizeof(int)) < sizeof(int)) return false;
             int iFileLen = BitConverter.ToInt32(bytes, 0);
 
             bytes = new byte[iFileLen];
@@ -58,6 +58,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
                 if (read == 0) break;
                 totalRead += read;
             }
+            if (totalRead < bytes.Length) return false;
 
             string sFilePath = Path.Combine(sDir, sFileName);
             if (!IsInsideDirectory(sDir, sFilePath))
