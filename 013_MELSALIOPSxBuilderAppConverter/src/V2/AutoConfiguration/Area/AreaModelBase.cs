@@ -635,7 +635,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
             if (names.Length != 2)
                 return false;
 
-            // An unknown category name throws ArgumentException here instead of returning false.
+            // An unknown category name returns false.
+            if (!HasCategory(names[0]))
+                return false;
+
             return GetCategory(names[0]).TryGetField(names[1], out foundField);
         }
 
