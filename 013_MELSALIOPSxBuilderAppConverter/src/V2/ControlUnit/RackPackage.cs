@@ -38,8 +38,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         {
             get { return _Reference; }
             // Setting the reference resolves the rack, first by reference and then by rugged
-            // reference, and appends one slot per rack slot; setting it twice adds the slots
-            // again.
+            // reference, and replaces the slots with one slot per rack slot.
             set
             {
                 _Reference = value;
@@ -48,6 +47,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                 var catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
                 Rack = catalog.GetProductFromReference<IRack>(_Reference)
                        ?? catalog.GetProductFromFieldName<IRack>("RuggedizedReference", _Reference);
+                if (Rack != null) SlotList.Clear();
                 if (Rack == null || Rack.SlotNumber <= 0) return;
                 for (var i = 0; i < Rack.SlotNumber; i++)
                 {
