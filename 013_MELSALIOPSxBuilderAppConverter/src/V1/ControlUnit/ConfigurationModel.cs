@@ -157,7 +157,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		public bool Save(ConfigurationV3 model)
 		{
 			ConfigurationModelV3 _Conf = new ConfigurationModelV3(model);
-			return _Conf.Save(model);
+			return _Conf.Save(UNITPRO_XAF);
 		}
 	}
 
