@@ -139,6 +139,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.ViewModel
         public void Update()
         {
             _nestedViewModel.Update();
+            OnPropertyChanged(string.Empty);
         }
         #endregion
 
