@@ -200,7 +200,7 @@ namespace MELSALIO.Common.ProductCatalog.Product
         /// Discount
         /// </summary>
         [XmlAttribute]
-        [DefaultValue(0)]
+        [DefaultValue(-1)]
         public int DiscountRate
         {
             get
