@@ -6,7 +6,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 	public class DiscountManager
 	{
 		private static DiscountManager _instance;
-		private readonly IDiscountGroup _discountRoot;
+		private IDiscountGroup _discountRoot;
 		public static DiscountManager Instance
 		{
 			get
@@ -27,11 +27,9 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		}
 		public void Clear()
 		{
-			IEnumerable<IDiscountGroup> children = this._discountRoot.Children;
-			foreach (IDiscountGroup current in children)
-			{
-				current.Delete(this._discountRoot);
-			}
+			// A new empty root drops every group; DiscountGroup.Delete moves a group's children to
+			// the given parent and does not detach the group itself.
+			this._discountRoot = new DiscountGroup(null, null, 0);
 		}
 		public IDiscountGroup Add(string code, string groupName = null, int sellingRate = -1)
 		{
