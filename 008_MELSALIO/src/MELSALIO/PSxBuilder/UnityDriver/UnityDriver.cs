@@ -723,7 +723,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                         // codes.
                         string currentVersion = string.Format("V{0}_{1}", this.UnityMajorVersion.ToString("00"), this.UnityMinorVersion.ToString("00"));
                         string property = string.Format("UNITY_{0}", currentVersion);
-                        string value = cpuProduct.GetPropertyValue<string>(property);
+                        string value = cpuProduct?.GetPropertyValue<string>(property);
 
                         if (string.IsNullOrEmpty(value))
                         {
@@ -771,7 +771,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
                         string currentVersion = string.Format("V{0}_{1}", this.UnityMajorVersion.ToString("00"), this.UnityMinorVersion.ToString("00"));
                         string property = string.Format("UNITY_{0}", currentVersion);
-                        string value = rackProduct.GetPropertyValue<string>(property);
+                        string value = rackProduct?.GetPropertyValue<string>(property);
                         if (string.IsNullOrEmpty(value))
                         {
                             continue;
