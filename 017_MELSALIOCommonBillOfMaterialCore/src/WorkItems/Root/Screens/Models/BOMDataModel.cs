@@ -35,7 +35,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         #region Private members
         int _globalDiscountRate;
         /// <summary>
-        /// Filled only when KnownLocations is read; AddAdditionalItem needs that read first.
+        /// Filled only when KnownLocations is read; AddAdditionalItem reads it first.
         /// </summary>
         Dictionary<string, IItem> _knownLocations;
         /// <summary>
@@ -299,8 +299,9 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
         public IItem AddAdditionalItem(IItem item)
         {
             IItem location;
-            // The location must be the FullLocation of a group found by the last KnownLocations
-            // read, or the item is rejected.
+            // The location must be the FullLocation of a group of the current tree, or the item is
+            // rejected; KnownLocations is read first so the dictionary reflects that tree.
+            var knownLocations = KnownLocations;
             if (string.IsNullOrEmpty(item.Location) || !_knownLocations.TryGetValue(item.FullLocation, out location))
             {
                 throw new InvalidOperationException("Orphan item");
