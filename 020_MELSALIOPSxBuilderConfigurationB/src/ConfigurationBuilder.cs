@@ -322,9 +322,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             private set
             {
                 // The setter selects the first manifest of the current plant that holds this
-                // control unit; if none matches, the file info becomes null, and a null plant
-                // throws here.
-                CurrentControlUnitFileInfo = CurrentPlant.ControlUnitManifests.FirstOrDefault(c => c.ControlUnit == value);
+                // control unit; if none matches, or there is no plant, the file info becomes null.
+                CurrentControlUnitFileInfo = CurrentPlant != null ? CurrentPlant.ControlUnitManifests.FirstOrDefault(c => c.ControlUnit == value) : null;
             }
         }
 
