@@ -324,11 +324,11 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                                     tabType.Add((communicationModule.Type == "ETHERNET_COMMUNICATION_MODULE" || communicationModule.Type == "ETHERNET_COMMUNICATION_MODULE" || (communicationModule.Type == "CPU_MODULE" && communicationModule.GetPropertyValue("IsIOScanning") == "yes") ?
                                                                       Interface.Plant.Enum.BusTypeEnum.Ethernet : Interface.Plant.Enum.BusTypeEnum.Uni_Telway));
                                                     // A CPU_MODULE with IsModbus set to "yes" also gets
-                                                    // a Uni_Telway entry, so one physical module can
+                                                    // a Uni_Telway entry if it has none, so one module can
                                                     // produce two dictionary keys, one per bus type. If
                                                     // it is also I/O scanning it holds both an EtherNet
                                                     // and a Uni_Telway key.
-                                                    if (communicationModule.Type == "CPU_MODULE" && communicationModule.GetPropertyValue("IsModbus") == "yes")
+                                                    if (communicationModule.Type == "CPU_MODULE" && communicationModule.GetPropertyValue("IsModbus") == "yes" && !tabType.Contains(Interface.Plant.Enum.BusTypeEnum.Uni_Telway))
                                                     {
                                                         tabType.Add(Interface.Plant.Enum.BusTypeEnum.Uni_Telway);
                                                     }
