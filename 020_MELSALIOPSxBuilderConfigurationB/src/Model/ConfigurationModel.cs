@@ -147,7 +147,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
         {
            
             ConfigurationModelV3 modelV3 = new ConfigurationModelV3(model);
-            return modelV3.Save(model);
+            return modelV3.Save(UNITPRO_XAF);
         }
         #endregion
 
