@@ -563,9 +563,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 ConfigurationBuilder.Instance.ApplyModifications(false);
             }
 
-            // The index file is written into the environment's project folder. The filePath
-            // argument is only used further down, as the base for the control unit directories.
-            string plantDirPath = EventManager.Environment.ProjectFolder;
+            // The index file is written into filePath, which is also the base for the control unit
+            // directories.
+            string plantDirPath = filePath;
             string indexFile = Path.Combine(plantDirPath, INDEX_FILE_NAME);
 
             try {
@@ -587,10 +587,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
 
             // Retrieve profile list in use
             List<IProfile> usedProfileList = new List<IProfile>();
+            bool usedProfileListComplete = true;
             ProfileManager profileManagerInstance = ProfileManager.Instance;
 
             // Any exception while collecting profiles is swallowed. The list then holds only the
-            // profiles gathered before the failure, and those alone are kept by the steps below.
+            // profiles gathered before the failure; they are still copied below, but no project
+            // profile is deleted.
             try {
                 // * Get accessory profils
                 if (ConfigurationBuilder.Instance.AccessoryProfile != null) {
@@ -635,6 +637,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 }
             }
             catch {
+                usedProfileListComplete = false;
                 EventManager.Logger.Debug("Error while retrieving profile list in use from current project");
             }
 
@@ -661,7 +664,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 // name. The comparison is by Name, not by reference, so a project copy and a
                 // file-system instance of the same profile count as one. Null entries in the used
                 // list are skipped.
-                List<IProfile> foldedList = iProfiles.Where(p => !usedProfileList.Any(used => used != null && used.Name == p.Name)).ToList();
+                List<IProfile> foldedList = usedProfileListComplete
+                    ? iProfiles.Where(p => !usedProfileList.Any(used => used != null && used.Name == p.Name)).ToList()
+                    : new List<IProfile>();
                 foreach (IProfile profile in foldedList) {
                     profileManagerInstance.DeleteFromProject(profile);
                 }
