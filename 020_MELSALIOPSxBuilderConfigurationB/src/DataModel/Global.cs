@@ -59,10 +59,17 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
             set { SerializedNetworkBus = value as Conf_ListNetworkBus; }
         }
 
-        /// <summary>
-        /// This member exists just for the serialization to work XML Wise, as they wanted it, in v3
-        /// </summary>
         [XmlElement("BusList", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Conf_ListNetworkBus BusListSerialized
+        {
+            get { return SerializedNetworkBus; }
+            set { SerializedNetworkBus = value; }
+        }
+
+        /// <summary>
+        /// This member exists just for the serialization to work XML Wise, as they wanted it, in v3;
+        /// XmlSerializer maps only public members, so it is written as BusList through BusListSerialized.
+        /// </summary>
         private Conf_ListNetworkBus SerializedNetworkBus { get; set; }
     }
 }
