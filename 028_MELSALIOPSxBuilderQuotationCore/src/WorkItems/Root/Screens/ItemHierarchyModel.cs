@@ -261,7 +261,7 @@ namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens
 			// Children are added flat into the same parent, not nested under the package, so equal
 			// references from different levels merge into one count.
 			foreach (IItemPackage childPackage in package.Items)
-				AddItemPackage(parent, childPackage, location, package.Quantity);
+				AddItemPackage(parent, childPackage, location, parentPackageQuantity * package.Quantity);
 		}
 
 		private void AddProfile(IItem parent, MELSALIO.PSxBuilder.Interface.Product.IProfile profile, int quantity = 1)
