@@ -24,7 +24,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             //Decompress file name
             byte[] bytes = new byte[sizeof(int)];
-            int Readed = zipStream.Read(bytes, 0, sizeof(int));
+            int Readed = ReadFully(zipStream, bytes, sizeof(int));
             if (Readed < sizeof(int))
                 return false;
 
@@ -33,7 +33,8 @@ namespace MELSALIO.PSxBuilder.Utilities
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             for (int i = 0; i < iNameLen; i++)
             {
-                zipStream.Read(bytes, 0, sizeof(char));
+                if (ReadFully(zipStream, bytes, sizeof(char)) < sizeof(char))
+                    return false;
                 char c = BitConverter.ToChar(bytes, 0);
                 sb.Append(c);
             }
@@ -43,7 +44,8 @@ namespace MELSALIO.PSxBuilder.Utilities
 
             //Decompress file content
             bytes = new byte[sizeof(int)];
-            zipStream.Read(bytes, 0, sizeof(int));
+            if (ReadFully(zipStream, bytes, sizeof(int)) < sizeof(int))
+                return false;
             int iFileLen = BitConverter.ToInt32(bytes, 0);
 
             bytes = new byte[iFileLen];
@@ -67,6 +69,19 @@ namespace MELSALIO.PSxBuilder.Utilities
             using (FileStream outFile = new FileStream(sFilePath, FileMode.Create, FileAccess.Write, FileShare.None))
                 outFile.Write(bytes, 0, iFileLen);
             return true;
+        }
+
+        private static int ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int total = 0;
+            while (total < count)
+            {
+                int n = stream.Read(buffer, total, count - total);
+                if (n <= 0)
+                    break;
+                total += n;
+            }
+            return total;
         }
 
         private static bool IsInsideDirectory(string sDir, string sFilePath)
