@@ -101,8 +101,7 @@ namespace MELSALIO.Common.Utilities
 
         /// <summary>
         /// <para> Raise the event. The system will look for registered events. </para>
-        /// <para> If the <see cref="OnEventRaised"/> property is set, it will be called. Otherwise
-        /// the <see cref="OnEventCancelled"/> one is called (if set).</para>
+        /// <para> If the <see cref="OnEventRaised"/> property is set, it will be called.</para>
         /// </summary>
         public void Raise()
         {
