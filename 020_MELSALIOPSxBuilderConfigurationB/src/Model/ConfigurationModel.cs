@@ -110,6 +110,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
 							// used only for its version mark.
 							ConfigurationModelV3 modelV3 = new ConfigurationModelV3(null);
 							Conf = modelV3.Convert_V2ToV3(modelV2.Conf);
+							if (Conf == null)
+								return false;
                         }
                         break;
                     case "03.00":
