@@ -123,13 +123,16 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
             // The root is handed to the conversion model just before writing, so each save uses
             // whatever root is current at that moment.
             _confModel.Conf = (IDataModel)_dataModel;
-            _confModel.Save(path);
+            if (!_confModel.Save(path))
+            {
+                return false;
+            }
 
             // Raise Model update event
             ApplicationContext.EventManager.Raise(new MELSALIO.Common.Utilities.Event(MELSALIO.Common.Interface.Event.EventType.Notification, "ModelUpdated", new MELSALIO.Common.Utilities.EventArgs.ModelEventArgs(this.Root), Resources.Constants.ControlUnitEdition_MODULE_NAME));
 
-            // True is returned once the event has been raised. Failures inside the conversion
-            // model are not reported through this value.
+            // True is returned once the event has been raised; a failed write returns false
+            // before it.
             return true;
         }
 
