@@ -75,7 +75,8 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             DirectoryEventArgs arg = theEvent.EventArgs as DirectoryEventArgs;
             FileEventArgs file = new FileEventArgs(Path.Combine(arg.Directory.FullName, Constants.EDITED_XAF_FILE_NAME));
                        
-            Save(file.File.FullName);
+            if (!Save(file.File.FullName))
+                return;
 
             //Raise the event to notify the control unit configuration file has been saved.
             
