@@ -429,6 +429,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                             psegment.Length = segment.Length;
                             psegment.NbAuxPowerSupply = segment.NbAuxPowerSupply;
                             psegment.Accessories = new System.Collections.Generic.List<IConfAccessory>();
+                            foreach (IConfAccessory accessory in segment.Accessories)
+                            {
+                                psegment.Accessories.Add(accessory);
+                            }
 
                             foreach (IConfSTBModule module in segment.Module)
                             {
