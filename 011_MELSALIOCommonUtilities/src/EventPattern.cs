@@ -59,7 +59,9 @@ namespace MELSALIO.Common.Utilities
         /// <value>
         /// The type.
         /// </value>
-        public new string Type { get; set; }
+        public new string Type { get { return _type; } set { _type = value; UpdateEventPath(); } }
+
+        private string _type;
 
         /// <summary>
         /// Evaluates if the <see cref="P:IEvent.EventPath"/> matches the pattern.
