@@ -35,8 +35,8 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         #region Property
         /// <summary>
-        /// Builds a new event on every read; the message falls back to Location when there is no
-        /// translation.
+        /// Builds a new event on every read; the message is the custom message if any, else the
+        /// translation, falling back to Location when there is no translation.
         /// </summary>
         public IEvent NewEventFormat
         {
@@ -44,7 +44,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             {
                 Event ev = new Event(0)
                 {
-                    Message = string.IsNullOrEmpty(Translation) ? Location : Translation,
+                    Message = !string.IsNullOrEmpty(CustomMessage) ? CustomMessage : (string.IsNullOrEmpty(Translation) ? Location : Translation),
                     Family = "UserLog",
                     ModuleName = Publisher,
                     Duration = -1
@@ -164,7 +164,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             if (_EventContext != null)
             {
-                string message = "NEW EVENT: " + Type.ToString() + ": " + Translation + " in " + Publisher + " at " + Location;
+                string message = "NEW EVENT: " + Type.ToString() + ": " + (string.IsNullOrEmpty(CustomMessage) ? Translation : CustomMessage) + " in " + Publisher + " at " + Location;
 
                 switch (_EventContext.ErrorLevel)
                 {
