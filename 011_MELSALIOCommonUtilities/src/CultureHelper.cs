@@ -75,9 +75,8 @@ namespace MELSALIO.Common.Utilities
             CultureInfo culture = null;
             try
             {
-                // GetCulture also returns CurrentCulture, so both branches currently use the same
-                // culture.
-                culture = useCurrentCuture? CultureInfo.CurrentCulture : GetCulture();
+                // False selects the invariant culture.
+                culture = useCurrentCuture? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture;
                 if (culture == null)
                 {
                     culture = CultureInfo.CurrentCulture;
@@ -109,7 +108,7 @@ namespace MELSALIO.Common.Utilities
                 idx--;
                 if(idx > 0)
                 {
-                    idx = s.LastIndexOfAny(new[] { ',', ' ' }, idx);
+                    idx = s.LastIndexOfAny(new[] { ',', '.', ' ' }, idx);
                     if (idx != -1)
                     {
                         // These changes last only for this call; the next call rebuilds the
