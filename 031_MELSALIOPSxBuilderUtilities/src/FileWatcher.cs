@@ -94,11 +94,13 @@ namespace MELSALIO.PSxBuilder.Utilities
                 lock (_lock)
                 {
                     var fswLocal = _fsw;
+                    if (fswLocal == null)
+                        return;
 
                     fswLocal.EnableRaisingEvents = false;
                     try
                     {
-                        _modif(Path.Combine(_path, _file));
+                        _modif(e.FullPath);
                     }
                     catch (Exception ex)
                     {
