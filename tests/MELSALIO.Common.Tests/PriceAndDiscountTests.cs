@@ -99,6 +99,22 @@ namespace MELSALIO.Common.Tests
         }
 
         [Fact]
+        public void NewDiscountFileDropsTheGroupsOfThePreviousOne()
+        {
+            string first = this.Workbook("Discount_V2.xlsx",
+                new object[] { "IO", "Modules", 900.0 },
+                new object[] { "PLC", "Processors", 850.0 });
+            string second = this.Workbook("Discount_V2.xlsx", new object[] { "IO", "Modules", 900.0 });
+
+            Assert.True(PriceManager.Instance.LoadPricing(FILE_TYPE.DISCOUNT_FILE, first));
+            Assert.Equal(15, DiscountManager.Instance.Match("PLC1").Discount);
+            Assert.True(PriceManager.Instance.LoadPricing(FILE_TYPE.DISCOUNT_FILE, second));
+
+            Assert.Equal(10, DiscountManager.Instance.Match("IO22").Discount);
+            Assert.Equal(0, DiscountManager.Instance.Match("PLC1").Discount);
+        }
+
+        [Fact]
         public void PriceWorkbookWithoutPriceListSheetIsRefused()
         {
             string discounts = this.Workbook("Discount_V2.xlsx", new object[] { "IO", "Modules", 900.0 });
