@@ -110,7 +110,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 		[XmlIgnore]
 	    public List<IOptionPackage> AssociatedOptionList
 	    {
-            get { AppendNewItems(_AssociatedOptionList, ref _SerializedOptionList); return _AssociatedOptionList; }
+            get { if (_SerializedOptionList != null) TopologyModuleDataModel.AppendNewItems(_AssociatedOptionList, _SerializedOptionList); _SerializedOptionList = null; return _AssociatedOptionList; }
             set { _SerializedOptionList = null; _AssociatedOptionList = value; }
 	    }
 		[XmlElement( "OptionPackage" )]
@@ -126,7 +126,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 	    [XmlIgnore]
 	    public List<IAccessoryPackage> AssociatedAccessoryList
 	    {
-            get { AppendNewItems(_AssociatedAccessoryList, ref _SerializedAccessoryList); return _AssociatedAccessoryList; }
+            get { if (_SerializedAccessoryList != null) TopologyModuleDataModel.AppendNewItems(_AssociatedAccessoryList, _SerializedAccessoryList); _SerializedAccessoryList = null; return _AssociatedAccessoryList; }
             set { _SerializedAccessoryList = null; _AssociatedAccessoryList = value; }
 	    }
 		[XmlElement( "AccessoryPackage" )]
@@ -136,14 +136,6 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
 			// for the cast to succeed.
 			get { return _SerializedAccessoryList = AssociatedAccessoryList.Cast<AccessoryPackageDataModel>().ToList(); }
 			set { _SerializedAccessoryList = null; _AssociatedAccessoryList = value.Cast<IAccessoryPackage>().ToList(); }
-		}
-
-		private static void AppendNewItems<TTarget, TSource>( List<TTarget> target, ref List<TSource> source )
-		{
-			if ( source != null )
-				for ( int i = target.Count; i < source.Count; i++ )
-					target.Add( (TTarget)(object)source[ i ] );
-			source = null;
 		}
 
 	    /// <summary>

@@ -93,7 +93,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             }
         }
 
-        private static void AppendNewItems<TTarget, TSource>(List<TTarget> target, List<TSource> source)
+        internal static void AppendNewItems<TTarget, TSource>(List<TTarget> target, List<TSource> source)
         {
             for (int i = target.Count; i < source.Count; i++)
             {
