@@ -157,11 +157,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
 
             // A failed setup load falls back to the defaults instead of keeping partial data.
             if (_setupModel.Load().IsOperationSuccessful == false)
-                _setupModel.Data = new BillOfMaterialSetupDataModel()
-                {
-                    IsItemListUpdated = BillOfMaterialSetupModel.Default.IsItemListUpdated,
-                    ArePriceHidden = BillOfMaterialSetupModel.Default.ArePriceHidden
-                };
+                _setupModel.Data = new BillOfMaterialSetupModel().Data;
 
             ModelUpdated();
         }
