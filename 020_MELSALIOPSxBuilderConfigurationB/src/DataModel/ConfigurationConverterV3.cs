@@ -24,6 +24,49 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
                 OldConf.GlobalNode.Type = Conf.Type;
                 // The bus list is copied but the bus objects are shared with the V3 instance.
                 OldConf.GlobalNode.Bus = new List<IConfBus>(Conf.Bus);
+                foreach (IConfBus bus in OldConf.GlobalNode.Bus)
+                {
+                    IConfBusMxx busMxx = bus as IConfBusMxx;
+                    if (busMxx == null || busMxx.Drop == null)
+                    {
+                        continue;
+                    }
+                    foreach (IConfDrop drop in busMxx.Drop)
+                    {
+                        if (drop.Rack == null)
+                        {
+                            continue;
+                        }
+                        foreach (IConfRack rack in drop.Rack)
+                        {
+                            // Modules of a V3 rack are copied back into the device list of the V2 rack
+                            IConfRackV3 rackV3 = rack as IConfRackV3;
+                            IConfRackV2 rackV2 = rack as IConfRackV2;
+                            if (rackV3 == null || rackV2 == null || rackV3.Module == null)
+                            {
+                                continue;
+                            }
+                            System.Collections.IList devices = rackV2.Device as System.Collections.IList;
+                            if (devices != null)
+                            {
+                                devices.Clear();
+                                foreach (IConfModule module in rackV3.Module)
+                                {
+                                    devices.Add(module);
+                                }
+                                // Modules are cleared after copying so each device lives only in
+                                // the V2 device list.
+                                rackV3.Module.Clear();
+                            }
+                        }
+                    }
+                }
+
+                if (Conf.NetworkBus != null && Conf.NetworkBus.BusList != null)
+                {
+                    OldConf.GlobalNode.NetworkBus = new Conf_ListNetworkBus();
+                    OldConf.GlobalNode.NetworkBus.BusList = new List<IConfNetworkBus>(Conf.NetworkBus.BusList);
+                }
                 
                 result = true;
                 return OldConf;
