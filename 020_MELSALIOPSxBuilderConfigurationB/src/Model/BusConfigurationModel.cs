@@ -364,14 +364,22 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
 
                 // The module is first looked up in the controller catalog and then in the gateway
                 // catalog, and whichever finds it supplies the limit.
-                int.TryParse(internalBusMaster.PropertyList.Where(p => p.Name == "MaxNumberDevices").FirstOrDefault().Value, out limit_device_count);
+                string internalMaxDevices = internalBusMaster.PropertyList.Where(p => p.Name == "MaxNumberDevices").Select(p => p.Value).FirstOrDefault();
+                if (internalMaxDevices != null)
+                {
+                    int.TryParse(internalMaxDevices, out limit_device_count);
+                }
             }
             else
             {
                 MELSALIO.PSxBuilder.ProductCatalog.Product.Product gatewayBusMaster = gateway_catalog.GetProductFromReference<MELSALIO.PSxBuilder.ProductCatalog.Product.Product>(temp_bus.BusMaster.ModuleReference);
                 if (gatewayBusMaster != null)
                 {
-                    int.TryParse(gatewayBusMaster.PropertyList.Where(p => p.Name == "MaxNumberDevices").FirstOrDefault().Value, out limit_device_count);
+                    string gatewayMaxDevices = gatewayBusMaster.PropertyList.Where(p => p.Name == "MaxNumberDevices").Select(p => p.Value).FirstOrDefault();
+                    if (gatewayMaxDevices != null)
+                    {
+                        int.TryParse(gatewayMaxDevices, out limit_device_count);
+                    }
                 }
             }
 
@@ -438,7 +446,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                     int limit_master_count = 100;
                     // Falls back to 100 when the master module is not in the controller catalog or
                     // its property does not parse.
-                    if (master == null || !int.TryParse(master.PropertyList.Where(p => p.Name == "MaxNumberDevices").FirstOrDefault().Value, out limit_master_count))
+                    if (master == null || !int.TryParse(master.PropertyList.Where(p => p.Name == "MaxNumberDevices").Select(p => p.Value).FirstOrDefault(), out limit_master_count))
                     {
                         limit_master_count = 100;
                     }
