@@ -877,6 +877,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                                             // Unity drop with that Num. Without one, every drop of
                                             // the bus is searched and the first rack with a
                                             // matching Num wins.
+                                            librairyRack = null;
                                             if (autoConfigDrop.Num != null)
                                             {
                                                 unityDrop = unityBus.Drop.FirstOrDefault(p => p.Num.Equals(autoConfigDrop.Num));
