@@ -42,11 +42,19 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Screens
             : base(provider, ResourceKeys.PSXBuildeResKey, "SaveAsToolTip", "PSXBuilder_WiredCmdSaveAs", 31)
         {
 
-            // Each instance adds handlers to the shared static command, so every button built runs
-            // its handler on each execution.
+            // Only the latest instance keeps handlers on the shared static command, so each
+            // execution runs the handler once.
+            if (_subscribedButton != null)
+            {
+                SaveAsALVATROCommand.ExecutedEvent -= _subscribedButton.SaveAsCommand_ExecutedEvent;
+                SaveAsALVATROCommand.CanExecuteEvent -= _subscribedButton.SaveAsCommand_CanExecuteEvent;
+            }
+            _subscribedButton = this;
             SaveAsALVATROCommand.ExecutedEvent += SaveAsCommand_ExecutedEvent;
             SaveAsALVATROCommand.CanExecuteEvent += SaveAsCommand_CanExecuteEvent;
         }
+
+        private static SaveAsButton _subscribedButton;
 
         /// <summary>
         /// A null command is ignored and the previous one stays in use.
