@@ -311,12 +311,17 @@ namespace MELSALIO.PSxBuilder.Data
             if (!(_plantEventReceived && _projectInfoEventReceived && _billOfMaterialEventReceived))
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
             var result = true;
+            string backupFile = null;
             try
             {
-                // An existing archive is deleted first, so if packing fails after this the old
-                // file is already gone.
+                // An existing archive is copied aside and then deleted, so it can be put back if
+                // packing fails after this.
                 if (File.Exists(fileName))
+                {
+                    backupFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                    File.Copy(fileName, backupFile, true);
                     File.Delete(fileName);
+                }
                 // Packs everything in the working folder into the archive.
                 if (!ZipTool.Zip(Path.Combine(_workingPath, "*"), fileName, true))
                     result = false;
@@ -326,6 +331,19 @@ namespace MELSALIO.PSxBuilder.Data
                 ApplicationContext.Logger.Error("Unable to compress the plant '{0}' : {1}", fileName,
                                                 e.InnerException != null ? e.InnerException.Message : e.Message);
                 result = false;
+            }
+            if (backupFile != null)
+            {
+                try
+                {
+                    if (!result)
+                        File.Copy(backupFile, fileName, true);
+                    File.Delete(backupFile);
+                }
+                catch (Exception e)
+                {
+                    ApplicationContext.Logger.Error("Unable to restore the plant '{0}' : {1}", fileName, e.Message);
+                }
             }
             if (result)
             {
