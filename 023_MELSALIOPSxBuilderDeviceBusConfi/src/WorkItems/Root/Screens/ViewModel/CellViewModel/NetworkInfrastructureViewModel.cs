@@ -230,7 +230,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
 
             // The name is read before the reload, because the reload can re-resolve the selection
             // through the list getter.
-            string selectedName = SelectedNetworkProfile.Name;
+            string selectedName = SelectedNetworkProfile != null ? SelectedNetworkProfile.Name : null;
             if (_AvailableNetworkProfileList.Any(p => p.Name == e.oldName))
             {
                 UpdateNetworkProfileList();
