@@ -60,9 +60,9 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
         /// </summary>
         public override void Update()
         {
-            // Only IsSelected is re-notified. IsVisible depends on it but gets no notification of
-            // its own.
+            // IsSelected is re-notified, along with IsVisible, which depends on it.
             OnPropertyChanged("IsSelected");
+            OnPropertyChanged("IsVisible");
 
         }
 
