@@ -70,14 +70,14 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
 
         /// <summary>
         /// The order matters. The list is refreshed first, then the saved values are reloaded so
-        /// unapplied edits are dropped, and only then is the current catalog recorded for Apply to
-        /// compare against. Visibility toggles, so a second call hides the panel.
+        /// unapplied edits are dropped, and only then is the selection set back to the last applied
+        /// catalog. Visibility toggles, so a second call hides the panel.
         /// </summary>
         public void Show()
         {
             InitializeUI();
             LoadSettings();
-            oldCatalog = SelectedCatalog;
+            if (oldCatalog != null) SelectedCatalog = oldCatalog;
             SettingsVisibility = SettingsVisibility == Visibility.Visible
                 ? Visibility.Collapsed
                 : Visibility.Visible;
@@ -248,8 +248,8 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
                 }
                 
             }
-            // This checks oldCatalog, which a failed load leaves on the previous catalog.
-            if (oldCatalog != null && oldCatalog.State != CatalogLoadingState.Error)
+            // This checks the selection, so a failed load keeps the panel open.
+            if (SelectedCatalog != null && SelectedCatalog.State != CatalogLoadingState.Error)
                 SettingsVisibility = Visibility.Collapsed;
         }
         #endregion
