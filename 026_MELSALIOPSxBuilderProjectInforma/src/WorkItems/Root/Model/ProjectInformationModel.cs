@@ -105,6 +105,9 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
             if (directory == null)
                 return;
 
+            if (mDataModel == null)
+                return;
+
             Save(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE));
 
             // If author has changed, store the new author in settings
@@ -147,7 +150,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
             }
 
             // Make a copy of the author
-            if (mDataModel.DocumentOwner != null)
+            if ((mDataModel != null) && (mDataModel.DocumentOwner != null))
                 mLastAuthorIdentity = mDataModel.DocumentOwner.Copy();
 
             // Listeners are notified even when Load returned false, with whatever data model is
@@ -230,7 +233,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
                 return false;
             try
             {
-                XmlSerializer Xmlserializer = new XmlSerializer(typeof(ConfigurationBuilder.DataModel.Settings));
+                XmlSerializer Xmlserializer = new XmlSerializer(mDataModel.GetType());
                 using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
                 {
                     Xmlserializer.Serialize(writer, mDataModel);
