@@ -41,9 +41,10 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens
             _ProjectInformationViewModel = new ViewModel.ProjectInformationViewModel();
             // Preload of the information with the template
             Model.ProjectInformationModel model = new Model.ProjectInformationModel();
-            // The third argument allows overwriting, so any project information file already in
-            // the project folder is replaced by the default template before it is loaded.
-            File.Copy(Path.Combine(env.ResourcesPath, Constants.ProjectInformation_DEFAULT_XML_FILE), Path.Combine(env.ProjectFolder, Constants.ProjectInformation_XML_FILE),true);
+            // The default template is copied only when no project information file exists yet
+            // in the project folder, so existing project information is kept and loaded.
+            if (!File.Exists(Path.Combine(env.ProjectFolder, Constants.ProjectInformation_XML_FILE)))
+                File.Copy(Path.Combine(env.ResourcesPath, Constants.ProjectInformation_DEFAULT_XML_FILE), Path.Combine(env.ProjectFolder, Constants.ProjectInformation_XML_FILE),true);
             model.Load(Path.Combine(env.ProjectFolder, Constants.ProjectInformation_XML_FILE));
             // The inner view model is filled from this local model instance, not from the one that
             // answers session events.
