@@ -334,10 +334,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 				}
 			}
 
-            // Clears every event in the event manager, including those raised for other functions
-            // whose entries stay in _FunctionErrorList. After this call the list and the event
-            // manager can disagree.
+            // Clears every event in the event manager, including those raised for other functions,
+            // then raises again the errors that stay in _FunctionErrorList so the list and the
+            // event manager agree.
             _eventManager.ClearAllEvents();
+            foreach (IError remaining in _FunctionErrorList)
+            {
+                SendEventToEventManager(remaining);
+            }
 		}
 
 	    #endregion
