@@ -77,9 +77,8 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             get
             {
-                // Indexes by CurrentScreen without checking it, so a null or unknown current
-                // screen throws here, unlike the setter, which checks.
-                if (_SingleScreenControllerList != null)
+                // A null or unknown current screen reads as collapsed; the setter checks it too.
+                if ((_SingleScreenControllerList != null) && (CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)))
                     return (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).ViewIsVisible;
                 else
                     return Visibility.Collapsed;
@@ -103,7 +102,8 @@ namespace MELSALIO.PSxBuilder.Utilities
                 // setting false only clears the local flag.
                 if (value)
                 {
-                    (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).HasFocus = true;
+                    if ((CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)))
+                        (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).HasFocus = true;
                     _HasFocus = true;
                 }
                 else
@@ -180,7 +180,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         /// "open_screen_" plus state-name method when one is found, otherwise InternalOpenScreen.
         /// Each state permits OpenScreen to re-enter itself.
         /// </summary>
-        public Stateless.StateMachine<State, ScreenFlowTriggerEnum> AddStateMachine<State>(State initialState = default(State)) where State : struct, IComparable, IFormattable, IConvertible, IEnumerable
+        public Stateless.StateMachine<State, ScreenFlowTriggerEnum> AddStateMachine<State>(State initialState = default(State)) where State : struct, IComparable, IFormattable, IConvertible
         {
             Stateless.StateMachine<State, ScreenFlowTriggerEnum> ssm = new Stateless.StateMachine<State, ScreenFlowTriggerEnum>(initialState);
             ssm.SetTriggerParameters<string>(ScreenFlowTriggerEnum.OpenScreen);
@@ -192,18 +192,20 @@ namespace MELSALIO.PSxBuilder.Utilities
                 {
                     try
                     {
-                        // GetMethod returns null when no such method exists, so the following call
+                        // GetMethod returns null when no such method exists, so the following check
                         // throws and the catch configures the fallback entry action.
-                        MethodInfo open_screen_method = GetType().GetMethod("open_screen_" + state).MakeGenericMethod();
+                        MethodInfo open_screen_method = GetType().GetMethod("open_screen_" + state);
+                        if (open_screen_method == null)
+                            throw new MissingMethodException();
                         ssm.Configure(state)
-                        .OnEntry(() => open_screen_method.Invoke(null, new object[] { state.ToString() }))
-                        .Permit(ScreenFlowTriggerEnum.OpenScreen, state);
+                        .OnEntry(() => open_screen_method.Invoke(this, new object[] { state.ToString() }))
+                        .PermitReentry(ScreenFlowTriggerEnum.OpenScreen);
                     }
                     catch
                     {
                         ssm.Configure(state)
                         .OnEntry(() => InternalOpenScreen(state.ToString()))
-                        .Permit(ScreenFlowTriggerEnum.OpenScreen, state);
+                        .PermitReentry(ScreenFlowTriggerEnum.OpenScreen);
                     }
                 }
             }
@@ -221,7 +223,7 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public bool TriggerStateMachine<State>(string screen)
         {
-            (StateMachine as Stateless.StateMachine<State, ScreenFlowTriggerEnum>).Fire(ScreenFlowTriggerEnum.OpenScreen);
+            (StateMachine as Stateless.StateMachine<State, ScreenFlowTriggerEnum>).Fire(new Stateless.StateMachine<State, ScreenFlowTriggerEnum>.TriggerWithParameters<string>(ScreenFlowTriggerEnum.OpenScreen), screen);
             return true;
         }
         public bool TriggerStateMachine(string screen)
@@ -230,8 +232,8 @@ namespace MELSALIO.PSxBuilder.Utilities
             {
                 // Any failure, including an unset state type, is reported as false rather than
                 // thrown.
-                MethodInfo TriggerStateMachine_method = GetType().GetMethod("TriggerStateMachine").MakeGenericMethod(_StateType);
-                return (bool)TriggerStateMachine_method.Invoke(null, new object[] { screen });
+                MethodInfo TriggerStateMachine_method = GetType().GetMethods().First(m => m.Name == "TriggerStateMachine" && m.IsGenericMethodDefinition).MakeGenericMethod(_StateType);
+                return (bool)TriggerStateMachine_method.Invoke(this, new object[] { screen });
             }
             catch
             {
@@ -250,9 +252,8 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public bool OnPutFocus()
         {
-            // The index throws when CurrentScreen is null or unknown, before the try block can
-            // catch it.
-            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0) && (_SingleScreenControllerList[CurrentScreen] != null))
+            // A null or unknown CurrentScreen is skipped before indexing.
+            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0) && (CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)) && (_SingleScreenControllerList[CurrentScreen] != null))
             {
                 try
                 {
@@ -269,7 +270,7 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public bool OnLeaveFocus()
         {
-            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0) && (_SingleScreenControllerList[CurrentScreen] != null))
+            if ((_SingleScreenControllerList != null) && (_SingleScreenControllerList.Count != 0) && (CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)) && (_SingleScreenControllerList[CurrentScreen] != null))
             {
                 try
                 {
@@ -415,8 +416,8 @@ namespace MELSALIO.PSxBuilder.Utilities
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                // Calls New with the check scenario on each controller.
-                initialized |= (controller.Value as IFileProcessingOld).New(checkScenario).IsOperationSuccessful;
+                // Calls Check with the check scenario on each controller.
+                initialized |= (controller.Value as IFileProcessingOld).Check(checkScenario).IsOperationSuccessful;
             }
 
             if (initialized)
