@@ -108,8 +108,10 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             if (File.Exists(sourceFileFullPath)) // l'archive existe
             {
-                // A missing or empty destination silently falls back to the current working
-                // directory instead of failing.
+                // A missing destination is created; an empty destination falls back to the
+                // current working directory.
+                if (!string.IsNullOrEmpty(destinationPath) && !Directory.Exists(destinationPath))
+                    Directory.CreateDirectory(destinationPath);
                 if (string.IsNullOrEmpty(destinationPath) || !Directory.Exists(destinationPath)) // destinationFolder doesn't exist
                     destinationPath = Directory.GetCurrentDirectory(); // The starting directory
 
