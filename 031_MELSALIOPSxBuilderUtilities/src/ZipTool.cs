@@ -13,9 +13,13 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             if (File.Exists(sourceFileFullPath))
             {
-                if (string.IsNullOrEmpty(destinationPath) || !Directory.Exists(destinationPath))
+                if (string.IsNullOrEmpty(destinationPath))
                 {
                     destinationPath = Env.ProjectFolder;
+                }
+                else if (!Directory.Exists(destinationPath))
+                {
+                    Directory.CreateDirectory(destinationPath);
                 }
                 
                 var proc = Process.Start(new ProcessStartInfo
