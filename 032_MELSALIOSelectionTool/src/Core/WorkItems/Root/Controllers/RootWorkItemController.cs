@@ -236,11 +236,16 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
             // Show the popup preventing any configuration change
             NavigationService.Instance.ShowNavigationPopup();
 
-            // Commit the App
-            businessController.Save(CurrentProjectName);
-
-            // Hide the popup
-            NavigationService.Instance.HideNavigationPopup();
+            try
+            {
+               // Commit the App
+               businessController.Save(CurrentProjectName);
+            }
+            finally
+            {
+               // Hide the popup
+               NavigationService.Instance.HideNavigationPopup();
+            }
          }
          catch (CancelOperationException)
          {
@@ -281,13 +286,18 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
             Action open = () =>
             {
-               // Commit the App
-               businessController.Open(fileName);
+               try
+               {
+                  // Commit the App
+                  businessController.Open(fileName);
 
-               CurrentProjectName = fileName;
-
-               // Hide the popup
-               NavigationService.Instance.HideNavigationPopup();
+                  CurrentProjectName = fileName;
+               }
+               finally
+               {
+                  // Hide the popup
+                  NavigationService.Instance.HideNavigationPopup();
+               }
             };
 
             // Open runs on a worker thread so the UI stays responsive. CurrentProjectName is set
@@ -301,6 +311,10 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
          catch (SEHException)
          {
             ApplicationContext.Logger.Warning(EventTranslations_EN.WARNING_WRONG_PRIVILEDGES);
+         }
+         catch (Exception ex)
+         {
+            ApplicationContext.Logger.Warning("{0}", ex.Message);
          }
       }
 
@@ -343,7 +357,8 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
                // Registers the view port as the region manager in this work item's container, so
                // later resolutions of IRegionManager get this view port.
-               WorkItem.Container.RegisterInstance<IRegionManager>(viewPort);
+               if (viewPort != null)
+                  WorkItem.Container.RegisterInstance<IRegionManager>(viewPort);
 
                _openCommand = new AlvatroRoutedCommand(ShellCommands.Open);
                _saveCommand = new AlvatroRoutedCommand(ShellCommands.Save);
@@ -602,15 +617,27 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
             Action init = () =>
             {
-               // Commit the App
-               businessController.New();
-               CurrentProjectName = businessController.DefaultProjectName;
-
-               // Hide the popup
-               NavigationService.Instance.HideNavigationPopup();
+               try
+               {
+                  // Commit the App
+                  businessController.New();
+                  CurrentProjectName = businessController.DefaultProjectName;
+               }
+               finally
+               {
+                  // Hide the popup
+                  NavigationService.Instance.HideNavigationPopup();
+               }
             };
 
-            await System.Threading.Tasks.Task.Run(init);
+            try
+            {
+               await System.Threading.Tasks.Task.Run(init);
+            }
+            catch (Exception ex)
+            {
+               ApplicationContext.Logger.Warning("{0}", ex.Message);
+            }
          }
       }
 
@@ -631,13 +658,18 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
                Action save = () =>
                {
-                  // Commit the App
-                  businessController.Save(_projectName);
+                  try
+                  {
+                     // Commit the App
+                     businessController.Save(_projectName);
 
-                  CurrentProjectName = _projectName;
-
-                  // Hide the popup
-                  NavigationService.Instance.HideNavigationPopup();
+                     CurrentProjectName = _projectName;
+                  }
+                  finally
+                  {
+                     // Hide the popup
+                     NavigationService.Instance.HideNavigationPopup();
+                  }
                };
 
                await System.Threading.Tasks.Task.Run(save);
@@ -649,6 +681,10 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
             catch (SEHException)
             {
                ApplicationContext.Logger.Warning(EventTranslations_EN.WARNING_WRONG_PRIVILEDGES);
+            }
+            catch (Exception ex)
+            {
+               ApplicationContext.Logger.Warning("{0}", ex.Message);
             }
          }
       }
@@ -791,7 +827,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
       private void HelpCanExecuteEvent(object sender, CanExecuteRoutedEventArgs e)
       {
-
+         e.CanExecute = true;
       }
 
       #endregion
