@@ -107,7 +107,21 @@ namespace JaldaVex.Business
        {
            get
            {
-               return internalSchema.ToString();
+               if (internalSchema == null)
+               {
+                   return null;
+               }
+
+               using (StringWriter writer = new StringWriter())
+               {
+                   // Written without the XML declaration, whose utf-16 the setter could not read back.
+                   using (XmlWriter xmlWriter = XmlWriter.Create(writer, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                   {
+                       internalSchema.Write(xmlWriter);
+                   }
+
+                   return writer.ToString();
+               }
            }
 
            set
@@ -340,25 +354,28 @@ namespace JaldaVex.Business
         public void Clear(int token)
         {
             bool didSomething = false;
-            if (FeedbackEventArgs.ClearAllToken == token)
+            lock (thisLock)
             {
-                // clean all
-                if (items.Count != 0)
+                if (FeedbackEventArgs.ClearAllToken == token)
                 {
-                    didSomething = true;
-                }
+                    // clean all
+                    if (items.Count != 0)
+                    {
+                        didSomething = true;
+                    }
 
-                items.Clear();
-                categories.Clear();
-                // Tokens restart at zero only after a full clear; removing single messages keeps
-                // the counter.
-                nextMessageIndex = 0;
-            }
-            else if (token >= 0 && items.ContainsKey(token))
-            {
-                // a token is given, so clean that message
-                didSomething = true;
-                items.Remove(token);
+                    items.Clear();
+                    categories.Clear();
+                    // Tokens restart at zero only after a full clear; removing single messages keeps
+                    // the counter.
+                    nextMessageIndex = 0;
+                }
+                else if (token >= 0 && items.ContainsKey(token))
+                {
+                    // a token is given, so clean that message
+                    didSomething = true;
+                    items.Remove(token);
+                }
             }
 
             // signal that something has been erased
