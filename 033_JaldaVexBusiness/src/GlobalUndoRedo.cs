@@ -48,9 +48,6 @@ namespace JaldaVex.Business
                     ApplicationCommands.Redo,
                     this.OnRedoExecuted,
                     this.OnRedoCanExecute));
-            // Runs after the bindings are in place; it records one edit through a 5000-sized
-            // action and then disposes the action in the finally block, even if recording throws.
-            populateContext();
         }
         #endregion
         private void populateContext()
