@@ -126,12 +126,20 @@ namespace JaldaVex.Business
 
                     while (this.Count > 0)
                     {
-                        Window window = (Window)this.Dequeue();
+                        Tuple<Window, bool> entry = (Tuple<Window, bool>)this.Dequeue();
+                        Window window = entry.Item1;
 
                         window.Owner = this.owner;
-                        // Each held window is shown modally here, even one first requested as
-                        // modeless, and the loop waits for each to close before showing the next.
-                        window.ShowDialog();
+                        // Each held window is shown as it was requested; a modal one makes the
+                        // loop wait for it to close before showing the next.
+                        if (entry.Item2)
+                        {
+                            window.ShowDialog();
+                        }
+                        else
+                        {
+                            window.Show();
+                        }
                     }
                 }
             }
@@ -155,7 +163,7 @@ namespace JaldaVex.Business
                 }
                 else
                 {
-                    base.Enqueue(obj);
+                    base.Enqueue(Tuple.Create((Window)obj, modal));
                 }
             }
         }
@@ -339,7 +347,7 @@ namespace JaldaVex.Business
         /// </summary>
         private void Show(Window dialog, IDialogMetadata metadata, bool modal)
         {
-            if (!metadata.IsOwned)
+            if (metadata == null || !metadata.IsOwned)
             {
                 if (modal)
                 {
