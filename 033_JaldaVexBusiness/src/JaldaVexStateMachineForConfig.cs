@@ -176,9 +176,9 @@ namespace JaldaVex.Business
             }
 
             this.AddTransition(transitionID.GetHashCode(), sourceState, destinationState);
-            // With state objects only the hash codes are recorded as text, so a copy made from
-            // this list cannot resolve these transitions by name.
-            this._TransitionList.Add(new ConfigTransition(transitionID, sourceState.GetHashCode().ToString(CultureInfo.InvariantCulture), destinationState.GetHashCode().ToString(CultureInfo.InvariantCulture)));
+            // With state objects the recorded names are looked up among the added states, so a copy
+            // made from this list can resolve these transitions by name.
+            this._TransitionList.Add(new ConfigTransition(transitionID, this.GetStateName(sourceState), this.GetStateName(destinationState)));
             this.SetID(transitionID);
         }
 
@@ -196,9 +196,25 @@ namespace JaldaVex.Business
             this._TransitionList.Add(
                 new ConfigTransition(
                     transitionID, 
-                    sourceState.GetHashCode().ToString(CultureInfo.InvariantCulture), 
-                    destinationState.GetHashCode().ToString(CultureInfo.InvariantCulture)));
+                    this.GetStateName(sourceState), 
+                    this.GetStateName(destinationState)));
             this.SetID(transitionID);
+        }
+
+        /// <summary>
+        /// Returns the recorded name of a state, or its hash code as text when it is not among the states.
+        /// </summary>
+        private string GetStateName(IJaldaVexState<T> state)
+        {
+            foreach (KeyValuePair<int, IJaldaVexState<T>> pair in this.States)
+            {
+                if (pair.Value == state)
+                {
+                    return this.GetID(pair.Key);
+                }
+            }
+
+            return state.GetHashCode().ToString(CultureInfo.InvariantCulture);
         }
 
         #endregion
