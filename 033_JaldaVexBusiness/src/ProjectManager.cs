@@ -51,10 +51,15 @@ namespace JaldaVex.Business
                 }
             }
 
-            // The name is stored before the container opens it, so it stays set even when the open
+            // The name is stored only after the container opens it, so it stays unset when the open
             // returns false.
-            this.projectName = name;
-            return this.container.OpenProject(name);
+            bool opened = this.container.OpenProject(name);
+            if (opened)
+            {
+                this.projectName = name;
+            }
+
+            return opened;
         }
 
         public bool SaveProject(string name)
