@@ -162,10 +162,10 @@ namespace JaldaVex.Presentation
 				}
 				else
 				{
-					// Taken before the removal, so it indexes the list as it was.
-					int bottom = GetFirstNonConstrainedIndex();
+					// Taken after the removal, so it indexes the shortened list.
 					int index = GetItemViewPostion(item);
 					this.RemoveAt(index);
+					int bottom = GetFirstNonConstrainedIndex();
 					if (bottom >= 0)
 					{
 						IRecentItemViewModel view = CreateRecentItemViewModel(item);
@@ -214,7 +214,10 @@ namespace JaldaVex.Presentation
 					IRecentItemViewModel view;
 					int index = GetItemViewPostion(item, out view);
 					UpdateItem(ref view, item);
-					MoveToTopFirstNonConstrainedIndex(bottom, index);
+					if (bottom >= 0 && bottom < Count)
+					{
+						MoveToTopFirstNonConstrainedIndex(bottom, index);
+					}
 
 					// Renumbers the whole list because the move can shift items both above and
 					// below.
