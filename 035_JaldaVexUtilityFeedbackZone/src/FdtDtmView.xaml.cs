@@ -7,7 +7,7 @@ namespace JaldaVex.Utility.FeedbackZone
 	using ALVATRO.ToolPattern.Events;
 	using ALVATRO.ToolPattern.Presentation.Screens;
 
-	[Screen("FdtDtmOutput", "Output", "Zones.Node.Messages", Responsible = typeof(OutputModelView))]
+	[Screen("FdtDtmOutput", "Output", "Zones.Node.Messages", Responsible = typeof(FdtDtmModelView))]
 	[GenericInstance]
     [SuppressMessage("Microsoft.Design", "CA1001:TypesThatOwnDisposableFieldsShouldBeDisposable")]
 	public partial class FdtDtmView : UserControl, IFeedbackView
