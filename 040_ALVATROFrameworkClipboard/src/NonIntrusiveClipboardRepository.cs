@@ -76,6 +76,11 @@ namespace ALVATRO.Framework.Clipboard
             var source = HwndSource.FromHwnd(windowInteropHelper.Handle);
             source.AddHook(WndProc);
             nextClipboardViewer = (IntPtr)SetClipboardViewer((int)source.Handle);
+            shellRoot.Closed += (s, e) =>
+            {
+                ChangeClipboardChain(source.Handle, nextClipboardViewer);
+                source.RemoveHook(WndProc);
+            };
         }
 
         private void OnShellRootLoaded(object sender, RoutedEventArgs e)
@@ -234,7 +239,15 @@ namespace ALVATRO.Framework.Clipboard
             {
                 if (DataChanged != null)
                 {
-                    var data = GetClipboardData();
+                    ClipboardData data;
+                    try
+                    {
+                        data = GetClipboardData();
+                    }
+                    catch (COMException)
+                    {
+                        data = new ClipboardData();
+                    }
                     DataChanged(this, new ClipboardDataChangedEventArgs(data.ChangedKey));
                 }
                 SendMessage(nextClipboardViewer, message, wparam, lparam);
@@ -268,6 +281,10 @@ namespace ALVATRO.Framework.Clipboard
                 }
                 catch (COMException)
                 {
+                    if (i == 9)
+                    {
+                        throw;
+                    }
                     Thread.Sleep(50);
                     continue;
                 }
