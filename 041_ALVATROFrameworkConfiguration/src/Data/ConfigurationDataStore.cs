@@ -108,17 +108,25 @@ namespace ALVATRO.Framework.Configuration.Data
         }
 
         /// <summary>
-        /// The query is deferred and reads the live collections when enumerated.
+        /// The query runs over a snapshot of the collections taken under the read lock.
         /// </summary>
         public IQueryable<T> GetQuery<T>()
         {
-            if (typeof(T) == typeof(Configuration))
+            this.instanceLockObject.EnterReadLock();
+            try
             {
-                return this.configurations.Values.Cast<T>().AsQueryable();
+                if (typeof(T) == typeof(Configuration))
+                {
+                    return this.configurations.Values.Cast<T>().ToList().AsQueryable();
+                }
+                else if (typeof(T) == typeof(SectionMapping))
+                {
+                    return this.sectionMappings.Cast<T>().ToList().AsQueryable();
+                }
             }
-            else if (typeof(T) == typeof(SectionMapping))
+            finally
             {
-                return this.sectionMappings.Cast<T>().AsQueryable();
+                this.instanceLockObject.ExitReadLock();
             }
 
             throw ExceptionBuilder.NotSupported();
@@ -300,8 +308,16 @@ namespace ALVATRO.Framework.Configuration.Data
         {
             // One failing Save stops the rest. The result is the cache entry count, not the number
             // of files written.
-            this.configurations.Values.ForEach(config => config.Save());
-            return this.configurations.Count;
+            this.instanceLockObject.EnterWriteLock();
+            try
+            {
+                this.configurations.Values.ForEach(config => config.Save());
+                return this.configurations.Count;
+            }
+            finally
+            {
+                this.instanceLockObject.ExitWriteLock();
+            }
         }
 
         #endregion
@@ -471,7 +487,7 @@ namespace ALVATRO.Framework.Configuration.Data
         {
             FileInfo fileInfo = new FileInfo(fileName);
 
-            return (fileInfo.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+            return fileInfo.Exists && (fileInfo.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
         }
 
         #endregion
