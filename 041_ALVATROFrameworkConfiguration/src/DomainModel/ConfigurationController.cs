@@ -191,6 +191,13 @@ namespace ALVATRO.Framework.Configuration.DomainModel
                 {
                     // just remove it, if add section, the section will be re added
                     this.RemoveSection(sectionName, fileName);
+                    this.EditConfiguration(fileName, config =>
+                    {
+                        if (config.GetSection(sectionName) != null)
+                        {
+                            config.Sections.Remove(sectionName);
+                        }
+                    });
                 }
                 else
                 {
