@@ -80,9 +80,17 @@ namespace ALVATRO.Framework.DataExchange
 
             public IEnumerator<IDataEntry> GetEnumerator()
             {
-                return new SynchronizedEnumerator<IDataEntry>(
-                    cache.Values.Select(e => e).GetEnumerator(),
-                    syncObject);
+                // A snapshot is taken under the read lock so that no lock is held while the
+                // caller enumerates, and the caller may index or remove names meanwhile.
+                syncObject.EnterReadLock();
+                try
+                {
+                    return cache.Values.ToList<IDataEntry>().GetEnumerator();
+                }
+                finally
+                {
+                    syncObject.ExitReadLock();
+                }
             }
 
             IEnumerator IEnumerable.GetEnumerator()
