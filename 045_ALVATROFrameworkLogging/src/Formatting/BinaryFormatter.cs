@@ -63,7 +63,7 @@ namespace ALVATRO.Framework.Logging.Formatting
                 {
                     // Parameters are stored as text, so they come back as strings whatever their
                     // original type was.
-                    writer.Write(param.ToString());
+                    writer.Write(param != null ? param.ToString() : string.Empty);
                 }
             }
             else
