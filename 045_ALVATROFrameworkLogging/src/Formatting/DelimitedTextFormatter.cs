@@ -58,7 +58,7 @@ namespace ALVATRO.Framework.Logging.Formatting
                 builder.Append(delimiter);
                 foreach (object param in parameters)
                 {
-                    builder.Append(param.ToString());
+                    builder.Append(param == null ? string.Empty : param.ToString());
                     builder.Append(delimiter);
                 }
             }
