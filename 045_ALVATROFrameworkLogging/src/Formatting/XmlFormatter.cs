@@ -19,8 +19,8 @@ namespace ALVATRO.Framework.Logging.Formatting
         /// <param name="record">In. Record to format</param>
         protected override string GetString(ILogRecord record)
         {
-            // Only category, message, messageId, parameters and context extensions are written;
-            // FillRecord accepts more element names than this writes.
+            // Record fields, parameters and context extensions are written; context identity
+            // attributes are not.
             XElement root = AppendBody(record);
             AppendContext(record, root);
             return root.ToString(SaveOptions.DisableFormatting);
@@ -29,7 +29,12 @@ namespace ALVATRO.Framework.Logging.Formatting
         private static XElement AppendBody(ILogRecord record)
         {
             var result = new XElement("record",
+                                            new XElement("time", record.TimeStamp),
+                                            new XElement("seqId", record.SequenceId),
+                                            new XElement("level", (int)record.Level),
                                             new XElement("category", record.Category),
+                                            new XElement("eventId", record.EventId),
+                                            record.ActivityId != null ? new XElement("activityId", record.ActivityId) : null,
                                             new XElement("message", record.Message),
                                             new XElement("messageId", record.MessageId));
 
