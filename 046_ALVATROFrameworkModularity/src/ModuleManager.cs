@@ -533,6 +533,8 @@ namespace ALVATRO.Framework.Modularity
 
             private readonly EventWaitHandle handle = new ManualResetEvent(false);
 
+            private readonly object releaseSync = new object();
+
             private readonly List<ModuleHost> process = new List<ModuleHost>();
             
             internal StopTask(ICollection<ModuleHost> moduleHosts, Action<ModuleHost> action)
@@ -596,9 +598,12 @@ namespace ALVATRO.Framework.Modularity
 
                 // Skips modules that were never started or have already been stopped through
                 // another branch.
-                if (module.Status != ModuleStatus.Uninitialized)
+                lock (this.releaseSync)
                 {
-                    this.action.Invoke(module);
+                    if (module.Status != ModuleStatus.Uninitialized)
+                    {
+                        this.action.Invoke(module);
+                    }
                 }
             }
 
