@@ -100,11 +100,17 @@ namespace ALVATRO.Framework.Parameters
 		}
 
 		/// <summary>
-		/// This is not marshalled to the dispatcher, unlike login and logging out, so handlers may
-		/// run on the security manager's thread.
+		/// This is marshalled to the dispatcher, like login and logging out, so handlers run on the
+		/// application's dispatcher thread.
 		/// </summary>
 		private void OnSecurityManagerLoggedOut(object sender, EventArgs e)
 		{
+			if (this.application != null && !this.application.CheckAccess())
+			{
+				this.application.Dispatcher.Invoke(new Action(this.OnLoadRequested));
+				return;
+			}
+
 			this.OnLoadRequested();
 		}
 
