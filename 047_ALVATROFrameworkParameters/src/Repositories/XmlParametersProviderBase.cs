@@ -88,7 +88,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
             // a round trip.
             valueNode.InnerText = encoding.GetString(value.SerializedValue);
 
-            // Every set writes the whole document; ResetValue does not save.
+            // Every set writes the whole document; ResetValue saves only when it removes a node.
             SaveParameters(this.parametersXml);
         }
 
@@ -158,7 +158,10 @@ namespace ALVATRO.Framework.Parameters.Repositories
 
             XmlNode valueNode = this.parametersXml.SelectSingleNode(xpath);
             if (valueNode != null)
+            {
                 valueNode.ParentNode.RemoveChild(valueNode);
+                SaveParameters(this.parametersXml);
+            }
         }
 
         private string GetXPathQuery(Parameter parameter, ScopeBase scope, ValueId valueId)
