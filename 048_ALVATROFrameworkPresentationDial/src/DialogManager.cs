@@ -211,7 +211,7 @@ namespace ALVATRO.Framework.Presentation.Dialogs
         /// </summary>
         private void Show(Window dialog, IDialogMetadata metadata, Boolean overlay, Boolean modal)
         {
-            if (!metadata.IsOwned)
+            if (metadata == null || !metadata.IsOwned)
             {
                 if (modal)
                 {
