@@ -146,7 +146,7 @@ namespace ALVATRO.Framework.Presentation.Docking
 
       // Tiled-mode menu trimming applies only to views whose default layout places them in the
       // document area; all other panes get the duplicate Close entry removed.
-      if (tiledMode && metadata.DefaultLayout.DockingProperties != null && metadata.DefaultLayout.DockingProperties.Position == DockingPosition.Document)
+      if (tiledMode && metadata.DefaultLayout != null && metadata.DefaultLayout.DockingProperties != null && metadata.DefaultLayout.DockingProperties.Position == DockingPosition.Document)
       {
         result.OptionsMenuOpening += new EventHandler<PaneOptionsMenuOpeningEventArgs>(OnContentPaneOptionsMenuOpeningTiled);
       }
