@@ -195,10 +195,10 @@ namespace ALVATRO.Framework.Printing
                         if (parent != null)
                         {
                             // A visual can have only one parent, and the cached container is
-                            // reused for the same page visual on every call. Clearing the previous
-                            // page root detaches it so the Add below does not throw. This also
-                            // empties that old root of its header and footer.
-                            parent.Children.Clear();
+                            // reused for the same page visual on every call. Removing it from the
+                            // previous page root detaches it so the Add below does not throw,
+                            // while that old root keeps its header and footer.
+                            parent.Children.Remove(container);
                         }
                     }
                     else
