@@ -117,6 +117,12 @@ namespace ALVATRO.Framework.Reporting
                             // A zipped resource is extracted into the working folder and its first
                             // .xfd file, from any subfolder, becomes the template. A resource that
                             // is not a zip goes to the engine as a stream.
+                            // Template files left in the working folder by earlier renders are
+                            // removed so that only this resource's .xfd files can be picked.
+                            foreach (string staleFile in Directory.GetFiles(baseUrl, "*.xfd", SearchOption.AllDirectories))
+                            {
+                                File.Delete(staleFile);
+                            }
                             if (ResourceHelper.Unzip(templateStream, baseUrl))
                             {
                                 string[] files = Directory.GetFiles(baseUrl, "*.xfd", SearchOption.AllDirectories);
