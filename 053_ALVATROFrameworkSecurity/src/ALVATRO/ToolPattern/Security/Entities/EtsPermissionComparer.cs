@@ -36,7 +36,7 @@ namespace ALVATRO.ToolPattern.Security.Entities
         ///                 <filterpriority>2</filterpriority>
         public int GetHashCode(Pair<IUserRoleEntity, EtsPermissionEntity> obj)
         {
-            return obj.GetHashCode();
+            return obj.First.RoleId.GetHashCode() ^ obj.Second.EtsName.GetHashCode() ^ obj.Second.PermissionId.GetHashCode();
         }
     }
 }
