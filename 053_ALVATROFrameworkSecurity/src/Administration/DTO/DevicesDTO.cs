@@ -20,12 +20,14 @@ namespace ALVATRO.Framework.Security.Administration.DTO
         /// Gets or sets the name of the device.
         /// </summary>
         /// <value>The name of the device.</value>
+        [DataMember]
         public string DeviceName { get; set; }
 
         /// <summary>
         /// Gets or sets the parent device id.
         /// </summary>
         /// <value>The parent device id.</value>
+        [DataMember]
         public Guid? ParentDeviceId { get; set; }
 
         /// <summary>
