@@ -149,7 +149,7 @@ namespace ALVATRO.Framework.Security.Entities
         /// </returns>
         public override int GetHashCode()
         {
-            return this.ToString().GetHashCode();
+            return (this.ToString() ?? string.Empty).GetHashCode();
         }
     }
 }
