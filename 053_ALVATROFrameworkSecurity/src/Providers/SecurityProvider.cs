@@ -149,6 +149,16 @@ namespace ALVATRO.Framework.Security.Providers
                     );
 
                     return myBinding;
+                case "https":
+                    // Same as http, carried over a transport secured with TLS.
+                    CustomBinding httpsBinding = new CustomBinding(new BindingElement[]{
+                    new TextMessageEncodingBindingElement(),
+                    new HttpsTransportBindingElement {
+                     ManualAddressing = true
+                    } }
+                    );
+
+                    return httpsBinding;
                 case "net.tcp":
                     // NetTcpBinding keeps its defaults here, including its default transport
                     // security.
@@ -167,7 +177,7 @@ namespace ALVATRO.Framework.Security.Providers
                     return binding;
             }
 
-            // Any other scheme, including https, yields null rather than an exception. Callers
+            // Any other scheme yields null rather than an exception. Callers
             // must check the result before using it.
             return null;
         }
