@@ -22,11 +22,13 @@ namespace ALVATRO.Framework.Security
 
         private readonly ReaderWriterLockSlim instanceLock = new ReaderWriterLockSlim();
 
+        private static readonly ReaderWriterLockSlim storeLock = new ReaderWriterLockSlim();
+
         #endregion
              
         /// <summary>
-        /// The dictionary is static, so it is shared by every instance, while each instance takes
-        /// only its own lock.
+        /// The dictionary is static, so it is shared by every instance, and every instance takes
+        /// the shared static store lock.
         /// </summary>
         private static System.Collections.Generic.Dictionary<System.Guid, ContextStoreEntry> contextStore = new Dictionary<Guid, ContextStoreEntry>();
 
@@ -38,7 +40,7 @@ namespace ALVATRO.Framework.Security
             
 
             var tokenId = new Guid(token.Id);
-            this.instanceLock.EnterWriteLock();
+            storeLock.EnterWriteLock();
             try
             {
                 // Expired entries are removed before adding so the store does not keep growing
@@ -51,20 +53,20 @@ namespace ALVATRO.Framework.Security
             }
             finally
             {
-                this.instanceLock.ExitWriteLock();
+                storeLock.ExitWriteLock();
             }
         }
         
         public void Remove(Guid tokenId)
         {
-            this.instanceLock.EnterWriteLock();
+            storeLock.EnterWriteLock();
             try
             {
                 contextStore.Remove(tokenId);
             }
             finally
             {
-                this.instanceLock.ExitWriteLock();
+                storeLock.ExitWriteLock();
             }
         }
 
@@ -95,7 +97,7 @@ namespace ALVATRO.Framework.Security
         {
             ContextStoreEntry entry = null;
 
-            this.instanceLock.EnterReadLock();
+            storeLock.EnterReadLock();
             try
             {
                 if (!contextStore.ContainsKey(tokenId))
@@ -107,7 +109,7 @@ namespace ALVATRO.Framework.Security
             }
             finally
             {
-                this.instanceLock.ExitReadLock();
+                storeLock.ExitReadLock();
             }
 
             return entry;
@@ -115,14 +117,14 @@ namespace ALVATRO.Framework.Security
 
         public IEnumerable<Guid> GetAllKeys()
         {
-            this.instanceLock.EnterReadLock();
+            storeLock.EnterReadLock();
             try
             {
                 return contextStore.Keys.ToArray();
             }
             finally
             {
-                this.instanceLock.ExitReadLock();
+                storeLock.ExitReadLock();
             }
         }
 
@@ -132,7 +134,7 @@ namespace ALVATRO.Framework.Security
         /// </summary>
         public IEnumerable<ContextStoreEntry> GetAllEntries()
         {
-            this.instanceLock.EnterReadLock();
+            storeLock.EnterReadLock();
             try
             {
                 foreach (var entry in contextStore)
@@ -142,14 +144,22 @@ namespace ALVATRO.Framework.Security
             }
             finally
             {
-                this.instanceLock.ExitReadLock();
+                storeLock.ExitReadLock();
             }
         }
 
         public bool ContainsContext(Guid tokenId)
         {
-            // Reads without the lock.
-            return contextStore.ContainsKey(tokenId);
+            // Reads under the shared read lock.
+            storeLock.EnterReadLock();
+            try
+            {
+                return contextStore.ContainsKey(tokenId);
+            }
+            finally
+            {
+                storeLock.ExitReadLock();
+            }
         }
 
         protected override void Dispose(bool disposing)
