@@ -163,8 +163,16 @@ namespace ALVATRO.Framework.Security
             {
                 if (session == null)
                 {
-                    session = new SecuritySession(this, token, scopeId);
-                    sessions.Add(session);                    
+                    session = sessions.FirstOrDefault(s => s.Id.Equals(scopeId));
+                    if (session == null)
+                    {
+                        session = new SecuritySession(this, token, scopeId);
+                        sessions.Add(session);
+                    }
+                    else
+                    {
+                        session.Token = token;
+                    }
                 }
                 return session;
             }
@@ -231,6 +239,10 @@ namespace ALVATRO.Framework.Security
 
                 // Retreive index of scope to delete
                 int sessionPosition = sessions.IndexOf(session);
+                if (sessionPosition == -1)
+                {
+                    return false;
+                }
 
                 if (sessionPosition == activeSessionIndex)
                 {
