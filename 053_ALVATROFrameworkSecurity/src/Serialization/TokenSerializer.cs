@@ -54,6 +54,7 @@ namespace ALVATRO.Framework.Security.Serialization
             {
                 XmlWriter writer = XmlWriter.Create(ms);
                 Serializer.WriteToken(writer, token);
+                writer.Flush();
                 ms.Position = 0;
                 serializedToken = ms.ToArray();
                 ms.Close();
