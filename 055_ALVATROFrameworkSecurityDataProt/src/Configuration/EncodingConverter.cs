@@ -23,7 +23,7 @@ namespace ALVATRO.Framework.Security.DataProtection.Configuration
         public override bool CanConvertTo(ITypeDescriptorContext ctx, System.Type type)
         {
             Requires.NotNull(type, "type");
-            return typeof(Encoding).IsAssignableFrom(type);
+            return type == typeof(string);
         }
 
         /// <summary>
