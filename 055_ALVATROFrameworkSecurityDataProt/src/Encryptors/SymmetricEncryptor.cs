@@ -95,12 +95,17 @@ namespace ALVATRO.Framework.Security.DataProtection.Encryptors
             Requires.NotNullOrEmpty(password, "password");
             Requires.NotNullOrEmpty(salt, "salt");
 
-            EncryptionAlgorithm.KeySize = keySize;
-            GenerateKeyAndVector(password, salt, EncryptionAlgorithm);
+            ICryptoTransform cryptoTransform;
+            lock(EncryptionAlgorithm)
+            {
+                EncryptionAlgorithm.KeySize = keySize;
+                GenerateKeyAndVector(password, salt, EncryptionAlgorithm);
+                cryptoTransform = EncryptionAlgorithm.CreateEncryptor();
+            }
 
             using(var ms = new MemoryStream())
             {
-                using(var cryptoTransform = EncryptionAlgorithm.CreateEncryptor())
+                using(cryptoTransform)
                 {
                     using(var cs = new CryptoStream(ms, cryptoTransform, CryptoStreamMode.Write))
                     {
@@ -127,12 +132,17 @@ namespace ALVATRO.Framework.Security.DataProtection.Encryptors
             Requires.NotNullOrEmpty(password, "password");
             Requires.NotNullOrEmpty(salt, "salt");
 
-            EncryptionAlgorithm.KeySize = keySize;
-            GenerateKeyAndVector(password, salt, EncryptionAlgorithm);
+            ICryptoTransform cryptoTransform;
+            lock(EncryptionAlgorithm)
+            {
+                EncryptionAlgorithm.KeySize = keySize;
+                GenerateKeyAndVector(password, salt, EncryptionAlgorithm);
+                cryptoTransform = EncryptionAlgorithm.CreateDecryptor();
+            }
 
             using(var ms = new MemoryStream(data))
             {
-                using(var cryptoTransform = EncryptionAlgorithm.CreateDecryptor())
+                using(cryptoTransform)
                 {
                     using(CryptoStream cs = new CryptoStream(ms, cryptoTransform, CryptoStreamMode.Read))
                     {
