@@ -547,16 +547,16 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
 
             if (ActiveEventLogDataItem != null)
             {
-                // This branch reads FilteredEventLogData directly, so it must be set. The active
-                // item must also appear in it exactly once, or Single throws. The search then
-                // starts just after the active row.
+                // This branch reads the filtered view, or the full data when no filter is set. The
+                // active item must not appear in it more than once, or SingleOrDefault throws. The
+                // search then starts just after the active row, or at the top when it is absent.
                 if (ActiveEventLogDataItem.IsBookMarked == false)
                 {
-                    List<EventLogDataItem> bookMarkFilteredListFirst =  FilteredEventLogData.ToList();
+                    List<EventLogDataItem> bookMarkFilteredListFirst =  (FilteredEventLogData ?? EventLogData).ToList();
                     int saveUnBookFirstId = ActiveEventLogDataItem.LogDataItemID;
-                    EventLogDataItem unBookFirstItem = bookMarkFilteredListFirst.Single(item => item.LogDataItemID == saveUnBookFirstId);
+                    EventLogDataItem unBookFirstItem = bookMarkFilteredListFirst.SingleOrDefault(item => item.LogDataItemID == saveUnBookFirstId);
                     int firstListCount = bookMarkFilteredListFirst.IndexOf(unBookFirstItem) + 1;
-                    var unBookFirstIndex = FilteredEventLogData.Skip(firstListCount);
+                    var unBookFirstIndex = bookMarkFilteredListFirst.Skip(firstListCount);
                     var unBookFirstNext = unBookFirstIndex.FirstOrDefault(bookmark => bookmark.IsBookMarked);
                     if (unBookFirstNext != null)
                     {
@@ -595,8 +595,8 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
         }
 
         /// <summary>
-        /// Mirrors the next-bookmark navigation, but moves backwards. The same preconditions on
-        /// FilteredEventLogData apply when the active item is not bookmarked.
+        /// Mirrors the next-bookmark navigation, but moves backwards. When the active item is not
+        /// bookmarked and is absent from the viewed data, the active item is left unchanged.
         /// </summary>
         public void PreviousBookMarkNavigator()
         {
@@ -614,13 +614,13 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
             {
                 if (ActiveEventLogDataItem.IsBookMarked == false)
                 {
-                    List<EventLogDataItem> bookMarkFilteredList = FilteredEventLogData.ToList();
+                    List<EventLogDataItem> bookMarkFilteredList = (FilteredEventLogData ?? EventLogData).ToList();
                     int saveFirstBookMarkId = ActiveEventLogDataItem.LogDataItemID;
-                    EventLogDataItem firstEventLogDataItem = bookMarkFilteredList.Single(item => item.LogDataItemID == saveFirstBookMarkId);
+                    EventLogDataItem firstEventLogDataItem = bookMarkFilteredList.SingleOrDefault(item => item.LogDataItemID == saveFirstBookMarkId);
                     int firstBookMarkIndex = bookMarkFilteredList.IndexOf(firstEventLogDataItem);
                     // Take(index) keeps only the rows above the active one, and LastOrDefault
                     // picks the nearest bookmark among them.
-                    var unBookmarkPreviousSkip = FilteredEventLogData.Take(firstBookMarkIndex);
+                    var unBookmarkPreviousSkip = bookMarkFilteredList.Take(firstBookMarkIndex);
                     var unBookmarkPrevious = unBookmarkPreviousSkip.LastOrDefault(bookmark => bookmark.IsBookMarked);
                     if (unBookmarkPrevious != null)
                     {
