@@ -56,6 +56,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
         private EventLogDataItem currentBookMarkItem;
         private bool printTrigger;
         private string dataSourceName;
+        private INotifyCollectionChanged observedSelectedItems;
 
         #endregion
 
@@ -379,7 +380,11 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
             {
                 // Each replacement collection needs its own subscription so that adding or
                 // removing items keeps HasSelectedItems current.
-                Model.SelectedEventLogDataItems.CollectionChanged += new NotifyCollectionChangedEventHandler(SelectedEventLogDataItems_CollectionChanged);
+                if (observedSelectedItems != null)
+                { observedSelectedItems.CollectionChanged -= SelectedEventLogDataItems_CollectionChanged; }
+                observedSelectedItems = Model.SelectedEventLogDataItems;
+                if (observedSelectedItems != null)
+                { observedSelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(SelectedEventLogDataItems_CollectionChanged); }
                 OnPropertyChanged("HasSelectedItems");
             }
             else if (e.PropertyName == "SelectedTimestampResolution")
