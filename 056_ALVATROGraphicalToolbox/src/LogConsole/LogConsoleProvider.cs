@@ -209,7 +209,7 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
             {
                 throw new InvalidOperationException("Could not find plugin");
             }
-            var fields = GetFieldsFromFieldMappings(Settings.LogSource.FieldMappings);
+            var fields = GetFieldsFromFieldMappings(Settings.LogSource.FieldMappings ?? Enumerable.Empty<IFieldMappingSettings>());
 
             string SourceUri = string.Empty;
             SourceUri = ParseUri(Settings.LogSource.SourceUri);
@@ -296,23 +296,21 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
         }
 
         /// <summary>
-        /// Runs on the logging service's thread. The results of the two mapping calls are thrown
-        /// away; the item that gets appended always comes from the default conversion.
+        /// Runs on the logging service's thread. The appended item comes from the mapped conversion
+        /// when mappings are set, otherwise from the default conversion.
         /// </summary>
         private void Interceptor_LogEvent(object sender, LogEventArgs e)
         {
             // map to the new log record (data item)
             if (logServiceFieldMappings != null)
             {
-                LogConsoleHelper.LogRecordToEventLogData(e.LogRecord, logServiceFieldMappings);
+                controller.LogConsoleViewModel.Model.AppendLog(LogConsoleHelper.LogRecordToEventLogData(e.LogRecord, logServiceFieldMappings));
             }
             // map to the old log record
             else
             {
-                LogConsoleHelper.LogRecordToDefaultEventLogData(e.LogRecord);
+                controller.LogConsoleViewModel.Model.AppendLog(LogConsoleHelper.LogRecordToDefaultEventLogData(e.LogRecord));
             }
-
-            controller.LogConsoleViewModel.Model.AppendLog(LogConsoleHelper.LogRecordToDefaultEventLogData(e.LogRecord));
 
         }
         #endregion
@@ -466,13 +464,18 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
         #region IDisposable Members
 
         /// <summary>
-        /// The interceptor is not disposed here, so its logging service subscription stays in place
-        /// after Dispose.
+        /// The interceptor is disposed here, which removes its logging service subscription.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                if (interceptor != null)
+                {
+                    interceptor.LogEvent -= Interceptor_LogEvent;
+                    interceptor.Dispose();
+                    interceptor = null;
+                }
                 Disposable.Dispose(controller);
             }
         }
