@@ -138,10 +138,13 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 int newYScroll = (int)this.startYPosition - diffY;
                 // Maps the dragged offset onto the vertical scroll bar value, using the space
                 // beyond the visible inner canvas height as the scrollable range. If YSpaceSize
-                // equals InnerCanvas.ActualHeight the divisor is zero and the result is not
-                // finite.
+                // equals InnerCanvas.ActualHeight the divisor is zero, so the vertical scroll bar
+                // keeps its value.
                 double yPosition = ((-1.0 * this.controler.YSpaceSize) * (newYScroll - (this.controler.YSpaceSize - this.controler.InnerCanvas.ActualHeight))) / (this.controler.YSpaceSize - this.controler.InnerCanvas.ActualHeight);
-                this.scrolBarVertical.Value = yPosition;
+                if (!double.IsNaN(yPosition) && !double.IsInfinity(yPosition))
+                {
+                    this.scrolBarVertical.Value = yPosition;
+                }
                 // Screen pixels moved since the drag began are converted to virtual units and
                 // subtracted from the virtual X captured at drag start, so dragging right moves
                 // the view left.
