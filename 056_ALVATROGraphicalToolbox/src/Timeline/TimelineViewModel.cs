@@ -134,6 +134,11 @@ namespace ALVATRO.GraphicalToolbox.Timeline
 
         private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (Canvas != null && !Canvas.Dispatcher.CheckAccess())
+            {
+                Canvas.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => Model_PropertyChanged(sender, e)));
+                return;
+            }
             switch (e.PropertyName)
             {
                 case "StartDate":
@@ -141,11 +146,15 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                     // model type it skips the update.
                     if(Model.StartDate!=null)
                     DateStart = Model.StartDate.DateTime;
+                    if (list != null)
+                        CalculateVLocation();
                     InvokeRedraw();
                     break;
                 case "EndDate":
                     if(Model.EndDate!=null)
                     DateStop = Model.EndDate.DateTime;
+                    if (list != null)
+                        CalculateVLocation();
                     InvokeRedraw();
                     break;
                 case "TimeLineEvents":
@@ -333,6 +342,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 PositionY = 0;
                 YSpaceSize = 0;
             }
+            RecalculateYPositon();
         }
 
         private void ClearLevels()
@@ -559,9 +569,15 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             else
                 tstime= dt.DateTime.ToString();
 
-            // Text is used as a format string with the time as argument 0. Braces in an event's
-            // text throw a FormatException.
-            s = String.Format(s, tstime);
+            // Text is used as a format string with the time as argument 0. Text that is not a
+            // valid format string is shown as it is.
+            try
+            {
+                s = String.Format(s, tstime);
+            }
+            catch (FormatException)
+            {
+            }
 
             if (dt.Border!=null)
                 ((dt.Border.Child as TextBlock)).Text = s;
