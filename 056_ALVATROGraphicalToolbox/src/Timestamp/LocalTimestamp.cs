@@ -76,10 +76,9 @@ namespace ALVATRO.GraphicalToolbox.Timestamp
             }
 
 
-            // Utc keeps the value exactly as passed, so it may still be of Local kind, while
-            // ShiftedTime is normalized to UTC.
+            // Both Utc and ShiftedTime are normalized to UTC.
             TimeZoneInfo = timeZoneInfo;
-            Utc = dateTime;
+            Utc = dateTime.ToUniversalTime();
             ShiftedTime = dateTime.ToUniversalTime();
         }
 
@@ -99,6 +98,7 @@ namespace ALVATRO.GraphicalToolbox.Timestamp
             TimeZoneInfo = timeZoneInfo;
             // Takes the source's Utc value and replaces only the zone.
             Utc = ts.Utc;
+            ShiftedTime = ts.ShiftedTime;
         }
 
 
@@ -115,10 +115,10 @@ namespace ALVATRO.GraphicalToolbox.Timestamp
             // Unspecified kind makes ConvertTimeToUtc read the value as wall time in TimeZoneInfo.
             var localTime = new DateTime(date.Year, date.Month, date.Day, 0, 0, 0, DateTimeKind.Unspecified);
 
-            // Keeps the current time of day: with DateTime at 14:30, the result is the given day
-            // at 14:30 in the zone, converted to UTC. A wall time skipped by a daylight saving
-            // change makes ConvertTimeToUtc throw.
-            return new LocalTimestamp(TimeZoneInfo.ConvertTimeToUtc(localTime.Add(DateTime.TimeOfDay), TimeZoneInfo), TimeZoneInfo);
+            // Keeps the current time of day in the zone: with 14:30 in the zone, the result is the
+            // given day at 14:30 in the zone, converted to UTC. A wall time skipped by a daylight
+            // saving change makes ConvertTimeToUtc throw.
+            return new LocalTimestamp(TimeZoneInfo.ConvertTimeToUtc(localTime.Add(TimeZoneInfo.ConvertTime(DateTime, TimeZoneInfo).TimeOfDay), TimeZoneInfo), TimeZoneInfo);
         }
 
 
@@ -130,7 +130,7 @@ namespace ALVATRO.GraphicalToolbox.Timestamp
         public LocalTimestamp SetTimeOfDay(TimeSpan timeOfDay)
         {
             // Only the date of the current value is kept; timeOfDay then replaces the time part.
-            DateTime localTime = DateTime; 
+            DateTime localTime = TimeZoneInfo.ConvertTime(DateTime, TimeZoneInfo); 
             localTime = DateTime.SpecifyKind(localTime.Date, DateTimeKind.Unspecified);
             return new LocalTimestamp(TimeZoneInfo.ConvertTimeToUtc(localTime.Add(timeOfDay), TimeZoneInfo), TimeZoneInfo);
         }
