@@ -187,7 +187,10 @@ namespace ALVATRO.GraphicalToolbox.TreeView
                 this.Validate(item);
                 // Adding a child counts as loading the owner. On a first load this clears the
                 // placeholder and runs OnLoadItems before the insert.
+                int count = this.Count;
                 this.owner.IsLoaded = true;
+                if (index == count)
+                    index = this.Count;
 
                 if (item.Parent != null)
                 {
@@ -245,7 +248,7 @@ namespace ALVATRO.GraphicalToolbox.TreeView
                     
                     item.Parent = this.owner;
                     // Goes straight to the inner list, skipping InsertItem and its per-item
-                    // events. A single Add event for all items is raised below.
+                    // events. A single Reset event for all items is raised below.
                     this.Items.Add(item);
                 }
                     
@@ -253,7 +256,7 @@ namespace ALVATRO.GraphicalToolbox.TreeView
                 this.OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Count"));
                 this.OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
                 this.OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(
-                        System.Collections.Specialized.NotifyCollectionChangedAction.Add, items));
+                        System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
             }
 
             /// <summary>
