@@ -205,11 +205,13 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && this.internalTimer != null)
             {
                 this.StopInternalTimer();
                 this.internalTimer.Dispose();
             }
+
+            base.Dispose(disposing);
         }
     }
 }
