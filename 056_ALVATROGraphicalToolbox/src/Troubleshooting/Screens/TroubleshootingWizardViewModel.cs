@@ -417,7 +417,20 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Screens
             var operation = new AsyncOperation<object>(TroubleShootingEnded);
             operation.Start(new object(), () =>
                                               {
-                                                  TroubleshootingContext.Execute();
+                                                  try
+                                                  {
+                                                      TroubleshootingContext.Execute();
+                                                  }
+                                                  catch (Exception ex)
+                                                  {
+                                                      ExecuteInUiThread(() =>
+                                                          {
+                                                              ProgressVisible = false;
+                                                              StatusReportVisible = true;
+                                                              StatusReportContent = ex.Message;
+                                                          });
+                                                      throw;
+                                                  }
                                                   return new object();
                                               });
             
