@@ -214,10 +214,11 @@ namespace ALVATRO.ToolPattern.Aspects.Logging
                     writer.EmitInstructionParameter(OpCodeNumber.Ldarg, parameters[i - arrayLength]);
                     var intrinsic = parameters[i - arrayLength].ParameterType as IntrinsicTypeSignature;
 
-                    // Value-type intrinsics and generic parameters are boxed so they fit an object
-                    // array; strings and other reference types are stored as is.
+                    // Value-type intrinsics, other value types and generic parameters are boxed so
+                    // they fit an object array; strings and other reference types are stored as is.
                     if ((intrinsic != null && intrinsic.IntrinsicType != IntrinsicType.String)
-                        || (parameters[i - arrayLength].ParameterType is GenericParameterTypeSignature))
+                        || (parameters[i - arrayLength].ParameterType is GenericParameterTypeSignature)
+                        || parameters[i - arrayLength].ParameterType.BelongsToClassification(TypeClassifications.ValueType))
                     {
                         writer.EmitInstructionType(OpCodeNumber.Box, parameters[i - arrayLength].ParameterType);
                     }
