@@ -61,9 +61,10 @@ namespace ALVATRO.ToolPattern.Aspects.Performance
 
         private void AddSampleAdvices(Weaver weaver, PerformanceInjector injector)
         {
-            // Entry and exit samples are added regardless of which strategy flags are set, as long
-            // as the strategy is not None.
-            AddSampleAdvice(weaver, injector, LoggingPoint.Enter, JoinPointKinds.BeforeMethodBody);
+            // Entry and exit samples are added only when the strategy has the matching Enter or
+            // Exit flag set.
+            if ((targetMarker.Strategy & LoggingStrategy.Enter) == LoggingStrategy.Enter)
+                AddSampleAdvice(weaver, injector, LoggingPoint.Enter, JoinPointKinds.BeforeMethodBody);
             AddBodySampleAdvice(weaver, injector, LoggingStrategy.BeforeCall,
                                 LoggingPoint.BeforeCall, JoinPointKinds.BeforeCall);
             AddBodySampleAdvice(weaver, injector, LoggingStrategy.AfterCall,
@@ -72,7 +73,8 @@ namespace ALVATRO.ToolPattern.Aspects.Performance
                                 LoggingPoint.BeforeNew, JoinPointKinds.BeforeNewObject);
             AddBodySampleAdvice(weaver, injector, LoggingStrategy.AfterNew,
                                 LoggingPoint.AfterNew, JoinPointKinds.AfterNewObject);
-            AddSampleAdvice(weaver, injector, LoggingPoint.Exit, JoinPointKinds.AfterMethodBodySuccess);
+            if ((targetMarker.Strategy & LoggingStrategy.Exit) == LoggingStrategy.Exit)
+                AddSampleAdvice(weaver, injector, LoggingPoint.Exit, JoinPointKinds.AfterMethodBodySuccess);
         }
 
         private void AddSampleAdvice(Weaver weaver, PerformanceInjector injector,
