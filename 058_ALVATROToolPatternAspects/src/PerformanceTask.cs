@@ -67,9 +67,9 @@ namespace ALVATRO.ToolPattern.Aspects
                 // them from being added twice.
                 foreach (PropertyDeclaration property in type.Properties)
                 {
-                    if (property.Getter != null)
+                    if (property.Getter != null && !property.Getter.IsAbstract)
                     { AddAdvisor(property.Getter, methods); }
-                    if (property.Setter != null)
+                    if (property.Setter != null && !property.Setter.IsAbstract)
                     { AddAdvisor(property.Setter, methods); }
                 }
                 // Recurses so nested types are covered too.
