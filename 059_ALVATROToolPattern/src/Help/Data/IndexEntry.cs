@@ -110,7 +110,16 @@ namespace ALVATRO.ToolPattern.Help.Data
 		/// </returns>
 		public object Clone()
 		{
-			return new IndexEntry(Title);
+			IndexEntry clone = new IndexEntry(Title);
+			foreach (IndexEntry indexEntry in entries)
+			{
+				clone.entries.Add((IndexEntry)indexEntry.Clone());
+			}
+			foreach (UrlLink link in links)
+			{
+				clone.links.Add(link);
+			}
+			return clone;
 		}
 
 		#endregion
