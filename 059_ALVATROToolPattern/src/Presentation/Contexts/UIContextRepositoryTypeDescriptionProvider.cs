@@ -7,13 +7,13 @@ namespace ALVATRO.ToolPattern.Presentation.Contexts
     {
         /// <summary>
         /// A custom descriptor is given only for repository instances. Type-only queries and any
-        /// other object get null.
+        /// other object get the base descriptor.
         /// </summary>
         public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
         {
             if (instance == null || !(instance is UIContextRepository))
             {
-                return null;
+                return base.GetTypeDescriptor(objectType, instance);
             }
 
             return new UIContextRepositoryTypeDescriptor((UIContextRepository)instance);
