@@ -118,9 +118,9 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
                 this.ChangeTracker.AddTask(change);
             }
 
-            // No CollectionChanged event is raised here, so bound views are not told the list was
-            // emptied.
+            // A Reset notification tells bound views the list was emptied.
             adapters.Clear();
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         public bool Contains(T item)
@@ -162,9 +162,9 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
 
             if (this.originalCollection.IsReadOnly) { return false; }
 
-            // Throws InvalidOperationException when no adapter wraps the item, and the removal is
-            // recorded and notified before that could happen.
-            EditableAdapter<T> matchedItem = adapters.First(a => a.Data.Equals(item));
+            // Returns false when no adapter wraps the item, before anything is recorded or notified.
+            EditableAdapter<T> matchedItem = adapters.FirstOrDefault(a => a.Data.Equals(item));
+            if (matchedItem == null) { return false; }
             // The index is read before removal, because the Remove notification must carry the
             // item's old position.
             int indexItem = adapters.IndexOf(matchedItem);
@@ -219,9 +219,9 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
             if (this.originalCollection.IsReadOnly) { return false; }
 
             int indexItem = adapters.IndexOf(item);
+            // Returns false when the item is not in the list, before anything is recorded or notified.
+            if (indexItem < 0) { return false; }
 
-            // The task and event are still produced when the item was not in the list, in which
-            // case the event carries index -1.
             returnValue = adapters.Remove(item);
 
             if (this.ChangeTracker != null)
