@@ -5,20 +5,18 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
     static class EditableFactory
     {
         /// <summary>
-        /// Builds an adapter but discards it and always returns null.
+        /// Builds an adapter for the property and its value and returns it.
         /// </summary>
         internal static IEditable Create(Property property, object data)
         {
             if (!property.IsComplex)
             {
-                CreateEditableAdapter(property, data, null);
+                return CreateEditableAdapter(property, data, null);
             }
             else
             {
-                CreateCollectionAdapter(property, data, null);
+                return CreateCollectionAdapter(property, data, null);
             }
-
-            return null;
         }
 
         static IEditable CreateEditableAdapter(Property property, object data, IEditableObjectContext objectContext)
@@ -67,10 +65,9 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
             // null.
             if (collectionType.IsGenericType && collectionType.GetInterface("ICollection`1") != null)
             {
-                // The element type is taken from the first generic argument of the data's runtime
-                // type, so a null data throws here even when the property type passed the check
-                // above. For example, List<Order> gives Order.
-                Type innterType = data.GetType().GetGenericArguments()[0];
+                // The element type is taken from the ICollection<> interface that the collection
+                // type implements. For example, List<Order> gives Order.
+                Type innterType = collectionType.GetInterface("ICollection`1").GetGenericArguments()[0];
 
                 // create object by passing the mention type details
                 Type genericCollectionAdapter = typeof(CollectionEditableAdapter<,>);
