@@ -155,14 +155,14 @@ namespace ALVATRO.ToolPattern.Presentation.Data
                 }
                 else
                 {
-                    this.SyncLock.EnterReadLock();
+                    this.SyncLock.EnterWriteLock();
                     try
                     {
                         result = this.GetValue(property);
                     }
                     finally
                     {
-                        this.SyncLock.ExitReadLock();
+                        this.SyncLock.ExitWriteLock();
                     }
                 }
             }
@@ -180,6 +180,7 @@ namespace ALVATRO.ToolPattern.Presentation.Data
             this.SyncLock.EnterWriteLock();
             try
             {
+                object oldValue = this.GetAdapterValue(property);
                 if (property.IsComplex)
                 {
                     this.SetAdapter(property, property.GetValue(this));
@@ -190,9 +191,9 @@ namespace ALVATRO.ToolPattern.Presentation.Data
                     // directs to Data.
                     this.valueTypeProperties[property] = property.GetValue(this);
                 }
-                if (this.ChangeTracker != null)
+                if (this.ChangeTracker != null && !property.IsComplex)
                 {
-                    var task = new PropertyEditTask(this, property, this.GetAdapterValue(property), property.GetValue(this));
+                    var task = new PropertyEditTask(this, property, oldValue, property.GetValue(this));
                     this.ChangeTracker.AddTask(task);
                 }
             }
@@ -231,7 +232,7 @@ namespace ALVATRO.ToolPattern.Presentation.Data
                 }
                 // The change tracker is optional; without it edits are kept but not recorded as
                 // tasks.
-                if (this.ChangeTracker != null)
+                if (this.ChangeTracker != null && !property.IsComplex)
                 {
                     var task = new PropertyEditTask(this, property, oldValue, value);
                     this.ChangeTracker.AddTask(task);
@@ -312,15 +313,21 @@ namespace ALVATRO.ToolPattern.Presentation.Data
         private void SetAdapter(Property property, object data)
         {
             IEditable adapter = this.FindAdapter(property);
-            // Does nothing when no nested adapter exists yet; it will be created from the source
-            // on the next read.
+            // Records its own task; the change tracker is optional.
+            if (this.ChangeTracker != null)
+            {
+                var task = new PropertyEditTask(this, property, adapter != null ? adapter.Data : this.GetValue(property), data);
+                this.ChangeTracker.AddTask(task);
+            }
             if (adapter != null)
             {
-                // Records its own task and uses ChangeTracker without the null check the callers
-                // apply.
-                var task = new PropertyEditTask(this, property, adapter.Data, data);
-                this.ChangeTracker.AddTask(task);
                 adapter.Data = data;
+            }
+            else
+            {
+                // Without a nested adapter yet, the value is kept; the next read creates the
+                // adapter from it.
+                this.valueTypeProperties[property] = data;
             }
         }
 
