@@ -177,13 +177,7 @@ namespace ALVATRO.ToolPattern.Presentation.Localization
 
             var setter = target.TargetObject as Setter;
 
-            // Inside a Setter no binding is built here; the extension instance itself becomes the
-            // setter value.
-            if ( setter != null )
-            {
-                return this;
-            }
-
+            // Inside a Setter the binding itself becomes the setter value (see below).
             var localizationProvider = ServiceLocator.Current.GetInstance<ILocalizationProvider>();
 
             // A ResourceKey set on the extension wins. Otherwise the ancestor's attached
@@ -196,6 +190,11 @@ namespace ALVATRO.ToolPattern.Presentation.Localization
                             {
                                 Source = localizationProvider.GetLocalizedData(languageName, this.Name)
                             };
+
+            if ( setter != null )
+            {
+                return binding;
+            }
 
             return binding.ProvideValue(serviceProvider);
         }
