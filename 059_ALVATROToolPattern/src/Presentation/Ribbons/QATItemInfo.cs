@@ -65,7 +65,7 @@ namespace ALVATRO.ToolPattern.Presentation.Ribbons
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return Id.GetHashCode();
 		}
 
 		#endregion
