@@ -143,12 +143,12 @@ namespace ALVATRO.ToolPattern.Presentation.Ribbons
 		{
 			Requires.NotNull(item, "item");
 
-			// Forced order puts the item at Order - 1, capped at the last index. With Count 3,
-			// MaxItemsCount 5 and Order 5, index = min(4, 2) = 2. Order above MaxItemsCount, or an
-			// empty list, adds nothing.
+			// Forced order puts the item at Order - 1, capped at the end of the list. With Count 3,
+			// MaxItemsCount 5 and Order 5, index = min(4, 3) = 3. Order above MaxItemsCount
+			// adds nothing.
 			if (forceOrder)
 			{
-				int index = Math.Min(GetIndexForRecentItem(item), Count - 1);
+				int index = Math.Min(GetIndexForRecentItem(item), Count);
 				if (index >= 0)
 				{
 					var viewModelItem = CreateRecentItemViewModel(item);
