@@ -113,30 +113,33 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
         {
             bool notify;
 
-            lock (this.perspectives)
+            // Without an Application, for example in a host with no WPF application, the
+            // collection is changed directly on the calling thread.
+            if (this.application == null || this.application.CheckAccess())
             {
-                // Without an Application, for example in a host with no WPF application, the
-                // collection is changed directly on the calling thread.
-                if (this.application == null || this.application.CheckAccess())
+                lock (this.perspectives)
                 {
                     this.perspectives.Add(perspective);
                     // Only the first item moves IsEnabled from false to true, so only that add
                     // raises change notifications.
                     notify = this.perspectives.Count == 1;
                 }
-                else
-                {
-                    // Off the UI thread, the collection is changed on the dispatcher thread,
-                    // because it can be bound to UI elements. The Count check runs there too, so
-                    // it sees that same change.
-                    notify = this.application.Dispatcher.Invoke(
-                        new Func<bool>(
-                            () =>
+            }
+            else
+            {
+                // Off the UI thread, the collection is changed on the dispatcher thread,
+                // because it can be bound to UI elements. The Count check runs there too, so
+                // it sees that same change.
+                notify = this.application.Dispatcher.Invoke(
+                    new Func<bool>(
+                        () =>
+                        {
+                            lock (this.perspectives)
                             {
                                 this.perspectives.Add(perspective);
                                 return this.perspectives.Count == 1;
-                            }));
-                }
+                            }
+                        }));
             }
 
             // Notifications are raised after the lock is released.
@@ -151,20 +154,26 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
         {
             bool notify;
 
-            lock (this.perspectives)
+            if (this.application == null || this.application.CheckAccess())
             {
-                if (this.application == null || this.application.CheckAccess())
+                lock (this.perspectives)
                 {
                     // Notifies only when an item was actually removed and the list became empty.
                     // Removing an item that is not in the list does nothing.
                     notify = this.perspectives.Remove(perspective) && (this.perspectives.Count == 0);
                 }
-                else
-                {
-                    notify = this.application.Dispatcher.Invoke(
-                        new Func<bool>(
-                            () => this.perspectives.Remove(perspective) && (this.perspectives.Count == 0)));
-                }
+            }
+            else
+            {
+                notify = this.application.Dispatcher.Invoke(
+                    new Func<bool>(
+                        () =>
+                        {
+                            lock (this.perspectives)
+                            {
+                                return this.perspectives.Remove(perspective) && (this.perspectives.Count == 0);
+                            }
+                        }));
             }
 
             if (notify)
