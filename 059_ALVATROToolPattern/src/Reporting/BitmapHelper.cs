@@ -47,6 +47,7 @@ namespace ALVATRO.ToolPattern.Reporting
             // one pixel, so a 200x100 request yields a 200x100 image.
             var bitmap = new RenderTargetBitmap(width, height, 96, 96, System.Windows.Media.PixelFormats.Pbgra32);
             bitmap.Render(container);
+            container.Children.Remove(element);
             // The frame is added to the caller's encoder, so reusing one encoder across calls
             // saves its earlier frames too.
             encoder.Frames.Add(BitmapFrame.Create(bitmap));
