@@ -200,11 +200,13 @@ namespace ALVATRO.ToolPattern.Aspects
 				{
 					// Double-checked lazy build; OnPolicyChanged sets the field to null under the
 					// same lock to force a rebuild.
-					if (this.interceptors == null)
+					ALVATRO.ToolPattern.Aspects.IInterceptor[] result = this.interceptors;
+					if (result == null)
 					{
 						lock (this.syncObject)
 						{
-							if (this.interceptors == null)
+							result = this.interceptors;
+							if (result == null)
 							{
 								System.Collections.Generic.List<ALVATRO.ToolPattern.Aspects.IInterceptor> list = new System.Collections.Generic.List<ALVATRO.ToolPattern.Aspects.IInterceptor>();
 								using (System.Collections.Generic.IEnumerator<ALVATRO.ToolPattern.Aspects.IInterceptor> enumerator = (from p in this.policies
@@ -235,11 +237,12 @@ namespace ALVATRO.ToolPattern.Aspects
 										}
 									}
 								}
-								this.interceptors = list.ToArray();
+								result = list.ToArray();
+								this.interceptors = result;
 							}
 						}
 					}
-					return this.interceptors;
+					return result;
 				}
 			}
 			internal PolicySetItem(ALVATRO.ToolPattern.Aspects.IInterceptionPolicy[] policies)
