@@ -79,7 +79,12 @@ namespace ALVATRO.ToolPattern.DataExport
 				this.WriteHeader(dataProvider, textWriter);
 				foreach (ALVATRO.ToolPattern.DataExport.IDataRecord current in dataProvider.Records)
 				{
-					base.OnRecordExporting(new ALVATRO.ToolPattern.DataExport.RecordExportingEventArgs(current));
+					ALVATRO.ToolPattern.DataExport.RecordExportingEventArgs recordExportingEventArgs = new ALVATRO.ToolPattern.DataExport.RecordExportingEventArgs(current);
+					base.OnRecordExporting(recordExportingEventArgs);
+					if (recordExportingEventArgs.Cancel)
+					{
+						continue;
+					}
 					this.WriteDataRecord(dataProvider, current, textWriter);
 					base.OnRecordExported(new ALVATRO.ToolPattern.DataExport.RecordExportedEventArgs(current));
 				}
