@@ -17,7 +17,7 @@ namespace ALVATRO.ToolPattern.ExceptionHandling
         private static readonly object syncObject = new object();
 
         // The policy container
-        private static PolicyContainer container;
+        private static volatile PolicyContainer container;
 
         #endregion
 
@@ -36,10 +36,11 @@ namespace ALVATRO.ToolPattern.ExceptionHandling
                     {
                         if (container == null)
                         {
-                            container = new PolicyContainer();
-                            // Configuration runs under the lock before the field is read again, so
+                            PolicyContainer newContainer = new PolicyContainer();
+                            // Configuration runs under the lock before the field is assigned, so
                             // a later caller never sees a configurator that has not run.
-                            ConfigureDefaultContainer(container);
+                            ConfigureDefaultContainer(newContainer);
+                            container = newContainer;
                         }
                     }
                 }
