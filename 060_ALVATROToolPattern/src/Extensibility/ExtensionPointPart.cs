@@ -46,7 +46,7 @@ namespace ALVATRO.ToolPattern.Extensibility
 
             string contractName = ((IExtensionPointDefinition)definition).ContractName;
 			// Checked again inside the lock so two threads cannot both add the same key. The Add
-			// to the list further down is outside the lock.
+			// to the list further down is also under the lock.
 			if (!extensionPoints.ContainsKey(contractName)) {
 				lock (syncObject) {
 					if (!extensionPoints.ContainsKey(contractName)) {
@@ -57,13 +57,16 @@ namespace ALVATRO.ToolPattern.Extensibility
 
 			// Each call creates a new ExtensionPoint; all of them stay registered and are
 			// refreshed together.
-			var exPoint = new ExtensionPoint(contractName);
-			// If no import has arrived yet, the point starts empty and gets filled by the next
-			// SetImport.
-			exPoint.Values = GetExportedValues((extPointState.ContainsKey(contractName)) ? extPointState[contractName] : new List<Export>());
-			extensionPoints[contractName].Add(exPoint);
+			lock (syncObject) {
+				var exPoint = new ExtensionPoint(contractName);
+				// If no import has arrived yet, the point starts empty and gets filled by the next
+				// SetImport.
+				IEnumerable<Export> state;
+				exPoint.Values = GetExportedValues((extPointState.TryGetValue(contractName, out state) && state != null) ? state : new List<Export>());
+				extensionPoints[contractName].Add(exPoint);
 
-			return exPoint;
+				return exPoint;
+			}
 		}
 
 		public override void SetImport(ImportDefinition definition, IEnumerable<Export> exports)
