@@ -173,6 +173,9 @@ namespace ALVATRO.ToolPattern.Logging.LogSources
             {
                 syncLock.EnterWriteLock();
 
+                if (initialized)
+                    return true;
+
                 LoggingConfigrationSection section = new LoggingConfigrationSection(configurationAccessor);
                 
                 // A missing section yields a valid, empty configuration. It has no sources, so
