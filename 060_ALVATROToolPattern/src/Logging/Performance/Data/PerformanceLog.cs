@@ -31,15 +31,14 @@ namespace ALVATRO.ToolPattern.Logging.Performance.Data
 			{
 				record = new PerformanceLogRecord(sample);
 				records.Add(key, record);
-                // A thread's counter is only added when that thread first creates a new record
-                // key; a thread that only hits existing keys has no entry.
-                if (!counters.ContainsKey(sample.ThreadId))
-				    counters.Add(sample.ThreadId, 0);
 			}
 			else
 			{
 				record = records[key];
 			}
+            // A thread's counter is added the first time that thread adds any sample.
+            if (!counters.ContainsKey(sample.ThreadId))
+			    counters.Add(sample.ThreadId, 0);
 			lockObj.Exit();
 
 			// Runs outside the lock, so two threads updating the same record can lose changes.
@@ -53,7 +52,9 @@ namespace ALVATRO.ToolPattern.Logging.Performance.Data
             switch (sample.LoggingPoint)
             {
                 case LoggingPoint.Enter:
+                    lockObj.Enter();
                     counters[sample.ThreadId] = sample.Timestamp;
+                    lockObj.Exit();
                     break;
 
                 case LoggingPoint.BeforeCall:
@@ -63,7 +64,10 @@ namespace ALVATRO.ToolPattern.Logging.Performance.Data
                 case LoggingPoint.Exit:
                     // Elapsed time since the thread's last Enter timestamp, divided by Frequency
                     // to give seconds.
-                    double cntr = (sample.Timestamp - counters[sample.ThreadId]) / PerformanceLogger.Frequency;
+                    lockObj.Enter();
+                    long start = counters[sample.ThreadId];
+                    lockObj.Exit();
+                    double cntr = (sample.Timestamp - start) / PerformanceLogger.Frequency;
                     record.TimeAverage = (record.TimeAverage == 0) ?
                                         cntr : (record.TimeAverage / 2) + (cntr / 2);
                     if (record.TimeMax < cntr)
