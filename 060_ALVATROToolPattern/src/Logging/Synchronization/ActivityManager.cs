@@ -17,13 +17,12 @@ namespace ALVATRO.ToolPattern.Logging.Synchronization
 
         public static long GetSequenceId()
         {
-            long next = Interlocked.Increment(ref counter);
+            long next = Interlocked.Increment(ref counter) & 0xffff;
             // UTC ticks shifted left 16 bits, with the counter in the low bits; for example, ticks
             // 10 and counter 3 give 655363.
             long sequenceId = (DateTime.UtcNow.Ticks << 16) | next;
-            // This mask runs outside the interlocked increment, so it can race with a concurrent
-            // increment.
-            counter &= 0xffff;
+            // The mask applies to the value returned by the interlocked increment, so the shared
+            // counter is only written atomically.
 
             return sequenceId;
         }
