@@ -75,13 +75,14 @@ namespace ALVATRO.ToolPattern.Notification.Notifiers
         {
             WriteRequestStream(request, content);
 
-            WebResponse respose = request.GetResponse();
-
-            // A completed upload reports ClosingData; any other status is treated as a failed
-            // upload.
-            if (((FtpWebResponse) respose).StatusCode != FtpStatusCode.ClosingData)
+            using (WebResponse respose = request.GetResponse())
             {
-                throw new FtpNotifierException(Messages.FtpFileSendingFailed);
+                // A completed upload reports ClosingData; any other status is treated as a failed
+                // upload.
+                if (((FtpWebResponse) respose).StatusCode != FtpStatusCode.ClosingData)
+                {
+                    throw new FtpNotifierException(Messages.FtpFileSendingFailed);
+                }
             }
         }
         catch (IOException ex)
