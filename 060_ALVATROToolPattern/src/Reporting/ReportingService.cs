@@ -36,9 +36,8 @@ namespace ALVATRO.ToolPattern.Reporting
         }
 
         /// <summary>
-        /// The output file is opened with OpenOrCreate, which does not truncate. If the existing
-        /// file is longer than the new output, its trailing bytes remain after the rendered
-        /// content.
+        /// The output file is opened with Create, which truncates any existing file, so only the
+        /// rendered content remains in it.
         /// </summary>
         public static void Render(this IReportingService reportingService, Stream templateStream, Stream dataStream, string baseUrl, OutputFormat outputFormat, string outputFilePath, IDictionary<string, object> parameters)
         {
@@ -46,7 +45,7 @@ namespace ALVATRO.ToolPattern.Reporting
 
             // The output stream is created and disposed here, so it is closed even when rendering
             // throws.
-            using (Stream outputStream = new FileStream(outputFilePath, FileMode.OpenOrCreate, FileAccess.Write)) {
+            using (Stream outputStream = new FileStream(outputFilePath, FileMode.Create, FileAccess.Write)) {
                 reportingService.Render(templateStream, dataStream, baseUrl, outputFormat, outputStream, parameters);
             }
         }
@@ -55,7 +54,7 @@ namespace ALVATRO.ToolPattern.Reporting
         {
             Requires.NotNull(reportingService, "reportingService");
 
-            using (Stream outputStream = new FileStream(outputFilePath, FileMode.OpenOrCreate, FileAccess.Write)) {
+            using (Stream outputStream = new FileStream(outputFilePath, FileMode.Create, FileAccess.Write)) {
                 reportingService.Render(templateFilePath, dataStream, baseUrl, outputFormat, outputStream, parameters);
             }
         }
@@ -68,7 +67,7 @@ namespace ALVATRO.ToolPattern.Reporting
         {
             Requires.NotNull(reportingService, "reportingService");
 
-            using (Stream outputStream = new FileStream(outputFilePath, FileMode.OpenOrCreate, FileAccess.Write)) {
+            using (Stream outputStream = new FileStream(outputFilePath, FileMode.Create, FileAccess.Write)) {
                 // The data file must already exist because it is opened with FileMode.Open. It is
                 // disposed before the output file.
                 using (Stream dataStream = new FileStream(dataFilePath, FileMode.Open, FileAccess.Read)) {
