@@ -135,7 +135,7 @@ namespace ALVATRO.ToolPattern.Unity.Configuration
             {
                 // The full path gives errors an absolute file name. XmlTextReader already supplies
                 // LineNumber, which completes IConfigErrorInfo.
-                Filename = Path.GetFullPath(source);
+                Filename = string.IsNullOrEmpty(source) ? source : Path.GetFullPath(source);
             }
         }
 
