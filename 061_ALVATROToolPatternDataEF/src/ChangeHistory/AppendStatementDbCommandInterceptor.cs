@@ -88,7 +88,7 @@ namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
         private string GetFormattedExecutionStatement(CommandExecutionStatement statement)
         {
             var commandTextBuilder = new StringBuilder(statement.CommandText);
-            for (int i = 0; i < statement.Parameters.Count; i++)
+            for (int i = statement.Parameters.Count - 1; i >= 0; i--)
             {
                 var value = statement.Parameters[i];
                 string name;
@@ -104,8 +104,8 @@ namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
                 object content = value.Value;
                 if (content is string || content is char)
                 {
-                    // A name that is a prefix of another, such as @p1 in @p10, is replaced inside
-                    // the longer one too, because Replace works on plain text.
+                    // Parameters are replaced from last to first, so a later name such as @p10 is
+                    // replaced before an earlier prefix of it such as @p1, since Replace works on plain text.
                     commandTextBuilder.Replace(name, string.Format("'{0}'", content));
                 }
                 else if (content is DBNull || content == null)
