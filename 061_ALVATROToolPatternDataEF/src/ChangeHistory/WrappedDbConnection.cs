@@ -35,6 +35,15 @@ namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
             Inner.Close();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Inner.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         public override void ChangeDatabase(string databaseName)
         {
             Inner.ChangeDatabase(databaseName);
