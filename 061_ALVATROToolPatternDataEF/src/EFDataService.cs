@@ -184,7 +184,9 @@ namespace ALVATRO.ToolPattern.Data.EF
             {
                 // Marks every property as modified, so all columns are written, not only the
                 // changed ones.
-                DbContext.Entry(data).State = EntityState.Modified;
+                DbEntityEntry entry = DbContext.Entry(disconnectedData);
+                entry.CurrentValues.SetValues(data);
+                entry.State = EntityState.Modified;
                 DbContext.SaveChanges();
             }
             catch (DataException ex)
@@ -224,7 +226,7 @@ namespace ALVATRO.ToolPattern.Data.EF
             {
                 // The lookup above attaches the found instance. If data is a separate instance
                 // with the same key, the delete must target the tracked one.
-                Context.DeleteObject(data);
+                Context.DeleteObject(disconnectedData);
                 DbContext.SaveChanges();
             }
             catch (DataException ex)
