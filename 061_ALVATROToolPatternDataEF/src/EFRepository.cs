@@ -347,7 +347,7 @@ namespace ALVATRO.ToolPattern.Data.EF
             {
                 OnRepositoryChanging(RepositoryChangeType.Delete, entity);
                 // Only marks the entity deleted; the row is removed when the context saves.
-                Context.DeleteObject(entity);
+                Context.DeleteObject(current);
                 OnRepositoryChanged(RepositoryChangeType.Delete, entity);
             }
             catch (DataException ex)
