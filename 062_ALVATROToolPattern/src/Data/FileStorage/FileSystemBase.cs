@@ -265,9 +265,11 @@ namespace ALVATRO.ToolPattern.Data.FileStorage {
         /// <param name="path">The path to normalize.</param>
         /// <returns>A normalized version of <paramref name="path"/>.</returns>
         protected string GetNormalizedPath(string path) {
-            // Example: "C:\data\" becomes "C:\data"; a drive root "C:\" becomes "C:", which .NET
-            // reads as the current directory on that drive.
-            return System.IO.Path.GetFullPath(path).TrimEnd('\\');
+            // Example: "C:\data\" becomes "C:\data"; a drive root "C:\" keeps its separator, since
+            // .NET reads "C:" as the current directory on that drive.
+            string fullPath = System.IO.Path.GetFullPath(path);
+            string rootPath = System.IO.Path.GetPathRoot(fullPath);
+            return fullPath.Length > rootPath.Length ? fullPath.TrimEnd('\\') : fullPath;
         }
         #endregion
 
