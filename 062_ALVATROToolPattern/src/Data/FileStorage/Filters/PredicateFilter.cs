@@ -3,6 +3,7 @@ using ALVATRO.ToolPattern;
 
 using System;
 using System.Linq.Expressions;
+using System.Reflection;
 
 namespace ALVATRO.ToolPattern.Data.FileStorage.Filters {
 	/// <summary>
@@ -31,11 +32,24 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Filters {
 		}
 
 		/// <summary>
-		/// Equality and hashing both use the expression's printed text, which keeps them consistent
-		/// with each other.
+		/// Equality and hashing both use the expression's printed text, with captured values written
+		/// in, which keeps them consistent with each other.
 		/// </summary>
 		static bool ExpressionsAreTheSame(Expression<Predicate<T>> predicateFunc2, Expression<Predicate<T>> predicateFunc1) {
-			return predicateFunc2.ToString().Equals(predicateFunc1.ToString());
+			return TextOf(predicateFunc2).Equals(TextOf(predicateFunc1));
+		}
+
+		private static string TextOf(Expression<Predicate<T>> expression) {
+			return new CapturedValueWriter().Visit(expression).ToString();
+		}
+
+		private sealed class CapturedValueWriter : ExpressionVisitor {
+			protected override Expression VisitMember(MemberExpression node) {
+				var inner = Visit(node.Expression) as ConstantExpression;
+				var field = node.Member as FieldInfo;
+				if (field == null || inner == null || inner.Value == null) return base.VisitMember(node);
+				return Expression.Constant(field.GetValue(inner.Value), node.Type);
+			}
 		}
 
 		public override bool Equals(object obj) {
@@ -46,7 +60,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Filters {
 		}
 
 		public override int GetHashCode() {
-			return predicateFunc == null ? 0 : predicateFunc.ToString().GetHashCode();
+			return predicateFunc == null ? 0 : TextOf(predicateFunc).GetHashCode();
 		}
 
 		public static bool operator ==(PredicateFilter<T> left, PredicateFilter<T> right) {
