@@ -46,7 +46,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Filters {
 
 			if (ReferenceEquals(this, obj)) return true;
 
-			if (obj.GetType() != typeof(RegexFilter<T>)) return false;
+			if (obj.GetType() != GetType()) return false;
 
 			return Equals((RegexFilter<T>)obj);
 		}
