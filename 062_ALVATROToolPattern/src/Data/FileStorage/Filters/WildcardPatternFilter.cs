@@ -43,6 +43,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Filters
                     case '^':
                     case '$':
                     case '|':
+                    case '+':
                         sb.Append('\\');
                         sb.Append(currentChar);
                         break;
