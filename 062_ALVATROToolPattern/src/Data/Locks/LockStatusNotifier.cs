@@ -12,6 +12,8 @@ namespace ALVATRO.ToolPattern.Data.Locks
 	{
 		internal void AddObserver(object entity, LockType lockType, Action<object> notificationCallback)
 		{
+			lock (observers)
+			{
 			// The dictionary uses the entity's own Equals and GetHashCode, so two equal entities
 			// share one subscription.
 			LockSubscription subscriber = null;
@@ -36,6 +38,7 @@ namespace ALVATRO.ToolPattern.Data.Locks
 			// Written back every time so that a subscription created above gets stored; for an
 			// existing one this is a no-op.
 			observers[entity] = subscriber;
+			}
 		}
 
 		/// <summary>
@@ -43,6 +46,8 @@ namespace ALVATRO.ToolPattern.Data.Locks
 		/// </summary>
 		internal void NotifySubscribers(object entity)
 		{
+			lock (observers)
+			{
 			if (!(observers.ContainsKey(entity)))
 			{
 				return;
@@ -72,11 +77,12 @@ namespace ALVATRO.ToolPattern.Data.Locks
 						}
 					}
 				}, subscriber);
+			}
 		}
 
 		/// <summary>
-		/// Plain Dictionary with no locking; AddObserver and NotifySubscribers are not guarded
-		/// against concurrent callers.
+		/// Plain Dictionary; AddObserver and NotifySubscribers lock on it for every access, so
+		/// concurrent callers are serialized.
 		/// </summary>
 		private Dictionary<object, LockSubscription> observers = new Dictionary<object, LockSubscription>();
 
