@@ -143,7 +143,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
                 {
                     try
                     {
-                        // Closing can throw on a faulted or broken factory, so those two exception
+                        // Closing can throw on a faulted, broken or slow factory, so those exception
                         // types fall back to Abort.
                         ChannelFactory.Close();
                     }
@@ -152,6 +152,10 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
                         ChannelFactory.Abort();
                     }
                     catch (CommunicationException)
+                    {
+                        ChannelFactory.Abort();
+                    }
+                    catch (TimeoutException)
                     {
                         ChannelFactory.Abort();
                     }
