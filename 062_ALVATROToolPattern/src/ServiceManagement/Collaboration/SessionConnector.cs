@@ -152,11 +152,17 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
 			// The strategy may return a different service object than the one WCF supplied; the
 			// inner invoker runs against that object.
 			var service = this.sessionEstablishingStrategy.JoinSession(instance, inputs);
-			var operationResult = this.innerOperationInvoker.Invoke(service, inputs, out outputs);
-			// Leave is skipped if the inner invoke throws, so the client stays attached to the
-			// session in that case.
-			this.sessionEstablishingStrategy.LeaveSession();
-			return operationResult;
+			try
+			{
+				var operationResult = this.innerOperationInvoker.Invoke(service, inputs, out outputs);
+				return operationResult;
+			}
+			finally
+			{
+				// Leave runs even if the inner invoke throws, so the client is always detached
+				// from the session.
+				this.sessionEstablishingStrategy.LeaveSession();
+			}
 		}
 
 		/// <summary>
@@ -172,7 +178,16 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
 			// Join happens at begin and leave at end; the strategy state spans both halves of the
 			// call.
 			var service = this.sessionEstablishingStrategy.JoinSession(instance, inputs);
-			return this.innerOperationInvoker.InvokeBegin(service, inputs, callback, state);
+			try
+			{
+				return this.innerOperationInvoker.InvokeBegin(service, inputs, callback, state);
+			}
+			catch
+			{
+				// InvokeEnd is not called when the begin throws, so the client leaves here.
+				this.sessionEstablishingStrategy.LeaveSession();
+				throw;
+			}
 		}
 
 		/// <summary>
