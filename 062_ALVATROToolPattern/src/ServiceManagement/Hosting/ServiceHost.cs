@@ -47,6 +47,11 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Hosting
                     // Non-gracefully finish with the object
                     serviceHost.Abort();
                 }
+                catch (TimeoutException)
+                {
+                    // Non-gracefully finish with the object
+                    serviceHost.Abort();
+                }
                 // Clearing the field makes a second Dispose do nothing.
                 serviceHost = null;
             }
