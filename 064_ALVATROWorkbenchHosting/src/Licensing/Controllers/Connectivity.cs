@@ -67,11 +67,13 @@ namespace ALVATRO.Workbench.Hosting.Licensing.Controllers
                     catch (CommunicationException ce)
                     {
                         Logger.Error(14u, string.Format(Messages.ConnectivityCheckCommunicationError, address.OriginalString), string.Empty, ce.InnerException ?? ce);
+                        channel.Abort();
                         return Tuple.Create<bool, Exception>(false, ce);
                     }
                     catch (TimeoutException te)
                     {
                         Logger.Error(14u, string.Format(Messages.ConnectivityCheckTimeoutError, address.OriginalString), string.Empty, te);
+                        channel.Abort();
                         return Tuple.Create<bool, Exception>(false, te);
                     }
 
