@@ -154,14 +154,17 @@ namespace ALVATRO.Workbench.Hosting.Security
                 }
                 catch (ProtocolException)
                 {
+                    client.Abort();
                     ToolPattern.Logging.Logger.Error(0u, "PROTOCOL", "", null);
                 }
                 catch (EndpointNotFoundException)
                 {
+                    client.Abort();
                     ToolPattern.Logging.Logger.Error(0u, "NO_ENDPOINT", "", null);
                 }
                 catch (System.ServiceModel.Security.SecurityNegotiationException)
                 {
+                    client.Abort();
                     ToolPattern.Logging.Logger.Error(0u, "SECURITY_NEGOTIATION", "", null);
                 }
             }
@@ -203,14 +206,17 @@ namespace ALVATRO.Workbench.Hosting.Security
                     }
                     catch (ProtocolException)
                     {
+                        client.Abort();
                         ToolPattern.Logging.Logger.Error(0u, "PROTOCOL", "", null);
                     }
                     catch (EndpointNotFoundException)
                     {
+                        client.Abort();
                         ToolPattern.Logging.Logger.Error(0u, "NO_ENDPOINT", "", null);
                     }
                     catch (System.ServiceModel.Security.SecurityNegotiationException)
                     {
+                        client.Abort();
                         ToolPattern.Logging.Logger.Error(0u, "SECURITY_NEGOTIATION", "", null);
                     }
                 }
@@ -246,8 +252,9 @@ namespace ALVATRO.Workbench.Hosting.Security
                         if (this.token != null && this.UserName == credential.UserName)
                         {
                             this.token = loginResponse.token;
+                            return true;
                         }
-                        return true;
+                        return false;
                     }
                     else
                     {
@@ -256,14 +263,17 @@ namespace ALVATRO.Workbench.Hosting.Security
                 }
                 catch (ProtocolException)
                 {
+                    client.Abort();
                     ToolPattern.Logging.Logger.Error(0u, "PROTOCOL", "", null);
                 }
                 catch (EndpointNotFoundException)
                 {
+                    client.Abort();
                     ToolPattern.Logging.Logger.Error(0u, "NO_ENDPOINT", "", null);
                 }
                 catch (System.ServiceModel.Security.SecurityNegotiationException)
                 {
+                    client.Abort();
                     ToolPattern.Logging.Logger.Error(0u, "SECURITY_NEGOTIATION", "", null);
                 }
             }
