@@ -29,7 +29,7 @@ namespace ALVATRO.Workbench.Shell.ToolBars
             public override ICommand Command { get { return ShellCommands.Help; } }
             public int Order { get { return int.MinValue; } }
             public HelpButton([NotNull] ILocalizationProvider provider)
-                : base(provider, "Help", null) { }
+                : base(provider, "Help", "Questionmark") { }
         }
 
         private readonly IExtensionPoint<ToolBarMenuButtonItem> help;
