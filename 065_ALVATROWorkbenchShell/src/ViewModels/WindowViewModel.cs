@@ -131,9 +131,9 @@ namespace ALVATRO.Workbench.Shell.ViewModels
         {
             get
             {
-                // brandInformation may be null, and unlike the constructor this getter does not
-                // check for it.
-                return brandInformation.ApplicationTitle;
+                // brandInformation may be null, and like the constructor this getter checks
+                // for it.
+                return brandInformation != null ? brandInformation.ApplicationTitle : string.Empty;
             }
         }
         #endregion
