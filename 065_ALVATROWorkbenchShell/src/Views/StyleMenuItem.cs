@@ -38,9 +38,15 @@ namespace ALVATRO.Workbench.Shell.Views
                 ViewModel viewModel = item as ViewModel;
                 if (viewModel != null)
                 {
-                    // Only a view that is itself a ResourceDictionary can supply a style; in any
-                    // other case the default selection applies.
+                    // A view that is a ResourceDictionary, or a FrameworkElement through its own
+                    // resources, can supply a style; in any other case the default selection applies.
                     ResourceDictionary resources = viewModel.View as ResourceDictionary;
+                    FrameworkElement element = viewModel.View as FrameworkElement;
+                    if (element != null)
+                    {
+                        resources = element.Resources;
+                    }
+
                     if (resources != null)
                     {
                         // This returns null when the dictionary has no MenuItem entry or it is not
