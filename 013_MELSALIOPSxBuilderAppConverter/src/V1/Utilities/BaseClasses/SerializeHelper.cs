@@ -68,13 +68,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.BaseClasses
         }
 
         /// <summary>
-        /// Extracts into destinationPath, falling back to the current directory when it is empty or
-        /// missing; -aoa overwrites existing files without asking.
+        /// Extracts into destinationPath, created when missing, falling back to the current directory
+        /// when it is empty; -aoa overwrites existing files without asking.
         /// </summary>
         public static bool Unzip(string sourceFileFullPath, string destinationPath, bool wait)
         {
             if (File.Exists(sourceFileFullPath))
             {
+                if (!string.IsNullOrEmpty(destinationPath) && !Directory.Exists(destinationPath))
+                    Directory.CreateDirectory(destinationPath);
                 if (string.IsNullOrEmpty(destinationPath)
                     || !Directory.Exists(destinationPath))
                 {
