@@ -87,7 +87,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             if (System.IO.File.Exists(sourceFileFullPath))
             {
                 // Returns true once the process has started, not when extraction succeeded;
-                // without wait the archiver may still be running.
+                // without wait the archiver may still be running. A missing destination is created.
+                if (!string.IsNullOrEmpty(destinationPath) && !Directory.Exists(destinationPath))
+                    Directory.CreateDirectory(destinationPath);
                 if (string.IsNullOrEmpty(destinationPath) || !Directory.Exists(destinationPath))
                 {
                     destinationPath = Directory.GetCurrentDirectory();
