@@ -19,11 +19,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
         {
             if (File.Exists(sourceFileFullPath))
             {
-                // A missing or empty destination falls back to the project folder, which is never
-                // created here.
-                if (string.IsNullOrEmpty(destinationPath) || !Directory.Exists(destinationPath))
+                // An empty destination falls back to the project folder; a missing one is created.
+                if (string.IsNullOrEmpty(destinationPath))
                 {
                     destinationPath = Env.ProjectFolder;
+                }
+                else if (!Directory.Exists(destinationPath))
+                {
+                    Directory.CreateDirectory(destinationPath);
                 }
                Debug.Assert(Directory.Exists(destinationPath));
 
