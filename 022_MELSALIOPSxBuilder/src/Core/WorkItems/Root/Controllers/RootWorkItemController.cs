@@ -263,18 +263,31 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             if (businessController != null)
             {
                 NavigationService.Instance.ShowNavigationPopup();
-                await Task.Run(() =>
+                try
                 {
-                    ApplicationContext.EventManager.Raise(new Event(EventType.Navigation,
-                                                                    "Navigation",
-                                                                    new ScreenChangedEventArgs(Constants.BuilderViewModel_PlantEditionViewModel),
-                                                                    Constants.PSxBuilder_MODULE_NAME));
-                    businessController.New(null);
-                    // The default project name is not a file path, so the next Save goes through
-                    // the file dialog as a first save.
-                    CurrentProjectName = businessController.DefaultProjectName;
-                    NavigationService.Instance.HideNavigationPopup();
-                });
+                    await Task.Run(() =>
+                    {
+                        try
+                        {
+                            ApplicationContext.EventManager.Raise(new Event(EventType.Navigation,
+                                                                            "Navigation",
+                                                                            new ScreenChangedEventArgs(Constants.BuilderViewModel_PlantEditionViewModel),
+                                                                            Constants.PSxBuilder_MODULE_NAME));
+                            businessController.New(null);
+                            // The default project name is not a file path, so the next Save goes through
+                            // the file dialog as a first save.
+                            CurrentProjectName = businessController.DefaultProjectName;
+                        }
+                        finally
+                        {
+                            NavigationService.Instance.HideNavigationPopup();
+                        }
+                    });
+                }
+                catch (Exception ex)
+                {
+                    ApplicationContext.Logger.Warning("{0}", ex.Message);
+                }
             }
         }
 
@@ -296,8 +309,14 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                     CurrentProjectName = filename;
                 }
                 NavigationService.Instance.ShowNavigationPopup();
-                businessController.Save(CurrentProjectName);
-                NavigationService.Instance.HideNavigationPopup();
+                try
+                {
+                    businessController.Save(CurrentProjectName);
+                }
+                finally
+                {
+                    NavigationService.Instance.HideNavigationPopup();
+                }
             }
             catch (CancelOperationException)
             {
@@ -306,6 +325,10 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             catch (SEHException)
             {
                 ApplicationContext.Logger.Warning(EventTranslations_EN.WARNING_WRONG_PRIVILEDGES);
+            }
+            catch (Exception ex)
+            {
+                ApplicationContext.Logger.Warning("{0}", ex.Message);
             }
         }
 
@@ -348,12 +371,17 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
 
                 await Task.Run(() =>
                 {
-                    businessController.Open(fileName);
-                    // The name is set only after Open returns, and the setter also pushes it to
-                    // the brand information.
-                    CurrentProjectName = fileName;
-                    NavigationService.Instance.HideNavigationPopup();
-
+                    try
+                    {
+                        businessController.Open(fileName);
+                        // The name is set only after Open returns, and the setter also pushes it to
+                        // the brand information.
+                        CurrentProjectName = fileName;
+                    }
+                    finally
+                    {
+                        NavigationService.Instance.HideNavigationPopup();
+                    }
                 });
             }
             catch (CancelOperationException)
@@ -364,6 +392,10 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             {
                 ApplicationContext.Logger.Warning(EventTranslations_EN.WARNING_WRONG_PRIVILEDGES);
                 return;
+            }
+            catch (Exception ex)
+            {
+                ApplicationContext.Logger.Warning("{0}", ex.Message);
             }
         }
 
@@ -666,9 +698,15 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 NavigationService.Instance.ShowNavigationPopup();
                 await Task.Run(() =>
                 {
-                    businessController.Save(filename);
-                    CurrentProjectName = filename;
-                    NavigationService.Instance.HideNavigationPopup();
+                    try
+                    {
+                        businessController.Save(filename);
+                        CurrentProjectName = filename;
+                    }
+                    finally
+                    {
+                        NavigationService.Instance.HideNavigationPopup();
+                    }
                 });
             }
             catch (CancelOperationException)
@@ -679,6 +717,10 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             {
                 ApplicationContext.Logger.Warning(EventTranslations_EN.WARNING_WRONG_PRIVILEDGES);
                 return;
+            }
+            catch (Exception ex)
+            {
+                ApplicationContext.Logger.Warning("{0}", ex.Message);
             }
         }
 
