@@ -209,9 +209,9 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
         {
             get
             {
-                // The same registered name is resolved against the resources folder instead of the
+                // The default registered name is resolved against the resources folder instead of the
                 // project folder.
-                return Path.Combine(_envPath.ResourcesPath, _envPath.Retrieve(_EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE));
+                return Path.Combine(_envPath.ResourcesPath, _envPath.Retrieve(_envPath.DefaultName(_EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE));
             }
         }
 
