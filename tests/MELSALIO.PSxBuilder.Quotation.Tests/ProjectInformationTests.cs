@@ -87,6 +87,25 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
             Assert.Equal("Carla", model.DataModel.DocumentOwner.Name);
         }
 
+        /// <summary>
+        /// The project information screen makes a model of its own, empty until the next load; the project's Save
+        /// still writes the project information.
+        /// </summary>
+        [Fact]
+        public void ProjectIsSavedWhileAnInformationModelHoldsNothing()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "psx-projectinfo-" + Guid.NewGuid().ToString("N"))).FullName;
+            var model = new ProjectInformationModel();
+            model.DataModel = NewInformation("Dora");
+            var empty = new ProjectInformationModel();
+
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Save",
+                new DirectoryEventArgs(folder), Constants.PSxBuilder_MODULE_NAME));
+
+            Assert.True(File.Exists(Path.Combine(folder, Constants.ProjectInformation_XML_FILE)));
+            Assert.Null(empty.DataModel);
+        }
+
         private static Settings NewInformation(string author)
         {
             return new Settings
