@@ -66,5 +66,33 @@ namespace MELSALIO.PSxBuilder.Tests
 
             Assert.Equal(new[] { ErrorEnum.ERROR_ID_NO_ACCESSORIES }, errors.GetErrorList().Select(e => e.Id).ToArray());
         }
+
+        [Fact]
+        public void CleaningAFunctionKeepsTheErrorsOfTheOthersShown()
+        {
+            // The log as the root controllers keep it: cleared on "ClearLog", filled by "UserLog".
+            List<string> shown = new List<string>();
+            EventEnabler log = new EventEnabler(
+                new EventPattern { Family = "UserLog", OnEventRaised = (raised, context) => shown.Add(raised.Message) },
+                new EventPattern { Family = "ClearLog", OnEventRaised = (raised, context) => shown.Clear() });
+            ApplicationContext.EventManager.Subscribe(log);
+            try
+            {
+                IErrorManager errors = ErrorManagement.GetInstance();
+                errors.CleanErrorList();
+                errors.SetError(new Error(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE, ErrorLevelEnum.ERROR_CRITICAL, "Too many devices",
+                                          FunctionNames.AUTO_CONFIGURATION_FUNCTION, ErrorSeverityEnum.ERROR_AVERTING_SOLUTION));
+                errors.SetError(new Error(ErrorEnum.ERROR_ID_NO_ACCESSORIES, ErrorLevelEnum.ERROR_WARNING, "No accessory for the rack",
+                                          FunctionNames.ACCESSORIES_FUNCTION, ErrorSeverityEnum.ERROR_USER_INFO));
+
+                errors.CleanErrorsFromFunction(FunctionNames.AUTO_CONFIGURATION_FUNCTION);
+
+                Assert.Equal(new[] { "No accessory for the rack" }, shown.ToArray());
+            }
+            finally
+            {
+                ApplicationContext.EventManager.Unsubscribe(log);
+            }
+        }
     }
 }
