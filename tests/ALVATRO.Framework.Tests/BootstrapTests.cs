@@ -155,5 +155,16 @@ namespace ALVATRO.Framework.Tests
             Assert.NotEqual(data, encrypted);
             Assert.Equal(data, encryption.Decrypt(encrypted));
         }
+
+        [Fact]
+        public void AResetParameterStaysResetForTheNextProgram()
+        {
+            IParametersService parameters = this.Bootstrapped().Resolve<IParametersService>();
+            parameters.SetValue(Width, "User", 1024);
+
+            parameters.ResetValue(Width, "User");
+
+            Assert.Equal(800, this.Bootstrapped().Resolve<IParametersService>().GetValue<int>(Width));
+        }
     }
 }
