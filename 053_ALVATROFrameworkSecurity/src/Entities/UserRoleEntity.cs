@@ -151,7 +151,7 @@ namespace ALVATRO.Framework.Security.Entities
         /// <returns>The <see cref="int"/> denotes the hash code of the object.</returns>
         public override int GetHashCode()
         {
-            return this.ToString().GetHashCode();
+            return (this.ToString() ?? string.Empty).GetHashCode();
         }
     }
 }
