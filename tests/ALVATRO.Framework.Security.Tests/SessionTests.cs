@@ -103,5 +103,18 @@ namespace ALVATRO.Framework.Security.Tests
 
             Assert.Same(renewed, this.manager[session.Id].Token);
         }
+
+        [Fact]
+        public void ANewTokenForAScopeKeepsOneSessionUnderThatId()
+        {
+            var scope = Guid.NewGuid();
+            this.manager.CreateSession(NewToken(), scope);
+            var relogin = NewToken();
+
+            this.manager.CreateSession(relogin, scope);
+
+            Assert.Equal(1, this.manager.SessionCount);
+            Assert.Same(relogin, this.manager[scope].Token);
+        }
     }
 }
