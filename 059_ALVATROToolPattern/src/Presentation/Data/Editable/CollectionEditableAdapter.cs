@@ -51,6 +51,9 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
 
         private void Initialize()
         {
+            // A null collection gives an empty adapter, which the parent hides as null.
+            if (originalCollection == null) { return; }
+
             foreach (var item in originalCollection)
             {
                 EditableAdapter<T> adapter =
