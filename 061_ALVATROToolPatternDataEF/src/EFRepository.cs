@@ -302,7 +302,9 @@ namespace ALVATRO.ToolPattern.Data.EF
 
                 // Marking the entry Modified makes SaveChanges write every mapped property, not
                 // only the changed ones. Nothing is saved here.
-                DbContext.Entry(entity).State = EntityState.Modified;
+                DbEntityEntry entry = DbContext.Entry(current);
+                entry.CurrentValues.SetValues(entity);
+                entry.State = EntityState.Modified;
 
                 OnRepositoryChanged(RepositoryChangeType.Update, entity);
             }
