@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using ALVATRO.ToolPattern.Data.FileStorage;
+using ALVATRO.ToolPattern.Data.FileStorage.Filters;
 using ALVATRO.ToolPattern.Data.FileStorage.Local;
 using ALVATRO.ToolPattern.Data.FileStorage.Virtual;
 using ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping;
@@ -145,6 +146,19 @@ namespace ALVATRO.ToolPattern.Server.Tests
             Assert.Same(plan.Mapping, mapping.State.Changed.Single());
             Assert.Empty(docs.Files);
             Assert.Throws<IOException>(() => ((VirtualFile)fileSystem.ResolveFileByPath("\\plan.txt")).Rename("PLAN-1.txt"));
+        }
+
+        [Fact]
+        public void WildcardFilterListsTheFileWhoseNameHasAPlus()
+        {
+            var fileSystem = (LocalFileSystem)new DefaultFileSystemManager().ResolveFileSystem(new Uri(Path.Combine(this.directory, "store")));
+            fileSystem.Initialize();
+            fileSystem.Root.CreateFile("c++.txt");
+            fileSystem.Root.CreateFile("notes.txt");
+
+            fileSystem.RegisterFilter(new WildcardPatternFilter<IFileSystemElement>("c++.*"));
+
+            Assert.Equal("c++.txt", fileSystem.Root.Files.Single().Name);
         }
     }
 }
