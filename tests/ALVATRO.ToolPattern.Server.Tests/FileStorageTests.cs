@@ -160,5 +160,18 @@ namespace ALVATRO.ToolPattern.Server.Tests
 
             Assert.Equal("c++.txt", fileSystem.Root.Files.Single().Name);
         }
+
+        [Fact]
+        public void UnregisteringAnEqualWildcardFilterListsTheFilesAgain()
+        {
+            var fileSystem = (LocalFileSystem)new DefaultFileSystemManager().ResolveFileSystem(new Uri(Path.Combine(this.directory, "store")));
+            fileSystem.Initialize();
+            fileSystem.Root.CreateFile("plan.txt");
+            fileSystem.Root.CreateFile("plan.tmp");
+            fileSystem.RegisterFilter(new WildcardPatternFilter<IFileSystemElement>("*.txt"));
+
+            Assert.True(fileSystem.UnregisterFilter(new WildcardPatternFilter<IFileSystemElement>("*.txt")));
+            Assert.Equal(2, fileSystem.Root.Files.Count());
+        }
     }
 }
