@@ -173,5 +173,25 @@ namespace ALVATRO.ToolPattern.Server.Tests
             Assert.True(fileSystem.UnregisterFilter(new WildcardPatternFilter<IFileSystemElement>("*.txt")));
             Assert.Equal(2, fileSystem.Root.Files.Count());
         }
+
+        private static PredicateFilter<IFileSystemElement> NameIsNot(string name)
+        {
+            return new PredicateFilter<IFileSystemElement>(element => element.Name != name);
+        }
+
+        [Fact]
+        public void TwoPredicateFiltersOnDifferentNamesBothApply()
+        {
+            var fileSystem = (LocalFileSystem)new DefaultFileSystemManager().ResolveFileSystem(new Uri(Path.Combine(this.directory, "store")));
+            fileSystem.Initialize();
+            fileSystem.Root.CreateFile("a.txt");
+            fileSystem.Root.CreateFile("b.txt");
+            fileSystem.Root.CreateFile("c.txt");
+
+            Assert.True(fileSystem.RegisterFilter(NameIsNot("a.txt")));
+            Assert.True(fileSystem.RegisterFilter(NameIsNot("b.txt")));
+
+            Assert.Equal("c.txt", fileSystem.Root.Files.Single().Name);
+        }
     }
 }
