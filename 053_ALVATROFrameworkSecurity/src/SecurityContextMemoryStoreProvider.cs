@@ -20,8 +20,6 @@ namespace ALVATRO.Framework.Security
     {
         #region Locks
 
-        private readonly ReaderWriterLockSlim instanceLock = new ReaderWriterLockSlim();
-
         private static readonly ReaderWriterLockSlim storeLock = new ReaderWriterLockSlim();
 
         #endregion
@@ -159,14 +157,6 @@ namespace ALVATRO.Framework.Security
             finally
             {
                 storeLock.ExitReadLock();
-            }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                this.instanceLock.Dispose();
             }
         }
     }
