@@ -14,7 +14,7 @@ namespace System
 
         public static T Copy<T>(this T original)
         {
-            return (T)Copy((object)original, new Dictionary<object, object>(new ReferenceEqualityComparer()));
+            return (T)Copy(original, new Dictionary<object, object>(new ReferenceEqualityComparer()));
         }
 
         private static bool IsKeptAsIs(Type type)

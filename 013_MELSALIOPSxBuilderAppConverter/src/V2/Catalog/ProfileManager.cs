@@ -579,7 +579,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             // Packages from the old profile are appended only when their device reference is
             // absent from the new profile; packages without a device item are dropped. The new
             // profile is changed in place.
-            foreach (IItemPackage deviceItem in (OldProfile as IProfile).Items)
+            foreach (IItemPackage deviceItem in OldProfile.Items)
             {
                 if (deviceItem.Items != null)
                 {

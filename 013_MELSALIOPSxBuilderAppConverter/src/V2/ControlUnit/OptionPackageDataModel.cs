@@ -89,8 +89,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
             	
             	// The option itself is added last with its own Quantity, on top of any accessory
             	// entry for the same product.
-            	_FullProductList.TryGetValue((IProduct)Object, out count);
-            	_FullProductList[(IProduct)Object] = count + Quantity;
+            	_FullProductList.TryGetValue(Object, out count);
+            	_FullProductList[Object] = count + Quantity;
                 
             	return _FullProductList;
             }

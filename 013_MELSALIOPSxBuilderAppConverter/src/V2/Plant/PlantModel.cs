@@ -261,7 +261,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
             if (!Directory.Exists(dirPath))
             {
                 ApplicationContext.Logger.Error("The plant directory '{0}' does not exist.",
-                    (object)dirPath);
+                    dirPath);
                 return false;
             }
             string combinedPath = Path.Combine(path, INDEX_FILE_NAME);
@@ -299,7 +299,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
             {
                 if (string.IsNullOrEmpty(controlUnitFileInfo.Name))
                 {
-                    ApplicationContext.Logger.Error("Control Unit #{0} have not a valid name.", (object)currentControlUnit);
+                    ApplicationContext.Logger.Error("Control Unit #{0} have not a valid name.", currentControlUnit);
                     continue;
                 }
 

@@ -9,7 +9,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
         private string _displayName = null;
 
         public Criteria(ICriteria criteria)
-            : base((IPropertyUsage)criteria)
+            : base(criteria)
         {
             IsImplicit = criteria.IsImplicit;
         }

@@ -47,7 +47,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
                     if(catalog == null || ListAvailableQuery == null)
                         _products = new List<IProduct>();
                     else
-                        _products = new List<IProduct>((IEnumerable<IProduct>)Engine.Execute<IAccessory>(ListAvailableQuery, (IDynamicPropertyList)catalog, null, true));
+                        _products = new List<IProduct>(Engine.Execute<IAccessory>(ListAvailableQuery, catalog, null, true));
                 }
 
                 // The cached list is returned itself, so casting it back to List lets a caller

@@ -81,7 +81,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
 
                 // Every element must implement ICriteriaCategory or the cast throws
                 // InvalidCastException, leaving the previous list in place.
-                _categories = ((IEnumerable<ICriteriaCategory>)value.Select(x => (ICriteriaCategory)x)).ToList();
+                _categories = value.Select(x => (ICriteriaCategory)x).ToList();
             }
         }
 

@@ -166,7 +166,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
         {
             DistributedAreaConfigurationModel other = new DistributedAreaConfigurationModel(this.AreaDefinition);
             // CopyTo takes a base-class ref, so the copy is passed through a base-typed local.
-            AreaModelBase otherAm = (AreaModelBase)other;
+            AreaModelBase otherAm = other;
             this.CopyTo(ref otherAm);
             return other;
         }

@@ -42,7 +42,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
             foreach (var segment in SegmentListField.Value)
             {
                 segment.IoModuleTypeSelectionField =
-                    (IStringSelectionField)((IFieldConfigurationModel)IoModuleKindSelectionField).Duplicate(null);
+                    (IStringSelectionField)IoModuleKindSelectionField.Duplicate(null);
                 segment.IoModuleTypeSelectionField.AvailableList = IoModuleKindSelectionField.AvailableList.Copy();
                 segment.IoModuleTypeSelectionField.FilteredList = IoModuleKindSelectionField.FilteredList.Copy();
             }

@@ -188,7 +188,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
                 return;
 
             foreach (var field in Value)
-                target.AddValue((IPackageField<TPackage>)(field as IFieldConfigurationModel).Duplicate());
+                target.AddValue((IPackageField<TPackage>)field.Duplicate());
         }
 
         public override void CopyTo(IFieldValue<IPackageListField<TPackage>> target)
@@ -203,7 +203,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
             other.PackageListField = PackageListField.Duplicate() as PackageListFieldModel<TPackage>;
 
             if (_ioModuleTypeSelectionField != null)
-                other.IoModuleTypeSelectionField = (_ioModuleTypeSelectionField as IFieldConfigurationModel).Duplicate() as IStringSelectionField;
+                other.IoModuleTypeSelectionField = _ioModuleTypeSelectionField.Duplicate() as IStringSelectionField;
         }
 
         public bool Equals(ISegmentField<TPackage> other)

@@ -413,7 +413,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
             var fullCategoryList = new List<CategoryCriteriaAssociation>();
             foreach (var item in fullList)
             {
-                var obj = (GenericObjectType)item;
+                var obj = item;
                 // Builds one association per distinct category and value across the full list. A
                 // pair already collected from an earlier product is skipped.
                 if (obj.PropertyList == null) continue;
@@ -438,7 +438,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
             var usedCategories = new Dictionary<CategoryCriteriaAssociation, int>();
             foreach (var item in resultList)
             {
-                var obj = (GenericObjectType)item;
+                var obj = item;
                 if (obj.PropertyList == null) continue;
                 var filteredList = obj.PropertyList.Where(prop => prop.IsDefined && prop.IsCriteria && !prop.IncludedWhenRequired);
                 var associationList = filteredList.Select(prop => new { prop, category = new CategoryCriteriaAssociation() { Category = prop.Name, CategoryDisplayName = prop.DisplayName, Criteria = prop.Value, PropertyObj = prop } });

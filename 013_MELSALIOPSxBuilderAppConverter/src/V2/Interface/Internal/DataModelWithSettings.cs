@@ -39,7 +39,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Internal
         public void SetSettingsModel<Serializer>(IModel<Serializer> ser) where Serializer : class, IDataModel
         {
             this.SettingsType = typeof(Serializer);
-            this.Settings = ser == null ? (Serializer)null : ser.Data;
+            this.Settings = ser == null ? null : ser.Data;
 
             this.SettingsModel = ser;
 
@@ -51,7 +51,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Internal
         public void SetDataModel<Serializer>(IModel<Serializer> ser) where Serializer : class, IDataModel
         {
             this.DataType = typeof(Serializer);
-            this.Data = ser == null ? (Serializer)null : ser.Data;
+            this.Data = ser == null ? null : ser.Data;
 
             this.DataModel = ser;
         }
