@@ -140,9 +140,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
         /// </summary>
         public bool IsConvertionRequiredForProjectFile(IDirectoryEventArgs directoryEventArgs)
         {
-            var _result = IsConvertionRequired(Path.Combine(directoryEventArgs.Directory.FullName, "Plant.xml"), CURRENT_PLANT_VERSION, "Plant");
-
-            return _result;
+            return IsConvertionRequired(Path.Combine(directoryEventArgs.Directory.FullName, "Plant.xml"), CURRENT_PLANT_VERSION, "Plant");
         }
 
         /// <summary>

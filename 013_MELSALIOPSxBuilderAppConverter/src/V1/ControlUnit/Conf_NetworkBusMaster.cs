@@ -36,8 +36,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit {
         [System.Xml.Serialization.XmlIgnore]
         public string ModuleLocation {
             get {
-                var moduleLocation = String.Format("{0}{1}{2}", AreaName, AreaName != null ? "." : null, ModuleReference);
-                return moduleLocation;
+                return String.Format("{0}{1}{2}", AreaName, AreaName != null ? "." : null, ModuleReference);
             }
         }
 

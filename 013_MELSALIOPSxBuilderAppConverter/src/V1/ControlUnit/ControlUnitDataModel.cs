@@ -414,9 +414,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
         public Int32 GetNumberOfModulesForDrop(IDrop drop, string moduleType)
         {
-            Int32 count = drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m => m.Module.Type == moduleType ? m.Quantity : 0));
-
-            return count;
+            return drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m => m.Module.Type == moduleType ? m.Quantity : 0));
         }
 
         public IOperationResult IsNumberOfDigitalChannelsTooHigh(IModule localTreatmentUnit, IArea area)

@@ -63,13 +63,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		{
 			this.CheckName( name );
 
-			var newControlUnit = new ControlUnitDataModel {
+			return new ControlUnitDataModel {
 				Name = name,
 				AutomaticConfiguration = ( automaticConfiguration == null ) ? this._automaticConfigurationModel.New( true ) : automaticConfiguration,
 				OldConfiguration = generatedControlUnit,
 			};
-
-			return newControlUnit;
 		}
 
 		/// <summary>
@@ -276,9 +274,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 				}
 			}
 
-			IControlUnit newControlUnitCopy = this.New( name, newAutomaticConfiguration,copiedConfiguration);
-
-			return newControlUnitCopy;
+			return this.New( name, newAutomaticConfiguration,copiedConfiguration);
 		}
 
 		#endregion

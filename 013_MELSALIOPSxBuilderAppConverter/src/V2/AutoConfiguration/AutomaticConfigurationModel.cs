@@ -249,8 +249,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration
             // The new name is made unique against the areas in Data, using the given suffix
             // pattern; the copy is returned without being added to Data.
             string newName = PlantModel.GenerateUniqueAreaName(area, Data, " - Copy {0}");
-            IAreaConfiguration copy = CopyConfigurationArea(area, newName);
-            return copy;
+            return CopyConfigurationArea(area, newName);
         }
 
         public IAreaConfiguration CopyConfigurationArea(IAreaConfiguration area, string newName)

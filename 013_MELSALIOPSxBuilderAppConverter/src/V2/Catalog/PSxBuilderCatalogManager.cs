@@ -136,8 +136,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
         /// </summary>
         public IEnumerable<ICatalog> GetCatalogs(string familyName = "")
         {
-            List<ICatalog> result = this.GetCatalogNames(familyName).Select(element => this.GetCatalog(element)).ToList<ICatalog>();
-            return result;
+            return this.GetCatalogNames(familyName).Select(element => this.GetCatalog(element)).ToList<ICatalog>();
         }
 
         /// <summary>
@@ -149,8 +148,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
         {
             IEnumerable<string> pathList = CatalogFilePathResolver.Instance.GetCatalogPathsFromType(familyName);
 
-            string[] result = pathList.Select(path => new FileInfo(path)).Select(fileInfo => fileInfo.Name.Substring(0, fileInfo.Name.IndexOf('.'))).Select(name => { return name.Contains('_') ? name.Substring(0, name.IndexOf('_')) : name; }).Distinct<string>().ToArray<string>();
-            return result;
+            return pathList.Select(path => new FileInfo(path)).Select(fileInfo => fileInfo.Name.Substring(0, fileInfo.Name.IndexOf('.'))).Select(name => { return name.Contains('_') ? name.Substring(0, name.IndexOf('_')) : name; }).Distinct<string>().ToArray<string>();
         }
 
         public static bool IsValidCatalogName(string value)

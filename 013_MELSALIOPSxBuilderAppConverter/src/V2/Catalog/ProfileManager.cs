@@ -551,8 +551,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             suffix = string.Format(QUICK_PROFILE_ACCESS_KEY, profile.Name, profile.CatalogFamily);
             try
             {
-                var result_new = _quickProfileAccess[suffix];
-                return result_new;
+                return _quickProfileAccess[suffix];
             }
             catch
             {

@@ -369,9 +369,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ConfigurationBuilder
             // Drop numbers count up across every area and bus in one merge until ResetDropCount
             // runs. For example, two local drops followed by one remote drop are numbered "0", "1"
             // and "2".
-            var drop = new Conf_Drop { AreaName = dropName, Num = (currentDropCount++).ToString() };
-
-            return drop;
+            return new Conf_Drop { AreaName = dropName, Num = (currentDropCount++).ToString() };
         }
 
         /// <summary>

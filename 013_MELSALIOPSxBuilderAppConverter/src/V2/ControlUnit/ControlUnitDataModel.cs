@@ -350,8 +350,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 		{
 			// Channels are counted as channels per module times quantity, over every rack of the
 			// drop. For example, 2 modules of 16 channels plus 1 of 8 give 40.
-			var retVal = drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m => (m.Module.Type == moduleType) ? (((IMXXModule)m.Module).ChannelNumber * m.Quantity) : 0));
-			return retVal;
+			return drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m => (m.Module.Type == moduleType) ? (((IMXXModule)m.Module).ChannelNumber * m.Quantity) : 0));
 		}
 
 		/// <summary>
@@ -364,8 +363,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 		{
 			// Counts modules (quantities), not channels, of the given type on all racks of the
 			// drop.
-			var retVal = drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m => (m.Module.Type == moduleType) ? m.Quantity : 0));
-			return retVal;
+			return drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.Sum(m => (m.Module.Type == moduleType) ? m.Quantity : 0));
 		}
 
 		/// <summary>

@@ -125,8 +125,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         {
             // Power supply modules take no counted slots; each module adds its slot count times
             // its quantity.
-            var totalpower = AssociatedModulePool.ModulePackageList.Where(m => m.Module.Type != "POWER_SUPPLY_MODULE").Sum(module => module.Module.SlotNumber * module.Quantity);
-            return totalpower;
+            return AssociatedModulePool.ModulePackageList.Where(m => m.Module.Type != "POWER_SUPPLY_MODULE").Sum(module => module.Module.SlotNumber * module.Quantity);
         }
 
         /// <summary>

@@ -558,9 +558,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
             {
                 // The dot is added only when AreaName is not null: ("A", "M") gives "A.M", (null,
                 // "M") gives "M", ("", "M") gives ".M".
-                string res = string.Format("{0}{1}{2}", AreaName, AreaName != null ? "." : null, ModuleReference);
-
-                return res;
+                return string.Format("{0}{1}{2}", AreaName, AreaName != null ? "." : null, ModuleReference);
             }
 
         }
@@ -576,7 +574,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
                 // Pos is shown one-based: area "Z", bus "1", drop "2", rack "3", Pos "4",
                 // reference "R" gives "Z.1.2.3.5.R". With Pos empty the position still shows, e.g.
                 // "...3.1" with no dot after it.
-                string res = string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}",
+                return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}",
                     this.AreaName,
                     !string.IsNullOrEmpty(this.AreaName) ? "." : string.Empty,
                     this.Bus,
@@ -589,8 +587,6 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
                     !string.IsNullOrEmpty(this.Pos) ? "." : string.Empty,
                     !string.IsNullOrEmpty(this.ModuleReference) ? this.ModuleReference : string.Empty
                     );
-
-                return res;
             }
             // The setter exists so the property is read/write; assigned values are discarded.
             set

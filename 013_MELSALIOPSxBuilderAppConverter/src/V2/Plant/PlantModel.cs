@@ -548,12 +548,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
         {
             // The new plant receives the update callback through its constructor, as a loaded
             // plant does, so both raise plant updates the same way.
-            PlantDataModel plant = new PlantDataModel(OnPlantUpdatedFromDataModel)
+            return new PlantDataModel(OnPlantUpdatedFromDataModel)
             {
                 Name = Constants.DEFAULT_PLANT_NAME_PREFIX
 
             };
-            return plant;
         }
 
         /// <summary>

@@ -6,8 +6,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.Helpers
     {
         public static string GetDirectoryName(string fileFromCurrentDir)
         {
-            string dirName = Path.GetDirectoryName(fileFromCurrentDir);
-            return dirName;
+            return Path.GetDirectoryName(fileFromCurrentDir);
         }
         public static string CreateDirectory(string path)
         {

@@ -45,10 +45,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
         protected override IAutomaticSegmentField CreateEmptySegment()
         {
-            var segment = new AutomaticSegmentFieldModel(Association);
-
-
-            return segment;
+            return new AutomaticSegmentFieldModel(Association);
         }
 
 

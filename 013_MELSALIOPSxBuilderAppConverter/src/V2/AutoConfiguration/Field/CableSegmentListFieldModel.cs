@@ -104,12 +104,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 		{
 			// Each new segment reports selection changes back to this list, so the total length
 			// and selected products are recomputed whenever one of them changes.
-			var segment = new ProductPackageSelectionSegmentFieldModel(Association)
+			return new ProductPackageSelectionSegmentFieldModel(Association)
 			{
 				ChangedDelegate = OnSelectionChanged
 			};
-
-			return segment;
 		}
 
 		#endregion

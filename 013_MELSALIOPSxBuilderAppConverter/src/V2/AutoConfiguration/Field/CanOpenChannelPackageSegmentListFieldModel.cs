@@ -59,8 +59,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
 		protected override ISegmentField<IChannelPackage> CreateEmptySegment()
 		{
-			var segment = new ChannelPackageSegmentFieldModel(Association);
-			return segment;
+			return new ChannelPackageSegmentFieldModel(Association);
 		}
 
 		public override void AddNewSegment()

@@ -29,8 +29,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
         {
             // Each new field wraps a fresh package for the product, so its quantity starts at the
             // package default.
-            var field = new ChannelPackageFieldModel(Association) { Value = new ChannelPackage { Object = product } };
-            return field;
+            return new ChannelPackageFieldModel(Association) { Value = new ChannelPackage { Object = product } };
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
@@ -69,8 +68,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
         protected override ISegmentField<IChannelPackage> CreateEmptySegment()
         {
-            var channelPackageField = new ChannelPackageSegmentFieldModel(Association);
-            return channelPackageField;
+            return new ChannelPackageSegmentFieldModel(Association);
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)

@@ -37,8 +37,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
         /// </summary>
         protected override IPackageField<IProductPackage> CreateEmptyPackageField(IProduct product)
         {
-            ProductPackageFieldModel result = new ProductPackageFieldModel(Association) { Value = new ProductPackage() { Object = product } };
-            return result;
+            return new ProductPackageFieldModel(Association) { Value = new ProductPackage() { Object = product } };
         }
 
         /// <summary>

@@ -39,8 +39,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
         #region Implementation of abstract methods
         protected override IPackageField<IProductPackage> CreateEmptyPackageField(IProduct product)
         {
-            ProductPackageFieldModel result = new ProductPackageFieldModel(Association) { Value = new ProductPackage() { Object = product } };
-            return result;
+            return new ProductPackageFieldModel(Association) { Value = new ProductPackage() { Object = product } };
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)

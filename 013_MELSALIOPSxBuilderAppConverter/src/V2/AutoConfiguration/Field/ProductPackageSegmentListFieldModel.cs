@@ -46,8 +46,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
         protected override ISegmentField<IProductPackage> CreateEmptySegment()
         {
-            ProductPackageSegmentFieldModel result = new ProductPackageSegmentFieldModel(Association);
-            return result;
+            return new ProductPackageSegmentFieldModel(Association);
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)

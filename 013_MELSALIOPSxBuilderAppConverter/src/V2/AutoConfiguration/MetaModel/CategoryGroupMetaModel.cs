@@ -10,8 +10,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.MetaModel
         /// </summary>
         public ICategoryGroupConfiguration Duplicate()
         {
-            var duplicateProvider = new CategoryGroup.CategoryGroupConfigurationModel(this);
-            return duplicateProvider;
+            return new CategoryGroup.CategoryGroupConfigurationModel(this);
         }
     }
 }

@@ -299,9 +299,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
                 contextBundle.Add(SELECTED_PROFILE_IDENTIFIER, targetItemPackage);
                 contextBundle.Add(CATEGORY_FILTER_CONTEXT_NAME_IDENTIFIER, filter);
 
-                IRuleResult result = Engine.Execute(query, this, contextBundle);
-
-                return result;
+                return Engine.Execute(query, this, contextBundle);
             }
             catch
             {
@@ -659,9 +657,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
                 var contextBundle = new ContextBundle();
                 contextBundle.Add(SELECTED_PROFILE_IDENTIFIER, subProfile);
 
-                var result = Engine.Execute(query, this, contextBundle);
-
-                return result;
+                return Engine.Execute(query, this, contextBundle);
             }
             catch
             {

@@ -84,8 +84,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model
             // recent load.
             ConvertionRequired = true;
 
-            var result = OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_LOW);
-            return result;
+            return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_LOW);
         }
 
         #endregion
