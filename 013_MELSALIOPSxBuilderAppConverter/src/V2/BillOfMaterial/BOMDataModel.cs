@@ -232,7 +232,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
             if (PriceManager.Instance.LoadPricing(FILE_TYPE.PRICE_FILE, filePath))
             {
                 Utilities.Application.ApplicationContext.EventManager.Raise(
-                    new Utilities.Event.Event(Interface.Event.EventType.Notification, "ModelUpdated", null, Constants.BillOfMaterial_MODULE_NAME, null, 0));
+                    new Utilities.Event.Event(Interface.Event.EventType.Notification, "ModelUpdated", null, Constants.BillOfMaterial_MODULE_NAME, null, Utilities.Event.Event.OneShot));
             }
         }
     }

@@ -50,7 +50,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
                     // Duration -1 never expires by time; invalid events are cleared whatever their
                     // duration. The ToArray snapshot is needed because clearing can remove from
                     // the list being scanned.
-                    var expiredEvents =_currentEvents.Where(item => (item.Duration != -1 && (DateTime.Now - item.Time).TotalMilliseconds > item.Duration) || !item.IsValid()).ToArray();
+                    var expiredEvents =_currentEvents.Where(item => (item.Duration != Event.Event.InfiniteDuration && (DateTime.Now - item.Time).TotalMilliseconds > item.Duration) || !item.IsValid()).ToArray();
                     foreach(var e in expiredEvents)
                         e.Clear();
                 }
@@ -161,7 +161,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
                 {
                     // Duration 0 means instantaneous: the event is not tracked. The add runs once
                     // per matching pattern, so an event matched by two patterns is stored twice.
-                    if (raise && theEvent.Duration != 0)
+                    if (raise && theEvent.Duration != Event.Event.OneShot)
                         _currentEvents.Add(theEvent);
                     else
                         _currentEvents.Remove(theEvent);

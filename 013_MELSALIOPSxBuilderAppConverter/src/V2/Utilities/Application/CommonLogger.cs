@@ -55,7 +55,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
 
         private static void RaiseEvent(string issue, string callingAssembly, EventType eventType)
         {
-            ApplicationContext.EventManager.Raise(new Event.Event { Message = issue, Family = "UserLog", ModuleName = callingAssembly, Type = eventType, Duration = -1 });
+            ApplicationContext.EventManager.Raise(new Event.Event { Message = issue, Family = "UserLog", ModuleName = callingAssembly, Type = eventType, Duration = Event.Event.InfiniteDuration });
         }
 
         public void Debug(string message, params object[] arguments)

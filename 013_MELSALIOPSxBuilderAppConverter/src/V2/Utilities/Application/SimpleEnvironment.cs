@@ -333,13 +333,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
         /// </summary>
         public void AddEvent(string issue, EventType eventType = EventType.Error)
         {
-            IEvent ev = new Event.Event(0)
+            IEvent ev = new Event.Event(Event.Event.OneShot)
             {
                                  Message = issue,
                                  Family = "UserLog",
                                  ModuleName = Assembly.GetCallingAssembly().GetName().Name,
                                  Type = eventType,
-                                 Duration = -1
+                                 Duration = Event.Event.InfiniteDuration
                              };
             IssueList.Add(ev);
         }
@@ -435,13 +435,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
                 return opResult;
 
             // Forge an event for each issue.
-            foreach (IEvent nonPersistedIssue in issueList.Select(issue => new Event.Event(0)
+            foreach (IEvent nonPersistedIssue in issueList.Select(issue => new Event.Event(Event.Event.OneShot)
             {
                 Message = issue,
                 Family = "UserLog",
                 ModuleName = callingAssembly,
                 Type = eventType,
-                Duration = -1
+                Duration = Event.Event.InfiniteDuration
             }))
             {
                 opResult.IssueList.Add(nonPersistedIssue);

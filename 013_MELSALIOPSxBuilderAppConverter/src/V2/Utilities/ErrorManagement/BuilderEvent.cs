@@ -41,12 +41,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.ErrorManagement
         {
             get
             {
-                Event.Event ev = new Event.Event(0)
+                Event.Event ev = new Event.Event(Event.Event.OneShot)
                 {
                     Message = !string.IsNullOrEmpty(CustomMessage) ? CustomMessage : (string.IsNullOrEmpty(Translation) ? Location : Translation),
                     Family = "UserLog",
                     ModuleName = Publisher,
-                    Duration = -1
+                    Duration = Event.Event.InfiniteDuration
                 };
 
                 // Requires a non-null context; the constructor always provides one.

@@ -93,7 +93,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
                 Family = "UserLog",
                 ModuleName = callingAssembly,
                 Type = eventType,
-                Duration = -1
+                Duration = Utilities.Event.Event.InfiniteDuration
             };
             _eventManager.Raise(evt);
         }
