@@ -215,7 +215,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                         Message    = "Cannot convert project information",
                         Family     = "UserLog",
                         ModuleName = CURRENT_NAMESPACE,
-                        Duration   = -1
+                        Duration   = Event.InfiniteDuration
                     };
                     
                     ApplicationContext.EventManager.Raise(logevent);
@@ -302,7 +302,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                         Message    = "Cannot convert bill of material",
                         Family     = "UserLog",
                         ModuleName = CURRENT_NAMESPACE,
-                        Duration   = -1
+                        Duration   = Event.InfiniteDuration
                     };
                     
                     ApplicationContext.EventManager.Raise(logevent);
@@ -568,7 +568,7 @@ namespace MELSALIO.PSxBuilder.AppConverter
                             Message = $"Cannot convert part of profile {fileEventArgs.File.FullName} (subProfile {_oldProfile.SubProfiles.IndexOf(_oldProfilePackage)})",
                             Family = "UserLog",
                             ModuleName = CURRENT_NAMESPACE,
-                            Duration = -1
+                            Duration = Event.InfiniteDuration
                         };
 
                         ApplicationContext.EventManager.Raise(logEvent);
