@@ -900,8 +900,8 @@ namespace MELSALIO.PSxBuilder.AppConverter
                      || field is IChannelPackageSegmentListField)
             {
                 var _oldField = (V1.Interface.AutoConfiguration.Field.IProductCountListPerSegmentField) oldField;
-                var _newField1 = field as IAutomaticChannelPackageSegmentListField;
-                var _newField2 = field as IChannelPackageSegmentListField;
+                var _newAutomaticListField = field as IAutomaticChannelPackageSegmentListField;
+                var _newChannelListField = field as IChannelPackageSegmentListField;
 
                 foreach (var _oldSegment in _oldField.Segments)
                 {
@@ -912,15 +912,15 @@ namespace MELSALIO.PSxBuilder.AppConverter
                     // segment fills the n-th new one as the list grows from its starting size.
                     if (field is IAutomaticChannelPackageSegmentListField)
                     {
-                        if (_newField1.Value.Count() != _oldField.Segments.Count())
-                            _newField1.AddNewSegment();
-                        _newSegment =  _newField1.Value.Last();
+                        if (_newAutomaticListField.Value.Count() != _oldField.Segments.Count())
+                            _newAutomaticListField.AddNewSegment();
+                        _newSegment =  _newAutomaticListField.Value.Last();
                     }
                     else
                     {
-                        if (_newField2.Value.Count() != _oldField.Segments.Count())
-                            _newField2.AddNewSegment();
-                        _newSegment =  _newField2.Value.Last();
+                        if (_newChannelListField.Value.Count() != _oldField.Segments.Count())
+                            _newChannelListField.AddNewSegment();
+                        _newSegment =  _newChannelListField.Value.Last();
                     }
                     
                     // The recursion uses the same area and category, so nested segment fields are

@@ -67,28 +67,28 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             // handler list in between.
             add
             {
-                EventHandler<RenameProfileEventArgs> handler2;
+                EventHandler<RenameProfileEventArgs> expectedHandler;
                 EventHandler<RenameProfileEventArgs> _oldEvent = _renameEvent;
                 do
                 {
-                    handler2 = _oldEvent;
-                    EventHandler<RenameProfileEventArgs> handler3 = (EventHandler<RenameProfileEventArgs>)Delegate.Combine(handler2, value);
-                    _oldEvent = Interlocked.CompareExchange<EventHandler<RenameProfileEventArgs>>(ref _renameEvent, handler3, handler2);
+                    expectedHandler = _oldEvent;
+                    EventHandler<RenameProfileEventArgs> newHandler = (EventHandler<RenameProfileEventArgs>)Delegate.Combine(expectedHandler, value);
+                    _oldEvent = Interlocked.CompareExchange<EventHandler<RenameProfileEventArgs>>(ref _renameEvent, newHandler, expectedHandler);
 
-                } while (_oldEvent != handler2);
+                } while (_oldEvent != expectedHandler);
 
             }
             // Same compare-and-swap retry loop as add, using Delegate.Remove.
             remove
             {
-                EventHandler<RenameProfileEventArgs> handler2;
+                EventHandler<RenameProfileEventArgs> expectedHandler;
                 EventHandler<RenameProfileEventArgs> _oldEvent = _renameEvent;
                 do
                 {
-                    handler2 = _oldEvent;
-                    EventHandler<RenameProfileEventArgs> handler3 = (EventHandler<RenameProfileEventArgs>)Delegate.Remove(handler2, value);
-                    _oldEvent = Interlocked.CompareExchange<EventHandler<RenameProfileEventArgs>>(ref _renameEvent, handler3, handler2);
-                } while (_oldEvent != handler2);
+                    expectedHandler = _oldEvent;
+                    EventHandler<RenameProfileEventArgs> newHandler = (EventHandler<RenameProfileEventArgs>)Delegate.Remove(expectedHandler, value);
+                    _oldEvent = Interlocked.CompareExchange<EventHandler<RenameProfileEventArgs>>(ref _renameEvent, newHandler, expectedHandler);
+                } while (_oldEvent != expectedHandler);
             }
         }
 
@@ -97,25 +97,25 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
         {
             add
             {
-                EventHandler<DeleteProfileEventArgs> handler2;
+                EventHandler<DeleteProfileEventArgs> expectedHandler;
                 EventHandler<DeleteProfileEventArgs> _oldEvent = _deleteEvent;
                 do
                 {
-                    handler2 = _oldEvent;
-                    EventHandler<DeleteProfileEventArgs> handler3 = (EventHandler<DeleteProfileEventArgs>)Delegate.Combine(handler2, value);
-                    _oldEvent = Interlocked.CompareExchange<EventHandler<DeleteProfileEventArgs>>(ref _deleteEvent, handler3, handler2);
-                } while (_oldEvent != handler2);
+                    expectedHandler = _oldEvent;
+                    EventHandler<DeleteProfileEventArgs> newHandler = (EventHandler<DeleteProfileEventArgs>)Delegate.Combine(expectedHandler, value);
+                    _oldEvent = Interlocked.CompareExchange<EventHandler<DeleteProfileEventArgs>>(ref _deleteEvent, newHandler, expectedHandler);
+                } while (_oldEvent != expectedHandler);
             }
             remove
             {
-                EventHandler<DeleteProfileEventArgs> handler2;
+                EventHandler<DeleteProfileEventArgs> expectedHandler;
                 EventHandler<DeleteProfileEventArgs> _oldEvent = _deleteEvent;
                 do
                 {
-                    handler2 = _oldEvent;
-                    EventHandler<DeleteProfileEventArgs> handler3 = (EventHandler<DeleteProfileEventArgs>)Delegate.Remove(handler2, value);
-                    _oldEvent = Interlocked.CompareExchange<EventHandler<DeleteProfileEventArgs>>(ref _deleteEvent, handler3, handler2);
-                } while (_oldEvent != handler2);
+                    expectedHandler = _oldEvent;
+                    EventHandler<DeleteProfileEventArgs> newHandler = (EventHandler<DeleteProfileEventArgs>)Delegate.Remove(expectedHandler, value);
+                    _oldEvent = Interlocked.CompareExchange<EventHandler<DeleteProfileEventArgs>>(ref _deleteEvent, newHandler, expectedHandler);
+                } while (_oldEvent != expectedHandler);
             }
         }
         #endregion
