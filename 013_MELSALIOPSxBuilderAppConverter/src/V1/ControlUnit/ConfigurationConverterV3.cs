@@ -22,7 +22,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 			result = false;
 			try
 			{
-				var result2 = new ConfigurationV2()
+				var newConfV2 = new ConfigurationV2()
 				{
 					FileHash = conf.FileHash,
 					Version = conf.Version,
@@ -35,7 +35,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 				result = true;
 
-				return result2;
+				return newConfV2;
 			}
 			catch(Exception e1)
 			{
@@ -52,7 +52,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 			result = false;
 			try
 			{
-				var result2 = new ConfigurationV3()
+				var newConfV3 = new ConfigurationV3()
 				{
 					FileHash = conf.FileHash,
 					Version = conf.Version,
@@ -62,20 +62,20 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 				// Racks are shared with the source, so moving Device into Module also empties
 				// Device in the V2 input.
-				foreach (var rack in result2.Bus.SelectMany(bus => bus.Drop.SelectMany(drop => drop.Rack.Where(rack => rack.Device != null))))
+				foreach (var rack in newConfV3.Bus.SelectMany(bus => bus.Drop.SelectMany(drop => drop.Rack.Where(rack => rack.Device != null))))
 				{
 					rack.Module = new System.Collections.Generic.List<Interface.Plant.Legacy.IConfModule>(rack.Device);
 					rack.Device.Clear();
 				}
 
-				result2.NetworkBus = new Conf_ListNetworkBus()
+				newConfV3.NetworkBus = new Conf_ListNetworkBus()
 				{
 					BusList = conf.GlobalNode.NetworkBus != null ? new System.Collections.Generic.List<Interface.Plant.Legacy.IConfNetworkBus>(conf.GlobalNode.NetworkBus.BusList) : new System.Collections.Generic.List<Interface.Plant.Legacy.IConfNetworkBus>()
 				};
 
 				result = true;
 
-				return result2;
+				return newConfV3;
 			}
 			catch (Exception e1)
 			{
