@@ -49,9 +49,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
         {
             base.CopyTo(target);
             // The cast throws when the target is not a product selector field.
-            var target2 = (IProductSelectorField) target;
+            var selectorTarget = (IProductSelectorField) target;
             // ProfileName is copied when the target is a product selector field model.
-            target2.Catalog = this.Catalog;
+            selectorTarget.Catalog = this.Catalog;
             var targetModel = target as ProductSelectorFieldModel;
             if (targetModel != null)
                 targetModel.ProfileName = this.ProfileName;

@@ -228,10 +228,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.RuleEngine
             {
                 firstTab = "\t";
                 int lengthRegle = checkSelect.Match(rule).Value.Length;
-                int indexInutil = checkSelect.Match(rule).Index;
-                regleSelected = rule.Substring(0, lengthRegle + indexInutil) + "\n";
+                int matchIndex = checkSelect.Match(rule).Index;
+                regleSelected = rule.Substring(0, lengthRegle + matchIndex) + "\n";
                 // Skips the one character after the match, assumed to be the separating space.
-                rule = "\t" + rule.Substring(Math.Min(lengthRegle + indexInutil + 1, rule.Length)).TrimStart(new char[] { });
+                rule = "\t" + rule.Substring(Math.Min(lengthRegle + matchIndex + 1, rule.Length)).TrimStart(new char[] { });
             }
 
             // The greedy ".*" matches up to the last "Then" on the line.

@@ -149,15 +149,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Controller
                 if (prop != null)
                 {
                     string propValue = string.Empty;
-                    object tempo = prop.GetValue(Scope);
-                    if (tempo == null) return false;
+                    object scopeValue = prop.GetValue(Scope);
+                    if (scopeValue == null) return false;
 
-                    propValue = tempo.ToString();
+                    propValue = scopeValue.ToString();
                     string valueToCompare = value;
 
                     // Boolean values print as "True" or "False", so both sides are upper-cased to
                     // let "true" in a rule match.
-                    if (tempo is bool)
+                    if (scopeValue is bool)
                     {
                         propValue = propValue.ToUpperInvariant();
                         valueToCompare = valueToCompare.ToUpperInvariant();
@@ -265,13 +265,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product.Controller
                 if (prop != null)
                 {
                     string propValue = string.Empty;
-                    object tempo = prop.GetValue(Scope);
+                    object scopeValue = prop.GetValue(Scope);
                     // Unlike CheckMatch, a null property value throws here and lands in the catch,
                     // which returns true.
-                    propValue = tempo.ToString();
+                    propValue = scopeValue.ToString();
                     string valueToCompare = value;
 
-                    if (tempo is bool)
+                    if (scopeValue is bool)
                     {
                         propValue = propValue.ToUpperInvariant();
                         valueToCompare = valueToCompare.ToUpperInvariant();

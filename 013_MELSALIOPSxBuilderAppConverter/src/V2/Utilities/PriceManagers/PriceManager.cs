@@ -263,8 +263,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.PriceManagers
 
             if ( path == defaultPath ) return true;
 
-            var pathz = Path.Combine ( _environment.TmpProjectFolder , Path.GetRandomFileName () );
-            model.Save ( new FileEventArgs ( pathz ) );
+            var tempSavePath = Path.Combine ( _environment.TmpProjectFolder , Path.GetRandomFileName () );
+            model.Save ( new FileEventArgs ( tempSavePath ) );
             // On refusal the whole load reports failure, but the model already holds the newly
             // loaded data.
             if ( CanOverwrite ( model , defaultPath ) )
