@@ -268,7 +268,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             // reference is reported even when several modules are misplaced.
             bool isOperationSuccess = dropArea.DropList.All(d => d.RackList.All(r =>
             {
-                var isRackDead = r.AssociatedModulePool.ModulePackageList.All(m =>
+                return r.AssociatedModulePool.ModulePackageList.All(m =>
                 {
                     // Rack type is built from area kind and rack position, e.g. the second rack of
                     // a remote drop gives "RemoteExtended"; the first rack of any drop is always
@@ -287,8 +287,6 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
                         return false;
                     }
                 });
-
-                return isRackDead;
             }));
 
             return isOperationSuccess ? OperationResult.GetGoodOperationResult() : OperationResult.GetBadOperationResult(String.Format("Some modules could not be placed on their appropriate rack. Lower quantity of the following module {0} or increase size of racks.", module));
@@ -309,7 +307,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
                 if (d.RackList.IndexOf(r) == 0)
                     return false;
 
-                bool isRackAlive = r.AssociatedModulePool.ModulePackageList.Any(m =>
+                return r.AssociatedModulePool.ModulePackageList.Any(m =>
                 {
                     if (((IMXXModule)m.Module).RequiresEthernetRack == false)
                         return false;
@@ -317,8 +315,6 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
                     module = m.Module.Reference;
                     return true;
                 });
-
-                return isRackAlive;
             }));
 
             return hasFaultyModule ? OperationResult.GetBadOperationResult(String.Format("Number of Ethernet modules too high. Lower quantity of the following module {0}.", module)) : OperationResult.GetGoodOperationResult();
