@@ -200,11 +200,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 								this.Attachments[PRODUCT_LIST] = tproducts;
 							else
 							{
-								var temp = (List<IDynamicPropertyList>) this.Attachments[PRODUCT_LIST];
+								var previousProducts = (List<IDynamicPropertyList>) this.Attachments[PRODUCT_LIST];
 								// Each field filter intersects with the list left by earlier
 								// filters, so successive rules only narrow it. A list of {A,B,C}
 								// followed by a match giving {B,C,D} leaves {B,C}.
-								this.Attachments[PRODUCT_LIST] = tproducts.Intersect(temp).ToList();
+								this.Attachments[PRODUCT_LIST] = tproducts.Intersect(previousProducts).ToList();
 							}
 
 							return true;
@@ -226,10 +226,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 								this.Attachments[PRODUCT_LIST] = tproducts;
 							else
 							{
-								var temp = (List<IDynamicPropertyList>) this.Attachments[PRODUCT_LIST];
+								var previousProducts = (List<IDynamicPropertyList>) this.Attachments[PRODUCT_LIST];
 								// Same intersection as the product-selection branch, so a boolean
 								// filter also only narrows the earlier result.
-								this.Attachments[PRODUCT_LIST] = tproducts.Intersect(temp).ToList();
+								this.Attachments[PRODUCT_LIST] = tproducts.Intersect(previousProducts).ToList();
 							}
 
 
