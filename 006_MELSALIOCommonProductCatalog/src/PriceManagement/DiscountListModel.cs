@@ -50,9 +50,9 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			if (fileName.EndsWith(Constants.XML_EXTENSION))
 			{
 				operationResult = base.InternalOpen(fileName);
-				if (operationResult.IsOperationSuccessful && ((IModel<DiscountListDataModel>)this).Data.Version != base.CurrentVersion)
+				if (operationResult.IsOperationSuccessful && this.Data.Version != base.CurrentVersion)
 				{
-					operationResult = ((IModel)this).Convert(new FileEventArgs(fileName));
+					operationResult = this.Convert(new FileEventArgs(fileName));
 				}
 			}
 			else if (fileName.EndsWith(Constants.XLSX_EXTENSION) && !this.LoadExcelFile(fileName))
@@ -64,7 +64,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				// The shared DiscountManager is rebuilt only after a successful load, so a failed
 				// open leaves the previous discounts in place.
 				DiscountManager.Instance.Clear();
-				foreach (IDiscountItemDataModel current in ((IModel<DiscountListDataModel>)this).Data.Discounts)
+				foreach (IDiscountItemDataModel current in this.Data.Discounts)
 				{
 					// The rate is truncated to int here, so 12.5 becomes 12.
 					DiscountManager.Instance.Add(current.Code, current.GroupName, (int)current.DiscountRate);
@@ -74,9 +74,9 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		}
 		protected override IOperationResult InternalConvert(string fileName = null)
 		{
-			if (((IModel<DiscountListDataModel>)this).Data != null)
+			if (this.Data != null)
 			{
-				((IModel<DiscountListDataModel>)this).Data.Version = base.CurrentVersion;
+				this.Data.Version = base.CurrentVersion;
 			}
 			return OperationResult.GetGoodOperationResult();
 		}
@@ -85,7 +85,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		/// </summary>
 		public double FindDiscountRate(string code)
 		{
-			DiscountListDataModel data = ((IModel<DiscountListDataModel>)this).Data;
+			DiscountListDataModel data = this.Data;
 			if (data != null && data.Discounts != null && data.Discounts.Count<IDiscountItemDataModel>() != 0)
 			{
 				double result;
@@ -119,7 +119,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			{
 				for (string tomatch = code.ToLower(); !string.IsNullOrEmpty(tomatch); tomatch = tomatch.Substring(0, tomatch.Length - 1))
 				{
-					result = (from d in ((IModel<DiscountListDataModel>)this).Data.Discounts
+					result = (from d in this.Data.Discounts
 					where d.Code.ToLowerInvariant().StartsWith(tomatch, StringComparison.Ordinal) && !DiscountListModel.anyRemainingCharacter.IsMatch(d.Code.ToLowerInvariant().Substring(tomatch.Length))
 					select d).FirstOrDefault<IDiscountItemDataModel>();
 					if (result != null)
@@ -198,7 +198,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					bool result = false;
 					return result;
 				}
-				((IModel<DiscountListDataModel>)this).Data = new DiscountListDataModel
+				this.Data = new DiscountListDataModel
 				{
 					Discounts = list.ToArray()
 				};

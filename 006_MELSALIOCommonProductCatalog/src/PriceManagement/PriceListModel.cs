@@ -35,7 +35,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		{
 			get
 			{
-				if (((IModel<PriceListDataModel>)this).Data != null)
+				if (this.Data != null)
 				{
 					return this._prices.Values;
 				}
@@ -76,7 +76,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				{
 					this._prices.Clear();
 				}
-				IEnumerable<IPriceItemDataModel> prices = ((IModel<PriceListDataModel>)this).Data.Prices;
+				IEnumerable<IPriceItemDataModel> prices = this.Data.Prices;
 				// When a reference appears twice, regardless of case, the first row wins and later
 				// ones are ignored.
 				foreach (IPriceItemDataModel current in prices.Where((IPriceItemDataModel item) => !this._prices.ContainsKey(item.Ref.ToLowerInvariant())))
@@ -185,7 +185,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					bool result = false;
 					return result;
 				}
-				((IModel<PriceListDataModel>)this).Data = new PriceListDataModel
+				this.Data = new PriceListDataModel
 				{
 					Prices = list.ToArray()
 				};
