@@ -152,7 +152,7 @@ namespace MELSALIO.Common.Utilities
                         expiredEvent.Clear();
                     }
                 }
-                Thread.Sleep((int)WATCHDOG_PERIOD);
+                Thread.Sleep(WATCHDOG_PERIOD);
             }
         }
 
