@@ -88,7 +88,6 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			DiscountListDataModel data = this.Data;
 			if (data != null && data.Discounts != null && data.Discounts.Count<IDiscountItemDataModel>() != 0)
 			{
-				double result;
 				try
 				{
 					double num = 0.0;
@@ -97,13 +96,11 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					{
 						num = discountItemDataModel.DiscountRate;
 					}
-					result = num;
-					return result;
+					return num;
 				}
 				catch
 				{
-					result = this.NO_DISCOUNT;
-					return result;
+					return this.NO_DISCOUNT;
 				}
 			}
 			return this.NO_DISCOUNT;
@@ -145,8 +142,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					{
 						"Discount"
 					});
-					bool result = false;
-					return result;
+					return false;
 				}
 				sLDocument.SelectWorksheet("Discount");
 				int num;
@@ -195,8 +191,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					{
 						excelFilePath
 					});
-					bool result = false;
-					return result;
+					return false;
 				}
 				this.Data = new DiscountListDataModel
 				{

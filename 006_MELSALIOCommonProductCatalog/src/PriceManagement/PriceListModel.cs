@@ -125,8 +125,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				if (sheetNames.Count == 0 || !sheetNames[0].Equals("PriceList"))
 				{
 					ApplicationContext.Logger.Error("Invalid price list file : Sheet '{0}' not found.", true, "PriceList");
-					bool result = false;
-					return result;
+					return false;
 				}
 				sLDocument.SelectWorksheet("PriceList");
 				int num;
@@ -182,8 +181,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 				if (list.Count == 0)
 				{
 					ApplicationContext.Logger.Error("No price loaded from '{0}'", true, filename);
-					bool result = false;
-					return result;
+					return false;
 				}
 				this.Data = new PriceListDataModel
 				{
