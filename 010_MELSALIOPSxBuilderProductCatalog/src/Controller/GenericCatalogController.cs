@@ -283,7 +283,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
             // The quantity is checked per package entry, not summed across entries of the same
             // type.
-            return catalog.Items.Any(p => ((p.Item as IDynamicPropertyList).GetType() == ObjectType && proceed((IProduct)p.Item) && p.Quantity >= quantity));
+            return catalog.Items.Any(p => (p.Item.GetType() == ObjectType && proceed((IProduct)p.Item) && p.Quantity >= quantity));
         }
 
         #region Obsolete product

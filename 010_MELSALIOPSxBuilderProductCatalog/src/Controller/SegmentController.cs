@@ -187,7 +187,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                                 break;
                             }
 
-                            ((MELSALIO.PSxBuilder.Interface.Product.IPackage<IModule>)existingPackage).Quantity += moduleCount;
+                            existingPackage.Quantity += moduleCount;
                             if (currentModulePool != null)
                             {
                                 if (!alreadyPresent)

@@ -212,7 +212,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                     }
                 }
 
-                IDynamicPropertyList propertyBagger = newObject as IDynamicPropertyList;
+                IDynamicPropertyList propertyBagger = newObject;
                 if (propertyBagger == null)
                 {
                     throw new ObjectBuildingException("Unable to add dynamic property [{0}] because [{1}] is not a [IScopedObject].", className + "." + item.Key, className);

@@ -417,7 +417,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
 
             // there is no overload in profileModel so serializehelper can't apply
             ProfileModel profileModel = new ProfileModel();
-            if (!((IModel)profileModel).Load(new FileEventArgs(filePath)).IsOperationSuccessful)
+            if (!profileModel.Load(new FileEventArgs(filePath)).IsOperationSuccessful)
             {
                 ApplicationContext.Logger.Error(string.Format("Could not load profile {0}", filePath));
                 // Every failed path is recorded, so the same path can appear more than once.
@@ -425,7 +425,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                 return null;
             }
             // Load returns a fresh object and does not touch the cache; callers add it themselves.
-            return ((IModel<Profile>)profileModel).Data;
+            return profileModel.Data;
         }
 
 

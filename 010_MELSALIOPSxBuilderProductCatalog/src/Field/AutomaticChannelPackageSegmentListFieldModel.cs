@@ -40,7 +40,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
 
                 // Assumes the first segment implements IAvailableProductList; if it does not, the
                 // cast throws.
-                return ((IAvailableProductList)Value.ElementAt(0)).AvailableProducts;
+                return Value.ElementAt(0).AvailableProducts;
             }
             set { /* not needed */ }
         }

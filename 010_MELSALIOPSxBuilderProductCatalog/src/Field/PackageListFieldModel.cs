@@ -108,7 +108,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
 
         private IEnumerable<IPackageField<TPackage>> CreateListFromProducts(IEnumerable<IProduct> products) {
             List<IPackageField<TPackage>> fields = products.Select(CreateEmptyPackageField).ToList();
-            return new List<IPackageField<TPackage>>((IEnumerable<IPackageField<TPackage>>)fields);
+            return new List<IPackageField<TPackage>>(fields);
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
                 }
 
                 // The cast throws if the first segment does not implement IAvailableProductList.
-                return ((IAvailableProductList)Value.ElementAt(0)).AvailableProducts;
+                return Value.ElementAt(0).AvailableProducts;
             }
 
             // Setter kept so the property can be overridden and set by callers. Assigned values

@@ -363,8 +363,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             // rack. This lets a caller check capacity before placement.
             if (includeModulePool)
             {
-                nbrOfChannels += ((IModulePoolContainer)drop).AssociatedModulePool.ModulePackageList.Sum(mp =>
-                mp.Module.Type == moduleType ? ((IModule)mp.Module).ChannelNumber * mp.Quantity : 0);
+                nbrOfChannels += drop.AssociatedModulePool.ModulePackageList.Sum(mp =>
+                mp.Module.Type == moduleType ? mp.Module.ChannelNumber * mp.Quantity : 0);
             }
             // Channel limit example: 3 packages of 16 channels give 48. Against a MaxDigitalIO of
             // 32, that exceeds the limit and the report names a CPU or CRA depending on the limit
@@ -396,7 +396,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             // Channels for a drop are the sum over every rack of ChannelNumber times Quantity,
             // counting only packages of the requested type. Example: 2 × 8 + 1 × 16 = 32.
             var nbrOfChannels = drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.
-                                                           Sum(m => m.Module.Type == moduleType ? ((IModule)m.Module).ChannelNumber * m.Quantity : 0));
+                                                           Sum(m => m.Module.Type == moduleType ? m.Module.ChannelNumber * m.Quantity : 0));
             return nbrOfChannels;
         }
         public int GetCountExpertChannelsByDrop(IDrop drop)
@@ -447,7 +447,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             if (includeModulePool)
             {
                 nbrOfDigitalChannels += dropArea.DropList[0].AssociatedModulePool.ModulePackageList.Sum(mp =>
-                    mp.Module.Type == "DIGITAL_MODULE" ? ((IModule)mp.Module).ChannelNumber * mp.Quantity : 0);
+                    mp.Module.Type == "DIGITAL_MODULE" ? mp.Module.ChannelNumber * mp.Quantity : 0);
             }
             if (cpu != null)
             {
@@ -479,7 +479,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             if (includeModulePool)
             {
                 nbrOfAnalogicChannels += dropArea.DropList[0].AssociatedModulePool.ModulePackageList.Sum(mp =>
-                    mp.Module.Type == "ANALOGIC_MODULE" ? ((IModule)mp.Module).ChannelNumber * mp.Quantity : 0);
+                    mp.Module.Type == "ANALOGIC_MODULE" ? mp.Module.ChannelNumber * mp.Quantity : 0);
             }
             if (cpu != null)
             {
@@ -736,7 +736,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             {
                 var msg = string.Format("In control unit '{0}', the total number of digital channels ({1}) is too important for the selected CPU (Max {2})! Consider upgrading your CPU.", Name, totalDigitalIo, maxDigital);
                 opResult = OperationResult.GetBadOperationResult(msg);
-                ApplicationContext.EventManager.Raise((string)msg);
+                ApplicationContext.EventManager.Raise(msg);
             }
 
             var maxAnalogic = cpu.GetPropertyValue<int>("MaxAnalogicIO");
@@ -753,7 +753,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                     // we just add the issue
                     opResult.IssueList.Add(OperationResult.ForgeIssue(msg));
                 }
-                ApplicationContext.EventManager.Raise((string)msg);
+                ApplicationContext.EventManager.Raise(msg);
             }
             return opResult;
         }
@@ -785,7 +785,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                                         spareSlotCount,
                                         maxSpareSlotCount);
 
-            ApplicationContext.EventManager.Raise((string)message, MELSALIO.Common.Interface.Event.EventType.Warning);
+            ApplicationContext.EventManager.Raise(message, MELSALIO.Common.Interface.Event.EventType.Warning);
         }
 
         public void RaisePowerSupplyTooWeak(IArea area, IMXXModule module, IMXXModule replacingModule = null, bool replaced = false)
@@ -803,7 +803,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 }
             }
 
-            ApplicationContext.EventManager.Raise((string)message, MELSALIO.Common.Interface.Event.EventType.Warning);
+            ApplicationContext.EventManager.Raise(message, MELSALIO.Common.Interface.Event.EventType.Warning);
 
         }
 
@@ -815,7 +815,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                                         percentageOn3_3V,
                                         percentageOn24V);
 
-            ApplicationContext.EventManager.Raise((string)message, EventType.Information);
+            ApplicationContext.EventManager.Raise(message, EventType.Information);
         }
 
         public void RaisePowerSupplyMayBeTooWeak(IArea area, IMXXModule module, int percentageOn3_3V, int percentageOn24V)
@@ -825,7 +825,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                             module.Reference,
                             percentageOn3_3V,
                             percentageOn24V);
-            ApplicationContext.EventManager.Raise((string)message, EventType.Warning);
+            ApplicationContext.EventManager.Raise(message, EventType.Warning);
         }
 
         public void RaisePerformanceCraUpgrade(IArea area, IMXXModule module, IMXXModule replacingModule = null, bool replaced = false)
@@ -841,7 +841,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 }
             }
 
-            ApplicationContext.EventManager.Raise((string)message, EventType.Warning);
+            ApplicationContext.EventManager.Raise(message, EventType.Warning);
 
         }
 
@@ -858,7 +858,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                     message = string.Format("{0} Replaced with {1}.", message, replacingRack.Reference);
                 }
             }
-            ApplicationContext.EventManager.Raise((string)message, EventType.Warning);
+            ApplicationContext.EventManager.Raise(message, EventType.Warning);
 
         }
 
@@ -880,7 +880,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             }
             if (raise)
             {
-                ApplicationContext.EventManager.Raise((string)msg);
+                ApplicationContext.EventManager.Raise(msg);
             }
             return OperationResult.GetBadOperationResult(msg);
         }

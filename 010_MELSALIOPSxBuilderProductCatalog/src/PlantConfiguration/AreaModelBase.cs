@@ -659,7 +659,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             {
                 // Any failure to find the CPU category or field is swallowed by the catch below,
                 // and the visibility flag then keeps its previous value.
-                var cpu = this.GetCategory("CpuSelection") as ICategoryConfiguration;
+                var cpu = this.GetCategory("CpuSelection");
                 var isVisibleField = cpu.GetField("IsVisible") as IBooleanField;
                 if (isVisibleField != null)
                 {

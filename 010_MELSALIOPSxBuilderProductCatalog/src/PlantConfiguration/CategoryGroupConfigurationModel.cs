@@ -290,7 +290,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
 
             foreach (var category in _categories)
             {
-                ICategoryConfiguration duplicatedCategory = (ICategoryConfiguration)category.Duplicate();
+                ICategoryConfiguration duplicatedCategory = category.Duplicate();
                 model.AddCategory(duplicatedCategory);
             }
 

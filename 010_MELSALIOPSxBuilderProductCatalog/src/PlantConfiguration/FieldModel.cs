@@ -369,7 +369,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
 
             // The upper limit is evaluated before the triggered query's early returns, so it is
             // refreshed even when this field has no trigger or the trigger fails.
-            UpdateUpperLimit(rulecontext as IDictionary<string, object>, extractAssociationsOnly);
+            UpdateUpperLimit(rulecontext, extractAssociationsOnly);
 
             if (string.IsNullOrWhiteSpace(_association.TriggeredQuery)) //No trigger to compute
             {

@@ -282,7 +282,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Product
             // Iterate on each sub item
             foreach (IItemPackage subItem in Items)
             {
-                clone.AddPackage((IItemPackage)((ICloneable)subItem).Clone());
+                clone.AddPackage((IItemPackage)subItem.Clone());
             }
 
             return clone;

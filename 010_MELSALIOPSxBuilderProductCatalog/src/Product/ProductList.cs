@@ -50,7 +50,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Product
                     {
                         // Runs the query through the shared generic catalog engine and keeps
                         // results typed as IAccessory.
-                        _products = new List<IProduct>(GenericCatalog.Engine.Execute<IAccessory>(ListAvailableQuery, (IDynamicPropertyList)catalog));
+                        _products = new List<IProduct>(GenericCatalog.Engine.Execute<IAccessory>(ListAvailableQuery, catalog));
                     }
                     else
                     {

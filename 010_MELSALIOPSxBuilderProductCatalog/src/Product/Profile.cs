@@ -192,7 +192,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Product
             foreach (var filter in this.MasterFilters)
                 clone.AddMasterFilter(filter);
             foreach (var item in this.Items)
-                clone.AddPackage((IItemPackage)((ICloneable)item).Clone());
+                clone.AddPackage((IItemPackage)item.Clone());
 
             return clone;
         }

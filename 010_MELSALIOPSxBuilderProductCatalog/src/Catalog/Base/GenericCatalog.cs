@@ -372,7 +372,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
             ContextBundle bundle = new ContextBundle();
             // Reference lookups ask the engine to skip criteria calculation.
             bundle.Add("DISABLE_CRITERIA_CALCULATION", true);
-            IRuleResult result = Engine.Execute(query, (IDynamicPropertyList)targetCatalog, bundle, true);
+            IRuleResult result = Engine.Execute(query, targetCatalog, bundle, true);
 
             // With this test we ensure to get the same object type.
             if (result.ProductList != null)

@@ -604,7 +604,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
             if (Context.Get<bool>(CONTEXT_IS_RUGGEDIZED))
             {
-                cpu.Reference = ((IRubbishProduct)cpu.Module).RuggedizedReference;
+                cpu.Reference = cpu.Module.RuggedizedReference;
             }
 
             return cpu;

@@ -355,7 +355,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                 {
                     foreach (ICriteriaCategory category in filter.Categories)
                     {
-                        List<ICriteria> criteriaList = this.GetCriteriaListFromCategory((IDynamicPropertyList)tempGenObj, category);
+                        List<ICriteria> criteriaList = this.GetCriteriaListFromCategory(tempGenObj, category);
                         foreach (ICriteria c in criteriaList)
                         {
                             category.AddCriteria(c);
@@ -373,7 +373,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                 var tempGenObj = (GenericObjectType)tempProdObj;
                 foreach (ICriteriaCategory cat in filter.Categories)
                 {
-                    var criteriaList = this.GetCriteriaListFromCategory((IDynamicPropertyList)tempGenObj, cat);
+                    var criteriaList = this.GetCriteriaListFromCategory(tempGenObj, cat);
                     // A product offering exactly one value in a category implies that value.
                     if (criteriaList.Count == 1)
                     {
@@ -436,7 +436,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                                 var temporaryCategory = tempFilterList.FirstOrDefault(c => c.Name == tempCat.Name);
                                 if (temporaryCategory != null)
                                 {
-                                    criteriaFromTemporaryFilter = temporaryCategory.Criterias.FirstOrDefault(ct => ct.Value == ((IPropertyUsage)tempCrit).Value);
+                                    criteriaFromTemporaryFilter = temporaryCategory.Criterias.FirstOrDefault(ct => ct.Value == tempCrit.Value);
                                 }
                             }
 
