@@ -208,7 +208,7 @@ namespace MELSALIO.Common.CustomControls
 				{
 					// Requires the product to implement IRubbishProduct when the flag is set;
 					// otherwise the cast yields null and reading RuggedizedReference throws.
-					return (Product as IRubbishProduct).RuggedizedReference;
+					return Product.RuggedizedReference;
 				}
 
 				return Product.Reference;
