@@ -301,7 +301,7 @@ namespace AppConverter
             // Null events are ignored. Every other event in this family is printed as its message
             // text.
             if (theEvent != null)
-                Console.WriteLine((theEvent as IEventMessage).Message);
+                Console.WriteLine(theEvent.Message);
         }
 
         private static int ConvertProject()
