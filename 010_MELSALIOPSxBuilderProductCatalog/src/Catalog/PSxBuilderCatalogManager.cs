@@ -107,8 +107,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog
             if (familyName == null) familyName = "";
             // A name that fails to load gives a null entry in the list, so callers must expect
             // nulls.
-            var res = GetCatalogNames(familyName).Select(GetCatalog).ToList();
-            return res;
+            return GetCatalogNames(familyName).Select(GetCatalog).ToList();
         }
 
         /// <summary>

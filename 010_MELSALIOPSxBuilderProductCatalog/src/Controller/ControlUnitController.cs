@@ -423,9 +423,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         private bool AnyModuleCanBeExtracted()
         {
             // True while any entry still has a non-zero quantity.
-            var canExtractModule = _currentModulePackageList.Any(mp => mp.Quantity != 0);
-
-            return canExtractModule;
+            return _currentModulePackageList.Any(mp => mp.Quantity != 0);
         }
 
         private bool ExtractModuleFromModulePool(IModulePackage modulePackage)

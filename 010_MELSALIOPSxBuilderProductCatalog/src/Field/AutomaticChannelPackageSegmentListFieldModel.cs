@@ -47,8 +47,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
 
         protected override IAutomaticSegmentField CreateEmptySegment()
         {
-            var model = new AutomaticSegmentFieldModel(Association);
-            return model;
+            return new AutomaticSegmentFieldModel(Association);
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)

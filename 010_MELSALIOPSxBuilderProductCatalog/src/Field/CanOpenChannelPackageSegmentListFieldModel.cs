@@ -44,8 +44,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         }
         
         protected override ISegmentField<IChannelPackage> CreateEmptySegment() {
-            var fieldModel = new ChannelPackageSegmentFieldModel(Association);
-            return fieldModel;
+            return new ChannelPackageSegmentFieldModel(Association);
         }
 
         public override void AddNewSegment() {

@@ -30,8 +30,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         /// PreserveUserDefinedQuantity work on it.
         /// </summary>
         protected override IPackageField<IChannelPackage> CreateEmptyPackageField(IProduct product) {
-            var fieldModel = new ChannelPackageFieldModel(Association) {Value = new ChannelPackage() {Object = product}};
-            return fieldModel;
+            return new ChannelPackageFieldModel(Association) {Value = new ChannelPackage() {Object = product}};
         }
 
         /// <summary>

@@ -34,8 +34,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         protected override IPackageField<IChannelPackage> CreateEmptyPackageField(IProduct product)
         {
             // Wraps the product in a new channel package bound to this field's association.
-            ChannelPackageFieldModel field = new ChannelPackageFieldModel(Association) { Value = new ChannelPackage { Object = product } };
-            return field;
+            return new ChannelPackageFieldModel(Association) { Value = new ChannelPackage { Object = product } };
         }
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
         {

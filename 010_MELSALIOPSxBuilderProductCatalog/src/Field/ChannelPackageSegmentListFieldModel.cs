@@ -33,8 +33,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         }
 
         protected override ISegmentField<IChannelPackage> CreateEmptySegment() {
-            var fieldModel = new ChannelPackageSegmentFieldModel(Association);
-            return fieldModel;
+            return new ChannelPackageSegmentFieldModel(Association);
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null) {

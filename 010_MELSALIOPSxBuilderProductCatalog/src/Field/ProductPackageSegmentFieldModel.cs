@@ -34,8 +34,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         protected override IPackageField<IProductPackage> CreateEmptyPackageField(IProduct product)
         {
             // Wraps the product in a new product package bound to this field's association.
-            ProductPackageFieldModel field = new ProductPackageFieldModel(Association) { Value = new ProductPackage { Object = product } };
-            return field;
+            return new ProductPackageFieldModel(Association) { Value = new ProductPackage { Object = product } };
         }
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
         {

@@ -63,8 +63,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         protected override ISegmentField<IProductPackage> CreateEmptySegment()
         {
             // New segments share the list's association.
-            ProductPackageSegmentFieldModel field = new ProductPackageSegmentFieldModel(Association);
-            return field;
+            return new ProductPackageSegmentFieldModel(Association);
         }
 
         // ============================================================================ Copying

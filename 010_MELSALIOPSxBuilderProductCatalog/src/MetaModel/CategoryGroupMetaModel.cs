@@ -13,8 +13,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.MetaModel
         {
             // The implementation class is fixed here, not looked up from an interface as areas and
             // categories do.
-            CategoryGroupConfigurationModel duplicatedCategory = new CategoryGroupConfigurationModel(this);
-            return duplicatedCategory;
+            return new CategoryGroupConfigurationModel(this);
         }
     }
 }

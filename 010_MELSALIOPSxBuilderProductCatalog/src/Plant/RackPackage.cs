@@ -165,8 +165,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         /// </summary>
         private int GetModulePoolNumberOfSlots()
         {
-            var poolSlotNumber = AssociatedModulePool.ModulePackageList.Where(m=>m.Module.Type != "POWER_SUPPLY_MODULE").Sum(module => module.Module.SlotNumber * module.Quantity);
-            return poolSlotNumber;
+            return AssociatedModulePool.ModulePackageList.Where(m=>m.Module.Type != "POWER_SUPPLY_MODULE").Sum(module => module.Module.SlotNumber * module.Quantity);
         }
 
         /// <summary>

@@ -254,8 +254,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
                 bundle.Add(GenericCatalog.SELECTED_PROFILE_IDENTIFIER, targetItemPackage);//"Profile"
                 bundle.Add(GenericCatalog.CATEGORY_FILTER_CONTEXT_NAME_IDENTIFIER, filter);//"CategoryFilter"
 
-                var result = Engine.Execute(query, this, bundle);
-                return result;
+                return Engine.Execute(query, this, bundle);
             }
             catch
             {
@@ -275,8 +274,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
                 ContextBundle bundle = new ContextBundle();
                 bundle.Add(GenericCatalog.SELECTED_PROFILE_IDENTIFIER, subProfile);//"Profile"    
 
-                var result = Engine.Execute(query, this, bundle);
-                return result;
+                return Engine.Execute(query, this, bundle);
             }
             catch
             {
@@ -651,8 +649,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
                 ContextBundle bundle = new ContextBundle();
                 bundle.Add(GenericCatalog.SELECTED_PROFILE_IDENTIFIER, subProfile);//"Profile"
 
-                var result = Engine.Execute(query, this, bundle);
-                return result;
+                return Engine.Execute(query, this, bundle);
             }
             catch
             {
