@@ -400,15 +400,13 @@ namespace MELSALIO.Common.CustomControls
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
         {
-            var uiElement = GeneratePresenter(dataItem);
-            return uiElement;
+            return GeneratePresenter(dataItem);
 
         }
 
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
         {
-            var uiElement = GeneratePresenter(dataItem);
-            return uiElement;
+            return GeneratePresenter(dataItem);
         }
 
         /// <summary>
