@@ -98,8 +98,7 @@ namespace MELSALIO.Common.Utilities.Model
 
             ApplicationContext.Logger.Warning("File version is too low. Trying to convert file: " + LoadedFilePath);
             ConvertionRequired = true;
-            IOperationResult loadResult = OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_LOW);
-            return loadResult;
+            return OperationResult.GetGoodOperationResultWithWarnings(ErrorEnum.ERROR_FILE_VERSION_TOO_LOW);
         }
 
         ///<inheritdoc />
