@@ -142,7 +142,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 						PriceItemDataModel priceItemDataModel = new PriceItemDataModel();
 						// Rows with four filled cells skip the checks; other rows are only logged,
 						// except that an empty reference drops the row.
-						if (rowValues2.Count != 4 || rowValues2.Any((string v) => string.IsNullOrEmpty(v)))
+						if (rowValues2.Count != MINIMUM_EXCEL_COLUMN || rowValues2.Any((string v) => string.IsNullOrEmpty(v)))
 						{
 							if (string.IsNullOrEmpty(rowValues2[0]))
 							{
