@@ -145,41 +145,41 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					return false;
 				}
 				sLDocument.SelectWorksheet("Discount");
-				int num;
-				int startNumber;
+				int row;
+				int startColumn;
 				// A1 is the header row; its cell count sets how many columns are read from each
 				// data row.
-				SLHelper.GetCellLocation("A1", out num, out startNumber);
-				List<string> rowValues = sLDocument.GetRowValues(num, startNumber, -1, true);
-				num++;
+				SLHelper.GetCellLocation("A1", out row, out startColumn);
+				List<string> headers = sLDocument.GetRowValues(row, startColumn, -1, true);
+				row++;
 				int numberOfRows = sLDocument.GetWorksheetStatistics().NumberOfRows;
-				for (; num <= numberOfRows; num++)
+				for (; row <= numberOfRows; row++)
 				{
-					List<string> rowValues2 = sLDocument.GetRowValues(num, startNumber, rowValues.Count, false);
-					if (rowValues2.Count != 0)
+					List<string> values = sLDocument.GetRowValues(row, startColumn, headers.Count, false);
+					if (values.Count != 0)
 					{
 						DiscountItemDataModel discountItemDataModel = new DiscountItemDataModel();
 						// Two cells mean code and value; three mean code, group and value; any
 						// other count drops the row.
-						if (rowValues2.Count == 2)
+						if (values.Count == 2)
 						{
-							discountItemDataModel.Code = rowValues2[0];
-							discountItemDataModel.Value = rowValues2[1];
+							discountItemDataModel.Code = values[0];
+							discountItemDataModel.Value = values[1];
 						}
 						else
 						{
-							if (rowValues2.Count != 3)
+							if (values.Count != 3)
 							{
 								ApplicationContext.Logger.Warning("A cell at row {0} is missing a value, in '{1}' - The row will be ignored.", new object[]
 								{
-									num,
+									row,
 									excelFilePath
 								});
 								continue;
 							}
-							discountItemDataModel.Code = rowValues2[0];
-							discountItemDataModel.GroupName = rowValues2[1];
-							discountItemDataModel.Value = rowValues2[2];
+							discountItemDataModel.Code = values[0];
+							discountItemDataModel.GroupName = values[1];
+							discountItemDataModel.Value = values[2];
 						}
 						list.Add(discountItemDataModel);
 					}

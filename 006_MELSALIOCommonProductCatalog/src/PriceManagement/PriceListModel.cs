@@ -128,52 +128,52 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 					return false;
 				}
 				sLDocument.SelectWorksheet("PriceList");
-				int num;
-				int startNumber;
-				SLHelper.GetCellLocation("A1", out num, out startNumber);
-				List<string> rowValues = sLDocument.GetRowValues(num, startNumber, -1, true);
-				num++;
+				int row;
+				int startColumn;
+				SLHelper.GetCellLocation("A1", out row, out startColumn);
+				List<string> headers = sLDocument.GetRowValues(row, startColumn, -1, true);
+				row++;
 				int numberOfRows = sLDocument.GetWorksheetStatistics().NumberOfRows;
-				for (; num <= numberOfRows; num++)
+				for (; row <= numberOfRows; row++)
 				{
-					List<string> rowValues2 = sLDocument.GetRowValues(num, startNumber, rowValues.Count, false);
-					if (rowValues2.Count != 0)
+					List<string> values = sLDocument.GetRowValues(row, startColumn, headers.Count, false);
+					if (values.Count != 0)
 					{
 						PriceItemDataModel priceItemDataModel = new PriceItemDataModel();
 						// Rows with four filled cells skip the checks; other rows are only logged,
 						// except that an empty reference drops the row.
-						if (rowValues2.Count != MINIMUM_EXCEL_COLUMN || rowValues2.Any((string v) => string.IsNullOrEmpty(v)))
+						if (values.Count != MINIMUM_EXCEL_COLUMN || values.Any((string v) => string.IsNullOrEmpty(v)))
 						{
-							if (string.IsNullOrEmpty(rowValues2[0]))
+							if (string.IsNullOrEmpty(values[0]))
 							{
-								ApplicationContext.Logger.Error("Product reference is empty at row {0}, in '{1}' - The row will be ignored.", true, num, filename);
+								ApplicationContext.Logger.Error("Product reference is empty at row {0}, in '{1}' - The row will be ignored.", true, row, filename);
 								continue;
 							}
-							if (rowValues2.Count > 0 && string.IsNullOrEmpty(rowValues2[1]))
+							if (values.Count > 0 && string.IsNullOrEmpty(values[1]))
 							{
-								ApplicationContext.Logger.Warning(string.Format("Product has no designation at row {0}, in '{1}'", num, filename), true);
+								ApplicationContext.Logger.Warning(string.Format("Product has no designation at row {0}, in '{1}'", row, filename), true);
 							}
-							if (rowValues2.Count > 1 && string.IsNullOrEmpty(rowValues2[2]))
+							if (values.Count > 1 && string.IsNullOrEmpty(values[2]))
 							{
-								ApplicationContext.Logger.Warning(string.Format("Product has no price defined at row {0}, in '{1}'", num, filename), true);
+								ApplicationContext.Logger.Warning(string.Format("Product has no price defined at row {0}, in '{1}'", row, filename), true);
 								// A missing price is stored as zero so the row is still loaded.
-								rowValues2[2] = "0";
+								values[2] = "0";
 							}
-							if (rowValues2.Count > 2 && string.IsNullOrEmpty(rowValues2[3]))
+							if (values.Count > 2 && string.IsNullOrEmpty(values[3]))
 							{
-								ApplicationContext.Logger.Warning(string.Format("Product has no codification defined at row {0}, in '{1}'", num, filename), true);
+								ApplicationContext.Logger.Warning(string.Format("Product has no codification defined at row {0}, in '{1}'", row, filename), true);
 							}
 						}
 						// A row with fewer than four cells throws here, and the catch abandons the
 						// whole file.
-						priceItemDataModel.Ref = rowValues2[0];
-						priceItemDataModel.Designation = rowValues2[1];
-						priceItemDataModel.ListPrice = rowValues2[2];
-						priceItemDataModel.Code = rowValues2[3];
+						priceItemDataModel.Ref = values[0];
+						priceItemDataModel.Designation = values[1];
+						priceItemDataModel.ListPrice = values[2];
+						priceItemDataModel.Code = values[3];
 						// A fifth column, when the header has one, holds the long description.
-						if (rowValues2.Count > 4)
+						if (values.Count > 4)
 						{
-							priceItemDataModel.LongDescription = rowValues2[4];
+							priceItemDataModel.LongDescription = values[4];
 						}
 						list.Add(priceItemDataModel);
 					}
