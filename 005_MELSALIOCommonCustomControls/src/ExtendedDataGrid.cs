@@ -387,9 +387,9 @@ namespace MELSALIO.Common.CustomControls
 
             // The async binding sets Content off the UI thread path, so the cell can appear empty
             // briefly before the value arrives.
-            var binding2 = new Binding() { IsAsync = true, Source = dataItem };
+            var binding = new Binding() { IsAsync = true, Source = dataItem };
             
-            uiElement.SetBinding(ContentPresenter.ContentProperty, binding2);
+            uiElement.SetBinding(ContentPresenter.ContentProperty, binding);
 
             // Each presenter is kept so Dispose can clear its binding and content when the column
             // is removed.
