@@ -182,7 +182,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
             FilteredList = AvailableList.ToList();
             Value = FilteredList;
 
-            //Workaround for defect 5877. When ChangedDelegate is fired CascadingPanel.RequestChildUpdate() evaluates Available changed but Value has not changed yet.
+            //Workaround: when ChangedDelegate is fired CascadingPanel.RequestChildUpdate() evaluates Available changed but Value has not changed yet.
             DefaultValue = CreateListFromProducts(ruleResult.ProductList.Cast<IProduct>());
         }
         
