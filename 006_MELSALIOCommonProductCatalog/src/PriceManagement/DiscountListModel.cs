@@ -90,13 +90,13 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 			{
 				try
 				{
-					double num = 0.0;
+					double rate = 0.0;
 					IDiscountItemDataModel discountItemDataModel = this.Match(code);
 					if (discountItemDataModel != null)
 					{
-						num = discountItemDataModel.DiscountRate;
+						rate = discountItemDataModel.DiscountRate;
 					}
-					return num;
+					return rate;
 				}
 				catch
 				{
