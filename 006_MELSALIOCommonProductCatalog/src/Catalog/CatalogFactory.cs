@@ -11,12 +11,7 @@ namespace MELSALIO.Common.ProductCatalog.Catalog
 		{
 			get
 			{
-				CatalogFactory instance;
-				if ((instance = CatalogFactory.__instance) == null)
-				{
-					instance = (CatalogFactory.__instance = new CatalogFactory());
-				}
-				return instance;
+				return CatalogFactory.__instance ?? (CatalogFactory.__instance = new CatalogFactory());
 			}
 		}
 		private CatalogFactory()

@@ -22,12 +22,7 @@ namespace MELSALIO.Common.ProductCatalog.Catalog
 		{
 			get
 			{
-				CatalogManager instance;
-				if ((instance = CatalogManager.__instance) == null)
-				{
-					instance = (CatalogManager.__instance = new CatalogManager());
-				}
-				return instance;
+				return CatalogManager.__instance ?? (CatalogManager.__instance = new CatalogManager());
 			}
 		}
 		/// <summary>

@@ -11,12 +11,7 @@ namespace MELSALIO.Common.ProductCatalog.PriceManagement
 		{
 			get
 			{
-				DiscountManager instance;
-				if ((instance = DiscountManager._instance) == null)
-				{
-					instance = (DiscountManager._instance = new DiscountManager());
-				}
-				return instance;
+				return DiscountManager._instance ?? (DiscountManager._instance = new DiscountManager());
 			}
 		}
 		private DiscountManager()
