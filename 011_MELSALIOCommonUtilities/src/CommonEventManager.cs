@@ -142,7 +142,7 @@ namespace MELSALIO.Common.Utilities
                         _currentEvents.Where(
                             item =>
                             // Remove all the Durations that are not permanent and which have been raised from a while
-                            ((item.Duration != -1 && (DateTime.Now - item.Time).TotalMilliseconds > item.Duration) ||
+                            ((item.Duration != (int)EventDuration.InfiniteDuration && (DateTime.Now - item.Time).TotalMilliseconds > item.Duration) ||
                             // Remove all the events where the condition has not been met
                              !item.IsValid())).ToArray();
                     foreach (IEvent expiredEvent in expiredEvents)
@@ -273,7 +273,7 @@ namespace MELSALIO.Common.Utilities
                 {
                     // Only events with non-zero Duration are kept; clearing or a zero-duration
                     // raise removes one occurrence.
-                    if (raise && theEvent.Duration != 0)
+                    if (raise && theEvent.Duration != (int)EventDuration.OneShot)
                     {
                         _currentEvents.Add(theEvent);
                     }

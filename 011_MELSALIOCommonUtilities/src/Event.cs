@@ -65,7 +65,7 @@ namespace MELSALIO.Common.Utilities
         /// Initializes a new instance of the class with the specified duration.
         /// </summary>
         /// <param name="duration">The duration. Any negative value stands for -1.</param>
-        public Event(int duration = 0)
+        public Event(int duration = (int)EventDuration.OneShot)
         {
             // Check duration parameter
             Duration = duration;
@@ -84,7 +84,7 @@ namespace MELSALIO.Common.Utilities
         /// <param name="moduleName"> Name of the module in which the event is raised. Cannot contain '|' char.</param>
         /// <param name="className"> Name of the class in which the event is raised. Cannot contain '|' char. </param>
         /// <param name="duration">The duration value. -1 to stay until cleared.</param>
-        public Event(EventType type, string family = null, IEventArgs argument = null, string moduleName = null, string className = null, int duration = 0)
+        public Event(EventType type, string family = null, IEventArgs argument = null, string moduleName = null, string className = null, int duration = (int)EventDuration.OneShot)
             : this(duration)
         {
             // Each setter rebuilds EventPath, so the final path reflects all four fields once the
@@ -213,7 +213,7 @@ namespace MELSALIO.Common.Utilities
         /// <value>
         /// See <see cref="IEventCharacteristics.Duration"/>
         /// </value>
-        public int Duration { get { return _duration; } set { _duration = value < 0 ? -1 : value; } }
+        public int Duration { get { return _duration; } set { _duration = value < 0 ? (int)EventDuration.InfiniteDuration : value; } }
 
         /// <summary>
         /// Name of the module. Cannot contain '|' char.

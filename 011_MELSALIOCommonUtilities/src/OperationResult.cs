@@ -106,7 +106,7 @@ namespace MELSALIO.Common.Utilities
         /// </summary>
         public void AddEvent(string issue, EventType eventType = EventType.Error)
         {
-            var e = new Event { Message = issue, Family = "UserLog", ModuleName = Assembly.GetCallingAssembly().GetName().Name, Type = eventType, Duration = -1 };
+            var e = new Event { Message = issue, Family = "UserLog", ModuleName = Assembly.GetCallingAssembly().GetName().Name, Type = eventType, Duration = (int)EventDuration.InfiniteDuration };
             IssueList.Add(e);
         }
 
@@ -209,7 +209,7 @@ namespace MELSALIO.Common.Utilities
         public static IEvent  ForgeIssue(string message, string callingAssembly = null,
             EventType eventType = EventType.Error)
         {
-            return new Event {Message = message, Family = "UserLog", ModuleName = callingAssembly, Type = eventType, Duration = -1 };
+            return new Event {Message = message, Family = "UserLog", ModuleName = callingAssembly, Type = eventType, Duration = (int)EventDuration.InfiniteDuration };
         }
 
         #endregion
