@@ -31,7 +31,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 _profile = value;
                 // Listeners receive the new profile, wrapped in ModelEventArgs, under the product
                 // catalog module name.
-                ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Update", new ModelEventArgs(_profile), Constants.ProductCatalog_MODULE_NAME, null, 0));
+                ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Update", new ModelEventArgs(_profile), Constants.ProductCatalog_MODULE_NAME, null, (int)EventDuration.OneShot));
             }
         }
     }
