@@ -52,10 +52,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
 
 		protected override IProductSelectionSegmentField CreateEmptySegment()
 		{
-			var newSegment = new ProductPackageSelectionSegmentFieldModel(Association)
+			return new ProductPackageSelectionSegmentFieldModel(Association)
 				{ ChangedDelegate = OnSelectionChanged };
-
-			return newSegment;
 		}
 
 		public override void OnDataQueryExecuted(IRuleResult ruleResult)
