@@ -153,8 +153,7 @@ namespace AppConverter
             }
 
             // 2. Convert
-            retVal = ConvertProject();
-            return retVal;
+            return ConvertProject();
         }
 
         /// <summary>
