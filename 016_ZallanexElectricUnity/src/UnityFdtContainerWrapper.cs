@@ -44,8 +44,7 @@ namespace Zallanex.Electric.Unity
             get
             {
                 Assembly runtimeFrameAssembly = Assembly.GetAssembly(typeof(IRuntimeFrame));
-                string strRuntimeFrameLocation = runtimeFrameAssembly.Location;
-                return strRuntimeFrameLocation;
+                return runtimeFrameAssembly.Location;
             }
         }
 
@@ -69,8 +68,7 @@ namespace Zallanex.Electric.Unity
         ///<returns></returns>
         IUnityRuntimeFrameWrapper IUnityFdtContainerWrapper.CreateUnityRuntimeFrameInstance(string xmlConfigurationPath, string strDtmSchemaPath)
         {
-            UnityRuntimeFrameInstance spUnityRuntimeFrameInstance = new UnityRuntimeFrameInstance(xmlConfigurationPath, strDtmSchemaPath);
-            return spUnityRuntimeFrameInstance;
+            return new UnityRuntimeFrameInstance(xmlConfigurationPath, strDtmSchemaPath);
         }
 
         ///<summary>
@@ -79,8 +77,7 @@ namespace Zallanex.Electric.Unity
         ///<returns></returns>
         IUnityUserInformationWrapper IUnityFdtContainerWrapper.CreateUnityUserInformationInstance()
         {
-            UnityUserInformationInstance spUnityUserInformationInstance = new UnityUserInformationInstance();
-            return (IUnityUserInformationWrapper)spUnityUserInformationInstance;
+            return new UnityUserInformationInstance();
         }
         
         ///<summary>
@@ -89,20 +86,17 @@ namespace Zallanex.Electric.Unity
         ///<returns></returns>
         IUnityFdtVersionWrapper IUnityFdtContainerWrapper.CreateUnityFdtVersionInstance()
         {
-            UnityFdtVersionInstance spUnityFdtVersionInstance = new UnityFdtVersionInstance();
-            return spUnityFdtVersionInstance;
+            return new UnityFdtVersionInstance();
         }
 
         IUnitytLogEventListenerInterface IUnityFdtContainerWrapper.CreateUnitytLogEventListenerInterface(IUnityLogEventListenerWrapper unitylogeventlistenerobject)
         {
-            UnitytLogEventListenerInterface spUnitytLogEventListenerInterface = new UnitytLogEventListenerInterface(unitylogeventlistenerobject);
-            return spUnitytLogEventListenerInterface;
+            return new UnitytLogEventListenerInterface(unitylogeventlistenerobject);
         }
 
         IUnityEnvironmentInterface IUnityFdtContainerWrapper.CreateCustomizeDtmCatalogUnityEnvironmentInterface(IUnityEnvironmentWrapper unityEnvironment, string strDtmcatalogFullName)
         {
-            UnityEnvironmentInterface spUnityEnvironmentInterface = new UnityEnvironmentInterface(unityEnvironment,strDtmcatalogFullName);
-            return spUnityEnvironmentInterface;
+            return new UnityEnvironmentInterface(unityEnvironment,strDtmcatalogFullName);
         }     
         #endregion
 
