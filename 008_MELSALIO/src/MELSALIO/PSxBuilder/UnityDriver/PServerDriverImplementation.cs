@@ -551,7 +551,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 {
                     // This decrements the runtime-callable wrapper count once. Further holders of
                     // the same RCW lose access only when the count reaches zero.
-                    Marshal.ReleaseComObject((Object)oInterface);
+                    Marshal.ReleaseComObject(oInterface);
                     retVal = true;
                 }
                 catch
