@@ -304,7 +304,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             {
                 ___UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_ACCESSORIES_CONF);
                 ParseXAFFileForExceptionalCases();
-                ((LegacyOldModelBase)_ConfToGenerate).Save(sFileLocation);
+                _ConfToGenerate.Save(sFileLocation);
                 if (ViewModelProperties != null)
                     ViewModelProperties.ProgressPercent += 20;
             }
@@ -433,7 +433,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 try
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(AutoConfigurationV2));
-                    string xmlName = ((CommonEnvironment)_envPath).ResourcesPath + "\\" + MELSALIO.PSxBuilder.Resources.Constants.AutoConfiguration_DEFAULT_XML_FILE;
+                    string xmlName = _envPath.ResourcesPath + "\\" + MELSALIO.PSxBuilder.Resources.Constants.AutoConfiguration_DEFAULT_XML_FILE;
                     using (XmlReader reader = XmlReader.Create(xmlName))
                     {
                         defaultAutoConfig = (AutoConfigurationV2)serializer.Deserialize(reader);
@@ -1167,7 +1167,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
             // save configuration
             string sFileLocation = ConfBuilder.CurrentControlUnitFileInfo.UnityEditionFile;
-            ((LegacyOldModelBase)_ConfToGenerate).Save(sFileLocation);
+            _ConfToGenerate.Save(sFileLocation);
             return retVal;
         }
 
