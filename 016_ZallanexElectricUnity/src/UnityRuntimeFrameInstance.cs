@@ -193,8 +193,7 @@ namespace Zallanex.Electric.Unity
             {                
                 DataAccessModeEnum fdtAccessMode = ConvertUnityDataAccessModeEnum(requestedAccessMode);
                 IDTMCatalog dtmCatalog = m_runtimeFrame.GetDTMCatalog(fdtAccessMode, (UserInformation)userInfo, (ILogEventListener)logEventListener);
-                UnityDtmCatalogObject spUnityDtmCatalogObject = new UnityDtmCatalogObject(dtmCatalog);
-                return (IUnityDtmCatalogWrapper)spUnityDtmCatalogObject;
+                return new UnityDtmCatalogObject(dtmCatalog);
             }
             catch (Exception e)
             {
