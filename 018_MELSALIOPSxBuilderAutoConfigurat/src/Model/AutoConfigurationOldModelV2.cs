@@ -3066,7 +3066,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // Errors from the supply choice are formatted with bus, drop and rack indexes as
                 // their arguments.
                 if (error != 0)
-                    RaiseErrorInList(error, "AddPowerSupply", string.Format(_errorManagement.GetErrorFromId(error).Message, (object)iBus, (object)iDrop, (object)iRack));
+                    RaiseErrorInList(error, "AddPowerSupply", string.Format(_errorManagement.GetErrorFromId(error).Message, iBus, iDrop, iRack));
                 try
                 {
                     //Ajout carte d'alim

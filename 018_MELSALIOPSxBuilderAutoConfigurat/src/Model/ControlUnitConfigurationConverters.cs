@@ -965,7 +965,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
 							field = new Field();
 							field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-							field.Value = (object)false;
+							field.Value = false;
 							category.Field.Add(field);
 
 							category.Unit = UNIT_CHANNEL;
@@ -1008,7 +1008,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         field = new Field();
                         field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-                        field.Value = (object)false;
+                        field.Value = false;
                         category.Field.Add(field);
 
                         category.Unit = UNIT_CHANNEL;
@@ -1034,7 +1034,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         field = new Field();
                         field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-                        field.Value = (object)false;
+                        field.Value = false;
                         category.Field.Add(field);
 
                         category.Unit = UNIT_CHANNEL;
@@ -1069,7 +1069,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
 							field = new Field();
 							field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-							field.Value = (object)false;
+							field.Value = false;
 							category.Field.Add(field);
 
 							category.Unit = UNIT_CHANNEL;
@@ -1107,7 +1107,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         field = new Field();
                         field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-                        field.Value = (object)false;
+                        field.Value = false;
                         category.Field.Add(field);
 
                         category.Unit = UNIT_CHANNEL;
@@ -1138,7 +1138,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         field = new Field();
                         field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-                        field.Value = (object)false;
+                        field.Value = false;
                         category.Field.Add(field);
 
                         category.Unit = UNIT_CHANNEL;
@@ -1166,7 +1166,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                         field = new Field();
                         field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-                        field.Value = (object)false;
+                        field.Value = false;
                         category.Field.Add(field);
 
                         category.Unit = UNIT_CHANNEL;
@@ -1353,7 +1353,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     category.Field = new List<Field>();
                     Field field = new Field();
                     field.Name = FIELD_AUTO_SELECTION_CHANNEL;
-                    field.Value = (object)false;
+                    field.Value = false;
                     category.Field.Add(field);
 
                     category.Unit = Unit;
