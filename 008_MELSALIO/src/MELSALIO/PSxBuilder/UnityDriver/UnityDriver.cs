@@ -574,51 +574,51 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
                 if (uProduct.IsSupported == true)
                 {
-                    string reference2 = uProduct.Reference;
-                    string version2 = uProduct.Version;
+                    string unityReference = uProduct.Reference;
+                    string unityVersion = uProduct.Version;
 
                     // Some references hold two variants, e.g.
                     // "Local:REF1;Remote:REF2|Version:02.10". Bus 0 selects the Local entry and
                     // any other bus selects Remote. An optional "|Version:" suffix overrides the
                     // catalog version. With that example on a remote bus, the reference becomes
                     // "REF2" and the version "02.10".
-                    if ((reference2.Contains("Local:") == true) || (reference2.Contains("Remote:") == true)) // in case of module for which we have 2 different references, one for local context and one for remote context
+                    if ((unityReference.Contains("Local:") == true) || (unityReference.Contains("Remote:") == true)) // in case of module for which we have 2 different references, one for local context and one for remote context
                     {
-                        string[] arrRef = reference2.Split(new char[] { ';' });
+                        string[] arrRef = unityReference.Split(new char[] { ';' });
                         string testString = "Local:";
                         if (bus != 0)
                         {
                             testString = "Remote:";
                         }
 
-                        // If only the other context is present, reference2 keeps the raw combined
+                        // If only the other context is present, unityReference keeps the raw combined
                         // string and is passed on unchanged.
-                        if (reference2.Contains(testString) == true)
+                        if (unityReference.Contains(testString) == true)
                         {
-                            reference2 = arrRef.FirstOrDefault(r => r.Contains(testString));
+                            unityReference = arrRef.FirstOrDefault(r => r.Contains(testString));
 
-                            if (reference2 != null)
+                            if (unityReference != null)
                             {
-                                reference2 = reference2.Replace(testString, "");
+                                unityReference = unityReference.Replace(testString, "");
 
-                                if (reference2.Contains("Version:") == true)
+                                if (unityReference.Contains("Version:") == true)
                                 {
-                                    var refVersion = reference2.Split(new char[] { '|' });
+                                    var refVersion = unityReference.Split(new char[] { '|' });
 
-                                    version2 = refVersion.Last().Replace("Version:", "");
-                                    reference2 = refVersion.FirstOrDefault();
+                                    unityVersion = refVersion.Last().Replace("Version:", "");
+                                    unityReference = refVersion.FirstOrDefault();
                                 }
                             }
                         }
                     }
 
-                    if ((reference2 != null) && (version2 != null))
+                    if ((unityReference != null) && (unityVersion != null))
                     {
-                        bResult = _oPServer.AddDevice(bus, drop, rack, slot, reference2, version2);
+                        bResult = _oPServer.AddDevice(bus, drop, rack, slot, unityReference, unityVersion);
                     }
                     else
                     {
-                        _log.Error("Issue while trying to add the following module: " + reference2);
+                        _log.Error("Issue while trying to add the following module: " + unityReference);
                     }
                 }
                 else
