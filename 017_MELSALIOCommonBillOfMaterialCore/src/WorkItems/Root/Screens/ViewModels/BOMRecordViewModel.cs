@@ -13,7 +13,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
     /// </summary>
     public class BOMRecordViewModel : ViewModelBase<IItem>, IParent<BOMRecordViewModel>
     {
-        private readonly FindViewModelDelegate _findVIewModelDelegate;
+        private readonly FindViewModelDelegate _findViewModelDelegate;
 
         private readonly InvalidateDelegate _invalidateItemPriceDelegate;
 
@@ -34,16 +34,14 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
         /// </summary>
         /// <param name="item">The item.</param>
         /// <param name="findViewModelDelegate">The find view model delegate.</param>
-        /// <param name="updateViewModelDelegate">The update view model delegate .</param>
+        /// <param name="invalidateGrandTotalDelegate">The invalidate grand total delegate.</param>
         /// <param name="invalidateItemPriceDelegate">The invalidate item price delegate.</param>
         /// <param name="getCultureDelegate">The get culture delegate.</param>
-        public BOMRecordViewModel(IItem item, FindViewModelDelegate findViewModelDelegate, InvalidateDelegate updateViewModelDelegate, InvalidateDelegate invalidateItemPriceDelegate, GetCultureDelegate getCultureDelegate)
+        public BOMRecordViewModel(IItem item, FindViewModelDelegate findViewModelDelegate, InvalidateDelegate invalidateGrandTotalDelegate, InvalidateDelegate invalidateItemPriceDelegate, GetCultureDelegate getCultureDelegate)
             : base(item)
         {
-            this._findVIewModelDelegate = findViewModelDelegate;
-            // The constructor parameter named updateViewModelDelegate is stored as the grand-total
-            // invalidator.
-            this._invalidateGrandTotalDelegate = updateViewModelDelegate;
+            this._findViewModelDelegate = findViewModelDelegate;
+            this._invalidateGrandTotalDelegate = invalidateGrandTotalDelegate;
             this._invalidateItemPriceDelegate = invalidateItemPriceDelegate;
             this._getCultureDelegate = getCultureDelegate;
         }
@@ -331,7 +329,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
                 {
                     // Children are found through the lookup delegate from the item's sub-items,
                     // not from the child view model list; a lookup returning null throws here.
-                    foreach (BOMRecordViewModel viewModel in this.Data.Items.Select(billItem => this._findVIewModelDelegate(billItem)))
+                    foreach (BOMRecordViewModel viewModel in this.Data.Items.Select(billItem => this._findViewModelDelegate(billItem)))
                     {
                         viewModel.IsVisible = value;
                     }

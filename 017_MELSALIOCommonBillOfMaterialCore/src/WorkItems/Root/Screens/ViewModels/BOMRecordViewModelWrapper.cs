@@ -16,7 +16,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
         public BOMRecordViewModelWrapper(
                                          IItem item,
                                          FindViewModelDelegate findViewModelDelegate,
-                                         InvalidateDelegate updateViewModelDelegate,
+                                         InvalidateDelegate invalidateGrandTotalDelegate,
                                          InvalidateDelegate invalidateItemPriceDelegate,
                                          GetCultureDelegate getCultureDelegate
                                         )
@@ -25,7 +25,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
                                         (
                                          item,
                                          findViewModelDelegate,
-                                         updateViewModelDelegate,
+                                         invalidateGrandTotalDelegate,
                                          invalidateItemPriceDelegate,
                                          getCultureDelegate
                                         )
