@@ -306,7 +306,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         {
             if (!area.IsVisible)
             {
-                AreaViewModel viewModel = _areaViewModels.SingleOrDefault(viewModel1 => viewModel1.Data == area);
+                AreaViewModel viewModel = _areaViewModels.SingleOrDefault(item => item.Data == area);
                 if (viewModel == null) return;
 
                 _areaViewModels.Remove(viewModel);
@@ -314,7 +314,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             }
             else
             {
-                AreaViewModel viewModel = _hiddenAreaViewModels.SingleOrDefault(viewModel1 => viewModel1.Data == area);
+                AreaViewModel viewModel = _hiddenAreaViewModels.SingleOrDefault(item => item.Data == area);
                 if (viewModel == null) return;
 
                 _hiddenAreaViewModels.Remove(viewModel);
