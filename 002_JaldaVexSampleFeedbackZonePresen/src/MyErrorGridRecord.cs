@@ -133,11 +133,11 @@ namespace JaldaVex.Sample.FeedbackZone.Presentation
 				XmlNodeList attributes = navigationPoints[0].ChildNodes[0].ChildNodes;
 				foreach (XmlNode item in attributes)
 				{
-					var secuenceItem = item.Attributes.GetNamedItem(FeedbackTags.AttributeName);
+					var nameAttribute = item.Attributes.GetNamedItem(FeedbackTags.AttributeName);
 
 					// Every child must carry the name attribute. If several match the panel name,
 					// the last one wins.
-					if (secuenceItem.Value.Equals(MyErrorModelView.PanelName))
+					if (nameAttribute.Value.Equals(MyErrorModelView.PanelName))
 						OriginTargetName = item.InnerText;
 				}
 			}
