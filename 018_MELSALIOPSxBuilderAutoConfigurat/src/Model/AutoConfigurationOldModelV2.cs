@@ -284,7 +284,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
 
             // initialize local list
-            ___UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_DEVICE_LIST);
+            UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_DEVICE_LIST);
             retVal = InitializeModulesList();
             if (ViewModelProperties != null)
                 ViewModelProperties.ProgressPercent += UnityUsed ? 10 : 40;
@@ -292,7 +292,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             // if blocking issues stop process
             if (!BlockingIssues(retVal))
             {
-                ___UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_CONF);
+                UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_CONF);
                 retVal &= GenerateXAFConfiguration();
                 if (ViewModelProperties != null)
                     ViewModelProperties.ProgressPercent += UnityUsed ? 10 : 40;
@@ -302,7 +302,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             // suffixes are applied.
             if (UnityGeneration && !BlockingIssues(retVal))
             {
-                ___UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_ACCESSORIES_CONF);
+                UpdateStepProgress(ViewModelProperties, bw, Translations_EN.AutoConfiguration_MSG_GENERATE_STEP_INIT_ACCESSORIES_CONF);
                 ParseXAFFileForExceptionalCases();
                 _ConfToGenerate.Save(sFileLocation);
                 if (ViewModelProperties != null)
@@ -548,7 +548,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
         #region private function
 
-        private void ___UpdateStepProgress(IAutoConfigurationProperties ViewModelProperties, BackgroundWorker bw, string sMsgStep)
+        private void UpdateStepProgress(IAutoConfigurationProperties ViewModelProperties, BackgroundWorker bw, string sMsgStep)
         {
             if (null != ViewModelProperties)
             {
@@ -556,9 +556,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
         }
 
-        private void ___UpdateStepProgress(IAutoConfigurationProperties ViewModelProperties, BackgroundWorker bw, string sFormat, params object[] arg)
+        private void UpdateStepProgress(IAutoConfigurationProperties ViewModelProperties, BackgroundWorker bw, string sFormat, params object[] arg)
         {
-            ___UpdateStepProgress(ViewModelProperties, bw, string.Format(sFormat, arg));
+            UpdateStepProgress(ViewModelProperties, bw, string.Format(sFormat, arg));
         }
 
         private bool InitializeModulesList()
