@@ -56,20 +56,20 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             this.Warning = ErrorEnum.ERROR_ID_NO_ERR;
         }
 
-        public CHWCatalogObject(string pn, string de, string ve)
+        public CHWCatalogObject(string partNumber, string designation, string version)
         {
-            this.PartNumber = pn;
-            this.Designation = de;
-            this.Version = ve;
+            this.PartNumber = partNumber;
+            this.Designation = designation;
+            this.Version = version;
             this.Warning = ErrorEnum.ERROR_ID_NO_ERR;
         }
 
-        public CHWCatalogObject(string pn, string fa, string de, string ve)
+        public CHWCatalogObject(string partNumber, string family, string designation, string version)
         {
-            this.PartNumber = pn;
-            this.Family = fa;
-            this.Designation = de;
-            this.Version = ve;
+            this.PartNumber = partNumber;
+            this.Family = family;
+            this.Designation = designation;
+            this.Version = version;
             this.Warning = ErrorEnum.ERROR_ID_NO_ERR;
         }
 
