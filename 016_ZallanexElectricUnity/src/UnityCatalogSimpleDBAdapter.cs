@@ -37,11 +37,11 @@ namespace Zallanex.Electric.Unity
         #endregion
 
         /// <summary>
-        /// cs_prefix and cs_prefix_1 are bound to these URIs only inside Load's namespace manager;
+        /// cs_prefix and cs_prefix_dtmcatalogset are bound to these URIs only inside Load's namespace manager;
         /// the file must use the same URIs, whatever prefixes it has.
         /// </summary>
         private const string cs_prefix = "dtmcatalog";
-        private const string cs_prefix_1 = "dtmcatalogset";
+        private const string cs_prefix_dtmcatalogset = "dtmcatalogset";
         private const string cs_uri_dtmcatalogfile = "http://tempuri.org/XMLSchema.xsd";
         private const string cs_uri_dtmcatalog = "http://tempuri.org/DTMCatalogDataset.xsd";
         private const string cs_dtmcatalogdataset_tag_to_search = "//dtmcatalogset:DTMCatalogDataset";
@@ -147,7 +147,7 @@ namespace Zallanex.Electric.Unity
 
                 XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(xmlDTMCatalogExchange.NameTable);
                 xmlNamespaceManager.AddNamespace(cs_prefix, cs_uri_dtmcatalogfile);
-                xmlNamespaceManager.AddNamespace(cs_prefix_1, cs_uri_dtmcatalog);
+                xmlNamespaceManager.AddNamespace(cs_prefix_dtmcatalogset, cs_uri_dtmcatalog);
                 // The XPath finds the DTMCatalogDataset element in the second namespace anywhere
                 // in the document, so the wrapper elements written by Save are not checked.
                 XmlNode xmlNode = xmlDTMCatalogExchange.SelectSingleNode(cs_dtmcatalogdataset_tag_to_search, xmlNamespaceManager);
