@@ -2482,10 +2482,10 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 }
                                 // No rack has more than 12 slots, so passing slot 12 means the
                                 // Ethernet modules cannot be placed.
-                                if (currentPos > 12)
+                                if (currentPos > MAX_SLOT_NUMBER_OF_RACK)
                                     break;
                             }
-                            if (currentPos > 12)
+                            if (currentPos > MAX_SLOT_NUMBER_OF_RACK)
                             {
                                 RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK, "FillUpLocalBus");
                                 return false;
