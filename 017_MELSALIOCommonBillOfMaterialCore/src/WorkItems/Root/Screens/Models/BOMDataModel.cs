@@ -307,13 +307,13 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
                 throw new InvalidOperationException("Orphan item");
             }
 
-            IItem _itemInRoot;
+            IItem itemInRoot;
             // Only the target location's subtree is searched for the same Reference and Location.
-            if (TryFindSameItem(item, out _itemInRoot, location))
+            if (TryFindSameItem(item, out itemInRoot, location))
             {
                 // Merge: the existing item's Quantity grows, and the passed item is not added.
-                _itemInRoot.Quantity += item.Quantity;
-                return _itemInRoot;
+                itemInRoot.Quantity += item.Quantity;
+                return itemInRoot;
             }
             else
                 location.AddItem(item, true);
@@ -434,9 +434,9 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
             }
             else if (!string.IsNullOrEmpty(childItem.Reference))
             {
-                IPriceItemDataModel _priceToFound = PriceManager.Instance.FindPrice(childItem.Reference);
+                IPriceItemDataModel priceToFound = PriceManager.Instance.FindPrice(childItem.Reference);
                 // A reference missing from the price list sets the list price to 0.
-                childItem.ListPrice = _priceToFound != null ? _priceToFound.LocalizedListPrice : 0;
+                childItem.ListPrice = priceToFound != null ? priceToFound.LocalizedListPrice : 0;
             }
 
             // Children are always visited, whichever branch ran above.
