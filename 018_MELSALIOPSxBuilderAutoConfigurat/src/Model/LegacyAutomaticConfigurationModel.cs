@@ -41,9 +41,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             ChannelPackage _package = new ChannelPackage();
 
             _package.Object = GetIModuleFrom(module);
-            // If Value is a floating-point number, the cast drops the fraction, so 3.7 gives a
-            // quantity of 3.
-            _package.Quantity = (int)module.Value;
+            _package.Quantity = module.Value;
 
             return _package;
         }
