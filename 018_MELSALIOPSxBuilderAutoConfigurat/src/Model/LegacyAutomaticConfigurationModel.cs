@@ -25,11 +25,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         /// </summary>
         public static IModule GetIModuleFrom(Module module)
         {
-            IModule _iModule = new MELSALIO.PSxBuilder.ProductCatalog.Product.Module.Module();
-            _iModule.Reference = module.Ref;
-            _iModule.ShortDescription = "<Unknown module>";
+            IModule newModule = new MELSALIO.PSxBuilder.ProductCatalog.Product.Module.Module();
+            newModule.Reference = module.Ref;
+            newModule.ShortDescription = "<Unknown module>";
 
-            return _iModule;
+            return newModule;
         }
 
         /// <summary>
@@ -38,12 +38,12 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         /// </summary>
         public static IChannelPackage GetIChannelCountFrom(Module module)
         {
-            ChannelPackage _package = new ChannelPackage();
+            ChannelPackage package = new ChannelPackage();
 
-            _package.Object = GetIModuleFrom(module);
-            _package.Quantity = module.Value;
+            package.Object = GetIModuleFrom(module);
+            package.Quantity = module.Value;
 
-            return _package;
+            return package;
         }
 
         public static List<ISegmentField<IProductPackage>> GetDistributedChannelCountSegmentListFrom(IEnumerable<Segment> segments)
