@@ -1063,7 +1063,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             bool bResult = false;
             string TmpArchiveDirectory = ApplicationContext.Environment.TmpProjectFolder;
-            string _outputFileName = "FinalFileToImport.zef";
+            string outputFileName = "FinalFileToImport.zef";
 
             try
             {
@@ -1078,21 +1078,21 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 // Works on a copy in the temporary project folder so the user's archive is never
                 // modified. The folder path is concatenated without a separator, so
                 // TmpProjectFolder must end with one.
-                File.Copy(sPathFile, TmpArchiveDirectory + _outputFileName , true);
+                File.Copy(sPathFile, TmpArchiveDirectory + outputFileName , true);
 
                 // Steps run in this order and each runs only if the previous one succeeded:
                 // extract the .xef, strip it, put it back into a rebuilt archive, then import the
                 // rebuilt archive.
-                bResult = ExtractXefFileInto(TmpArchiveDirectory, _outputFileName);
+                bResult = ExtractXefFileInto(TmpArchiveDirectory, outputFileName);
 
                 if (bResult == true)
                     bResult = PrepareXefFileForSizerContext(TmpArchiveDirectory + UNITPRO_XEF);
 
                 if (bResult == true)
-                    bResult = UpdateXefFileIntoZefFile(TmpArchiveDirectory + _outputFileName);
+                    bResult = UpdateXefFileIntoZefFile(TmpArchiveDirectory + outputFileName);
 
                 if (bResult == true)
-                    bResult = ImportProject(TmpArchiveDirectory + _outputFileName);
+                    bResult = ImportProject(TmpArchiveDirectory + outputFileName);
 
                 TryChangeStateStateMachine(bResult == true ? UNITY_TRIGGER.ProjectImported : UNITY_TRIGGER.Error_ImportingProject);
             }
