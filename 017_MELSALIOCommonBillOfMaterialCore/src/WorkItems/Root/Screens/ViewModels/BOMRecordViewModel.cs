@@ -349,7 +349,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
         {
             get
             {
-                return this._childViewModels as IEnumerable<BOMRecordViewModel>;
+                return this._childViewModels;
             }
         }
 
