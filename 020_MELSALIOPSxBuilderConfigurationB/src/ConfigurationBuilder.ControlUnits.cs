@@ -442,7 +442,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 var currentTopology = scriptResult.Attachements["CURRENT_TOPOLOGY"];
                 // The channel counts are read from the first pass's bundle before that bundle is
                 // replaced a few lines below. After step 2 they cannot be retrieved.
-                channelCounts = currentContextBundle.Get<CountByReferenceBySegmentByCategoryByGroupByArea>("OUTPUT_CHANNEl_COUNTS");//CON201911280953 Distributed bug
+                channelCounts = currentContextBundle.Get<CountByReferenceBySegmentByCategoryByGroupByArea>("OUTPUT_CHANNEl_COUNTS");
                 //Step2 : with the current topology of the current project, re generate a clean project
                 configurationJSON    = ConvertModelToTopologyGenerationScript(plantDataModel.ControlUnits[0]); 
                 currentContextBundle = new ContextBundle();
@@ -486,7 +486,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // The counts come from the legacy configuration rebuilt in step 3. The dispatched
             // counts injected just below come from the first pass.
             var outputChannelCounts = ComputeChannelCountFromLegacyConfiguration(CurrentControlUnit.OldConfiguration);
-            InjectSTBDispatchedChannelCountBackIntoConfiguration(channelCounts, CurrentAutomaticConfiguration); //CON201911280953
+            InjectSTBDispatchedChannelCountBackIntoConfiguration(channelCounts, CurrentAutomaticConfiguration);
             InjectMXXDispatchedChannelCountBackIntoConfiguration(outputChannelCounts, CurrentAutomaticConfiguration);
             
 
@@ -544,7 +544,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         /// <summary>
         /// Convert a flat bus,drop,rack,module list into a channelcount
         /// </summary>
-        private IReadOnlyDictionary<string, int> ComputeChannelCountFromLegacyConfiguration(ILegacyConfiguration configuration)//CON201911280953 Distributed bug
+        private IReadOnlyDictionary<string, int> ComputeChannelCountFromLegacyConfiguration(ILegacyConfiguration configuration)
         {
             var accumulator = new Dictionary<string, int>();
             foreach (IConfBusMxx bus in configuration.Bus)
@@ -562,7 +562,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                 // and add no channels.
                                 var mxxModule = CatalogManager.Instance.GetCatalog<PACCatalog>().GetProductFromReference<IMXXModule>(module.Ref);
                                 if (mxxModule != null)
-                                {   //CON201911280953
+                                {
                                     // The key joins area name, category group, category and
                                     // catalog reference with no separator. For example, area "A1",
                                     // group "G", category "DI" and reference "R" give the key
