@@ -171,7 +171,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             // dictionary, is turned into init_fail, which returns the machine to no_init.
             try
             {
-                string filename = (string)null;
+                string filename = null;
                 if (args != null)
                 {
                     filename = args[Constants.FILE_NAME_PARAMETER] as string;
