@@ -65,8 +65,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 		{
 			// Drop numbers rise across every bus of one merge and restart at 0 only when
 			// ResetDropCount runs, so the first drop merged gets "0", the next "1", and so on.
-			IConfDrop newDrop = new Conf_Drop { AreaName = dropName, Num = (currentDropCount++).ToString() };
-			return newDrop;
+			return new Conf_Drop { AreaName = dropName, Num = (currentDropCount++).ToString() };
 		}
 
 		private void ResetBusList()

@@ -67,8 +67,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
             {
                 // A null AreaName drops the separator, but an empty one does not: "" with "X1"
                 // gives "X1", null gives "X1", "A" gives "A.X1".
-                string ret = string.Format("{0}{1}{2}", this.AreaName, this.AreaName != null ? "." : null, this.ModuleReference);
-                return ret;
+                return string.Format("{0}{1}{2}", this.AreaName, this.AreaName != null ? "." : null, this.ModuleReference);
             }
         }
 
