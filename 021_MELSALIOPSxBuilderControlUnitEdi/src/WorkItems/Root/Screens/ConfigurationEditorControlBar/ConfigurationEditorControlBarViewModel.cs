@@ -178,8 +178,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
             get
             {
                 // Falls back to the unknown label when no control unit is current.
-                string result = string.Format(Translations_EN.USE_UNITY_FOR_CONTROL_UNIT_X, (ConfBuilder.CurrentControlUnit != null ? ConfBuilder.CurrentControlUnit.Name : Translations_EN.UNKOWN));
-                return result;
+                return string.Format(Translations_EN.USE_UNITY_FOR_CONTROL_UNIT_X, (ConfBuilder.CurrentControlUnit != null ? ConfBuilder.CurrentControlUnit.Name : Translations_EN.UNKOWN));
             }
         }
 
