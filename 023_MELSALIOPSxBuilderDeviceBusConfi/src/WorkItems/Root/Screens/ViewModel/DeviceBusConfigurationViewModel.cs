@@ -93,8 +93,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
         {
             get
             {
-                string busEdit = string.Format(Translations_EN.DEVICE_BUS_EDITION_FOR_CONTROL_UNIT_X, this._configuration.CurrentControlUnit != null ? this._configuration.CurrentControlUnit.Name : Translations_EN.UNKOWN);
-                return busEdit;
+                return string.Format(Translations_EN.DEVICE_BUS_EDITION_FOR_CONTROL_UNIT_X, this._configuration.CurrentControlUnit != null ? this._configuration.CurrentControlUnit.Name : Translations_EN.UNKOWN);
             }
         }
 
@@ -700,8 +699,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
         {
             get
             {
-                string result = this["Value"];
-                return result;
+                return this["Value"];
             }
         }
 
