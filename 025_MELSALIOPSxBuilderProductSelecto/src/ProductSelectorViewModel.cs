@@ -343,8 +343,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens {
     public IViewModelBase CurrentSelectorTabViewModel {
       get {
         var selectorVm = (SelectorViewModel)_selectorViewModel;
-        var viewModel = selectorVm.CurrentTabSelectionViewModel;
-        return viewModel;
+        return selectorVm.CurrentTabSelectionViewModel;
       }
     }
     #endregion
