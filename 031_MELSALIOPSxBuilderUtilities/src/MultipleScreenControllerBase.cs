@@ -257,8 +257,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             {
                 try
                 {
-                    bool focus = _SingleScreenControllerList[CurrentScreen].OnPutFocus();
-                    return focus;
+                    return _SingleScreenControllerList[CurrentScreen].OnPutFocus();
                 }
                 catch
                 {
@@ -274,8 +273,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             {
                 try
                 {
-                    bool focus = _SingleScreenControllerList[CurrentScreen].OnLeaveFocus();
-                    return focus;
+                    return _SingleScreenControllerList[CurrentScreen].OnLeaveFocus();
                 }
                 catch
                 {

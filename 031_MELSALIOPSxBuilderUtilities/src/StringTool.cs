@@ -34,9 +34,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         /// </summary>
         public static string ConvertPartNumberToReference(string Ref)
         {
-            string partNumber = Ref.Replace(" ", "");
-
-            return partNumber;
+            return Ref.Replace(" ", "");
         }
     }
 }
