@@ -476,9 +476,9 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens.Vie
                             // LoadDataModel parses back.
                             if (_data != null)
                                 _data.UnityUsed = value.ToString();
-                            IOptions tmp = _confBuilder.GetOptions();
-                            tmp.IsUnityUsed = value;
-                            _confBuilder.SetOptions(tmp);
+                            IOptions options = _confBuilder.GetOptions();
+                            options.IsUnityUsed = value;
+                            _confBuilder.SetOptions(options);
                             _confBuilder.SaveOptions();
                         }
                         catch
