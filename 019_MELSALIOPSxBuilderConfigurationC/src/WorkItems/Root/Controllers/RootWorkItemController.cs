@@ -48,10 +48,9 @@ namespace MELSALIO.PSxBuilder.Configuration.Core.WorkItems.Root.Controllers
             {                    
                 // Open Shell ViewPort
                 viewPort = service.OpenViewPort(WorkItem.GetInstance<ToolMetadata>(), WorkItem);
-                // Registers the viewport as this work item's Prism region manager. The cast throws
-                // if the viewport does not implement IRegionManager. The step is skipped when the
-                // shell is not an IShellService.
-                WorkItem.Container.RegisterInstance<Prism.Regions.IRegionManager>((Prism.Regions.IRegionManager)viewPort);
+                // Registers the viewport as this work item's Prism region manager. The step is
+                // skipped when the shell is not an IShellService.
+                WorkItem.Container.RegisterInstance<Prism.Regions.IRegionManager>(viewPort);
             }
 
             #region navigation builder
