@@ -31,9 +31,8 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Control
             if (shellService != null)
             {
                 viewPort = shellService.OpenViewPort(WorkItem.GetInstance<ToolMetadata>(), WorkItem);
-                // Region lookups in this work item then resolve to this view port; the cast throws
-                // if it is not a region manager.
-                WorkItem.Container.RegisterInstance<IRegionManager>((IRegionManager)viewPort);
+                // Region lookups in this work item then resolve to this view port.
+                WorkItem.Container.RegisterInstance<IRegionManager>(viewPort);
             }
         }        
 
