@@ -69,12 +69,10 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Controllers
             {
                 // The view port is opened for this workitem, using the ToolMetadata instance
                 // resolved from it.
-                this.viewPort = viewManager.OpenViewPort((IViewPortMetadata)this.WorkItem.GetInstance<ToolMetadata>(),
+                this.viewPort = viewManager.OpenViewPort(this.WorkItem.GetInstance<ToolMetadata>(),
                     this.WorkItem);
 
-                // The cast throws InvalidCastException if the returned view port is not also an
-                // IRegionManager.
-                this.WorkItem.Container.RegisterInstance<IRegionManager>((IRegionManager)this.viewPort);
+                this.WorkItem.Container.RegisterInstance<IRegionManager>(this.viewPort);
             }
         }
 
