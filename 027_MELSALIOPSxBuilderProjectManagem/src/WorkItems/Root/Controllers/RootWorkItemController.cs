@@ -41,10 +41,10 @@ namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Controllers
             var service = shell as IShellService;
             if (service != null)
             {
-                viewPort = service.OpenViewPort((IViewPortMetadata)this.WorkItem.GetInstance<ToolMetadata>(), this.WorkItem);
+                viewPort = service.OpenViewPort(this.WorkItem.GetInstance<ToolMetadata>(), this.WorkItem);
                 // The viewport doubles as the region manager, so later IRegionManager lookups in
                 // this work item's container return it.
-                this.WorkItem.Container.RegisterInstance<IRegionManager>((IRegionManager)viewPort);
+                this.WorkItem.Container.RegisterInstance<IRegionManager>(viewPort);
             }
             
             ViewModel _ProjectManagementViewModel = this.WorkItem.GetInstance<ViewModel>("ProjectManagementViewModel");

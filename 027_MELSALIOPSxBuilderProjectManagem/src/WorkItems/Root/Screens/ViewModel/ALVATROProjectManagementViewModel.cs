@@ -30,7 +30,7 @@ namespace MELSALIO.PSxBuilder.ProjectManagement.Core.WorkItems.Root.Screens.View
         protected override void InitProjectInformationView()
         {
             // Add project information on the navigation Service
-            NavigationService.Instance.AddViewModel(Constants.BuilderViewModel_ProjectInformationViewModel, (INavigationViewModel)_ParentViewModel);
+            NavigationService.Instance.AddViewModel(Constants.BuilderViewModel_ProjectInformationViewModel, _ParentViewModel);
         }
 
         #region properties
