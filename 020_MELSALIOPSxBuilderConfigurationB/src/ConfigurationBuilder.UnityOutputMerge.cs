@@ -347,8 +347,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                     // Each step below depends on the one before it through OldConfiguration, so
                     // their order matters.
                     CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitFormat(configModel.Conf, CurrentControlUnit.LastGeneratedTopology != null ? (ControlUnitDataModel)CurrentControlUnit.LastGeneratedTopology : new ControlUnitDataModel(), true);
-                    CurrentControlUnit.OldConfiguration = (ILegacyConfiguration)MergeOldConfigurationWithNewControlUnitForModuleAccessories(original_configuration, CurrentControlUnit.OldConfiguration as ConfigurationV3);
-                    CurrentControlUnit.OldConfiguration = (ILegacyConfiguration)MergeOldConfigurationWithNewControlUnitForNetworkBus(original_configuration, CurrentControlUnit.OldConfiguration as ConfigurationV3);
+                    CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitForModuleAccessories(original_configuration, CurrentControlUnit.OldConfiguration as ConfigurationV3);
+                    CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitForNetworkBus(original_configuration, CurrentControlUnit.OldConfiguration as ConfigurationV3);
 
                     string cpuReference = FindCpuReferenceFromConfiguration(CurrentControlUnit.OldConfiguration);
                     if (cpuReference != null)

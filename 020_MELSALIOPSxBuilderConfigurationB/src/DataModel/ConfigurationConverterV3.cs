@@ -104,7 +104,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
                             IConfRackV2 rackV2 = (IConfRackV2)rack;
                             if (rackV2.Device != null)
                             {
-                                ((IConfRackV3)rack).Module = new List<IConfModule>((IEnumerable<IConfModule>)rackV2.Device);
+                                ((IConfRackV3)rack).Module = new List<IConfModule>(rackV2.Device);
                                 // Devices are cleared after copying so each module lives only in
                                 // the V3 module list.
                                 rackV2.Device.Clear();                                
