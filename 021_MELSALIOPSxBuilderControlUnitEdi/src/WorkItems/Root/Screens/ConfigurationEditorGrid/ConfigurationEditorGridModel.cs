@@ -23,7 +23,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         /// <summary>
         /// The log
         /// </summary>
-        private ILogger _log = (ILogger)ApplicationContext.Logger;
+        private ILogger _log = ApplicationContext.Logger;
 
         /// <summary>
         /// The _catalog
@@ -122,7 +122,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
 
             // The root is handed to the conversion model just before writing, so each save uses
             // whatever root is current at that moment.
-            _confModel.Conf = (IDataModel)_dataModel;
+            _confModel.Conf = _dataModel;
             if (!_confModel.Save(path))
             {
                 return false;
