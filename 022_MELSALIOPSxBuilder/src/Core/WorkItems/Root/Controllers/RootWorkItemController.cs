@@ -594,9 +594,9 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         /// The argument must be an IBuilderEvent or the cast throws InvalidCastException. The
         /// method always reports true.
         /// </summary>
-        public bool NotifyEvent(object something)
+        public bool NotifyEvent(object theEvent)
         {
-            SendSingleEvent((IBuilderEvent)something);
+            SendSingleEvent((IBuilderEvent)theEvent);
             return true;
         }
 
