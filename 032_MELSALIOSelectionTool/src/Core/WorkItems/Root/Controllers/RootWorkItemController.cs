@@ -495,10 +495,10 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
             _sendToFeedBackZone(this, new FeedbackEventArgs(FeedbackCommand.CLEAR, FeedbackEventArgs.ClearAllToken));
       }
 
-      public bool NotifyEvent(Object something)
+      public bool NotifyEvent(Object theEvent)
       {
          // The cast throws if the object is not an IBuilderEvent.
-         SendSingleEvent((IBuilderEvent) something);
+         SendSingleEvent((IBuilderEvent) theEvent);
          return true;
       }
 
