@@ -41,44 +41,44 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // still run and copy nothing from the builder side.
             if (!File.Exists(builderFile))
             {
-                ConfigurationModel v = new ConfigurationModel() { Conf = new ConfigurationV3() };
-                ((LegacyOldModelBase)v).Save(builderFile);
+                ConfigurationModel emptyModel = new ConfigurationModel() { Conf = new ConfigurationV3() };
+                ((LegacyOldModelBase)emptyModel).Save(builderFile);
             }
 
             if (File.Exists(unityProjectFile) && File.Exists(builderFile))
             {
 
-                ConfigurationModel mConfigModel1 = new ConfigurationModel();
+                ConfigurationModel unityConfigModel = new ConfigurationModel();
 
-                bool isOk = mConfigModel1.Load(unityProjectFile);
+                bool isOk = unityConfigModel.Load(unityProjectFile);
 
                 // Stops only when the load failed and gave no configuration. A failed load that
                 // still set Conf is carried on with.
-                if (!isOk && mConfigModel1.Conf == null)
+                if (!isOk && unityConfigModel.Conf == null)
                 {
                     RaiseError(ErrorEnum.ERROR_ID_CANNOT_OPEN_EXPERT_TOOL_PROJECT_FILE, EventTranslations_EN.ERROR_ID_CANNOT_OPEN_EXPERT_TOOL_PROJECT_FILE);
                     return false;
                 }
                 // The expert tool file has to load as V2. Any other version ends the merge without
                 // raising an error.
-                ConfigurationV2 conf_V2_from_unity = mConfigModel1.Conf as ConfigurationV2;
+                ConfigurationV2 conf_V2_from_unity = unityConfigModel.Conf as ConfigurationV2;
 
                 if (conf_V2_from_unity == null)
                 {
                     return false;
                 }
 
-                ConfigurationModel mConfigModel = new ConfigurationModel();
+                ConfigurationModel builderConfigModel = new ConfigurationModel();
 
-                bool isOk_builderFile = mConfigModel.Load(builderFile);
+                bool isOk_builderFile = builderConfigModel.Load(builderFile);
 
-                if (!isOk_builderFile || mConfigModel.Conf == null)
+                if (!isOk_builderFile || builderConfigModel.Conf == null)
                 {
                     return false;
                 }
                 // The builder file is taken to be V3. Any other version makes this null, and the
                 // loop below would then throw.
-                ConfigurationV3 configuration_from_builder = mConfigModel.Conf as ConfigurationV3;
+                ConfigurationV3 configuration_from_builder = builderConfigModel.Conf as ConfigurationV3;
 
                 // Buses are matched by Num. A builder bus with no bus of the same Num in the
                 // expert tool file gets nothing copied.
@@ -154,22 +154,22 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                 }
                                 else
                                 {
-                                    IConfDrop conf_Drop_ = ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault(p => p.Num.Equals(conf_Drop.Num));
+                                    IConfDrop conf_Drop_from_unity = ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault(p => p.Num.Equals(conf_Drop.Num));
 
-                                    if (conf_Drop_ != null)
+                                    if (conf_Drop_from_unity != null)
                                     {
-                                        conf_Drop_.AreaName = conf_Drop.AreaName;
+                                        conf_Drop_from_unity.AreaName = conf_Drop.AreaName;
                                     }
                                 }
                             }
                             // This runs even when AreaName is empty. In that case it matches the
                             // first expert tool drop whose area name is null or empty, while
                             // AreaName is compared exactly.
-                            IConfDrop conf_Drop1 = ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault(p => p.AreaName == conf_Drop.AreaName);
+                            IConfDrop conf_Drop_from_unity_by_area = ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault(p => p.AreaName == conf_Drop.AreaName);
 
-                            if (conf_Drop1 != null)
+                            if (conf_Drop_from_unity_by_area != null)
                             {
-                                conf_Drop1.UseRuggedizedHardware = conf_Drop.UseRuggedizedHardware;
+                                conf_Drop_from_unity_by_area.UseRuggedizedHardware = conf_Drop.UseRuggedizedHardware;
                             }
 
 
@@ -178,14 +178,14 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                             // maps to the first expert tool drop.
                             if (conf_Drop.ProductList != null && conf_Drop.ProductList.Count != 0)
                             {
-                                IConfDrop conf_Drop2 = conf_Drop.Num != "0" ? ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault(d => d.Num == conf_Drop.Num) : ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault();
+                                IConfDrop conf_Drop_from_unity_by_num = conf_Drop.Num != "0" ? ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault(d => d.Num == conf_Drop.Num) : ((IConfBusMxx)conf_Bus_from_unity).Drop.FirstOrDefault();
 
-                                if (conf_Drop2 != null)
+                                if (conf_Drop_from_unity_by_num != null)
                                 {
-                                    conf_Drop2.ProductList = new List<IItemWithConfAccessory>();
+                                    conf_Drop_from_unity_by_num.ProductList = new List<IItemWithConfAccessory>();
                                     foreach (IItemWithConfAccessory product in conf_Drop.ProductList)
                                     {
-                                        if (conf_Drop2 != null) conf_Drop2.ProductList.Add(product);
+                                        if (conf_Drop_from_unity_by_num != null) conf_Drop_from_unity_by_num.ProductList.Add(product);
                                     }
                                 }
                                 else
