@@ -42,7 +42,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             if (!File.Exists(builderFile))
             {
                 ConfigurationModel emptyModel = new ConfigurationModel() { Conf = new ConfigurationV3() };
-                ((LegacyOldModelBase)emptyModel).Save(builderFile);
+                emptyModel.Save(builderFile);
             }
 
             if (File.Exists(unityProjectFile) && File.Exists(builderFile))
