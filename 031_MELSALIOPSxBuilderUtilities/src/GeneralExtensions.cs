@@ -11,11 +11,10 @@ namespace MELSALIO.PSxBuilder.Utilities
       {
           if (index1 == index2)
               return source;
-          ObservableCollection<T> temp = source;
-          var aux = temp[index1];
-          temp[index1] = temp[index2];
-          temp[index2] = aux;
-          return temp;
+          var aux = source[index1];
+          source[index1] = source[index2];
+          source[index2] = aux;
+          return source;
       }
     }
 
