@@ -96,16 +96,15 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public static void CompressDirectory(string sInDir, string sOutFile, ProgressDelegate progress)
         {
-            string curDir = sInDir;
-            string[] folders = Directory.GetFiles(curDir, "*.*", SearchOption.AllDirectories);
+            string[] files = Directory.GetFiles(sInDir, "*.*", SearchOption.AllDirectories);
             int iDirPos = (sInDir[sInDir.Length - 1] == Path.DirectorySeparatorChar) ? sInDir.Length : sInDir.Length + 1;
 
             using (FileStream outFile = new FileStream(sOutFile, FileMode.Create, FileAccess.Write, FileShare.None))
             using (GZipStream Compress = new GZipStream(outFile, CompressionMode.Compress))
             {
-                foreach (string folderName in folders)
+                foreach (string filePath in files)
                 {
-                    string relativePath = folderName.Substring(iDirPos);
+                    string relativePath = filePath.Substring(iDirPos);
                     if (progress != null)
                         progress(relativePath);
 
