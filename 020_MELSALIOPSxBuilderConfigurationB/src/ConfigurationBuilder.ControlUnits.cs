@@ -432,10 +432,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
             var configurationJSON    = ConvertModelToFlatGenerationScript(CurrentControlUnit);
             var currentContextBundle = new ContextBundle();
-            var testEngine           = Engine.GetInstance();
+            var engine               = Engine.GetInstance();
             var plantDataModel       = new PlantDataModel();
             CountByReferenceBySegmentByCategoryByGroupByArea channelCounts;
-            var scriptResult         = testEngine.Execute(configurationJSON.ToString(), plantDataModel, currentContextBundle);
+            var scriptResult         = engine.Execute(configurationJSON.ToString(), plantDataModel, currentContextBundle);
 
             if (scriptResult.Result)
             {
@@ -447,7 +447,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 configurationJSON    = ConvertModelToTopologyGenerationScript(plantDataModel.ControlUnits[0]); 
                 currentContextBundle = new ContextBundle();
                 plantDataModel       = new PlantDataModel();
-                scriptResult         = testEngine.Execute(configurationJSON.ToString(), plantDataModel, currentContextBundle);
+                scriptResult         = engine.Execute(configurationJSON.ToString(), plantDataModel, currentContextBundle);
                 if (scriptResult.Result)
                 {
                     CurrentControlUnit.LastGeneratedTopology = scriptResult.Attachements["CURRENT_TOPOLOGY"] as ControlUnitDataModel;
