@@ -392,11 +392,11 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             // click on the tabItem --> display the product list
             if (_currentCatalog.VisibleTableList != null && _currentCatalog.VisibleTableList.Count > 0)
             {
-                IEnumerable<string> x = _currentCatalog.VisibleTableList;
+                IEnumerable<string> visibleTableNames = _currentCatalog.VisibleTableList;
 
                 // One product tab per visible table; each reports picks through AddProduct and
                 // reads the current profile selection.
-                var visibleList = x.Select((string tableName)=> { return new GenericProductViewModel(tableName, new ProductSelectionChangedDelegate(SelectProductMessageReceived), new GetSelectedItemPackageDelegate(GetSelectedItemPackage)); }).Cast<IViewModelBase>().ToList();
+                var visibleList = visibleTableNames.Select((string tableName)=> { return new GenericProductViewModel(tableName, new ProductSelectionChangedDelegate(SelectProductMessageReceived), new GetSelectedItemPackageDelegate(GetSelectedItemPackage)); }).Cast<IViewModelBase>().ToList();
 
                 AddNavigationTabList(visibleList);
             }
