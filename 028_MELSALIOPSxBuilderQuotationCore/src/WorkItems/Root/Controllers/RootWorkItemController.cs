@@ -93,8 +93,8 @@ namespace MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Controllers
 
             // Navigation runs last, after the bill-of-materials module has had its chance to
             // start.
-            var test = WorkItem.GetInstance<MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens.QuotationViewModel>("QuotationViewModel");
-            test.Navigate("BillOfMaterialViewModel");
+            var quotationViewModel = WorkItem.GetInstance<MELSALIO.PSxBuilder.Quotation.Core.WorkItems.Root.Screens.QuotationViewModel>("QuotationViewModel");
+            quotationViewModel.Navigate("BillOfMaterialViewModel");
 
         }
 
