@@ -109,7 +109,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
             }
 
             // An empty string throws ArgumentException here; only null gets the bad result.
-            FileInfo MYFILENAME = new FileInfo(fileName);
+            FileInfo fileInfo = new FileInfo(fileName);
 
             // First copy the project in the CurrentProject
             if (CreateNewWorkspace)
@@ -122,7 +122,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
                 {
                     // Keeps the source file name: opening C:\a\plant.psx gives
                     // ProjectBaseFolder\plant.psx, replacing any file of that name.
-                    File.Copy(fileName, Path.Combine(_env.ProjectBaseFolder, MYFILENAME.Name), true);
+                    File.Copy(fileName, Path.Combine(_env.ProjectBaseFolder, fileInfo.Name), true);
                 }
                 catch
                 {
@@ -150,7 +150,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
         /// 6.0	Save
         public IOperationResult Save(string fileName=null)
         {
-            FileInfo MYFILENAME = new FileInfo(fileName);
+            FileInfo fileInfo = new FileInfo(fileName);
 
             return OperationResult.GetGoodOperationResult();
         }
