@@ -400,8 +400,8 @@ namespace MELSALIO.PSxBuilder.Utilities
 
                 // filename may be null here. The message below then reports
                 // DataModel.DefaultFileName.
-                var SaveOperationResult2 = DataModel.Save(new FileEventArgs(filename));
-                if (SaveOperationResult2.IsOperationSuccessful)
+                var FileSaveOperationResult = DataModel.Save(new FileEventArgs(filename));
+                if (FileSaveOperationResult.IsOperationSuccessful)
                 {
                     this.PushTrigger(this.GetTrigger(DefaultTrigger.success));
                     return true;
