@@ -450,7 +450,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             CurrentState = new MELSALIO.PSxControllerSizer.Interface.ToBeRemoved.GenericState("NOT_INITIALIZED_STATE");
             ActivateAllTransitionsForState(CurrentState);
 
-            // PRO11742: Directly set exiting state
+            // Directly set exiting state
             TransitionList["EXITING_STATE => NOT_INITIALIZED_STATE"].TransitionExecution(new GenericEventArgs());
         }
 
