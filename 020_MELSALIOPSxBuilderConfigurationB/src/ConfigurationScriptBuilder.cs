@@ -614,7 +614,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             var cpuReference = string.Empty;
             var isHotStanbyCapable = false;
 
-            /** Bug PHS9630 **/
             IProductPackageSelectionField cpuSelector = area.Fields.Values.FirstOrDefault(f => f.Association.Field == "CPU") as IProductPackageSelectionField;
             if (cpuSelector != null && cpuSelector.SelectedProduct != null)
             {
