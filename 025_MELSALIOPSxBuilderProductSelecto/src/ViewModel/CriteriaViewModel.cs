@@ -20,7 +20,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
         #region << Private Attribute >>
         private CriteriaViewModelChangeDelegate _deleteDelegate;
         private Boolean _raiseSelectectionChanged = true;
-        private CriteriaViewModelChangeDelegate _criterialChangedDelegate;
+        private CriteriaViewModelChangeDelegate _criteriaChangedDelegate;
         /// <summary>
         /// Parent category name. ProductViewModel uses it to find the owning category by name.
         /// </summary>
@@ -47,7 +47,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
         {
 
             this.CategoryName = categoryName;
-            this._criterialChangedDelegate = criteriaChangedDelegate;
+            this._criteriaChangedDelegate = criteriaChangedDelegate;
             _deleteDelegate = deleteDelegate;
             _deleteOneFilterCommand = new CommandHelper<Object>(DeleteOneFilter);
         }
@@ -104,9 +104,9 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
                 // when the value is unchanged. No PropertyChanged is raised here.
                 Data.IsSelected = value;
 
-                if (_criterialChangedDelegate != null)
+                if (_criteriaChangedDelegate != null)
                 {
-                    _criterialChangedDelegate(this);
+                    _criteriaChangedDelegate(this);
                 }
                     
             }
