@@ -274,17 +274,17 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
 
         private void EditNetworkProfileCommandExecute()
         {
-            var isRenamed = OpenProductSelector(SelectedNetworkProfile);
+            var editedProfile = OpenProductSelector(SelectedNetworkProfile);
 
-            if (isRenamed == null) return;
+            if (editedProfile == null) return;
 
-            if (string.IsNullOrEmpty(isRenamed.Name))
+            if (string.IsNullOrEmpty(editedProfile.Name))
             {
                 return;
             }
             
             UpdateNetworkProfileList();
-            SelectedNetworkProfile = isRenamed;
+            SelectedNetworkProfile = editedProfile;
         }
 
 
