@@ -97,12 +97,12 @@ namespace JaldaVex.Business
         void MyEntryHandler()
         {
             if (myJaldaVexEntryHandler != null)
-                myJaldaVexEntryHandler((IJaldaVexState<T>)this);
+                myJaldaVexEntryHandler(this);
         }
         void MyExitHandler()
         {
             if (myJaldaVexExitHandler != null)
-                myJaldaVexExitHandler((IJaldaVexState<T>)this);
+                myJaldaVexExitHandler(this);
         }
         /// <summary>
         /// The substate must be a JaldaVexState so its inner state can be linked into the toolkit

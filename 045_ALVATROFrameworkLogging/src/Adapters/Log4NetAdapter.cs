@@ -165,7 +165,7 @@ namespace ALVATRO.Framework.Logging.Adapters
             //To log internal message
             log4net.Util.LogLog.Error(source: this.GetType(), 
                                       message: entry.RenderedMessage, 
-                                      exception: (Exception)entry.ExceptionObject);
+                                      exception: entry.ExceptionObject);
         }
 
         private ILogger GetLogger(string category)

@@ -310,7 +310,7 @@ namespace JaldaVex.Presentation.ViewModels
 
          }
          // With 8 stops the large change is 125 and the small change 12.5.
-         sliderLargeChange = (sliderMax - sliderMin) / ((double)numberStops);
+         sliderLargeChange = (sliderMax - sliderMin) / numberStops;
          sliderSmallChange = sliderLargeChange / 10;
 
          // With the same numbers, smallIncrement 10 gives 500 / 30 ≈ 16.67 above the middle and
