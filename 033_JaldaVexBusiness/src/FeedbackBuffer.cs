@@ -392,8 +392,7 @@ namespace JaldaVex.Business
         /// <returns>a list of MessageRecords</returns>
         public IList<MessageRecord> GetMessages()
         {
-            IList<MessageRecord> returnValue = new List<MessageRecord>(items.Values);
-            return returnValue;
+            return new List<MessageRecord>(items.Values);
         }
 
         /// <summary>

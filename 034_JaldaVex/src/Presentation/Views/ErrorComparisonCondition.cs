@@ -72,8 +72,7 @@ namespace JaldaVex.Presentation.Views
         public object Clone()
         {
             // Holds no state of its own, so a new instance behaves the same as this one.
-            var c = new ErrorComparisonCondition();
-            return c;
+            return new ErrorComparisonCondition();
         }
     }
 }
