@@ -152,7 +152,7 @@ namespace ALVATRO.Framework.Presentation.Docking
       }
       else
       {
-        result.OptionsMenuOpening += new EventHandler<PaneOptionsMenuOpeningEventArgs>(OnContentPaneOptionsMenuOpening1);
+        result.OptionsMenuOpening += new EventHandler<PaneOptionsMenuOpeningEventArgs>(OnContentPaneOptionsMenuOpeningRemoveSecondClose);
       }
 
       // The generated name is the layout key; Add rejects a second pane with the same name, and
@@ -175,7 +175,7 @@ namespace ALVATRO.Framework.Presentation.Docking
       return result;
     }
 
-    static private void OnContentPaneOptionsMenuOpening1(object sender, PaneOptionsMenuOpeningEventArgs e)
+    static private void OnContentPaneOptionsMenuOpeningRemoveSecondClose(object sender, PaneOptionsMenuOpeningEventArgs e)
     {
       if (Routed.Return(sender, e))
       {
@@ -266,11 +266,11 @@ namespace ALVATRO.Framework.Presentation.Docking
       // Panes that cannot join a tab group lose the group-move commands from their options menu.
       if (!pane.AllowDockingInTabGroup)
       {
-        pane.OptionsMenuOpening += new EventHandler<PaneOptionsMenuOpeningEventArgs>(OnContentPaneOptionsMenuOpening2);
+        pane.OptionsMenuOpening += new EventHandler<PaneOptionsMenuOpeningEventArgs>(OnContentPaneOptionsMenuOpeningRemoveGroupMoves);
       }
     }
 
-    static private void OnContentPaneOptionsMenuOpening2(object sender, PaneOptionsMenuOpeningEventArgs e)
+    static private void OnContentPaneOptionsMenuOpeningRemoveGroupMoves(object sender, PaneOptionsMenuOpeningEventArgs e)
     {
       if (Routed.Return(sender, e))
       {
