@@ -60,7 +60,7 @@ namespace JaldaVex.Business.StateMachines.Configuration
                     TransitionElement tElement = transitionEnumerator.Current as TransitionElement;
                     
                     // The guard event from configuration is not passed to the machine.
-                    jaldavexStateMachine.AddTransition(tElement.EventId, tElement.SourceStateIdStateId, tElement.DestinationStateId);
+                    jaldavexStateMachine.AddTransition(tElement.EventId, tElement.SourceStateId, tElement.DestinationStateId);
                 }
                 // States and transitions are added before Initialize, because the initial state
                 // must already belong to the machine.
@@ -244,7 +244,7 @@ namespace JaldaVex.Business.StateMachines.Configuration
 
         [ConfigurationProperty(SourceStateIdPropertyName, IsRequired = true)]
         [TypeConverter(typeof(WhiteSpaceTrimStringConverter))]
-        public string SourceStateIdStateId
+        public string SourceStateId
         {
             get { return this[SourceStateIdPropertyName] as string; }
 
