@@ -38,9 +38,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		/// </summary>
 		private static DataLoadOptions GetDataLoadOptions()
 		{
-			DataLoadOptions options = new DataLoadOptions();
-			
-			return options;
+			return new DataLoadOptions();
 		}
 	}
 }
