@@ -93,8 +93,8 @@ namespace ALVATRO.Framework.Configuration
                 do
                 {
                     prev = itemValue;
-                    EventHandler<ConfigurationChangedEventArgs> value2 = (EventHandler<ConfigurationChangedEventArgs>)Delegate.Combine(prev, value);
-                    itemValue = Interlocked.CompareExchange(ref configurationChanged, value2, prev);
+                    EventHandler<ConfigurationChangedEventArgs> updated = (EventHandler<ConfigurationChangedEventArgs>)Delegate.Combine(prev, value);
+                    itemValue = Interlocked.CompareExchange(ref configurationChanged, updated, prev);
                 }
                 while (itemValue != prev);
             }
@@ -107,8 +107,8 @@ namespace ALVATRO.Framework.Configuration
                 do
                 {
                     prev = itemValue;
-                    EventHandler<ConfigurationChangedEventArgs> value2 = (EventHandler<ConfigurationChangedEventArgs>)Delegate.Remove(prev, value);
-                    itemValue = Interlocked.CompareExchange(ref configurationChanged, value2, prev);
+                    EventHandler<ConfigurationChangedEventArgs> updated = (EventHandler<ConfigurationChangedEventArgs>)Delegate.Remove(prev, value);
+                    itemValue = Interlocked.CompareExchange(ref configurationChanged, updated, prev);
                 }
                 while (itemValue != prev);
             }
