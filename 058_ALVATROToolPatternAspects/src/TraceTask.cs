@@ -41,23 +41,23 @@ namespace ALVATRO.ToolPattern.Aspects
         {
             // The attribute is constructed at build time from its stored annotation value, so its
             // flags can be read here.
-            var c = (T)CustomAttributeHelper.ConstructRuntimeObject(attribute.Value);
+            var attributeInstance = (T)CustomAttributeHelper.ConstructRuntimeObject(attribute.Value);
 
-            LogPropertyAttribute o = c as LogPropertyAttribute;
+            LogPropertyAttribute propertyAttribute = attributeInstance as LogPropertyAttribute;
             // Only property attributes with ShouldTrace set are woven. Any other attribute type is
             // skipped without an error.
-            if (o != null && o.ShouldTrace)
+            if (propertyAttribute != null && propertyAttribute.ShouldTrace)
             {
                 // A property without a getter, or without a setter, simply gets nothing woven on
                 // that side.
-                if (propertyDeclaration.Getter != null && ((LogPropertyAttribute) o).TraceGetter)
+                if (propertyDeclaration.Getter != null && ((LogPropertyAttribute) propertyAttribute).TraceGetter)
                 {
-                    AddAttribute<LogPropertyAttribute>(propertyDeclaration.Getter, methods, o);
+                    AddAttribute<LogPropertyAttribute>(propertyDeclaration.Getter, methods, propertyAttribute);
                 }
-                if (propertyDeclaration.Setter != null && ((LogPropertyAttribute) o).TraceSetter)
+                if (propertyDeclaration.Setter != null && ((LogPropertyAttribute) propertyAttribute).TraceSetter)
                 {
                     AddAttribute<LogPropertyAttribute>(
-                        propertyDeclaration.Setter, methods, o);
+                        propertyDeclaration.Setter, methods, propertyAttribute);
                 }
             }
 
