@@ -50,11 +50,11 @@ namespace ALVATRO.ToolPattern.Aspects
             {
                 // A property without a getter, or without a setter, simply gets nothing woven on
                 // that side.
-                if (propertyDeclaration.Getter != null && ((LogPropertyAttribute) propertyAttribute).TraceGetter)
+                if (propertyDeclaration.Getter != null && propertyAttribute.TraceGetter)
                 {
                     AddAttribute<LogPropertyAttribute>(propertyDeclaration.Getter, methods, propertyAttribute);
                 }
-                if (propertyDeclaration.Setter != null && ((LogPropertyAttribute) propertyAttribute).TraceSetter)
+                if (propertyDeclaration.Setter != null && propertyAttribute.TraceSetter)
                 {
                     AddAttribute<LogPropertyAttribute>(
                         propertyDeclaration.Setter, methods, propertyAttribute);
