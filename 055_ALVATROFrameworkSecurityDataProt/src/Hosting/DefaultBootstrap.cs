@@ -6,7 +6,7 @@ using ALVATRO.ToolPattern.Configuration;
 using ALVATRO.ToolPattern.Hosting;
 using ALVATRO.ToolPattern.Security.DataProtection;
 using ALVATRO.ToolPattern.Unity;
-using SecurityDateTimeProtection = ALVATRO.ToolPattern.Security.DataProtection;
+using ToolPatternDataProtection = ALVATRO.ToolPattern.Security.DataProtection;
 
 namespace ALVATRO.Framework.Security.DataProtection.Hosting
 {
@@ -31,11 +31,11 @@ namespace ALVATRO.Framework.Security.DataProtection.Hosting
 
         static void Configure(IUnityContainer container)
         {
-            container.RegisterSingleton<SecurityDateTimeProtection.IEncryptionService, EncryptionService>(
+            container.RegisterSingleton<ToolPatternDataProtection.IEncryptionService, EncryptionService>(
                    new InjectionContainerBuild(container)
                 );
 
-            container.RegisterSingleton<SecurityDateTimeProtection.IEncryptor, Aes128Encryptor>(
+            container.RegisterSingleton<ToolPatternDataProtection.IEncryptor, Aes128Encryptor>(
                 new InjectionContainerBuild(container)
             );
 
