@@ -80,7 +80,6 @@ namespace ALVATRO.Modules.About
 		/// </summary>
 		protected override void Configure()
         {
-            IShellService shellService = this.shell as IShellService;
             base.Configure();
         }
 		#endregion
