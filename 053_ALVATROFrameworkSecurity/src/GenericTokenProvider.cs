@@ -34,9 +34,7 @@ namespace ALVATRO.Framework.Security
             var utcNow = DateTime.UtcNow;
             // For example, a 20-minute timeout at 10:00 UTC gives a window of 10:00 to 10:20.
             var validTo = utcNow.AddTicks(timeout.Ticks);
-            var token = new GenericSecurityToken(utcNow, validTo);
-
-            return token;
+            return new GenericSecurityToken(utcNow, validTo);
         }
 
         /// <summary>

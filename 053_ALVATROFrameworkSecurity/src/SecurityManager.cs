@@ -620,8 +620,7 @@ namespace ALVATRO.Framework.Security
 		private ISecurityService GetRemoteSecurityService(string securityServiceEndpointUrl)
 		{
 			var remoteSecurityProvConfig = new SecurityProviderConfiguration(string.Empty, securityServiceEndpointUrl);
-			var remoteSecurityProvider = new SecurityProvider(remoteSecurityProvConfig);
-			return remoteSecurityProvider;
+			return new SecurityProvider(remoteSecurityProvConfig);
 		}
 
 		/// <summary>

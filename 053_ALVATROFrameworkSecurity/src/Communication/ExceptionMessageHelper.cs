@@ -33,9 +33,7 @@ namespace ALVATRO.Framework.Security.Communication
             var faultType = typeof(FaultException<>).MakeGenericType(transport.GetType());
             var fault = (FaultException)Activator.CreateInstance(faultType, transport, exception.Message);
             var messageFault = fault.CreateMessageFault();
-            var message = Message.CreateMessage(version, messageFault, fault.Action);
-
-            return message;
+            return Message.CreateMessage(version, messageFault, fault.Action);
         }
 
         /// <summary>
