@@ -57,7 +57,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             {
                 positionY = value;
                 if (!block)
-                    RecalculateYPositon();
+                    RecalculateYPosition();
             }
         }
         double PositionX = 0;
@@ -114,7 +114,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             set
             {
                 PositionX = value;
-                RecalculatePositon();
+                RecalculatePosition();
             }
         }
 
@@ -205,7 +205,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             List = timelineList;
         }
 
-        private void RecalculateYPositon()
+        private void RecalculateYPosition()
         {
             int yoffset = 0;
             if (YSpaceSize != 0)
@@ -342,7 +342,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 PositionY = 0;
                 YSpaceSize = 0;
             }
-            RecalculateYPositon();
+            RecalculateYPosition();
         }
 
         private void ClearLevels()
@@ -360,7 +360,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             virtualWidth = this.Scale;
             SetThumbLength(HorizontalScrollBar, this.Scale);
 
-            RecalculatePositon();
+            RecalculatePosition();
         }
 
         public void SetThumbLength(System.Windows.Controls.Primitives.ScrollBar s,
@@ -437,7 +437,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             return DateStart.AddMilliseconds(ticksPos);
         }
 
-        private void RecalculatePositon()
+        private void RecalculatePosition()
         {
             // X is a fraction of the whole range. With Scale 0.5 the view covers half of it, so
             // PositionX from 0 to 1 maps the left edge from 0 to 0.5.
@@ -499,7 +499,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 if (entity.RealX + (DefaultCellWidth + SpaceBetweenLevels) / 2 >= 0 &&
                     entity.RealX - (DefaultCellWidth + SpaceBetweenLevels) / 2 <= InnerCanvas.ActualWidth)
                 {
-                    DarawEvent(entity);
+                    DrawEvent(entity);
 
                 }
             }
@@ -583,7 +583,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 ((dt.Border.Child as TextBlock)).Text = s;
         }
 
-        void DarawEvent(TimelineInternalEvent e)
+        void DrawEvent(TimelineInternalEvent e)
         {
             if (e.Polygon == null)
             {
