@@ -66,11 +66,11 @@ namespace ALVATRO.GraphicalToolbox.DragDrop
         /// Armed on a left button press when a provider is set; cleared on release or once the drag
         /// threshold is reached, so one press starts at most one drag.
         /// </summary>
-        private bool test;
+        private bool isArmed;
 
-        internal bool Test
+        internal bool IsArmed
         {
-            get { return test; }
+            get { return isArmed; }
         }
        
 
@@ -306,22 +306,22 @@ namespace ALVATRO.GraphicalToolbox.DragDrop
                 // The press position is recorded relative to the window so that later moves are
                 // compared in the same coordinates.
                 position = e.GetPosition(Window.GetWindow(target));
-                test = true;
+                isArmed = true;
             }
         }
 
         protected virtual void OnPreviewMouseLeftButtonUp(MouseButtonEventArgs e)
         {
-            if (test)
+            if (isArmed)
             {
-                test = false;
+                isArmed = false;
                 SetIsDraggingPrivate(target, false);
             }
         }
 
         protected virtual void OnPreviewMouseMove(MouseEventArgs e)
         {
-            if (!test)
+            if (!isArmed)
             {
                 return;
             }
@@ -337,7 +337,7 @@ namespace ALVATRO.GraphicalToolbox.DragDrop
 
             // Disarmed before any further check, so a rejected or empty drag is not retried until
             // the next press.
-            test = false;
+            isArmed = false;
 
             // Read again because the provider may have been cleared since the press.
             IDragDataProvider provider = GetDragSourceProvider(target);
