@@ -81,62 +81,62 @@ namespace ALVATRO.Framework.Security
         /// members.
         /// </summary>
         IAsyncResult ISecurityTokenProvider.BeginCancelToken(
-            TimeSpan p,
-            SecurityToken s,
-            AsyncCallback x,
-            object y)
+            TimeSpan timeout,
+            SecurityToken token,
+            AsyncCallback callback,
+            object state)
         {
-            return this.BeginCancelToken(p, s, x, y);
+            return this.BeginCancelToken(timeout, token, callback, state);
         }
 
         IAsyncResult ISecurityTokenProvider.BeginGetToken(
-            TimeSpan p,
-            AsyncCallback s,
-            object x)
+            TimeSpan timeout,
+            AsyncCallback callback,
+            object state)
         {
-            return this.BeginGetToken(p, s, x);
+            return this.BeginGetToken(timeout, callback, state);
         }
 
         IAsyncResult ISecurityTokenProvider.BeginRenewToken(
-            TimeSpan p,
-            SecurityToken s,
-            AsyncCallback x,
-            object y)
+            TimeSpan timeout,
+            SecurityToken tokenToBeRenewed,
+            AsyncCallback callback,
+            object state)
         {
-            return this.BeginRenewToken(p, s, x, y);
+            return this.BeginRenewToken(timeout, tokenToBeRenewed, callback, state);
         }
 
-        void ISecurityTokenProvider.CancelToken(TimeSpan p, SecurityToken s)
+        void ISecurityTokenProvider.CancelToken(TimeSpan timeout, SecurityToken token)
         {
-            this.CancelToken(p, s);
+            this.CancelToken(timeout, token);
         }
 
-        void ISecurityTokenProvider.EndCancelToken(IAsyncResult p)
+        void ISecurityTokenProvider.EndCancelToken(IAsyncResult result)
         {
-            this.EndCancelToken(p);
+            this.EndCancelToken(result);
         }
 
-        SecurityToken ISecurityTokenProvider.EndGetToken(IAsyncResult p)
+        SecurityToken ISecurityTokenProvider.EndGetToken(IAsyncResult result)
         {
-            return this.EndGetToken(p);
+            return this.EndGetToken(result);
         }
 
-        SecurityToken ISecurityTokenProvider.EndRenewToken(IAsyncResult p)
+        SecurityToken ISecurityTokenProvider.EndRenewToken(IAsyncResult result)
         {
-            return this.EndRenewToken(p);
+            return this.EndRenewToken(result);
         }
 
         /// <summary>
         /// base.GetToken checks the timeout and then calls GetTokenCore above.
         /// </summary>
-        SecurityToken ISecurityTokenProvider.GetToken(TimeSpan p)
+        SecurityToken ISecurityTokenProvider.GetToken(TimeSpan timeout)
         {
-            return base.GetToken(p);
+            return base.GetToken(timeout);
         }
 
-        SecurityToken ISecurityTokenProvider.RenewToken(TimeSpan p, SecurityToken s)
+        SecurityToken ISecurityTokenProvider.RenewToken(TimeSpan timeout, SecurityToken tokenToBeRenewed)
         {
-            return base.RenewToken(p, s);
+            return base.RenewToken(timeout, tokenToBeRenewed);
         }
     }
 }
