@@ -141,24 +141,22 @@ namespace ALVATRO.Framework.Security.Providers
                     // ManualAddressing leaves message addressing to the application instead of the
                     // transport stamping the channel address on each message. This binding has no
                     // security element, so it carries plain HTTP only.
-                    CustomBinding myBinding = new CustomBinding(new BindingElement[]{
+                    return new CustomBinding(new BindingElement[]{
                     new TextMessageEncodingBindingElement(),
                     new HttpTransportBindingElement {
                      ManualAddressing = true
                     } } 
                     );
 
-                    return myBinding;
                 case "https":
                     // Same as http, carried over a transport secured with TLS.
-                    CustomBinding httpsBinding = new CustomBinding(new BindingElement[]{
+                    return new CustomBinding(new BindingElement[]{
                     new TextMessageEncodingBindingElement(),
                     new HttpsTransportBindingElement {
                      ManualAddressing = true
                     } }
                     );
 
-                    return httpsBinding;
                 case "net.tcp":
                     // NetTcpBinding keeps its defaults here, including its default transport
                     // security.
@@ -166,7 +164,7 @@ namespace ALVATRO.Framework.Security.Providers
                 case "net.pipe":
                     // The binary encoding over named pipes serves only endpoints on the same
                     // machine. ManualAddressing is set as for http.
-                    CustomBinding binding = new CustomBinding(new BindingElement[] {
+                    return new CustomBinding(new BindingElement[] {
                             new BinaryMessageEncodingBindingElement(),
                             new NamedPipeTransportBindingElement {
                                 ManualAddressing = true
@@ -174,7 +172,6 @@ namespace ALVATRO.Framework.Security.Providers
                         }
                     );
                     
-                    return binding;
             }
 
             // Any other scheme yields null rather than an exception. Callers
