@@ -171,8 +171,7 @@ namespace ALVATRO.Framework.Security.Communication
             }
 
             var exceptionType = exception.GetType();
-            var handleMessageExceptionTypes = this.faultExceptionTypes;
-            foreach (Type type in handleMessageExceptionTypes)
+            foreach (Type type in this.faultExceptionTypes)
             {
                 if (type.IsAssignableFrom(exceptionType))
                 {
