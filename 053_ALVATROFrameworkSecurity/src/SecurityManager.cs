@@ -111,12 +111,12 @@ namespace ALVATRO.Framework.Security
 					}
 					catch (TokenExpiredException)
 					{
-						AsTokenAssessor.OnTokenExpired(securityTokenAfterLogin.Value);
+						AsTokenAccessor.OnTokenExpired(securityTokenAfterLogin.Value);
 						return false;
 					}
 					catch (TokenNotValidException)
 					{
-						AsTokenAssessor.OnTokenNotValid(securityTokenAfterLogin.Value);
+						AsTokenAccessor.OnTokenNotValid(securityTokenAfterLogin.Value);
 						return false;
 					}
 
@@ -128,7 +128,7 @@ namespace ALVATRO.Framework.Security
 					if (WasAuthenticated && !authenticated)
 					{
 						WasAuthenticated = false;
-						AsTokenAssessor.OnLoggedOut(null);
+						AsTokenAccessor.OnLoggedOut(null);
 					}
 				}
 
@@ -150,12 +150,12 @@ namespace ALVATRO.Framework.Security
 					}
 					catch (TokenExpiredException)
 					{
-						AsTokenAssessor.OnTokenExpired(securityTokenAfterLogin.Value);
+						AsTokenAccessor.OnTokenExpired(securityTokenAfterLogin.Value);
 						return string.Empty;
 					}
 					catch (TokenNotValidException)
 					{
-						AsTokenAssessor.OnTokenNotValid(securityTokenAfterLogin.Value);
+						AsTokenAccessor.OnTokenNotValid(securityTokenAfterLogin.Value);
 						return string.Empty;
 					}
 
@@ -178,7 +178,7 @@ namespace ALVATRO.Framework.Security
 		/// <summary>
 		/// Gives access to the explicit ITokenAccessor members from inside the class.
 		/// </summary>
-		private ITokenAccessor AsTokenAssessor
+		private ITokenAccessor AsTokenAccessor
 		{
 			get
 			{
@@ -293,7 +293,7 @@ namespace ALVATRO.Framework.Security
 				// The login session is created under the global scope and made active before
 				// LoggedIn fires, so handlers already see it.
 				this.SessionManager.CreateSession(newToken.Value, SessionManager.GlobalScopeId).SetActive();
-				AsTokenAssessor.OnLoggedIn(newToken.Value);
+				AsTokenAccessor.OnLoggedIn(newToken.Value);
 				return true;
 			}
 
@@ -324,7 +324,7 @@ namespace ALVATRO.Framework.Security
 			{
 				securityTokenAfterLogin = token;
 				this.SessionManager.CreateSession(token.Value, SessionManager.GlobalScopeId).SetActive();
-				AsTokenAssessor.OnLoggedIn(token.Value);
+				AsTokenAccessor.OnLoggedIn(token.Value);
 			}
 
 			return tokenValidated;
@@ -542,7 +542,7 @@ namespace ALVATRO.Framework.Security
 
 		void ITokenAccessor.OnTokenExpired()
 		{
-			AsTokenAssessor.OnTokenExpired(SessionManager.ActiveSession.Token);
+			AsTokenAccessor.OnTokenExpired(SessionManager.ActiveSession.Token);
 		}
 
 		/// <summary>
@@ -561,12 +561,12 @@ namespace ALVATRO.Framework.Security
 					}
 					catch (TokenExpiredException)
 					{
-						AsTokenAssessor.OnTokenExpired(securityTokenAfterLogin.Value);
+						AsTokenAccessor.OnTokenExpired(securityTokenAfterLogin.Value);
 						throw;
 					}
 					catch (TokenNotValidException)
 					{
-						AsTokenAssessor.OnTokenNotValid(securityTokenAfterLogin.Value);
+						AsTokenAccessor.OnTokenNotValid(securityTokenAfterLogin.Value);
 						throw;
 					}
 				}
@@ -683,12 +683,12 @@ namespace ALVATRO.Framework.Security
 				}
 				catch (TokenExpiredException)
 				{
-					AsTokenAssessor.OnTokenExpired(token);
+					AsTokenAccessor.OnTokenExpired(token);
 					throw;
 				}
 				catch (TokenNotValidException)
 				{
-					AsTokenAssessor.OnTokenNotValid(token);
+					AsTokenAccessor.OnTokenNotValid(token);
 					throw;
 				}
 			}
@@ -709,7 +709,7 @@ namespace ALVATRO.Framework.Security
 
 			var tokenToLogout = securityTokenAfterLogin.Value;
 
-			if (invokeLoggingOutEvent && !AsTokenAssessor.OnLoggingOut(tokenToLogout))
+			if (invokeLoggingOutEvent && !AsTokenAccessor.OnLoggingOut(tokenToLogout))
 			{
 				return;
 			}
@@ -725,7 +725,7 @@ namespace ALVATRO.Framework.Security
 			// signed out.
 			this.securityTokenAfterLogin = null;
 			this.MinInactivityPeriod = 0;
-			AsTokenAssessor.OnLoggedOut(tokenToLogout);
+			AsTokenAccessor.OnLoggedOut(tokenToLogout);
 		}
 
 		[System.Diagnostics.DebuggerStepThrough]
