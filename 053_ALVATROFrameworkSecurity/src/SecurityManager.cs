@@ -752,7 +752,7 @@ namespace ALVATRO.Framework.Security
 			}
 			if (faulted)
 			{
-				RaiseServiceExceptionDialogAndLogOut();
+				RaiseServiceException();
 			}
 			return result;
 		}
@@ -777,11 +777,11 @@ namespace ALVATRO.Framework.Security
 			}
 			if (faulted)
 			{
-				RaiseServiceExceptionDialogAndLogOut();
+				RaiseServiceException();
 			}
 		}
 
-		private void RaiseServiceExceptionDialogAndLogOut()
+		private void RaiseServiceException()
 		{
 			if (ServiceException != null)
 			{
