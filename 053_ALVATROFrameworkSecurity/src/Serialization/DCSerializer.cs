@@ -58,8 +58,7 @@ namespace ALVATRO.Framework.Security.Serialization
                     try
                     {
                         DataContractSerializer serializer = new DataContractSerializer(typeof(T));
-                        object test = serializer.ReadObject(ms);
-                        instance = (T)test;
+                        instance = (T)serializer.ReadObject(ms);
                     }
                     catch (Exception ex)
                     {
