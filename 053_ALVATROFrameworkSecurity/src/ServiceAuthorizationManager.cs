@@ -33,8 +33,8 @@ namespace ALVATRO.Framework.Security
             if (!authContext.Properties.ContainsKey("Identities"))
                 return false;
 
-            var claimSets = authContext.Properties["Identities"] as List<IIdentity>;
-            IIdentity identity = claimSets[0];
+            var identities = authContext.Properties["Identities"] as List<IIdentity>;
+            IIdentity identity = identities[0];
 
             IPrincipal identityPrincipal = new GenericPrincipal(identity, null);
 
