@@ -121,10 +121,10 @@ namespace ALVATRO.Framework.Security.Entities
         /// </returns>
         public override bool Equals(object obj)
         {
-            var param = obj as ScopeEntity;
-            if (param != null)
+            var scope = obj as ScopeEntity;
+            if (scope != null)
             {
-                return string.Equals(this.ToString(), param.ToString());
+                return string.Equals(this.ToString(), scope.ToString());
             }
 
             return base.Equals(obj);

@@ -127,10 +127,10 @@ namespace ALVATRO.Framework.Security.Entities
         /// <returns>The <see cref="bool"/> true if two objects are same, else false</returns>
         public override bool Equals(object obj)
         {
-            var param = obj as IRoleEntity;
-            if (param != null)
+            var role = obj as IRoleEntity;
+            if (role != null)
             {
-                return string.Equals(this.ToString(), param.ToString());
+                return string.Equals(this.ToString(), role.ToString());
             }
 
             return base.Equals(obj);
