@@ -685,8 +685,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
             {
                 if (selectedList.Count > 0)
                 {
-                    EventLogDataItem first = selectedList.First();
-                    ActiveEventLogDataItem = first;
+                    ActiveEventLogDataItem = selectedList.First();
                 }
             }
         }
@@ -710,8 +709,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
             {
                 if (selectedList.Count > 0)
                 {
-                    EventLogDataItem last = selectedList.Last();
-                    ActiveEventLogDataItem = last;
+                    ActiveEventLogDataItem = selectedList.Last();
                 }
             }
         }
