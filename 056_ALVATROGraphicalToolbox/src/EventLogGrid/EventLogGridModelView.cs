@@ -647,10 +647,10 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
                         }
                         else
                         {
-                            EventLogDataItem go = selectedList.FirstOrDefault();
-                            if (go != null)
+                            EventLogDataItem first = selectedList.FirstOrDefault();
+                            if (first != null)
                             {
-                                ActiveEventLogDataItem = go;
+                                ActiveEventLogDataItem = first;
                                 return;
                             }
                         }
