@@ -141,10 +141,9 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
 
         private void UpdateTimestampResolutions()
         {
-            IEnumerable<Timestamp.TimestampResolutionViewModel> TimestampResolutionsUpdated = timestampResolutionItems;
             // OrderBy is deferred, so the sort by Order is re-applied each time the items are
             // enumerated. Order values must be assigned before this runs to take effect.
-            timestampResolutionItems = TimestampResolutionsUpdated.OrderBy(d => d.Order);
+            timestampResolutionItems = timestampResolutionItems.OrderBy(d => d.Order);
             OnPropertyChanged("TimestampResolutionItems");
         }
 
@@ -350,8 +349,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
 
             if (ShiftedTimeZoneChanged != null)
             {
-                ToolPattern.ComponentModel.EventArgs<TimeZoneInfo> tzi = new ToolPattern.ComponentModel.EventArgs<TimeZoneInfo>(e.Parameter);
-                ShiftedTimeZoneChanged(this, tzi);
+                ShiftedTimeZoneChanged(this, new ToolPattern.ComponentModel.EventArgs<TimeZoneInfo>(e.Parameter));
             }
         }
 
@@ -361,8 +359,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
             if (ShiftedTimeZoneChanged != null)
             {
                 // Whatever resolution is chosen, the UTC zone is the one published to subscribers.
-                ToolPattern.ComponentModel.EventArgs<TimeZoneInfo> tzi = new ToolPattern.ComponentModel.EventArgs<TimeZoneInfo>(TimeZoneInfo.FindSystemTimeZoneById("Utc"));
-                ShiftedTimeZoneChanged(this, tzi);
+                ShiftedTimeZoneChanged(this, new ToolPattern.ComponentModel.EventArgs<TimeZoneInfo>(TimeZoneInfo.FindSystemTimeZoneById("Utc")));
             }
         }
 
