@@ -264,11 +264,11 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
                 for (int i = 0; i < captures.Count; i++)
                 {
                     // Substring(2, Length - 3) removes the leading "${" and the trailing "}".
-                    var environmentVariableName = Environment.GetEnvironmentVariable(captures[i].Value.Substring(2, captures[i].Value.Length - 3));
+                    var environmentVariableValue = Environment.GetEnvironmentVariable(captures[i].Value.Substring(2, captures[i].Value.Length - 3));
 
-                    if (!string.IsNullOrEmpty(environmentVariableName))
+                    if (!string.IsNullOrEmpty(environmentVariableValue))
                     {
-                        result = result.Replace(captures[i].Value, environmentVariableName);
+                        result = result.Replace(captures[i].Value, environmentVariableValue);
                     }
                 }
             }
