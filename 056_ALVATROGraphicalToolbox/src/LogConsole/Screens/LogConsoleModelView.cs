@@ -44,7 +44,7 @@ namespace ALVATRO.GraphicalToolbox.LogConsole.Screens
                 // New preferences get Order values from the current count upward, e.g. 3 existing
                 // columns give new ones 3, 4, 5. If existing Order values are not 0..count-1, they
                 // can collide.
-                var last = (int)this.EventLogGridModelView.FieldPreferences.Count();
+                var last = this.EventLogGridModelView.FieldPreferences.Count();
 
                 List<FieldPreference> array = new List<FieldPreference>();
 
