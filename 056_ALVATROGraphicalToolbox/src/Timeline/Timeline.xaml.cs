@@ -36,9 +36,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         private bool draging;
         
         /// <summary>
-        /// The TimeLine controler.
+        /// The TimeLine view model.
         /// </summary>
-        private TimelineViewModel controler;
+        private TimelineViewModel viewModel;
 
         /// <summary>
         /// Initializes a new instance of the Timeline class.
@@ -59,18 +59,18 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             // The slider is reset before the controller is read, so a new view model always starts
             // at the scale given by the slider minimum.
             this.slider.Value = this.slider.Minimum;
-            this.controler = this.DataContext as TimelineViewModel;
-            if (this.controler != null)
+            this.viewModel = this.DataContext as TimelineViewModel;
+            if (this.viewModel != null)
             {
                 // Hands the view's controls to the view model so it can draw and position them
                 // itself; it has no other route to these elements.
-                this.controler.Canvas = this.canvas;
-                this.controler.HorizontalScrollBar = this.scrolBarHorizontal;
-                this.controler.VerticalScrollBar = this.scrolBarVertical;
-                this.controler.Border = this.sliderBack;
+                this.viewModel.Canvas = this.canvas;
+                this.viewModel.HorizontalScrollBar = this.scrolBarHorizontal;
+                this.viewModel.VerticalScrollBar = this.scrolBarVertical;
+                this.viewModel.Border = this.sliderBack;
                 // A higher slider value gives a smaller Scale. The 0.001 offset keeps Scale above
                 // zero when the slider is at 1, for example 1.001 - 1 = 0.001.
-                this.controler.Scale = 1.001 - this.slider.Value;
+                this.viewModel.Scale = 1.001 - this.slider.Value;
             }
         }
         
@@ -82,9 +82,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         private void Grid_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             // Size changes can arrive before a TimelineViewModel is set as the data context.
-            if (this.controler != null)
+            if (this.viewModel != null)
             {
-                this.controler.Redraw();
+                this.viewModel.Redraw();
             }
         }
 
@@ -95,9 +95,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// <param name="e">The event params.</param>
         private void ScrolBarValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            if (this.controler != null)
+            if (this.viewModel != null)
             {
-                this.controler.XPosition = this.scrolBarHorizontal.Value;
+                this.viewModel.XPosition = this.scrolBarHorizontal.Value;
             }
         }
 
@@ -108,9 +108,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// <param name="e">The event params.</param>
         private void SliderValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            if (this.controler != null)
+            if (this.viewModel != null)
             {
-                this.controler.Scale = 1.001 - this.slider.Value;
+                this.viewModel.Scale = 1.001 - this.slider.Value;
             }
         }
         
@@ -119,9 +119,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// </summary>
         public void Redraw()
         {
-            if (this.controler != null)
+            if (this.viewModel != null)
             {
-                this.controler.Redraw();
+                this.viewModel.Redraw();
             }
         }
 
@@ -130,7 +130,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// </summary>
         private void CalculateDrag()
         {
-            if ((this.controler != null) && (this.controler.InnerCanvas != null))
+            if ((this.viewModel != null) && (this.viewModel.InnerCanvas != null))
             {
                 // Both points are truncated to int before subtracting, so the Y offset moves in
                 // whole pixels.
@@ -140,7 +140,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 // beyond the visible inner canvas height as the scrollable range. If YSpaceSize
                 // equals InnerCanvas.ActualHeight the divisor is zero, so the vertical scroll bar
                 // keeps its value.
-                double yPosition = ((-1.0 * this.controler.YSpaceSize) * (newYScroll - (this.controler.YSpaceSize - this.controler.InnerCanvas.ActualHeight))) / (this.controler.YSpaceSize - this.controler.InnerCanvas.ActualHeight);
+                double yPosition = ((-1.0 * this.viewModel.YSpaceSize) * (newYScroll - (this.viewModel.YSpaceSize - this.viewModel.InnerCanvas.ActualHeight))) / (this.viewModel.YSpaceSize - this.viewModel.InnerCanvas.ActualHeight);
                 if (!double.IsNaN(yPosition) && !double.IsInfinity(yPosition))
                 {
                     this.scrolBarVertical.Value = yPosition;
@@ -148,15 +148,15 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 // Screen pixels moved since the drag began are converted to virtual units and
                 // subtracted from the virtual X captured at drag start, so dragging right moves
                 // the view left.
-                double xPosition = this.virtualXStartPosition - this.controler.ToVirtual(this.currentDragPoint.X - this.startDragPoint.X);
+                double xPosition = this.virtualXStartPosition - this.viewModel.ToVirtual(this.currentDragPoint.X - this.startDragPoint.X);
                 // At scale 1.0 the divisor below is zero, so the horizontal scroll bar keeps its
                 // value.
-                if (this.controler.Scale != 1.0)
+                if (this.viewModel.Scale != 1.0)
                 {
-                    this.scrolBarHorizontal.Value = xPosition / (1.0 - this.controler.Scale);
+                    this.scrolBarHorizontal.Value = xPosition / (1.0 - this.viewModel.Scale);
                 }
 
-                this.controler.Redraw();
+                this.viewModel.Redraw();
             }
         }
 
@@ -167,7 +167,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// <param name="e">The event params.</param>
         private void Canvas_MouseMove(object sender, MouseEventArgs e)
         {
-            if (this.controler != null)
+            if (this.viewModel != null)
             {
                 // The drag ends only when a move event sees the button released; no mouse-up
                 // handler is used.
@@ -181,8 +181,8 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                     // and current points share one coordinate space even if the canvas moves
                     // during the drag.
                     this.startDragPoint = e.GetPosition(null);
-                    this.virtualXStartPosition = this.controler.VirtualXPosition;
-                    this.startYPosition = this.controler.RealYOffset;
+                    this.virtualXStartPosition = this.viewModel.VirtualXPosition;
+                    this.startYPosition = this.viewModel.RealYOffset;
                     this.draging = true;
                 }
 
@@ -201,10 +201,10 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// <param name="e">The event params.</param>
         private void ScrolBarVerticalValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            if (this.controler != null)
+            if (this.viewModel != null)
             {
                 // The scroll value is truncated to a whole pixel.
-                this.controler.PositionY = (int)this.scrolBarVertical.Value;
+                this.viewModel.PositionY = (int)this.scrolBarVertical.Value;
             }
         }
     }
