@@ -33,7 +33,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         /// <summary>
         /// Indicates whether it is dragging.
         /// </summary>
-        private bool draging;
+        private bool dragging;
         
         /// <summary>
         /// The TimeLine view model.
@@ -173,9 +173,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 // handler is used.
                 if (e.LeftButton == MouseButtonState.Released)
                 {
-                    this.draging = false;
+                    this.dragging = false;
                 }
-                else if (!this.draging && !this.sliderBack.IsMouseOver)
+                else if (!this.dragging && !this.sliderBack.IsMouseOver)
                 {
                     // Positions are taken relative to the window (GetPosition(null)), so the start
                     // and current points share one coordinate space even if the canvas moves
@@ -183,10 +183,10 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                     this.startDragPoint = e.GetPosition(null);
                     this.virtualXStartPosition = this.viewModel.VirtualXPosition;
                     this.startYPosition = this.viewModel.RealYOffset;
-                    this.draging = true;
+                    this.dragging = true;
                 }
 
-                if (this.draging)
+                if (this.dragging)
                 {
                     this.currentDragPoint = e.GetPosition(null);
                     this.CalculateDrag();
