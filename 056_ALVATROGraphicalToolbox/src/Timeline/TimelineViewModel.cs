@@ -587,15 +587,15 @@ namespace ALVATRO.GraphicalToolbox.Timeline
         {
             if (e.Polygon == null)
             {
-                Polygon p2 = new Polygon();
+                Polygon polygon = new Polygon();
                 // The polygon is built once and kept on the event, so the handler is attached only
                 // once.
-                p2.MouseLeftButtonUp+=MouseLeftButtonUp;
-                p2.Tag = e;
-                p2.Stroke = new SolidColorBrush(Colors.DarkGray);
-                p2.Fill = new SolidColorBrush(e.Color);
+                polygon.MouseLeftButtonUp+=MouseLeftButtonUp;
+                polygon.Tag = e;
+                polygon.Stroke = new SolidColorBrush(Colors.DarkGray);
+                polygon.Fill = new SolidColorBrush(e.Color);
 
-                e.Polygon = p2;
+                e.Polygon = polygon;
             }
             var epolygon = e.Polygon;
             epolygon.Points.Clear();
