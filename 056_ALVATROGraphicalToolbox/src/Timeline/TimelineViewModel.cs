@@ -399,7 +399,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
 
         bool DrawDayTimeLine(TimeSpan st, int rec)
         {
-            bool useSecends = st.TotalMilliseconds < new TimeSpan(1, 0, 0, 0).TotalMilliseconds;
+            bool useSeconds = st.TotalMilliseconds < new TimeSpan(1, 0, 0, 0).TotalMilliseconds;
             // A step under 60 pixels wide would crowd its labels, so the caller keeps the coarser
             // step. The finer step is tried first and wins if it still fits, so the finest
             // readable spacing is drawn.
@@ -419,10 +419,10 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 // The date line is shown only where the day changes from the previous tick, and
                 // never on the first tick.
                 bool newDate = lastDate.Day != time.Day;
-                // The argument order differs from the parameter order: useSecends fills drawTime
-                // (true below one day) and rec > 25 fills useSecends (true for steps finer than
+                // The argument order differs from the parameter order: useSeconds fills drawTime
+                // (true below one day) and rec > 25 fills useSeconds (true for steps finer than
                 // one minute).
-                DrawLabel(timePosition, time, useSecends, rec > 25, newDate);
+                DrawLabel(timePosition, time, useSeconds, rec > 25, newDate);
                 lastDate = time;
                 time = time.Add(st);
             }
@@ -672,7 +672,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             return DateStart.AddMilliseconds(val);
         }
 
-        void DrawLabel(double vp, DateTime dateTime, bool drawTime, bool useSecends, bool firstNewDate)
+        void DrawLabel(double vp, DateTime dateTime, bool drawTime, bool useSeconds, bool firstNewDate)
         {
             // Ticks are placed on stored times but labelled in the chosen zone.
             DateTime displayTime = new ALVATRO.GraphicalToolbox.Timestamp.LocalTimestamp(dateTime, selectedTimeZone).DateTime;
@@ -691,7 +691,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             if (drawTime)
             {
                 Label timelabel = new Label();
-                timelabel.Content = useSecends ? displayTime.ToString(currentCulture.DateTimeFormat.LongTimePattern) : displayTime.ToString(currentCulture.DateTimeFormat.ShortTimePattern);
+                timelabel.Content = useSeconds ? displayTime.ToString(currentCulture.DateTimeFormat.LongTimePattern) : displayTime.ToString(currentCulture.DateTimeFormat.ShortTimePattern);
                 timelabel.Margin = new Thickness(ticks - 20, Canvas.ActualHeight - 40, 0, 0);
                 Canvas.Children.Add(timelabel);
                 if (firstNewDate)
