@@ -17,11 +17,11 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 			{
 				item.IsExpanded = true;
 			}
-			foreach (TreeViewItemViewModel item2 in item.Items)
+			foreach (TreeViewItemViewModel child in item.Items)
 			{
-				if (item2 != null)
+				if (child != null)
 				{
-					TreeViewItemViewModelExtensions.Expand(item2, id);
+					TreeViewItemViewModelExtensions.Expand(child, id);
 				}
 			}
 		}
@@ -33,11 +33,11 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 			{
 				item.IsExpanded = false;
 			}
-			foreach (TreeViewItemViewModel item2 in item.Items)
+			foreach (TreeViewItemViewModel child in item.Items)
 			{
-				if (item2 != null)
+				if (child != null)
 				{
-					TreeViewItemViewModelExtensions.Collapse(item2, id);
+					TreeViewItemViewModelExtensions.Collapse(child, id);
 				}
 			}
 		}
@@ -53,11 +53,11 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 			{
 				item.IsSelected = true;
 			}
-			foreach (TreeViewItemViewModel item2 in item.Items)
+			foreach (TreeViewItemViewModel child in item.Items)
 			{
-				if (item2 != null)
+				if (child != null)
 				{
-					TreeViewItemViewModelExtensions.Select(item2, id);
+					TreeViewItemViewModelExtensions.Select(child, id);
 				}
 			}
 		}
@@ -70,11 +70,11 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 				item.IsSelected = true;
 				item.IsExpanded = true;
 			}
-			foreach (TreeViewItemViewModel item2 in item.Items)
+			foreach (TreeViewItemViewModel child in item.Items)
 			{
-				if (item2 != null)
+				if (child != null)
 				{
-					TreeViewItemViewModelExtensions.SelectExpand(item2, id);
+					TreeViewItemViewModelExtensions.SelectExpand(child, id);
 				}
 			}
 		}
@@ -91,9 +91,9 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 			{
 				if (item != null)
 				{
-					foreach (TreeViewItemViewModel item2 in TreeViewItemViewModelExtensions.Traverse(item.Items, predicate))
+					foreach (TreeViewItemViewModel descendant in TreeViewItemViewModelExtensions.Traverse(item.Items, predicate))
 					{
-						yield return item2;
+						yield return descendant;
 					}
 					if (predicate(item))
 					{
@@ -109,14 +109,14 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 		public static int GetLevel(this TreeViewItemViewModel item)
 		{
 			Requires.NotNull<TreeViewItemViewModel>(item, "item");
-			int num = -1;
+			int level = -1;
 			do
 			{
-				num++;
+				level++;
 				item = item.Parent;
 			}
 			while (item != null);
-			return num;
+			return level;
 		}
 	}
 }
