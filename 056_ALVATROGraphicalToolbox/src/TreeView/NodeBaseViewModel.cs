@@ -305,8 +305,8 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 			ICommandModel value;
 			if (this.Commands.TryGetValue(OpenCommandName, out value))
 			{
-				ILocalizedData localizedData = this.localizationProvider.GetLocalizedData(ResourceKey, OpenCommandName);
-				openItem = new MenuItem(localizedData, localizedData, value);
+				ILocalizedData openText = this.localizationProvider.GetLocalizedData(ResourceKey, OpenCommandName);
+				openItem = new MenuItem(openText, openText, value);
 			}
 
 			Separator separator;
@@ -321,20 +321,20 @@ namespace ALVATRO.GraphicalToolbox.TreeView
 
 			if (this.Commands.TryGetValue(RemoveCommandName, out value))
 			{
-				ILocalizedData localizedData2 = this.localizationProvider.GetLocalizedData(ResourceKey, RemoveCommandName);
-				removeItem = new MenuItem(localizedData2, localizedData2, value);
+				ILocalizedData removeText = this.localizationProvider.GetLocalizedData(ResourceKey, RemoveCommandName);
+				removeItem = new MenuItem(removeText, removeText, value);
 			}
 
 			if (this.Commands.TryGetValue(CopyCommandName, out value))
 			{
-				ILocalizedData localizedData3 = this.localizationProvider.GetLocalizedData(ResourceKey, CopyCommandName);
-				copyItem = new MenuItem(localizedData3, localizedData3, value);
+				ILocalizedData copyText = this.localizationProvider.GetLocalizedData(ResourceKey, CopyCommandName);
+				copyItem = new MenuItem(copyText, copyText, value);
 			}
 
 			if (this.Commands.TryGetValue(PasteCommandName, out value))
 			{
-				ILocalizedData localizedData4 = this.localizationProvider.GetLocalizedData(ResourceKey, PasteCommandName);
-				pasteItem = new MenuItem(localizedData4, localizedData4, value);
+				ILocalizedData pasteText = this.localizationProvider.GetLocalizedData(ResourceKey, PasteCommandName);
+				pasteItem = new MenuItem(pasteText, pasteText, value);
 			}
 
 			// The same Separator instance may be added twice. It holds no per-position state, so
