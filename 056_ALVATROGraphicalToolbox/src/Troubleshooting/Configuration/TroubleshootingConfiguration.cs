@@ -27,7 +27,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Configuration
                 {
                     // FTP comes first; if either setting is missing the getter throws and nothing
                     // is cached, so the next access retries.
-                    notifiers = new List<INotifierConfiguration> {CreateFtpNotifier(), CreateStmpNotifier()};
+                    notifiers = new List<INotifierConfiguration> {CreateFtpNotifier(), CreateSmtpNotifier()};
                 }
                 return notifiers;
             }
@@ -60,7 +60,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Configuration
         /// <summary>
         /// Throws NotifierException when no SMTP settings are stored.
         /// </summary>
-        private NotifierConfiguration CreateStmpNotifier()
+        private NotifierConfiguration CreateSmtpNotifier()
         {
             ISmtpSettings smtpParameter = SmtpSettings;
             if (smtpParameter == null)
