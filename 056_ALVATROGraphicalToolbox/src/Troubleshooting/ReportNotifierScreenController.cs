@@ -169,8 +169,8 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
 
             if (result == MessageDialogResult.Yes)
             {
-                var myVm = serviceLocator.With((IController)this).GetInstance<IReportNotifierViewModel>();
-                dialogManager.Show(myVm);
+                var viewModel = serviceLocator.With((IController)this).GetInstance<IReportNotifierViewModel>();
+                dialogManager.Show(viewModel);
             }
         }
 
