@@ -83,17 +83,17 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
         {
             try
             {
-                string binayFilePath = GetBinaryFilePath(report);
+                string binaryFilePath = GetBinaryFilePath(report);
 
-                using (Stream stream = GetFileStream(this.storage, binayFilePath, FileMode.Create))
+                using (Stream stream = GetFileStream(this.storage, binaryFilePath, FileMode.Create))
                 {
                     IFormatter serializer = new BinaryFormatter();
                     serializer.Serialize(stream, report);
 
-                    using (Stream stream2 = GetFileStream(this.storage, GetMetaDataFilePath(report), FileMode.Create))
+                    using (Stream metadataStream = GetFileStream(this.storage, GetMetaDataFilePath(report), FileMode.Create))
                     {
-                        var reportInfo = CreateReportInfo(binayFilePath, stream.Length);
-                        this.Serializer.WriteObject(stream2, reportInfo);
+                        var reportInfo = CreateReportInfo(binaryFilePath, stream.Length);
+                        this.Serializer.WriteObject(metadataStream, reportInfo);
 
                         return reportInfo;
                     }
