@@ -80,7 +80,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
                     return dataContexts;
                 }
 
-                foreach (FileInfo file in GetXmlFileList(this.source))
+                foreach (FileInfo file in GetFileList(this.source))
                 {
                     dataContexts.Add(new FileDataContext(file.FullName, new Uri(Path.Combine(SubFolderName, file.Name), UriKind.Relative), this));
                 }
@@ -95,7 +95,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
         }
         #endregion
         #region Private members
-        private static FileInfo[] GetXmlFileList(string location)
+        private static FileInfo[] GetFileList(string location)
         {
             var di = new DirectoryInfo(location);
 
