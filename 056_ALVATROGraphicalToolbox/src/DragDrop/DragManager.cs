@@ -366,10 +366,10 @@ namespace ALVATRO.GraphicalToolbox.DragDrop
 
             DataObject data = new DataObject();
 
-            object d = provider.ProvideData();
-            if (d != null)
+            object providedData = provider.ProvideData();
+            if (providedData != null)
             {
-                data.SetData(provider.GetFormat(), d);
+                data.SetData(provider.GetFormat(), providedData);
                 // The provider itself is stored as well, under the key DragDataConsumer falls back
                 // to, so the drop side can reach it.
                 data.SetData("http://zallanex-electric.com/dragdrop/dataprovider", provider);
