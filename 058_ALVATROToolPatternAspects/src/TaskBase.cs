@@ -69,13 +69,13 @@ namespace ALVATRO.ToolPattern.Aspects
             { AddAttribute(propertyDeclaration.Setter, methods, loggingAttribute); }
         }
 
-        protected virtual void AddAttribute<T>(MethodDefDeclaration methodDefDeclaration, IDictionary<MethodDefDeclaration, TAdvisor> methods, T attributeInstatnce)
+        protected virtual void AddAttribute<T>(MethodDefDeclaration methodDefDeclaration, IDictionary<MethodDefDeclaration, TAdvisor> methods, T attributeInstance)
         {
             // The first attribute for a method creates its advisor; later ones are added to that
             // same advisor.
             if (!methods.ContainsKey(methodDefDeclaration))
             { methods.Add(methodDefDeclaration, CreateAdvisor(methodDefDeclaration)); }
-            methods[methodDefDeclaration].SetAttribute(attributeInstatnce);
+            methods[methodDefDeclaration].SetAttribute(attributeInstance);
         }
 
         public void ProvideAdvices(Weaver codeWeaver)
@@ -123,8 +123,8 @@ namespace ALVATRO.ToolPattern.Aspects
         {
             // An existing reference is matched on simple name only; version and key are not
             // compared.
-            AssemblyRefDeclarationCollection asemblyReferences = Project.Module.AssemblyRefs;
-            foreach (AssemblyRefDeclaration assemblyReference in asemblyReferences)
+            AssemblyRefDeclarationCollection assemblyReferences = Project.Module.AssemblyRefs;
+            foreach (AssemblyRefDeclaration assemblyReference in assemblyReferences)
             {
                 if (assemblyReference.Name == assemblyName.Name)
                 {
@@ -133,7 +133,7 @@ namespace ALVATRO.ToolPattern.Aspects
             }
 
             AssemblyRefDeclaration assemblyDeclaration = CreateAssemblyDeclaration(assemblyName);
-            asemblyReferences.Add(assemblyDeclaration);
+            assemblyReferences.Add(assemblyDeclaration);
         }
 
         private AssemblyRefDeclaration CreateAssemblyDeclaration(AssemblyName assemblyName)
