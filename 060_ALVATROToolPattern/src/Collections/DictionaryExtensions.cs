@@ -13,8 +13,7 @@ namespace ALVATRO.ToolPattern.Collections
 			// twice adds no second wrapper.
 			if(!(dictionary is ReadOnlyDictionary<TKey, TValue>))
 			{
-				IDictionary<TKey, TValue> adapter = new ReadOnlyDictionary<TKey, TValue>(dictionary);
-				return adapter;
+				return new ReadOnlyDictionary<TKey, TValue>(dictionary);
 			}
 			return dictionary;
 		}

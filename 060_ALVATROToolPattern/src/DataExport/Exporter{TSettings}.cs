@@ -106,8 +106,7 @@ namespace ALVATRO.ToolPattern.DataExport
 				format = ":" + format;
 			}
 			format = "{0" + format + "}";
-			TSettings settings = base.Settings;
-			return string.Format(settings.FormatProvider, format, new object[]
+			return string.Format(base.Settings.FormatProvider, format, new object[]
 			{
 				value
 			});
