@@ -12,38 +12,38 @@ namespace ALVATRO.ToolPattern.DataExport.Csv
 		}
 		protected override void WriteHeader(ALVATRO.ToolPattern.DataExport.IExportDataProvider dataProvider, System.IO.TextWriter writer)
 		{
-			bool flag = false;
-			foreach (ALVATRO.ToolPattern.DataExport.IDataField current in dataProvider.Fields)
+			bool separatorNeeded = false;
+			foreach (ALVATRO.ToolPattern.DataExport.IDataField field in dataProvider.Fields)
 			{
 				// The separator goes before every field except the first, so there is no trailing
 				// separator.
-				if (flag)
+				if (separatorNeeded)
 				{
 					writer.Write(base.Settings.FieldSeparator);
 				}
 				else
 				{
-					flag = true;
+					separatorNeeded = true;
 				}
 				// Falls back to the field name when no header is set.
-				writer.Write(this.Escape((current.Header ?? current.Name)));
+				writer.Write(this.Escape((field.Header ?? field.Name)));
 			}
 			writer.Write(base.Settings.RecordSeparator);
 		}
 		protected override void WriteDataRecord(ALVATRO.ToolPattern.DataExport.IExportDataProvider dataProvider, ALVATRO.ToolPattern.DataExport.IDataRecord current, System.IO.TextWriter writer)
 		{
-			bool flag = false;
-			foreach (ALVATRO.ToolPattern.DataExport.IDataField current2 in dataProvider.Fields)
+			bool separatorNeeded = false;
+			foreach (ALVATRO.ToolPattern.DataExport.IDataField field in dataProvider.Fields)
 			{
-				if (flag)
+				if (separatorNeeded)
 				{
 					writer.Write(base.Settings.FieldSeparator);
 				}
 				else
 				{
-					flag = true;
+					separatorNeeded = true;
 				}
-				this.WriteDataRecordValue(current2.Format, current[current2.Name], writer);
+				this.WriteDataRecordValue(field.Format, current[field.Name], writer);
 			}
 			writer.Write(base.Settings.RecordSeparator);
 		}
@@ -54,9 +54,9 @@ namespace ALVATRO.ToolPattern.DataExport.Csv
 			{
 				return;
 			}
-			string value2 = base.Format(format, value);
-			value2 = this.Escape(value2);
-			writer.Write(value2);
+			string text = base.Format(format, value);
+			text = this.Escape(text);
+			writer.Write(text);
 		}
 		private string Escape(string value)
 		{
