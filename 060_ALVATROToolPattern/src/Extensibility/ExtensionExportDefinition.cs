@@ -23,9 +23,9 @@ namespace ALVATRO.ToolPattern.Extensibility
 				// Built lazily and cached; the type identity of object lets the export match
 				// imports that ask for any type under this contract.
 				if (_metadata == null) {
-					IDictionary<string, object> a = new Dictionary<string, object>();
-					a.Add("ExportTypeIdentity", AttributedModelServices.GetTypeIdentity(typeof(object)));
-					_metadata = a;
+					IDictionary<string, object> metadata = new Dictionary<string, object>();
+					metadata.Add("ExportTypeIdentity", AttributedModelServices.GetTypeIdentity(typeof(object)));
+					_metadata = metadata;
 				}
 				return _metadata;
 			}

@@ -23,9 +23,9 @@ namespace ALVATRO.ToolPattern.Extensibility
 				// Cached after the first read. The IExtensionPoint type identity keeps this export
 				// apart from extension exports that share the contract name.
 				if (_metadata == null) {
-					IDictionary<string, object> a = new Dictionary<string, object>();
-					a.Add("ExportTypeIdentity", AttributedModelServices.GetTypeIdentity(typeof(IExtensionPoint)));
-					_metadata = a;
+					IDictionary<string, object> metadata = new Dictionary<string, object>();
+					metadata.Add("ExportTypeIdentity", AttributedModelServices.GetTypeIdentity(typeof(IExtensionPoint)));
+					_metadata = metadata;
 				}
 				return _metadata;
 			}
