@@ -226,10 +226,10 @@ namespace ALVATRO.ToolPattern.Aspects
 											// the order of arrival.
 											if (current.Priority != 0)
 											{
-												int num = list.FindIndex((ALVATRO.ToolPattern.Aspects.IInterceptor i) => i.Priority < current.Priority);
-												if (num != -1)
+												int insertIndex = list.FindIndex((ALVATRO.ToolPattern.Aspects.IInterceptor i) => i.Priority < current.Priority);
+												if (insertIndex != -1)
 												{
-													list.Insert(num, current);
+													list.Insert(insertIndex, current);
 													continue;
 												}
 											}
