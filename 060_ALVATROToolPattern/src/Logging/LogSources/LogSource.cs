@@ -221,9 +221,7 @@ namespace ALVATRO.ToolPattern.Logging.LogSources
             try
             {
                 // Copies the dictionary, so later changes by the caller do not affect this source.
-                Dictionary<uint, ILogCategorySettings> temp = new Dictionary<uint, ILogCategorySettings>(supportedCategories);
-
-                this.supportedCategories = temp;
+                this.supportedCategories = new Dictionary<uint, ILogCategorySettings>(supportedCategories);
             }
             finally
             {
