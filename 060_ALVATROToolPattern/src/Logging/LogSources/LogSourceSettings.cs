@@ -133,9 +133,9 @@ namespace ALVATRO.ToolPattern.Logging.LogSources
                 // Indices from the requested level's value upward are set, and index 7 is always
                 // cleared. Off clears every index. Example: a level with value 3 gives
                 // 0,0,0,1,1,1,1,0.
-                for (int i = 0; i <= 7; i++)
+                for (int i = 0; i <= (int)LogLevel.Off; i++)
                 {
-                    if (logLevel == LogLevel.Off || i == 7)
+                    if (logLevel == LogLevel.Off || i == (int)LogLevel.Off)
                         this.logLevelMatrix[i] = Reset;
                     else if (i >= (int)logLevel)
                         this.logLevelMatrix[i] = Set;
@@ -250,7 +250,7 @@ namespace ALVATRO.ToolPattern.Logging.LogSources
             {
                 for (int j = 0; j < LogSource.MaxLogLevels; j++)
                 {
-                    if (this.logLevelMatrix[j] == 1)
+                    if (this.logLevelMatrix[j] == Set)
                     {
                         level = (LogLevel)j;
                         break;
@@ -273,7 +273,7 @@ namespace ALVATRO.ToolPattern.Logging.LogSources
             try
             {
                 for (int j = 0; j < LogSource.MaxCategories; j++)
-                    if (this.categoryMatrix[j] == 1)
+                    if (this.categoryMatrix[j] == Set)
                         enabledCategories.Add(j);
             }
             finally
