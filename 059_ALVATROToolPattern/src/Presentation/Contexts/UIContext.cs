@@ -27,7 +27,7 @@ namespace ALVATRO.ToolPattern.Presentation.Contexts
             base.BeginQuery();
 
             object data = this.Query();
-            if (!object.Equals(data, (object)this.Data))
+            if (!object.Equals(data, this.Data))
             { 
                 this.OnQueryFinished(data);
                 this.OnPropertyChanged(new PropertyChangedEventArgs("Data"));
