@@ -34,14 +34,14 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
         public CollectionEditableAdapter(IEditableObjectContext context, TData data)
             : base(context, data)
         {
-            originalCollection = data as ICollection<T>;
+            originalCollection = data;
             Initialize();
         }
 
         public CollectionEditableAdapter(TData data)
             : base(data)
         {
-            originalCollection = data as ICollection<T>;
+            originalCollection = data;
             Initialize();
         }
 
@@ -85,12 +85,11 @@ namespace ALVATRO.ToolPattern.Presentation.Data.Editable
             {
                 adapters.Add(adapter);
 
-                var current = this as ICollection<EditableAdapter<T>>;
                 this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
                                                  adapter));
                 if (this.ChangeTracker != null)
                 {
-                    CollectionEditTask<T> change = new CollectionEditTask<T>(current,
+                    CollectionEditTask<T> change = new CollectionEditTask<T>(this,
                                                                              originalCollection,
                                                                              true,
                                                                              adapter);
