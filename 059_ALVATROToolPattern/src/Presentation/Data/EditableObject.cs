@@ -221,8 +221,6 @@ namespace ALVATRO.ToolPattern.Presentation.Data
 
         protected void InitilializeProperties(Type type)
         {
-            string f = type.FullName;
-
             foreach (PropertyInfo info in type.GetProperties())
             {
                 Property p = PropertyFactory.CreateDataProperty(info);
