@@ -182,13 +182,13 @@ namespace ALVATRO.ToolPattern.Presentation.Localization
 
             // A ResourceKey set on the extension wins. Otherwise the ancestor's attached
             // ResourceKey is used.
-            var languageName = this.ResourceKey ?? (string)resourceKey.ProvideValue(serviceProvider);
+            var resolvedResourceKey = this.ResourceKey ?? (string)resourceKey.ProvideValue(serviceProvider);
 
             // Binds to Data on the localized object rather than copying the text, so the target
             // follows later changes to Data.
             var binding = new Binding("Data")
                             {
-                                Source = localizationProvider.GetLocalizedData(languageName, this.Name)
+                                Source = localizationProvider.GetLocalizedData(resolvedResourceKey, this.Name)
                             };
 
             if ( setter != null )
