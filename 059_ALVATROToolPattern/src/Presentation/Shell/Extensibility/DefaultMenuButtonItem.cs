@@ -63,7 +63,7 @@ namespace ALVATRO.ToolPattern.Presentation.Shell.Extensibility
                 return null;
             // Only the brush's Drawing is wrapped, so brush settings such as stretch or transform
             // are not carried into the image.
-            return (ImageSource)new DrawingImage(drawingBrush.Drawing);
+            return new DrawingImage(drawingBrush.Drawing);
         }
     }
 }
