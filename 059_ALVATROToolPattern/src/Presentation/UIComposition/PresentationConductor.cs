@@ -18,11 +18,11 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
         /// <summary>
         /// Region managers registered explicitly through AddRegionManager.
         /// </summary>
-        private readonly HashSet<IRegionManager> managers1 = new HashSet<IRegionManager>();
+        private readonly HashSet<IRegionManager> registeredManagers = new HashSet<IRegionManager>();
         /// <summary>
         /// Nested region managers discovered from view models added through AddViewModel.
         /// </summary>
-        private readonly HashSet<IRegionManager> managers2 = new HashSet<IRegionManager>();
+        private readonly HashSet<IRegionManager> nestedManagers = new HashSet<IRegionManager>();
         private IPresentationConductor parent;
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
             Requires.NotNull(regionManager, "regionManager");
             lock (sync)
             {
-                managers1.Add(regionManager);
+                registeredManagers.Add(regionManager);
             }
         }
 
@@ -72,8 +72,8 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
             {
                 // The registered set is tried first; the second set is tried only if the manager
                 // was not found there.
-                return managers1.Remove(regionManager) ||
-                    managers2.Remove(regionManager);
+                return registeredManagers.Remove(regionManager) ||
+                    nestedManagers.Remove(regionManager);
             }
         }
 
@@ -108,7 +108,7 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
                     {
                         for (int i = 0; i < managers.Count; i++)
                         {
-                            managers2.Add(managers[i]);
+                            nestedManagers.Add(managers[i]);
                         }
 
                     }
@@ -148,7 +148,7 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
                     {
                         for (int i = 0; i < managers.Count; i++)
                         {
-                            managers2.Remove(managers[i]);
+                            nestedManagers.Remove(managers[i]);
                         }
                     }
                 }
@@ -185,7 +185,7 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
                 {
                     // The first manager holding the name wins; iteration order of the sets is not
                     // defined, so duplicate region names give no fixed choice.
-                    foreach (IRegionManager regionManager in managers1.Union(managers2))
+                    foreach (IRegionManager regionManager in registeredManagers.Union(nestedManagers))
                     {
                         if (regionManager.Regions.ContainsRegionWithName(regionName))
                         {
@@ -263,8 +263,8 @@ namespace ALVATRO.ToolPattern.Presentation.UIComposition
         {
             if (disposing)
             {
-                managers1.Clear();
-                managers2.Clear();
+                registeredManagers.Clear();
+                nestedManagers.Clear();
                 parent = null;
             }
         }
