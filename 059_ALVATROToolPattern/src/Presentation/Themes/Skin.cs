@@ -50,7 +50,7 @@ namespace ALVATRO.ToolPattern.Presentation.Themes
             }
 
             // A null name only logs a warning. Any earlier style reference stays in place.
-            Logger.Warning(LogConstants.LogSource, 1u, string.Format("The style has not been defined for '{0}' control", d.GetType()), string.Empty);
+            Logger.Warning(LogConstants.LogSource, (uint)LogCategory.Skins, string.Format("The style has not been defined for '{0}' control", d.GetType()), string.Empty);
         }
 
 
