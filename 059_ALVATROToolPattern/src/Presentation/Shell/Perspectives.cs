@@ -236,7 +236,7 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
 
                     // Before the first activation there is no active perspective, so a null object
                     // stands in and the veto and IsActive steps need no null checks.
-                    IPerspective inactive = Perspective(this.active) ?? NPerspective.Instance;
+                    IPerspective inactive = Perspective(this.active) ?? NullPerspective.Instance;
                     inactive.OnInactivating(args, cancel, accept);
                     // On a veto, every rollback action registered so far runs in registration
                     // order, and the active perspective stays unchanged.
@@ -293,10 +293,10 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
             return perspective;
         }
 
-        private sealed class NPerspective : IPerspective
+        private sealed class NullPerspective : IPerspective
         {
             [SuppressMessage("Microsoft.Security", "CA2104:DoNotDeclareReadOnlyMutableReferenceTypes", Justification = "Design")]
-            internal static readonly NPerspective Instance = new NPerspective();
+            internal static readonly NullPerspective Instance = new NullPerspective();
 
             public bool IsActive
             {
@@ -304,7 +304,7 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
                 set { }
             }
 
-            private NPerspective()
+            private NullPerspective()
             {
             }
 
