@@ -113,40 +113,40 @@ namespace ALVATRO.ToolPattern.Presentation.Data
             // joins the same merged history item.
             var action = (Tuple<IUndoable, object>)current;
 
-            var prev = previous as Dictionary<IUndoable, object>;
-            if (prev != null)
+            var previousBatch = previous as Dictionary<IUndoable, object>;
+            if (previousBatch != null)
             {
                 var undoable = action.Item1;
-                if (prev.ContainsKey(undoable))
+                if (previousBatch.ContainsKey(undoable))
                 {
                     // For an undoable already present, its own Batch decides which state survives;
                     // Editable keeps the earlier one.
-                    prev[undoable] = undoable.Batch(prev[undoable], action.Item2);
+                    previousBatch[undoable] = undoable.Batch(previousBatch[undoable], action.Item2);
                 }
                 else
                 {
-                    prev.Add(action.Item1, action.Item2);
+                    previousBatch.Add(action.Item1, action.Item2);
                 }
-                return prev;
+                return previousBatch;
             }
 
-            var prev2 = previous as Tuple<IUndoable, object>;
-            if (prev2 != null)
+            var previousPair = previous as Tuple<IUndoable, object>;
+            if (previousPair != null)
             {
-                var undoable = prev2.Item1;
+                var undoable = previousPair.Item1;
                 if (Equals(undoable, action.Item1))
                 {
                     // Same undoable again: stays a single pair with the merged state.
-                    return new Tuple<IUndoable, object>(undoable, undoable.Batch(prev2.Item2, action.Item2));
+                    return new Tuple<IUndoable, object>(undoable, undoable.Batch(previousPair.Item2, action.Item2));
                 }
                 else
                 {
                     // Two different undoables: switches to a dictionary keyed by undoable, e.g.
                     // edits to A then B give {A: a0, B: b0}.
-                    prev = new Dictionary<IUndoable, object>();
-                    prev.Add(prev2.Item1, prev2.Item2);
-                    prev.Add(action.Item1, action.Item2);
-                    return prev;
+                    previousBatch = new Dictionary<IUndoable, object>();
+                    previousBatch.Add(previousPair.Item1, previousPair.Item2);
+                    previousBatch.Add(action.Item1, action.Item2);
+                    return previousBatch;
                 }
             }
 
