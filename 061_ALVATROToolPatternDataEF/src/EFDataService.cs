@@ -258,8 +258,7 @@ namespace ALVATRO.ToolPattern.Data.EF
             {
                 // The query is deferred. Database errors happen while the caller enumerates,
                 // outside this catch, so they skip the policy.
-                IEnumerable<TData> composite = DbContext.Set<TData>().Where(specification.Predicate).AsEnumerable();
-                return composite;
+                return DbContext.Set<TData>().Where(specification.Predicate).AsEnumerable();
             }
             catch (DataException ex)
             {

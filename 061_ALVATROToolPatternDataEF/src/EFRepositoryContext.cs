@@ -120,8 +120,7 @@ namespace ALVATRO.ToolPattern.Data.EF
 		public IRepository<TEntity, TIdentifier> GetRepository<TEntity, TIdentifier>()
 			where TEntity : class, IEntity<TIdentifier>
 		{
-			var repository = new EFRepository<TEntity, TIdentifier>(this.DbContext);
-			return repository;
+			return new EFRepository<TEntity, TIdentifier>(this.DbContext);
 		}
 
 		protected abstract TContext CreateContext();
