@@ -154,8 +154,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
 			var service = this.sessionEstablishingStrategy.JoinSession(instance, inputs);
 			try
 			{
-				var operationResult = this.innerOperationInvoker.Invoke(service, inputs, out outputs);
-				return operationResult;
+				return this.innerOperationInvoker.Invoke(service, inputs, out outputs);
 			}
 			finally
 			{
