@@ -214,7 +214,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
         {
             if (!newParent.SubDirectoryMappings.Contains(this))
             {
-                newParent.Add((IDirectoryMapping)this);
+                newParent.Add(this);
             }
         }
 
@@ -223,7 +223,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
         /// </summary>
         protected override void RemoveFromParent(DirectoryMapping parent)
         {
-            parent.Remove((IDirectoryMapping)this);
+            parent.Remove(this);
         }
 
         private IEnumerable<FileSystemElementMapping> Children
