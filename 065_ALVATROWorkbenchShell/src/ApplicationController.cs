@@ -51,7 +51,7 @@ namespace ALVATRO.Workbench.Shell
 		}
 		public Window Root
 		{
-			get { return (window != null) ? ((ViewModel)window).View as Window : null; }
+			get { return (window != null) ? window.View as Window : null; }
 		}
 
 		public DisplayMode CurrentMode
@@ -152,7 +152,7 @@ namespace ALVATRO.Workbench.Shell
 			{
 				window = workItem.GetInstance<WindowViewModel>();
 
-				var view = ((ViewModel)window).View as Window;
+				var view = window.View as Window;
 				if (view != null)
 				{
 					// MainWindow is set before Show so the application treats this view as its

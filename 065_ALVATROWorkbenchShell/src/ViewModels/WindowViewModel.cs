@@ -272,7 +272,7 @@ namespace ALVATRO.Workbench.Shell.ViewModels
             KeyGestureConverter converter     = new KeyGestureConverter();
             KeyBinding          binding       = new KeyBinding( (ICommand) this.Commands[commandName], (KeyGesture) converter.ConvertFrom(shortcut));
             binding.CommandParameter          = this.View;
-            ((UIElement)(object)this.View).InputBindings.Add(binding);
+            ((UIElement)this.View).InputBindings.Add(binding);
         }
 
         void OnUserLoggedIn(object sender, EventArgs e)
