@@ -79,8 +79,8 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 				do
 				{
 					previous = handler;
-					EventHandler value2 = (EventHandler)Delegate.Combine(previous, value);
-					handler = Interlocked.CompareExchange(ref invalidated, value2, previous);
+					EventHandler combined = (EventHandler)Delegate.Combine(previous, value);
+					handler = Interlocked.CompareExchange(ref invalidated, combined, previous);
 				} while (handler != previous);
 			}
 			remove
@@ -91,8 +91,8 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 				do
 				{
 					previous = handler;
-					EventHandler value2 = (EventHandler)Delegate.Remove(previous, value);
-					handler = Interlocked.CompareExchange(ref invalidated, value2, previous);
+					EventHandler remaining = (EventHandler)Delegate.Remove(previous, value);
+					handler = Interlocked.CompareExchange(ref invalidated, remaining, previous);
 				} while (handler != previous);
 			}
 		}
