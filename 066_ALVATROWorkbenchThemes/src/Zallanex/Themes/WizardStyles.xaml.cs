@@ -53,12 +53,12 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
                 var template = wizard.Template;
                 if (template != null)
                 {
-                    var previous = template.FindName("ActiveStep", wizard) as FrameworkElement;
+                    var active = template.FindName("ActiveStep", wizard) as FrameworkElement;
                     var navigating = template.FindName("NavigatingStep", wizard) as FrameworkElement;
 
                     // Both named parts must exist in the template; otherwise the step swaps with
                     // no animation.
-                    if (previous != default(FrameworkElement) && navigating != default(FrameworkElement))
+                    if (active != default(FrameworkElement) && navigating != default(FrameworkElement))
                     {
                         // The step being left is stored so it stays available while the slide
                         // runs.
@@ -66,30 +66,30 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
                         // The direction is read at the moment ActiveStep changes, so OnButtonClick
                         // must set it before the step changes.
                         var direction = GetNavigatingDirection(wizard);
-                        var previousTranslateTransform = new TranslateTransform();
+                        var activeTranslateTransform = new TranslateTransform();
                         var navigatingTranslateTransform = new TranslateTransform();
 
-                        var previousTranslateMultiBinding = new MultiBinding();
+                        var activeTranslateMultiBinding = new MultiBinding();
                         // Both transforms bind to the width and Tag of the same element, so the
                         // two parts move in step over one distance.
-                        previousTranslateMultiBinding.Bindings.Add(new Binding("ActualWidth") { Source = previous });
-                        previousTranslateMultiBinding.Bindings.Add(new Binding("Tag") { Source = previous });
-                        previousTranslateMultiBinding.Converter = new TransformConverter1(direction);
+                        activeTranslateMultiBinding.Bindings.Add(new Binding("ActualWidth") { Source = active });
+                        activeTranslateMultiBinding.Bindings.Add(new Binding("Tag") { Source = active });
+                        activeTranslateMultiBinding.Converter = new ActiveStepTransformConverter(direction);
                         
                         var navigatingTranslateMultiBinding = new MultiBinding();
-                        navigatingTranslateMultiBinding.Bindings.Add(new Binding("ActualWidth") { Source = previous });
-                        navigatingTranslateMultiBinding.Bindings.Add(new Binding("Tag") { Source = previous });
-                        navigatingTranslateMultiBinding.Converter = new TransformConverter2(direction);
+                        navigatingTranslateMultiBinding.Bindings.Add(new Binding("ActualWidth") { Source = active });
+                        navigatingTranslateMultiBinding.Bindings.Add(new Binding("Tag") { Source = active });
+                        navigatingTranslateMultiBinding.Converter = new NavigatingStepTransformConverter(direction);
 
-                        BindingOperations.SetBinding(previousTranslateTransform, TranslateTransform.XProperty, previousTranslateMultiBinding);
+                        BindingOperations.SetBinding(activeTranslateTransform, TranslateTransform.XProperty, activeTranslateMultiBinding);
                         BindingOperations.SetBinding(navigatingTranslateTransform, TranslateTransform.XProperty, navigatingTranslateMultiBinding);
 
-                        previous.RenderTransform = previousTranslateTransform;
+                        active.RenderTransform = activeTranslateTransform;
                         navigating.RenderTransform = navigatingTranslateTransform;
 
                         // Before the animation starts, Tag must hold a double; with a non-double
                         // the converters return UnsetValue and X stays at its default of 0.
-                        previous.Tag = double.NaN;
+                        active.Tag = double.NaN;
                         navigating.Visibility = Visibility.Visible;
 
                         // Tag runs from 0 to 100 over 200 ms and acts as the percentage of the
@@ -105,7 +105,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
 
                         // Animating Tag rather than X lets the converters recompute positions if
                         // the width changes during the slide.
-                        previous.BeginAnimation(FrameworkElement.TagProperty, animation);
+                        active.BeginAnimation(FrameworkElement.TagProperty, animation);
                     }
                 }
             }
@@ -267,7 +267,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
         /// <summary>
         /// Customization of transformation.
         /// </summary>
-        private class TransformConverter1 : IMultiValueConverter
+        private class ActiveStepTransformConverter : IMultiValueConverter
         {
             /// <summary>
             /// Navigation direction.
@@ -278,7 +278,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
             /// Default Constructor.
             /// </summary>
             /// <param name="direction">Navigation direction.</param>
-            internal TransformConverter1(NavigatingDirection direction)
+            internal ActiveStepTransformConverter(NavigatingDirection direction)
             {
                 this.direction = direction;
             }
@@ -311,7 +311,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
         /// <summary>
         /// Customization of transformation.
         /// </summary>
-        private class TransformConverter2 : IMultiValueConverter
+        private class NavigatingStepTransformConverter : IMultiValueConverter
         {
             /// <summary>
             /// Navigation direction.
@@ -322,7 +322,7 @@ namespace ALVATRO.Workbench.Themes.Zallanex.Themes
             /// Default Constructor.
             /// </summary>
             /// <param name="direction">Navigation direction.</param>
-            internal TransformConverter2(NavigatingDirection direction)
+            internal NavigatingStepTransformConverter(NavigatingDirection direction)
             {
                 this.direction = direction;
             }
