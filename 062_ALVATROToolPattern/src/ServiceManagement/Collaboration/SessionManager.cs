@@ -113,7 +113,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
                 syncLock.EnterWriteLock();
                 // Lookup is by both name and id, so equal ids under different session names create
                 // separate sessions.
-                var sessionDetails = sessions.Where(session1 => session1.SessionName == sessionName && session1.SessionId == sessionId);
+                var sessionDetails = sessions.Where(details => details.SessionName == sessionName && details.SessionId == sessionId);
                 if (sessionDetails.Count() != 0)
                 {
                     session = sessionDetails.First().Session;

@@ -123,10 +123,10 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Hosting
                     // they send another request.
                     if (crashedCallbacks.Count > 0)
                     {
-                        IEventCallback e2;
+                        IEventCallback removedCallback;
                         foreach (Guid crashed in crashedCallbacks)
                         {
-                            callbacks.TryRemove(crashed, out e2);
+                            callbacks.TryRemove(crashed, out removedCallback);
                         }
                     }
 

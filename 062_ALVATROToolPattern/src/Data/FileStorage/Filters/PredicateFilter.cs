@@ -35,8 +35,8 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Filters {
 		/// Equality and hashing both use the expression's printed text, with captured values written
 		/// in, which keeps them consistent with each other.
 		/// </summary>
-		static bool ExpressionsAreTheSame(Expression<Predicate<T>> predicateFunc2, Expression<Predicate<T>> predicateFunc1) {
-			return TextOf(predicateFunc2).Equals(TextOf(predicateFunc1));
+		static bool ExpressionsAreTheSame(Expression<Predicate<T>> left, Expression<Predicate<T>> right) {
+			return TextOf(left).Equals(TextOf(right));
 		}
 
 		private static string TextOf(Expression<Predicate<T>> expression) {
