@@ -275,20 +275,20 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
         /// <returns>All Sessions</returns>
         public static ICollection<Session> GetAllSessions()
         {
-            List<Session> sessionDetailses = null;
+            List<Session> allSessions = null;
             CheckInitialized();
             try
             {
                 syncLock.EnterWriteLock();
                 // Returns a new list, but the Session objects in it are the live shared instances.
-                sessionDetailses = sessions.Select(session => session.Session).ToList();
+                allSessions = sessions.Select(session => session.Session).ToList();
             }
             finally
             {
                 syncLock.ExitWriteLock();
             }
 
-            return sessionDetailses;
+            return allSessions;
         }
 
         /// <summary>
