@@ -22,7 +22,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
         /// This holds the callback instance itself; it is wrapped in an InstanceContext for the
         /// duplex factory.
         /// </summary>
-        private TCallback callbackType;
+        private TCallback callbackInstance;
 
         /// <summary>
         /// Channel factory used to create call channels.
@@ -42,11 +42,11 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
         /// </summary>
         /// <param name="endpointName">Name of fully configured endpoint used to host service at configured location.</param>
         /// <param name="clientId">Identifier for client initiating calls.</param>
-        /// <param name="callbackType">Type of callback</param>
-        public ServiceProxy(string endpointName, string clientId, TCallback callbackType)
+        /// <param name="callbackInstance">Callback instance</param>
+        public ServiceProxy(string endpointName, string clientId, TCallback callbackInstance)
         {
             this.endpointName = endpointName;
-            this.callbackType = callbackType;
+            this.callbackInstance = callbackInstance;
             this.ClientId = clientId;
             
             IncludeClientHeader = true;
@@ -64,12 +64,12 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
         /// <param name="binding">Binding configuration for hosting service, defined in code.</param>
         /// <param name="address">Full address for where service is to be hosted.</param>
         /// <param name="clientId">Identifier for client initiating calls.</param>
-        /// <param name="callbackType">Type of callback</param>
-        public ServiceProxy(Binding binding, string address, string clientId, TCallback callbackType)
+        /// <param name="callbackInstance">Callback instance</param>
+        public ServiceProxy(Binding binding, string address, string clientId, TCallback callbackInstance)
         {
             this.binding = binding;
             this.address = address;
-            this.callbackType = callbackType;
+            this.callbackInstance = callbackInstance;
             this.ClientId = clientId;
 
             IncludeClientHeader = true;
@@ -82,14 +82,14 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
         /// Creates a new channel factory, using configured endpoint name.
         /// </summary>
         /// <param name="endpointName">Name of endpoint to use.</param>
-        /// <param name="callbackType">Type of callback</param>
-        protected void CreateChannelFactory(string endpointName, TCallback callbackType)
+        /// <param name="callbackInstance">Callback instance</param>
+        protected void CreateChannelFactory(string endpointName, TCallback callbackInstance)
         {
             Requires.NotNullOrEmpty(endpointName,"endpointName");
 
             // Each new factory gets a new InstanceContext that wraps the same callback object,
             // including after a rebuild.
-            ChannelFactory = new DuplexChannelFactory<TContract>(new InstanceContext(callbackType), endpointName);
+            ChannelFactory = new DuplexChannelFactory<TContract>(new InstanceContext(callbackInstance), endpointName);
         }
 
         /// <summary>
@@ -97,15 +97,15 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
         /// </summary>
         /// <param name="binding">Binding definition.</param>
         /// <param name="address">Address to host service at.</param>
-        /// <param name="callbackType">Type of callback</param>
-        protected void CreateChannelFactory(Binding binding, string address, TCallback callbackType)
+        /// <param name="callbackInstance">Callback instance</param>
+        protected void CreateChannelFactory(Binding binding, string address, TCallback callbackInstance)
         {
             // The argument checks run before any factory is built, so a failed check leaves
             // ChannelFactory as it was.
             Requires.NotNull(binding, "binding");
             Requires.NotNullOrEmpty(address, "address");
 
-            ChannelFactory = new DuplexChannelFactory<TContract>(new InstanceContext(callbackType), binding, address);
+            ChannelFactory = new DuplexChannelFactory<TContract>(new InstanceContext(callbackInstance), binding, address);
         }
 
         /// <summary>
@@ -127,12 +127,12 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
             // If a non-empty endpoint name is set, it wins over the binding and address.
             if (!string.IsNullOrEmpty(endpointName))
             {
-                CreateChannelFactory(endpointName, callbackType);
+                CreateChannelFactory(endpointName, callbackInstance);
                 CreateChannel();
             }
             else
             {
-                CreateChannelFactory(binding, address, callbackType);
+                CreateChannelFactory(binding, address, callbackInstance);
                 CreateChannel();
             }
         }
