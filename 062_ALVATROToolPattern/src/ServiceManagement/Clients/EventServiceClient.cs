@@ -47,11 +47,11 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 			private EventConverter converter;
 
 
-			private class PEventConverter : EventConverter
+			private class DefaultEventConverter : EventConverter
 			{
-				internal static readonly PEventConverter Instance = new PEventConverter();
+				internal static readonly DefaultEventConverter Instance = new DefaultEventConverter();
 
-				private PEventConverter()
+				private DefaultEventConverter()
 				{
 				}
 			}
@@ -70,7 +70,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 						}
 
 						// The default converter yields EventArgs.Empty for data and null for args.
-						converter = converter ?? PEventConverter.Instance;
+						converter = converter ?? DefaultEventConverter.Instance;
 					}
 
 					return converter;

@@ -183,11 +183,11 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Hosting
             /// <summary>
             /// Shared converter used when the attribute gives no usable converter type.
             /// </summary>
-            private class PEventConverter : EventConverter
+            private class DefaultEventConverter : EventConverter
             {
-                private PEventConverter() { }
+                private DefaultEventConverter() { }
 
-                internal static readonly PEventConverter Instance = new PEventConverter();
+                internal static readonly DefaultEventConverter Instance = new DefaultEventConverter();
             }
 
             private readonly EventInfo eventInfo;
@@ -207,7 +207,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Hosting
                         {
                             converter = Activator.CreateInstance(converterType) as EventConverter;
                         }
-                        converter = converter ?? PEventConverter.Instance;
+                        converter = converter ?? DefaultEventConverter.Instance;
                     }
                     return converter;
                 }
