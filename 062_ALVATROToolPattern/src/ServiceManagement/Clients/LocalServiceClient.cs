@@ -36,8 +36,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 		{
 			// Client and host must build the same address, so the contract type name and version
 			// segment must match the service side.
-			string address = string.IsNullOrEmpty(serviceName) ? string.Format(AddressFormat, contractType.Name, Version(contractType)) : string.Format(AddressFormatWithServiceId, serviceName, contractType.Name, Version(contractType));
-			return address;
+			return string.IsNullOrEmpty(serviceName) ? string.Format(AddressFormat, contractType.Name, Version(contractType)) : string.Format(AddressFormatWithServiceId, serviceName, contractType.Name, Version(contractType));
 		}
 
 		private static string Version(Type contractType)
