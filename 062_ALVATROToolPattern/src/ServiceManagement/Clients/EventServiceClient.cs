@@ -18,11 +18,11 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 		where T : class, IEventService
 		where TCallback : EventCallback
 	{
-		private class TEventCallback : IEventCallback
+		private class ClientEventCallback : IEventCallback
 		{
 			private EventServiceClient<T, TCallback> client;
 
-			internal TEventCallback(EventServiceClient<T, TCallback> client)
+			internal ClientEventCallback(EventServiceClient<T, TCallback> client)
 			{
 				this.client = client;
 			}
@@ -153,7 +153,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 
 		internal override void Initialize(TCallback callback)
 		{
-			callback.Initialize(new TEventCallback(this));
+			callback.Initialize(new ClientEventCallback(this));
 		}
 
 		private void PublishEvent(string eventName)
