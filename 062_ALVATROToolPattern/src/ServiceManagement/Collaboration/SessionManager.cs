@@ -222,12 +222,12 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
                 }
 
                 syncLock.EnterWriteLock();
-                var session = sessions.Where(se => se.SessionId == sessionId);
+                var sessionDetails = sessions.Where(se => se.SessionId == sessionId);
                 // An unknown session id is silently ignored.
-                if (session.Count() != 0)
+                if (sessionDetails.Count() != 0)
                 {
-                    var sessionDetails = session.First().Session;
-                    sessionDetails.DetachClient(clientDetails);
+                    var session = sessionDetails.First().Session;
+                    session.DetachClient(clientDetails);
                 }
 
             }
