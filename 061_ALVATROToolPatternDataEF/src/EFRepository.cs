@@ -380,12 +380,10 @@ namespace ALVATRO.ToolPattern.Data.EF
             set.ToList();
             // State entries cover all entity types and also relationship entries with no entity.
             // OfType keeps only non-null TEntity objects.
-            var entities = Context.ObjectStateManager
+            return Context.ObjectStateManager
                 .GetObjectStateEntries(EntityState.Unchanged | EntityState.Added | EntityState.Modified)
                 .Select(s => s.Entity)
                 .OfType<TEntity>();
-
-            return entities;
         }
 
         #endregion
