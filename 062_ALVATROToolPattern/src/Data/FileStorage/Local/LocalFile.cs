@@ -27,9 +27,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Local {
 			get { 
 				// Not filtered and not checked against the store root. A file at the root yields
 				// the root directory.
-				var localDir = new LocalDirectory(fileInfo.Directory, FileSystem);
-				
-				return localDir;
+				return new LocalDirectory(fileInfo.Directory, FileSystem);
 			}
 		}
 
