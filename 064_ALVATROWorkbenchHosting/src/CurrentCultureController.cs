@@ -70,11 +70,11 @@ namespace ALVATRO.Workbench.Hosting
       {
          // True when the parameter exists; otherwise there is nothing to seed and the method
          // returns.
-         bool exits;
+         bool exists;
 
-         this.parametersService.GetValue<string>(ParameterName, ScopeName, out exits);
+         this.parametersService.GetValue<string>(ParameterName, ScopeName, out exists);
 
-         if (!exits)
+         if (!exists)
          {
             return;
          }
