@@ -176,7 +176,7 @@ namespace ALVATRO.ToolPattern.Client.Tests
             workItem.Run();
 
             Assert.Equal(new[] { "root configure", "root start", "dependency start" }, this.journal.Entries);
-            Assert.Same(workItem, ((IController)workItem.Container.Resolve<IWorkItemController>()).WorkItem);
+            Assert.Same(workItem, workItem.Container.Resolve<IWorkItemController>().WorkItem);
             Assert.IsType<Greeting>(workItem.GetInstance<IGreeting>());
             Assert.False(this.container.IsTypeRegistered<IGreeting>());
         }

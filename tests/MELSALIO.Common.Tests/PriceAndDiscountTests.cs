@@ -125,7 +125,7 @@ namespace MELSALIO.Common.Tests
             ApplicationContext.EventManager.Subscribe(subscriber);
             try
             {
-                Assert.False(((IModel)model).Load(new FileEventArgs(discounts)).IsOperationSuccessful);
+                Assert.False(model.Load(new FileEventArgs(discounts)).IsOperationSuccessful);
             }
             finally
             {

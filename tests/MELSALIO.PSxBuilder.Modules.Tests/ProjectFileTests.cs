@@ -37,23 +37,23 @@ namespace MELSALIO.PSxBuilder.Modules.Tests
             _env.CreateNewWorkspace();
             string newProject = Path.Combine(_env.ProjectBaseFolder, Constants.PLANT_PSX);
             File.Copy(Path.Combine(_env.ResourcesPath, Constants.DEFAULT_PLANT_PSX), newProject, true);
-            Assert.True(((IModel)project).Load(new FileEventArgs(newProject)).IsOperationSuccessful);
+            Assert.True(project.Load(new FileEventArgs(newProject)).IsOperationSuccessful);
             Assert.NotNull(project.Data.Plant);
 
             string saved = Path.Combine(_env.SavedApplicationsDirectoryPath, "Plant 1" + ".psx");
-            Assert.True(((IModel)project).Save(new FileEventArgs(saved)).IsOperationSuccessful);
+            Assert.True(project.Save(new FileEventArgs(saved)).IsOperationSuccessful);
             Assert.True(File.Exists(saved));
 
             // Open: a new workspace, the archive unpacked into it and loaded by the editors again.
             _env.CreateNewWorkspace();
             Assert.False(File.Exists(Path.Combine(_env.ProjectFolder, Constants.PLANT_XML_FILE)));
-            Assert.True(((IModel)project).Load(new FileEventArgs(saved)).IsOperationSuccessful);
+            Assert.True(project.Load(new FileEventArgs(saved)).IsOperationSuccessful);
             Assert.True(File.Exists(Path.Combine(_env.ProjectFolder, Constants.PLANT_XML_FILE)));
             Assert.Same(plant.DataModel, project.Data.Plant);
             Assert.Equal("EUR", projectInformation.DataModel.Prices);
 
             // A failed open names its cause.
-            var missing = ((IModel)project).Load(new FileEventArgs(Path.Combine(_env.SavedApplicationsDirectoryPath, "Missing.psx")));
+            var missing = project.Load(new FileEventArgs(Path.Combine(_env.SavedApplicationsDirectoryPath, "Missing.psx")));
             Assert.False(missing.IsOperationSuccessful);
             Assert.Equal("File not found.", Assert.Single(missing.IssueList).Message);
         }
