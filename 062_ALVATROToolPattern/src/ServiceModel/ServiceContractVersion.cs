@@ -33,7 +33,7 @@ namespace ALVATRO.ToolPattern.ServiceModel
 
             // An unparseable version is logged rather than thrown, so callers always get a usable
             // string.
-            Logger.Error(12u, Messages.ServiceContractVersionError, "", null);
+            Logger.Error((uint)LogCategory.ServiceModel, Messages.ServiceContractVersionError, "", null);
 
             // Falls back to "1_0_0_0", the escaped form of DefaultVersion.
             return ServiceContractVersionAttribute.DefaultVersionEscaped;

@@ -47,7 +47,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Clients
 
 			// A contract without a version attribute still resolves, but to a fixed default
 			// version segment and with a logged warning.
-			Logger.Warning(12u, Messages.VersionMissing, "");
+			Logger.Warning((uint)LogCategory.ServiceModel, Messages.VersionMissing, "");
 			return "1_0_0_0";
 		}
 	}

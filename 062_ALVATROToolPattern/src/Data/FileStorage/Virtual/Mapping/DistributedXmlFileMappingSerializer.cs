@@ -99,7 +99,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
         {
             Logger.Information(
                 LogConstants.LogSource,
-                3,
+                (uint)LogCategory.FileStorage,
                 String.Format(
                     "Persisting changed mapping with path {0} to path {1}",
                     changedMapping.MappingPhysicalPath,
@@ -112,7 +112,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
             {
                 Logger.Warning(
                     LogConstants.LogSource,
-                    3,
+                    (uint)LogCategory.FileStorage,
                     String.Format(
                         "The changed mapping does not exists with path {0} physcialy stored in path {1}",
                         changedMapping.MappingPhysicalPath,
@@ -132,7 +132,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
         {
             Logger.Information(
                 LogConstants.LogSource,
-                3,
+                (uint)LogCategory.FileStorage,
                 String.Format(
                     "Removing a mapping with path {0} physcialy stored in path {1}",
                     removedMapping.MappingPhysicalPath,
@@ -145,7 +145,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
             {
                 Logger.Information(
                     LogConstants.LogSource,
-                    3,
+                    (uint)LogCategory.FileStorage,
                     String.Format(
                         "Omitting removed mapping with path {0} physcialy stored in path {1}, because it does not exists",
                         removedMapping.MappingPhysicalPath,
@@ -163,7 +163,7 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
 
             Logger.Information(
                 LogConstants.LogSource,
-                3,
+                (uint)LogCategory.FileStorage,
                 String.Format(
                     "Persisting added mapping with path {0} to path {1}",
                     mappingPhysicalPath,
@@ -393,12 +393,12 @@ namespace ALVATRO.ToolPattern.Data.FileStorage.Virtual.Mapping
                     // Two files with the same path would throw here, because Add does not allow
                     // duplicate keys.
                     this.mappingFiles.Add(file.Path, file);
-                    Logger.Debug(LogConstants.LogSource, 3, 0,
+                    Logger.Debug(LogConstants.LogSource, (uint)LogCategory.FileStorage, 0,
                         string.Format("Found mapping file '{0}'", file.Path));
                     return;
                 }
 
-                Logger.Debug(LogConstants.LogSource, 3, 0,
+                Logger.Debug(LogConstants.LogSource, (uint)LogCategory.FileStorage, 0,
                         string.Format("File '{0}' was not recognized as mapping file", file.Path));
             }
 
