@@ -117,7 +117,7 @@ namespace ALVATRO.ToolPattern.Data.EF.Exceptions
                         break;
                     default:
                         {
-                            Logger.Debug(LogConstants.LogSource, 8u,
+                            Logger.Debug(LogConstants.LogSource, (uint)LogCategory.DataAccess,
                                 0, string.Format("Could not map an sql error {0}", error.Number),
                                 string.Empty);
                         }
