@@ -107,7 +107,7 @@ namespace ALVATRO.Workbench.Hosting
             {
                // An LCID the system does not know is logged and ignored instead of stopping
                // startup.
-               Logger.Error(13u, Messages.CultureNotFound, string.Empty, ex);
+               Logger.Error((uint)LogCategory.Localization, Messages.CultureNotFound, string.Empty, ex);
             }
          }
       }
