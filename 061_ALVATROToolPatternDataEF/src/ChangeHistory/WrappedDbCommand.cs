@@ -19,9 +19,9 @@ namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
     public class WrappedDbCommand : DbCommand
     {
         /// <summary>
-        /// Event id used when an interceptor throws.
+        /// Log category used when an interceptor throws.
         /// </summary>
-        private const uint DbInterceptorFailedEventId = 8;
+        private const uint DbInterceptorFailedCategoryId = 8;
 
         private readonly IEnumerable<IDbCommandInterceptor> interceptors;
         private readonly DbCommand innerCommand;
@@ -159,7 +159,7 @@ namespace ALVATRO.ToolPattern.Data.EF.ChangeHistory
                 {
                     // Interceptor failures are logged and swallowed, so the real command still
                     // runs. Interceptors after a failing one are still called.
-                    Logger.Warning(LogConstants.LogSource, DbInterceptorFailedEventId,
+                    Logger.Warning(LogConstants.LogSource, DbInterceptorFailedCategoryId,
                         ex.ToString(), "DbInterceptor");
                 }
             }
