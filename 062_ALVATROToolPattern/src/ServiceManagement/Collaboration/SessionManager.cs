@@ -173,7 +173,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
                 syncLock.EnterWriteLock();
                 // Matching here is by id only; if two session names share an id, the first added
                 // wins.
-                var sessionDetails = sessions.Where(session => session.SessionId == sessionId);
+                var sessionDetails = sessions.Where(details => details.SessionId == sessionId);
                 if (sessionDetails.Count() != 0)
                 {
                     var session = sessionDetails.First().Session;
@@ -281,7 +281,7 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
             {
                 syncLock.EnterWriteLock();
                 // Returns a new list, but the Session objects in it are the live shared instances.
-                allSessions = sessions.Select(session => session.Session).ToList();
+                allSessions = sessions.Select(details => details.Session).ToList();
             }
             finally
             {
@@ -301,14 +301,14 @@ namespace ALVATRO.ToolPattern.ServiceManagement.Collaboration
                 syncLock.EnterWriteLock();
                 // ReferenceCount takes each session's read lock while the manager's write lock is
                 // held; this is a different lock, so no recursion error.
-                var activeSessions = sessions.Where(session => session.Session.ReferenceCount > 0);
+                var activeSessions = sessions.Where(details => details.Session.ReferenceCount > 0);
                 if (activeSessions.Count() > 0)
                 {
                     // All-or-nothing: if any session still has clients, none are removed.
                     throw new Exception(Messages.ActiveSessionsAvailable);
                 }
 
-                sessions.RemoveAll(session => session.Session.ReferenceCount == 0);
+                sessions.RemoveAll(details => details.Session.ReferenceCount == 0);
             }
             finally
             {
