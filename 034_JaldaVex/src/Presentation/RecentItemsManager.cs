@@ -162,9 +162,9 @@ namespace JaldaVex.Presentation
 				}
 				else
 				{
-					// Taken after the removal, so it indexes the shortened list.
 					int index = GetItemViewPostion(item);
 					this.RemoveAt(index);
+					// Taken after the removal, so it indexes the shortened list.
 					int bottom = GetFirstNonConstrainedIndex();
 					if (bottom >= 0)
 					{
