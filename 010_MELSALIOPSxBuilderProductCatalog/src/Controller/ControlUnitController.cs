@@ -1382,14 +1382,14 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     // bit on bus to create the loop
                     if (currentIsland.SegmentList.IndexOf(segment) > 0)
                     {
-                        ISTBModule bob = CatalogManager.Instance.GetCatalog<PACCatalog>().GetSTBModuleFromType("KIT_EXTENSION_BOS").First();
-                        segment.AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel() { Reference = bob.Reference, Quantity = 1 });
+                        ISTBModule beginOfSegmentKit = CatalogManager.Instance.GetCatalog<PACCatalog>().GetSTBModuleFromType("KIT_EXTENSION_BOS").First();
+                        segment.AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel() { Reference = beginOfSegmentKit.Reference, Quantity = 1 });
                     }
 
                     if (segment != currentIsland.SegmentList.Last())
                     {
-                        ISTBModule bore = CatalogManager.Instance.GetCatalog<PACCatalog>().GetSTBModuleFromType("KIT_EXTENSION_EOS").First();
-                        segment.AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel() { Reference = bore.Reference, Quantity = 1 });
+                        ISTBModule endOfSegmentKit = CatalogManager.Instance.GetCatalog<PACCatalog>().GetSTBModuleFromType("KIT_EXTENSION_EOS").First();
+                        segment.AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel() { Reference = endOfSegmentKit.Reference, Quantity = 1 });
                     }
 
                     // We have to handle the power supply
@@ -1406,15 +1406,15 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                         if (auxPds != null && auxPds.Count > 0)
                         {
-                            ISTBModule auxPds2 = auxPds.FirstOrDefault();
+                            ISTBModule auxPowerSupply = auxPds.FirstOrDefault();
 
                             // Ceiling division that gives the number of auxiliary supplies needed
                             // to cover the positive balance. The supply's consumption is taken as
                             // an absolute value because it may be stored as a negative figure. For
                             // example, a balance of 1300 with a supply of 500 gives 1300 / 500 =
                             // 2, plus 1 for the remainder of 300, so 3 supplies.
-                            numberOfAuxPds = (powerConsumptionIO / Math.Abs(auxPds2.PowerConsumption)) + Convert.ToInt32((powerConsumptionIO % Math.Abs(auxPds2.PowerConsumption) > 0));
-                            segment.AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel() { Reference = auxPds2.Reference, Quantity = numberOfAuxPds });
+                            numberOfAuxPds = (powerConsumptionIO / Math.Abs(auxPowerSupply.PowerConsumption)) + Convert.ToInt32((powerConsumptionIO % Math.Abs(auxPowerSupply.PowerConsumption) > 0));
+                            segment.AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel() { Reference = auxPowerSupply.Reference, Quantity = numberOfAuxPds });
                         }
                     }
 
