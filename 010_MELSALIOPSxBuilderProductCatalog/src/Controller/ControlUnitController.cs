@@ -503,10 +503,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             if (Context.ContainsKey(CONTEXT_NO_EXTENDED_RACK))
                 extendedRack = !Context.Get<bool>(CONTEXT_NO_EXTENDED_RACK);
 
-            int firstRackSizeWithoutSpareSlot = Context.Get<int>(CONTEXT_RACK_SLOT_NUMBER_PER_RACK);
-            int extendedRackSizeWithoutSpareSlot = firstRackSizeWithoutSpareSlot;
-            int spareSlotPerRack = firstRackSizeWithoutSpareSlot;
-            int dropRackCount = extendedRackSizeWithoutSpareSlot;
+            int firstRackSpareSlotCount = Context.Get<int>(CONTEXT_RACK_SLOT_NUMBER_PER_RACK);
+            int extendedRackSpareSlotCount = firstRackSpareSlotCount;
+            int spareSlotPerRack = firstRackSpareSlotCount;
+            int dropRackCount = extendedRackSpareSlotCount;
             int dropIndex = 0;
 
             IModulePackage cpu = GetCpu();
@@ -759,7 +759,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                             int originalQuantity = quantityToInsert;
                             int withoutSpareSlot = slotRequired;
 
-                            spareSlotPerRack = extendedRackSizeWithoutSpareSlot;
+                            spareSlotPerRack = extendedRackSpareSlotCount;
                             // Capacity of the extended rack after its spare slots. Anything beyond
                             // it stays in quantityToInsert and is placed on the next round.
                             int availableSlotInExtentedRack = rack.Size - spareSlotPerRack;
