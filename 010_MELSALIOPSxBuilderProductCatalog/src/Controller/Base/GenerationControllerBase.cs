@@ -595,10 +595,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
         {
             // Ruggedized mode replaces the reference from Context with the module's ruggedized
             // reference.
-            var r = Context.Get<string>(CONTEXT_CPU_REFERENCE);
             var cpu = new ModulePackageDataModel
             {
-                Reference = r,
+                Reference = Context.Get<string>(CONTEXT_CPU_REFERENCE),
                 Quantity = 1
             };
 
