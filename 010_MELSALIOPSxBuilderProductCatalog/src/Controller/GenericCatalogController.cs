@@ -263,12 +263,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         [Matches(GenericCatalogController.REQUIRES_ONE_KIND_OF_PRODUCT_RULE)]
         public bool GetMandatory(string type, Func<IProduct, bool> proceed)
         {
-            IItemPackage catalog = (IItemPackage)Context["Profile"];
+            IItemPackage profile = (IItemPackage)Context["Profile"];
             Type ObjectType = System.Type.GetType(typeof(PSxBuilder.ProductCatalog.Product.Product).Namespace + "." + type);
 
             // Any single item of the named type in the selected package that satisfies the inner
             // statement meets the requirement.
-            return catalog.Items.Any(
+            return profile.Items.Any(
                 obj => ObjectType != null && ObjectType.IsInstanceOfType(obj.Item) && proceed((IProduct)obj.Item));
         }
 
@@ -279,11 +279,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             // runtime type, so subclasses do not count.
             Type ObjectType = System.Type.GetType(typeof(PSxBuilder.ProductCatalog.Product.Product).Namespace + "." + type);
 
-            IItemPackage catalog = (IItemPackage)Context["Profile"];
+            IItemPackage profile = (IItemPackage)Context["Profile"];
 
             // The quantity is checked per package entry, not summed across entries of the same
             // type.
-            return catalog.Items.Any(p => (p.Item.GetType() == ObjectType && proceed((IProduct)p.Item) && p.Quantity >= quantity));
+            return profile.Items.Any(p => (p.Item.GetType() == ObjectType && proceed((IProduct)p.Item) && p.Quantity >= quantity));
         }
 
         #region Obsolete product
@@ -291,12 +291,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         [Matches(GenericCatalogController.GET_OBSOLETE_PRODUCT_LIST_RULE)]
         public bool GetObsoleteProduct()
         {
-            IItemPackage catalog = (IItemPackage)Context["Profile"];
+            IItemPackage profile = (IItemPackage)Context["Profile"];
 
-            var obsoleteObjects = catalog.Items.Select(p => p.Item).ToList();
+            var obsoleteObjects = profile.Items.Select(p => p.Item).ToList();
 
             // The package's own item is checked for obsolescence along with its contained items.
-            obsoleteObjects.Add(catalog.Item);
+            obsoleteObjects.Add(profile.Item);
 
             var products = obsoleteObjects.OfType<IProduct>().Where(p => p.Obsolete).Cast<IDynamicPropertyList>().ToList();
 
