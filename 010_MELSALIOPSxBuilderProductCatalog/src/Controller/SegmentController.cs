@@ -112,7 +112,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 var segment = Context.Get<ISegment>(CONTEXT_CURRENT_SEGMENT);
                 var quantity = Context.Get<int>(CONTEXT_CURRENT_QUANTITY);
 
-                var outputObj = Context.Get<CountByReferenceBySegmentByCategoryByGroupByArea>(CONTEXT_OUTPUT_CHANNEL_COUNTS);
+                var channelCountByArea = Context.Get<CountByReferenceBySegmentByCategoryByGroupByArea>(CONTEXT_OUTPUT_CHANNEL_COUNTS);
                 if ((bool)Context[CONTEXT_USING_AUTOMATIC_SELECTION])
                 {
                     var list = references.Select(reference => new TopologyModuleDataModel(reference)).ToList();
@@ -198,9 +198,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                             packageChannelCountLeft -= moduleCount * module.ChannelNumber;
                             var currentCategoryConfiguration = Context.Get<ICategoryConfiguration>(CONTEXT_CURRENT_CATEGORY);
-                            var currentCategoryGroup2 = Context.Get<ICategoryGroupConfiguration>(CONTEXT_CURRENT_CATEGORY_GROUP);
+                            var currentCategoryGroupConfiguration = Context.Get<ICategoryGroupConfiguration>(CONTEXT_CURRENT_CATEGORY_GROUP);
                             var referenceCountBySegment =
-                                outputObj[area.Id][currentCategoryGroup2.Name][currentCategoryConfiguration.Name][segment.Id];
+                                channelCountByArea[area.Id][currentCategoryGroupConfiguration.Name][currentCategoryConfiguration.Name][segment.Id];
                             // An extra module can push the count left below zero. In that case
                             // only the channels actually needed are recorded. Example: 14 left
                             // plus one 16-channel module leaves -2, so 14 is recorded.
@@ -503,12 +503,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 Context[CONTEXT_TYPE_LIST] = null;
                 Context[CONTEXT_REFERENCE_LIST] = null;
                 Context[CONTEXT_CURRENT_MODULE_POOL] = null;
-                var association = Scope.AssociatedModulePool;
+                var modulePool = Scope.AssociatedModulePool;
                 proceed(Scope);
 
                 if (Context[CONTEXT_CURRENT_MODULE_POOL] != null)
                 {
-                    association = Context.Get<ModulePoolDataModel>(CONTEXT_CURRENT_MODULE_POOL);
+                    modulePool = Context.Get<ModulePoolDataModel>(CONTEXT_CURRENT_MODULE_POOL);
                 }
 
                 var references = Context.Get<List<string>>(CONTEXT_REFERENCE_LIST);
@@ -520,7 +520,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     quantity = maxNumber;
                 }
 
-                foreach (var package in association.ModulePackageList)
+                foreach (var package in modulePool.ModulePackageList)
                 {
                     bool copy = true;
 
@@ -593,7 +593,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 {
                     // Removal uses the pool the packages were copied from, which may have been
                     // picked through the context.
-                    association.ModulePackageList.Remove(package);
+                    modulePool.ModulePackageList.Remove(package);
                 }
 
                 foreach (var package in listToUpdate.Keys)
