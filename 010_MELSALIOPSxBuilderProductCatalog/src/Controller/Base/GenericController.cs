@@ -248,21 +248,21 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
             where ObjectType_ : IDynamicPropertyList
         {
             // Collects the items that pass the rule. Result is true if at least one passed.
-            List<IDynamicPropertyList> tempList = new List<IDynamicPropertyList>();
+            List<IDynamicPropertyList> matchingItems = new List<IDynamicPropertyList>();
             bool result = false;
-            foreach (ObjectType_ temp in list)
+            foreach (ObjectType_ item in list)
             {
-                if (proceed(temp))
+                if (proceed(item))
                 {
-                    tempList.Add(temp);
+                    matchingItems.Add(item);
                     result = true;
                 }
             }
 
-            List<IDynamicPropertyList> arrayList = null;
+            List<IDynamicPropertyList> productList = null;
             if (Attachments.ContainsKey("ProductList"))
             {
-                arrayList = (List<IDynamicPropertyList>)Attachments["ProductList"];
+                productList = (List<IDynamicPropertyList>)Attachments["ProductList"];
             }
 
             // Depending on which list is being populated (either getAllProducts or GetAllExcludedProducts)
@@ -277,13 +277,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
                 // The flag picks which attachment receives the matches. Merge is always called in
                 // union mode, so both lists only grow.
-                Attachments["ExcludedProductList"] = this.Merge(excludedProducts, tempList, false);
+                Attachments["ExcludedProductList"] = this.Merge(excludedProducts, matchingItems, false);
             }
             else
             {
                 // Merge appends to the existing attached list in place and keeps each item once by
                 // reference.
-                Attachments["ProductList"] = this.Merge(arrayList, tempList, false);
+                Attachments["ProductList"] = this.Merge(productList, matchingItems, false);
             }
             return result;
         }
