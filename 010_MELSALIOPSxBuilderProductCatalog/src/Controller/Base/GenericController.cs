@@ -307,13 +307,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
             if (!CategoryListByHashedProductList.ContainsKey(hashedKeyProdList))
             {
-                foreach (IDynamicPropertyList tempProdObj in productList)
+                foreach (IDynamicPropertyList product in productList)
                 {
-                    var tempGenObj = (GenericObjectType)tempProdObj;
+                    var typedProduct = (GenericObjectType)product;
 
-                    if (tempGenObj.PropertyList != null)
+                    if (typedProduct.PropertyList != null)
                     {
-                        var criterias = from c in tempGenObj.PropertyList where c.IsDefined && c.IsCriteria && !c.IncludedWhenRequired select c;
+                        var criterias = from c in typedProduct.PropertyList where c.IsDefined && c.IsCriteria && !c.IncludedWhenRequired select c;
 
                         foreach (var crit in criterias)
                         {
@@ -351,11 +351,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                 // Adds each product's values for every category. GetCriteriaListFromCategory skips
                 // values a category already holds, so repeated values across products are added
                 // once.
-                foreach (GenericObjectType tempGenObj in list)
+                foreach (GenericObjectType item in list)
                 {
                     foreach (ICriteriaCategory category in filter.Categories)
                     {
-                        List<ICriteria> criteriaList = this.GetCriteriaListFromCategory(tempGenObj, category);
+                        List<ICriteria> criteriaList = this.GetCriteriaListFromCategory(item, category);
                         foreach (ICriteria c in criteriaList)
                         {
                             category.AddCriteria(c);
@@ -368,12 +368,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
                 filter = new PSxBuilder.ProductCatalog.Product.UserFilter(CategoryListByHashedFilteredProductList[hashedKeyFullProdList]);
             }
 
-            foreach (IDynamicPropertyList tempProdObj in productList)
+            foreach (IDynamicPropertyList product in productList)
             {
-                var tempGenObj = (GenericObjectType)tempProdObj;
+                var typedProduct = (GenericObjectType)product;
                 foreach (ICriteriaCategory cat in filter.Categories)
                 {
-                    var criteriaList = this.GetCriteriaListFromCategory(tempGenObj, cat);
+                    var criteriaList = this.GetCriteriaListFromCategory(typedProduct, cat);
                     // A product offering exactly one value in a category implies that value.
                     if (criteriaList.Count == 1)
                     {
@@ -403,13 +403,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
             }
 
             List<PSxBuilder.ProductCatalog.Product.CriteriaCategory> noneTemporaryFilterList = new List<PSxBuilder.ProductCatalog.Product.CriteriaCategory>();
-            foreach (IDynamicPropertyList tempProdObj in productList)
+            foreach (IDynamicPropertyList product in productList)
             {
-                var tempGenObj = (GenericObjectType)tempProdObj;
+                var typedProduct = (GenericObjectType)product;
 
-                if (tempGenObj.PropertyList != null)
+                if (typedProduct.PropertyList != null)
                 {
-                    var criterias = from c in tempGenObj.PropertyList where c.IsDefined && c.IsCriteria && !c.IncludedWhenRequired select c;
+                    var criterias = from c in typedProduct.PropertyList where c.IsDefined && c.IsCriteria && !c.IncludedWhenRequired select c;
 
                     if (criterias != null)
                     {
