@@ -139,11 +139,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         {
             try
             {
-                var plant = Context.Get<IDropArea>(CONTEXT_CURRENT_GENERATED_AREA);
+                var area = Context.Get<IDropArea>(CONTEXT_CURRENT_GENERATED_AREA);
 
                 // The id is used directly as an index into DropList, so it counts from zero; an id
                 // out of range throws and the drop is skipped.
-                var drop = plant.DropList[id];
+                var drop = area.DropList[id];
 
                 Context[CONTEXT_CURRENT_DROP] = drop;
                 // A drop with no rack throws here, before the accessory list is put in Context.
