@@ -122,7 +122,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
             try
             {
                 var modulePackagesToRemove = new List<IModulePackage>();
-                var removedModuleCounter = new Dictionary<IModulePackage, int>();
+                var remainingQuantityByPackage = new Dictionary<IModulePackage, int>();
 
                 // A null reference or type list after the nested statements means no filter on
                 // that field.
@@ -205,7 +205,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                         // update the modulePool qty package
                         else
                         {
-                            removedModuleCounter[package] = quantityLeft;
+                            remainingQuantityByPackage[package] = quantityLeft;
                         }
                     }
                 }
@@ -217,9 +217,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     modulePool.ModulePackageList.Remove(package);
                 }
 
-                foreach (var package in removedModuleCounter.Keys)
+                foreach (var package in remainingQuantityByPackage.Keys)
                 {
-                    package.Quantity = removedModuleCounter[package];
+                    package.Quantity = remainingQuantityByPackage[package];
                 }
             }
             catch
