@@ -187,10 +187,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 				var category = Context.Get<ICategoryConfiguration>(CONTEXT_CURRENT_CATEGORY);
 				var group = Context.Get<ICategoryGroupConfiguration>(CONTEXT_CURRENT_CATEGORY_GROUP);
 
-				var stock = Context.Get<CountByReferenceBySegmentByCategoryByGroupByArea>(CONTEXT_OUTPUT_CHANNEL_COUNTS);
+				var channelCountByArea = Context.Get<CountByReferenceBySegmentByCategoryByGroupByArea>(CONTEXT_OUTPUT_CHANNEL_COUNTS);
 		        // Resets the output channel counts for this segment, so generating the same
 		        // segment again starts from an empty count.
-		        stock[area.Id][group.Name][category.Name][currentSegment.Id] = new CountByReference();
+		        channelCountByArea[area.Id][group.Name][category.Name][currentSegment.Id] = new CountByReference();
 
                 proceed(currentSegment);
                 foreach (var accessoryPackage in accessoryPackageList)

@@ -48,11 +48,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 // The counts store is created once and then reused by later control units in the
                 // same context.
-                var output = Context.Get<CountByReferenceBySegmentByCategoryByGroupByArea>(CONTEXT_OUTPUT_CHANNEL_COUNTS);
-                if (output == null)
+                var channelCountByArea = Context.Get<CountByReferenceBySegmentByCategoryByGroupByArea>(CONTEXT_OUTPUT_CHANNEL_COUNTS);
+                if (channelCountByArea == null)
                 {
-                    output = new CountByReferenceBySegmentByCategoryByGroupByArea();
-                    Context[CONTEXT_OUTPUT_CHANNEL_COUNTS] = output;
+                    channelCountByArea = new CountByReferenceBySegmentByCategoryByGroupByArea();
+                    Context[CONTEXT_OUTPUT_CHANNEL_COUNTS] = channelCountByArea;
                 }
 
                 var result = proceed(controlUnit);
