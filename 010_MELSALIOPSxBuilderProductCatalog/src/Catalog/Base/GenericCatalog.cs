@@ -146,7 +146,6 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
         /// </summary>
         public virtual IRuleResult FilterByCategoryList<T>(IUserFilter filter, IProfile profile, IItemPackage targetItemPackage, string expectedClassName = null, bool excludeSelectedProduct = true)
         {
-            //Correctif 37473
             bool refItemPackageIsDifferentOfExpected = targetItemPackage != null && targetItemPackage.Item.GetType().Name != (expectedClassName ?? typeof(T).Name);
 
             try
@@ -232,7 +231,6 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
                     }
                 }
 
-                //Correctif 37473
                 if (refItemPackageIsDifferentOfExpected && !rules.Any())
                     return new RuleResult { Result = false };
 
@@ -672,7 +670,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
                 var category = filter.Categories.ElementAt(i);
                 criterias += CARRIAGE_RETURN + TAB;//"\n\t"
                 criterias += category.Name + SPACE + IN_KEYWORD + SPACE + OPENING_PARENTHESIS;//" IN (";
-                //RTC37298 : ajout d'un séparateur pour ne pas tout concaténer
+                //Ajout d'un séparateur pour ne pas tout concaténer
                 criterias += string.Join(SEMICOLON, category.Criterias.Select(x => x.Value).ToArray());//";"
                 criterias += CLOSING_PARENTHESIS;// ")";
             }
