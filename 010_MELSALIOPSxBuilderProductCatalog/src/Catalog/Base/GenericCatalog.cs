@@ -428,10 +428,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
             try
             {
                 string query = string.Format(GET_PRODUCT_WHERE_FIELD_EQUALS_QUERY, type, fieldName, fieldValue);
-                var targetCatalog = this;
                 ContextBundle bundle = new ContextBundle();
                 bundle.Add("DISABLE_CRITERIA_CALCULATION", true);
-                IRuleResult result = Engine.Execute(query, targetCatalog, bundle, true);
+                IRuleResult result = Engine.Execute(query, this, bundle, true);
 
                 // With this test we ensure to get the same object type.
                 if (result.ProductList != null && result.ProductList.Count != 0)
