@@ -610,22 +610,22 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog.Base
         {
             try
             {
-                List <IProduct> productAvailable = new List<IProduct>();
+                List <IProduct> unavailableProducts = new List<IProduct>();
 
                 var productTypes = subProfile.Items.Select(p => p.Item).Select(x => x.GetType()).Distinct().ToList();
                 foreach (var type in productTypes)
                 {
                     var currentMethod = this.GetType().GetMethod("FilterByCategoryList");
                     currentMethod = currentMethod.MakeGenericMethod(type);
-                    var objTempResult = (IRuleResult)currentMethod.Invoke(this, new object[] { null, subProfile, false });
+                    var availableResult = (IRuleResult)currentMethod.Invoke(this, new object[] { null, subProfile, false });
 
-                    List<IProduct> listAvailaibleT = objTempResult != null && objTempResult.Result ? objTempResult.ProductList.Cast<IProduct>().ToList() : new List<IProduct>();
+                    List<IProduct> listAvailaibleT = availableResult != null && availableResult.Result ? availableResult.ProductList.Cast<IProduct>().ToList() : new List<IProduct>();
                     var productNotAvailable = subProfile.Items.Select(p => p.Item).Where(profileProduct => profileProduct.GetType() == type && !listAvailaibleT.Any(availableProduct => ((IProduct)profileProduct).Reference == availableProduct.Reference)).ToList();
                     if (productNotAvailable != null)
-                        productAvailable.AddRange(productNotAvailable.Cast<IProduct>());
+                        unavailableProducts.AddRange(productNotAvailable.Cast<IProduct>());
                 }
 
-                return new RuleResult() { Result = productAvailable.Count == 0, ProductList = productAvailable.Cast<IDynamicPropertyList>().ToList() };
+                return new RuleResult() { Result = unavailableProducts.Count == 0, ProductList = unavailableProducts.Cast<IDynamicPropertyList>().ToList() };
             }
             catch
             {
