@@ -621,7 +621,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog
             }
 
 
-            Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>> dictionary = new Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>>();
+            Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>> fieldDependencies = new Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>>();
             // Only associations recorded by dependency extraction get an entry. Those without a
             // matching field in the area are skipped.
             foreach (var fieldDependencyAssociation in area.FieldAssociationDependencies.Keys)
@@ -633,11 +633,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog
                     // This is the inverse of UsedFields: it maps each field to the fields that
                     // read it, with the ones that have fewer inputs first. For example, if X is
                     // used by P (1 input) and Q (3 inputs), the map holds X -> [P, Q].
-                    dictionary[field] = area.Fields.Values.Where(f => f.UsedFields.Contains(field)).OrderBy(f => f.UsedFields.Count).ToList();
+                    fieldDependencies[field] = area.Fields.Values.Where(f => f.UsedFields.Contains(field)).OrderBy(f => f.UsedFields.Count).ToList();
                 }
             }
 
-            area.FieldDependencies = dictionary;
+            area.FieldDependencies = fieldDependencies;
 
             // Stored query results are replayed before filtering, so that used fields coming from
             // data queries are set again on a fresh duplicate. Filter and visibility then run with
