@@ -61,7 +61,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog
                 {
                     return catalog;
                 }
-                var flag = true;
+                var loaderCreated = true;
                 ICatalogLoader loader = null;
                 try
                 {
@@ -70,12 +70,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Catalog
                 }
                 catch
                 {
-                    flag = false;
+                    loaderCreated = false;
                 }
                 
                 // Short-circuit order matters: Load runs only when a loader was obtained, and a
                 // factory exception, a null loader and a failed load all end the same way.
-                if (loader == null || flag == false || loader.Load() == false)
+                if (loader == null || loaderCreated == false || loader.Load() == false)
                 {
                     // Each failing name is logged once only; later calls for it still retry the
                     // load and return null without logging.
