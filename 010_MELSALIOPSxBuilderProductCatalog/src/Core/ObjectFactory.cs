@@ -212,8 +212,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                     }
                 }
 
-                IDynamicPropertyList propertyBagger = newObject;
-                if (propertyBagger == null)
+                if (newObject == null)
                 {
                     throw new ObjectBuildingException("Unable to add dynamic property [{0}] because [{1}] is not a [IScopedObject].", className + "." + item.Key, className);
                 }
@@ -259,7 +258,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                                 propertyDescriptor.IsDefined = true;
                             }
                         }
-                        propertyBagger.PropertyList.Add(propertyDescriptor);
+                        newObject.PropertyList.Add(propertyDescriptor);
                     }
                 }
             }
