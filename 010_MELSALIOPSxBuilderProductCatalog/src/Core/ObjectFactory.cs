@@ -177,13 +177,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
         public IDynamicPropertyList Build(ICatalog parentCatalog, string className, Dictionary<string, string> propertyValues,
                                           IEnumerable<IPropertyUsage> dynamicProperties)
         {
-            Type attributeType = TypeHelper.FindType(className);
-            Debug.Assert(attributeType != null);
+            Type objectType = TypeHelper.FindType(className);
+            Debug.Assert(objectType != null);
 
-            if (!attributeType.GetInterfaces().Contains(typeof(IDynamicPropertyList)))
+            if (!objectType.GetInterfaces().Contains(typeof(IDynamicPropertyList)))
                 throw new ObjectBuildingException("The class named [{0}] must implements [IScopedObject] to be built from [ObjectFactory].", className);
 
-            IDynamicPropertyList newObject = Activator.CreateInstance(attributeType) as IDynamicPropertyList;
+            IDynamicPropertyList newObject = Activator.CreateInstance(objectType) as IDynamicPropertyList;
             Debug.Assert(newObject != null);
 
             foreach (KeyValuePair<string, string> item in propertyValues)
@@ -191,7 +191,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                 PropertyInfo memberInfo = null;
                 try
                 {
-                    memberInfo = attributeType.GetProperty(item.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetProperty);
+                    memberInfo = objectType.GetProperty(item.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetProperty);
                 }
                 catch (Exception ex)
                 {
