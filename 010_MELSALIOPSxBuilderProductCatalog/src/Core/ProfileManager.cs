@@ -295,7 +295,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
             IProfile profile = null;
             // Cache keys have the form "name/family", e.g. "Main/Device".
             string profileKey = string.Format(QUICK_PROFILE_ACCESS_KEY, name, type);
-            IProfile tempProfile = null;
+            IProfile cachedProfile = null;
 
             // With no family the cache is searched by name prefix, because the full key cannot be
             // built.
@@ -309,23 +309,23 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                     KeyValuePair<string, IProfile> profKeyValue = _quickProfileAccess.FirstOrDefault(el => el.Key.StartsWith(namePrefix));
                     if (!string.IsNullOrEmpty(profKeyValue.Key))
                     {
-                        tempProfile = profKeyValue.Value;
+                        cachedProfile = profKeyValue.Value;
                     }
                 }
             }
             else if (_quickProfileAccess.ContainsKey(profileKey))
             {
-                tempProfile = _quickProfileAccess[profileKey];
+                cachedProfile = _quickProfileAccess[profileKey];
             }
 
-            profile = tempProfile;
+            profile = cachedProfile;
 
-            if ((tempProfile == null) || forceLoad)
+            if ((cachedProfile == null) || forceLoad)
             {
                 if (profileLocation == ProfileLocationEnum.Any || profileLocation == ProfileLocationEnum.ToolDefault)
                 {
                     // try to retrieve the profile from the default profiles
-                    profile = Load(GetProfilePathFromNameAndCatalogType(tempProfile == null ? name : tempProfile.Name, tempProfile == null ? type : tempProfile.CatalogFamily, profileLocation));
+                    profile = Load(GetProfilePathFromNameAndCatalogType(cachedProfile == null ? name : cachedProfile.Name, cachedProfile == null ? type : cachedProfile.CatalogFamily, profileLocation));
                     if (profile != null)
                         AddProfileToQuickAccessDictionary(profile);
                 }
@@ -333,7 +333,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Core
                 if (profileLocation == ProfileLocationEnum.Any || profileLocation == ProfileLocationEnum.LocalSelection)
                 {
                     // try to retrieve the profile from local selection in the project folder. The location has the priority over the others
-                    profile = Load(GetProfilePathFromNameAndCatalogType(tempProfile == null ? name : tempProfile.Name, tempProfile == null ? type : tempProfile.CatalogFamily, profileLocation));
+                    profile = Load(GetProfilePathFromNameAndCatalogType(cachedProfile == null ? name : cachedProfile.Name, cachedProfile == null ? type : cachedProfile.CatalogFamily, profileLocation));
                     if (profile != null)
                         AddProfileToQuickAccessDictionary(profile);
                 }
