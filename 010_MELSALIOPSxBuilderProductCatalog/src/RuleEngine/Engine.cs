@@ -143,8 +143,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
                         // CompileAndExecute returns null on failure, so this result may be null.
                         var result = (IRuleResult)generic.Invoke(this, new object[] { preparedRule, _GlobalStatementSet, scope, context });
                     sw.Stop();
-                    long milliseconds = sw.ElapsedMilliseconds;
-                        MemorizeRule(rule, milliseconds);
+                        MemorizeRule(rule, sw.ElapsedMilliseconds);
 
                         return result;
                     }
@@ -348,9 +347,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
         {
             // Copies the lists and dictionary one level deep; entries are shared, and null members
             // become empty ones.
-            var copyResult = new RuleResult() { Result = this.Result, Filter = (Filter == null ? new UserFilter() : new UserFilter(Filter)), ProductList = ProductList == null ? new List<IDynamicPropertyList>() : new List<IDynamicPropertyList>(ProductList), Attachements = (Attachements == null ? new Dictionary<string, object>() : new Dictionary<string, object>(Attachements)) };
-
-            return (copyResult);
+            return new RuleResult() { Result = this.Result, Filter = (Filter == null ? new UserFilter() : new UserFilter(Filter)), ProductList = ProductList == null ? new List<IDynamicPropertyList>() : new List<IDynamicPropertyList>(ProductList), Attachements = (Attachements == null ? new Dictionary<string, object>() : new Dictionary<string, object>(Attachements)) };
         }
         #endregion
     }
