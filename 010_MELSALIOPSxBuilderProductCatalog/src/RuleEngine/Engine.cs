@@ -222,7 +222,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
 
             string tabulation = string.Empty;
 
-            string tabulationForIfSelect = string.Empty;
+            string ifSelectedLine = string.Empty;
 
             if (ifSelectedRegex.IsMatch(rule))
             {
@@ -230,7 +230,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
                 var lenghtOfIfSelect = ifSelectedRegex.Match(rule).Value.Length;
                 var indexOfIfSelect = ifSelectedRegex.Match(rule).Index;
                 // Keeps everything up to and including "If Selected(x)" as its own line.
-                tabulationForIfSelect = rule.Substring(0, lenghtOfIfSelect + indexOfIfSelect) + "\n";
+                ifSelectedLine = rule.Substring(0, lenghtOfIfSelect + indexOfIfSelect) + "\n";
 
                 
                 // Skips one character after the match, taken to be the separator, and indents the
@@ -271,7 +271,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.RuleEngine
 
 
             // When there is no "Then" part, the prefix is put before the whole rule instead.
-            return tabulationForIfSelect + thenSelection + (string.IsNullOrEmpty(thenSelection) && operatorPrefix != null ? operatorPrefix+ " " : string.Empty ) +rule;
+            return ifSelectedLine + thenSelection + (string.IsNullOrEmpty(thenSelection) && operatorPrefix != null ? operatorPrefix+ " " : string.Empty ) +rule;
         }
         #endregion
 
