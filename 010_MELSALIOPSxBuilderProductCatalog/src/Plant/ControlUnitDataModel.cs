@@ -395,38 +395,32 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             // Channels for a drop are the sum over every rack of ChannelNumber times Quantity,
             // counting only packages of the requested type. Example: 2 × 8 + 1 × 16 = 32.
-            var nbrOfChannels = drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.
+            return drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.
                                                            Sum(m => m.Module.Type == moduleType ? m.Module.ChannelNumber * m.Quantity : 0));
-            return nbrOfChannels;
         }
         public int GetCountExpertChannelsByDrop(IDrop drop)
         {
             // Expert channels are counted by the "IsExpert" property rather than by module type,
             // so any module flagged expert contributes its ChannelNumber times Quantity.
-            var nbrOfExpertChannels = drop.RackList.Sum(r => {
-                var nbrOfExpertChannelsByRack = r.AssociatedModulePool.ModulePackageList.
+            return drop.RackList.Sum(r => {
+                return r.AssociatedModulePool.ModulePackageList.
                                                                Sum(m => m.Module.GetPropertyValue<bool>("IsExpert") ? m.Quantity * m.Module.ChannelNumber : 0);
-                return nbrOfExpertChannelsByRack;
             });
-            return nbrOfExpertChannels;
         }
         /// <summary>
         /// The cpu parameter is not used in the count. Only the area's drops are summed.
         /// </summary>
         public int GetCountExpertChannelsByArea(IMXXModule cpu, IDropArea area)
         {
-            var nbrOfExpertChannels = area.DropList.Sum(d=> {
-                var expertChannelsByDrop = GetCountExpertChannelsByDrop(d);
-                return expertChannelsByDrop;
+            return area.DropList.Sum(d=> {
+                return GetCountExpertChannelsByDrop(d);
             });
-            return nbrOfExpertChannels;
         }
 
         public int GetNumberOfModulesForDrop(IDrop drop, string moduleType)
         {
-            var nbrOfModules = drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.
+            return drop.RackList.Sum(r => r.AssociatedModulePool.ModulePackageList.
                                                            Sum(m => m.Module.Type == moduleType ? m.Quantity : 0));
-            return nbrOfModules;
         }
 
         /// <summary>
@@ -678,9 +672,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 {
                     return d.RackList.Sum(r =>
                     {
-                        var nbrOfExpertChannelsByRack = r.AssociatedModulePool.ModulePackageList.
+                        return r.AssociatedModulePool.ModulePackageList.
                                                                         Sum(m => m.Module.GetPropertyValue<bool>("IsExpert") ? m.Quantity * m.Module.ChannelNumber : 0);
-                        return nbrOfExpertChannelsByRack;
                     });
                 });
             }
@@ -704,13 +697,12 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             // The type is read here through the "Type" property, whereas other counts use
             // Module.Type directly.
-            var total =
+            return
                 PartialAreaListDataModel.Where(a => a is IDropArea).Cast<IDropArea>().Sum(
                     a => a.DropList.Sum(
                         d => d.RackList.Sum(
                             r => r.AssociatedModulePool.ModulePackageList.Where(
                                 mp => mp.Module.GetPropertyValue<string>("Type") == moduleType).Sum(m => m.Quantity * m.Module.ChannelNumber))));
-            return total;
         }
 
         public IOperationResult IsGlobalNumberOfIoChannelsTooHigh(IModule localTreatmentUnit)
