@@ -177,7 +177,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             // items one at a time, so each adapter is compared against the rack count of its own
             // drop only because Select and Any run in lockstep. Sorting, buffering or splitting
             // the pipeline would break that pairing.
-            var craPresence =
+            var rackCountExceeded =
                 dropArea.DropList
                 .Select(drop =>
                 {
@@ -201,7 +201,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                             // drop's limit.
                             return numberOfRack > craMaxRack;
                         });
-            if (!craPresence)
+            if (!rackCountExceeded)
             {
                 return OperationResult.GetGoodOperationResult();
             }
@@ -222,7 +222,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             string module = string.Empty;
             // All returns false on the first module whose rack kind is not allowed, so "module"
             // names only that first offending reference.
-            bool moduleExceed = dropArea.DropList.All(d => d.RackList.All(r => r.AssociatedModulePool.ModulePackageList.All(m =>
+            bool allModulesAllowed = dropArea.DropList.All(d => d.RackList.All(r => r.AssociatedModulePool.ModulePackageList.All(m =>
                 {
                     // The rack kind is built from the area kind and the rack position. The rack at
                     // index 0 of a drop is "Main" and every other rack is "Extended", e.g.
@@ -238,7 +238,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                     return false;
 
                 })));
-            if (!moduleExceed)
+            if (!allModulesAllowed)
             {
                 return
                     OperationResult.GetBadOperationResult(string.Format(
@@ -387,8 +387,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             {
                 return OperationResult.GetGoodOperationResult();
             }
-            var options = string.Format("In area {0}, no CRA associated with one drop. Cannot check {1} channels maximum limits !", drop.AreaName, moduleType == "DIGITAL_MODULE" ? "digital" : "analogic");
-            return OperationResult.GetBadOperationResult(options);
+            var message = string.Format("In area {0}, no CRA associated with one drop. Cannot check {1} channels maximum limits !", drop.AreaName, moduleType == "DIGITAL_MODULE" ? "digital" : "analogic");
+            return OperationResult.GetBadOperationResult(message);
         }
 
         public int GetNumberOfChannelsForDrop(IDrop drop, string moduleType)
