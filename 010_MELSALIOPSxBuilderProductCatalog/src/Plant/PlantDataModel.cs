@@ -528,7 +528,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                     {
                         // The bus name decides the bucket. Modules on "BusRIODIO" count as Remote,
                         // all others as Local.
-                        string lg = confBus.Name == "BusRIODIO" ? "Remote" : "Local";
+                        string areaTypeName = confBus.Name == "BusRIODIO" ? "Remote" : "Local";
                         foreach (IConfRack confRack in confDrop.Rack)
                         {
                             foreach (IConfModule confModule in confRack.Module)
@@ -554,11 +554,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                                         switch (module.Type)
                                         {
                                             case "DIGITAL_MODULE":
-                                                newStatistics.DigitalInputCounts[lg] += module.ChannelNumber;
+                                                newStatistics.DigitalInputCounts[areaTypeName] += module.ChannelNumber;
                                                 break;
                                             case "ANALOGIC_MODULE":
                                             case "HART_ANALOGIC_MODULE":
-                                                newStatistics.AnalogInputCounts[lg] += module.ChannelNumber;
+                                                newStatistics.AnalogInputCounts[areaTypeName] += module.ChannelNumber;
                                                 break;
                                         }
 
@@ -567,11 +567,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                                         switch (module.Type)
                                         {
                                             case "DIGITAL_MODULE":
-                                                newStatistics.DigitalOutputCounts[lg] += module.ChannelNumber;
+                                                newStatistics.DigitalOutputCounts[areaTypeName] += module.ChannelNumber;
                                                 break;
                                             case "ANALOGIC_MODULE":
                                             case "HART_ANALOGIC_MODULE":
-                                                newStatistics.AnalogOutputCounts[lg] += module.ChannelNumber;
+                                                newStatistics.AnalogOutputCounts[areaTypeName] += module.ChannelNumber;
                                                 break;
                                         }
 
@@ -582,13 +582,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                                     case "MIXT_MODULE":
                                         if (module.Type == "DIGITAL_MODULE")
                                         {
-                                            newStatistics.DigitalInputCounts[lg] += module.ChannelNumber;
-                                            newStatistics.DigitalOutputCounts[lg] += module.ChannelNumber;
+                                            newStatistics.DigitalInputCounts[areaTypeName] += module.ChannelNumber;
+                                            newStatistics.DigitalOutputCounts[areaTypeName] += module.ChannelNumber;
                                         }
                                         else if (module.Type == "ANALOGIC_MODULE")
                                         {
-                                            newStatistics.AnalogInputCounts[lg] += module.ChannelNumber;
-                                            newStatistics.AnalogOutputCounts[lg] += module.ChannelNumber;
+                                            newStatistics.AnalogInputCounts[areaTypeName] += module.ChannelNumber;
+                                            newStatistics.AnalogOutputCounts[areaTypeName] += module.ChannelNumber;
                                         }
 
                                         break;
