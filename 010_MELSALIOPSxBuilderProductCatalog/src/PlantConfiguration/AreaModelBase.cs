@@ -547,16 +547,16 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             foundField = null;
             // Empty segments are dropped, so "Cat..Field" still splits into two parts. Any other
             // part count returns false, for example "A.B.C" gives three.
-            string[] fields = fullFieldName.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] nameParts = fullFieldName.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
             
             // HasCategory is checked first so the GetCategory below cannot throw.
-            if (fields.Count() != 2 || !HasCategory(fields[0]))
+            if (nameParts.Count() != 2 || !HasCategory(nameParts[0]))
             {
                 return false;
             }
 
-            var category = GetCategory(fields[0]);
-            return category.TryGetField(fields[1], out foundField);
+            var category = GetCategory(nameParts[0]);
+            return category.TryGetField(nameParts[1], out foundField);
         }
 
         /// <summary>
