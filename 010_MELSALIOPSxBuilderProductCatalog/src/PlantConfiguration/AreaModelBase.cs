@@ -226,7 +226,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             {
                 // Assumes the area name field is a FieldValue<string>; any other implementation
                 // throws InvalidCastException.
-                return ((FieldValue<string>)(object)this.AreaNameField).ErroneousValue;
+                return ((FieldValue<string>)this.AreaNameField).ErroneousValue;
             }
         }
 
