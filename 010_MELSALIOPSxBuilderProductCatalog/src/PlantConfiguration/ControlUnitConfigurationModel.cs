@@ -270,8 +270,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
                 var catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
                 
                 // Resolved through the catalog; the result is assigned without a null check.
-                var cpu = catalog.GetProductFromReference<IMXXModule>(value);
-                CPU = cpu;
+                CPU = catalog.GetProductFromReference<IMXXModule>(value);
             }
         }
 
