@@ -210,8 +210,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             {
                 // A category with no fields, or with only hidden fields, reports invisible even
                 // when it was set visible.
-                var visibleFields = _fields.Values.Any(f => f.IsVisible);
-                return visibleFields && _isVisible;
+                var hasVisibleField = _fields.Values.Any(f => f.IsVisible);
+                return hasVisibleField && _isVisible;
             }
             set { _isVisible = value; }
         }
