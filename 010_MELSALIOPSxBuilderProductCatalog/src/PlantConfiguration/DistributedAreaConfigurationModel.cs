@@ -49,10 +49,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
                 {
                     // The segment count is taken from the channel package segment list field; an
                     // area without that field is treated as having exactly one segment.
-                    var channelsFieldCollection = Fields.Values.FirstOrDefault(field => field.Association.MetaModel.Interface == typeof(IChannelPackageSegmentListField));
-                    if (channelsFieldCollection != null)
+                    var channelSegmentListField = Fields.Values.FirstOrDefault(field => field.Association.MetaModel.Interface == typeof(IChannelPackageSegmentListField));
+                    if (channelSegmentListField != null)
                     {
-                        var segmentListField = channelsFieldCollection as ISegmentListField;
+                        var segmentListField = channelSegmentListField as ISegmentListField;
                         _segmentCount = segmentListField.SegmentCount;
                     }
                     else
