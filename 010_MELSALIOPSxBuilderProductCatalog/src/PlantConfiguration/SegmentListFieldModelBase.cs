@@ -138,8 +138,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
 
         public virtual void AddEmptySegment()
         {
-            var value = CreateEmptySegment();
-            AddValue(value);
+            AddValue(CreateEmptySegment());
         }
 
         public virtual void AddNewSegment()
