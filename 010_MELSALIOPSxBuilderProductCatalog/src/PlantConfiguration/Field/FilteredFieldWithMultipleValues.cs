@@ -143,9 +143,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Field
             target.Value = Value.ToList();
 
             // The cast throws if the target does not implement IFilteredFieldWithMultipleValues.
-            IFilteredFieldWithMultipleValues<TValue> milestoneField = (IFilteredFieldWithMultipleValues<TValue>) target;
-            milestoneField.AvailableList = AvailableList != null ? AvailableList.ToList() : null;
-            milestoneField.FilteredList = FilteredList != null ? FilteredList.ToList() : null;
+            IFilteredFieldWithMultipleValues<TValue> filteredTarget = (IFilteredFieldWithMultipleValues<TValue>) target;
+            filteredTarget.AvailableList = AvailableList != null ? AvailableList.ToList() : null;
+            filteredTarget.FilteredList = FilteredList != null ? FilteredList.ToList() : null;
          }
 
         /// <summary>
