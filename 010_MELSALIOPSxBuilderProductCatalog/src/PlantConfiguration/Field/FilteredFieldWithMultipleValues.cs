@@ -157,11 +157,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Field
             try
             {
                 // A non-string attachment makes the cast throw, and the error is logged. A string
-                // that cannot be parsed sets UpperValue to 0, because TryParse leaves buffer at 0.
+                // that cannot be parsed sets UpperValue to 0, because TryParse leaves parsedValue at 0.
                 string returnedValue = (string)ruleResult.Attachements["ReturnedValue"];
-                int buffer = 0;
-                int.TryParse(returnedValue, out buffer);
-                this.UpperValue = buffer;
+                int parsedValue = 0;
+                int.TryParse(returnedValue, out parsedValue);
+                this.UpperValue = parsedValue;
             }
             catch (Exception)
             {
