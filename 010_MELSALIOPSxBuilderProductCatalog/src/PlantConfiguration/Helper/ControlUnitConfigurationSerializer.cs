@@ -13,10 +13,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Helper
         /// </summary>
         public void Serialize(IControlUnitConfiguration controlUnit, string filePath)
         {
-            var s = new XmlSerializer(typeof(ControlUnitConfigurationModel));
+            var serializer = new XmlSerializer(typeof(ControlUnitConfigurationModel));
             using (var writer = XmlWriter.Create(filePath, new XmlWriterSettings() { Indent = true }))
             {
-                s.Serialize(writer, controlUnit);
+                serializer.Serialize(writer, controlUnit);
             }
         }
 
@@ -26,11 +26,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.Helper
             // null instead of an exception.
             try
             {
-                var s = new XmlSerializer(typeof(ControlUnitConfigurationModel));
+                var serializer = new XmlSerializer(typeof(ControlUnitConfigurationModel));
                 ControlUnitConfigurationModel controlUnit = null;
                 using (var reader = XmlReader.Create(filePath))
                 {
-                    controlUnit = (ControlUnitConfigurationModel)s.Deserialize(reader);
+                    controlUnit = (ControlUnitConfigurationModel)serializer.Deserialize(reader);
                 }
                 return controlUnit;
             }
