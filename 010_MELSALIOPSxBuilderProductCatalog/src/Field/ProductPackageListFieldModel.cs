@@ -33,11 +33,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         {
             // Each new entry is a single-package field under the list's own association, holding a
             // fresh package for the product.
-            ProductPackageFieldModel field = new ProductPackageFieldModel(Association)
+            return new ProductPackageFieldModel(Association)
             {
                 Value = new ProductPackage { Object = product }
             };
-            return field;
         }
 
         // ============================================================================ Copying

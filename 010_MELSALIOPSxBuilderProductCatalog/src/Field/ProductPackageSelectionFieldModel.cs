@@ -33,12 +33,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
 
 		protected virtual IPackageField<IProductPackage> CreateEmptyPackageField(IProduct product)
 		{
-		    IPackageField<IProductPackage> packageField = new ProductPackageFieldModel
+		    return new ProductPackageFieldModel
 		    {
                 Value = new ProductPackage {Object = product}
             };
-
-		    return packageField;
 		}
 
 		[XmlIgnore]
