@@ -227,8 +227,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
         public override void CopyTo(IFieldValue<IProductPackageSelectionField > target)
         {
             base.CopyTo(target);
-            IProductSelectionSegmentField tt = (IProductSelectionSegmentField) target;
-            tt.Index = Index;
+            IProductSelectionSegmentField segmentTarget = (IProductSelectionSegmentField) target;
+            segmentTarget.Index = Index;
         }
 
         public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)

@@ -206,14 +206,14 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field.Segment
         public override void CopyTo(IFieldValue<IPackageListField<TPackage>> target)
         {
             base.CopyTo(target);
-            ISegmentField<TPackage> tTarget = (ISegmentField<TPackage>) target;
-            tTarget.Index = Index;
+            ISegmentField<TPackage> segmentTarget = (ISegmentField<TPackage>) target;
+            segmentTarget.Index = Index;
             // The whole package list is duplicated, so later edits on either segment do not reach
             // the other.
-            tTarget.PackageListField = (IPackageListField<TPackage>)PackageListField.Duplicate();
+            segmentTarget.PackageListField = (IPackageListField<TPackage>)PackageListField.Duplicate();
             if (_ioModuleTypeSelectionField != null)
             {
-                tTarget.IoModuleTypeSelectionField = (IStringSelectionField)_ioModuleTypeSelectionField.Duplicate();
+                segmentTarget.IoModuleTypeSelectionField = (IStringSelectionField)_ioModuleTypeSelectionField.Duplicate();
             }
         }
 
