@@ -198,9 +198,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field.Segment
                 return;
             }
 
-            foreach (IPackageField<TPackage> channelPackageModel in Value)
+            foreach (IPackageField<TPackage> packageField in Value)
             {
-                target.AddValue((IPackageField<TPackage>) channelPackageModel.Duplicate());
+                target.AddValue((IPackageField<TPackage>) packageField.Duplicate());
             }
         }
         public override void CopyTo(IFieldValue<IPackageListField<TPackage>> target)
