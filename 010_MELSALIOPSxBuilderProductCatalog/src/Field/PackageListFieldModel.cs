@@ -137,9 +137,9 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Field
             target.Value = new List<IPackageField<TPackage>>();
             target.UpperValue = UpperValue;
             foreach (IPackageField<TPackage> packageField in Value) {
-                var newTyped = (IPackageField<TPackage>) packageField.Duplicate();
-                newTyped.UpperValue = UpperValue;
-                target.AddValue(newTyped);
+                var packageFieldCopy = (IPackageField<TPackage>) packageField.Duplicate();
+                packageFieldCopy.UpperValue = UpperValue;
+                target.AddValue(packageFieldCopy);
             }
         }
 
