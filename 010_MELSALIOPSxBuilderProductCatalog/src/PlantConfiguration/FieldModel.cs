@@ -317,8 +317,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
                 // The cast assumes the engine always attaches "UsedOutputAssociationList" when
                 // extracting; there is no ContainsKey guard here, unlike in Filter and
                 // UpdateUpperLimit.
-                var associationList = _association.UsedFieldAssociations.Union((List<IFieldAssociation>)result.Attachements["UsedOutputAssociationList"]).ToList();
-                _association.UsedFieldAssociations = associationList;
+                _association.UsedFieldAssociations = _association.UsedFieldAssociations.Union((List<IFieldAssociation>)result.Attachements["UsedOutputAssociationList"]).ToList();
 
                 return result.Result;
             }
@@ -389,8 +388,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
 
             if (extractAssociationsOnly && _lastFilteredQueryResult.Attachements.ContainsKey("UsedOutputAssociationList"))
             {
-                var associationList = _association.UsedFieldAssociations.Union((List<IFieldAssociation>)_lastFilteredQueryResult.Attachements["UsedOutputAssociationList"]).ToList();
-                _association.UsedFieldAssociations = associationList;
+                _association.UsedFieldAssociations = _association.UsedFieldAssociations.Union((List<IFieldAssociation>)_lastFilteredQueryResult.Attachements["UsedOutputAssociationList"]).ToList();
 
                 return;
             }
@@ -436,8 +434,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
             {
                 if (_lastUpperLimitQueryResult.Attachements.ContainsKey("UsedOutputAssociationList"))
                 {
-                    var associationList = _association.UsedFieldAssociations.Union((List<IFieldAssociation>)_lastUpperLimitQueryResult.Attachements["UsedOutputAssociationList"]).ToList();
-                    _association.UsedFieldAssociations = associationList;
+                    _association.UsedFieldAssociations = _association.UsedFieldAssociations.Union((List<IFieldAssociation>)_lastUpperLimitQueryResult.Attachements["UsedOutputAssociationList"]).ToList();
                 }
                 return;
             }
