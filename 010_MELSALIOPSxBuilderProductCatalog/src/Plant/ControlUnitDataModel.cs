@@ -219,8 +219,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             // input is of another type. Callers are expected to pass drop areas only.
             IDropArea dropArea = (IDropArea)area;
 
-            string module = string.Empty;
-            // All returns false on the first module whose rack kind is not allowed, so "module"
+            string moduleReference = string.Empty;
+            // All returns false on the first module whose rack kind is not allowed, so "moduleReference"
             // names only that first offending reference.
             bool allModulesAllowed = dropArea.DropList.All(d => d.RackList.All(r => r.AssociatedModulePool.ModulePackageList.All(m =>
                 {
@@ -234,7 +234,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                     {
                         return true;
                     }
-                    module = m.Module.Reference;
+                    moduleReference = m.Module.Reference;
                     return false;
 
                 })));
@@ -243,7 +243,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 return
                     OperationResult.GetBadOperationResult(string.Format(
                         "Some modules could not be placed on their appropriate rack. Lower quantity of the following module {0} or increase size of racks.",
-                        module));
+                        moduleReference));
             }
 
             return
@@ -254,7 +254,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
         {
             IDropArea dropArea = (IDropArea)area;
 
-            string module = string.Empty;
+            string moduleReference = string.Empty;
             // The main rack at index 0 is skipped, so only Ethernet modules placed on extension
             // racks are reported. IndexOf compares by equality, so a rack listed twice in one drop
             // counts at its first position.
@@ -264,7 +264,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
                 {
                     return false;
                 }
-                module = m.Module.Reference;
+                moduleReference = m.Module.Reference;
                 return true;
             })));
             if (!moduleExceed)
@@ -274,7 +274,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Plant
             return
                 OperationResult.GetBadOperationResult(string.Format(
                     "Number of Ethernet modules too high. Lower quantity of the following module {0}.",
-                    module));
+                    moduleReference));
         }
 
         /// <summary>
