@@ -1255,7 +1255,6 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // The usable local slots are the rack slots minus the requested spare minus the
                 // CPU width. For example, a 12-slot rack with 1 spare and a 2-slot CPU leaves 9.
                 int realNbSlotForLocalDevicesAvailable = oRack.SlotsNumber - SpareSlot - _CPU_Obj.SlotsNumber;
-                int tmpRealNbSlotForLocalDevicesAvailable = realNbSlotForLocalDevicesAvailable;
                 int RealNbSlotForLocalETHDevicesAvailable = realNbSlotForLocalDevicesAvailable;
                 // On this rack, four slots cannot take an Ethernet module. Spare slots can overlap
                 // them, so only the forbidden slots beyond the spare count are removed from
@@ -1265,7 +1264,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // One of two shortages triggers a change here. Either the Ethernet-capable devices
                 // do not fit in the usable slots, or the modules plugged with the CPU do not fit
                 // in the Ethernet-allowed slots.
-                if (tmpRealNbSlotForLocalDevicesAvailable - nbETHDevice < 0
+                if (realNbSlotForLocalDevicesAvailable - nbETHDevice < 0
                  || RealNbSlotForLocalETHDevicesAvailable - nbModuleETHPluggedWithCPU < 0)
                 {// On Local rack : 1 CPU + 1 ETH devices wich consum 2 slots => hardcoded, we need to spare 1 slot. 
                     if (oRack.SlotsNumber < MAX_SLOT_NUMBER_OF_RACK)
@@ -1291,14 +1290,14 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             SpareSlot = SpareSlot - (SpareSlot - BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count());
                             RaiseErrorInList(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK, "GetFirstRackCandidateForLocal");
                         }
-                        if (tmpRealNbSlotForLocalDevicesAvailable + SpareSlot - nbETHDevice < 0)
+                        if (realNbSlotForLocalDevicesAvailable + SpareSlot - nbETHDevice < 0)
                         {
                             RaiseErrorInList(ErrorEnum.WARNING_ID_TOO_MANY_DEVICE, "GetFirstRackCandidateForLocal");
                             return false;
                         }
                         // The spare becomes the number of devices that did not fit, as computed
                         // from the usable slots.
-                        SpareSlot = nbETHDevice - tmpRealNbSlotForLocalDevicesAvailable;
+                        SpareSlot = nbETHDevice - realNbSlotForLocalDevicesAvailable;
                         RaiseErrorInList(ErrorEnum.WARNING_ID_SPARESLOT_NOT_POSSIBLE_ON_LOCAL_RACK, "GetFirstRackCandidateForLocal");
                     }
                 }
