@@ -2579,7 +2579,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 int indeFrstDrop = indexFirstDrop;
                 int currentIBus = 1;
                 int currentIDrop = indexFirstDrop;
-                int idDrop = 0;
+                int currentIRack = 0;
                 int currentPos = 0;
 
                 List<TopologicFreeSlot> lastForbiddenSlotFilledWithETHDevice = new List<TopologicFreeSlot>();
@@ -2618,7 +2618,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 // the numbering.
                 indexFirstDrop += RemoteETHRack_Number + RemoteRack_Number;
 
-                idDrop = 0;
+                currentIRack = 0;
                 // Slot 0 of every drop rack holds the remote adapter, so modules start at 1.
                 currentPos = 1;
                 // plug devices
@@ -2644,7 +2644,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             if (NbSlot <= 0)
                             {
                                 currentIDrop++;
-                                idDrop = 0;
+                                currentIRack = 0;
                                 currentPos = 1;
                                 NbSlot = nbSlotSave;
                             }
@@ -2668,7 +2668,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                                 TopologicFreeSlot topFreeSlot = new TopologicFreeSlot();
                                                 topFreeSlot.iBus = currentIBus;
                                                 topFreeSlot.iDrop = currentIDrop;
-                                                topFreeSlot.iRack = idDrop;
+                                                topFreeSlot.iRack = currentIRack;
                                                 topFreeSlot.iPos = currentPos;
 
                                                 lastForbiddenSlotFilledWithETHDevice.Add(topFreeSlot);
@@ -2681,7 +2681,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                         if (NbSlot <= 0)
                                         {
                                             currentIDrop++;
-                                            idDrop = 0;
+                                            currentIRack = 0;
                                             currentPos = 1;
                                             NbSlot = nbSlotSave;
                                         }
@@ -2693,7 +2693,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 if (bSlotAllowed)
                                 {
                                     NbSlot--;
-                                    bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, idDrop, currentPos++, device);
+                                    bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, currentIRack, currentPos++, device);
                                 }
                             }
                         }
@@ -2717,7 +2717,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         // Non-Ethernet filling restarts from the area's first drop and walks
                         // forward. The earlier Ethernet drop index is kept in currentDrop.
                         currentIDrop = indeFrstDrop;
-                        idDrop = 0;
+                        currentIRack = 0;
                         currentPos = 1;
                         IConfBus remoteBus = _ConfToGenerate.Conf.GlobalNode.Bus[currentIBus];
                         foreach (var device in _RemoteAreaDeviceList)
@@ -2725,11 +2725,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             if (!device.PartNumber.Substring(1, 2).Contains(AutoConfigurationOldModelV2.ETHERNET_DEVICE_REF))
                             {
                                 // initialize real number of free slot for this rack
-                                int iNbFreeSlot = idDrop == 1
-                                    ? HWCat.GetRack_SlotNumber(ExtendedRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count
+                                int iNbFreeSlot = currentIRack == 1
+                                    ? HWCat.GetRack_SlotNumber(ExtendedRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count
                                     : (currentIDrop < RemoteETHRack_Number
-                                    ? HWCat.GetRack_SlotNumber(RemoteETHRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count
-                                    : HWCat.GetRack_SlotNumber(RemoteRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count);
+                                    ? HWCat.GetRack_SlotNumber(RemoteETHRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count
+                                    : HWCat.GetRack_SlotNumber(RemoteRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count);
 
                                 int iNumberOfslotAllocated = iBalancedRackSlotNumber;
 
@@ -2741,35 +2741,35 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 // slots reserved as spare.
                                 while (iNbFreeSlot <= iNumberOfslotAllocated && currentIDrop - indeFrstDrop < RemoteETHRack_Number + RemoteRack_Number)
                                 {
-                                    if (lastForbiddenSlotFilledWithETHDevice.Count > 0  && idDrop == 0)
+                                    if (lastForbiddenSlotFilledWithETHDevice.Count > 0  && currentIRack == 0)
                                     {
                                         //delete all forbidden where drop is the same (is full !!)
                                         for (int i = lastForbiddenSlotFilledWithETHDevice.Count - 1; i >= 0; --i)
                                         {
                                             TopologicFreeSlot forbidden = lastForbiddenSlotFilledWithETHDevice.ElementAt<TopologicFreeSlot>(i);
-                                            if (forbidden.iDrop == currentIDrop && forbidden.iRack == idDrop)
+                                            if (forbidden.iDrop == currentIDrop && forbidden.iRack == currentIRack)
                                             {
                                                 lastForbiddenSlotFilledWithETHDevice.Remove(forbidden);
                                             }
                                         }
                                     }
 
-                                    idDrop++;
+                                    currentIRack++;
                                     currentPos = 0;
 
                                     // Without extension allowed, or after the extended rack, the
                                     // move goes straight to the next drop.
-                                    if (idDrop > 1 || !bIsExtendedRackAllow) // change drop because apply only on remote drop
+                                    if (currentIRack > 1 || !bIsExtendedRackAllow) // change drop because apply only on remote drop
                                     {
                                         currentIDrop++;
-                                        idDrop = 0;
+                                        currentIRack = 0;
                                         currentPos = 1;
                                     }
-                                    iNbFreeSlot = idDrop == 1
-                                        ? HWCat.GetRack_SlotNumber(ExtendedRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count
+                                    iNbFreeSlot = currentIRack == 1
+                                        ? HWCat.GetRack_SlotNumber(ExtendedRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count
                                         : (currentIDrop < RemoteETHRack_Number
-                                        ? HWCat.GetRack_SlotNumber(RemoteETHRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count
-                                        : HWCat.GetRack_SlotNumber(RemoteRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count);
+                                        ? HWCat.GetRack_SlotNumber(RemoteETHRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count
+                                        : HWCat.GetRack_SlotNumber(RemoteRack_PartNumber) - remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count);
 
                                     iModulelefttoFill--;
 
@@ -2785,7 +2785,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                 // filled before any new position is used.
                                 if (lastForbiddenSlotFilledWithETHDevice.Count > 0 
                                     && lastForbiddenSlotFilledWithETHDevice.ElementAt<TopologicFreeSlot>(0).iDrop == currentIDrop
-                                    && lastForbiddenSlotFilledWithETHDevice.ElementAt<TopologicFreeSlot>(0).iRack == idDrop)
+                                    && lastForbiddenSlotFilledWithETHDevice.ElementAt<TopologicFreeSlot>(0).iRack == currentIRack)
                                 {
                                     TopologicFreeSlot topFreeSlot = lastForbiddenSlotFilledWithETHDevice.ElementAt<TopologicFreeSlot>(0);
                                     bRetVal &= tmpRetVal &= AddDevice(topFreeSlot.iBus, topFreeSlot.iDrop, topFreeSlot.iRack, topFreeSlot.iPos, device);
@@ -2797,33 +2797,33 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     // The next position is the current module count. This is
                                     // correct while modules, the adapter included, occupy
                                     // consecutive positions.
-                                    currentPos = remoteBus.Drop[currentIDrop].Rack[idDrop].Module.Count;
+                                    currentPos = remoteBus.Drop[currentIDrop].Rack[currentIRack].Module.Count;
                                     if (NbSlot > 0)
                                     {
                                         NbSlot--;
-                                        bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, idDrop, currentPos++, device);
+                                        bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, currentIRack, currentPos++, device);
                                     }
                                     else if (bIsExtendedRackAllow && currentExtendedDrop < currentDrop)
                                     {// we will use n+1 ext rack
                                         iModulelefttoFill--;
                                         currentExtendedDrop++;
                                         currentPos = 0;
-                                        idDrop = 1;
+                                        currentIRack = 1;
                                         currentIDrop = currentExtendedDrop;
                                         NbSlot = HWCat.GetRack_SlotNumber(ExtendedRack_PartNumber) - iBalancedRackSlotNumber;
                                         NbSlot--;
-                                        bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, idDrop, currentPos++, device);
+                                        bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, currentIRack, currentPos++, device);
                                     }
                                     else
                                     {//we will use n+1 normal rack
                                         iModulelefttoFill--;
                                         currentDrop++;
                                         currentPos = 1;
-                                        idDrop = 0;
+                                        currentIRack = 0;
                                         currentIDrop = bIsExtendedRackAllow ? currentDrop : currentIDrop + 1;
                                         NbSlot = HWCat.GetRack_SlotNumber(RemoteRack_PartNumber) - iBalancedRackSlotNumber - 1;
                                         NbSlot--;
-                                        bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, idDrop, currentPos++, device);
+                                        bRetVal &= tmpRetVal = AddDevice(currentIBus, currentIDrop, currentIRack, currentPos++, device);
                                     }
                                 }
                             }
