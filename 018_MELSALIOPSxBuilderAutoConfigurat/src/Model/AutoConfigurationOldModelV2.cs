@@ -3039,8 +3039,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                  // search item model in private catalog rack list
                  foreach (IConfModule device in _ConfToGenerate.Conf.GlobalNode.Bus[iBus].Drop[iDrop].Rack[iRack].Module)
                  {
-                     string sFamilyName = device.Ref.Insert(6, " ").Insert(3, " ");
-                    string sFamily = HWCat.GetDeviceFamily(sFamilyName);
+                     string sPartNumber = device.Ref.Insert(6, " ").Insert(3, " ");
+                    string sFamily = HWCat.GetDeviceFamily(sPartNumber);
                     // A module with no catalog family stops the supply choice for this rack, and
                     // no supply is inserted.
                     if (sFamily == "")
@@ -3050,7 +3050,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     }
 
                      Device oDevice = new Device();
-                    HWCat.GetDeviceInfo(sFamily, sFamilyName, oDevice);
+                    HWCat.GetDeviceInfo(sFamily, sPartNumber, oDevice);
 
                     Need3300WPower += oDevice.Power3300;
                     Need24DCVoltPower += oDevice.Power24000;
