@@ -3059,12 +3059,12 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                 Device oPSWModel = new Device();
 
-                ErrorEnum error = 0;
+                ErrorEnum error = ErrorEnum.ERROR_ID_NO_ERR;
                 HWCat.GetSupply(Need3300WPower, Need24DCVoltPower, Need120VACPower, Data.Selection.PowerSupply.Selected, ref oPSWModel, out error);
 
                 // Errors from the supply choice are formatted with bus, drop and rack indexes as
                 // their arguments.
-                if (error != 0)
+                if (error != ErrorEnum.ERROR_ID_NO_ERR)
                     RaiseErrorInList(error, "AddPowerSupply", string.Format(_errorManagement.GetErrorFromId(error).Message, iBus, iDrop, iRack));
                 try
                 {
