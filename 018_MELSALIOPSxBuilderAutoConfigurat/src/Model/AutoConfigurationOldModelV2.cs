@@ -246,13 +246,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         /// </summary>
         public bool Generate(out string GenerationStatus, out bool bAnalyzeOK, bool UnityGeneration = true)
         {
-            bool retVal = false;
-            string out_generationStatus = "";
-            bool out_AnalyzeOK = false;
-            retVal = Generate(null, null, null, out out_generationStatus, out out_AnalyzeOK, UnityGeneration);
-            GenerationStatus = out_generationStatus;
-            bAnalyzeOK = out_AnalyzeOK;
-            return retVal;
+            return Generate(null, null, null, out GenerationStatus, out bAnalyzeOK, UnityGeneration);
         }
 
         public bool Generate(IAutoConfigurationProperties ViewModelProperties, BackgroundWorker bw, DoWorkEventArgs we, out string GenerationStatus, out bool bAnalyzeOK, bool UnityGeneration=true)
