@@ -184,8 +184,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 IAreaConfiguration localarea = controlUnit.Areas.FirstOrDefault(p => p.Name == "Local");
                 ICategoryConfiguration localRackCategory = localarea.GetCategory(ControlUnitConfigurationConverters.CATEGORY_RACK_CONF);
                 IFieldConfigurationModel localRackField = localRackCategory.GetField(ControlUnitConfigurationConverters.FIELD_MAIN_RACK_SELECTION);
-                string localMainRack = ((IProductPackageField)localRackField).Value.Reference;
-                selectedRackMain.Selected = StringTool.ConvertReferenceToPartNumber(localMainRack);
+                string rackReference = ((IProductPackageField)localRackField).Value.Reference;
+                selectedRackMain.Selected = StringTool.ConvertReferenceToPartNumber(rackReference);
                 DataV2.Selection.Racks.Rack.Add(selectedRackMain);
 
                 //selection extended rack
@@ -193,14 +193,14 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 selectedRackExtended.Type = "Extended";
 
                 localRackField = localRackCategory.GetField(ControlUnitConfigurationConverters.FIELD_EXTENDED_RACK_SELECTION);
-                localMainRack = ((IProductPackageField)localRackField).Value.Reference;
-                selectedRackExtended.Selected = StringTool.ConvertReferenceToPartNumber(localMainRack);
+                rackReference = ((IProductPackageField)localRackField).Value.Reference;
+                selectedRackExtended.Selected = StringTool.ConvertReferenceToPartNumber(rackReference);
                 DataV2.Selection.Racks.Rack.Add(selectedRackExtended);
 
                 Rack selectedRackRemote = new Rack();
                 selectedRackRemote.Type = "Remote";
 
-                // The Remote area is optional. When it is absent, localMainRack still holds the
+                // The Remote area is optional. When it is absent, rackReference still holds the
                 // extended rack reference read above, so the Remote rack selection takes that
                 // value.
                 IAreaConfiguration remoteArea = controlUnit.Areas.FirstOrDefault(p => p.Name == "Remote");
@@ -209,11 +209,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 {
                     ICategoryConfiguration remoteRackCategory = remoteArea.GetCategory(ControlUnitConfigurationConverters.CATEGORY_RACK_CONF);
                     IFieldConfigurationModel remoteRackField = remoteRackCategory.GetField(ControlUnitConfigurationConverters.FIELD_MAIN_RACK_SELECTION);
-                    localMainRack = ((IProductPackageField)remoteRackField).Value.Reference;
+                    rackReference = ((IProductPackageField)remoteRackField).Value.Reference;
                 }
                 // This conversion runs in both cases, so a Remote entry is always added to
                 // Selection.Racks, keeping the list at exactly Local, Extended and Remote.
-                selectedRackRemote.Selected = StringTool.ConvertReferenceToPartNumber(localMainRack);
+                selectedRackRemote.Selected = StringTool.ConvertReferenceToPartNumber(rackReference);
                 DataV2.Selection.Racks.Rack.Add(selectedRackRemote);
 
                 //power supplies
