@@ -1336,17 +1336,17 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 }
                 catch { }
 
-                Expert isNew = null;
+                Expert foundExpert = null;
 
                 try
                 {
                     // V2 stores part numbers, so each one is converted back to a reference before
                     // comparing it with Ref.
-                    isNew = ExpertList.FirstOrDefault(e => StringTool.ConvertPartNumberToReference(e.Reference).Equals(Ref));
+                    foundExpert = ExpertList.FirstOrDefault(e => StringTool.ConvertPartNumberToReference(e.Reference).Equals(Ref));
                 }
                 catch { }
 
-                if (category == null && isNew != null)
+                if (category == null && foundExpert != null)
                 {
                     category = new Category();
                     category.Name = CategoryName;
