@@ -128,10 +128,10 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                 // A direct V3 load is tried first. When it succeeds, its Data is taken and the
                 // version probe below is skipped.
-                var testModelv3 = new AutoConfigurationOldModelV3(_EventManagerName);
-                if (testModelv3.Load(fileName))
+                var directModelv3 = new AutoConfigurationOldModelV3(_EventManagerName);
+                if (directModelv3.Load(fileName))
                 {
-                    Data = testModelv3.Data;
+                    Data = directModelv3.Data;
                     return true;
                 }
 
