@@ -60,18 +60,18 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
         public static MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel TranslateAutoConfigurationV3ToControlUnit(AutoConfigurationV3 configuration)
         {
-            MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel _controlUnit = new MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel(false);
+            MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel controlUnit = new MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration.ControlUnitConfigurationModel(false);
 
             // Both configuration and its CPU must be non-null, or these reads throw.
-            _controlUnit.Version = configuration.Version;
-            _controlUnit.CPUReference = configuration.CPU.Reference;
+            controlUnit.Version = configuration.Version;
+            controlUnit.CPUReference = configuration.CPU.Reference;
 
-            foreach (Area _area in configuration.AreaDefinition.Area)
+            foreach (Area area in configuration.AreaDefinition.Area)
             {
                 throw new NotImplementedException("THE - Code to be removed ?");
             }
 
-            return _controlUnit;
+            return controlUnit;
         }
 
         #endregion
