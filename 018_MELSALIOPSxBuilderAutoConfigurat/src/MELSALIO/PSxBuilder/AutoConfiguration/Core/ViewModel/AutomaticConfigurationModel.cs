@@ -190,14 +190,14 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.ViewModel
             }
 
             // For plant config changes, use plant model view config
-            IDataModel obj = content.Data;
+            IDataModel dataModel = content.Data;
             // Payloads that are not a control unit are ignored and no update is raised.
-            if (!(obj is IControlUnit))
+            if (!(dataModel is IControlUnit))
             {
                 return;
             }
 
-            var controlUnit = obj as IControlUnit;
+            var controlUnit = dataModel as IControlUnit;
             // If the control unit's configuration is not a ControlUnitConfigurationModel, Data
             // becomes null.
             var model = controlUnit.AutomaticConfiguration as ControlUnitConfigurationModel;
