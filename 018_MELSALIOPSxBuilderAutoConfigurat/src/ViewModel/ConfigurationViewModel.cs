@@ -395,11 +395,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         /// </summary>
         private bool IsCategoryVisible(CategoryViewModel categoryViewModel)
         {
-            bool visible = _areaViewModels.ToList().Any(a => a.Data.IsVisible &&
-                                                             a.CategoryContentViewModels.ToList()
-                                                                 .Any(c => c.Data.Name == categoryViewModel.Name && c.IsVisible));
-
-            return visible;
+            return _areaViewModels.ToList().Any(a => a.Data.IsVisible &&
+                                                     a.CategoryContentViewModels.ToList()
+                                                         .Any(c => c.Data.Name == categoryViewModel.Name && c.IsVisible));
         }
 
         /// <summary>
