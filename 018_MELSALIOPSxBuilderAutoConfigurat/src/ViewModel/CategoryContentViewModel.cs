@@ -60,12 +60,12 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
 			{
 				// Shown only when the flag is set and at least one field is visible; with no
 				// fields the result is false.
-				bool isVisible = FieldViewModels.Any(f =>
+				bool anyFieldVisible = FieldViewModels.Any(f =>
 				{
 					return f.IsVisible;
 				});
 				if (_isVisible)
-					return isVisible;
+					return anyFieldVisible;
 				else
 					return false;
 			}
