@@ -99,8 +99,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
 	    {
 	        // The data context is expected to be an AreaViewModel; any other object makes the cast
 	        // yield null and the next call throw.
-	        var areaModel = dataContext as AreaViewModel;
-	        return areaModel.GetCategoryContentViewModels(Data.Name);
+	        var areaViewModel = dataContext as AreaViewModel;
+	        return areaViewModel.GetCategoryContentViewModels(Data.Name);
 	    }
 	}
 }
