@@ -2,7 +2,6 @@ using MELSALIO.Common.Utilities;
 using MELSALIO.PSxBuilder.Interface.Plant;
 using System;
 using System.Windows.Input;
-using _Area = MELSALIO.PSxBuilder.Interface.Catalog.IAreaConfiguration;
 using IDistributedAreaModel = MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration.IDistributedAreaConfiguration;
 
 namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.ViewModel
@@ -58,7 +57,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             _distributedArea.AddSegment();
             // Re-applying the same model after a segment change makes the base view model rebuild
             // its rows for the new segment count.
-            SetData((_Area)_distributedArea);
+            SetData(_distributedArea);
         }
 
         private Boolean CanAddSegment()
@@ -69,7 +68,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         private void RemoveLastSegment()
         {
             _distributedArea.RemoveLastSegment();
-            SetData((_Area)_distributedArea);
+            SetData(_distributedArea);
         }
 
         private Boolean CanRemoveLastSegment()
