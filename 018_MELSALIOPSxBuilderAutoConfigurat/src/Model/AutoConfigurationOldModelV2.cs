@@ -1661,11 +1661,11 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 }
 
                 int realNbSlotForLocalDevicesAvailable = HWCat_SelectedRack.SlotsNumber - LocalRack_SpareSlots - _CPU_Obj.SlotsNumber;
-                int nbModuleInLocalBus = _LocalDeviceList.Count - realNbSlotForLocalDevicesAvailable;
-                if (nbModuleInLocalBus > 0)
+                int nbModuleForExtendedRacks = _LocalDeviceList.Count - realNbSlotForLocalDevicesAvailable;
+                if (nbModuleForExtendedRacks > 0)
                 {
                     ItemType oNewExtRack = new ItemType();
-                    if (bRetVal = GetFirstRackCandidateForLocalExtended(nbModuleInLocalBus, oNewExtRack, out ExtendedRack_SpareSlots, out ExtendedRack_Number))
+                    if (bRetVal = GetFirstRackCandidateForLocalExtended(nbModuleForExtendedRacks, oNewExtRack, out ExtendedRack_SpareSlots, out ExtendedRack_Number))
                     {
                         ExtendedRack_PartNumber = oNewExtRack.Reference;
                     }
