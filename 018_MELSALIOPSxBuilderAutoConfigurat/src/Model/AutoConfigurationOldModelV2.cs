@@ -1708,7 +1708,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     // get rack size
                     iNbSlotsMaxRack = HWCat.GetRack_SlotNumber(sSelectedLocalRackPartNumber) - HWCat.GetCPUSize(Data.CPU.Reference);
-                    int tmpForBMEIOs = iNbSlotsMaxRack;
+                    int nbSlotsForBMEIOs = iNbSlotsMaxRack;
                     List<Device> Racks = new List<Device>();
                     HWCat.Initialize_Rack_List(false, Racks);
                     // Check if there is more than 1 device in device list which can not be plugged in allowed slots
@@ -1727,22 +1727,22 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             iNbSlotsMaxRack = HWCat.GetRack_SlotNumber(HWCat_SelectedRack.PartNumber) - HWCat.GetCPUSize(Data.CPU.Reference);
                             RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_ON_ETHERNET_RACKS, "CalculationLocalRacksNumber");
                         }
-                        tmpForBMEIOs = iNbSlotsMaxRack;
+                        nbSlotsForBMEIOs = iNbSlotsMaxRack;
                         // On this rack, four slots cannot take Ethernet modules, so its Ethernet
                         // capacity is the slots left after the CPU minus 4.
                         if (HWCat_SelectedRack.PartNumber.Equals(AutoConfigurationOldModelV2.BME_XBP_1200))
-                            tmpForBMEIOs -= BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count();
+                            nbSlotsForBMEIOs -= BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count();
                         // The local rack grows until the Ethernet modules fit or a 12-slot rack is
                         // reached. Failing to fit even then ends the calculation.
-                        while (iNbDevicesWithEthernet > tmpForBMEIOs && HWCat_SelectedRack.SlotsNumber < MAX_SLOT_NUMBER_OF_RACK)
+                        while (iNbDevicesWithEthernet > nbSlotsForBMEIOs && HWCat_SelectedRack.SlotsNumber < MAX_SLOT_NUMBER_OF_RACK)
                         {
                             HWCat_SelectedRack = Racks.FirstOrDefault<Device>(p => p.SlotsNumber > HWCat_SelectedRack.SlotsNumber);
                             iNbSlotsMaxRack = HWCat.GetRack_SlotNumber(HWCat_SelectedRack.PartNumber) - HWCat.GetCPUSize(Data.CPU.Reference);
-                            tmpForBMEIOs = iNbSlotsMaxRack;
+                            nbSlotsForBMEIOs = iNbSlotsMaxRack;
                             if (HWCat_SelectedRack.PartNumber.Equals(AutoConfigurationOldModelV2.BME_XBP_1200))
-                                tmpForBMEIOs -= BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count();
+                                nbSlotsForBMEIOs -= BME_XBP_1200_FORBIDDEN_SLOT_FOR_XME_DEVICE.Count();
                         }
-                        if (iNbDevicesWithEthernet > tmpForBMEIOs)
+                        if (iNbDevicesWithEthernet > nbSlotsForBMEIOs)
                         {
                             RaiseErrorInList(ErrorEnum.ERROR_ID_TOO_MANY_DEVICE_BME_ON_LOCAL_RACK, "CalculationLocalRacksNumber");
                             return false;
