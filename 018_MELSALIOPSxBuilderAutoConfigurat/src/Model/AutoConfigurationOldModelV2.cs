@@ -2155,7 +2155,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             }
 
             bool bAnaLock = false;
-            int nbAnaPlug = 0;
+            int nbChannelsInRun = 0;
             bool bDisLock = false;
             bool bErr = false;
             int NbLocETH = NbETHRemoteRack;
@@ -2172,7 +2172,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 iSlotStockage--;
                 rest--;
             }
-            int currentNumberOfChannel = 1;
+            int currentModuleNumber = 1;
 
             Device oCra = new Device();
             HardwareCatalogModel HWCat = HWPrivateCatalog.GetInstance().currentHWPrivateCat;
@@ -2195,7 +2195,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 {
                     bDisLock = false;
                     bAnaLock = true;
-                    nbAnaPlug = 0;
+                    nbChannelsInRun = 0;
                 }
                 else
                 {
@@ -2203,15 +2203,15 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                     {
                         bAnaLock = false;
                         bDisLock = true;
-                        nbAnaPlug = 0;
+                        nbChannelsInRun = 0;
                     }
                 }
 
                 if(bAnaLock || bDisLock)
-                    nbAnaPlug += device.Channels;
+                    nbChannelsInRun += device.Channels;
                 
-                currentNumberOfChannel++;
-                if (currentNumberOfChannel > iSlotStockage)
+                currentModuleNumber++;
+                if (currentModuleNumber > iSlotStockage)
                 {
                     // iDrop counts racks filled in the current drop. The first full rack moves to
                     // the drop's extended rack if one remains. The second moves to a new drop.
@@ -2276,7 +2276,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         }
                         
                     }
-                    currentNumberOfChannel = 1;
+                    currentModuleNumber = 1;
 
                     if (bErr)
                     {
@@ -2284,7 +2284,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         if (bAnaLock)
                         {
                             bAnaLock = false;
-                            if (nbAnaPlug > nbMaxAnalogChRIO)
+                            if (nbChannelsInRun > nbMaxAnalogChRIO)
                             {
                                 // If the run exceeds the adapter's channel capacity, one rack is
                                 // added and the whole placement is recomputed from the start with
@@ -2302,7 +2302,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         else if (bDisLock)
                         {
                             bDisLock = false;
-                            if (nbAnaPlug > nbMaxDiscreteChRIO)
+                            if (nbChannelsInRun > nbMaxDiscreteChRIO)
                             {
                                 AddSupplementaryRack(ref NbETHRemoteRack, ref NbRemoteRack, ref NbExtRack);
                                 return CheckDropCapacityForAnaAndDiscreteIO(
@@ -2320,7 +2320,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             if (bAnaLock)
             {
                 bAnaLock = false;
-                if (nbAnaPlug > nbMaxAnalogChRIO)
+                if (nbChannelsInRun > nbMaxAnalogChRIO)
                 {
                     AddSupplementaryRack(ref NbETHRemoteRack, ref NbRemoteRack, ref NbExtRack);
                     bErr = true;
@@ -2331,7 +2331,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 if (bDisLock)
                 {
                     bDisLock = false;
-                    if (nbAnaPlug > nbMaxDiscreteChRIO)
+                    if (nbChannelsInRun > nbMaxDiscreteChRIO)
                     {
                         AddSupplementaryRack(ref NbETHRemoteRack, ref NbRemoteRack, ref NbExtRack);
                         bErr = true;
