@@ -631,7 +631,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             _RemoteAreaDeviceList = currentRemoteArea._RemoteDeviceList;
                         }
 
-                        int iSpareSlotPercent = 0, iSpareIOPercent = 0;
+                        int iSpareDisIOPercent = 0, iSpareAnaIOPercent = 0;
                         //
                         if (RackNode.Spare != null)
                         {
@@ -639,8 +639,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                             // digital modules below. The analog spare comes from Ana_IO. The Slots
                             // value is parsed into both the per-rack field and the total field,
                             // for local or remote depending on the rack type.
-                            retVal &= tmpRetVal = int.TryParse(RackNode.Spare.Dis_IO.Replace("%", ""), out iSpareSlotPercent);
-                            retVal &= tmpRetVal = int.TryParse(RackNode.Spare.Ana_IO.Replace("%", ""), out iSpareIOPercent);
+                            retVal &= tmpRetVal = int.TryParse(RackNode.Spare.Dis_IO.Replace("%", ""), out iSpareDisIOPercent);
+                            retVal &= tmpRetVal = int.TryParse(RackNode.Spare.Ana_IO.Replace("%", ""), out iSpareAnaIOPercent);
                             // tmpRetVal is chained with &= here, so a failed Dis_IO or Ana_IO
                             // parse also causes the error below to be raised.
                             retVal &= tmpRetVal &= (RackNode.Type.Contains(LOCAL_RACK)
@@ -737,7 +737,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     if (tmpRetVal && iNbIOAnalogModuleNeeded > 0)
                                     {
                                         int iNbIOAdded = 0;
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAnalogModuleNeeded, iSpareIOPercent, In.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_ANALOG, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAnalogModuleNeeded, iSpareAnaIOPercent, In.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_ANALOG, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
@@ -753,7 +753,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     if (tmpRetVal && iNbIOAnalogModuleNeeded > 0) // if nb caculated was superior to 0 -> add to device list
                                     {
                                         int iNbIOAdded = 0;
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAnalogModuleNeeded, iSpareIOPercent, Out.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_ANALOG, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAnalogModuleNeeded, iSpareAnaIOPercent, Out.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_ANALOG, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
@@ -816,7 +816,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                         int iNbIOAdded = 0;
                                         // Discrete modules use the Dis_IO spare percent parsed
                                         // above.
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIODirectCurrentInModuleNeeded, iSpareSlotPercent, i.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIODirectCurrentInModuleNeeded, iSpareDisIOPercent, i.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
@@ -831,7 +831,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     if ((tmpRetVal = int.TryParse(i.Text[0], out iNbIOAlternativeCurrentInModuleNeeded)) && iNbIOAlternativeCurrentInModuleNeeded > 0)
                                     {
                                         int iNbIOAdded = 0;
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAlternativeCurrentInModuleNeeded, iSpareSlotPercent, i.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAlternativeCurrentInModuleNeeded, iSpareDisIOPercent, i.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
@@ -847,7 +847,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     if ((tmpRetVal = int.TryParse(i.Text[0], out iNbIOTimeStampInModuleNeeded)) && iNbIOTimeStampInModuleNeeded > 0)
                                     {
                                         int iNbIOAdded = 0;
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOTimeStampInModuleNeeded, iSpareSlotPercent, i.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOTimeStampInModuleNeeded, iSpareDisIOPercent, i.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
@@ -862,7 +862,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     if ((tmpRetVal = int.TryParse(Out.Text[0], out iNbIODirectCurrentOutModuleNeeded)) && iNbIODirectCurrentOutModuleNeeded > 0)
                                     {
                                         int iNbIOAdded = 0;
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIODirectCurrentOutModuleNeeded, iSpareSlotPercent, Out.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIODirectCurrentOutModuleNeeded, iSpareDisIOPercent, Out.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
@@ -877,7 +877,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                                     if ((tmpRetVal = int.TryParse(Out.Text[0], out iNbIOAlternativeCurrentOutModuleNeeded)) && iNbIOAlternativeCurrentOutModuleNeeded > 0)
                                     {
                                         int iNbIOAdded = 0;
-                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAlternativeCurrentOutModuleNeeded, iSpareSlotPercent, Out.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
+                                        retVal &= tmpRetVal = AddAnaOrDisDeviceModule(iNbIOAlternativeCurrentOutModuleNeeded, iSpareDisIOPercent, Out.Reference, AutoConfigurationOldModelV2.DEVICE_FAMILY_DISCRETE, RackNode.Type, ref iNbIOAdded);
                                         iModuleAdded += iNbIOAdded;
                                     }
 
