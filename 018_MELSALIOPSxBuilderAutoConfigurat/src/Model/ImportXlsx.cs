@@ -275,14 +275,14 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
 
                     // Only the first column group is a local area. Every later group is created as
                     // a remote area.
-                    string typeAreaCPUBasic = indexColumnArea == 1 ? GlobalData.AREA_TYPE_LOCAL : GlobalData.AREA_TYPE_REMOTE;
-                    AreaMetaModel areaTypeCPUBasic = CatalogManager.Instance.GetCatalog<PACCatalog>().GetAreaMetaModelFrom(typeAreaCPUBasic);
-                    if (null == areaTypeCPUBasic)
+                    string areaTypeName = indexColumnArea == 1 ? GlobalData.AREA_TYPE_LOCAL : GlobalData.AREA_TYPE_REMOTE;
+                    AreaMetaModel areaType = CatalogManager.Instance.GetCatalog<PACCatalog>().GetAreaMetaModelFrom(areaTypeName);
+                    if (null == areaType)
                         throw new InvalidOperationException("Unknown area type");
 
                     // Each area is a fresh copy of the catalog's template area, so changes to it do not
                     // touch the catalog entry.
-                    IAreaConfiguration newArea = CatalogManager.Instance.GetCatalog<PACCatalog>().CreateArea(typeAreaCPUBasic, controlUnit);
+                    IAreaConfiguration newArea = CatalogManager.Instance.GetCatalog<PACCatalog>().CreateArea(areaTypeName, controlUnit);
                     if (controlUnit.AddArea(newArea,true)) {
                         // The control unit holds its CPU in the local area's CPU field: set once that area is in.
                         if (indexColumnArea == 1)
