@@ -585,21 +585,21 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     if ((unityReference.Contains("Local:") == true) || (unityReference.Contains("Remote:") == true)) // in case of module for which we have 2 different references, one for local context and one for remote context
                     {
                         string[] arrRef = unityReference.Split(new char[] { ';' });
-                        string testString = "Local:";
+                        string contextPrefix = "Local:";
                         if (bus != 0)
                         {
-                            testString = "Remote:";
+                            contextPrefix = "Remote:";
                         }
 
                         // If only the other context is present, unityReference keeps the raw combined
                         // string and is passed on unchanged.
-                        if (unityReference.Contains(testString) == true)
+                        if (unityReference.Contains(contextPrefix) == true)
                         {
-                            unityReference = arrRef.FirstOrDefault(r => r.Contains(testString));
+                            unityReference = arrRef.FirstOrDefault(r => r.Contains(contextPrefix));
 
                             if (unityReference != null)
                             {
-                                unityReference = unityReference.Replace(testString, "");
+                                unityReference = unityReference.Replace(contextPrefix, "");
 
                                 if (unityReference.Contains("Version:") == true)
                                 {
