@@ -705,8 +705,8 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 }
 
                 var specifPac = CatalogManager.Instance.GetCatalog<PACCatalog>();
-                var intersection = specifPac.ObjectList.Where(obj => obj is IMXXModule);
-                var cpus = intersection.Cast<IMXXModule>().Where((obj) => obj.Type == "CPU_MODULE").ToList();
+                var modules = specifPac.ObjectList.Where(obj => obj is IMXXModule);
+                var cpus = modules.Cast<IMXXModule>().Where((obj) => obj.Type == "CPU_MODULE").ToList();
                 // With no installation, no filtering is possible, so every CPU in the catalog is
                 // offered.
                 if (this.UnityInstallationState == UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED)
