@@ -881,11 +881,11 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 if (this.UnityInstallationState != UNITY_INSTALLATION_STATE.UNITY_NOT_INSTALLED)
                 {
-                    string version = "UNITY_";
+                    string packagePrefix = "UNITY_";
                     // Example: version 11.0 with package UNITY_XL gives "V11.0XL". Components are
                     // not zero-padded here.
                     return "V" + UnityMajorVersion.ToString() + "." + UnityMinorVersion.ToString()
-                        + UnityPackage.ToString().Substring(UnityPackage.ToString().IndexOf(version) + version.Length);
+                        + UnityPackage.ToString().Substring(UnityPackage.ToString().IndexOf(packagePrefix) + packagePrefix.Length);
                 }
                 return null;
             }
