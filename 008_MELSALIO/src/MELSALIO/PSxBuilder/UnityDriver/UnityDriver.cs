@@ -1005,7 +1005,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 // The frame is polled every 500 ms while visible, so a user closing it is noticed
                 // and the machine moves back to ProjectOpened.
-                var t = Task.Factory.StartNew(() => this.TaskThatChecksIfUnityFrameIsOpened( new TimeSpan(0,0,0,0,500) ) );
+                Task.Factory.StartNew(() => this.TaskThatChecksIfUnityFrameIsOpened( new TimeSpan(0,0,0,0,500) ) );
             }
         }
 
