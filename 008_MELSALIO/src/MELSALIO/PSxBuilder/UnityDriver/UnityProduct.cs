@@ -107,22 +107,22 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             UnityVersion    = string.Format(UNITY_VERSION, majorVersion.ToString("00"), minorVersion.ToString("00"));
             PACCatalog catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
             Product         = catalog.GetProductFromReference<IProduct>(reference); 
-            var p =catalog.Generation.GetProductFromReference<IProduct>(reference);
+            var generationProduct =catalog.Generation.GetProductFromReference<IProduct>(reference);
             //get UnityPackage
             string propertyName         = string.Format(PROPERTY_UNITY_VERSION, UnityVersion);
-            string value = p?.GetPropertyValue<string>(propertyName);
+            string value = generationProduct?.GetPropertyValue<string>(propertyName);
             if (string.IsNullOrEmpty(value))
             {
                 IsSupported = false;
                 return;
             }
 
-            var s = value.Split(';');
+            var packages = value.Split(';');
             // For example, an enum name "UNITY_XL" becomes "XL" before it is compared with the
             // catalogue list.
             string currentPackage       = package.ToString().Replace(PROPERTY_UNITY_UNDERSCORE, "");
             // Exact, case-sensitive match against the packages listed for this Unity version.
-            UnityPackage                = s.FirstOrDefault(item=> item == currentPackage );
+            UnityPackage                = packages.FirstOrDefault(item=> item == currentPackage );
 
             //no matching package is supported
             if (string.IsNullOrEmpty(UnityPackage))
@@ -133,10 +133,10 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
             //get rest of values
             IsSupported                 = true;
-            string token                = string.Format(PROPERTY_REFERENCE, UnityVersion);
-            Reference                   = p.GetPropertyValue<string>(token);
-            string nameToken              = string.Format(PROPERTY_VERSION, UnityVersion);
-            Version                     = p.GetPropertyValue<string>(nameToken);
+            string referenceProperty    = string.Format(PROPERTY_REFERENCE, UnityVersion);
+            Reference                   = generationProduct.GetPropertyValue<string>(referenceProperty);
+            string versionProperty        = string.Format(PROPERTY_VERSION, UnityVersion);
+            Version                     = generationProduct.GetPropertyValue<string>(versionProperty);
         }
 
         #endregion
