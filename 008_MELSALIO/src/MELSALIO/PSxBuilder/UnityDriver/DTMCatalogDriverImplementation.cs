@@ -112,12 +112,12 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 this.CatalogPath = Path.Combine(dirPath, _compagny, _dtmContainer, _catalogDir, _catalogFile);
 
                 // Get an instance of UnityFdtCatalogServerObject.
-                Guid daObjectGuid = new Guid("DB618151-E2F4-41DA-9CAA-65A4954C8BC4");
-                Type daType = Marshal.GetTypeFromCLSID(daObjectGuid);
+                Guid catalogServerClsid = new Guid("DB618151-E2F4-41DA-9CAA-65A4954C8BC4");
+                Type catalogServerType = Marshal.GetTypeFromCLSID(catalogServerClsid);
 
                 // Creates the catalog server from its registered class id; this throws if the
                 // class is not registered, and the catch below handles it.
-                _fdtContainer = (UnityFdtCatalogServerLib.UnityFdtCatalogServerObject)Activator.CreateInstance(daType);
+                _fdtContainer = (UnityFdtCatalogServerLib.UnityFdtCatalogServerObject)Activator.CreateInstance(catalogServerType);
                 // This instance is passed as both listeners, so its Updated callback is what
                 // clears IsRunning and ends the wait in Update.
                 _fdtContainer.InitializeServer(1033, CatalogPath, Path.Combine(dirPath, _compagny, _dtmContainer, "FDT XML SCHEMAS"), this, this);
