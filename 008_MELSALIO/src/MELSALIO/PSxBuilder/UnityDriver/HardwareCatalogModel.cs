@@ -528,15 +528,11 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
             try
             {
-                Device DeviceInfo;
-
                 // The list receives the catalog's own instances, not copies, so changes made
                 // through it show in Data.
                 foreach (Device device in Data.PLC.List)
                 {
-                    DeviceInfo = new Device();
-                    DeviceInfo = device;
-                    CPUList.Add(DeviceInfo);
+                    CPUList.Add(device);
                 }
             }
             catch (Exception e)
@@ -645,9 +641,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
                     if (bres)
                     {
-                        Device DeviceInfo = new Device();
-                        DeviceInfo = device;
-                        RackList.Add(DeviceInfo);
+                        RackList.Add(device);
                     }
                 }
             }
@@ -706,20 +700,16 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             SupplyList.Clear();
             try
             {
-                Device DeviceInfo;
-
                 foreach (Device device in Data.Supply.List)
                 {
-                    // DeviceInfo ends up as the catalog's own instance, so the list shares objects
-                    // with Data. Overwriting Designation below therefore changes the catalog, and
-                    // a later Save writes it.
-                    DeviceInfo = new Device();
-                    DeviceInfo = device;
+                    // The list receives the catalog's own instance, so it shares objects with
+                    // Data. Overwriting Designation below therefore changes the catalog, and a
+                    // later Save writes it.
                     if (null != device.SizerDesignation)
                     {
                         device.Designation = device.SizerDesignation;
                     }
-                    SupplyList.Add(DeviceInfo);
+                    SupplyList.Add(device);
                 }
             }
             catch (Exception e)
@@ -831,9 +821,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     bres |= GroupType.Contains("Output") && (KeySearch.Contains("DAO") || KeySearch.Contains("DDO") || KeySearch.Contains("DRA"));
                     if (bres)
                     {
-                        Device DeviceInfo = new Device();
-                        DeviceInfo = device;
-                        DisList.Add(DeviceInfo);
+                        DisList.Add(device);
                     }
                 }
             }
@@ -871,9 +859,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     KeySearch = device.PartNumber.Substring(4, 3);
                     if (KeySearch.Contains("ERT"))
                     {
-                        Device DeviceInfo = new Device();
-                        DeviceInfo = device;
-                        DisList.Add(DeviceInfo);
+                        DisList.Add(device);
                     }
                 }
             }
@@ -1048,9 +1034,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                     bres |= GroupType.Contains("Output") && KeySearch.Equals("O");
                     if (bres)
                     {
-                        Device DeviceInfo = new Device();
-                        DeviceInfo = device;
-                        AnaList.Add(DeviceInfo);
+                        AnaList.Add(device);
                     }
                 }
             }
