@@ -43,7 +43,7 @@ namespace MELSALIO.PSxBuilder.Interface.Manager
         /// <summary>
         /// set one error to the error list
         /// </summary>
-        void SetError(IError errorList);
+        void SetError(IError error);
 
         /// <summary>
         /// set the error manager IErrorManagerViewModel from the errorList
