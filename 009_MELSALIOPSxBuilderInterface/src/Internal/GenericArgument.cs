@@ -48,9 +48,9 @@ namespace MELSALIO.PSxBuilder.Interface.Internal
     {
         public Dictionary<string, string> StringHashProperty;
 
-        public StringHashArgument(Dictionary<string, string> _stringList)
+        public StringHashArgument(Dictionary<string, string> _stringHash)
         {
-            StringHashProperty = _stringList;
+            StringHashProperty = _stringHash;
         }
 
         public new static PROPERTY_TYPE_ENUM TypeDesc()
