@@ -1,7 +1,7 @@
 namespace MELSALIO.PSxBuilder.Interface.Internal
 {
 	/// <summary>
-	/// RFC internal_notetool_007 Screen State list
+	/// Screen State list
 	/// </summary>
 	public enum DefaultScreenState
 	{

@@ -1,7 +1,7 @@
 namespace MELSALIO.PSxBuilder.Interface.Internal
 {
     /// <summary>
-    /// RFC internal_notetool_009 Supervisor State list
+    /// Supervisor State list
     /// </summary>
     public enum DefaultState
     {
@@ -58,7 +58,7 @@ namespace MELSALIO.PSxBuilder.Interface.Internal
     }
 
     /// <summary>
-    /// RFC internal_notetool_009 Supervisor Trigger list
+    /// Supervisor Trigger list
     /// </summary>
     public enum DefaultTrigger
     {

@@ -1,7 +1,7 @@
 namespace MELSALIO.PSxBuilder.Interface.Internal
 {
 	/// <summary>
-	/// RFC internal_notetool_009 Data access property types
+	/// Data access property types
 	/// </summary>
 	public enum PROPERTY_TYPE_ENUM
 	{
