@@ -107,11 +107,11 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         /// The argument only matters on the first call, which creates the instance. It decides
         /// whether the constructor starts the tool, and later calls ignore it.
         /// </summary>
-        public static UnityDriver GetInstance(bool isUnityInitialized = false)
+        public static UnityDriver GetInstance(bool isUnityUsed = false)
         {
             if (__instance == null)
             {
-                __isUnityUsed = isUnityInitialized;
+                __isUnityUsed = isUnityUsed;
 
                 __instance = new UnityDriver();
             }
