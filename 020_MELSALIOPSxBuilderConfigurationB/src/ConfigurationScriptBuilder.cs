@@ -153,7 +153,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             var packageListEnumerable = packageList as IList<IPackageField<T>> ?? packageList.ToList();
             // The first element is compared by reference below to decide which package opens the
             // shared block in automatic mode.
-            var defaultValue = packageListEnumerable.FirstOrDefault();
+            var firstPackage = packageListEnumerable.FirstOrDefault();
             foreach (var package in packageListEnumerable)
             {
                 //
@@ -170,7 +170,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
                 //
                 // Skip empty module pool
-                if (automaticSelectionEnabled == false || defaultValue == package)
+                if (automaticSelectionEnabled == false || firstPackage == package)
                 {
                     query.AppendLine(GENERATE_MODULE);
                     query.Push();
@@ -381,8 +381,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
                 if (field is IChannelPackageSegmentListField)
                 {
-                    var autoList = (IChannelPackageSegmentListField)field;
-                    foreach (var ch in autoList.Value)
+                    var segmentList = (IChannelPackageSegmentListField)field;
+                    foreach (var ch in segmentList.Value)
                     {
                         ConvertFieldModelToFlatGenerationScript(query, area, category, ch);
                     }
