@@ -1003,7 +1003,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             QueryBuilder query = new QueryBuilder('\t') {Level = 1};
             query.AppendLine(CREATE_DISTRIBUTED_AREA_X, area.Id);
             query.Push();
-            int IslandID = 0;
+            int IslandID = DEFAULT_ISLAND_ID;
 
             query.AppendLine(CREATE_ISLAND_X, IslandID);
             query.Push();
