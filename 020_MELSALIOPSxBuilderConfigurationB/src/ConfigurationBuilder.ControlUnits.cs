@@ -275,7 +275,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         public void RemoveControlUnit(IControlUnit controlUnit)
         {
             CurrentPlant.RemoveControlUnit(controlUnit);
-            _controllerChanged?.Invoke(this, new ConfigurationImpactEventArgs(controlUnit));
+            _configurationChanged?.Invoke(this, new ConfigurationImpactEventArgs(controlUnit));
         }
 
         /// <summary> Fetch all Configurations of the current Plant </summary>

@@ -70,7 +70,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
         #region eventhandler
         private EventHandler<IOperationEventArgs> _opRequested;
-        private EventHandler<IConfigurationImpactEventArgs> _controllerChanged;
+        private EventHandler<IConfigurationImpactEventArgs> _configurationChanged;
         private EventHandler<IConfigurationImpactEventArgs> _plantChanged;
         private EventHandler<IOptions> _optionsChanged;
         private EventHandler _generationRequired;
@@ -129,8 +129,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
         public event EventHandler<IConfigurationImpactEventArgs> ConfigurationChanged
         {
-            add { _controllerChanged = (EventHandler<IConfigurationImpactEventArgs>)Delegate.Combine(_controllerChanged, value); }
-            remove { _controllerChanged = (EventHandler<IConfigurationImpactEventArgs>)Delegate.Remove(_controllerChanged, value); }
+            add { _configurationChanged = (EventHandler<IConfigurationImpactEventArgs>)Delegate.Combine(_configurationChanged, value); }
+            remove { _configurationChanged = (EventHandler<IConfigurationImpactEventArgs>)Delegate.Remove(_configurationChanged, value); }
         }
 
         public event EventHandler<IConfigurationImpactEventArgs> PlantChanged
