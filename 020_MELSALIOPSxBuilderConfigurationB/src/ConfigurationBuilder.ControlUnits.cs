@@ -340,13 +340,13 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 return false;
             // The old name is kept because the plant looks up the control unit by its previous
             // name.
-            var name = controlUnit.Name;
+            var oldName = controlUnit.Name;
             // The model is renamed first and the plant second. If the plant rename fails (the
             // name is another unit's), the model takes its old name back and the method returns false.
             if (!_controlUnitModel.Rename(controlUnit, newName)) return false;
-            if (!CurrentPlant.RenameControlUnit(name, newName))
+            if (!CurrentPlant.RenameControlUnit(oldName, newName))
             {
-                controlUnit.Name = name;
+                controlUnit.Name = oldName;
                 return false;
             }
             CurrentPlant.RaisePlantUpdate();
@@ -420,7 +420,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             // The previous legacy configuration is captured before OldConfiguration is overwritten
             // in step 3. Its module accessories and network bus settings are merged back near the
             // end.
-            var rmaxConfigurationModel = (ConfigurationV3)CurrentControlUnit.OldConfiguration;
+            var previousConfiguration = (ConfigurationV3)CurrentControlUnit.OldConfiguration;
             var tempFile   = CurrentControlUnitFileInfo.RawGeneratedFile;
             var tempModel  = new ConfigurationV3();
 
@@ -430,12 +430,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
 
             //step 1 : generate current project configuration  and extract product list   
 
-            var configurationJSON    = ConvertModelToFlatGenerationScript(CurrentControlUnit);
+            var generationScript     = ConvertModelToFlatGenerationScript(CurrentControlUnit);
             var currentContextBundle = new ContextBundle();
             var engine               = Engine.GetInstance();
             var plantDataModel       = new PlantDataModel();
             CountByReferenceBySegmentByCategoryByGroupByArea channelCounts;
-            var scriptResult         = engine.Execute(configurationJSON.ToString(), plantDataModel, currentContextBundle);
+            var scriptResult         = engine.Execute(generationScript.ToString(), plantDataModel, currentContextBundle);
 
             if (scriptResult.Result)
             {
@@ -444,10 +444,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 // replaced a few lines below. After step 2 they cannot be retrieved.
                 channelCounts = currentContextBundle.Get<CountByReferenceBySegmentByCategoryByGroupByArea>("OUTPUT_CHANNEl_COUNTS");
                 //Step2 : with the current topology of the current project, re generate a clean project
-                configurationJSON    = ConvertModelToTopologyGenerationScript(plantDataModel.ControlUnits[0]); 
+                generationScript     = ConvertModelToTopologyGenerationScript(plantDataModel.ControlUnits[0]); 
                 currentContextBundle = new ContextBundle();
                 plantDataModel       = new PlantDataModel();
-                scriptResult         = engine.Execute(configurationJSON.ToString(), plantDataModel, currentContextBundle);
+                scriptResult         = engine.Execute(generationScript.ToString(), plantDataModel, currentContextBundle);
                 if (scriptResult.Result)
                 {
                     CurrentControlUnit.LastGeneratedTopology = scriptResult.Attachements["CURRENT_TOPOLOGY"] as ControlUnitDataModel;
@@ -517,12 +517,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                 }
             }
 
-            if (rmaxConfigurationModel != null)
+            if (previousConfiguration != null)
             {
                 // Accessories are merged first, then network buses, and each merge works on the
                 // result of the one before.
-                CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitForModuleAccessories(rmaxConfigurationModel, CurrentControlUnit.OldConfiguration as ConfigurationV3);
-                CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitForNetworkBus(rmaxConfigurationModel, CurrentControlUnit.OldConfiguration as ConfigurationV3);
+                CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitForModuleAccessories(previousConfiguration, CurrentControlUnit.OldConfiguration as ConfigurationV3);
+                CurrentControlUnit.OldConfiguration = MergeOldConfigurationWithNewControlUnitForNetworkBus(previousConfiguration, CurrentControlUnit.OldConfiguration as ConfigurationV3);
                 // The bus master modules are reset here and then rebuilt after the automatic
                 // configuration is saved.
                 ResetBusMasterModulesFromCurrentConfiguration();
