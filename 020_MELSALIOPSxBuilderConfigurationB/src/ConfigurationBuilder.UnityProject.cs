@@ -198,9 +198,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
             string result = configuration.Bus[0].Drop[0].Rack[0]
                                 .Module
                                 .Where(module => cpuList.Any(cpu => cpu.Reference == module.Ref))
-                                .Select(module => new { module = module, firstOrDefault = cpuList.FirstOrDefault(cpu => cpu.Reference == module.Ref) })
-                                .Where(a => a.firstOrDefault != null)
-                                 .Select(a => a.firstOrDefault.Reference)
+                                .Select(module => new { module = module, matchingCpu = cpuList.FirstOrDefault(cpu => cpu.Reference == module.Ref) })
+                                .Where(a => a.matchingCpu != null)
+                                 .Select(a => a.matchingCpu.Reference)
                                  .FirstOrDefault()
                 ;
 
