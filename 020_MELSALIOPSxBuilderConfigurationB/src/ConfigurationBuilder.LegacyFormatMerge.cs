@@ -380,10 +380,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         }
 
         private void InjectSTBDispatchedChannelCountBackIntoConfiguration(
-            CountByReferenceBySegmentByCategoryByGroupByArea channelList,
+            CountByReferenceBySegmentByCategoryByGroupByArea channelCounts,
             IControlUnitConfiguration configuration)
         {
-            foreach (var areaPair in channelList)
+            foreach (var areaPair in channelCounts)
             {
                 // First and Single throw when the area or category is absent, or when more than
                 // one category carries the name, which stops the whole injection.
@@ -416,7 +416,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
                                 ((IAutomaticChannelPackageSegmentListCategoryModel)categoryConfiguration).SegmentListField;
 
                             // All quantities in an automatic category go to zero first, so a
-                            // reference no longer in channelList ends up at 0 and does not keep
+                            // reference no longer in channelCounts ends up at 0 and does not keep
                             // its old value.
                             foreach (var segment in segmentListField.Value)
                             {
