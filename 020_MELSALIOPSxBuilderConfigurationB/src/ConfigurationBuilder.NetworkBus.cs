@@ -37,7 +37,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder
         /// <summary>
         /// Always returns 0, whatever the segment.
         /// </summary>
-        float GetSegmentLength(Conf_Segment island)
+        float GetSegmentLength(Conf_Segment segment)
         {
             return 0;
         }
