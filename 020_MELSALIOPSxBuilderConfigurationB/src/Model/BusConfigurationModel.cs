@@ -131,15 +131,15 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
 
             if (bus.DeviceList != null)
             {
-                IConfPackage tem_package;
+                IConfPackage package_copy;
                 foreach (IConfPackage package in bus.DeviceList.DeviceList)
                 {
                     // Each package is copied into a new object so editing the duplicate never
                     // changes the source bus.
-                    tem_package = new Conf_Package();
-                    tem_package.ProfileName = package.ProfileName;
-                    tem_package.Quantity = package.Quantity;
-                    duplicatedBus.DeviceList.DeviceList.Add(tem_package);
+                    package_copy = new Conf_Package();
+                    package_copy.ProfileName = package.ProfileName;
+                    package_copy.Quantity = package.Quantity;
+                    duplicatedBus.DeviceList.DeviceList.Add(package_copy);
                 }
             }
             if (duplicatedBus.InfraProfile != null)
@@ -265,11 +265,11 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             }
 
             // check unicity of bus name
-            BusValidationError temp_validation = ValidateUniqueBusName(busList, bus.Name);
+            BusValidationError check_result = ValidateUniqueBusName(busList, bus.Name);
             // Results are combined with AND so one failed check keeps the whole result false while
             // the remaining checks still add their messages.
-            result.Result = result.Result && temp_validation.Result;
-            result.AddError(temp_validation.Messages);
+            result.Result = result.Result && check_result.Result;
+            result.AddError(check_result.Messages);
 
             // check that each device profile exists
             if (bus.DeviceList != null && bus.DeviceList.DeviceList != null)
@@ -277,23 +277,23 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 BusValidationError tem_result = new BusValidationError();
                 foreach (IConfPackage profile in bus.DeviceList.DeviceList)
                 {
-                    temp_validation = BusModel.ValidateProfileExist(profile, "Device");
-                    result.Result = result.Result && temp_validation.Result;
-                    result.AddError(temp_validation.Messages);
+                    check_result = BusModel.ValidateProfileExist(profile, "Device");
+                    result.Result = result.Result && check_result.Result;
+                    result.AddError(check_result.Messages);
                 }
             }
             if (bus.InfraProfile != null)
             {
-                temp_validation = BusModel.ValidateProfileExist(bus.InfraProfile, "Network");
-                result.Result = result.Result && temp_validation.Result;
-                result.AddError(temp_validation.Messages);
+                check_result = BusModel.ValidateProfileExist(bus.InfraProfile, "Network");
+                result.Result = result.Result && check_result.Result;
+                result.AddError(check_result.Messages);
             }
 
             // The count check looks the bus up again by name, so it applies to the first bus in
             // the list with that name.
-            temp_validation = ValidateDeviceCountNetworkBus(busList, bus.Name);
-            result.Result = result.Result && temp_validation.Result;
-            result.AddError(temp_validation.Messages);
+            check_result = ValidateDeviceCountNetworkBus(busList, bus.Name);
+            result.Result = result.Result && check_result.Result;
+            result.AddError(check_result.Messages);
             return result;
         }
 
@@ -316,8 +316,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 return error_list;
             }
 
-            PACCatalog temp_catalog = CatalogManager.Instance.GetCatalog("PACCatalog") as PACCatalog;
-            if (temp_catalog == null)
+            PACCatalog pac_catalog = CatalogManager.Instance.GetCatalog("PACCatalog") as PACCatalog;
+            if (pac_catalog == null)
             {
                 error_list.Result = false;
                 error_list.DeviceCount = -1;
@@ -333,8 +333,8 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 return error_list;
             }
 
-            IConfNetworkBus temp_bus = busList.BusList.FirstOrDefault(p => p.Name == busName);
-            if (temp_bus == null)
+            IConfNetworkBus bus = busList.BusList.FirstOrDefault(p => p.Name == busName);
+            if (bus == null)
             {
                 error_list.Result = false;
                 error_list.DeviceCount = -1;
@@ -342,14 +342,14 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 return error_list;
             }
 
-            if (temp_bus.EnumType != BusTypeEnum.Safety)
+            if (bus.EnumType != BusTypeEnum.Safety)
             {
                 // Sums the quantities of the bus's own devices; Safety buses keep the default
                 // count.
-                error_list.DeviceCount = temp_bus.DeviceList.DeviceList.Select(p => p.Quantity).Sum();
+                error_list.DeviceCount = bus.DeviceList.DeviceList.Select(p => p.Quantity).Sum();
             }
             //Get limit device count from internal  module
-            if (string.IsNullOrEmpty(temp_bus.BusMaster.ModuleReference))
+            if (string.IsNullOrEmpty(bus.BusMaster.ModuleReference))
             {
                 error_list.Result = false;
                 error_list.AddError(string.Format("Bus master is not set. Please assign one or add a communication module.", busName));
@@ -358,7 +358,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             // 100 is the limit used when the master module is in neither catalog; TryParse sets it
             // to 0 when the property value does not parse.
             int limit_device_count = 100;
-            MXXModule internalBusMaster = temp_catalog.GetProductFromReference<MXXModule>(temp_bus.BusMaster.ModuleReference);
+            MXXModule internalBusMaster = pac_catalog.GetProductFromReference<MXXModule>(bus.BusMaster.ModuleReference);
             if (internalBusMaster != null)
             {
 
@@ -372,7 +372,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             }
             else
             {
-                MELSALIO.PSxBuilder.ProductCatalog.Product.Product gatewayBusMaster = gateway_catalog.GetProductFromReference<MELSALIO.PSxBuilder.ProductCatalog.Product.Product>(temp_bus.BusMaster.ModuleReference);
+                MELSALIO.PSxBuilder.ProductCatalog.Product.Product gatewayBusMaster = gateway_catalog.GetProductFromReference<MELSALIO.PSxBuilder.ProductCatalog.Product.Product>(bus.BusMaster.ModuleReference);
                 if (gatewayBusMaster != null)
                 {
                     string gatewayMaxDevices = gatewayBusMaster.PropertyList.Where(p => p.Name == "MaxNumberDevices").Select(p => p.Value).FirstOrDefault();
@@ -393,12 +393,12 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
             }
 
             // Add the devices of the gateway networks attached to this bus
-            if (temp_bus.EnumType == BusTypeEnum.FIELD)
+            if (bus.EnumType == BusTypeEnum.FIELD)
             {
                 // For a field bus, every gateway bus whose master names this bus adds its devices
                 // to the total checked against the same limit.
                 var gateway_bus = busList.BusList.Where(b => b.BusMaster is Conf_NetworkGatewayBusMaster && b.EnumType == BusTypeEnum.Gateway);
-                foreach (IConfNetworkBus customBus in gateway_bus.Where(b => (b.BusMaster as Conf_NetworkGatewayBusMaster).BusName == temp_bus.Name))
+                foreach (IConfNetworkBus customBus in gateway_bus.Where(b => (b.BusMaster as Conf_NetworkGatewayBusMaster).BusName == bus.Name))
                 {
                     if (customBus.DeviceList != null && customBus.DeviceList.DeviceList != null)
                     {
@@ -413,28 +413,28 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                 }
             }
             // other case is when busmaster is connected 
-            else if (temp_bus.EnumType == BusTypeEnum.Gateway && temp_bus.BusMaster is Conf_NetworkGatewayBusMaster)
+            else if (bus.EnumType == BusTypeEnum.Gateway && bus.BusMaster is Conf_NetworkGatewayBusMaster)
             {
-                if (!string.IsNullOrEmpty((temp_bus.BusMaster as Conf_NetworkGatewayBusMaster).BusName))
+                if (!string.IsNullOrEmpty((bus.BusMaster as Conf_NetworkGatewayBusMaster).BusName))
                 {
-                    IConfNetworkBus temp_masterBus = busList.BusList.Where(p =>
-                                    p.Name == (temp_bus.BusMaster as Conf_NetworkGatewayBusMaster).BusName).FirstOrDefault();
-                    if (temp_masterBus == null)
+                    IConfNetworkBus masterBus = busList.BusList.Where(p =>
+                                    p.Name == (bus.BusMaster as Conf_NetworkGatewayBusMaster).BusName).FirstOrDefault();
+                    if (masterBus == null)
                     {
                         // A gateway that names a master bus not in the list is not counted against
                         // any master limit and keeps its current result.
                         return error_list;
                     }
-                    if (temp_masterBus.DeviceList != null && temp_masterBus.DeviceList.DeviceList != null)
+                    if (masterBus.DeviceList != null && masterBus.DeviceList.DeviceList != null)
                     {
-                        error_list.DeviceCount += temp_masterBus.DeviceList.DeviceList.Select(p => p.Quantity).Sum();
+                        error_list.DeviceCount += masterBus.DeviceList.DeviceList.Select(p => p.Quantity).Sum();
                     }
                     // Totals the master bus devices, this gateway's devices and those of every
                     // other gateway attached to the same master, leaving out this bus by name so
                     // it is not counted twice.
                     var otherNetworkBus = busList.BusList.Where(b => b.Name != busName &&
                         b.EnumType == BusTypeEnum.Gateway && b.BusMaster is Conf_NetworkGatewayBusMaster &&
-                        (b.BusMaster as Conf_NetworkGatewayBusMaster).BusName == temp_masterBus.Name);
+                        (b.BusMaster as Conf_NetworkGatewayBusMaster).BusName == masterBus.Name);
                     foreach (IConfNetworkBus customBus in otherNetworkBus)
                     {
                         if (customBus.DeviceList != null && customBus.DeviceList.DeviceList != null)
@@ -442,7 +442,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
                             error_list.DeviceCount += customBus.DeviceList.DeviceList.Select(p => p.Quantity).Sum();
                         }
                     }
-                    MXXModule master = temp_catalog.GetProductFromReference<MXXModule>(temp_masterBus.BusMaster.ModuleReference);
+                    MXXModule master = pac_catalog.GetProductFromReference<MXXModule>(masterBus.BusMaster.ModuleReference);
                     int limit_master_count = 100;
                     // Falls back to 100 when the master module is not in the controller catalog or
                     // its property does not parse.
