@@ -424,8 +424,6 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 options = PlantOptions.GetDefault;
             }
 
-            string plantDirPath = dirPath;
-
             // Both the directory and the index file must exist. If either is missing the load
             // returns false and the current model is left as it was.
             if (!Directory.Exists(dirPath)) {
@@ -434,7 +432,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 return false;
             }
 
-            string indexFile = Path.Combine(plantDirPath, INDEX_FILE_NAME);
+            string indexFile = Path.Combine(dirPath, INDEX_FILE_NAME);
 
             if (!File.Exists(indexFile)) {
                 EventManager.Logger.Error("Unable to load the plant index file '{0}'", indexFile);
@@ -472,7 +470,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                     continue;
                 }
 
-                string manifestDirectoryPath = Path.Combine(plantDirPath, manifest.Directory);
+                string manifestDirectoryPath = Path.Combine(dirPath, manifest.Directory);
 
                 if (!Directory.Exists(manifestDirectoryPath)) {
                     EventManager.Logger.Error("Unable to load the plant because directory '{0}' was not found.", manifestDirectoryPath);
@@ -565,8 +563,7 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
 
             // The index file is written into filePath, which is also the base for the control unit
             // directories.
-            string plantDirPath = filePath;
-            string indexFile = Path.Combine(plantDirPath, INDEX_FILE_NAME);
+            string indexFile = Path.Combine(filePath, INDEX_FILE_NAME);
 
             try {
                 ((IModel)this).Data.Version = Resources.Constants.XML_VERSION_02_00;
