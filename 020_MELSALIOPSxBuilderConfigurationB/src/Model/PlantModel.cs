@@ -732,11 +732,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
         public PlantDataModel Create() {
             // The callback is given to the constructor, so changes in a new plant raise plant
             // updates from the start.
-            PlantDataModel plant = new PlantDataModel(new PlantUpdatedDelegate(this.OnPlantUpdatedFromDataModel)) {
+            return new PlantDataModel(new PlantUpdatedDelegate(this.OnPlantUpdatedFromDataModel)) {
                 Name = Resources.Constants.DEFAULT_PLANT_NAME_PREFIX,
             };
-
-            return plant;
         }
 
         /// <summary>
