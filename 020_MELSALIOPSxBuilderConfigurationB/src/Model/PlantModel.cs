@@ -661,10 +661,10 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model {
                 // name. The comparison is by Name, not by reference, so a project copy and a
                 // file-system instance of the same profile count as one. Null entries in the used
                 // list are skipped.
-                List<IProfile> foldedList = usedProfileListComplete
+                List<IProfile> unusedProfiles = usedProfileListComplete
                     ? iProfiles.Where(p => !usedProfileList.Any(used => used != null && used.Name == p.Name)).ToList()
                     : new List<IProfile>();
-                foreach (IProfile profile in foldedList) {
+                foreach (IProfile profile in unusedProfiles) {
                     profileManagerInstance.DeleteFromProject(profile);
                 }
 
