@@ -124,9 +124,9 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.Model
 
         public ConfigurationV3 Convert_V2ToV3(ConfigurationV2 confV2)
         {
-            bool keepIsolated = false;
-            // The converter may set keepIsolated, but its value is discarded here.
-            return ConfigurationConverterV3.Convert_AutoConfigurationLoadedFile_V2ToV3(confV2, ref keepIsolated);
+            bool succeeded = false;
+            // The converter may set succeeded, but its value is discarded here.
+            return ConfigurationConverterV3.Convert_AutoConfigurationLoadedFile_V2ToV3(confV2, ref succeeded);
         }
 
 		/// <summary>
