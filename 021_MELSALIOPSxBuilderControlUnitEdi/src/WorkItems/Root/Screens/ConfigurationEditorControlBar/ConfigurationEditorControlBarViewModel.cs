@@ -417,7 +417,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                     OnTriggerSaveHandler(this, null);
                 }
 
-                //V1.9 Save AccessoryConfigurationEditorList before exiting the control unit editor
+                //Save AccessoryConfigurationEditorList before exiting the control unit editor
                 if (OnTriggerAccessoryGeneration != null)
                 {
                     OnTriggerAccessoryGeneration(this, null);
@@ -513,7 +513,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                 }
                 else
                 {
-                    //1.25 Clean event before creating a new project (to remove SwitchCPUSpareID)
+                    //Clean event before creating a new project (to remove SwitchCPUSpareID)
                     ApplicationContext.EventManager.ClearAllEvents();
 
                     success = ConfBuilder.CreateNewProjectInUnity(createConfigurationViewModel.SelectedCPU.Reference);
