@@ -42,7 +42,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
     {
         private ConfigurationEditorUIList _visibleUI;
         private ConfigurationEditorModel _model;
-        private ConfigurationBuilder.ConfigurationBuilder _configuration;
+        private ConfigurationBuilder.ConfigurationBuilder _confBuilder;
         private GlobalData _globalData = GlobalData.GetInstance();
         private IEnvironment _envPath = MELSALIO.Common.Utilities.ApplicationContext.Environment;
         private IErrorManager _errorManagement = ErrorManagement.GetInstance();
@@ -62,7 +62,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
 
         public bool Init()
         {
-            _configuration = ConfigurationBuilder.ConfigurationBuilder.Instance;
+            _confBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
 
             // It listens for the ModelUpdated notifications that the editor model raises after
             // New, Load or Update.
@@ -84,7 +84,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
 
             // The current accessory profile is pushed to the grid so it starts in step with the
             // control bar.
-            OnAccessorySelectionChanged(this, _configuration.AccessoryProfile);
+            OnAccessorySelectionChanged(this, _confBuilder.AccessoryProfile);
 
             return true;
         }
@@ -179,7 +179,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
         {
             get
             {
-                return _configuration.GetOptions().IsUnityUsed;
+                return _confBuilder.GetOptions().IsUnityUsed;
             }
         }
 
@@ -217,7 +217,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
         {
             // The file written is the current control unit's accessory edition file, not the fixed
             // edited file used by the Save action.
-            _model.Save(_configuration.CurrentControlUnitFileInfo.AccessoryEditionFile);
+            _model.Save(_confBuilder.CurrentControlUnitFileInfo.AccessoryEditionFile);
         }
 
         #endregion
