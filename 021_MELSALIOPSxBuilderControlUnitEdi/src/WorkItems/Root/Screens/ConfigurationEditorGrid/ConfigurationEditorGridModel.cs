@@ -31,9 +31,9 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         private ICatalog _catalog;
 
         /// <summary>
-        /// The _configuration
+        /// The _confBuilder
         /// </summary>
-        private IConfigurationBuilder _configuration;
+        private IConfigurationBuilder _confBuilder;
 
         /// <summary>
         /// The _conf model
@@ -56,7 +56,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         {
             // Every instance uses the shared configuration builder. The conversion model is
             // created once and reused by each save.
-            _configuration = ConfigurationBuilder.ConfigurationBuilder.Instance;
+            _confBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
             _confModel = new ConfigurationModel();
         }
 
