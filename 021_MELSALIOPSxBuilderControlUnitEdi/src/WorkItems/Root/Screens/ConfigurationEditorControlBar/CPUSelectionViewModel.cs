@@ -109,9 +109,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
 
             try
             {
-                var psxBuilder = this.ConfBuilder;
-
-                var cpusFiltered = psxBuilder.GetCompatibleCPUList;
+                var cpusFiltered = this.ConfBuilder.GetCompatibleCPUList;
 
                 foreach (var imxxModule in cpusFiltered)
                 {
