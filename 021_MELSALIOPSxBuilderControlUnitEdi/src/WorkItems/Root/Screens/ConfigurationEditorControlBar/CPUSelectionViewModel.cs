@@ -135,11 +135,11 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                 {
                     // Last throws on an empty list, so with no compatible CPU the catch runs and
                     // nothing is selected.
-                    var lastitemList = this.CPUList.Last();
+                    var lastRow = this.CPUList.Last();
 
                     // Checking the row raises its selection event, which sets SelectedCpu and the
                     // catalog CPU family.
-                    lastitemList.IsChecked = true;
+                    lastRow.IsChecked = true;
                 }
                 catch
                 {
