@@ -93,8 +93,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Screens
             else
             {
                 // Fallback used when no command has been set.
-                var paramString = "SaveAsItem routed command";
-                MessageBox.Show("Command executed", paramString);
+                MessageBox.Show("Command executed", "SaveAsItem routed command");
                 SaveAsALVATROCommand.RaiseCanExecuteChanged();
             }
         }
