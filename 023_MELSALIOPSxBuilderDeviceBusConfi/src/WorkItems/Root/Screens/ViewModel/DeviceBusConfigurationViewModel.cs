@@ -400,13 +400,13 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             }
         }
 
-        internal void UpdateNetworkInfrastructureProfile(string p)
+        internal void UpdateNetworkInfrastructureProfile(string profileName)
         {
-            // p is a profile name. The summary is refreshed only for Ethernet buses whose selected
-            // profile has that name.
+            // The summary is refreshed only for Ethernet buses whose selected profile has that
+            // name.
             foreach (DeviceBusViewModel bus in this.Buses)
             {
-                if (bus.BusType == BusTypeEnum.Ethernet && bus.BusInfrastructure.SelectedNetworkProfile.Name == p)
+                if (bus.BusType == BusTypeEnum.Ethernet && bus.BusInfrastructure.SelectedNetworkProfile.Name == profileName)
                 {
                     // Update elements_interface of the group
                     bus.BusInfrastructure.UpdateNetworkProfileSummary();
