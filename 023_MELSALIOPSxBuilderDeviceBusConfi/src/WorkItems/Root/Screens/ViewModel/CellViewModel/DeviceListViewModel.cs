@@ -286,7 +286,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
         {
             get
             {
-                // A missing owner bus yields Undefined instead of an exception, so the view can
+                // A missing owner bus yields NotSet instead of an exception, so the view can
                 // still bind while the parent is not attached.
                 if (Parent == null || Parent.Model == null)
                 {
