@@ -399,7 +399,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
         {
             get
             {
-                BusValidationError message = new BusValidationError();
+                BusValidationError validationError = new BusValidationError();
 
                 switch (propertyName)
                 {

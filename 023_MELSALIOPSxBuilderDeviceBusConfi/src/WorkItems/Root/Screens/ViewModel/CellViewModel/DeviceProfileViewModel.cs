@@ -232,18 +232,18 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
         {
             get
             {
-                BusValidationError message  = new BusValidationError();
+                BusValidationError validationError  = new BusValidationError();
 
 
                 switch (propertyName)
                 {
                     case "Name":
                         /* Check profile value */
-                        message = BusModel.ValidateProfileExist(Model, "Device");
+                        validationError = BusModel.ValidateProfileExist(Model, "Device");
 
                         /* If no error, clear this table element */
-                        if (message.Result == true) return string.Empty;
-                        else return message.Messages;
+                        if (validationError.Result == true) return string.Empty;
+                        else return validationError.Messages;
 
                     case "Quantity":
 
@@ -271,11 +271,11 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                         }
 
                         /* Validate the device count on current network bus */
-                        message = BusConfigurationModel.ValidateDeviceCountNetworkBus(this.Parent.Parent.Parent.Model, this.Parent.Parent.Model.Name);
+                        validationError = BusConfigurationModel.ValidateDeviceCountNetworkBus(this.Parent.Parent.Parent.Model, this.Parent.Parent.Model.Name);
 
                         /* If error, send message */
-                        if (message.Result == true) return string.Empty;
-                        else return message.Messages;
+                        if (validationError.Result == true) return string.Empty;
+                        else return validationError.Messages;
 
                 }
                 return string.Empty;
