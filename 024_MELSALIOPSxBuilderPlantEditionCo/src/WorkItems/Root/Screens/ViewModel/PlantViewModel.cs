@@ -62,24 +62,24 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
 
             // One area row is added per area meta model in the catalog. A name other than "Local",
             // "Remote" or "Distributed" leaves the display name null.
-            var products = MELSALIO.Common.ProductCatalog.Catalog.CatalogManager.Instance.GetCatalog<MELSALIO.PSxBuilder.ProductCatalog.Catalog.PACCatalog>().GetAreaMetaModels();
-            foreach (var productEntry in products)
+            var areaMetaModels = MELSALIO.Common.ProductCatalog.Catalog.CatalogManager.Instance.GetCatalog<MELSALIO.PSxBuilder.ProductCatalog.Catalog.PACCatalog>().GetAreaMetaModels();
+            foreach (var areaMetaModel in areaMetaModels)
             {
                 string displayName = null;
-                switch (productEntry.Name)
+                switch (areaMetaModel.Name)
                 {
                     case "Local":
                         displayName = "Local area";
                         break;
                     case "Remote":
                     case "Distributed":
-                        displayName = productEntry.Name + " area(s)";
+                        displayName = areaMetaModel.Name + " area(s)";
                         break;
                 }
 
-                var sectionRowViewModel = new SectionViewModel(displayName, productEntry.ShortDescription, typeof(AreaSummaryViewModel));
+                var sectionRowViewModel = new SectionViewModel(displayName, areaMetaModel.ShortDescription, typeof(AreaSummaryViewModel));
                 sectionRowViewModel.AttachParent(this);
-                sectionRowViewModel.AttachModel(productEntry);
+                sectionRowViewModel.AttachModel(areaMetaModel);
                 _configurationSectionViewModels.Add(sectionRowViewModel);
             }
 
@@ -143,14 +143,14 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
             OnPropertyChanged("SoftwareCounts");
 
             //update statistics
-            var controlUnits = new Dictionary<IControlUnit, IConfigurationStatistics>();
+            var statisticsByControlUnit = new Dictionary<IControlUnit, IConfigurationStatistics>();
             foreach (var controlUnitSummaryViewModel in _controlUnitViewModels)
             {
                 var controlUnitStatistics = model.GetControlUnitStatistics(controlUnitSummaryViewModel.Model);
                 if (controlUnitStatistics != null)
                 {
                     controlUnitSummaryViewModel.RefreshStatistics(controlUnitStatistics);
-                    controlUnits.Add(controlUnitSummaryViewModel.Model, controlUnitStatistics);
+                    statisticsByControlUnit.Add(controlUnitSummaryViewModel.Model, controlUnitStatistics);
                 }
             }
 
@@ -159,7 +159,7 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
                 foreach (var viewModel in configurationSectionViewModel.ContentViewModels.AsEnumerable())
                 {
                     IConfigurationStatistics controlUnitStatistics;
-                    if (controlUnits.TryGetValue(viewModel.Key.Model, out controlUnitStatistics))
+                    if (statisticsByControlUnit.TryGetValue(viewModel.Key.Model, out controlUnitStatistics))
                     {
                         viewModel.Value.RefreshStatistics(controlUnitStatistics);
                     }
