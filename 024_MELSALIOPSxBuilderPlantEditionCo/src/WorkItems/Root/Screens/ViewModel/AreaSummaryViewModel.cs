@@ -270,14 +270,14 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
         /// The explicit interface members let SectionViewModel attach parent and model without
         /// knowing the concrete content type.
         /// </summary>
-        void IContentViewModel.AttachParent(SectionViewModel a)
+        void IContentViewModel.AttachParent(SectionViewModel parent)
         {
-            this.AttachParent(a);
+            this.AttachParent(parent);
         }
 
-        void IContentViewModel.AttachModel(IControlUnit a)
+        void IContentViewModel.AttachModel(IControlUnit model)
         {
-            this.AttachModel(a);
+            this.AttachModel(model);
         }
 
         #endregion

@@ -57,14 +57,14 @@ namespace MELSALIO.PSxBuilder.PlantEdition.Core.WorkItems.Root.Screens.ViewModel
 
         #region IContentViewModel
 
-        void IContentViewModel.AttachParent(SectionViewModel a)
+        void IContentViewModel.AttachParent(SectionViewModel parent)
         {
-            this.AttachParent(a);
+            this.AttachParent(parent);
         }
 
-        void IContentViewModel.AttachModel(IControlUnit a)
+        void IContentViewModel.AttachModel(IControlUnit model)
         {
-            this.AttachModel(a);
+            this.AttachModel(model);
         }
 
         #endregion
