@@ -56,7 +56,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             };
 
             _itemPackageSelectionChangedDelegate = new ItemPackageDelegate(OnItemPackageSelected);
-            _itemPackageDeletedDelegate = new ItemPackageDelegate(OnItemPackageDelegate);
+            _itemPackageDeletedDelegate = new ItemPackageDelegate(OnItemPackageDeleted);
         }
 
         private void OnItemPackageSelected(ItemPackageViewModel viewModel)
@@ -86,7 +86,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             }
         }
 
-        private void OnItemPackageDelegate(ItemPackageViewModel viewModel)
+        private void OnItemPackageDeleted(ItemPackageViewModel viewModel)
         {
             CurrentTabSelectionViewModel.LoadProduct(null);
         }
