@@ -450,15 +450,15 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
         public void AddProduct(IDynamicPropertyList product, int qty = 1, bool checkProfile = true)
         {
             // Matching is by reference to the same product object, not by equal values.
-            var itemPackage =
+            var itemPackageViewModel =
                 _profileViewModel.ItemPackageViewModels.FirstOrDefault(viewModel => viewModel.Data.Item == product);
             // A product already in the profile only has its quantity raised by one when several
             // profiles are allowed; qty is ignored in that case.
-            if (ProductSelectorManager.Instance.CatalogSettings.AllowMultipleProfile && itemPackage != null)
+            if (ProductSelectorManager.Instance.CatalogSettings.AllowMultipleProfile && itemPackageViewModel != null)
             {
-                itemPackage.Data.Quantity++;
-                itemPackage.Update();
-                _profileViewModel.SelectItem(itemPackage.Data);
+                itemPackageViewModel.Data.Quantity++;
+                itemPackageViewModel.Update();
+                _profileViewModel.SelectItem(itemPackageViewModel.Data);
                 return;
             }
 
