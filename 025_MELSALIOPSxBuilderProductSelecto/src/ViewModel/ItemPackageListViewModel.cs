@@ -114,15 +114,11 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
         {
             // Settings are read once at creation. Later setting changes do not affect children
             // that already exist. Quantity editing needs both flags set.
-            ItemPackageViewModel viewModel = new ItemPackageViewModel(model, _selectionChangedDelegate, _internalDeleteDelegate)
+            return new ItemPackageViewModel(model, _selectionChangedDelegate, _internalDeleteDelegate)
             {
                 CanDelete = ProductSelectorManager.Instance.Settings.CanDeleteSubPackage,
                 CanEditQuantity = ProductSelectorManager.Instance.Settings.CanEditSubPackageQuantity && ProductSelectorManager.Instance.CatalogSettings.DisplaySubProfileQuantity
             };
-
-
-
-            return viewModel;
         }
 
         /// <summary>
@@ -133,9 +129,8 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             Application.Current.Dispatcher.Invoke(() =>
             {
 
-                TData localData = Data;
                 //Add New Item in Data
-                List<IItemPackage> localItems = localData.Items.ToList();
+                List<IItemPackage> localItems = Data.Items.ToList();
 
                 // Matches by reference. The insert index keeps data order. For example, data
                 // [A,B,C] with view models [A,C] inserts B at index 1.
