@@ -140,10 +140,10 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
                 }
 
                 //Remove item no more in Data
-                foreach (var item in _itemPackageViewModels.Where(viewModel => localItems.All(item => viewModel.Data != item)).ToList())
+                foreach (var staleViewModel in _itemPackageViewModels.Where(viewModel => localItems.All(item => viewModel.Data != item)).ToList())
                 {
                     // The ToList snapshot lets this loop remove from the collection it filters.
-                    _itemPackageViewModels.Remove(item);
+                    _itemPackageViewModels.Remove(staleViewModel);
                 }
 
                 OnPropertyChanged("ItemPackageViewModels");
