@@ -50,8 +50,8 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             // keep the same collection instance and see the refresh through its change
             // notifications.
             _profileList.Clear();
-            List<string> profileList = ProfileManager.Instance.GetProfileNameListFromCatalogType("", ProfileLocationEnum.STANDARD);
-            foreach (string name in profileList)
+            List<string> profileNames = ProfileManager.Instance.GetProfileNameListFromCatalogType("", ProfileLocationEnum.STANDARD);
+            foreach (string name in profileNames)
             {
                 // A profile that fails to load is skipped, so one unreadable entry cannot stop the
                 // rest of the list from being shown.
