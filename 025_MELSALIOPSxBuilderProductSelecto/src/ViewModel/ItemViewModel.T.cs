@@ -4,11 +4,11 @@ using MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.Helper;
 
 namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewModel
 {
-    public class ItemViewModel<Type> : ViewModelBase where Type : IDynamicPropertyList
+    public class ItemViewModel<TItem> : ViewModelBase where TItem : IDynamicPropertyList
     {
         #region Member
 
-        private Type _model;
+        private TItem _model;
         private IProperty _mainProperty;
         private string _mainValue;
         private CommandHelper<object> _selectItemCommand;
@@ -23,7 +23,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
 
         #region Constructor
 
-        public ItemViewModel(Type model, IProperty mainProperty)
+        public ItemViewModel(TItem model, IProperty mainProperty)
         {
             _model = model;
             _mainProperty = mainProperty;
@@ -82,7 +82,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             OnSelectionChanged();
         }
 
-        public bool SetModel(Type model)
+        public bool SetModel(TItem model)
         {
             _model = model;
             // A null property name tells WPF bindings that every property changed, so all getters
@@ -92,7 +92,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             return true;
         }
 
-        public Type GetModel()
+        public TItem GetModel()
         {
             return _model;
         }
