@@ -32,7 +32,7 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
                 _profile = value;
                 // A null property name makes every binding on this view model refresh, including
                 // the computed count, name and device list.
-                OnPropertyChanged((string) null);
+                OnPropertyChanged(null);
             }
         }
 
