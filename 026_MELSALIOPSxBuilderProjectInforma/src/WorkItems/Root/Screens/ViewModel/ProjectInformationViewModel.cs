@@ -293,13 +293,13 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens.Vie
                 this.Customer = new IDCardViewModel(_data.Customer, "Customer");
                 this.Author = new IDCardViewModel(_data.DocumentOwner, "Author");
                 this.Integrator = new IDCardViewModel(_data.SystemIntegrator, "System Integrator");
-                // TryParse sets flag to false on failure, so a missing or unparsable value means
+                // TryParse sets isUnityUsed to false on failure, so a missing or unparsable value means
                 // false.
-                bool flag = true;
-                Boolean.TryParse(_data.UnityUsed, out flag);
+                bool isUnityUsed = true;
+                Boolean.TryParse(_data.UnityUsed, out isUnityUsed);
                 // Assigning UnityUsed starts a background task that also writes the value back
                 // into the data model and the saved options.
-                UnityUsed = flag;
+                UnityUsed = isUnityUsed;
 
                 // Set the Culture (most important in this object !)
                 StoreCurentCulture(_cultures.FirstOrDefault(c => c.EnglishName == _data.Region));
