@@ -229,8 +229,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
             {
                // Throws CancelOperationException if the user cancels, which skips the save
                // entirely.
-               string _projectName = SelectProject(DIALOG_BOX.SAVE_DIALOG_BOX);
-               CurrentProjectName = _projectName;
+               CurrentProjectName = SelectProject(DIALOG_BOX.SAVE_DIALOG_BOX);
             }
 
             // Show the popup preventing any configuration change
