@@ -41,7 +41,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
         #region Controller methods
 
         /// <summary>
-        /// Runs each dependent module only if it is in the catalog and in the Exist state, so a
+        /// Runs each dependent module only if it is in the catalog and in the Uninitialized state, so a
         /// module that is already running is not started a second time, then starts this
         /// controller.
         /// </summary>

@@ -423,7 +423,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             IModuleManager moduleManager = workItem.GetInstance<IModuleManager>();
             IModuleCatalog moduleCatalog = moduleManager.Catalog;
             IModuleHost moduleHost = moduleCatalog[SelectorManagementModuleId];
-            // Only modules found in the catalog and currently Stopped are run. A missing module is
+            // Only modules found in the catalog and currently Uninitialized are run. A missing module is
             // skipped silently.
             if (moduleHost != null && moduleHost.Status == ModuleStatus.Uninitialized)
             {
@@ -539,8 +539,8 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
                 businessController.Dispose();
             }
 
-            // Module shutdown runs whether or not disposing is true. Every module not already
-            // Unloaded is stopped, with the selector module last.
+            // Module shutdown runs whether or not disposing is true. Every module whose status is not
+            // Uninitialized is stopped, with the selector module last.
             IModuleManager moduleManager = workItem.GetInstance<IModuleManager>();
             IModuleCatalog moduleCatalog = moduleManager.Catalog;
             IModuleHost moduleHost = moduleCatalog[ProjectManagementModuleId];
