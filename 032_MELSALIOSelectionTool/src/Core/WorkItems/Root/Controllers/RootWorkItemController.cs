@@ -333,7 +333,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
          IModuleHost mh = mc[ProductSelectorModuleId];
 
-         // Runs the module only when the catalog holds it in Loaded state. Otherwise startup
+         // Runs the module only when the catalog holds it in Uninitialized state. Otherwise startup
          // continues without it.
          if (mh != null && mh.Status == ModuleStatus.Uninitialized)
          {
@@ -468,7 +468,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
 
          IModuleHost mh = mc[ProductSelectorModuleId];
 
-         // Stops the module in every state except Failed, including when it never ran.
+         // Stops the module in every state except Error, including when it never ran.
          if (mh != null && mh.Status != ModuleStatus.Error)
          {
             mm.Stop(ProductSelectorModuleId);
