@@ -104,7 +104,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
 
         #region c'tor
 
-        public RootWorkItemController(IShell shell, WorkItem workItem, IPSxBuilderBusinessController controller, IEventBroker eventBroker, IDialogManager MyJaldaVexDialogManager, IBrandInformation appInfo)
+        public RootWorkItemController(IShell shell, WorkItem workItem, IPSxBuilderBusinessController controller, IEventBroker eventBroker, IDialogManager dialogManager, IBrandInformation appInfo)
             : base(workItem)
         {
             Requires.NotNull(shell, "shell");
@@ -135,7 +135,7 @@ namespace MELSALIO.PSxBuilder.Core.WorkItems.Root.Controllers
             this.workItem = workItem;
             _eventBroker = eventBroker;
             // The dialog manager is registered before any command can show the navigation popup.
-            NavigationService.Instance.RegisterNavigationPopupDialogManager(MyJaldaVexDialogManager);
+            NavigationService.Instance.RegisterNavigationPopupDialogManager(dialogManager);
             if (_useBuilderWorkbench)
             {
                 ApplicationContext.EventManager.Subscribe(_userlogEvent);
