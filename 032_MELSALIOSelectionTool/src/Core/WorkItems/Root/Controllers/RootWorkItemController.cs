@@ -60,7 +60,7 @@ namespace MELSALIO.SelectionTool.Core.WorkItems.Root.Controllers
       public RootWorkItemController(IShell shell, WorkItem workItem, 
                                     ISelectionToolBusinessController controller,
                                     IEventBroker eventBroker, 
-                                    IDialogManager myJaldaVexDialogManager,
+                                    IDialogManager dialogManager,
                                     IBrandInformation appInfo)
          : base(workItem)
       {
