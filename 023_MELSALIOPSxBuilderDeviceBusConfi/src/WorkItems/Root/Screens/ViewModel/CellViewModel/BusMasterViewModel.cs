@@ -174,8 +174,8 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             // A module is offered when it is unassigned or already assigned to this bus, and only
             // when its bus type matches. Where never returns null, so the null checks below never
             // take the early return.
-            var areaList = Configuration.DictionnaryBusMasterBus.Where(kvp => (kvp.Value == null || kvp.Value == Parent.Model) && kvp.Key.BusType == Type);
-            if (areaList == null)
+            var availableMasters = Configuration.DictionnaryBusMasterBus.Where(kvp => (kvp.Value == null || kvp.Value == Parent.Model) && kvp.Key.BusType == Type);
+            if (availableMasters == null)
             {
                 logger.Debug(
                     "BusMasterViewModel.ModulesList.get: Cant find any available module in any area, for that type of network.");
@@ -188,9 +188,9 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             // A null LocatedArea keeps modules of all areas; the "Gateway" entry matches no module
             // area, so it yields an empty list.
             if (LocatedArea != null)
-                areaList = areaList.Where(kvp => kvp.Key.AreaName == LocatedArea);
+                availableMasters = availableMasters.Where(kvp => kvp.Key.AreaName == LocatedArea);
 
-            if (areaList == null)
+            if (availableMasters == null)
             {
                 logger.Debug(
                     "BusMasterViewModel.AreaList.get: Cant find any available module in " + LocatedArea + " area, for that type of network.");
@@ -201,7 +201,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             }
 
             _modulesList =
-                areaList.Select(kvp => kvp.Key).ToList();
+                availableMasters.Select(kvp => kvp.Key).ToList();
 
             RaisePropertyChanged("ModulesList");
         }
