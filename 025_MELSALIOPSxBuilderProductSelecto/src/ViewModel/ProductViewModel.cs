@@ -145,14 +145,14 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
             IItemPackage itemPackage = _getSelectedItemPackageDelegate();
 
             //Get data from catalog
-            var catalogService = CatalogManager.Instance.GetCatalog(ProductSelectorManager.Instance.CurrentCatalogName) as GenericCatalog;
+            var catalog = CatalogManager.Instance.GetCatalog(ProductSelectorManager.Instance.CurrentCatalogName) as GenericCatalog;
 
             // If the catalog is missing or not a GenericCatalog, neither the list nor the criteria
             // are updated.
-            if (catalogService != null)
+            if (catalog != null)
             {
                 // Changed the way we retrieve data from catalog.
-                var result = catalogService.FilterByCategoryList<T>(filter, ProductSelectorManager.Instance.Profile, itemPackage, TabName, true);
+                var result = catalog.FilterByCategoryList<T>(filter, ProductSelectorManager.Instance.Profile, itemPackage, TabName, true);
 
                 // Dont send back the product if the filter fails
                 List<T> list;
