@@ -329,14 +329,14 @@ namespace JaldaVex.Utility.FeedbackZone
             // is shown as the raw key.
             foreach (string key in this.outputFeedbackProvider.Buffers.Keys)
             {
-                string str = this.localizationProvider.GetString("http://zallanex-electric.com/workbench/localization/FeedbackZoneResources", key, CultureInfo.CurrentCulture);
+                string label = this.localizationProvider.GetString("http://zallanex-electric.com/workbench/localization/FeedbackZoneResources", key, CultureInfo.CurrentCulture);
 
-                if (string.IsNullOrEmpty(str))
+                if (string.IsNullOrEmpty(label))
                 {
-                    str = key;
+                    label = key;
                 }
 
-                sources.Add(str);
+                sources.Add(label);
 
                 this.keys.Add(key);
             }
