@@ -88,29 +88,29 @@ namespace ALVATRO.Framework.Configuration
             // CompareExchange, retry with the newer list so no subscriber is lost.
             add
             {
-                var itemValue = configurationChanged;
+                var current = configurationChanged;
                 EventHandler<ConfigurationChangedEventArgs> prev;
                 do
                 {
-                    prev = itemValue;
+                    prev = current;
                     EventHandler<ConfigurationChangedEventArgs> updated = (EventHandler<ConfigurationChangedEventArgs>)Delegate.Combine(prev, value);
-                    itemValue = Interlocked.CompareExchange(ref configurationChanged, updated, prev);
+                    current = Interlocked.CompareExchange(ref configurationChanged, updated, prev);
                 }
-                while (itemValue != prev);
+                while (current != prev);
             }
 
             // Lock-free remove with the same retry loop as add.
             remove
             {
-                var itemValue = configurationChanged;
+                var current = configurationChanged;
                 EventHandler<ConfigurationChangedEventArgs> prev;
                 do
                 {
-                    prev = itemValue;
+                    prev = current;
                     EventHandler<ConfigurationChangedEventArgs> updated = (EventHandler<ConfigurationChangedEventArgs>)Delegate.Remove(prev, value);
-                    itemValue = Interlocked.CompareExchange(ref configurationChanged, updated, prev);
+                    current = Interlocked.CompareExchange(ref configurationChanged, updated, prev);
                 }
-                while (itemValue != prev);
+                while (current != prev);
             }
         }
 
