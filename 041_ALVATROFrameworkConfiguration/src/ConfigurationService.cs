@@ -63,14 +63,14 @@ namespace ALVATRO.Framework.Configuration
             // An empty file name is used as the key here, so only sections of the configuration
             // stored under the empty name are searched; the first section whose exact runtime type
             // is T wins, and subclasses of T do not match.
-            ConfigurationSection configuration = this.controller.GetSections(string.Empty, sect => sect.GetType() == typeof(T)).FirstOrDefault();
-            if (configuration != null)
+            ConfigurationSection section = this.controller.GetSections(string.Empty, sect => sect.GetType() == typeof(T)).FirstOrDefault();
+            if (section != null)
             {
                 // Overwrite is forced so the found section is registered as a mapping even if it
                 // already exists; this does not raise the changing or changed events and does not
                 // save.
-                this.controller.AddSection(configuration, configuration.SectionInformation.SectionName, string.Empty, true);
-                return (T)configuration;
+                this.controller.AddSection(section, section.SectionInformation.SectionName, string.Empty, true);
+                return (T)section;
             }
 
             // Returns null when no section of type T is loaded, rather than throwing.

@@ -158,15 +158,15 @@ namespace ALVATRO.Framework.Configuration.DomainModel
             }
 
             // Load section manual from configuration 
-            ConfigurationSection configuration = this.GetSectionFromConfiguration(sectionName, fileName);
-            if (configuration != null)
+            ConfigurationSection section = this.GetSectionFromConfiguration(sectionName, fileName);
+            if (section != null)
             {
                 // Only sections that were found are cached, so a missing section is looked up
                 // again on every call.
-                this.configurationDataStore.Add(new SectionMapping(configuration, fileName));
+                this.configurationDataStore.Add(new SectionMapping(section, fileName));
             }
 
-            return configuration;
+            return section;
         }
 
         /// <summary>
