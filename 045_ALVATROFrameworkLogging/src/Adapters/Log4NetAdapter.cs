@@ -52,9 +52,9 @@ namespace ALVATRO.Framework.Logging.Adapters
 
         public override bool CanWrite(LogLevel level, string category)
         {
-            var _level = GetLevel(level);
+            var mappedLevel = GetLevel(level);
             // Unmapped levels become Off and are rejected here before any logger is created.
-            return _level != Level.Off && GetLogger(category: category).IsEnabledFor(_level);
+            return mappedLevel != Level.Off && GetLogger(category: category).IsEnabledFor(mappedLevel);
         }
 
         protected override LoggingEvent CreateLogEntry(ILogRecord record)
