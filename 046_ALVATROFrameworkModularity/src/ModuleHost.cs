@@ -233,20 +233,20 @@ namespace ALVATRO.Framework.Modularity
             return args;
         }
 
-        internal void ChangeToErrorState(ModuleError errInfo, Exception ex)
+        internal void ChangeToErrorState(ModuleError errorCode, Exception ex)
         {
 
             // Status changes to Error before ErrorInfo is replaced, so StatusChanged handlers
             // still see the previous ErrorInfo.
             ChangeStatus(ModuleStatus.Error);
-            ErrorInfo = new ModuleErrorInfo(errInfo, ex);
+            ErrorInfo = new ModuleErrorInfo(errorCode, ex);
             // The name stays empty when there is no manifest, so the log line still formats.
             string moduleName = string.Empty;
             if (this.ModuleManifest != null)
             {
                 moduleName = this.ModuleManifest.Name;
             }
-            Logger.Error(LogConstants.LogSource, 6, string.Format("Module \"{0}\" is in error state, ModuleError = {1}", moduleName, errInfo), string.Empty, ex);
+            Logger.Error(LogConstants.LogSource, 6, string.Format("Module \"{0}\" is in error state, ModuleError = {1}", moduleName, errorCode), string.Empty, ex);
         }
 
         private void OnStatusChange(ModuleStatusChangedEventArgs args)
@@ -323,16 +323,16 @@ namespace ALVATRO.Framework.Modularity
         /// </summary>
         public bool AreDependentsRunning()
         {
-            bool status = false;
+            bool running = false;
             try
             {
                 CheckDependents();
             }
             catch (InvalidOperationException)
             {
-                status = true;
+                running = true;
             }
-            return status;
+            return running;
         }
 
         /// <summary>
@@ -387,13 +387,13 @@ namespace ALVATRO.Framework.Modularity
         public bool CanDisposeModule()
         {
             // With no context (never initialized or already unloaded), disposal is always allowed.
-            bool status = true;
+            bool canDispose = true;
             if (moduleContext != null)
             {
-                status = moduleContext.CanDispose();
+                canDispose = moduleContext.CanDispose();
             }
 
-            return status;
+            return canDispose;
         }
 
         protected override void Dispose(bool disposing)
