@@ -310,12 +310,12 @@ namespace ALVATRO.Framework.Modularity
                     {
                         if (this.map.ContainsKey(dependency))
                         {
-                            ModuleHost dependentModule = this.map[dependency];
+                            ModuleHost dependencyHost = this.map[dependency];
 
                             // Links are kept in both directions. Stopping walks Dependents and
                             // starting walks Dependencies.
-                            dependentModule.AddDependent(item);
-                            item.AddDependency(dependentModule);
+                            dependencyHost.AddDependent(item);
+                            item.AddDependency(dependencyHost);
                         }
                         else
                         {
@@ -384,10 +384,10 @@ namespace ALVATRO.Framework.Modularity
         private bool IsValid(ModuleHost module, IDictionary<ModuleHost, bool> errorMap)
         {
             bool ret = false;
-            bool item = false;
+            bool knownError = false;
 
             // errorMap will help avoid checking modules more than once - performance optimization
-            if (!errorMap.TryGetValue(module, out item))
+            if (!errorMap.TryGetValue(module, out knownError))
             {
                 if (module.Status != ModuleStatus.Error)
                 {
@@ -404,7 +404,7 @@ namespace ALVATRO.Framework.Modularity
             }
             else
             {
-                ret = !item;
+                ret = !knownError;
             }
 
             errorMap[module] = !ret;
