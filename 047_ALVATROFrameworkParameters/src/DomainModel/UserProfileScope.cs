@@ -11,10 +11,9 @@ namespace ALVATRO.Framework.Parameters.DomainModel
 
         public override ValueId CreateValueId(IParameterContext[] parameterContexts)
         {
-            var valueId = new ValueId(parameterContexts);
             // Builds the key from the given contexts as they are, with no default context
             // supplied; a null array yields an empty key.
-            return valueId;
+            return new ValueId(parameterContexts);
         }
     }
 }
