@@ -89,7 +89,7 @@ namespace ALVATRO.Framework.Parameters
 		public IEnumerable<IScopePriorityStrategy> GetStrategies()
 		{
 			// An always-true filter returns every configured strategy.
-			return this.GetStrategies(scope => true);
+			return this.GetStrategies(strategy => true);
 		}
 
 		/// <summary>

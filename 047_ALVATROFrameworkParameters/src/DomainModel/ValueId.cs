@@ -86,7 +86,7 @@ namespace ALVATRO.Framework.Parameters.DomainModel
         {
             if (parameterContexts != null)
             {
-                var key = new System.Text.StringBuilder();
+                var builder = new System.Text.StringBuilder();
                 // Context order matters: the same contexts in a different order give a different
                 // key. Two contexts {UserContext=bob} then {UserProfileScope=x} give
                 // "{UserContext=bob}{UserProfileScope=x}".
@@ -95,14 +95,14 @@ namespace ALVATRO.Framework.Parameters.DomainModel
                     // Only the short type name is used, so context types with the same name in
                     // different namespaces produce the same key part.
                     var type = parameterContext.GetType();
-                    key.Append("{")
+                    builder.Append("{")
                         .Append(type.Name)
                         .Append("=")
                         .Append(parameterContext.Value)
                         .Append("}");
                 }
                 // Caches the built string in the field as well as returning it.
-                return this.key = key.ToString();
+                return this.key = builder.ToString();
             }
 
             return key;
