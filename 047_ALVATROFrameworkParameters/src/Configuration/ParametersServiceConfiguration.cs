@@ -35,7 +35,7 @@ namespace ALVATRO.Framework.Parameters.Configuration
             Requires.NotNull(serviceLocator, "serviceLocator");
 
             this.serviceLocator = serviceLocator;
-            this.configurations = (IEnumerable<IParametersConfiguration>)configurations ?? Enumerable.Empty<IParametersConfiguration>();
+            this.configurations = configurations ?? Enumerable.Empty<IParametersConfiguration>();
             this.scopes = new Lazy<IList<ScopeBase>>(this.CreateScopes);
             this.providers = new Lazy<IList<IParametersProvider>>(this.CreateProviders);
             this.strategies = new Lazy<IList<IScopePriorityStrategy>>(this.CreateStrategies);
