@@ -339,10 +339,9 @@ namespace ALVATRO.Framework.Parameters
 				Value foundValue = providerFor.GetValue(parameter, scope, valueId);
 				if (foundValue != null)
 				{
-					byte[] serializedValue = foundValue.SerializedValue;
 					// The object value held by the provider is ignored; the result is always
 					// rebuilt from the serialized bytes, so each read returns a fresh instance.
-					value = serializationHelper.Deserialize(serializedValue);
+					value = serializationHelper.Deserialize(foundValue.SerializedValue);
 					// A found entry counts as a hit even if it deserializes to null, so
 					// lower-priority scopes are then not consulted.
 					return true;
