@@ -518,17 +518,17 @@ namespace ALVATRO.Framework.Presentation.Dialogs
                 // height to content; both NaN gives WidthAndHeight.
                 if (values.Length == 2)
                 {
-                    if (Predicate(values[0]) && Predicate(values[1]))
+                    if (IsFixedDimension(values[0]) && IsFixedDimension(values[1]))
                     {
                         return SizeToContent.Manual;
                     }
 
-                    if (Predicate(values[0]))
+                    if (IsFixedDimension(values[0]))
                     {
                         return SizeToContent.Height;
                     }
 
-                    if (Predicate(values[1]))
+                    if (IsFixedDimension(values[1]))
                     {
                         return SizeToContent.Width;
                     }
@@ -537,7 +537,7 @@ namespace ALVATRO.Framework.Presentation.Dialogs
                 return SizeToContent.WidthAndHeight;
             }
 
-            private static Boolean Predicate(Object value)
+            private static Boolean IsFixedDimension(Object value)
             {
                 return value is Double && !Double.IsNaN((Double)value);
             }
