@@ -70,11 +70,11 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
 
             internal LayoutManager(ILayoutManager manager)
             {
-                this.manager = manager ?? EManager.Instance;
+                this.manager = manager ?? EmptyManager.Instance;
             }
 
             internal LayoutManager()
-                : this(EManager.Instance)
+                : this(EmptyManager.Instance)
             {
             }
 
@@ -96,11 +96,11 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
             /// <summary>
             /// Shared stateless instance whose members do nothing.
             /// </summary>
-            private class EManager : ILayoutManager
+            private class EmptyManager : ILayoutManager
             {
-                internal static readonly EManager Instance = new EManager();
+                internal static readonly EmptyManager Instance = new EmptyManager();
 
-                private EManager()
+                private EmptyManager()
                 {
                 }
 
