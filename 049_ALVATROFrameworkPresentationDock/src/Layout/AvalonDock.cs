@@ -71,22 +71,22 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                 }
             }
 
-            ILayoutElement pane2 = pane;
+            ILayoutElement current = pane;
             // Climbs while the parent is still docked on the requested side, so the path is
             // resolved from the outermost docked group on that side rather than from the pane
             // itself.
-            while (pane2.Parent is ILayoutPanelElement && pane2.Parent.Parent is ILayoutOrientableGroup && WhereDocked(pane2.Parent, position))
+            while (current.Parent is ILayoutPanelElement && current.Parent.Parent is ILayoutOrientableGroup && WhereDocked(current.Parent, position))
             {
-                pane2 = pane2.Parent;
+                current = current.Parent;
             }
 
             for (var i = 0; i < path.Parts.Length; i++)
             {
                 var part = path.Parts[i];
 
-                if (pane2 is LayoutAnchorablePane)
+                if (current is LayoutAnchorablePane)
                 {
-                    var target = pane2 as LayoutAnchorablePane;
+                    var target = current as LayoutAnchorablePane;
                     //Discover pane is empty anchorable pane
                     if (target.ChildrenCount == 0)
                     {
@@ -96,23 +96,23 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                         group.Children.Add(target);
                         continue;
                     }
-                    pane2 = target.Parent;
+                    current = target.Parent;
                 }
-                if (pane2 is ILayoutOrientableGroup orientable)
+                if (current is ILayoutOrientableGroup orientable)
                 {
-                    /* (pane2) docking to orientable layout group. */
+                    /* (current) docking to orientable layout group. */
                     var index = part.Index;
                     if (orientable.Orientation == part.Orientation)
                     {
                         // An index past the end, such as int.MaxValue from the default path,
                         // appends a new empty pane instead of reusing an existing child.
                         if (index < orientable.ChildrenCount)
-                            pane2 = orientable.ChildAt(index);
+                            current = orientable.ChildAt(index);
                         else
                         {
                             var target = new LayoutAnchorablePane();
                             orientable.AddChild(target);
-                            pane2 = target;
+                            current = target;
                         }
                     }
                     else
@@ -134,7 +134,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                             orientable.AddChild(clone);
                             orientable.AddChild(target);
                         }
-                        pane2 = target;
+                        current = target;
                     }
                 }
                 else
@@ -143,9 +143,9 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                 }
             }
 
-            if (pane2 is LayoutAnchorablePane)
+            if (current is LayoutAnchorablePane)
             {
-                var target = pane2 as LayoutAnchorablePane;
+                var target = current as LayoutAnchorablePane;
                 // A group index here tabs the content into the resolved pane at that clamped
                 // position instead of creating a new pane.
                 if (path.GroupIndex != null)
@@ -177,9 +177,9 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
 
             // Reached when the walk ended on a group, or on a pane without a parent; the content
             // is appended as a new pane at the end of the group.
-            if (pane2 is ILayoutOrientableGroup orientable2)
+            if (current is ILayoutOrientableGroup currentGroup)
             {
-                orientable2.InsertChildAt(orientable2.ChildrenCount, new LayoutAnchorablePane(content));
+                currentGroup.InsertChildAt(currentGroup.ChildrenCount, new LayoutAnchorablePane(content));
                 return;
             }
 
@@ -372,25 +372,25 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
             root.RightSide = rightSide;
 
             //Create root panel
-            var pane0 = new LayoutAnchorablePaneGroup(new LayoutAnchorablePane())
+            var leftGroup = new LayoutAnchorablePaneGroup(new LayoutAnchorablePane())
             {
                 DockWidth = System.Windows.GridLength.Auto,
                 DockHeight = System.Windows.GridLength.Auto,
                 Orientation = Orientation.Vertical
             }; //Vertical, default left
-            var pane1 = new LayoutAnchorablePaneGroup(new LayoutAnchorablePane())
+            var bottomGroup = new LayoutAnchorablePaneGroup(new LayoutAnchorablePane())
             {
                 DockWidth = System.Windows.GridLength.Auto,
                 DockHeight = System.Windows.GridLength.Auto,
                 Orientation = Orientation.Horizontal
             }; //Horizontal, default bottom
-            var pane2 = new LayoutAnchorablePaneGroup(new LayoutAnchorablePane())
+            var rightGroup = new LayoutAnchorablePaneGroup(new LayoutAnchorablePane())
             {
                 DockWidth = System.Windows.GridLength.Auto,
                 DockHeight = System.Windows.GridLength.Auto,
                 Orientation = Orientation.Vertical
             }; //Vertical, default right
-            var pane3 = new LayoutDocumentPaneGroup(new LayoutDocumentPane());
+            var documentGroup = new LayoutDocumentPaneGroup(new LayoutDocumentPane());
             var panel0 = new LayoutPanel();
             var panel1 = new LayoutPanel();
             var panel2 = new LayoutPanel();
@@ -403,12 +403,12 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                     panel0.Orientation = Orientation.Horizontal;
                     panel1.Orientation = Orientation.Vertical;
                     panel2.Orientation = Orientation.Horizontal;
-                    panel0.Children.Add(pane0);
+                    panel0.Children.Add(leftGroup);
                     panel0.Children.Add(panel1);
                     panel1.Children.Add(panel2);
-                    panel2.Children.Add(pane3);
-                    panel2.Children.Add(pane2);
-                    panel1.Children.Add(pane1);
+                    panel2.Children.Add(documentGroup);
+                    panel2.Children.Add(rightGroup);
+                    panel1.Children.Add(bottomGroup);
                     break;
                 // Right panel spans full height; left panel, documents and bottom panel share the
                 // remaining column.
@@ -417,31 +417,31 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
                     panel1.Orientation = Orientation.Vertical;
                     panel2.Orientation = Orientation.Horizontal;
                     panel0.Children.Add(panel1);
-                    panel0.Children.Add(pane2);
+                    panel0.Children.Add(rightGroup);
                     panel1.Children.Add(panel2);
-                    panel2.Children.Add(pane0);
-                    panel2.Children.Add(pane3);
-                    panel1.Children.Add(pane1);
+                    panel2.Children.Add(leftGroup);
+                    panel2.Children.Add(documentGroup);
+                    panel1.Children.Add(bottomGroup);
                     break;
                 // Bottom panel spans full width beneath a row of left, documents and right.
                 case DockingLayout.BottomLeftRight:
                     panel0.Orientation = Orientation.Vertical;
                     panel1.Orientation = Orientation.Horizontal;
                     panel0.Children.Add(panel1);
-                    panel0.Children.Add(pane1);
-                    panel1.Children.Add(pane0);
-                    panel1.Children.Add(pane3);
-                    panel1.Children.Add(pane2);
+                    panel0.Children.Add(bottomGroup);
+                    panel1.Children.Add(leftGroup);
+                    panel1.Children.Add(documentGroup);
+                    panel1.Children.Add(rightGroup);
                     break;
                 // Left and right span full height; bottom sits only under the documents.
                 case DockingLayout.LeftRightBottom:
                     panel0.Orientation = Orientation.Horizontal;
                     panel1.Orientation = Orientation.Vertical;
-                    panel0.Children.Add(pane0);
+                    panel0.Children.Add(leftGroup);
                     panel0.Children.Add(panel1);
-                    panel0.Children.Add(pane2);
-                    panel1.Children.Add(pane3);
-                    panel1.Children.Add(pane1);
+                    panel0.Children.Add(rightGroup);
+                    panel1.Children.Add(documentGroup);
+                    panel1.Children.Add(bottomGroup);
                     break;
                 default:
                     throw ExceptionBuilder.NotSupported();
@@ -517,7 +517,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
 
         private static T Find<T>(IEnumerable<ILayoutElement> elements, Predicate<T> where = null) where T : class
         {
-            where = where ?? Predicate;
+            where = where ?? AlwaysTrue;
             foreach (var element in elements)
             {
                 if (element is T target && where(target))
@@ -534,7 +534,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// </summary>
         private static T FindTree<T>(IEnumerable<ILayoutElement> elements, Predicate<T> where = null) where T : class
         {
-            where = @where ?? Predicate;
+            where = @where ?? AlwaysTrue;
             foreach (var element in elements)
             {
                 if (element is T target && where(target))
@@ -559,7 +559,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// <summary>
         /// Default filter that accepts every element.
         /// </summary>
-        private static bool Predicate<T>(T obj)
+        private static bool AlwaysTrue<T>(T obj)
         {
             return true;
         }
