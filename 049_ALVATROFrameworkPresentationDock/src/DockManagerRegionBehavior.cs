@@ -84,10 +84,10 @@ namespace ALVATRO.Framework.Presentation.Docking
       // without a routed event.
       PaneLocationDescriptor = DependencyPropertyDescriptor.FromProperty(ContentPane.PaneLocationProperty, typeof(ContentPane));
 
-      string msoffice2007Tiled = System.Configuration.ConfigurationManager.AppSettings["TiledMode"];
+      string tiledModeSetting = System.Configuration.ConfigurationManager.AppSettings["TiledMode"];
       // The comparison is exact and case-sensitive: only the literal value "true" turns tiled mode
       // on.
-      if (msoffice2007Tiled != null && msoffice2007Tiled.Equals("true"))
+      if (tiledModeSetting != null && tiledModeSetting.Equals("true"))
       {
           tiledMode = true;
       }
