@@ -402,7 +402,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         
         private static T Find<T>(IEnumerable<FrameworkElement> elements, Predicate<T> where = null) where T : class
         {
-            where = (where ?? XamDock.Predicate);
+            where = (where ?? XamDock.AlwaysTrue);
             foreach (FrameworkElement element in elements)
             {
                 T t = (element as T);
@@ -421,7 +421,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         /// </summary>
         private static T FindTree<T>(IEnumerable<FrameworkElement> elements, Predicate<T> where = null) where T : class
         {
-            where = (where ?? XamDock.Predicate);
+            where = (where ?? XamDock.AlwaysTrue);
             foreach (FrameworkElement element in elements)
             {
                 T t = (element as T);
@@ -446,7 +446,7 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
             return null;
         }
         
-        private static bool Predicate<T>(T obj)
+        private static bool AlwaysTrue<T>(T obj)
         {
             return true;
         }
