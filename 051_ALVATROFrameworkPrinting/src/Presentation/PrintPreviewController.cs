@@ -21,7 +21,7 @@ namespace ALVATRO.Framework.Printing.Presentation
       private readonly WorkItem          workItem;
       private readonly IPrintManager     printManager;
       private readonly IDialogManager    dialogManager;
-      private readonly IPageSetupController pageSetup;
+      private readonly IPageSetupController pageSetupController;
       private readonly ITabbedWorkspaceService workspace;
       private PrintPreviewViewModel      viewModel;
       private DefaultPageSetup           setup;
@@ -42,7 +42,7 @@ namespace ALVATRO.Framework.Printing.Presentation
          this.printManager   = printManager;
          this.dialogManager  = dialogManager;
          this.workspace      = workspace;
-         this.pageSetup      = pageSetup;
+         this.pageSetupController = pageSetup;
 
          Initialize();
       }
@@ -95,12 +95,12 @@ namespace ALVATRO.Framework.Printing.Presentation
             // Subscribed only while the dialog is shown, since Show is called modally here; the
             // finally block detaches the handler and clears the page setup, so the next preview
             // starts from DefaultPageSetup.Default.
-            pageSetup.PageSetupChanged += OnPageSetupChanged;
+            pageSetupController.PageSetupChanged += OnPageSetupChanged;
             dialogManager.Show(viewModel, false, true);
          }
          finally
          {
-            pageSetup.PageSetupChanged -= OnPageSetupChanged;
+            pageSetupController.PageSetupChanged -= OnPageSetupChanged;
             setup = null;
          }
       }
@@ -125,7 +125,7 @@ namespace ALVATRO.Framework.Printing.Presentation
 
       public void PageSetup()
       {
-         pageSetup.Execute(setup ?? DefaultPageSetup.Default);
+         pageSetupController.Execute(setup ?? DefaultPageSetup.Default);
       }
    }
 }
