@@ -30,7 +30,7 @@ namespace JaldaVex.Utility.FeedbackZone
         // Event broker to publish Event contained in feedback buffers
         private IEventBroker eventBroker;
         // Object deriving JaldaVex.Business.IFeedback members
-        private IFeedbackProvider errorFeedbackProvider;
+        private IFeedbackProvider outputFeedbackProvider;
         /// <summary>
         /// This is the buffer this view is subscribed to. It is null until the first SelectBuffer
         /// and changes only when SelectBuffer picks a different buffer.
@@ -129,7 +129,7 @@ namespace JaldaVex.Utility.FeedbackZone
                     return;
                 }
 
-                if (!this.errorFeedbackProvider.Buffers.ContainsKey(value))
+                if (!this.outputFeedbackProvider.Buffers.ContainsKey(value))
                 {
                     throw new NullReferenceException(string.Format(CultureInfo.CurrentCulture, Messages.InvalidBufferName0, value));
                 }
@@ -199,13 +199,13 @@ namespace JaldaVex.Utility.FeedbackZone
             // The order after this matters. The provider is stored before RefreshOutputSources
             // reads it. CurrentSource is set before SelectBuffer indexes with it.
             // TheGridRecordDelegate must already be set, or LoadMessages throws.
-            if (this.errorFeedbackProvider != null)
+            if (this.outputFeedbackProvider != null)
             {
                 throw new ArgumentException(Messages.CannotReinitializeFeedbackProvider);
             }
 
-            // Affect ErrorFeedbackProvider
-            this.errorFeedbackProvider = feedbackProvider;
+            // Affect OutputFeedbackProvider
+            this.outputFeedbackProvider = feedbackProvider;
 
             // Populates the list of Output Sources
             this.RefreshOutputSources();
@@ -225,7 +225,7 @@ namespace JaldaVex.Utility.FeedbackZone
             // The keys are copied into a new collection in dictionary enumeration order, and the
             // property change is raised. Buffers added to the provider later appear only after
             // another call.
-            this.OutputSources = new ObservableCollection<string>(new List<string>(this.errorFeedbackProvider.Buffers.Keys));
+            this.OutputSources = new ObservableCollection<string>(new List<string>(this.outputFeedbackProvider.Buffers.Keys));
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace JaldaVex.Utility.FeedbackZone
         {
             // Selecting the buffer already shown does nothing, so it neither reloads the lines nor
             // registers twice.
-            if (this.feedbackBuffer != this.errorFeedbackProvider.Buffers[this.CurrentSource])
+            if (this.feedbackBuffer != this.outputFeedbackProvider.Buffers[this.CurrentSource])
             {
                 if (this.feedbackBuffer != null)
                 {
@@ -259,7 +259,7 @@ namespace JaldaVex.Utility.FeedbackZone
                     this.eventBroker.UnregisterPublisher(this.feedbackBuffer.InputEventName, this, "bufferInputEvent");
                 }
 
-                IFeedbackBuffer selectedFeedbackBuffer = this.errorFeedbackProvider.Buffers[this.CurrentSource];
+                IFeedbackBuffer selectedFeedbackBuffer = this.outputFeedbackProvider.Buffers[this.CurrentSource];
                 if (selectedFeedbackBuffer != null)
                 {
                     // feedbackBuffer is updated only after LoadMessages returns. The Clear branch
