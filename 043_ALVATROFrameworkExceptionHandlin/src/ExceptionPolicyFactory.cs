@@ -58,7 +58,7 @@ namespace ALVATRO.Framework.ExceptionHandling
         {
             if (disposing)
             {
-                ((System.IDisposable)policyFactory).Dispose();
+                policyFactory.Dispose();
                 // Set to null after disposal, so a later Create call throws NullReferenceException
                 // on the standard path.
                 policyFactory = null;
