@@ -426,8 +426,8 @@ namespace ALVATRO.Framework.Presentation.Docking
     /// </summary>
     protected override void OnAttach()
     {
-      ((INotifyCollectionChanged)this.Region.Views).CollectionChanged += this.OnRegionViewsCollectionChanged;
-      ((INotifyCollectionChanged)this.Region.ActiveViews).CollectionChanged += this.OnRegionActiveVewsCollectionChanged;
+      this.Region.Views.CollectionChanged += this.OnRegionViewsCollectionChanged;
+      this.Region.ActiveViews.CollectionChanged += this.OnRegionActiveVewsCollectionChanged;
 
       this.target.ActivePaneChanged += this.OnTargetActivePaneChanged;
 
@@ -968,8 +968,8 @@ namespace ALVATRO.Framework.Presentation.Docking
       // The region may be null if the behavior was never attached.
       if (this.Region != null)
       {
-        ((INotifyCollectionChanged)this.Region.Views).CollectionChanged -= this.OnRegionViewsCollectionChanged;
-        ((INotifyCollectionChanged)this.Region.ActiveViews).CollectionChanged -= this.OnRegionActiveVewsCollectionChanged;
+        this.Region.Views.CollectionChanged -= this.OnRegionViewsCollectionChanged;
+        this.Region.ActiveViews.CollectionChanged -= this.OnRegionActiveVewsCollectionChanged;
       }
 
       this.target.ActivePaneChanged -= this.OnTargetActivePaneChanged;
