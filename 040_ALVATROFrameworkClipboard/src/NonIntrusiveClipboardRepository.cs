@@ -85,9 +85,9 @@ namespace ALVATRO.Framework.Clipboard
 
         private void OnShellRootLoaded(object sender, RoutedEventArgs e)
         {
-            Window window = sender as Window;
-            window.Loaded -= OnShellRootLoaded;
-            InitializeHwndSource(window);
+            Window shellRoot = sender as Window;
+            shellRoot.Loaded -= OnShellRootLoaded;
+            InitializeHwndSource(shellRoot);
         }
 
         public bool Contains(string key)
