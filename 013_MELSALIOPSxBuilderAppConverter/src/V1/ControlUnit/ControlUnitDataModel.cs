@@ -187,11 +187,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             // PartialAreaListDataModel.
             get
             {
-                List<IItemGroup> lTemp = new List<IItemGroup>();
+                List<IItemGroup> itemGroups = new List<IItemGroup>();
 
-                lTemp.AddRange(PartialAreaListDataModel);
+                itemGroups.AddRange(PartialAreaListDataModel);
 
-                return lTemp;
+                return itemGroups;
             }
             // Assignments are discarded; the groups are always derived from the areas.
             set
@@ -456,12 +456,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             // first rack; if neither is present, the drop passes.
             if (cpu == null)
             {
-                IModulePackage toutPackage = drop.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(m => m.Module.Type == "CPU_MODULE" || m.Module.Type == "RIO_DROP_ADAPTOR_MODULE");
+                IModulePackage cpuPackage = drop.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(m => m.Module.Type == "CPU_MODULE" || m.Module.Type == "RIO_DROP_ADAPTOR_MODULE");
 
-                if (toutPackage == null)
+                if (cpuPackage == null)
                     return OperationResult.GetGoodOperationResult();
 
-                cpu = (IMXXModule)(toutPackage.Module);
+                cpu = (IMXXModule)(cpuPackage.Module);
             }
 
             // A missing property reads as 0, so any positive count then fails.
@@ -481,7 +481,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
                 // Each module is cast to IMXXModule before its type is read; other module types
                 // throw here.
-                var nPlc = d.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(m => ((IMXXModule)m.Module).Type == "RIO_DROP_ADAPTOR_MODULE");
+                var craPackage = d.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(m => ((IMXXModule)m.Module).Type == "RIO_DROP_ADAPTOR_MODULE");
 
                 Int32 iTotal = d.RackList.Sum(r =>
                 {
@@ -492,12 +492,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
                 // In remote mode each drop's total is checked against the limit, and the last
                 // failure found overwrites any earlier one.
-                if (ncCpu == null && nPlc != null)
+                if (ncCpu == null && craPackage != null)
                 {
-                    IOperationResult result2 = CheckCountExpertModulesByDrop(d, iTotal, maxPropertyName, issue, (IMXXModule)(nPlc.Module));
+                    IOperationResult dropResult = CheckCountExpertModulesByDrop(d, iTotal, maxPropertyName, issue, (IMXXModule)(craPackage.Module));
 
-                    if (!result2.IsOperationSuccessful)
-                        opResult = result2;
+                    if (!dropResult.IsOperationSuccessful)
+                        opResult = dropResult;
                 }
 
                 return iTotal;
