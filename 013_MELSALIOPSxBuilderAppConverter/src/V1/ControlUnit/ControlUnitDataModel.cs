@@ -347,11 +347,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             // check. cpu must not be null here.
             Int32 maxRemoteDrops = cpu.GetPropertyValue<Int32>("MaxRemoteDrop");
 
-            IOperationResult result = null;
-
-            result = dropCount > maxRemoteDrops ? OperationResult.GetBadOperationResult(string.Format("The number of drop too important for selected CPU (max {0}) !", maxRemoteDrops)) : OperationResult.GetGoodOperationResult();
-
-            return result;
+            return dropCount > maxRemoteDrops ? OperationResult.GetBadOperationResult(string.Format("The number of drop too important for selected CPU (max {0}) !", maxRemoteDrops)) : OperationResult.GetGoodOperationResult();
         }
 
         public IOperationResult IsNumberOfChannelsForDropTooHigh(IMXXModule localTreatmentUnit, IDrop drop, string moduleType)
