@@ -107,24 +107,24 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 					case SIZER_VERSION_2:
 					default:
 						{
-							ConfigurationModelV2 _Conf = new ConfigurationModelV2();
+							ConfigurationModelV2 configurationModel = new ConfigurationModelV2();
 							// The file is parsed a second time by the typed loader, which also
 							// checks the version.
-							if (!(result = _Conf.Load(path)))
+							if (!(result = configurationModel.Load(path)))
 								return false;
 							ConfigurationModelV3 lCMV3 = new ConfigurationModelV3(null);
-							Conf = lCMV3.Convert_V2ToV3(_Conf.Conf);
+							Conf = lCMV3.Convert_V2ToV3(configurationModel.Conf);
 							if (Conf == null)
 								return false;
 							break;
 						}
 					case SIZER_VERSION_3:
 						{
-							ConfigurationModelV3 _Conf = new ConfigurationModelV3(null);
-							if (!(result = _Conf.Load(path)))
+							ConfigurationModelV3 configurationModel = new ConfigurationModelV3(null);
+							if (!(result = configurationModel.Load(path)))
 								return false;
 
-							Conf = _Conf.Conf;
+							Conf = configurationModel.Conf;
 							break;
 						}
 				}
@@ -145,8 +145,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		{
 			// A Conf that is not a ConfigurationV3, such as an unconverted V2 file, becomes null
 			// here, and the V3 Save then returns false.
-			ConfigurationModelV3 _Conf = new ConfigurationModelV3(Conf as ConfigurationV3);
-			return _Conf.Save(path);
+			ConfigurationModelV3 configurationModel = new ConfigurationModelV3(Conf as ConfigurationV3);
+			return configurationModel.Save(path);
 		}
 
 		/// <summary>
@@ -156,8 +156,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		/// <returns></returns>
 		public bool Save(ConfigurationV3 model)
 		{
-			ConfigurationModelV3 _Conf = new ConfigurationModelV3(model);
-			return _Conf.Save(UNITPRO_XAF);
+			ConfigurationModelV3 configurationModel = new ConfigurationModelV3(model);
+			return configurationModel.Save(UNITPRO_XAF);
 		}
 	}
 
