@@ -85,21 +85,21 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 			ControlUnitConfigurationDataModel newAutomaticConfiguration = this._automaticConfigurationModel.Copy( source.AutomaticConfiguration );
 
 			// The cast throws InvalidCastException if OldConfiguration is not a ConfigurationV3.
-			ConfigurationV3 newConfiguration = (ConfigurationV3)source.OldConfiguration;
+			ConfigurationV3 sourceConfiguration = (ConfigurationV3)source.OldConfiguration;
 			// When the source has no old configuration, the copy still gets an empty
 			// ConfigurationV3 rather than null.
 			ConfigurationV3 copiedConfiguration = new ConfigurationV3();
-			if(newConfiguration!=null)
+			if(sourceConfiguration!=null)
 			{
 				copiedConfiguration.Bus = new List<IConfBus>();
 				//Configuration
-				copiedConfiguration.Type = newConfiguration.Type;
-				copiedConfiguration.Version = newConfiguration.Version;
-				copiedConfiguration.IsAccessoriesAlreadyEdited = newConfiguration.IsAccessoriesAlreadyEdited;
-				copiedConfiguration.FileHash = newConfiguration.FileHash;
+				copiedConfiguration.Type = sourceConfiguration.Type;
+				copiedConfiguration.Version = sourceConfiguration.Version;
+				copiedConfiguration.IsAccessoriesAlreadyEdited = sourceConfiguration.IsAccessoriesAlreadyEdited;
+				copiedConfiguration.FileHash = sourceConfiguration.FileHash;
 
 				//BUS
-				foreach (IConfBus sourceBus in newConfiguration.Bus)
+				foreach (IConfBus sourceBus in sourceConfiguration.Bus)
 				{
 					IConfBus newBus = new Conf_Bus();
 					newBus.Island = new List<IConfIsland>();
@@ -207,13 +207,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 				// NetworkBus stays null in the copy unless the source has both NetworkBus and
 				// BusList.
-				if (newConfiguration.NetworkBus != null)
+				if (sourceConfiguration.NetworkBus != null)
 				{
-					if (newConfiguration.NetworkBus.BusList != null)
+					if (sourceConfiguration.NetworkBus.BusList != null)
 					{
 						copiedConfiguration.NetworkBus = new Conf_ListNetworkBus();
 						copiedConfiguration.NetworkBus.BusList = new List<IConfNetworkBus>();
-						foreach (IConfNetworkBus netBus in newConfiguration.NetworkBus.BusList)
+						foreach (IConfNetworkBus netBus in sourceConfiguration.NetworkBus.BusList)
 						{
 							IConfNetworkBus newBusNetwork = new Conf_NetworkBus();
 							newBusNetwork.EnumType = netBus.EnumType;
