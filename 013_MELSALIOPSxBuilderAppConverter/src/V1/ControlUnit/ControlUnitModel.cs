@@ -134,8 +134,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 								// changing one changes it in both units.
 								foreach(IConfAccessory acc in sourceRack.Accessories)
 								{
-									IConfAccessory newAccessory = acc;
-									newRack.Accessories.Add(newAccessory);
+									newRack.Accessories.Add(acc);
 								}
 
 								//Modules
@@ -149,8 +148,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 									newModule.Accessories = new List<IConfAccessory>();
 									foreach (IConfAccessory acc in sourceModule.Accessories)
 									{
-										IConfAccessory newAccessory = acc;
-										newModule.Accessories.Add(newAccessory);
+										newModule.Accessories.Add(acc);
 									}
 
 									newRack.Module.Add(newModule);
@@ -189,8 +187,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 								newSTBModule.Accessories = new List<IConfAccessory>();
 								foreach (IConfAccessory acc in sourceSTBModule.Accessories)
 								{
-									IConfAccessory newAccessory = acc;
-									newSTBModule.Accessories.Add(newAccessory);
+									newSTBModule.Accessories.Add(acc);
 								}
 
 								newSegment.Module.Add(newSTBModule);
