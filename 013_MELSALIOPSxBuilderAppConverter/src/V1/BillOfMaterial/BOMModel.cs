@@ -29,7 +29,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
 {
     public class BOMModel : LegacyModelBase
     {
-        private static readonly IEnvironment _envPath = ApplicationContext.Environment;
+        private static readonly IEnvironment _environment = ApplicationContext.Environment;
         private static char _hardenSufixWithH = 'H';
         private static char _hardenSufixWithC = 'C';
         private static ConfigurationBuilder _configuration = ConfigurationBuilder.Instance;
@@ -80,7 +80,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
         {
             get
             {
-                return System.IO.Path.Combine(_envPath.ProjectFolder, "BOM.xml");
+                return System.IO.Path.Combine(_environment.ProjectFolder, "BOM.xml");
             }
         }
 
@@ -88,7 +88,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
         {
             get
             {
-                return System.IO.Path.Combine(_envPath.ProjectFolder, _extendedBOM);
+                return System.IO.Path.Combine(_environment.ProjectFolder, _extendedBOM);
             }
         }
 
@@ -212,11 +212,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
 			// spare quantities the user entered survive a rebuild. The two creation hashes are
 			// carried over for the same reason.
 			_bomForSpare=_configuredItems;
-			string hashUS = Configuration != null ? Configuration.CreationUnityOutputFileHash : "";
-            string hashB = Configuration != null ? Configuration.CreationConfigurationEditorOutputFileHash : "";
+			string unityOutputHash = Configuration != null ? Configuration.CreationUnityOutputFileHash : "";
+            string configurationEditorOutputHash = Configuration != null ? Configuration.CreationConfigurationEditorOutputFileHash : "";
             Configuration = new Materials();
-            Configuration.CreationUnityOutputFileHash = hashUS;
-            Configuration.CreationConfigurationEditorOutputFileHash = hashB;
+            Configuration.CreationUnityOutputFileHash = unityOutputHash;
+            Configuration.CreationConfigurationEditorOutputFileHash = configurationEditorOutputHash;
 			
             // A null plant returns false only after Configuration has already been replaced with
             // an empty one.
