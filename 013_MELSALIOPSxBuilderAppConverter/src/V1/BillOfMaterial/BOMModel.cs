@@ -256,9 +256,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
                     {
                         if (bus.InfraProfile != null)
                         {
-                            Profile.Profile powerDeviceProfile = ProfileManager.Instance.GetProfile(bus.InfraProfile.ProfileName, "", false, ProfileLocationEnum.ALL_WRITABLE_LOCATIONS) as Profile.Profile;
-                            if (powerDeviceProfile != null)
-                                AddProductProfile(powerDeviceProfile, plantGroup, group, controlUnit.Name + "/" + DEVICE_BUS_TYPE_NAME, locationFullName, NETWORK_DEVICE_TYPE_NAME);
+                            Profile.Profile infraProfile = ProfileManager.Instance.GetProfile(bus.InfraProfile.ProfileName, "", false, ProfileLocationEnum.ALL_WRITABLE_LOCATIONS) as Profile.Profile;
+                            if (infraProfile != null)
+                                AddProductProfile(infraProfile, plantGroup, group, controlUnit.Name + "/" + DEVICE_BUS_TYPE_NAME, locationFullName, NETWORK_DEVICE_TYPE_NAME);
                         }
                     }
 
@@ -616,23 +616,23 @@ string description, string location, string topologicAddress, bool useRuggedized
 
             try
             {
-			foreach (var profileProperty in profile.SubProfiles)
+			foreach (var subProfilePackage in profile.SubProfiles)
                 {
-                    if (profileProperty.Object == null)
+                    if (subProfilePackage.Object == null)
                     {
                         ApplicationContext.Logger.Error("Issue while adding a product in AddProductProfile", false);
                         continue;
                     }
 				
-                    foreach (var packageProperty in profileProperty.Object.Packages)
+                    foreach (var productPackage in subProfilePackage.Object.Packages)
                     {
-                        if (packageProperty.Object == null)
+                        if (productPackage.Object == null)
                         {
                             ApplicationContext.Logger.Error("Issue while adding a product in AddProductProfile", false);
                             continue;
                         }
-                        var conf = new Conf_Module { Ref = packageProperty.Object.Reference };
-                        conf.Description = packageProperty.Object.ShortDescription;
+                        var conf = new Conf_Module { Ref = productPackage.Object.Reference };
+                        conf.Description = productPackage.Object.ShortDescription;
                         ItemGroup targetGroup = subGroup != null ? subGroup : group;
                         Item existing = targetGroup.Items.FirstOrDefault(it => it.Name == conf.Ref) as Item;
                         var previous = existing != null ? existing.Quantity : 0;
@@ -641,7 +641,7 @@ string description, string location, string topologicAddress, bool useRuggedized
                         // The count computed here is added to the count a reused item already had.
                         // A package quantity of 0 counts as 1. For example profile quantity 2,
                         // package quantity 0 and device quantity 3 give 2 * 1 * 3 = 6.
-                        item.Quantity = profileProperty.Quantity * (packageProperty.Quantity == 0 ? 1 : packageProperty.Quantity);
+                        item.Quantity = subProfilePackage.Quantity * (productPackage.Quantity == 0 ? 1 : productPackage.Quantity);
                         item.Quantity *= quantity;
                         item.Quantity += previous;
                     }
