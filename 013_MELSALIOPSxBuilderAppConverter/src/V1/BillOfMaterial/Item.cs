@@ -309,8 +309,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.BillOfMaterial
             // 30. HardenDiscountRate is not used here.
             get
             {
-                var rate = DiscountRate;
-                return TotalPrice * (1 - rate / 100);
+                return TotalPrice * (1 - DiscountRate / 100);
             }
             set { }
         }
