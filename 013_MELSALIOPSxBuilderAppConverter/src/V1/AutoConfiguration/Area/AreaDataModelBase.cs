@@ -183,11 +183,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Area
 				// the area alone.
 				List<IAbstractField> result = new List<IAbstractField>();
 
-				foreach (ICategoryGroupConfiguration category in _groups)
+				foreach (ICategoryGroupConfiguration categoryGroup in _groups)
 				{
-					foreach (ICategoryConfiguration group in category.Categories)
+					foreach (ICategoryConfiguration category in categoryGroup.Categories)
 					{
-						result.AddRange(group.Fields);
+						result.AddRange(category.Fields);
 					}
 				}
 
@@ -250,9 +250,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Area
 		/// <returns></returns>
 		public ICategoryConfiguration GetCategory(string categoryKey)
 		{
-			foreach (ICategoryGroupConfiguration categoryGroups in _groups)
+			foreach (ICategoryGroupConfiguration categoryGroup in _groups)
 			{
-				ICategoryConfiguration category = categoryGroups.Categories.FirstOrDefault(item => (item.Definition != null) && (item.Definition.Key.CompareTo(categoryKey) == 0));
+				ICategoryConfiguration category = categoryGroup.Categories.FirstOrDefault(item => (item.Definition != null) && (item.Definition.Key.CompareTo(categoryKey) == 0));
 
 				if (category != null)
 				{
@@ -272,9 +272,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration.Area
 		/// <returns></returns>
 		public bool HasCategory(string categoryKey)
 		{
-			foreach (ICategoryGroupConfiguration categoryGroups in _groups)
+			foreach (ICategoryGroupConfiguration categoryGroup in _groups)
 			{
-				ICategoryConfiguration category = categoryGroups.Categories.FirstOrDefault(item => (item.Definition != null) && (item.Definition.Key.CompareTo(categoryKey) == 0));
+				ICategoryConfiguration category = categoryGroup.Categories.FirstOrDefault(item => (item.Definition != null) && (item.Definition.Key.CompareTo(categoryKey) == 0));
 
 				if (category != null)
 				{
