@@ -70,12 +70,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration
 				// throws in GetCategory or GetField.
 				foreach (ICategoryConfiguration category in categoryGroup.Categories)
 				{
-					ICategoryConfiguration copyCategory = area.GetCategory(category.Key);
+					ICategoryConfiguration sourceCategory = area.GetCategory(category.Key);
 
 					foreach (IAbstractField field in category.Fields)
 					{
 						// Copy.
-						IAbstractField sourceField = copyCategory.GetField(field.Key);
+						IAbstractField sourceField = sourceCategory.GetField(field.Key);
 						// Each value is read from a clone, so the new field does not share state
 						// with the source field.
 						IAbstractField fieldCopy = (IAbstractField)sourceField.Clone();

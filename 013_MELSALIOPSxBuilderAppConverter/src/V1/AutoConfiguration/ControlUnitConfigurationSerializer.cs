@@ -48,15 +48,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration
                     Root,
                     String.Empty);
 
-                ControlUnitConfigurationDataModel _controlUnitConfiguration = null;
+                ControlUnitConfigurationDataModel controlUnitConfiguration = null;
 
                 using (XmlReader reader = XmlReader.Create(filePath))
                 {
                     // Builds the serializer on every call with the same arguments as Serialize;
                     // root name and extra types must match or files will not round-trip.
-                    _controlUnitConfiguration = (serializer.Deserialize(reader) as ControlUnitConfigurationDataModel);
+                    controlUnitConfiguration = (serializer.Deserialize(reader) as ControlUnitConfigurationDataModel);
                 }
-                return _controlUnitConfiguration;
+                return controlUnitConfiguration;
             }
             catch { }
             return null;
