@@ -189,9 +189,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.AutoConfiguration
                 if (value == null)
                     return;
 
-                var areas = value.ToList<object>();
-
-                _areas = new List<IAreaConfiguration>(areas.Cast<IAreaConfiguration>());
+                _areas = new List<IAreaConfiguration>(value.Cast<IAreaConfiguration>());
                 // Restores the ControlUnit back-reference, which is not stored in the file.
                 foreach (var currentArea in _areas)
                     currentArea.ControlUnit = this;
