@@ -37,9 +37,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 				return newConfV2;
 			}
-			catch(Exception e1)
+			catch(Exception ex)
 			{
-				ApplicationContext.Logger.Error(e1.Message);
+				ApplicationContext.Logger.Error(ex.Message);
 			}
 			return null;
 		}
@@ -77,9 +77,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 
 				return newConfV3;
 			}
-			catch (Exception e1)
+			catch (Exception ex)
 			{
-				ApplicationContext.Logger.Error(e1.Message);
+				ApplicationContext.Logger.Error(ex.Message);
 			}
 			return null;		
 		}
