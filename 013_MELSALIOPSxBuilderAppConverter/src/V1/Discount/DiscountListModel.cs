@@ -26,16 +26,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Discount
         // PROPERTIES
         
         // Discount List data 
-        private DiscountList rl;
+        private DiscountList discountList;
         public DiscountList Data 
         { 
             get
             {
-                return this.rl;
+                return this.discountList;
             }
             private set
             {
-                this.rl = value;
+                this.discountList = value;
             }
         }
 
