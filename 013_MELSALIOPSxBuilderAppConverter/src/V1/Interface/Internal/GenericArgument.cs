@@ -44,10 +44,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Internal
     {
         public Dictionary<String, String> StringHashProperty;
 
-        public StringHashArgument(Dictionary<String, String> _stringList)
+        public StringHashArgument(Dictionary<String, String> _stringHash)
             : base()
         {
-            StringHashProperty = _stringList;
+            StringHashProperty = _stringHash;
         }
 
         public static new PROPERTY_TYPE_ENUM TypeDesc()
