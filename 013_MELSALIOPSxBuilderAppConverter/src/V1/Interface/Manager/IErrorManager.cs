@@ -33,7 +33,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Manager
         /// Store a error. Works like AddErrorFromId(id,Message); with id = APP_SYSTEM_EXCEPTION
         /// </summary>
         void SetError(
-          ErrorEvent.IError errorList
+          ErrorEvent.IError error
         );
 
         /// <summary>
