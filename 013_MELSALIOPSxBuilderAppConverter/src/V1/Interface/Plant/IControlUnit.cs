@@ -59,7 +59,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Interface.Plant
 
         void RaiseModuleNotGenerated(IArea area, IModulePackage module);
 
-        void RaiseSpareSlotTooHigh(IArea area, int spareSlotCount, int totalModuleCount);
+        void RaiseSpareSlotTooHigh(IArea area, int spareSlotCount, int maxSpareSlotCount);
         /// <summary>
         /// When replaced is true, replacingModule is the module that took the place of module; both
         /// default to an unreported replacement.
