@@ -115,12 +115,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Utilities.BaseClasses
             {
                 if (File.Exists(FileDest))
                 {
-                    string FileWork = FileDest + ".bak";
-                    if (File.Exists(FileWork))
+                    string FileBackup = FileDest + ".bak";
+                    if (File.Exists(FileBackup))
                     {
-                        File.Delete(FileWork);
+                        File.Delete(FileBackup);
                     }
-                    File.Move(FileDest, FileWork);
+                    File.Move(FileDest, FileBackup);
                 }
                 System.Diagnostics.Debug.Assert(!File.Exists(FileDest));
                 var p = System.Diagnostics.Process.Start(
