@@ -24,7 +24,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         protected LegacyViewModelBase _ViewModel;
 
         protected readonly ILogger log = ApplicationContext.Logger;
-        private readonly IEnvironment _envPath = ApplicationContext.Environment;
+        private readonly IEnvironment _environment = ApplicationContext.Environment;
 
         #region Events and Functions
         private int callCount;

@@ -22,7 +22,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         /// The shared environment is cast when the field is initialised, so construction throws if
         /// it is not a BuilderEnvironment.
         /// </summary>
-        protected BuilderEnvironment _envPath = (BuilderEnvironment)ApplicationContext.Environment;
+        protected BuilderEnvironment _environment = (BuilderEnvironment)ApplicationContext.Environment;
 
         /// <summary>
         /// Registers the input, schema and resource file names under this event manager, and the
@@ -32,10 +32,10 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
         {
             _EventManagerName = EventManagerName;
 
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.INPUT, Constants.AutoConfiguration_XML_FILE);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.EXE_XSD, Constants.AutoConfiguration_XSD_FILE);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESSOURCE, Constants.AutoConfiguration_RESSOURCE_XML);
-            _envPath.Store(_envPath.DefaultName(EventManagerName), BuilderEnvironment.LegacyFileCategory.INPUT, Constants.AutoConfiguration_DEFAULT_XML_FILE);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.INPUT, Constants.AutoConfiguration_XML_FILE);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.EXE_XSD, Constants.AutoConfiguration_XSD_FILE);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESSOURCE, Constants.AutoConfiguration_RESSOURCE_XML);
+            _environment.Store(_environment.DefaultName(EventManagerName), BuilderEnvironment.LegacyFileCategory.INPUT, Constants.AutoConfiguration_DEFAULT_XML_FILE);
         }
 
         #region Internal Properties

@@ -427,7 +427,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                 try
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(AutoConfigurationV2));
-                    string xmlName = _envPath.ResourcesPath + "\\" + MELSALIO.PSxBuilder.Resources.Constants.AutoConfiguration_DEFAULT_XML_FILE;
+                    string xmlName = _environment.ResourcesPath + "\\" + MELSALIO.PSxBuilder.Resources.Constants.AutoConfiguration_DEFAULT_XML_FILE;
                     using (XmlReader reader = XmlReader.Create(xmlName))
                     {
                         defaultAutoConfig = (AutoConfigurationV2)serializer.Deserialize(reader);

@@ -19,11 +19,11 @@ namespace MELSALIO.PSxBuilder.ProductSelector.Core.WorkItems.Root.Screens.ViewMo
 {
     public class ProfileViewModel : ItemPackageListViewModel<IProfile>, IDataErrorInfo
     {
-        private static readonly IEnvironment _envPath = ApplicationContext.Environment;
+        private static readonly IEnvironment _environment = ApplicationContext.Environment;
         /// <summary>
         /// Computed once, when the type is first used, from the environment at that time.
         /// </summary>
-        private static readonly string _defaultAccessoryPath = Path.Combine(_envPath.SavedApplicationsDirectoryPath, ProfileManager.PROFILE_DIRECTORY_PATH, "PACAccessories");
+        private static readonly string _defaultAccessoryPath = Path.Combine(_environment.SavedApplicationsDirectoryPath, ProfileManager.PROFILE_DIRECTORY_PATH, "PACAccessories");
 
         public event EventHandler<bool> ProductDeleted;
 

@@ -32,7 +32,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         private EventEnabler _controlUnitUpdateEvent;
         ConfigurationEditorGridModel _theconfigurationEditorGridModelField;
         private CFG.ConfigurationBuilder _confBuilder = CFG.ConfigurationBuilder.Instance;
-        private IEnvironment _envPath = ApplicationContext.Environment;
+        private IEnvironment _environment = ApplicationContext.Environment;
         private ILogger _log = ApplicationContext.Logger;
         #endregion
 

@@ -20,7 +20,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
         private HardwareCatalogModel _root;
 
-        private IEnvironment _envPath = ApplicationContext.Environment;         
+        private IEnvironment _environment = ApplicationContext.Environment;         
 
         #region Constructors
         /// <summary>
@@ -30,7 +30,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             // The file name is resolved under the application resources path; HardwareCatalogModel
             // loads it once, on the first GetInstance call.
-            string hardwareCatalogFile = Path.Combine(_envPath.ResourcesPath, "Sizer_PrivateHWCat_M340.xml");
+            string hardwareCatalogFile = Path.Combine(_environment.ResourcesPath, "Sizer_PrivateHWCat_M340.xml");
 
             this._root = new HardwareCatalogModel(hardwareCatalogFile);
         }

@@ -21,7 +21,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
         private HardwareCatalogModel _root;       
 
-        private IEnvironment _envPath = ApplicationContext.Environment;         
+        private IEnvironment _environment = ApplicationContext.Environment;         
 
         #region Constructors
         /// <summary>
@@ -31,7 +31,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             // The catalog comes from the resources path; HWPrivateCatalog also uses this model to
             // recognise M580 CPU references.
-            string hardwareCatalogFile = Path.Combine(_envPath.ResourcesPath,"Sizer_PrivateHWCat_M580.xml");
+            string hardwareCatalogFile = Path.Combine(_environment.ResourcesPath,"Sizer_PrivateHWCat_M580.xml");
 
             this._root = new HardwareCatalogModel(hardwareCatalogFile);
         }

@@ -21,7 +21,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
 
         private HardwareCatalogModel _root;
 
-        private IEnvironment _envPath = ApplicationContext.Environment;  
+        private IEnvironment _environment = ApplicationContext.Environment;  
 
         #region Constructors
         /// <summary>
@@ -31,7 +31,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             // The subfolder is part of the relative path, giving
             // ResourcesPath\CreateHWPrivateCatalog\M580_SupplementaryInformation.xml.
-            string hardwareCatalogFile = Path.Combine(_envPath.ResourcesPath, "CreateHWPrivateCatalog\\M580_SupplementaryInformation.xml");
+            string hardwareCatalogFile = Path.Combine(_environment.ResourcesPath, "CreateHWPrivateCatalog\\M580_SupplementaryInformation.xml");
 
             this._root = new HardwareCatalogModel(hardwareCatalogFile);
         }

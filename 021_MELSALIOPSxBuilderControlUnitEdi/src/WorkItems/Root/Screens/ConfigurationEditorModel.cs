@@ -43,7 +43,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
         /// These singletons are read once, when the model is constructed.
         /// </summary>
         private ConfigurationBuilder.ConfigurationBuilder _confBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
-        private BuilderEnvironment _envPath = (BuilderEnvironment)ApplicationContext.Environment;
+        private BuilderEnvironment _environment = (BuilderEnvironment)ApplicationContext.Environment;
         private GlobalData _globalData = GlobalData.GetInstance();
 
         private ILogger _log = ApplicationContext.Logger;
@@ -188,12 +188,12 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             _EventManagerName = EventManagerName;
             // These entries register the results, database, schema and resource file names that
             // this editor later retrieves.
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESULTS, Constants.ControlUnitEdition_ACCESSORIES_RESULTS);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition_XML_FILE);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.SCHEMA, Constants.ControlUnitEdition_XSD_FILE);
-            _envPath.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESOURCES, Constants.ControlUnitEdition_RESSOURCE_XML);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESULTS, Constants.ControlUnitEdition_ACCESSORIES_RESULTS);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition_XML_FILE);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.SCHEMA, Constants.ControlUnitEdition_XSD_FILE);
+            _environment.Store(EventManagerName, BuilderEnvironment.LegacyFileCategory.RESOURCES, Constants.ControlUnitEdition_RESSOURCE_XML);
             // The default database is stored under the default name derived from the same key.
-            _envPath.Store(_envPath.DefaultName(EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition_DEFAULT_XML_FILE);
+            _environment.Store(_environment.DefaultName(EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE, Constants.ControlUnitEdition_DEFAULT_XML_FILE);
         }
 
         public string AccessoryPreferenceFile
@@ -201,7 +201,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             get
             {
                 // The database file name is resolved against the project folder.
-                return Path.Combine(_envPath.ProjectFolder, _envPath.Retrieve(_EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE));
+                return Path.Combine(_environment.ProjectFolder, _environment.Retrieve(_EventManagerName, BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE));
             }
         }
 
@@ -211,7 +211,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens
             {
                 // The default registered name is resolved against the resources folder instead of the
                 // project folder.
-                return Path.Combine(_envPath.ResourcesPath, _envPath.Retrieve(_envPath.DefaultName(_EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE));
+                return Path.Combine(_environment.ResourcesPath, _environment.Retrieve(_environment.DefaultName(_EventManagerName), BuilderEnvironment.LegacyFileCategory.ACCESSORIES_DATABASE));
             }
         }
 

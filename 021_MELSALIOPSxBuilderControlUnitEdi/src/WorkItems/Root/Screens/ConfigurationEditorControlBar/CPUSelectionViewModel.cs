@@ -210,7 +210,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
 
         #region Fields
         private CPUSelectionRowViewModel _selectedCpu = null;
-        private IEnvironment _envPath = ApplicationContext.Environment;
+        private IEnvironment _environment = ApplicationContext.Environment;
         #endregion
 
         #region ConfigurationBuilder

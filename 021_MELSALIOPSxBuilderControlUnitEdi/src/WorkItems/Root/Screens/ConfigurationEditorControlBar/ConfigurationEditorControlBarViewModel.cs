@@ -69,7 +69,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
         private ImportConfigurationViewModel importConfigurationViewModel;
 
         private GlobalData _globalData = GlobalData.GetInstance();
-        private BuilderEnvironment _envPath = ApplicationContext.Environment as BuilderEnvironment;
+        private BuilderEnvironment _environment = ApplicationContext.Environment as BuilderEnvironment;
         private bool _IsAccessoriesGenerated = false;
 
         private ConfigurationBuilder.ConfigurationBuilder ConfBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
@@ -684,12 +684,12 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Con
                 MergeXAFFile();
 
                 string unityAutoconfigurationFile =
-                    Path.Combine(_envPath.ProjectFolder, _envPath.Retrieve(Constants.EVENT_MANAGER_NAME, BuilderEnvironment.LegacyFileCategory.AutoconfigurationFile));
+                    Path.Combine(_environment.ProjectFolder, _environment.Retrieve(Constants.EVENT_MANAGER_NAME, BuilderEnvironment.LegacyFileCategory.AutoconfigurationFile));
                 string unityModifiedAutoconfigurationFile =
-                    Path.Combine(_envPath.ProjectFolder, _envPath.Retrieve(Constants.EVENT_MANAGER_NAME, BuilderEnvironment.LegacyFileCategory.AutoconfigurationModifiedFile));
+                    Path.Combine(_environment.ProjectFolder, _environment.Retrieve(Constants.EVENT_MANAGER_NAME, BuilderEnvironment.LegacyFileCategory.AutoconfigurationModifiedFile));
 
                 string autoConfigTmpFile =
-                    _envPath.TmpProjectFolder + "\\" + "Tmp_" + _envPath.Retrieve(Constants.EVENT_MANAGER_NAME, BuilderEnvironment.LegacyFileCategory.AutoconfigurationFile);
+                    _environment.TmpProjectFolder + "\\" + "Tmp_" + _environment.Retrieve(Constants.EVENT_MANAGER_NAME, BuilderEnvironment.LegacyFileCategory.AutoconfigurationFile);
 
                 // Without a temp copy there is nothing to compare against, so Unity's
                 // autoconfiguration becomes the modified file, overwriting any previous one.

@@ -44,7 +44,7 @@ namespace MELSALIO.PSxBuilder.ControlUnitEdition.Core.WorkItems.Root.Screens.Vie
         private ConfigurationEditorModel _model;
         private ConfigurationBuilder.ConfigurationBuilder _confBuilder;
         private GlobalData _globalData = GlobalData.GetInstance();
-        private IEnvironment _envPath = MELSALIO.Common.Utilities.ApplicationContext.Environment;
+        private IEnvironment _environment = MELSALIO.Common.Utilities.ApplicationContext.Environment;
         private IErrorManager _errorManagement = ErrorManagement.GetInstance();
 
         protected delegate MessageBoxResult ShowDialog(string s);

@@ -201,7 +201,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens.Vie
         /// <summary>
         /// Instance for accessing environment
         /// </summary>
-        private MELSALIO.Common.Interface.Application.IEnvironment _envPath;
+        private MELSALIO.Common.Interface.Application.IEnvironment _environment;
         /// <summary>
         /// A list of all global supported culture
         /// </summary>
@@ -219,7 +219,7 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Screens.Vie
         public ProjectInformationViewModel()
         {
             _globalData = MELSALIO.PSxBuilder.Utilities.GlobalData.GetInstance();
-            _envPath = ApplicationContext.Environment;
+            _environment = ApplicationContext.Environment;
             _errorManagement = MELSALIO.PSxBuilder.Utilities.ErrorManagement.GetInstance();
             _confBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
 
