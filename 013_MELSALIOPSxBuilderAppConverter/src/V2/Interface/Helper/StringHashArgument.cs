@@ -23,10 +23,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Helper
         /// <summary>
         /// Stores the dictionary given by the caller, which may be null.
         /// </summary>
-        public StringHashArgument(Dictionary<string, string> _stringList)
+        public StringHashArgument(Dictionary<string, string> _stringHash)
             : base()
         {
-            StringHashProperty = _stringList;
+            StringHashProperty = _stringHash;
         }
 
         #endregion
