@@ -39,7 +39,7 @@ namespace MELSALIO.PSxBuilder.Interface.Plant
         IOperationResult IsGlobalNumberOfExpertChannelsTooHigh(IModule localTreatmentUnit);
         IOperationResult IsGlobalNumberOfIoChannelsTooHigh(IModule localTreatmentUnit);
         void RaiseModuleNotGenerated(IArea area, IModulePackage module);
-        void RaiseSpareSlotTooHigh(IArea area, int spareSlotCount, int totalModuleCount);
+        void RaiseSpareSlotTooHigh(IArea area, int spareSlotCount, int maxSpareSlotCount);
         void RaisePowerSupplyTooWeak(IArea area, IMXXModule module, IMXXModule replacingModule = null, bool replaced = false);
         /// <summary>
         /// The two percentages give the load on the 3.3V and 24V rails for the reported module.

@@ -24,9 +24,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.OldEvents
         List<IError> GetErrorList();
 
         /// <summary>
-        /// Despite the parameter name, this overload records a single error.
+        /// This overload records a single error.
         /// </summary>
-        void SetError(IError errorList);
+        void SetError(IError error);
 
         void SetError(List<IError> errorList);
 

@@ -50,7 +50,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Interface.Plant
     /// the matching check first.
     /// </summary>
     void RaiseModuleNotGenerated(IArea area, IModulePackage module);
-    void RaiseSpareSlotTooHigh(IArea area, int spareSlotCount, int totalModuleCount);
+    void RaiseSpareSlotTooHigh(IArea area, int spareSlotCount, int maxSpareSlotCount);
     /// <summary>
     /// When replaced is true, replacingModule is the module that was substituted. When it is false,
     /// the module is only reported.
