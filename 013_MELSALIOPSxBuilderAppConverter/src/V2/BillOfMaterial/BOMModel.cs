@@ -120,10 +120,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
         private void OnLoad(IEvent theEvent, IEventContextEventArgs eventContext)
         {
             Debug.Assert(theEvent != null);
-            var fileManager = theEvent.EventArgs as DirectoryEventArgs;
-            if (fileManager == null) return;
+            var dirArgs = theEvent.EventArgs as DirectoryEventArgs;
+            if (dirArgs == null) return;
 
-            DirectoryInfo directory = fileManager.Directory;
+            DirectoryInfo directory = dirArgs.Directory;
             if(directory == null) return;
 
             // Capture these before the old data is disposed, because Load replaces Data and the

@@ -27,7 +27,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
         private Dictionary<string, CustomSetting> _customSettings = new Dictionary<string, CustomSetting>();
 
         private CultureInfo _culture;
-        private bool _shouldUpdateItemList;
+        private bool _isItemListUpdated;
         private string _environment;
         private bool _arePriceHidden;
 
@@ -44,7 +44,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.BillOfMaterial
             IsItemListUpdated = true;
         }
 
-        public bool IsItemListUpdated { get => _shouldUpdateItemList; set => _shouldUpdateItemList = value; }
+        public bool IsItemListUpdated { get => _isItemListUpdated; set => _isItemListUpdated = value; }
 
         public string Environment { get => _environment; set => _environment = value; }
         public bool ArePriceHidden { get => _arePriceHidden; set => _arePriceHidden = value; }
