@@ -332,10 +332,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
                     ApplicationContext.Logger.Debug(string.Format("profile {0}, catalog {1}",profile.Name,profile.CatalogFamily));
                 return false;
             }
-            string suffix = string.Format(QUICK_PROFILE_ACCESS_KEY, profile.Name, profile.CatalogFamily);
+            string key = string.Format(QUICK_PROFILE_ACCESS_KEY, profile.Name, profile.CatalogFamily);
             lock (_quickProfileAccess)
             {
-                _quickProfileAccess[suffix] = profile;
+                _quickProfileAccess[key] = profile;
             }
             return true;
         }
@@ -359,10 +359,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
                 string name = profile.Name;
                 if (oldName != null)
                     name = oldName;
-                string suffix = string.Format(QUICK_PROFILE_ACCESS_KEY, name, profile.CatalogFamily);
+                string key = string.Format(QUICK_PROFILE_ACCESS_KEY, name, profile.CatalogFamily);
                 // The dictionary is changed here without taking the lock that
                 // AddProfileToQuickAccessDictionary uses.
-                return _quickProfileAccess.Remove(suffix);
+                return _quickProfileAccess.Remove(key);
             }
             catch { }
 
@@ -497,7 +497,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
 
         public IProfile GetProfile(string name, string type = "", bool forceLoad = false, Interface.Manager.Enum.ProfileLocationEnum profileLocation = Interface.Manager.Enum.ProfileLocationEnum.ALL_WRITABLE_LOCATIONS)
         {
-            string suffix = string.Format(QUICK_PROFILE_ACCESS_KEY, name, type);
+            string key = string.Format(QUICK_PROFILE_ACCESS_KEY, name, type);
 
             IProfile result = null;
 
@@ -513,8 +513,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             }
             else
             {
-                if (_quickProfileAccess.ContainsKey(suffix))
-                    result = _quickProfileAccess[suffix];
+                if (_quickProfileAccess.ContainsKey(key))
+                    result = _quickProfileAccess[key];
             }
 
             var profile = result;
@@ -548,10 +548,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             // The result is always re-read from the cache under the loaded profile's own name and
             // family, so a profile that was loaded but rejected by
             // AddProfileToQuickAccessDictionary yields null here.
-            suffix = string.Format(QUICK_PROFILE_ACCESS_KEY, profile.Name, profile.CatalogFamily);
+            key = string.Format(QUICK_PROFILE_ACCESS_KEY, profile.Name, profile.CatalogFamily);
             try
             {
-                return _quickProfileAccess[suffix];
+                return _quickProfileAccess[key];
             }
             catch
             {
@@ -619,15 +619,15 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             if (string.IsNullOrWhiteSpace(filePath))
                 return null;
 
-            var _profile = new ProfileModel();
-            if (!_profile.Load(new FileEventArgs(filePath)).IsOperationSuccessful)
+            var profileModel = new ProfileModel();
+            if (!profileModel.Load(new FileEventArgs(filePath)).IsOperationSuccessful)
             {
                 ApplicationContext.Logger.Error(string.Format("Could not load profile {0}", filePath));
                 MissingProfileList.Add(filePath);
                 return null;
             }
 
-            return _profile.Data;
+            return profileModel.Data;
         }
 
         public bool Save(IProfile profile = null, string filePath = null)
