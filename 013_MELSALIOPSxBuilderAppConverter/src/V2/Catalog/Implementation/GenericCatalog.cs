@@ -213,9 +213,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
 
                         var lastItemPackage = itemPackages.Last();
 
-                        foreach (var product in itemPackages)
+                        foreach (var selectedProduct in itemPackages)
                         {
-                            IDynamicPropertyList selectedProduct = product;
                             IPropertyUsage requireProperty = null;
 
                             if (selectedProduct.PropertyList != null)
@@ -258,10 +257,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
 
                     if (selectedProducts != null && selectedProducts.Count() > 0)
                     {
-                        foreach (var product in selectedProducts)
+                        foreach (var selectedProduct in selectedProducts)
                         {
-                            IDynamicPropertyList selectedProduct = product;
-
                             query += CARRIAGE_RETURN + TAB;
 
                             // AND is only inserted when category criteria precede it; without
