@@ -206,14 +206,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
                 {
                     // The package's own item is appended last, so it closes the require list
                     // without a trailing line break.
-                    var itemPackages = targetItemPackage.Items.Select(p => p.Item).Concat(new[] { targetItemPackage.Item });
+                    var packageItems = targetItemPackage.Items.Select(p => p.Item).Concat(new[] { targetItemPackage.Item });
 
-                    if (itemPackages != null && itemPackages.Count() > 0)
+                    if (packageItems != null && packageItems.Count() > 0)
                     {
 
-                        var lastItemPackage = itemPackages.Last();
+                        var lastItem = packageItems.Last();
 
-                        foreach (var selectedProduct in itemPackages)
+                        foreach (var selectedProduct in packageItems)
                         {
                             IPropertyUsage requireProperty = null;
 
@@ -231,7 +231,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
                                 // Each rule except the one from the last item ends with a line
                                 // break, so the aggregated rules join line by line; for example,
                                 // two rules A and B become "A\nB".
-                                if (selectedProduct != lastItemPackage) require += CARRIAGE_RETURN;
+                                if (selectedProduct != lastItem) require += CARRIAGE_RETURN;
 
                                 // Identical rules from several items are added once.
                                 if (!requireList.Contains(require)) requireList.Add(require);
