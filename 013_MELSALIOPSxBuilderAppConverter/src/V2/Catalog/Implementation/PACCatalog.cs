@@ -526,9 +526,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
         {
             // A null area is ignored, so nothing is queried.
             if (area == null) return;
-            foreach (var row in area.Fields.Values)
+            foreach (var field in area.Fields.Values)
             {
-                row.ExecuteDataQuery();
+                field.ExecuteDataQuery();
             }
         }
 
@@ -564,8 +564,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
                 // deactivated. It is removed and logged rather than thrown, so the area still
                 // loads. The nulls must go before the OrderBy below, which reads
                 // f.UsedFieldAssociations and would otherwise dereference null.
-                bool anyChild = fieldAssociation.UsedFieldAssociations.Any(f => f == null);
-                if (anyChild)
+                bool anyNull = fieldAssociation.UsedFieldAssociations.Any(f => f == null);
+                if (anyNull)
                 {
                     fieldAssociation.UsedFieldAssociations.RemoveAll(f => f == null);
                     ApplicationContext.Logger.Error($"In field {fieldAssociation.Field}, a dependent field has been desactivated");                    
