@@ -594,15 +594,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
         {
             foreach (IFieldConfigurationModel field in area.Fields.Values)
             {
-                    IFieldConfigurationModel targetField = field;
-
-                    targetField.UsedFields = new List<IFieldConfigurationModel>();
-                    foreach (IFieldAssociation fieldAssociation in targetField.Association.UsedFieldAssociations)
+                    field.UsedFields = new List<IFieldConfigurationModel>();
+                    foreach (IFieldAssociation fieldAssociation in field.Association.UsedFieldAssociations)
                     {
                         // A used association that is not local to the area is looked up among the
                         // control unit's shared fields. If no shared field matches, FirstOrDefault
                         // adds a null entry to UsedFields.
-                        targetField.UsedFields.Add(
+                        field.UsedFields.Add(
                             !area.Fields.ContainsKey(fieldAssociation)
                                 ? controlUnitConfiguration.SharedFields.FirstOrDefault(f => f.Association == fieldAssociation)
                                 : area.Fields[fieldAssociation]);
@@ -610,9 +608,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
 
             }
             var dic = new Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>>();
-            foreach (var key in area.FieldAssociationDependencies.Keys)
+            foreach (var fieldAssociation in area.FieldAssociationDependencies.Keys)
             {
-                var fieldAssociation = key;
                 // Only associations that have a field in this area get an entry, so
                 // FieldDependencies may hold fewer keys than FieldAssociationDependencies.
                 var field = area.Fields.Values.FirstOrDefault(f => f.Association == fieldAssociation);
