@@ -607,16 +607,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Implementation
                     }
 
             }
-            var dic = new Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>>();
+            var fieldDependencies = new Dictionary<IFieldConfigurationModel, List<IFieldConfigurationModel>>();
             foreach (var fieldAssociation in area.FieldAssociationDependencies.Keys)
             {
                 // Only associations that have a field in this area get an entry, so
                 // FieldDependencies may hold fewer keys than FieldAssociationDependencies.
                 var field = area.Fields.Values.FirstOrDefault(f => f.Association == fieldAssociation);
                 if(field!=null)
-                dic[field] = area.Fields.Values.Where(f => f.UsedFields.Contains(field)).OrderBy(f => f.UsedFields.Count).ToList();
+                fieldDependencies[field] = area.Fields.Values.Where(f => f.UsedFields.Contains(field)).OrderBy(f => f.UsedFields.Count).ToList();
             }
-            area.FieldDependencies = dic;
+            area.FieldDependencies = fieldDependencies;
 
             // Without executeFilter only the links are rebuilt, and no field is re-filtered or
             // shown or hidden.
