@@ -227,8 +227,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                         var criteriaItems = obj.PropertyList.Where(c => c.IsDefined && c.IsCriteria && !c.IncludedWhenRequired);
                         // Each category name is added once, in the order it is first met across
                         // the products.
-                        var criteriaItems2 = criteriaItems.Where(cat => !filter.Categories.Any(c => c.Name == cat.Name));
-                        foreach (var cat in criteriaItems2)
+                        var newCategoryItems = criteriaItems.Where(cat => !filter.Categories.Any(c => c.Name == cat.Name));
+                        foreach (var cat in newCategoryItems)
                         {
                             filter.AddCategory(new CriteriaCategory() { Name = cat.Name, DisplayName = cat.DisplayName });
                         }
@@ -292,48 +292,48 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                     if (filteredList == null) continue;
                     foreach (var crit in filteredList)
                     {
-                        var tempCat = filter.Categories.FirstOrDefault(c => c.Name == crit.Name) as CriteriaCategory;
-                        if (tempCat == null)
+                        var filterCategory = filter.Categories.FirstOrDefault(c => c.Name == crit.Name) as CriteriaCategory;
+                        if (filterCategory == null)
                             continue;
-                        var tempCrit = tempCat.Criterias.FirstOrDefault(ct => ct.Value == crit.Value);
+                        var filterCriteria = filterCategory.Criterias.FirstOrDefault(ct => ct.Value == crit.Value);
                         ICriteria oldUserCriteria = null;
                         if (categoryFilter != null)
                         {
-                            var oldUserCategory = categoryFilter.FirstOrDefault(c => c.Name == tempCat.Name);
-                            if (oldUserCategory != null && tempCrit != null)
-                                oldUserCriteria = oldUserCategory.Criterias.FirstOrDefault(ct => ct.Value == tempCrit.Value);
+                            var oldUserCategory = categoryFilter.FirstOrDefault(c => c.Name == filterCategory.Name);
+                            if (oldUserCategory != null && filterCriteria != null)
+                                oldUserCriteria = oldUserCategory.Criterias.FirstOrDefault(ct => ct.Value == filterCriteria.Value);
                         }
                         // Only values that product lists and that were not in the earlier user
                         // choice are gathered per category.
-                        if (tempCrit != null && oldUserCriteria == null)
+                        if (filterCriteria != null && oldUserCriteria == null)
                         {
-                            var cat = categoryAssociationList.FirstOrDefault(c => c.Name == tempCat.Name);
+                            var cat = categoryAssociationList.FirstOrDefault(c => c.Name == filterCategory.Name);
                             if (cat == null)
                             {
                                 cat = new CriteriaCategory();
-                                cat.Name = tempCat.Name;
-                                cat.AddCriteria(tempCrit);
+                                cat.Name = filterCategory.Name;
+                                cat.AddCriteria(filterCriteria);
                                 categoryAssociationList.Add(cat);
                             }
                             else
-                                cat.AddCriteria(tempCrit);
+                                cat.AddCriteria(filterCriteria);
                         }
                     }
                 }
             }
             foreach (var cat in categoryAssociationList)
             {
-                var tempCat = filter.Categories.FirstOrDefault(c => c.Name == cat.Name);
-                if (tempCat != null)
+                var filterCategory = filter.Categories.FirstOrDefault(c => c.Name == cat.Name);
+                if (filterCategory != null)
                 {
                     // Values not gathered above are removed from the filter. These are values no
                     // product lists and values the user chose before.
-                    var tempCritList = tempCat.Criterias.Where(ct => !cat.Criterias.Contains(ct)).ToList();
-                    if (tempCritList == null) continue;
-                    foreach (var item in tempCritList)
+                    var criteriaToRemove = filterCategory.Criterias.Where(ct => !cat.Criterias.Contains(ct)).ToList();
+                    if (criteriaToRemove == null) continue;
+                    foreach (var item in criteriaToRemove)
                     {
-                        var tempCrit = tempCat.Criterias.FirstOrDefault(ct => ct.Value == item.Value);
-                        filter.Categories.FirstOrDefault(c => c.Name == cat.Name).RemoveCriteria(tempCrit);
+                        var filterCriteria = filterCategory.Criterias.FirstOrDefault(ct => ct.Value == item.Value);
+                        filter.Categories.FirstOrDefault(c => c.Name == cat.Name).RemoveCriteria(filterCriteria);
                     }
                 }
             }
