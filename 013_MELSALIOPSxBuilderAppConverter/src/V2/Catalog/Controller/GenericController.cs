@@ -411,9 +411,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
         {
             var value = false;
             var fullCategoryList = new List<CategoryCriteriaAssociation>();
-            foreach (var item in fullList)
+            foreach (var obj in fullList)
             {
-                var obj = item;
                 // Builds one association per distinct category and value across the full list. A
                 // pair already collected from an earlier product is skipped.
                 if (obj.PropertyList == null) continue;
@@ -436,9 +435,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                 return false;
             }
             var usedCategories = new Dictionary<CategoryCriteriaAssociation, int>();
-            foreach (var item in resultList)
+            foreach (var obj in resultList)
             {
-                var obj = item;
                 if (obj.PropertyList == null) continue;
                 var filteredList = obj.PropertyList.Where(prop => prop.IsDefined && prop.IsCriteria && !prop.IncludedWhenRequired);
                 var associationList = filteredList.Select(prop => new { prop, category = new CategoryCriteriaAssociation() { Category = prop.Name, CategoryDisplayName = prop.DisplayName, Criteria = prop.Value, PropertyObj = prop } });
