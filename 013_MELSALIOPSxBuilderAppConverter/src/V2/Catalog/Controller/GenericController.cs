@@ -471,10 +471,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                     {
                         assKey.IsSelected = true;
                     }
-                    var assKey2 = fullCategoryList.FirstOrDefault(k => k.Category == cat.Name && k.Criteria == crit.Value);
-                    if (assKey2 != null)
+                    var fullListAssKey = fullCategoryList.FirstOrDefault(k => k.Category == cat.Name && k.Criteria == crit.Value);
+                    if (fullListAssKey != null)
                     {
-                        assKey2.IsSelected = true;
+                        fullListAssKey.IsSelected = true;
                     }
                 }
             }
