@@ -147,10 +147,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 				// name. "Area.Group.Cat.Field.Color" matches the association
 				// "Area.Group.Cat.Field".
 				var association = associations.SingleOrDefault(f => fieldName.StartsWith(ForgeFieldName(f)));
-				var oassociations = Attachments.Get<List<IFieldAssociation>>(USED_OUTPUT_ASSOCIATION_LIST) ?? new List<IFieldAssociation>();
-				if (!oassociations.Contains(association))
-					oassociations.Add(association);
-				this.Attachments[USED_OUTPUT_ASSOCIATION_LIST] = oassociations;
+				var outputAssociations = Attachments.Get<List<IFieldAssociation>>(USED_OUTPUT_ASSOCIATION_LIST) ?? new List<IFieldAssociation>();
+				if (!outputAssociations.Contains(association))
+					outputAssociations.Add(association);
+				this.Attachments[USED_OUTPUT_ASSOCIATION_LIST] = outputAssociations;
 			}
 			// In extraction mode only the used associations are recorded, and no products are
 			// filtered.
@@ -159,18 +159,18 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			
 			
 					
-					var inputField = Context.Get<IEnumerable<IFieldConfigurationModel>>(USED_INPUT_FIELD_LIST);
+					var inputFields = Context.Get<IEnumerable<IFieldConfigurationModel>>(USED_INPUT_FIELD_LIST);
 					var products = Context.Get<List<IDynamicPropertyList>>(PRODUCT_LIST);
 			
 					// SingleOrDefault throws if more than one input field is a prefix of the name.
 					// A field with no match leaves the product list untouched.
-					var field = inputField.SingleOrDefault(f => fieldName.StartsWith(ForgeFieldName(f)));
+					var field = inputFields.SingleOrDefault(f => fieldName.StartsWith(ForgeFieldName(f)));
 					if (field == null)
 						return true;
-					var inputs = Attachments.Get<List<IFieldConfigurationModel>>(USED_OUTPUT_FIELD_LIST) ?? new List<IFieldConfigurationModel>();
-					if (!inputs.Contains(field))
-						inputs.Add(field);
-					this.Attachments[USED_OUTPUT_FIELD_LIST] = inputs;
+					var outputFields = Attachments.Get<List<IFieldConfigurationModel>>(USED_OUTPUT_FIELD_LIST) ?? new List<IFieldConfigurationModel>();
+					if (!outputFields.Contains(field))
+						outputFields.Add(field);
+					this.Attachments[USED_OUTPUT_FIELD_LIST] = outputFields;
 					var propertyName = ExtractFieldProperty(field, fieldName);
 					var propertyValue = string.Empty;
 					// An empty property means the rule named the field itself. Product lookup is
@@ -185,26 +185,26 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 							if (product != null)
 								propertyValue = product.GetPropertyValue(propertyName);
 							
-							var tproducts = products.ToList();
+							var filteredProducts = products.ToList();
 
 							// When the selected product's property differs from the expected
 							// value, or nothing is selected, every product is kept. Only a match
 							// applies the proceed predicate.
 							if (product != null && propertyValue == fieldValue)
-								tproducts =
+								filteredProducts =
 									products.Where(proceed)
 									        .ToList();
 
 						
 							if (!this.Attachments.ContainsKey(PRODUCT_LIST))
-								this.Attachments[PRODUCT_LIST] = tproducts;
+								this.Attachments[PRODUCT_LIST] = filteredProducts;
 							else
 							{
 								var previousProducts = (List<IDynamicPropertyList>) this.Attachments[PRODUCT_LIST];
 								// Each field filter intersects with the list left by earlier
 								// filters, so successive rules only narrow it. A list of {A,B,C}
 								// followed by a match giving {B,C,D} leaves {B,C}.
-								this.Attachments[PRODUCT_LIST] = tproducts.Intersect(previousProducts).ToList();
+								this.Attachments[PRODUCT_LIST] = filteredProducts.Intersect(previousProducts).ToList();
 							}
 
 							return true;
@@ -213,23 +213,23 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			
 					if (field is IBooleanField)
 						{
-							var tproducts = products.ToList();
+							var filteredProducts = products.ToList();
 
 							// The comparison ignores case, so a rule value of 'true' or 'TRUE'
 							// matches a field whose value prints as "True".
 							if (((IBooleanField) field).Value.ToString().ToUpperInvariant() == fieldValue.ToUpperInvariant())
-								tproducts =
+								filteredProducts =
 									products.Where(proceed)
 									        .ToList();
 							
 							if (!this.Attachments.ContainsKey(PRODUCT_LIST))
-								this.Attachments[PRODUCT_LIST] = tproducts;
+								this.Attachments[PRODUCT_LIST] = filteredProducts;
 							else
 							{
 								var previousProducts = (List<IDynamicPropertyList>) this.Attachments[PRODUCT_LIST];
 								// Same intersection as the product-selection branch, so a boolean
 								// filter also only narrows the earlier result.
-								this.Attachments[PRODUCT_LIST] = tproducts.Intersect(previousProducts).ToList();
+								this.Attachments[PRODUCT_LIST] = filteredProducts.Intersect(previousProducts).ToList();
 							}
 
 
@@ -280,9 +280,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			if (extraction)
 				return true;
 		
-			var inputField = Context.Get<IEnumerable<IFieldConfigurationModel>>(USED_INPUT_FIELD_LIST);
+			var inputFields = Context.Get<IEnumerable<IFieldConfigurationModel>>(USED_INPUT_FIELD_LIST);
 
-			var field = inputField.SingleOrDefault(f => string.Format("{0}.{1}.{2}.{3}",
+			var field = inputFields.SingleOrDefault(f => string.Format("{0}.{1}.{2}.{3}",
 			                                              	f.Association.Area, f.Association.CategoryGroup,
 			                                              	f.Association.Category, f.Association.Field) == fieldName) as IDynamicPropertyList;
 
@@ -331,26 +331,26 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			                                                      	f.Area, f.CategoryGroup,
 			                                                      	f.Category, f.Field) == fieldName);
 					
-				var oassociations = Attachments.Get<List<IFieldAssociation>>(USED_OUTPUT_ASSOCIATION_LIST) ?? new List<IFieldAssociation>();
-				if (!oassociations.Contains(association))
-					oassociations.Add(association);
-				this.Attachments[USED_OUTPUT_ASSOCIATION_LIST] = oassociations;
+				var outputAssociations = Attachments.Get<List<IFieldAssociation>>(USED_OUTPUT_ASSOCIATION_LIST) ?? new List<IFieldAssociation>();
+				if (!outputAssociations.Contains(association))
+					outputAssociations.Add(association);
+				this.Attachments[USED_OUTPUT_ASSOCIATION_LIST] = outputAssociations;
 				return true;
 			}
 			
-			var input_field = Context.Get<IEnumerable<IFieldConfigurationModel>>(USED_INPUT_FIELD_LIST);
+			var inputFields = Context.Get<IEnumerable<IFieldConfigurationModel>>(USED_INPUT_FIELD_LIST);
 		
-				var field = input_field.SingleOrDefault(f => string.Format("{0}.{1}.{2}.{3}",
+				var field = inputFields.SingleOrDefault(f => string.Format("{0}.{1}.{2}.{3}",
 			                                              	f.Association.Area, f.Association.CategoryGroup,
 			                                              	f.Association.Category, f.Association.Field) == fieldName);
 
 				if (field == null)
 					return false;
 				
-				var inputs = Attachments.Get<List<IFieldConfigurationModel>>(USED_OUTPUT_FIELD_LIST) ?? new List<IFieldConfigurationModel>();
-				if (!inputs.Contains(field))
-					inputs.Add(field);
-				this.Attachments[USED_OUTPUT_FIELD_LIST] = inputs;
+				var outputFields = Attachments.Get<List<IFieldConfigurationModel>>(USED_OUTPUT_FIELD_LIST) ?? new List<IFieldConfigurationModel>();
+				if (!outputFields.Contains(field))
+					outputFields.Add(field);
+				this.Attachments[USED_OUTPUT_FIELD_LIST] = outputFields;
 			
 	
 				// A boolean field decides the branch by its own value. Field types other than
