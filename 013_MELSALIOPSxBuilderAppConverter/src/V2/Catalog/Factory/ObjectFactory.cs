@@ -245,9 +245,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Factory
           }
         }
 
-        interfaces.Product.IDynamicPropertyList dplObject = resultObject;
-
-        if (dplObject == null)
+        if (resultObject == null)
           throw new ObjectBuildingException("Unable to add dynamic property [{0}] because [{1}] is not a [IScopedObject].", className + "." + pair.Key, className);
 
         if (dynamicProperties.Count() != 0)
@@ -290,7 +288,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Factory
 
             // Each key adds a copy, so descriptors in dynamicProperties are never changed by one
             // build.
-            dplObject.PropertyList.Add(descriptor);
+            resultObject.PropertyList.Add(descriptor);
           }
         }
       }
