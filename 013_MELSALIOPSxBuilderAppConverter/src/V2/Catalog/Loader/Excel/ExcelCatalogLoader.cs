@@ -85,7 +85,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Loader.Excel
                 {
                     // Usages exist only once descriptors are loaded; while the Description sheet
                     // itself is read this list is null and no usages are built.
-                    Property property = _propertyDescriptors.FirstOrDefault(item1 => item1.Name == cleanHeader);
+                    Property property = _propertyDescriptors.FirstOrDefault(descriptor => descriptor.Name == cleanHeader);
                     if(property == null)
                     {
                         continue;
