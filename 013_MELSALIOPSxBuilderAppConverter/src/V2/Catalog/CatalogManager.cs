@@ -83,8 +83,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             foreach (ICatalogManager manager in _implementations.Values) catalogs.AddRange(manager.GetCatalogs(familyName));
             // Distinct uses the catalogs' own equality, so the same catalog returned by two
             // managers appears once.
-            catalogs = catalogs.Distinct().ToList();
-            return catalogs;
+            return catalogs.Distinct().ToList();
         }
 
         public string[] GetCatalogNames(string familyName = null)
@@ -93,8 +92,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog
             List<string> catalogNames = new List<string>();
             foreach (ICatalog catalog in catalogs) catalogNames.Add(catalog.Name);
             // Different catalogs may share a name, so names are de-duplicated separately.
-            catalogNames = catalogNames.Distinct().ToList();
-            return catalogNames.ToArray();
+            return catalogNames.Distinct().ToArray();
         }
 
         public TManagerType GetManagerImplementation<TManagerType>() where TManagerType : class, ICatalogManager

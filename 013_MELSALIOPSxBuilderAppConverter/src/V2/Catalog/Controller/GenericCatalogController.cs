@@ -131,8 +131,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
 			// "Area.Group.Cat.Field.Color" gives "Color", and the bare field name gives an empty
 			// string.
 			var propertyName = fieldName.Replace(ForgeFieldName(field.Association), string.Empty);
-			propertyName = propertyName.TrimStart('.');
-			return propertyName;
+			return propertyName.TrimStart('.');
 		}
 		
 		[Matches(FILTER_WHEN_FIELD_X_EQUALS_X)]

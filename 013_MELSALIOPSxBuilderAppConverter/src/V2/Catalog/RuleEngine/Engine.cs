@@ -182,8 +182,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.RuleEngine
         public List<ExpectedType_> Execute<ExpectedType_>(string query, IDynamicPropertyList scope, ContextBundle context = null, bool needPrepare = true)
           where ExpectedType_ : IDynamicPropertyList
         {
-            string s = query;
-            IRuleResult result = this.Execute(s, scope, context, needPrepare);
+            IRuleResult result = this.Execute(query, scope, context, needPrepare);
 
             if (result == null || result.ProductList == null || result.ProductList.Count == 0)
                 return new List<ExpectedType_>();
