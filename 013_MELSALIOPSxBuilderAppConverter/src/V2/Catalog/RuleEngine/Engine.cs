@@ -72,12 +72,12 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.RuleEngine
             if (counter % 10 == 0)
             {
                 // Integer division truncates, so samples of 3, 4 and 4 ms give an average of 3.
-                long value = executionTimeList.Sum() / executionTimeList.Count;
+                long averageTime = executionTimeList.Sum() / executionTimeList.Count;
 
                 if (executionTimeList.Count > 1000)
                     executionTimeList.RemoveRange(0, 100);
 
-                Debug.WriteLine("Number of rules called: " + counter + " " + timeEllapsed + " " + value);
+                Debug.WriteLine("Number of rules called: " + counter + " " + timeEllapsed + " " + averageTime);
             }
         }
 
