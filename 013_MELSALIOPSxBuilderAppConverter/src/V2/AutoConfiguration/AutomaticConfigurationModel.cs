@@ -148,8 +148,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration
             // ModelUpdated; only a missing ModelEventArgs re-raises the current Data.
             if (!(model is IControlUnit))
                 return;
-            var ccu = model as IControlUnit;
-            var configuration = ccu.AutomaticConfiguration as ControlUnitConfigurationModel;
+            var controlUnit = model as IControlUnit;
+            var configuration = controlUnit.AutomaticConfiguration as ControlUnitConfigurationModel;
             // Data is replaced by the control unit's own configuration; if that object is not a
             // ControlUnitConfigurationModel, the cast yields null and Data becomes null.
             Data = configuration;
