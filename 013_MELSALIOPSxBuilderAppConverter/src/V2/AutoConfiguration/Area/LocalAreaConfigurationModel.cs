@@ -52,8 +52,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
 		public override IAreaConfiguration Duplicate()
 		{
 			var localAreaConfigurationModel = new LocalAreaConfigurationModel(AreaDefinition);
-			AreaModelBase lowerAction = localAreaConfigurationModel;
-			CopyTo(ref lowerAction);
+			AreaModelBase baseArea = localAreaConfigurationModel;
+			CopyTo(ref baseArea);
 			return localAreaConfigurationModel;
 		}
 

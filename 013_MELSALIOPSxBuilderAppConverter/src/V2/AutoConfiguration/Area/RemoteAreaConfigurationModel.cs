@@ -30,8 +30,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Area
 		public override IAreaConfiguration Duplicate()
 		{
 			var remoteAreaConfigurationModel = new RemoteAreaConfigurationModel(AreaDefinition);
-			AreaModelBase lowerAction = remoteAreaConfigurationModel;
-			CopyTo(ref lowerAction);
+			AreaModelBase baseArea = remoteAreaConfigurationModel;
+			CopyTo(ref baseArea);
 			return remoteAreaConfigurationModel;
 		}
 
