@@ -40,23 +40,23 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.MetaModel
         public IAreaConfiguration Duplicate()
         {
             // Interface must be set before duplicating, or the lookup has no type to resolve.
-            var duplication = this.Interface.FindImplementationOf();
+            var implementationType = this.Interface.FindImplementationOf();
 
-            IAreaConfiguration duplicateProvider;
+            IAreaConfiguration duplicate;
             try
             {
                 // The implementation needs a public constructor taking this meta model; any
                 // failure is wrapped with the type name.
-                duplicateProvider = (IAreaConfiguration)Activator.CreateInstance(duplication, this);
+                duplicate = (IAreaConfiguration)Activator.CreateInstance(implementationType, this);
             }
             catch (Exception exception)
             {
                 throw new InvalidOperationException(
-                    $"Unable to instantiate [{duplication.Name}]",
+                    $"Unable to instantiate [{implementationType.Name}]",
                     exception);
             }
 
-            return duplicateProvider;
+            return duplicate;
         }
     }
 }

@@ -16,23 +16,23 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.MetaModel
         /// </summary>
         public ICategoryConfiguration Duplicate()
         {
-            var duplication = this.Interface.FindImplementationOf();
+            var implementationType = this.Interface.FindImplementationOf();
 
-            ICategoryConfiguration duplicateProvider;
+            ICategoryConfiguration duplicate;
             try
             {
                 // Construction failures are rethrown as InvalidOperationException keeping the
                 // original as inner exception.
-                duplicateProvider = (ICategoryConfiguration)Activator.CreateInstance(duplication, this);
+                duplicate = (ICategoryConfiguration)Activator.CreateInstance(implementationType, this);
             }
             catch (Exception exception)
             {
                 throw new InvalidOperationException(
-                    $"Unable to instantiate the implementation of [{duplication.Name}]",
+                    $"Unable to instantiate the implementation of [{implementationType.Name}]",
                     exception);
             }
            
-            return duplicateProvider;
+            return duplicate;
         }
     }
 }

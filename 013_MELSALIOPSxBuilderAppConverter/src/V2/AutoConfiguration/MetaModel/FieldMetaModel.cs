@@ -61,8 +61,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.MetaModel
             if(association == null) throw new System.ArgumentNullException("Unable to create a field model without a field association");
             // Interface must be set before calling, because the concrete type is looked up from
             // it.
-            var __base = TypeHelper.FindDirectImplementationOf(Interface);
-            return (IFieldConfigurationModel)Activator.CreateInstance(__base, association);
+            var implementationType = TypeHelper.FindDirectImplementationOf(Interface);
+            return (IFieldConfigurationModel)Activator.CreateInstance(implementationType, association);
         }
     }
 }
