@@ -65,18 +65,16 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
                 if (this._automaticGenerationProfileField.Value == "Manual")
                 {
                     this._globalCountField.IsReadOnly = true;
-                    foreach (IPackageField<IChannelPackage> item in this.ProductCountList.Value)
+                    foreach (IPackageField<IChannelPackage> field in this.ProductCountList.Value)
                     {
-                        IPackageField<IChannelPackage> field = item;
                         field.IsReadOnly = false;
                     }
                 }
                 else
                 {
                     this._globalCountField.IsReadOnly = false;
-                    foreach (IPackageField<IChannelPackage> item in this.ProductCountList.Value)
+                    foreach (IPackageField<IChannelPackage> field in this.ProductCountList.Value)
                     {
-                        IPackageField<IChannelPackage> field = item;
                         field.IsReadOnly = true;
                     }
                 }

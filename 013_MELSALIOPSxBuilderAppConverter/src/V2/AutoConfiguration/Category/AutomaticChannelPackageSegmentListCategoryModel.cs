@@ -74,35 +74,28 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Category
             }
             else
             {
-                IAutomaticSegmentField segment;
-                IPackageField<IChannelPackage> package;
-
                 // Manual mode locks segments and unlocks their packages; any other profile value
                 // does the reverse.
                 if (_automaticGenerationProfileField.Value == "Manual")
                 {
-                    foreach (var item in SegmentListField.Value)
+                    foreach (IAutomaticSegmentField segment in SegmentListField.Value)
                     {
-                        segment = item;
                         segment.IsReadOnly = true;
 
-                        foreach (var item1 in segment.Value)
+                        foreach (IPackageField<IChannelPackage> package in segment.Value)
                         {
-                            package = item1;
                             package.IsReadOnly = false;
                         }
                     }
                 }
                 else
                 {
-                    foreach (var item in SegmentListField.Value)
+                    foreach (IAutomaticSegmentField segment in SegmentListField.Value)
                     {
-                        segment = item;
                         segment.IsReadOnly = false;
 
-                        foreach (var item1 in segment.Value)
+                        foreach (IPackageField<IChannelPackage> package in segment.Value)
                         {
-                            package = item1;
                             package.IsReadOnly = true;
                         }
                     }
