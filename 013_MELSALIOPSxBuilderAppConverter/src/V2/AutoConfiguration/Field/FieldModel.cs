@@ -333,7 +333,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
                 // Keeps every known product as a key but marks it disallowed; only products in
                 // both the given list and the latest rule result are re-enabled below, so
                 // HasProductFilter becomes true whenever anything drops out.
-                _allowedProducts = _allowedProducts.Keys.ToDictionary(key => key, value => false);
+                _allowedProducts = _allowedProducts.Keys.ToDictionary(key => key, key => false);
                 IRuleResult ruleResult = _lastFilteredQueryResult ?? _association.DataQueryResult;
                 foreach (IProduct product in productList.Where(product => ruleResult.ProductList != null && ruleResult.ProductList.Contains(product)))
                 {
