@@ -154,10 +154,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 			target.DefaultValue = this.DefaultValue.ToList();
 			target.Value = this.Value.ToList();
 			// This assumes the target also implements IFilteredFieldWithMultipleValues; otherwise
-			// totarget is null.
-			var totarget = (target as IFilteredFieldWithMultipleValues<TValue>);
-			totarget.AvailableList = this.AvailableList == null ? null : this.AvailableList.ToList();
-			totarget.FilteredList = this.FilteredList == null ? null : this.FilteredList.ToList();
+			// filteredTarget is null.
+			var filteredTarget = (target as IFilteredFieldWithMultipleValues<TValue>);
+			filteredTarget.AvailableList = this.AvailableList == null ? null : this.AvailableList.ToList();
+			filteredTarget.FilteredList = this.FilteredList == null ? null : this.FilteredList.ToList();
 		}
 		#endregion
 		
