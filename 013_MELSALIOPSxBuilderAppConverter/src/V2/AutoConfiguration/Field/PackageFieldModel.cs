@@ -119,8 +119,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 				
 				// The change is made through a local, so the package instance itself is modified
 				// and Value is not reassigned.
-				var value_tmp = this.Value;
-				value_tmp.Object = product;
+				var package = this.Value;
+				package.Object = product;
 			}
 		}
 
@@ -138,8 +138,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
 			set
 			{
-				var value_tmp = this.Value;
-				value_tmp.Quantity = value;
+				var package = this.Value;
+				package.Quantity = value;
 			}
 		}
 
@@ -151,8 +151,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 			// The target gets a new package around the same product object; the quantity is copied
 			// separately.
 			target.Value = this.CreateNewPackage(this.Value != null && this.Value.Object != null ? this.Value.Object : null);
-			var value_tmp = target.Value;
-			value_tmp.Quantity = this.Quantity;
+			var targetPackage = target.Value;
+			targetPackage.Quantity = this.Quantity;
 		}
 		public bool Equals(IFieldValue<TPackage> other)
 		{
