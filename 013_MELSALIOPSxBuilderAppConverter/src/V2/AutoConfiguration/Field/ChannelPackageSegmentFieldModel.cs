@@ -28,15 +28,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 	        
             // Wraps the product in a new channel package so it can appear as an empty channel
             // entry.
-            var channelConfiguration = new ChannelPackageFieldModel(Association)
+            return new ChannelPackageFieldModel(Association)
             {
                 Value = new ChannelPackage
                 {
                     Object = product
                 }
             };
-
-            return channelConfiguration;
         }
 
 	    public override IFieldConfigurationModel Duplicate(IFieldAssociation association = null)
