@@ -140,10 +140,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ConfigurationBuilder
 
             // A project update notification replaces the project behind CurrentPlant, but the
             // selected control unit file info stays as it was until the next selection.
-            var plant = data.GetDataModel<IProject>();
-            if (plant == null)
+            var project = data.GetDataModel<IProject>();
+            if (project == null)
                 return;
-            this._project = plant;
+            this._project = project;
 
         }
         
