@@ -422,19 +422,19 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
             // The source's legacy configuration is assumed to be a ControlUnitOld.ConfigurationV3;
             // the cast throws InvalidCastException for any other implementation, and a null source
             // configuration leaves the copy as an empty ConfigurationV3 rather than null.
-            var newGeneratedControlUnit = (ControlUnitOld.ConfigurationV3)source.OldConfiguration;
+            var sourceConfiguration = (ControlUnitOld.ConfigurationV3)source.OldConfiguration;
             var generatedControlUnit = new ControlUnitOld.ConfigurationV3();
-            if (newGeneratedControlUnit !=null)
+            if (sourceConfiguration !=null)
             {                
                 // The whole legacy tree is rebuilt with new list and node objects so that editing
                 // the copy's buses, drops, racks, islands or network does not change the source's
                 // lists.
                 generatedControlUnit.Bus = new System.Collections.Generic.List<Interface.Plant.Legacy.IConfBus>();
-                generatedControlUnit.Type = newGeneratedControlUnit.Type;
-                generatedControlUnit.Version = newGeneratedControlUnit.Version;
-                generatedControlUnit.IsAccessoriesAlreadyEdited = newGeneratedControlUnit.IsAccessoriesAlreadyEdited;
-                generatedControlUnit.FileHash = newGeneratedControlUnit.FileHash;
-                foreach (var bus in newGeneratedControlUnit.Bus)
+                generatedControlUnit.Type = sourceConfiguration.Type;
+                generatedControlUnit.Version = sourceConfiguration.Version;
+                generatedControlUnit.IsAccessoriesAlreadyEdited = sourceConfiguration.IsAccessoriesAlreadyEdited;
+                generatedControlUnit.FileHash = sourceConfiguration.FileHash;
+                foreach (var bus in sourceConfiguration.Bus)
                 {
                     var confBus = new ControlUnitOld.Conf_Bus();
                     confBus.Island = new System.Collections.Generic.List<Interface.Plant.Legacy.IConfIsland>();
@@ -473,8 +473,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                                 // copy's lists hold the same accessory instances as the source.
                                 foreach (var accessory in rack.Accessories)
                                 {
-                                    Interface.Plant.Legacy.IConfAccessory modulade = accessory;
-                                    confrack.Accessories.Add(modulade);
+                                    confrack.Accessories.Add(accessory);
                                 }
                                 foreach (var module in rack.Module)
                                 {
@@ -489,8 +488,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                                         new System.Collections.Generic.List<Interface.Plant.Legacy.IConfAccessory>();
                                     foreach (var accessory in module.Accessories)
                                     {
-                                        Interface.Plant.Legacy.IConfAccessory modulade = accessory;
-                                        confmodule.Accessories.Add(modulade);
+                                        confmodule.Accessories.Add(accessory);
                                     }
                                     confrack.Module.Add(confmodule);
                                 }
@@ -524,8 +522,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                                 new System.Collections.Generic.List<Interface.Plant.Legacy.IConfAccessory>();
                             foreach (var accessory in segment.Accessories)
                             {
-                                Interface.Plant.Legacy.IConfAccessory modulade = accessory;
-                                confsegment.Accessories.Add(modulade);
+                                confsegment.Accessories.Add(accessory);
                             }
                             foreach (var module in segment.Module)
                             {
@@ -536,8 +533,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
                                 confSTBModules.Accessories = new System.Collections.Generic.List<Interface.Plant.Legacy.IConfAccessory>();
                                 foreach (var accessory in module.Accessories)
                                 {
-                                    Interface.Plant.Legacy.IConfAccessory modulade = accessory;
-                                    confSTBModules.Accessories.Add(modulade);
+                                    confSTBModules.Accessories.Add(accessory);
                                 }
                                 confsegment.Module.Add(confSTBModules);
                             }
@@ -550,14 +546,14 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
                 // network
 
-                if (newGeneratedControlUnit.NetworkBus != null &&
-                    newGeneratedControlUnit.NetworkBus.BusList != null)
+                if (sourceConfiguration.NetworkBus != null &&
+                    sourceConfiguration.NetworkBus.BusList != null)
                 {
                     generatedControlUnit.NetworkBus = new ControlUnitOld.Conf_ListNetworkBus();
                     generatedControlUnit.NetworkBus.BusList =
                         new System.Collections.Generic.List<Interface.Plant.Legacy.IConfNetworkBus>();
 
-                    foreach (var networkBus in newGeneratedControlUnit.NetworkBus.BusList)
+                    foreach (var networkBus in sourceConfiguration.NetworkBus.BusList)
                     {
                         var confNetworkBus = new ControlUnitOld.Conf_NetworkBus();
                         confNetworkBus.EnumType = networkBus.EnumType;
