@@ -308,8 +308,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 			// For main area only, and if the local treatment unit does not contain MaxDigitalIO or MaxAnalogicIO properties (means that it's a generic RIO drop adaptor), we generate a pseudo CRA module to get the count
 			if (localTreatmentUnit == null)
 			{
-				var tmpModPackage = drop.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(mod => mod.Module.Type == "RIO_DROP_ADAPTOR_MODULE");
-				localTreatmentUnit = ((tmpModPackage != null) ? (IMXXModule)tmpModPackage.Module : null);// Module type is RIO_ADAPTATOR_MODULE, so use it
+				var adaptorPackage = drop.RackList[0].AssociatedModulePool.ModulePackageList.FirstOrDefault(mod => mod.Module.Type == "RIO_DROP_ADAPTOR_MODULE");
+				localTreatmentUnit = ((adaptorPackage != null) ? (IMXXModule)adaptorPackage.Module : null);// Module type is RIO_ADAPTATOR_MODULE, so use it
 				if (localTreatmentUnit == null)
 				{
 					// When a drop has no adaptor its limit cannot be read. The check then reports
