@@ -24,7 +24,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         private ICatalog _catalog = null;
         private ILogger _log = ApplicationContext.Logger;
-        private ConfigurationBuilder.ConfigurationBuilder _configuration = null;
+        private ConfigurationBuilder.ConfigurationBuilder _configurationBuilder = null;
 
         private ConfigurationModel _confModel = null;
 
@@ -33,7 +33,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         public ConfigurationEditorGridModel()
         {
-            this._configuration = ConfigurationBuilder.ConfigurationBuilder.Instance;
+            this._configurationBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
             this._confModel = new ConfigurationModel();
         }
 

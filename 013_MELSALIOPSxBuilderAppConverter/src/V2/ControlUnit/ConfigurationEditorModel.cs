@@ -30,7 +30,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         private EventEnabler _loadEvent;
         private EventEnabler _saveEvent;
         private EventEnabler _controlUnitUpdateEvent;
-        ConfigurationEditorGridModel _theconfigurationEditorGridModelField;
+        ConfigurationEditorGridModel _configurationEditorGridModel;
         private CFG.ConfigurationBuilder _confBuilder = CFG.ConfigurationBuilder.Instance;
         private IEnvironment _environment = ApplicationContext.Environment;
         private ILogger _log = ApplicationContext.Logger;
@@ -228,7 +228,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
         #region Properties
 
         public ConfigurationEditorGridModel ConfigurationEditorGridModelProperty
-        { get { return _theconfigurationEditorGridModelField; } set { _theconfigurationEditorGridModelField = value; } }
+        { get { return _configurationEditorGridModel; } set { _configurationEditorGridModel = value; } }
 
         #endregion
     }
