@@ -249,8 +249,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
                     this._controlUnitFileInfoList = new List<IControlUnitFileInfo>();
                 else
                 {
-                    foreach (ControlUnitFileInfoDataModel controlUnit in value)
-                        AddControlUnit(new ControlUnitDataModel() {Name = controlUnit.Name}, null, controlUnit.Directory);
+                    foreach (ControlUnitFileInfoDataModel manifest in value)
+                        AddControlUnit(new ControlUnitDataModel() {Name = manifest.Name}, null, manifest.Directory);
                 }
             }
         }
