@@ -257,14 +257,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
 
             if(options == null) options = PlantOptions.GetDefault;
             
-            string path = dirPath;
             if (!Directory.Exists(dirPath))
             {
                 ApplicationContext.Logger.Error("The plant directory '{0}' does not exist.",
                     dirPath);
                 return false;
             }
-            string combinedPath = Path.Combine(path, INDEX_FILE_NAME);
+            string combinedPath = Path.Combine(dirPath, INDEX_FILE_NAME);
 
 
             if (!File.Exists(combinedPath))
@@ -305,7 +304,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
 
                 // The manifest directory is relative to the plant directory. Manifests with no
                 // name or a missing directory are skipped, and loading goes on with the rest.
-                string controlUnitDir = Path.Combine(path, controlUnitFileInfo.Directory);
+                string controlUnitDir = Path.Combine(dirPath, controlUnitFileInfo.Directory);
 
                 if (!Directory.Exists(controlUnitDir))
                 {
