@@ -61,10 +61,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Plant
 
             // Every bus type starts at zero, so a missing bus type reads as zero rather than
             // failing the lookup.
-            Array busNames = Enum.GetValues(typeof(BusTypeEnum));
-            foreach (Object name in busNames)
+            Array busTypes = Enum.GetValues(typeof(BusTypeEnum));
+            foreach (Object busType in busTypes)
             {
-                this.NetworkBusCounts.Add((BusTypeEnum) name, 0);   
+                this.NetworkBusCounts.Add((BusTypeEnum) busType, 0);   
             }
         }
         #endregion Constructor
