@@ -401,10 +401,10 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
             {
                 // Leaf items without a reference are dropped when serializing; groups are kept
                 // even without one.
-                var l = from item in _items 
+                var savedItems = from item in _items 
                         where !string.IsNullOrWhiteSpace(item.Reference)|| item.IsGroup
                            select item;
-                return l.Cast<Item>().ToArray(); 
+                return savedItems.Cast<Item>().ToArray(); 
             }
             set 
             { 
