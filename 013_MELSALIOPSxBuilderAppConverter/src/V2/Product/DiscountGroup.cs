@@ -189,13 +189,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Product
 
             // Trailing zeros are ignored on both sides, so "AB00" is treated as prefix "AB" and
             // matches "AB12" with score 2.
-            var c1 = group.Code.TrimEnd('0').ToUpperInvariant();
-            var c2 = partialCode.TrimEnd('0').ToUpperInvariant();
+            var groupCode = group.Code.TrimEnd('0').ToUpperInvariant();
+            var trimmedCode = partialCode.TrimEnd('0').ToUpperInvariant();
 
             // A code made only of zeros, or empty, never matches anything except codeless groups.
-            var result = c2.Length > 0 && c2.StartsWith(c1);
+            var result = trimmedCode.Length > 0 && trimmedCode.StartsWith(groupCode);
 
-            score = result ? c1.Length : 0;
+            score = result ? groupCode.Length : 0;
             return result;
         }
 
