@@ -62,7 +62,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Price
         public string Designation { get => _designation; set => _designation = value; }
 
         [XmlAttribute]
-        public string LongDescription { get => _longreference; set => _longreference = value; }
+        public string LongDescription { get => _longDescription; set => _longDescription = value; }
 
         /// <summary>
         /// This is read only; it is set only through ListPrice, so the text and the number stay in
@@ -87,7 +87,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Price
         private string _strPrice;
         private string _ref;
         private string _designation;
-        private string _longreference;
+        private string _longDescription;
         private string _code;
         private double _price = 0.0;
     }
