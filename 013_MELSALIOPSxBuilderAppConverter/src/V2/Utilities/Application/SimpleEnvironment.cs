@@ -309,7 +309,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
 
 
 
-        //V4.5.0.0.08 New : Build operation result from ErrorEnum
+        //Build operation result from ErrorEnum
         public static IOperationResult GetGoodOperationResultWithWarnings(ErrorEnum error)
         {
             // The severity comes from the enum name prefix, not from the success flag passed here.
@@ -317,7 +317,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Application
         }
 
 
-        //V4.5.0.0.08 New : Build operation result from ErrorEnum
+        //Build operation result from ErrorEnum
         public static IOperationResult GetBadOperationResult(ErrorEnum error)
         {
             return ForgeOperationResult(false, error, Assembly.GetCallingAssembly().GetName().Name);
