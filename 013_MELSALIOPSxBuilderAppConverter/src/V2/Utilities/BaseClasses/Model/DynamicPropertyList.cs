@@ -44,11 +44,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model
 
         public IPropertyUsage GetDynamicProperty(string propertyName)
         {
-            IPropertyUsage p = PropertyList.SingleOrDefault(item => item.Name == propertyName);
-            if (p == null)
+            IPropertyUsage property = PropertyList.SingleOrDefault(item => item.Name == propertyName);
+            if (property == null)
                 throw new ArgumentException(string.Format("Property '{0}' does not exist in object of type '{1}'", propertyName, this.GetType().Name), "propertyName");
 
-            return p;
+            return property;
         }
 
         /// <summary>

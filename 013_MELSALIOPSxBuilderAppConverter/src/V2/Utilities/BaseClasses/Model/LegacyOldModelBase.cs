@@ -34,13 +34,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.Model
         /// <summary>
         /// Constructor that initialize a model for another object
         /// </summary>
-        /// <param name="t">Target object</param>
-        public LegacyOldModelBase(object t)
+        /// <param name="target">Target object</param>
+        public LegacyOldModelBase(object target)
         {
             // A null target falls back to this instance, so the model then reflects on its own
             // type.
-            _type = (t == null) ? GetType() : t.GetType();
-            _target = (t == null) ? this : t;
+            _type = (target == null) ? GetType() : target.GetType();
+            _target = (target == null) ? this : target;
         }
 
         #endregion Constructors

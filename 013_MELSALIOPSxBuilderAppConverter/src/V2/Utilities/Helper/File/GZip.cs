@@ -102,7 +102,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             int iDirLen = sInDir[sInDir.Length - 1] == Path.DirectorySeparatorChar ? sInDir.Length : sInDir.Length + 1;
 
             using (FileStream outFile = new FileStream(sOutFile, FileMode.Create, FileAccess.Write, FileShare.None))
-            using (GZipStream str = new GZipStream(outFile, CompressionMode.Compress))
+            using (GZipStream zipStream = new GZipStream(outFile, CompressionMode.Compress))
                 foreach (string sFilePath in sFiles)
                 {
                     string sRelativePath = sFilePath.Substring(iDirLen);
@@ -110,7 +110,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
                     //Notify
                     if (progress != null) progress(sRelativePath);
 
-                    CompressFile(sInDir, sRelativePath, str);
+                    CompressFile(sInDir, sRelativePath, zipStream);
                 }
         }
 

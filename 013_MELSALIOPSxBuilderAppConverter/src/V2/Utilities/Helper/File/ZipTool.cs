@@ -79,7 +79,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
                 Debug.Assert(!File.Exists(FileDest));
 
                 //It doesn't support * sign
-                var p = Process.Start(new ProcessStartInfo()
+                var process = Process.Start(new ProcessStartInfo()
                 {
                     WindowStyle = ProcessWindowStyle.Hidden,
                     CreateNoWindow = true,
@@ -92,7 +92,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
 
                 if (wait)
                 {
-                    p.WaitForExit();
+                    process.WaitForExit();
                 }
 
                 // As with Unzip, true only means the process started.
