@@ -39,10 +39,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             }
 
             // Copie de chacun des fichiers de répertoires source vers target
-            FileInfo file;
-            foreach (FileInfo fi in source.GetFiles())
+            foreach (FileInfo file in source.GetFiles())
             {
-                file = fi;
                 Debug.WriteLine("Copying {0}\\{1}", target.FullName, file.Name);
                 file.CopyTo(Path.Combine(target.FullName, file.Name), overwrite);
             }
