@@ -46,11 +46,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.File
             }
 
             // Copie de chacun des sous-répertoires
-            DirectoryInfo _TargetSubDirectory;
+            DirectoryInfo targetSubDirectory;
             foreach (DirectoryInfo subDir in source.GetDirectories())
             {
-                _TargetSubDirectory = target.CreateSubdirectory(subDir.Name);
-                CopyAll(subDir, _TargetSubDirectory, overwrite);
+                targetSubDirectory = target.CreateSubdirectory(subDir.Name);
+                CopyAll(subDir, targetSubDirectory, overwrite);
             }
         }
     }
