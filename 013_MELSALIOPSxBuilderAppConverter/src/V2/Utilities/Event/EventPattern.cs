@@ -53,7 +53,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Event
         /// Constructor. 
         /// </summary>
         public EventPattern()
-            : base(0)
+            : base(OneShot)
         {
         }
 
