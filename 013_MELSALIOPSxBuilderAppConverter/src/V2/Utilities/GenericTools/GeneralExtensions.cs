@@ -10,12 +10,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.GenericTools
             if (index1 == index2)
                 return source;
 
-            var datasource = source;
-            T temp = datasource[index1];
-            datasource[index1] = datasource[index2];
-            datasource[index2] = temp;
+            T temp = source[index1];
+            source[index1] = source[index2];
+            source[index2] = temp;
 
-            return datasource;
+            return source;
         }
     }
 }
