@@ -14,13 +14,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper
             {
             if (reference != null)
                 {
-                string trimmedNewVersion = reference.Trim().ToLowerInvariant();
-                int lastDotIndex = trimmedNewVersion.LastIndexOf('.');
+                string trimmedReference = reference.Trim().ToLowerInvariant();
+                int lastDotIndex = trimmedReference.LastIndexOf('.');
                 if (lastDotIndex != -1)
                     {
-                    trimmedNewVersion = trimmedNewVersion.Substring(0, lastDotIndex);
+                    trimmedReference = trimmedReference.Substring(0, lastDotIndex);
                     }
-                return trimmedNewVersion;
+                return trimmedReference;
                 }
             return null;
             }
