@@ -24,7 +24,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.ViewModel
 		private int _iIndex;
 		private string _sDisplayName;
 		private Visibility _iComponentIsVisible;
-		private bool _iCanCloseProject;
+		private bool _bCanCloseProject;
 		private bool _bThrowOnInvalidPropertyName;
 
 		#endregion //Fields
@@ -84,8 +84,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.BaseClasses.ViewModel
 		/// </summary>
 		public bool CanCloseProject
 		{
-			get { return _iCanCloseProject; }
-			set { _iCanCloseProject = value; }
+			get { return _bCanCloseProject; }
+			set { _bCanCloseProject = value; }
 		}
 
 		/// <summary>
