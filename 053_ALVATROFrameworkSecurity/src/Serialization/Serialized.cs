@@ -63,7 +63,7 @@ namespace ALVATRO.Framework.Security.Serialization
         {
             get
             {    
-                return Activator.CreateInstance<Serializer>() as ISerializer;
+                return Activator.CreateInstance<Serializer>();
             }
         }
     }
