@@ -85,8 +85,7 @@ namespace ALVATRO.Framework.Security.Aspects
             {
                 if (name.StartsWith(pfx))
                 {
-                    string propertyName = name.Substring(pfx.Length);
-                    return propertyName;
+                    return name.Substring(pfx.Length);
                 }
             }
 
