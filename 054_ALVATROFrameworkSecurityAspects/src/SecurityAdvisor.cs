@@ -79,9 +79,9 @@ namespace ALVATRO.Framework.Security.Aspects
         {
             // Accessor prefixes are stripped so a property or event check uses the member name,
             // e.g. "get_Total" becomes "Total".
-            var prefix = new[]{"get_", "set_", "add_", "remove_"};
+            var prefixes = new[]{"get_", "set_", "add_", "remove_"};
             string name = method.Name;
-            foreach (string pfx in prefix)
+            foreach (string pfx in prefixes)
             {
                 if (name.StartsWith(pfx))
                 {
