@@ -414,8 +414,8 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             while (time <= StopVisibleDate())
             {
                 TimeSpan positionInTime = time - DateStart;
-                double ticks = positionInTime.TotalMilliseconds;
-                double timePosition = ticks / timeWidth;
+                double milliseconds = positionInTime.TotalMilliseconds;
+                double timePosition = milliseconds / timeWidth;
                 // The date line is shown only where the day changes from the previous tick, and
                 // never on the first tick.
                 bool newDate = lastDate.Day != time.Day;
@@ -460,10 +460,10 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             foreach (var entity in list)
             {
                 TimeSpan position = entity.DateTime - DateStart;
-                double ticks = position.TotalMilliseconds;
+                double milliseconds = position.TotalMilliseconds;
                 // X is 0 at DateStart and 1 at DateStop, and falls outside that range for events
                 // outside it.
-                entity.X = ticks / timeWidth;
+                entity.X = milliseconds / timeWidth;
             }
         }
 
