@@ -597,11 +597,10 @@ namespace ALVATRO.GraphicalToolbox.Timeline
 
                 e.Polygon = polygon;
             }
-            var epolygon = e.Polygon;
-            epolygon.Points.Clear();
-            epolygon.Points.Add(new Point(e.RealX, canvas.ActualHeight - 74));
-            epolygon.Points.Add(new Point(e.RealX - 5, canvas.ActualHeight - 55));
-            epolygon.Points.Add(new Point(e.RealX + 5, canvas.ActualHeight - 55));
+            e.Polygon.Points.Clear();
+            e.Polygon.Points.Add(new Point(e.RealX, canvas.ActualHeight - 74));
+            e.Polygon.Points.Add(new Point(e.RealX - 5, canvas.ActualHeight - 55));
+            e.Polygon.Points.Add(new Point(e.RealX + 5, canvas.ActualHeight - 55));
 
 
             Canvas.Children.Add(e.Polygon);
