@@ -555,9 +555,9 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
                     List<EventLogDataItem> bookMarkFilteredListFirst =  (FilteredEventLogData ?? EventLogData).ToList();
                     int saveUnBookFirstId = ActiveEventLogDataItem.LogDataItemID;
                     EventLogDataItem unBookFirstItem = bookMarkFilteredListFirst.SingleOrDefault(item => item.LogDataItemID == saveUnBookFirstId);
-                    int firstListCount = bookMarkFilteredListFirst.IndexOf(unBookFirstItem) + 1;
-                    var unBookFirstIndex = bookMarkFilteredListFirst.Skip(firstListCount);
-                    var unBookFirstNext = unBookFirstIndex.FirstOrDefault(bookmark => bookmark.IsBookMarked);
+                    int indexAfterActive = bookMarkFilteredListFirst.IndexOf(unBookFirstItem) + 1;
+                    var rowsAfterActive = bookMarkFilteredListFirst.Skip(indexAfterActive);
+                    var unBookFirstNext = rowsAfterActive.FirstOrDefault(bookmark => bookmark.IsBookMarked);
                     if (unBookFirstNext != null)
                     {
                         ActiveEventLogDataItem = unBookFirstNext;
@@ -615,13 +615,13 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
                 if (ActiveEventLogDataItem.IsBookMarked == false)
                 {
                     List<EventLogDataItem> bookMarkFilteredList = (FilteredEventLogData ?? EventLogData).ToList();
-                    int saveFirstBookMarkId = ActiveEventLogDataItem.LogDataItemID;
-                    EventLogDataItem firstEventLogDataItem = bookMarkFilteredList.SingleOrDefault(item => item.LogDataItemID == saveFirstBookMarkId);
-                    int firstBookMarkIndex = bookMarkFilteredList.IndexOf(firstEventLogDataItem);
+                    int activeItemId = ActiveEventLogDataItem.LogDataItemID;
+                    EventLogDataItem activeItem = bookMarkFilteredList.SingleOrDefault(item => item.LogDataItemID == activeItemId);
+                    int activeIndex = bookMarkFilteredList.IndexOf(activeItem);
                     // Take(index) keeps only the rows above the active one, and LastOrDefault
                     // picks the nearest bookmark among them.
-                    var unBookmarkPreviousSkip = bookMarkFilteredList.Take(firstBookMarkIndex);
-                    var unBookmarkPrevious = unBookmarkPreviousSkip.LastOrDefault(bookmark => bookmark.IsBookMarked);
+                    var rowsAboveActive = bookMarkFilteredList.Take(activeIndex);
+                    var unBookmarkPrevious = rowsAboveActive.LastOrDefault(bookmark => bookmark.IsBookMarked);
                     if (unBookmarkPrevious != null)
                     {
                         ActiveEventLogDataItem = unBookmarkPrevious;
