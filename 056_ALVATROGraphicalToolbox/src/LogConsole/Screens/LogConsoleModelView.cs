@@ -46,24 +46,24 @@ namespace ALVATRO.GraphicalToolbox.LogConsole.Screens
                 // can collide.
                 var last = this.EventLogGridModelView.FieldPreferences.Count();
 
-                List<FieldPreference> array = new List<FieldPreference>();
+                List<FieldPreference> addedPreferences = new List<FieldPreference>();
 
                 foreach (FieldPreference fp in fieldPreferences)
                 {
                     // Duplicates are detected by FieldLabel, not FieldName. Duplicates inside the
-                    // incoming collection are not caught, because array is not checked. Skipped
+                    // incoming collection are not caught, because addedPreferences is not checked. Skipped
                     // items keep their own Order; added ones are mutated in place.
                     if (!this.EventLogGridModelView.FieldPreferences.Any(fieldPref => fieldPref.FieldLabel == fp.FieldLabel))
                     {
                         //Start the value for the Order field preference at the end of the list
                         fp.Order = last++;
-                        array.Add(fp);
+                        addedPreferences.Add(fp);
                     }
                 }
 
                 // Concat is lazy; the result is assigned as-is, so it is evaluated whenever the
                 // grid enumerates FieldPreferences.
-                var preferences = this.EventLogGridModelView.FieldPreferences.Concat(array);
+                var preferences = this.EventLogGridModelView.FieldPreferences.Concat(addedPreferences);
 
                 this.EventLogGridModelView.FieldPreferences = preferences;
 
