@@ -63,9 +63,7 @@ namespace ALVATRO.GraphicalToolbox.LogConsole.Screens
 
                 // Concat is lazy; the result is assigned as-is, so it is evaluated whenever the
                 // grid enumerates FieldPreferences.
-                var preferences = this.EventLogGridModelView.FieldPreferences.Concat(addedPreferences);
-
-                this.EventLogGridModelView.FieldPreferences = preferences;
+                this.EventLogGridModelView.FieldPreferences = this.EventLogGridModelView.FieldPreferences.Concat(addedPreferences);
 
                 // Every append resets sorting to TimeStamp descending, discarding any sort the
                 // user chose, so the newest entries show first.
