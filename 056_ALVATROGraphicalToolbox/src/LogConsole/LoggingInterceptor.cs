@@ -122,13 +122,13 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
         /// </summary>
         public bool IsLogRecordMatch(ILogRecord logRecord)
         {
-            bool fixedRegion = ((activityIdRegex == null || activityIdRegex.IsMatch(logRecord.ActivityId))
+            bool recordFieldsMatch = ((activityIdRegex == null || activityIdRegex.IsMatch(logRecord.ActivityId))
                 && (categoryRegex == null || categoryRegex.IsMatch(logRecord.Category))
                 && (levelRegex == null || levelRegex.IsMatch(logRecord.Level.ToString())));
 
             if (logRecord.Context != null)
             {
-                return (fixedRegion
+                return (recordFieldsMatch
                     && (domainNameRegex == null || domainNameRegex.IsMatch(logRecord.Context.DomainName))
                     && (machineNameRegex == null || machineNameRegex.IsMatch(logRecord.Context.MachineName))
                     && (processNameRegex == null || processNameRegex.IsMatch(logRecord.Context.ProcessName))
@@ -137,7 +137,7 @@ namespace ALVATRO.GraphicalToolbox.LogConsole
                     && (eventIdRegex == null || eventIdRegex.IsMatch(logRecord.EventId.ToString())));
             }
 
-            return fixedRegion;
+            return recordFieldsMatch;
         }
         #endregion
         
