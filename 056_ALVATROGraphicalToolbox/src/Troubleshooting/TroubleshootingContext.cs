@@ -101,7 +101,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
         {
           
             // Counts handled states; it only feeds the progress value.
-            int i = 0;
+            int handledStates = 0;
             // Each Handle call is expected to move State on. If it does not, the loop repeats the
             // same state until it is cancelled.
             while (!State.IsFinalState && !cancelExecute)
@@ -115,7 +115,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting
                       Status = result.Status,
                       ErrorInfo = result.ErrorMessage,
                       Message = result.InfoMessage,
-                      Progress = (100 * (++i)) / 3
+                      Progress = (100 * (++handledStates)) / 3
                   }));
             }
             // End is signalled only when a final state was reached, never after a cancel.
