@@ -354,9 +354,9 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Screens
         {
             // Assumes BeginHandleState for this step was already queued. Both use the same
             // dispatcher priority, so FIFO order keeps them paired.
-            var model = TroubleshootingSteps[TroubleshootingSteps.Count - 1];
-            model.Message = progressInfo.Message;
-            model.ImagePath = SuccessImagePath;
+            var lastStep = TroubleshootingSteps[TroubleshootingSteps.Count - 1];
+            lastStep.Message = progressInfo.Message;
+            lastStep.ImagePath = SuccessImagePath;
             // Progress is truncated toward zero, so 42.9 becomes 42.
             ProgressBarValue = (int)progressInfo.Progress;
             OnPropertyChanged("ExportButtonVisible");
@@ -364,9 +364,9 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Screens
 
         private void OnFailure(StateProgressInfo progressInfo)
         {
-            var model = TroubleshootingSteps[TroubleshootingSteps.Count - 1];
-            model.Message = progressInfo.Message;
-            model.ImagePath = ErrorImagePath;
+            var lastStep = TroubleshootingSteps[TroubleshootingSteps.Count - 1];
+            lastStep.Message = progressInfo.Message;
+            lastStep.ImagePath = ErrorImagePath;
 
             ProgressBarValue = (int)progressInfo.Progress;
             // A failure ends progress display and shows the error text in the status area; later
