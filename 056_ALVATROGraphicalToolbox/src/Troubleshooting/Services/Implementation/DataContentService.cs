@@ -96,10 +96,10 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
 
         private void InvokeOnError(EventArgs<IDataContentProvider> e)
         {
-            EventHandler<EventArgs<IDataContentProvider>> ea = this.OnError;
-            if (ea != null)
+            EventHandler<EventArgs<IDataContentProvider>> handler = this.OnError;
+            if (handler != null)
             {
-                ea(this, e);
+                handler(this, e);
             }
         }
 
