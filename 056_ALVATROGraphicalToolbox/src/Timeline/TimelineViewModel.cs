@@ -185,11 +185,11 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 Canvas.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(Redraw));
         }
 
-        private void RecreateEventList(IEnumerable<EventLogGrid.EventLogDataItem> list)
+        private void RecreateEventList(IEnumerable<EventLogGrid.EventLogDataItem> eventLogItems)
         {
             List<TimelineInternalEvent> timelineList = new List<TimelineInternalEvent>();
             DateTime parsedDate= new DateTime(100);
-            foreach (var item in list)
+            foreach (var item in eventLogItems)
             {
                 TimelineInternalEvent internalEvent = new TimelineInternalEvent();
                 // A failed parse leaves DateTime.MinValue. The Kind then comes from the raw
