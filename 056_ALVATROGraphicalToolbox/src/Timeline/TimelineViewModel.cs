@@ -380,24 +380,24 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             }
         }
 
-        bool DrawTimeLine(int poz)
+        bool DrawTimeLine(int stepLevel)
         {
-            // Picks tick spacing by trying ever finer steps: poz 5 to 16 give days halving from
+            // Picks tick spacing by trying ever finer steps: stepLevel 5 to 16 give days halving from
             // 2048, 17 to 19 give 12, 6 and 3 hours, 20 to 24 give 60 down to 3 minutes, 25 to 30
             // give 60 down to 2 seconds. Past 30 it returns false.
-            if (poz >= 5 && poz <= 16)
-                return DrawDayTimeLine(new TimeSpan(Convert.ToInt32(1024 * 16 / Math.Pow(2, (poz - 2))), 0, 0, 0), poz + 1);
-            else if (poz >= 17 && poz <= 19)
-                return DrawDayTimeLine(new TimeSpan(0, 24 / Convert.ToInt32(Math.Pow(2, (poz - 16))), 0, 0), poz + 1);
-            else if (poz >= 20 && poz <= 24)
-                return DrawDayTimeLine(new TimeSpan(0, 0, 120 / Convert.ToInt32(Math.Pow(2, (poz - 19))), 0), poz + 1);
-            else if (poz >= 25 && poz <= 30)
-                return DrawDayTimeLine(new TimeSpan(0, 0, 0, 60 / Convert.ToInt32(Math.Pow(2, (poz - 25)))), poz + 1);
+            if (stepLevel >= 5 && stepLevel <= 16)
+                return DrawDayTimeLine(new TimeSpan(Convert.ToInt32(1024 * 16 / Math.Pow(2, (stepLevel - 2))), 0, 0, 0), stepLevel + 1);
+            else if (stepLevel >= 17 && stepLevel <= 19)
+                return DrawDayTimeLine(new TimeSpan(0, 24 / Convert.ToInt32(Math.Pow(2, (stepLevel - 16))), 0, 0), stepLevel + 1);
+            else if (stepLevel >= 20 && stepLevel <= 24)
+                return DrawDayTimeLine(new TimeSpan(0, 0, 120 / Convert.ToInt32(Math.Pow(2, (stepLevel - 19))), 0), stepLevel + 1);
+            else if (stepLevel >= 25 && stepLevel <= 30)
+                return DrawDayTimeLine(new TimeSpan(0, 0, 0, 60 / Convert.ToInt32(Math.Pow(2, (stepLevel - 25)))), stepLevel + 1);
             else
                 return false;
         }
 
-        bool DrawDayTimeLine(TimeSpan st, int rec)
+        bool DrawDayTimeLine(TimeSpan st, int nextStepLevel)
         {
             bool useSeconds = st.TotalMilliseconds < new TimeSpan(1, 0, 0, 0).TotalMilliseconds;
             // A step under 60 pixels wide would crowd its labels, so the caller keeps the coarser
@@ -407,7 +407,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             {
                 return false;
             }
-            if (DrawTimeLine(rec))
+            if (DrawTimeLine(nextStepLevel))
                 return true;
             DateTime time = StartVisibleDate(st);
             DateTime lastDate = time;
@@ -420,9 +420,9 @@ namespace ALVATRO.GraphicalToolbox.Timeline
                 // never on the first tick.
                 bool newDate = lastDate.Day != time.Day;
                 // The argument order differs from the parameter order: useSeconds fills drawTime
-                // (true below one day) and rec > 25 fills useSeconds (true for steps finer than
+                // (true below one day) and nextStepLevel > 25 fills useSeconds (true for steps finer than
                 // one minute).
-                DrawLabel(timePosition, time, useSeconds, rec > 25, newDate);
+                DrawLabel(timePosition, time, useSeconds, nextStepLevel > 25, newDate);
                 lastDate = time;
                 time = time.Add(st);
             }
