@@ -559,28 +559,28 @@ namespace ALVATRO.GraphicalToolbox.Timeline
 
         }
 
-        private void FormatDateTime(TimelineInternalEvent dt)
+        private void FormatDateTime(TimelineInternalEvent timelineEvent)
         {
-            string s = dt.Text;
+            string text = timelineEvent.Text;
             string tstime = String.Empty;
             // Without a zone or resolution the default ToString of the stored time is used.
             if (selectedTimeZone != null && selectedTimestampResolution != null)
-                tstime=TimestampConverter.ConvertToString(dt.DateTime, selectedTimestampResolution, selectedTimeZone);
+                tstime=TimestampConverter.ConvertToString(timelineEvent.DateTime, selectedTimestampResolution, selectedTimeZone);
             else
-                tstime= dt.DateTime.ToString();
+                tstime= timelineEvent.DateTime.ToString();
 
             // Text is used as a format string with the time as argument 0. Text that is not a
             // valid format string is shown as it is.
             try
             {
-                s = String.Format(s, tstime);
+                text = String.Format(text, tstime);
             }
             catch (FormatException)
             {
             }
 
-            if (dt.Border!=null)
-                ((dt.Border.Child as TextBlock)).Text = s;
+            if (timelineEvent.Border!=null)
+                ((timelineEvent.Border.Child as TextBlock)).Text = text;
         }
 
         void DrawEvent(TimelineInternalEvent e)
