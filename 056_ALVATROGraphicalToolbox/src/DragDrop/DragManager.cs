@@ -327,10 +327,9 @@ namespace ALVATRO.GraphicalToolbox.DragDrop
             }
 
             // Moves without an armed press, or below the threshold, are ignored.
-            Point p1 = position;
-            Point p2 = e.GetPosition(Window.GetWindow(target));
+            Point currentPosition = e.GetPosition(Window.GetWindow(target));
 
-            if (!TestDrag(p1, p2))
+            if (!TestDrag(position, currentPosition))
             {
                 return;
             }
