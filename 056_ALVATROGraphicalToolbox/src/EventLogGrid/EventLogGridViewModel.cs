@@ -129,7 +129,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
                     // The initial checked state uses reference equality against the selected
                     // resolution. The loop below then re-checks every item by name, so an equal
                     // but separate instance is still marked.
-                    timestampResolutionItems = Model.TimestampResolutions.Select(tr => new Timestamp.TimestampResolutionViewModel(Controller, tr, (object)tr == (object)Model.SelectedTimestampResolution, Commands)).ToList();
+                    timestampResolutionItems = Model.TimestampResolutions.Select(tr => new Timestamp.TimestampResolutionViewModel(Controller, tr, tr == Model.SelectedTimestampResolution, Commands)).ToList();
                     foreach (Timestamp.TimestampResolutionViewModel tsrVM in timestampResolutionItems)
                     {
                         tsrVM.SetChecked(tsrVM.Data.Name == Model.SelectedTimestampResolution.Name);
