@@ -553,14 +553,14 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
                 if (ActiveEventLogDataItem.IsBookMarked == false)
                 {
                     List<EventLogDataItem> bookMarkFilteredListFirst =  (FilteredEventLogData ?? EventLogData).ToList();
-                    int saveUnBookFirstId = ActiveEventLogDataItem.LogDataItemID;
-                    EventLogDataItem unBookFirstItem = bookMarkFilteredListFirst.SingleOrDefault(item => item.LogDataItemID == saveUnBookFirstId);
-                    int indexAfterActive = bookMarkFilteredListFirst.IndexOf(unBookFirstItem) + 1;
+                    int activeItemId = ActiveEventLogDataItem.LogDataItemID;
+                    EventLogDataItem activeItem = bookMarkFilteredListFirst.SingleOrDefault(item => item.LogDataItemID == activeItemId);
+                    int indexAfterActive = bookMarkFilteredListFirst.IndexOf(activeItem) + 1;
                     var rowsAfterActive = bookMarkFilteredListFirst.Skip(indexAfterActive);
-                    var unBookFirstNext = rowsAfterActive.FirstOrDefault(bookmark => bookmark.IsBookMarked);
-                    if (unBookFirstNext != null)
+                    var nextBookmark = rowsAfterActive.FirstOrDefault(bookmark => bookmark.IsBookMarked);
+                    if (nextBookmark != null)
                     {
-                        ActiveEventLogDataItem = unBookFirstNext;
+                        ActiveEventLogDataItem = nextBookmark;
                         return;
                     }
                 } 
