@@ -676,14 +676,14 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             // Ticks are placed on stored times but labelled in the chosen zone.
             DateTime displayTime = new ALVATRO.GraphicalToolbox.Timestamp.LocalTimestamp(dateTime, selectedTimeZone).DateTime;
 
-            double ticks = (vp - VirtualXPosition) * Canvas.ActualWidth / virtualWidth;
+            double tickX = (vp - VirtualXPosition) * Canvas.ActualWidth / virtualWidth;
 
             Line line = new Line();
             line.Stroke = Brushes.Black;
             line.Y1 = Canvas.ActualHeight - 40;
             line.Y2 = Canvas.ActualHeight - 45;
-            line.X1 = ticks;
-            line.X2 = ticks;
+            line.X1 = tickX;
+            line.X2 = tickX;
             Canvas.Children.Add(line);
 
             var currentCulture = System.Globalization.CultureInfo.CurrentCulture;
@@ -691,13 +691,13 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             {
                 Label timelabel = new Label();
                 timelabel.Content = useSeconds ? displayTime.ToString(currentCulture.DateTimeFormat.LongTimePattern) : displayTime.ToString(currentCulture.DateTimeFormat.ShortTimePattern);
-                timelabel.Margin = new Thickness(ticks - 20, Canvas.ActualHeight - 40, 0, 0);
+                timelabel.Margin = new Thickness(tickX - 20, Canvas.ActualHeight - 40, 0, 0);
                 Canvas.Children.Add(timelabel);
                 if (firstNewDate)
                 {
                     timelabel = new Label();
                     timelabel.Content = displayTime.ToString(currentCulture.DateTimeFormat.ShortDatePattern);
-                    timelabel.Margin = new Thickness(ticks - 35, Canvas.ActualHeight - 25, 0, 0);
+                    timelabel.Margin = new Thickness(tickX - 35, Canvas.ActualHeight - 25, 0, 0);
                     Canvas.Children.Add(timelabel);
                 }
             }
@@ -705,7 +705,7 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             {
                 Label timelabel = new Label();
                 timelabel.Content = displayTime.ToString(currentCulture.DateTimeFormat.ShortDatePattern);
-                timelabel.Margin = new Thickness(ticks - 35, Canvas.ActualHeight - 40, 0, 0);
+                timelabel.Margin = new Thickness(tickX - 35, Canvas.ActualHeight - 40, 0, 0);
                 Canvas.Children.Add(timelabel);
             }
           
