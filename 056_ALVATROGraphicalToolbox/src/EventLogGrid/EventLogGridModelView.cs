@@ -519,7 +519,7 @@ namespace ALVATRO.GraphicalToolbox.EventLogGrid
                     }
                     else
                     {
-                        EventLogDataItem item = BookMarkItems.SingleOrDefault(item1 => item1.LogDataItemID == selectRecord.LogDataItemID);
+                        EventLogDataItem item = BookMarkItems.SingleOrDefault(bookMarkItem => bookMarkItem.LogDataItemID == selectRecord.LogDataItemID);
                         if (item != null)
                             BookMarkItems.Remove(item);
                     }
