@@ -117,11 +117,11 @@ namespace ALVATRO.GraphicalToolbox.Timeline
             // The shown range is padded by 5% of its length on each side, e.g. a 100-second span
             // gets 5 seconds before the start and 5 after the end. An end before the start gives a
             // negative delta, which narrows the range instead of widening it.
-            double sdDelta = endDate.Subtract(startDate).TotalSeconds * 0.05;
+            double paddingSeconds = endDate.Subtract(startDate).TotalSeconds * 0.05;
             // ToUniversalTime treats an Unspecified kind as local time, so callers should pass Utc
             // or Local values.
-            this.StartDate = new GmtTimestamp(startDate.ToUniversalTime().AddSeconds(-sdDelta));
-            this.EndDate = new GmtTimestamp(endDate.ToUniversalTime().AddSeconds(sdDelta));
+            this.StartDate = new GmtTimestamp(startDate.ToUniversalTime().AddSeconds(-paddingSeconds));
+            this.EndDate = new GmtTimestamp(endDate.ToUniversalTime().AddSeconds(paddingSeconds));
             // The events are copied into a new collection, so later changes to the source sequence
             // do not reach the timeline. A null sequence throws here, after both dates were
             // already replaced and announced.
