@@ -191,20 +191,20 @@ namespace MELSALIO.PSxBuilder.Utilities
 		public void AddErrorFromId(ErrorEnum id, string Message)
 		{
 			// The catalogue entry is shared by every caller, so a custom message gets a new Error
-			// below rather than a change to this object. If the id is not in ERROR_LIST, errorCopy
-			// is null, and the non-null branch throws on errorCopy.Id.
-			IError errorCopy = GetErrorFromId(id);
+			// below rather than a change to this object. If the id is not in ERROR_LIST, catalogueError
+			// is null, and the non-null branch throws on catalogueError.Id.
+			IError catalogueError = GetErrorFromId(id);
 			if (Message != null)
 			{
 				
 				// Id, Category, Location and Severity come from the catalogue; only the message is
 				// replaced. For example, TOO_MANY_DEVICE with a message still stays at
 				// ERROR_CRITICAL and AUTO_CONFIGURATION_FUNCTION.
-				Error newError = new Error(errorCopy.Id,
-									errorCopy.Category,
+				Error newError = new Error(catalogueError.Id,
+									catalogueError.Category,
 									Message,
-									errorCopy.Location,
-									errorCopy.Severity);
+									catalogueError.Location,
+									catalogueError.Severity);
 				// Only the new copy is stored, so the catalogue entry's message stays unchanged
 				// for later callers.
 				_FunctionErrorList.Add(newError);
@@ -218,7 +218,7 @@ namespace MELSALIO.PSxBuilder.Utilities
 			{
 				// A null Message falls back to the shared catalogue object itself, with its
 				// default message.
-				_FunctionErrorList.Add(errorCopy); 
+				_FunctionErrorList.Add(catalogueError); 
 				_eventManager.Raise(new BuilderEvent(id).NewEventFormat);
             }
 		}
