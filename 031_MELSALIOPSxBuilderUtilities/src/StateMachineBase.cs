@@ -835,7 +835,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             // then pushes init_success_or_wait, which raises the count to 2 and waits in the queue
             // until init's state change has been raised.
             NumberOfTrigger++;
-            StackTriggerQueue.Enqueue(new KeyValuePair<TriggerEnum, Dictionary<string, object>>(trigger, parameters));
+            TriggerQueue.Enqueue(new KeyValuePair<TriggerEnum, Dictionary<string, object>>(trigger, parameters));
             
             if (NumberOfTrigger == 1)
                 PopTrigger();
@@ -849,9 +849,9 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             // An empty queue ends the chain, so a trigger with no follow-up leaves the machine in
             // its current state, usually waitTrigger.
-            if (StackTriggerQueue.Count > 0)
+            if (TriggerQueue.Count > 0)
             {
-                var trigger = StackTriggerQueue.Dequeue();
+                var trigger = TriggerQueue.Dequeue();
                 InternalSendTrigger(trigger.Key, trigger.Value);
                 NumberOfTrigger--;
             }
@@ -870,7 +870,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             return !AnErrorWasRaisedWhileSendingTrigger;
         }
 
-        Queue<KeyValuePair<TriggerEnum, Dictionary<string, object>>> StackTriggerQueue = new Queue<KeyValuePair<TriggerEnum, Dictionary<string, object>>>();
+        Queue<KeyValuePair<TriggerEnum, Dictionary<string, object>>> TriggerQueue = new Queue<KeyValuePair<TriggerEnum, Dictionary<string, object>>>();
 
         /// <summary>
         /// In Stateless the entry action of the target state runs inside Fire, so any triggers that
