@@ -594,11 +594,11 @@ namespace MELSALIO.PSxBuilder.Utilities
                     });
                 }
 
-                foreach (var transitions in AllowedTransitions)
+                foreach (var transition in AllowedTransitions)
                 {
                     // Stateless rejects a transition that is permitted twice for the same trigger.
                     // That exception is also reported as false.
-                    config.Permit(transitions.Key, transitions.Value);
+                    config.Permit(transition.Key, transition.Value);
                 }
 
                 return true;
