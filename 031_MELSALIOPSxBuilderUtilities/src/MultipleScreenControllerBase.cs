@@ -330,14 +330,14 @@ namespace MELSALIO.PSxBuilder.Utilities
         public IOperationResult New(string fileName = null)
         {
             // The file name is not passed on; each controller receives null.
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IFileProcessingOld).New(null).IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).New(null).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_NEW);
@@ -346,14 +346,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult Open(string fileName = null)
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IFileProcessingOld).Open(null).IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).Open(null).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_OPEN);
@@ -362,14 +362,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult Convert(string fileName = null)
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IFileProcessingOld).Convert(null).IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).Convert(null).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CONVERSION);
@@ -378,14 +378,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult Save(string fileName = null)
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IFileProcessingOld).Save(null).IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).Save(null).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_SAVE);
@@ -394,14 +394,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult Generate(string generationScenario = null)
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IFileProcessingOld).Generate(generationScenario).IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).Generate(generationScenario).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_GENERATION);
@@ -410,15 +410,15 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult Check(string checkScenario = null)
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
                 // Calls Check with the check scenario on each controller.
-                initialized |= (controller.Value as IFileProcessingOld).Check(checkScenario).IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).Check(checkScenario).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_CHECK);
@@ -427,14 +427,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult Close()
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IFileProcessingOld).Close().IsOperationSuccessful;
+                succeeded |= (controller.Value as IFileProcessingOld).Close().IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_NEW);
@@ -529,14 +529,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult StartComponent()
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IComponentManagement).StartComponent().IsOperationSuccessful;
+                succeeded |= (controller.Value as IComponentManagement).StartComponent().IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_START);
@@ -545,14 +545,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult StopComponent()
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IComponentManagement).StopComponent().IsOperationSuccessful;
+                succeeded |= (controller.Value as IComponentManagement).StopComponent().IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_STOP);
@@ -561,14 +561,14 @@ namespace MELSALIO.PSxBuilder.Utilities
 
         public IOperationResult ExitComponent(bool promptUser = true)
         {
-            bool initialized = false;
+            bool succeeded = false;
 
             foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
             {
-                initialized |= (controller.Value as IComponentManagement).ExitComponent(promptUser).IsOperationSuccessful;
+                succeeded |= (controller.Value as IComponentManagement).ExitComponent(promptUser).IsOperationSuccessful;
             }
 
-            if (initialized)
+            if (succeeded)
                 return OperationResult.GetGoodOperationResult();
             else
                 return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_AT_EXIT);
