@@ -154,12 +154,12 @@ namespace MELSALIO.PSxBuilder.Utilities
                 {
                     // Only one backup is kept: an older .bak is deleted before the current archive
                     // is moved to it.
-                    var ancien = FileDest + ".bak";
-                    if (File.Exists(ancien))
-                        File.Delete(ancien);
+                    var backupFile = FileDest + ".bak";
+                    if (File.Exists(backupFile))
+                        File.Delete(backupFile);
                     // Moving the existing archive away makes "a" create a fresh archive instead of
                     // appending to the old one.
-                    File.Move(FileDest, ancien);
+                    File.Move(FileDest, backupFile);
                 }
 
                 Process zip = Process.Start(new ProcessStartInfo
