@@ -179,10 +179,9 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
         {
             get
             {
-                var price = this.Data.ListPrice;
                 // Formats with the culture read at each call, so a culture change shows after the
                 // next property notification.
-                return CultureHelper.Curency(price, this._getCultureDelegate());
+                return CultureHelper.Curency(this.Data.ListPrice, this._getCultureDelegate());
             }
         }
 
@@ -196,8 +195,7 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.ViewModels
         {
             get
             {
-                var totalPrice = this.Data.TotalPrice;
-                return CultureHelper.Curency(totalPrice, this._getCultureDelegate());
+                return CultureHelper.Curency(this.Data.TotalPrice, this._getCultureDelegate());
             }
         }
 
