@@ -208,16 +208,16 @@ namespace MELSALIO.Common.BillOfMaterial.Core.WorkItems.Root.Screens.Models
 
             // Depth-first: each child is compared before its own subtree, and the first match
             // wins.
-            foreach (IItem _itemInChild in subItems)
+            foreach (IItem itemInChild in subItems)
             {
                 //found same reference on there
-                if (_itemInChild.Reference == item.Reference &&
-                    _itemInChild.Location == item.Location)
+                if (itemInChild.Reference == item.Reference &&
+                    itemInChild.Location == item.Location)
                 {
-                    foundItem = _itemInChild;
+                    foundItem = itemInChild;
                     return true;
                 }
-                else if (TryFindSameItem(item, out foundItem, _itemInChild))
+                else if (TryFindSameItem(item, out foundItem, itemInChild))
                 {
                     return true;
                 }
