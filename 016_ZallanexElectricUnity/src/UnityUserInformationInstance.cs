@@ -94,9 +94,7 @@ namespace Zallanex.Electric.Unity
             {
                 // The setter mirrors the getter's mapping, so a value read and then written back
                 // is unchanged.
-                UnityUserRoleEnum userRole = value;
-                
-                switch(userRole)
+                switch(value)
                 {
                     case UnityUserRoleEnum.administrator: UserRole = UserRoleEnum.administrator;break;
                     case UnityUserRoleEnum.maintenanceEngineer: UserRole = UserRoleEnum.maintenanceEngineer;break;
@@ -117,9 +115,7 @@ namespace Zallanex.Electric.Unity
             // GetValidOperationPhase.
             set
             {
-                UnityOperationPhaseEnum phase = value;
-                
-                switch(phase)
+                switch(value)
                 {
                     case UnityOperationPhaseEnum.engineering: base.OperationPhase = OperationPhaseEnum.engineering;break;
                     case UnityOperationPhaseEnum.commissioning: base.OperationPhase = OperationPhaseEnum.commissioning;break;
