@@ -70,11 +70,11 @@ namespace Zallanex.Electric.Unity
                 throw new System.ApplicationException(Resources.Err_Invalid_Log_Event_Listener_Callback);
             }
 
-            UnityLogEventTypeEnum logevEventTypeEnum = ConvertLogEventTypeEnum(eventType);
+            UnityLogEventTypeEnum unityEventType = ConvertLogEventTypeEnum(eventType);
 
             try
             {
-                m_unityLogEventListener.LogEvent_2(logevEventTypeEnum, eventSource, message, parameters);
+                m_unityLogEventListener.LogEvent_2(unityEventType, eventSource, message, parameters);
             }
             catch(Exception exception)
             {
