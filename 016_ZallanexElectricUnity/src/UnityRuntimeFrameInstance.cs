@@ -101,9 +101,7 @@ namespace Zallanex.Electric.Unity
             {
                 throw new ArgumentNullException( string.Format(Resources.Err_XML_Invalide_Content, m_runtimeConfigFilePath, cs_runtimeframe_schema_path));
             }
-            string strDirectory = DtmCatalogSchemaPathManagement(attribute.Value, strDtmSchemaPath);            
-
-            attribute.Value = strDirectory;
+            attribute.Value = DtmCatalogSchemaPathManagement(attribute.Value, strDtmSchemaPath);
             
             return  xmlDoc.OuterXml;
         }
