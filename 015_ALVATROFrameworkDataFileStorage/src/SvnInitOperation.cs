@@ -169,10 +169,9 @@ namespace ALVATRO.Framework.Data.FileStorage
         private static string GetRepositoryPath()
         {
             string programData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string repositoryPath = Path.Combine(
+            return Path.Combine(
                 programData,
                 string.Concat(@"Zallanex-Electric\Tool Suite Foundation\Repo\", Guid.NewGuid()));
-            return repositoryPath;
         }
 
         /// <summary>
