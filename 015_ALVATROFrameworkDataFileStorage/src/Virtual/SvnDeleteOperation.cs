@@ -55,17 +55,17 @@ namespace ALVATRO.Framework.Data.FileStorage.Virtual
         protected override ICollection<string> GetPathsToDelete()
         {
             // A list, so a path reached twice stays twice.
-            var collectionToAdd = new List<string> {Element.GetMappingPhysicalFullPath()};
+            var pathsToDelete = new List<string> {Element.GetMappingPhysicalFullPath()};
 
             var virtualFile = Element as VirtualFile;
 
             if (virtualFile != null)
             {
-                collectionToAdd.Add(virtualFile.GetPhysicalFullPath());
+                pathsToDelete.Add(virtualFile.GetPhysicalFullPath());
             }
 
-            AddChildsIfRequired(Element, collectionToAdd);
-            return collectionToAdd;
+            AddChildsIfRequired(Element, pathsToDelete);
+            return pathsToDelete;
         }
 
         /// <summary>
