@@ -72,13 +72,13 @@ namespace ALVATRO.Framework.Data.FileStorage.Virtual
 
 			// When the statuses differ, the single status that is not Normal wins; for example,
 			// Normal plus Modified gives Modified.
-			var cleanStatuses = (from x in statusEventArgses
+			var nonNormalStatuses = (from x in statusEventArgses
 			                     where x.LocalContentStatus != SvnStatus.Normal
 			                     select x);
 
-			if (cleanStatuses.Count() == 1)
+			if (nonNormalStatuses.Count() == 1)
 			{
-				Statuses.Add(new StatusResult(element, Map(cleanStatuses.First().LocalContentStatus)));
+				Statuses.Add(new StatusResult(element, Map(nonNormalStatuses.First().LocalContentStatus)));
 				return;
 			}
 
