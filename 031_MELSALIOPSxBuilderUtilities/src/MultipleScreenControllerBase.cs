@@ -79,14 +79,14 @@ namespace MELSALIO.PSxBuilder.Utilities
             {
                 // A null or unknown current screen reads as collapsed; the setter checks it too.
                 if ((_SingleScreenControllerList != null) && (CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)))
-                    return (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).ViewIsVisible;
+                    return _SingleScreenControllerList[CurrentScreen].ViewIsVisible;
                 else
                     return Visibility.Collapsed;
             }
             set
             {
                 if ((_SingleScreenControllerList != null) && (CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)) && (_SingleScreenControllerList[CurrentScreen] != null))
-                    (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).ViewIsVisible = value;
+                    _SingleScreenControllerList[CurrentScreen].ViewIsVisible = value;
             }
         }
 
@@ -103,7 +103,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                 if (value)
                 {
                     if ((CurrentScreen != null) && (_SingleScreenControllerList.ContainsKey(CurrentScreen)))
-                        (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).HasFocus = true;
+                        _SingleScreenControllerList[CurrentScreen].HasFocus = true;
                     _HasFocus = true;
                 }
                 else
@@ -115,7 +115,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             get
             {
-                return (_SingleScreenControllerList[CurrentScreen] as IViewModelProperties).CanLooseFocus;
+                return _SingleScreenControllerList[CurrentScreen].CanLooseFocus;
             }
         }
 
@@ -124,7 +124,7 @@ namespace MELSALIO.PSxBuilder.Utilities
             get
             {
                 if (_SingleScreenControllerList != null)
-                    return _SingleScreenControllerList.Any(v => (v.Value as IViewModelProperties).IsDirty);
+                    return _SingleScreenControllerList.Any(v => v.Value.IsDirty);
                 return false;
             }
             set
@@ -133,7 +133,7 @@ namespace MELSALIO.PSxBuilder.Utilities
                 {
                     foreach (KeyValuePair<string, ISingleScreenControllerSimplifiedInterface> controller in _SingleScreenControllerList)
                     {
-                        (controller.Value as IViewModelProperties).IsDirty = value;
+                        controller.Value.IsDirty = value;
                     }
                 }
             }
