@@ -213,7 +213,7 @@ namespace MELSALIO.PSxBuilder.Utilities
 
                 // If no settings was loaded it is not cause to load a default one
                 // still need to initialize the UI component
-                var operationResult = ((IComponentManagement)ViewModel).InitComponent(filename);
+                var operationResult = ViewModel.InitComponent(filename);
                 if (operationResult.IsOperationSuccessful)
                 {
                     this.PushTrigger(this.GetTrigger(DefaultTrigger.init_success_or_wait));
