@@ -886,16 +886,16 @@ namespace MELSALIO.PSxBuilder.Utilities
                 // If the state did not change, the trigger is reported as not accommodated, which
                 // also sets the error flag in RaiseEvent.
                 if (_StateMachine.State.Equals(prevState))
-                    this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE, (EventContext)null, null).NewEventFormat);
+                    this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE, null, null).NewEventFormat);
                 else
-                    this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_STATE_CHANGED, (EventContext)null, trigger.ToString()).NewEventFormat);
+                    this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_STATE_CHANGED, null, trigger.ToString()).NewEventFormat);
             }
             catch (Exception me)
             {
                 // Firing a trigger that the current state does not permit makes Stateless throw.
                 // The exception is turned into the same "cannot accommodate" event, so the queue
                 // keeps draining instead of stopping.
-                this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE, (EventContext)null, me.Message).NewEventFormat);
+                this.RaiseEvent(new BuilderEvent(ErrorEnum.NOTIFICATION_CANNOT_CHANGE_STATE, null, me.Message).NewEventFormat);
             }
         }
 
