@@ -133,10 +133,10 @@ namespace MELSALIO.PSxBuilder.Utilities
 
                 if (removedViews != null)
                 {
-                    foreach (ViewModel victim in removedViews)
+                    foreach (ViewModel removedView in removedViews)
                     {
-                        RemoveViewModel(_RegionName, victim);
-                        screens.Remove(victim);
+                        RemoveViewModel(_RegionName, removedView);
+                        screens.Remove(removedView);
                     }
                 }
                 // Once every screen is removed, the current screen is cleared so the next added
