@@ -172,9 +172,9 @@ namespace MELSALIO.PSxBuilder.Utilities
         {
             try
             {
-                IRegion r = _modulePresentationConductor.FindRegion(region);
+                IRegion moduleRegion = _modulePresentationConductor.FindRegion(region);
 
-                if (r != null)
+                if (moduleRegion != null)
                 {
                     _modulePresentationConductor.AddViewModel(region, viewModel);
                 }
