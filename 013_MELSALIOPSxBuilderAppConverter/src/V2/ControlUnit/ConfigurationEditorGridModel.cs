@@ -24,7 +24,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         private ICatalog _catalog = null;
         private ILogger _log = ApplicationContext.Logger;
-        private ConfigurationBuilder.ConfigurationBuilder _configurationBuilder = null;
+        private ConfigurationBuilder.ConfigurationBuilder _confBuilder = null;
 
         private ConfigurationModel _confModel = null;
 
@@ -33,7 +33,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnit
 
         public ConfigurationEditorGridModel()
         {
-            this._configurationBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
+            this._confBuilder = ConfigurationBuilder.ConfigurationBuilder.Instance;
             this._confModel = new ConfigurationModel();
         }
 
