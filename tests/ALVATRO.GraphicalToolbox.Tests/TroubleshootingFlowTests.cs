@@ -7,6 +7,7 @@ using ALVATRO.GraphicalToolbox.Troubleshooting;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Data;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Exceptions;
 using ALVATRO.GraphicalToolbox.Troubleshooting.Services;
+using ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation;
 using ALVATRO.GraphicalToolbox.Troubleshooting.States;
 using ALVATRO.ToolPattern.Localization;
 using CommonServiceLocator;
@@ -89,6 +90,21 @@ namespace ALVATRO.GraphicalToolbox.Tests
             Assert.Equal(1, failing.Attempts);
         }
 
+        [Fact]
+        public void A_stored_file_holding_another_type_is_not_loaded_as_a_report()
+        {
+            var provider = new IsolatedStorageReportProvider();
+            var info = provider.Save(new OtherReport { ArchiveName = "other-type.zip" });
+            try
+            {
+                Assert.Throws<LoadReportException>(() => provider.GetReport(info));
+            }
+            finally
+            {
+                provider.Remove(info);
+            }
+        }
+
         private static StoreReportState NewStoreState(IReportStorageManager storage)
         {
             return new StoreReportState(new EmptyLocator(), new NameLocalization(), storage);
@@ -130,6 +146,21 @@ namespace ALVATRO.GraphicalToolbox.Tests
             public void Remove(ITroubleshootingReportInfo reportInfo)
             {
                 Reports.Remove(reportInfo);
+            }
+        }
+
+        [Serializable]
+        private class OtherReport : ITroubleshootingReport
+        {
+            public byte[] ArchiveContent { get; set; }
+
+            public string ArchiveName { get; set; }
+
+            public string GatheringReport { get; set; }
+
+            public List<IMailContent> Messages
+            {
+                get { return null; }
             }
         }
 

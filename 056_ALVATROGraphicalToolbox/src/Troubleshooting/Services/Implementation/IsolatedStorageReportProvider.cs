@@ -215,7 +215,7 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
                 {
                     using (Stream stream = GetFileStream(this.storage, file, FileMode.Open))
                     {
-                        IFormatter formatter = new BinaryFormatter();
+                        IFormatter formatter = new BinaryFormatter { Binder = new ReportTypesBinder() };
                         return (ITroubleshootingReport)formatter.Deserialize(stream);
                     }
                 }
@@ -268,5 +268,25 @@ namespace ALVATRO.GraphicalToolbox.Troubleshooting.Services.Implementation
         }
 
         #endregion
+
+        /// <summary>
+        /// Admits only the types a stored report is made of, so a report file creates no other object.
+        /// </summary>
+        private sealed class ReportTypesBinder : SerializationBinder
+        {
+            private static readonly Type[] ReportTypes =
+                { typeof(TroubleshootingReport), typeof(List<IMailContent>), typeof(IMailContent[]), typeof(IMailContent), typeof(MailContent) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (!ReportTypes.Contains(type))
+                {
+                    throw new SerializationException("Not a troubleshooting report type: " + typeName);
+                }
+
+                return type;
+            }
+        }
     }
 }
