@@ -55,6 +55,18 @@ namespace MELSALIO.PSxBuilder.Tests
         }
 
         [Fact]
+        public void StbErrorOfTheTableIsAddedAsItself()
+        {
+            IErrorManager errors = ErrorManagement.GetInstance();
+            errors.CleanErrorList();
+
+            errors.AddErrorFromId(ErrorEnum.ERROR_ID_STB_NO_INTER_SEGMENT_CABLE_CONFIGURED);
+
+            IError listed = Assert.Single(errors.GetErrorList());
+            Assert.Equal(FunctionNames.V3_CONFIGURATOR_FUNCTION, listed.Location);
+        }
+
+        [Fact]
         public void CleaningAFunctionKeepsTheErrorsOfTheOthers()
         {
             IErrorManager errors = ErrorManagement.GetInstance();
