@@ -103,9 +103,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
             if (PropertyList == null)
                 return null;
 
-            // The property is matched by Category against the requested name; the first match wins
-            // and the comparison is case-sensitive.
-            var property = PropertyList.FirstOrDefault(candidate => candidate.Category.Equals(propertyName));
+            // The property is matched by its name; the first match wins and the comparison is
+            // case-sensitive.
+            var property = PropertyList.FirstOrDefault(candidate => candidate.Name.Equals(propertyName));
 
             if (property == null)
                 return null;

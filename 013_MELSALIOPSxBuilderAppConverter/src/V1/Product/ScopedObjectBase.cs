@@ -40,9 +40,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.Product
             if (null == this.PropertyList)
                 return null;
 
-            // Matches on Category rather than a name field, and Equals is case-sensitive; the
-            // first match wins when categories repeat.
-            IProperty prop = this.PropertyList.FirstOrDefault(candidate => candidate.Category.Equals(propertyName));
+            // Matches on the property name, and Equals is case-sensitive; the first match wins
+            // when names repeat.
+            IProperty prop = this.PropertyList.FirstOrDefault(candidate => candidate.Name.Equals(propertyName));
             return prop == null ? null : prop.Value;
         }
 
