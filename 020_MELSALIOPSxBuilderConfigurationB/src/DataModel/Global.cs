@@ -29,16 +29,16 @@ namespace MELSALIO.PSxBuilder.ConfigurationBuilder.DataModel
         }
 
         /// <summary>
-        /// Every item in Bus must be a Conf_Bus, or Cast throws when the file is saved. The setter
-        /// has no null check, unlike the other serialized arrays, so the previous list is replaced
-        /// on load.
+        /// Every item in Bus must be a Conf_Bus, or Cast throws when the file is saved. As with the
+        /// other serialized arrays, no Bus element (null) gives an empty list; the previous list is
+        /// replaced on load.
         /// </summary>
         [XmlElement("Bus")]
         public Conf_Bus[] BusSerialized
         {
             get { return _BusList.Cast<Conf_Bus>().ToArray(); }
 
-            set { _BusList = value.Cast<IConfBus>().ToList(); }
+            set { _BusList = (null == value) ? new List<IConfBus>() : value.Cast<IConfBus>().ToList(); }
         }
 
         [XmlAttributeAttribute()]

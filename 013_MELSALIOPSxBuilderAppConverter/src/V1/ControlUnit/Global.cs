@@ -28,9 +28,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V1.ControlUnit
 		{
 			// Every bus must be a Conf_Bus or the cast throws while writing XML.
 			get { return _busList.Cast<Conf_Bus>().ToArray(); }
-			// Unlike the drop and island setters, a null value here throws instead of giving an
-			// empty list.
-			set { _busList = new List<IConfBus>(value.Cast<IConfBus>()); }
+			// As in the drop and island setters, a null value (no Bus element) gives an empty list.
+			set { _busList = value == null ? new List<IConfBus>() : new List<IConfBus>(value.Cast<IConfBus>()); }
 		}
 
 		[XmlAttribute]

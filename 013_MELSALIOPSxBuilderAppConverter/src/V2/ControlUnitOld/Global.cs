@@ -39,9 +39,9 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.ControlUnitOld
             // Every bus in the list must be a Conf_Bus, or serializing throws an
             // InvalidCastException.
             get { return _BusList.Cast<Conf_Bus>( ).ToArray( ); }
-            // Unlike the other serialized setters, a null array is not mapped to an empty list and
-            // would throw here.
-            set { _BusList = new List<IConfBus>( value.Cast<IConfBus>( ) ); }
+            // A Global with no Bus element comes through as null and becomes an empty list, as in
+            // the other serialized setters.
+            set { _BusList = value == null ? new List<IConfBus>( ) : new List<IConfBus>( value.Cast<IConfBus>( ) ); }
         }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
