@@ -248,14 +248,16 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
             {
                 switch (Data.Version)
                 {
-                    case "02.00":
+                    // Data.Version reads back through System.Version, so "02.00" and "03.00" are
+                    // "2.0" and "3.0" here.
+                    case "2.0":
+                    case "3.0":
                         // Generate
                         var model = new AutoConfigurationOldModelV2(_EventManagerName);
                         // The conversion takes Settings as filled by Init.
                         model.Data = ControlUnitConfigurationConverters.Convert_AutoConfigurationLoadedFile_V3ToV2(Data as ControlUnitConfigurationModel, Settings, ref bFinalResult);
                         bFinalResult = model.Generate(null,null,null,out strGenerationStatus, out bAnalyzeValid, UnityGeneration);
                         break;
-                    case "03.00":
                     default:
                         AutoConfigurationOldModelV3 modelv3 = new AutoConfigurationOldModelV3(_EventManagerName, Data as ControlUnitConfigurationModel);
                         Data = modelv3.Data;
