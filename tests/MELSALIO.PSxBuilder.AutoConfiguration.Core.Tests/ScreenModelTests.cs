@@ -124,6 +124,19 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
             Assert.Same(unit.AutomaticConfiguration.GetLocalArea(), column.Data);
         }
 
+        [Fact]
+        public void DistributedAreaWithoutDataCanNeitherAddNorRemoveASegment()
+        {
+            PACCatalog catalog = CatalogManager.Instance.GetCatalog<PACCatalog>();
+            var area = (IDistributedAreaConfiguration)catalog.CreateArea("Distributed", new ControlUnitConfigurationModel(false));
+            var column = new DistributedAreaViewModel(area);
+
+            column.SetData(null);
+
+            Assert.False(column.AddSegmentCommand.CanExecute(null));
+            Assert.False(column.RemoveLastSegmentCommand.CanExecute(null));
+        }
+
         /// <summary>
         /// A new unit selected in the plant edition (the builder's selection raises "Update" with the unit, which the
         /// control-unit model hands on to the automatic configuration).

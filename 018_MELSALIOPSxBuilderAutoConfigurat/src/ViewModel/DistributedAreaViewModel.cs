@@ -62,7 +62,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
 
         private Boolean CanAddSegment()
         {
-            return _distributedArea.CanAddSegment;
+            return _distributedArea != null && _distributedArea.CanAddSegment;
         }
 
         private void RemoveLastSegment()
@@ -73,7 +73,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
 
         private Boolean CanRemoveLastSegment()
         {
-            return _distributedArea.CanRemoveSegment;
+            return _distributedArea != null && _distributedArea.CanRemoveSegment;
         }
 
         public ICommand AddSegmentCommand
@@ -91,7 +91,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             base.Update();
 
             // Reads the model again in case the base Update replaced Data. The cast throws if Data
-            // is not a distributed area.
+            // is not a distributed area; with no Data, both segment commands are disabled.
             _distributedArea = (Interface.AutoConfiguration.PlantConfiguration.IDistributedAreaConfiguration)Data;
 
             if (Data == null) return;
