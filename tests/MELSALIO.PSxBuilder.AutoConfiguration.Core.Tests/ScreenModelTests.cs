@@ -11,8 +11,12 @@ using MELSALIO.PSxBuilder.Interface.AutoConfiguration.Field;
 using MELSALIO.PSxBuilder.Interface.AutoConfiguration.PlantConfiguration;
 using MELSALIO.PSxBuilder.Interface.Catalog;
 using MELSALIO.PSxBuilder.Interface.Plant;
+using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
+using MELSALIO.PSxBuilder.ProductCatalog.Field;
 using MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration;
+using MELSALIO.PSxBuilder.ProductCatalog.Product;
+using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.Resources;
 using MELSALIO.PSxBuilder.Tests;
 using Xunit;
@@ -135,6 +139,21 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.Tests
 
             Assert.False(column.AddSegmentCommand.CanExecute(null));
             Assert.False(column.RemoveLastSegmentCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void SegmentGivenAnotherSegmentShowsThatSegmentsPackages()
+        {
+            // The first segment is empty, as the constructor disposes the item view models it replaces (WPF).
+            var column = new PackageSegmentFieldViewModelBase<ISegmentField<IProductPackage>, IProductPackage>(new ProductPackageSegmentFieldModel(), null);
+            var second = new ProductPackageSegmentFieldModel
+            {
+                Value = new[] { new ProductPackageFieldModel { Value = new ProductPackage { Object = new Module() } } }
+            };
+
+            column.SetData(second);
+
+            Assert.Same(second.Value.Single(), column.ItemViewModels.Single().Data);
         }
 
         /// <summary>

@@ -37,8 +37,8 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
 
             _itemViewModelsPool = new ObservableCollection<PackageFieldViewModelBase<IPackageField<TPackage>, TPackage>>();
 
-            // Item view models are built only once, here from the current Value. Later changes to
-            // Value do not add or remove items in this class.
+            // Item view models are built here from the current Value, and again only by SetData.
+            // Other changes to Value do not add or remove items in this class.
             foreach (var package in Value)
             {
                 var value = package.Value;
@@ -50,6 +50,29 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
                     var packageViewModel = CreateNewPackageFieldViewModel(package);
                     _itemViewModels.Add(packageViewModel);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Rebinds to the given field, and the item view models by position to its packages that
+        /// hold a product (the constructor's rule), so the items never stay on the previous
+        /// field's packages. Missing items are created and surplus ones removed.
+        /// </summary>
+        public override void SetData(IFieldConfigurationModel dataModel)
+        {
+            base.SetData(dataModel);
+
+            var packages = Value.Where(package => package.Value.Object != null).ToList();
+            for (int index = 0; index < packages.Count; index++)
+            {
+                if (index < _itemViewModels.Count)
+                    _itemViewModels[index].SetData(packages[index]);
+                else
+                    _itemViewModels.Add(CreateNewPackageFieldViewModel(packages[index]));
+            }
+            while (_itemViewModels.Count > packages.Count)
+            {
+                _itemViewModels.RemoveAt(packages.Count);
             }
         }
 

@@ -41,7 +41,7 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
             // ItemViewModels is the inner list's collection itself, not a copy.
             _itemViewModels = _packageListViewModel.ItemViewModels;
             // The items are rebuilt once through this class's factory, so a derived class gets
-            // its own item view models.
+            // its own item view models; items that a later SetData adds come from the inner list.
             for (int i = 0; i < _itemViewModels.Count; i++)
             {
                 PackageFieldViewModelBase<IPackageField<TPackage>, TPackage> itemViewModel = _itemViewModels[i];
@@ -68,8 +68,9 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.View
         /// <param name="dataModel">Observable field to manage</param>
         public override void SetData(IFieldConfigurationModel dataModel)
         {
-            // The inner list is rebound before the base SetData, and the collection reference is
-            // taken again from it so that both keep pointing at the same object.
+            // The inner list, with its items, is rebound before the base SetData, and the
+            // collection reference is taken again from it so that both keep pointing at the same
+            // object.
             _packageListViewModel.SetData(((TField)dataModel).PackageListField);
             _itemViewModels = _packageListViewModel.ItemViewModels;
 
