@@ -575,7 +575,7 @@ namespace MELSALIO.PSxBuilder.Utilities
         /// <param name="OnEntryFromTriggerDictionary">Actions performed when entering the state, by trigger</param>
         /// <param name="AllowedTransitions">Array of the transition from the state</param>
         /// <returns>True if the state was configured, false otherwise</returns>
-        public bool AddState(StateEnum state, Dictionary<TriggerEnum, Func<bool, Dictionary<string, object>>> OnEntryFromTriggerDictionary, Dictionary<TriggerEnum, StateEnum> AllowedTransitions)
+        public bool AddState(StateEnum state, Dictionary<TriggerEnum, Func<Dictionary<string, object>, bool>> OnEntryFromTriggerDictionary, Dictionary<TriggerEnum, StateEnum> AllowedTransitions)
         {
             try
             {
