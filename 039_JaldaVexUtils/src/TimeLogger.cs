@@ -24,6 +24,8 @@ namespace JaldaVex.Utils
         {
             logPoints = new List<LogPoint>();
             SetOrigin("TimeLogger static initializer"); 
+            // The default above leaves the one call of SetOrigin to the user.
+            initialized = false;
         }
 
         /// <summary>
@@ -32,8 +34,8 @@ namespace JaldaVex.Utils
         /// <param name="message"></param>
         public static void SetOrigin(string message)
         {
-            // The static constructor already calls this, so any outside call throws; origin stays
-            // the process start time.
+            // The first outside call is taken; any later call throws. Origin stays the process
+            // start time.
             if (initialized) { throw new Exception("Cannot call SetOrigin again"); }
             // Origin is the process start, not the moment of this call.
             origin = Process.GetCurrentProcess().StartTime;
