@@ -54,16 +54,16 @@ namespace JaldaVex.Utility.FeedbackZone
         /// <returns>A BitmapImage</returns>
         public static object ConvertPngToBitmapImage(object value)
         {
-            // This takes an Icon and runs the same steps as ConvertIconToBitmapImage. Any other
-            // value, including a PNG image, yields null.
+            // This takes an Image (a PNG loads as a Bitmap) and runs the same steps as
+            // ConvertIconToBitmapImage. Any other value, including null, yields null.
             BitmapImage bitmap = null;
             MemoryStream outStream = null;
 
-            Icon img = value as Icon;
+            Image img = value as Image;
 
             if (img != null)
             {
-                Bitmap bmp = img.ToBitmap();
+                Bitmap bmp = new Bitmap(img);
                 using (outStream = new MemoryStream())
                 {
                     bmp.Save(outStream, ImageFormat.Png);
