@@ -89,9 +89,9 @@ namespace ALVATRO.Framework.Data.FileStorage.Virtual
 
 		/// <summary>
 		/// Init applies only to the root. Add and delete apply to virtual elements other than the
-		/// root. Lock, unlock, check-in, log, checkout, revert and update need a VirtualFile.
-		/// Amend, repository delete and status apply to any element. Any other operation type
-		/// returns false.
+		/// root. Lock, unlock, log, checkout, revert and update need a VirtualFile. Check-in
+		/// applies to any virtual element, files and folders. Amend, repository delete and status
+		/// apply to any element. Any other operation type returns false.
 		/// </summary>
 		public override bool HasOperation<T>(IFileSystemElement forFileSystemElement)
 		{
@@ -107,10 +107,15 @@ namespace ALVATRO.Framework.Data.FileStorage.Virtual
 				return forFileSystemElement is VirtualFileSystemElementBase && !IsRoot(forFileSystemElement);
 			}
 
-			if (IsLockOperation<T>() || IsUnlockOperation<T>() || IsCheckinOperation<T>()
+			if (IsLockOperation<T>() || IsUnlockOperation<T>()
 			    || IsLogOperation<T>() || IsCheckoutOperation<T>() || IsRevertOperation<T>() || IsUpdateOperation<T>())
 			{
 				return forFileSystemElement is VirtualFile;
+			}
+
+			if (IsCheckinOperation<T>())
+			{
+				return forFileSystemElement is VirtualFileSystemElementBase;
 			}
 
 			if (IsAmendOperation<T>() || IsDeleteRepositoryOperation<T>() || IsStatusOperation<T>())
