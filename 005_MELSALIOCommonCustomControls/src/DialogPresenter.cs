@@ -105,6 +105,8 @@ namespace MELSALIO.Common.CustomControls
                 // DialogContent must be non-null here; a null value makes the following
                 // UpdateLayout call throw, and the exception is swallowed by the caller.
                 _dialog.Content = DialogContent;
+                // The closed window lets go of the content, so the next open can host it again.
+                _dialog.Closed += (s, e) => ((Window) s).Content = null;
                 DialogContent.UpdateLayout();
                 _dialog.WindowStyle = WindowStyle.SingleBorderWindow;
                 _dialog.Title = Title;
