@@ -289,9 +289,8 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
         }
         
         /// <summary>
-        /// Maps positions to the edges the panes report. Top matches DockedRight and Right matches
-        /// DockedTop, so Find only finds edge splits whose reported location matches under this
-        /// mapping.
+        /// Maps positions to the edges the panes report, each position to its own edge, so Find
+        /// finds the edge splits that CreateDocked made for that position.
         /// </summary>
         private static bool WhereDocked(SplitPane pane, DockingPosition position)
         {
@@ -299,13 +298,13 @@ namespace ALVATRO.Framework.Presentation.Docking.Layout
             switch (position)
             {
                 case DockingPosition.Top:
-                    return (location == PaneLocation.DockedRight);
+                    return (location == PaneLocation.DockedTop);
                 case DockingPosition.Left:
                     return (location == PaneLocation.DockedLeft);
                 case DockingPosition.Bottom:
                     return (location == PaneLocation.DockedBottom);
                 case DockingPosition.Right:
-                    return (location == PaneLocation.DockedTop);
+                    return (location == PaneLocation.DockedRight);
             }
             return false;
         }
