@@ -60,6 +60,15 @@ namespace ALVATRO.Framework.Modularity {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Module {0} has a cyclic dependency..
+        /// </summary>
+        internal static string CyclicDependency {
+            get {
+                return ResourceManager.GetString("CyclicDependency", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Dependency {0} was not started..
         /// </summary>
         internal static string DependencyNotRunning {

@@ -359,9 +359,14 @@ namespace ALVATRO.Framework.Modularity
             // A host already in the memo is answered from it instead of being searched again.
             if (!errorMap.TryGetValue(module, out error))
             {
+                // Marked as an error while searched, so a walk that comes back to it is a cycle
+                // and stops there.
+                errorMap[module] = true;
+
                 // A direct link back to the start module is a cycle, e.g. A depends on B and B
                 // depends on A. When checking A, B's Dependencies contain A.
-                if (!module.Dependencies.Contains(moduleToCheck))
+                error = module.Dependencies.Contains(moduleToCheck);
+                if (!error)
                 {
                     foreach (ModuleHost dependency in module.Dependencies)
                     {

@@ -145,6 +145,38 @@ namespace ALVATRO.Framework.Tests
         }
 
         [Fact]
+        public void TheModuleCatalogFlagsTwoModulesThatDependOnEachOtherAsCyclic()
+        {
+            DependencyContainer container = this.Bootstrapped();
+            Directory.CreateDirectory(this.dataDirectory);
+            string modules = this.ModuleFile("a", "b") + this.ModuleFile("b", "a");
+            string catalogFile = this.ConfigFile("catalog", "modularity", "ALVATRO.Framework.Modularity.Configuration.ModularitySection, ALVATRO.Framework.Modularity",
+                "<modularity><modules>" + modules + "</modules></modularity>");
+
+            var catalog = new ModuleCatalog(new FileConfigurationAccessor(catalogFile), container);
+            catalog.Initialize();
+
+            Assert.Equal(ModuleError.CyclicDependency, catalog["a"].ErrorInfo?.ErrorCode);
+            Assert.Equal(ModuleError.CyclicDependency, catalog["b"].ErrorInfo?.ErrorCode);
+            Assert.Equal("Module a has a cyclic dependency.", catalog["a"].ErrorInfo?.Exception.Message);
+        }
+
+        /// <summary>Writes a module file with one dependency and returns its entry for a modularity section.</summary>
+        private string ModuleFile(string id, string dependency)
+        {
+            string file = this.ConfigFile(id, "module", "ALVATRO.ToolPattern.Modularity.Configuration.ModuleSection, ALVATRO.ToolPattern.Common",
+                "<module id=\"" + id + "\" name=\"" + id + "\" version=\"1.0.0.0\" type=\"Test.Module, Test\"><dependencies><add moduleId=\"" + dependency + "\" /></dependencies></module>");
+            return "<add file=\"" + file + "\" />";
+        }
+
+        private string ConfigFile(string name, string section, string type, string content)
+        {
+            string file = Path.Combine(this.dataDirectory, name + ".config");
+            File.WriteAllText(file, "<configuration><configSections><section name=\"" + section + "\" type=\"" + type + "\" /></configSections>" + content + "</configuration>");
+            return file;
+        }
+
+        [Fact]
         public void EncryptionRoundTrips()
         {
             IEncryptionService encryption = this.Bootstrapped().Resolve<IEncryptionService>();
