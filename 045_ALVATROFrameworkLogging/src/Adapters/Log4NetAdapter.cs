@@ -199,14 +199,14 @@ namespace ALVATRO.Framework.Logging.Adapters
                     this.loggers.Add(key: category, value: logger);
                     lockSlim.ExitWriteLock();
                 }
+
+                // Read while the lock is still held, so no other thread adds a category meanwhile.
+                return this.loggers[category];
             }
             finally
             {
                 lockSlim.ExitUpgradeableReadLock();
             }
-            // Read after the locks are released; entries are only ever added, never removed, so
-            // the key found or added above is still present.
-            return this.loggers[category];
         }
 
         private void CheckRepository()
