@@ -146,17 +146,14 @@ namespace ALVATRO.ToolPattern.Unity.Configuration
                     {
                         IConfigurationAccessor result;
 
-                        // The path is checked again under the lock, so Add never throws when
-                        // another thread stored the same path in the meantime.
-                        if (!dictionary.TryGetValue(path, out result))
+                        // The path is read under the same lock as Add, so no read runs while
+                        // another thread stores a path.
+                        lock (syncObject)
                         {
-                            lock (syncObject)
+                            if (!dictionary.TryGetValue(path, out result))
                             {
-                                if (!dictionary.TryGetValue(path, out result))
-                                {
-                                    result = new FileConfigurationAccessor(path);
-                                    dictionary.Add(path, result);
-                                }
+                                result = new FileConfigurationAccessor(path);
+                                dictionary.Add(path, result);
                             }
                         }
 
