@@ -161,6 +161,7 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
                     // Notifies only when an item was actually removed and the list became empty.
                     // Removing an item that is not in the list does nothing.
                     notify = this.perspectives.Remove(perspective) && (this.perspectives.Count == 0);
+                    this.ClearActive(perspective);
                 }
             }
             else
@@ -171,7 +172,9 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
                         {
                             lock (this.perspectives)
                             {
-                                return this.perspectives.Remove(perspective) && (this.perspectives.Count == 0);
+                                bool empty = this.perspectives.Remove(perspective) && (this.perspectives.Count == 0);
+                                this.ClearActive(perspective);
+                                return empty;
                             }
                         }));
             }
@@ -180,6 +183,19 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
             {
                 this.OnPropertyChanged("IsEnabled");
                 Event.Raise(this.CanExecuteChanged, this);
+            }
+        }
+
+        /// <summary>
+        /// A removed perspective that was active is no longer active, so Active goes back to null.
+        /// </summary>
+        private void ClearActive(Perspective perspective)
+        {
+            if (perspective == this.active)
+            {
+                Perspective(perspective).IsActive = false;
+                this.active = null;
+                this.OnPropertyChanged("Active");
             }
         }
         
@@ -234,8 +250,9 @@ namespace ALVATRO.ToolPattern.Presentation.Shell
                     List<Action> cancel = new List<Action>();
                     List<Action> accept = new List<Action>();
 
-                    // Before the first activation there is no active perspective, so a null object
-                    // stands in and the veto and IsActive steps need no null checks.
+                    // Before the first activation, or after the active one was removed, there is no
+                    // active perspective, so a null object stands in and the veto and IsActive steps
+                    // need no null checks.
                     IPerspective inactive = Perspective(this.active) ?? NullPerspective.Instance;
                     inactive.OnInactivating(args, cancel, accept);
                     // On a veto, every rollback action registered so far runs in registration
