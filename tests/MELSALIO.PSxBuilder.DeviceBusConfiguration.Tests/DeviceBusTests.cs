@@ -8,6 +8,8 @@ using MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens.Vie
 using MELSALIO.PSxBuilder.Interface.Plant;
 using MELSALIO.PSxBuilder.Interface.Plant.Enum;
 using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
+using MELSALIO.PSxBuilder.ProductCatalog.Core;
+using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using Xunit;
 using Builder = MELSALIO.PSxBuilder.ConfigurationBuilder.ConfigurationBuilder;
 
@@ -111,6 +113,20 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Tests
 
             Assert.Equal(new[] { "Valves" }, loaded.DeviceList.DeviceList.Select(device => device.ProfileName));
             Assert.Equal(new[] { "Valves" }, devices.SelectedList.Select(device => device.Name));
+        }
+
+        [Fact]
+        public void DeviceRemovedFromAColumnNoLongerFollowsARenamedProfile()
+        {
+            Conf_NetworkBusMaster master = Master("Local", BusTypeEnum.Ethernet);
+            IConfNetworkBus loaded = LoadedBus("Field A", master, new Conf_Package { ProfileName = "Pumps", Quantity = 2 });
+            DeviceListViewModel devices = OpenScreen(new[] { loaded }, master).Buses[0].DeviceProfilList;
+            DeviceProfileViewModel pumps = devices.SelectedList[0];
+            devices.RemoveProfileCommand.Execute(pumps);
+
+            Assert.True(ProfileManager.Instance.Rename("Pumps", new Profile { Name = "Pumps 2", CatalogName = "PACCatalog", CatalogFamily = "Device" }));
+
+            Assert.Equal("Pumps", pumps.Name);
         }
 
         [Fact]

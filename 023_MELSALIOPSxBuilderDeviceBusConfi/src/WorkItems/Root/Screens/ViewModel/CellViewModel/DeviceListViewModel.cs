@@ -577,6 +577,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             if (SelectedList.Contains(viewModelToRemove))
             {
                 SelectedList.Remove(viewModelToRemove);
+                ProfileManager.Instance.RenameEvent -= viewModelToRemove.OnRenameProfileEvent;
                 Configuration.RemoveDeviceFromBus(Parent.Model, viewModelToRemove.Model);
             }
         }

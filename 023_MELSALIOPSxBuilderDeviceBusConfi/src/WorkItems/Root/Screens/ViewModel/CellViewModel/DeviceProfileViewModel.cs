@@ -51,8 +51,8 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                 this.AttachModel(new Conf_Package());
             }
 
-            // Each device view model subscribes to the singleton's rename event and is never
-            // unsubscribed, so removed devices still receive renames.
+            // Each device view model subscribes to the singleton's rename event; the device list
+            // unsubscribes it when it removes the device.
             ProfileManager.Instance.RenameEvent +=
                 OnRenameProfileEvent;
             // Defaults to true; only AddDeviceProfileCommandExecute overrides it, through its
@@ -188,7 +188,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
         /// </summary>
         /// <param name="sender">The profile manager</param>
         /// <param name="e">The event that has been received</param>
-        private void OnRenameProfileEvent(object sender, RenameProfileEventArgs e)
+        internal void OnRenameProfileEvent(object sender, RenameProfileEventArgs e)
         {
             // Renames in other catalogue families are ignored.
             if (e.newProfile.CatalogFamily != "Device")
