@@ -226,6 +226,11 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             // delete bus
             this.Configuration.DeleteNetworkBus(this.Model, param.Model);
             this.Buses.Remove(param);
+            // The removed column's network cell leaves the shared events, or it stays alive.
+            if (param.BusInfrastructure != null)
+            {
+                NetworkInfrastructureViewModel.RefreshProfileListEvent -= param.BusInfrastructure.OnRefreshProfileList;
+            }
             // The removed bus's master handler is already detached, so the refresh of the
             // remaining masters is raised here by hand.
             BusMaster_PropertyChanged(this, new PropertyChangedEventArgs("CommunicationMaster"));
@@ -330,6 +335,12 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             // handler must not change it from the thread that raised the event.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
+                // The discarded columns' network cells leave the shared events, or they stay alive.
+                foreach (DeviceBusViewModel bus in this.Buses.Where(b => b.BusInfrastructure != null))
+                {
+                    NetworkInfrastructureViewModel.RefreshProfileListEvent -= bus.BusInfrastructure.OnRefreshProfileList;
+                }
+
                 // create new buses
                 this.Buses.Clear();
 

@@ -206,7 +206,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
 
         #region Catalog
 
-        private void OnRefreshProfileList(object sender)
+        internal void OnRefreshProfileList(object sender)
         {
             RaisePropertyChanged("AvailableNetworkProfileList");
         }
