@@ -13,6 +13,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
     using MELSALIO.PSxBuilder.Interface.Plant.Enum;
     using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
     using MELSALIO.PSxBuilder.Interface.Plant.Validation;
+    using MELSALIO.PSxBuilder.ProductCatalog.Core;
     using MELSALIO.PSxBuilder.Resources;
     using System;
     using System.Collections.Generic;
@@ -230,6 +231,8 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             if (param.BusInfrastructure != null)
             {
                 NetworkInfrastructureViewModel.RefreshProfileListEvent -= param.BusInfrastructure.OnRefreshProfileList;
+                ProfileManager.Instance.DeleteEvent -= param.BusInfrastructure.OnDeleteProfileEvent;
+                ProfileManager.Instance.RenameEvent -= param.BusInfrastructure.OnRenameProfileEvent;
             }
             // The removed bus's master handler is already detached, so the refresh of the
             // remaining masters is raised here by hand.
@@ -339,6 +342,8 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
                 foreach (DeviceBusViewModel bus in this.Buses.Where(b => b.BusInfrastructure != null))
                 {
                     NetworkInfrastructureViewModel.RefreshProfileListEvent -= bus.BusInfrastructure.OnRefreshProfileList;
+                    ProfileManager.Instance.DeleteEvent -= bus.BusInfrastructure.OnDeleteProfileEvent;
+                    ProfileManager.Instance.RenameEvent -= bus.BusInfrastructure.OnRenameProfileEvent;
                 }
 
                 // create new buses

@@ -211,7 +211,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             RaisePropertyChanged("AvailableNetworkProfileList");
         }
 
-        private void OnDeleteProfileEvent(object sender, DeleteProfileEventArgs e)
+        internal void OnDeleteProfileEvent(object sender, DeleteProfileEventArgs e)
         {
             // Only network profiles concern this view, and the list is reloaded only if it held
             // the deleted name.
@@ -224,7 +224,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             }
         }
 
-        private void OnRenameProfileEvent(object sender, RenameProfileEventArgs e)
+        internal void OnRenameProfileEvent(object sender, RenameProfileEventArgs e)
         {
             if (e.newProfile.CatalogFamily != "Network") return;
 
