@@ -158,7 +158,11 @@ namespace ALVATRO.ToolPattern.Data.EF
 			}
 
 			_disposed = true;
-			
+
+			if (context != null)
+			{
+				context.Dispose();
+			}
 		}
 	}
 }
