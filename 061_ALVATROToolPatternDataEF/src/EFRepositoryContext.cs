@@ -101,7 +101,14 @@ namespace ALVATRO.ToolPattern.Data.EF
 
 			foreach (DbEntityEntry entry in refreshableObjects)
 			{
-				// Marks them unchanged so the next save writes nothing for them.
+				// Marks them unchanged so the next save writes nothing for them. Going from modified
+				// to unchanged puts the original values back; from deleted it would keep the edited
+				// values as the new originals, so a deleted entry is made modified first.
+				if (entry.State == EntityState.Deleted)
+				{
+					entry.State = EntityState.Modified;
+				}
+
 				entry.State = EntityState.Unchanged;
 			}
 
