@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data.Linq;
 using System.Linq;
@@ -14,9 +15,9 @@ namespace ALVATRO.Framework.Parameters.Repositories
 	internal class ParametersRepository<TEntity, TIdentifier> : RepositoryBase<TEntity, TIdentifier>
 		where TEntity : class, IEntity<TIdentifier>
 	{
-		private readonly DataContext dataContext;
+		private readonly Func<DataContext> dataContext;
 
-		internal ParametersRepository( DataContext dataContext )
+		internal ParametersRepository( Func<DataContext> dataContext )
 		{
 			this.dataContext = dataContext;
 		}
@@ -30,7 +31,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		/// <returns>All instances in the repository.</returns>
 		public override IEnumerable<TEntity> GetAll( FilterType filterType = FilterType.FilterAll )
 		{
-			return dataContext.GetTable<TEntity>();
+			return dataContext().GetTable<TEntity>();
 		}
 
 		/// <summary>
@@ -43,7 +44,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		{
 			// Materialized with ToList so that the query runs right away while the context is
 			// still alive.
-			return dataContext.GetTable<TEntity>().Where( specification.Predicate ).ToList();
+			return dataContext().GetTable<TEntity>().Where( specification.Predicate ).ToList();
 		}
 
 		/// <summary>
@@ -64,7 +65,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		public override TEntity Add( TEntity entity )
 		{
 			// Queued only; nothing reaches the database until the context submits its changes.
-			dataContext.GetTable<TEntity>().InsertOnSubmit( entity );
+			dataContext().GetTable<TEntity>().InsertOnSubmit( entity );
 			return entity;
 		}
 
@@ -84,7 +85,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		/// <param name="entity">The entity to be deleted.</param>
 		public override void Delete( TEntity entity )
 		{
-			dataContext.GetTable<TEntity>().DeleteOnSubmit( entity );
+			dataContext().GetTable<TEntity>().DeleteOnSubmit( entity );
 		}
 		#endregion
 	}

@@ -39,7 +39,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 		/// </summary>
 		public override IRepository<TEntity, TIdentifier> GetRepository<TEntity, TIdentifier>()
 		{
-			return new ParametersRepository<TEntity, TIdentifier>( parametersContext );
+			return new ParametersRepository<TEntity, TIdentifier>( () => parametersContext );
 		}
 
 		public override void Commit()
@@ -62,7 +62,7 @@ namespace ALVATRO.Framework.Parameters.Repositories
 
 		/// <summary>
 		/// Recreated so that no entity cached under the previous user carries over; repositories
-		/// obtained earlier still hold the disposed context.
+		/// obtained earlier use the new context from then on.
 		/// </summary>
 		private void OnLoggedIn( object sender, SecurityEventArgs e )
 		{
