@@ -76,8 +76,15 @@ namespace JaldaVex.Business
             foreach (ConfigTransition transition in stateMachine.TransitionList)
             {
                 // Transitions are replayed by their friendly names, which resolve to states added
-                // in the loop above.
-                this.AddTransition(transition.TransitionId, transition.SourceId, transition.DestId);
+                // in the loop above; a guarded transition keeps its guard.
+                if (transition.Guard != null)
+                {
+                    this.AddTransition(transition.TransitionId, transition.Guard, transition.SourceId, transition.DestId);
+                }
+                else
+                {
+                    this.AddTransition(transition.TransitionId, transition.SourceId, transition.DestId);
+                }
             }
 
             // The hash code is appended so the copy publishes under its own subject instead of
@@ -158,7 +165,7 @@ namespace JaldaVex.Business
             }
 
             this.AddTransition(transitionID.GetHashCode(), guard, this.States[sourceStateID.GetHashCode()], this.States[destinationStateID.GetHashCode()]);
-            this._TransitionList.Add(new ConfigTransition(transitionID, sourceStateID, destinationStateID));
+            this._TransitionList.Add(new ConfigTransition(transitionID, guard, sourceStateID, destinationStateID));
 
             this.SetID(transitionID);
             this.SetID(sourceStateID);
@@ -196,6 +203,7 @@ namespace JaldaVex.Business
             this._TransitionList.Add(
                 new ConfigTransition(
                     transitionID, 
+                    guard, 
                     this.GetStateName(sourceState), 
                     this.GetStateName(destinationState)));
             this.SetID(transitionID);

@@ -38,7 +38,8 @@ namespace JaldaVex.Business
     }
 
     /// <summary>
-    /// A configured transition: the event (transition) name and the names of its source and destination states.
+    /// A configured transition: the event (transition) name, its guard if any and the names of its source and
+    /// destination states.
     /// </summary>
     public class ConfigTransition
     {
@@ -49,10 +50,18 @@ namespace JaldaVex.Business
             this.DestId = destId;
         }
 
+        public ConfigTransition(string transitionId, JaldaVexGuardHandler guard, string sourceId, string destId)
+            : this(transitionId, sourceId, destId)
+        {
+            this.Guard = guard;
+        }
+
         public string TransitionId { get; private set; }
 
         public string SourceId { get; private set; }
 
         public string DestId { get; private set; }
+
+        public JaldaVexGuardHandler Guard { get; private set; }
     }
 }

@@ -151,6 +151,21 @@ namespace JaldaVex.Tests
         }
 
         [Fact]
+        public void CopiedMachineKeepsTheGuardOfATransition()
+        {
+            var machine = new JaldaVexStateMachineForConfig<string>(broker);
+            machine.AddState("Fast", "Fast", null, null);
+            machine.AddState("Slow", "Slow", null, null);
+            machine.AddTransition("Brake", args => false, "Fast", "Slow");
+            machine.Initialize("Fast");
+
+            var copy = new JaldaVexStateMachineForConfig<string>(machine);
+            copy.Transition("Brake");
+
+            Assert.Equal("Fast", copy.CurrentState.Data);
+        }
+
+        [Fact]
         public void FailingHandlerIsReportedInTheCompletion()
         {
             var machine = new JaldaVexStateMachineForConfig<string>(broker);
