@@ -93,13 +93,14 @@ namespace JaldaVex.Utility.Infrastructure
             }
             catch (Exception ex)
             {
-                // The exception is logged with id 5 and not passed to the caller.
+                // The exception is logged with id 5 and passed on to the caller.
                 Logger.Error(
                     LogConstants.LogSource,
                     5,
                     "Error while opening mutex for serialization",
                     string.Empty,
                     ex);
+                throw;
             }
 			finally
             {
