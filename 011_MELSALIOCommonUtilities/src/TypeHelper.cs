@@ -56,9 +56,8 @@ namespace MELSALIO.Common.Utilities
         /// <returns></returns>
         public static TValue GetDefaultValue<TValue>()
         {
-            // For reference types this builds a new instance through the parameterless constructor
-            // instead of returning null. For value types it yields the zeroed value.
-            return Activator.CreateInstance<TValue>();
+            // Null for reference types, the zeroed value for value types.
+            return default(TValue);
         }
 
         /// <summary>

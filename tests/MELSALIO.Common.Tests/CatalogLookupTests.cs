@@ -30,6 +30,13 @@ namespace MELSALIO.Common.Tests
             Assert.Same(catalog, CatalogManager.Instance.GetCatalog<LookupTestCatalog>());
             Assert.Equal(new[] { "Test" }, CatalogManager.Instance.GetCatalogNames());
         }
+
+        [Fact]
+        public void DefaultValueOfAReferenceTypeIsNull()
+        {
+            Assert.Null(TypeHelper.GetDefaultValue<string>());
+            Assert.Equal(0, TypeHelper.GetDefaultValue<int>());
+        }
     }
 
     /// <summary>

@@ -31,12 +31,11 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Utilities.Helper.Reflection
         }
 
         /// <summary>
-        /// Needs a public parameterless constructor. For a reference type it returns a new
-        /// instance, not null.
+        /// Null for a reference type, the zeroed value for a value type.
         /// </summary>
         public static TValue GetDefaultValue<TValue> ()
         {
-            return Activator.CreateInstance<TValue> ();
+            return default ( TValue );
         }
 
         public static object GetDefaultValue ( Type type )
