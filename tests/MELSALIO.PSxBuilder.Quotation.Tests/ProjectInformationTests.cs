@@ -88,6 +88,23 @@ namespace MELSALIO.PSxBuilder.Quotation.Tests
         }
 
         /// <summary>
+        /// A project save that cannot write the project information leaves the program's author as it was.
+        /// </summary>
+        [Fact]
+        public void FailedSaveLeavesTheProgramsAuthor()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "psx-projectinfo-" + Guid.NewGuid().ToString("N"));
+            var model = new ProjectInformationModel();
+            model.DataModel = NewInformation("Erik");
+            var author = ConfigurationBuilder.ConfigurationBuilder.Instance.GetOptions().Author;
+
+            ApplicationContext.EventManager.Raise(new Event(EventType.Action, "Save",
+                new DirectoryEventArgs(folder), Constants.PSxBuilder_MODULE_NAME));
+
+            Assert.Same(author, ConfigurationBuilder.ConfigurationBuilder.Instance.GetOptions().Author);
+        }
+
+        /// <summary>
         /// The project information screen makes a model of its own, empty until the next load; the project's Save
         /// still writes the project information.
         /// </summary>

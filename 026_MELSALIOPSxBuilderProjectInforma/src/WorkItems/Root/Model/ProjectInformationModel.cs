@@ -108,7 +108,9 @@ namespace MELSALIO.PSxBuilder.ProjectInformation.Core.WorkItems.Root.Model
             if (mDataModel == null)
                 return;
 
-            Save(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE));
+            // A failed save leaves the author in the settings as it was.
+            if (!Save(Path.Combine(directory.FullName, Constants.ProjectInformation_XML_FILE)))
+                return;
 
             // If author has changed, store the new author in settings
             if (!AreSameIdentityCard(mLastAuthorIdentity, mDataModel.DocumentOwner))
