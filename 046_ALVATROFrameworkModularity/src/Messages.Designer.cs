@@ -132,6 +132,15 @@ namespace ALVATRO.Framework.Modularity {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Module {0} depends on a module in error..
+        /// </summary>
+        internal static string InvalidModule {
+            get {
+                return ResourceManager.GetString("InvalidModule", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Module { 0 } (status: {1}) waiting for initialization..
         /// </summary>
         internal static string InvalidModuleStatus {

@@ -330,9 +330,11 @@ namespace ALVATRO.Framework.Modularity
 
         private void CheckValidity(IEnumerable<ModuleHost> items)
         {
-            // The memo is shared across the whole batch, so each host is searched at most once per
-            // call.
+            // Each memo is shared across the whole batch, so each host is searched at most once per
+            // call. The cycle search and the validity check keep their own memo, as a host without a
+            // cycle can still be invalid.
             IDictionary<ModuleHost, bool> errorMap = new Dictionary<ModuleHost, bool>();
+            IDictionary<ModuleHost, bool> invalidMap = new Dictionary<ModuleHost, bool>();
 
             foreach (ModuleHost item in items)
             {
@@ -343,7 +345,7 @@ namespace ALVATRO.Framework.Modularity
                         item.ChangeToErrorState(ModuleError.CyclicDependency,
                             new CyclicDependencyException(item.ModuleManifest.Id));
                     }
-                    else if (!this.IsValid(item, errorMap))
+                    else if (!this.IsValid(item, invalidMap))
                     {
                         item.ChangeToErrorState(ModuleError.Invalid,
                             new InvalidModuleException(item.ModuleManifest.Id));
@@ -396,6 +398,7 @@ namespace ALVATRO.Framework.Modularity
             {
                 if (module.Status != ModuleStatus.Error)
                 {
+                    ret = true;
                     foreach (ModuleHost dependency in module.Dependencies)
                     {
                         // This module is valid if all its dependencies are valid themselves.
@@ -414,7 +417,7 @@ namespace ALVATRO.Framework.Modularity
 
             errorMap[module] = !ret;
             
-            return true;
+            return ret;
         }
 
         /// <summary>

@@ -161,6 +161,24 @@ namespace ALVATRO.Framework.Tests
             Assert.Equal("Module a has a cyclic dependency.", catalog["a"].ErrorInfo?.Exception.Message);
         }
 
+        [Fact]
+        public void TheModuleCatalogFlagsAModuleWhoseDependencyIsInError()
+        {
+            DependencyContainer container = this.Bootstrapped();
+            Directory.CreateDirectory(this.dataDirectory);
+            // b depends on a module that is not in the catalog, so b is in error and c, which needs b, cannot start.
+            string modules = this.ModuleFile("c", "b") + this.ModuleFile("b", "missing");
+            string catalogFile = this.ConfigFile("catalog", "modularity", "ALVATRO.Framework.Modularity.Configuration.ModularitySection, ALVATRO.Framework.Modularity",
+                "<modularity><modules>" + modules + "</modules></modularity>");
+
+            var catalog = new ModuleCatalog(new FileConfigurationAccessor(catalogFile), container);
+            catalog.Initialize();
+
+            Assert.Equal(ModuleError.DependencyNotFound, catalog["b"].ErrorInfo?.ErrorCode);
+            Assert.Equal(ModuleError.Invalid, catalog["c"].ErrorInfo?.ErrorCode);
+            Assert.Equal("Module c depends on a module in error.", catalog["c"].ErrorInfo?.Exception.Message);
+        }
+
         /// <summary>Writes a module file with one dependency and returns its entry for a modularity section.</summary>
         private string ModuleFile(string id, string dependency)
         {

@@ -6,8 +6,7 @@ using ALVATRO.ToolPattern;
 namespace ALVATRO.Framework.Modularity.Exceptions
 {
     /// <summary>
-    /// Carries the module name in ModuleName. The message is fixed text and does not include the
-    /// name.
+    /// The message is formatted with the module name, which is also kept in ModuleName for callers.
     /// </summary>
     [Serializable]
     public class InvalidModuleException : InvalidOperationException
@@ -19,7 +18,7 @@ namespace ALVATRO.Framework.Modularity.Exceptions
         }
 
         public InvalidModuleException(string moduleName)
-            : base(Messages.DuplicateName)
+            : base(string.Format(Messages.InvalidModule, moduleName))
         {
             ModuleName = moduleName;
         }
