@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using ALVATRO.Framework.Configuration;
 using ALVATRO.Framework.Logging;
+using ALVATRO.Framework.Logging.Formatting;
 using ALVATRO.Framework.Modularity;
 using ALVATRO.Framework.Parameters.Repositories;
 using ALVATRO.ToolPattern.Configuration;
@@ -91,6 +92,19 @@ namespace ALVATRO.Framework.Tests
             string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", "framework-tests.log"));
             // The adapter maps the program's levels onto log4net levels of its own, shown as level-1 to level-6.
             Assert.Contains("level-4 Tests " + message, log);
+        }
+
+        [Fact]
+        public void TheDelimitedTextFormatterReadsBackValuesThatHoldTheDelimiter()
+        {
+            var formatter = new DelimitedTextFormatter();
+            string text = formatter.Serialize(new LogRecord { Category = "Tests", Message = "Saved; closing", MessageId = "id", MessageParams = new object[] { "a;b" } });
+
+            ILogRecord record = formatter.Deserialize(text);
+
+            Assert.Equal("Saved; closing", record.Message);
+            Assert.Equal("id", record.MessageId);
+            Assert.Equal(new object[] { "a;b" }, record.MessageParams);
         }
 
         [Fact]

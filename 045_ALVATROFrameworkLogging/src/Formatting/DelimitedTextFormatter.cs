@@ -1,6 +1,7 @@
 using ALVATRO.ToolPattern.Logging;
 using ALVATRO.ToolPattern.Logging.Context;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 
@@ -13,6 +14,12 @@ namespace ALVATRO.Framework.Logging.Formatting
     /// </summary>
     public class DelimitedTextFormatter : LogFormatterBase
     {
+        /// <summary>
+        /// Written before a delimiter or escape char inside a value, so the value keeps its place
+        /// on reading. Log text has no escape char, so a file written without one reads the same.
+        /// </summary>
+        private const char Escape = '\u001B';
+
         private readonly char[] delimiter;
 
         /// <summary>
@@ -27,8 +34,8 @@ namespace ALVATRO.Framework.Logging.Formatting
         /// </summary>
         public DelimitedTextFormatter(char[] delimiter)
         {
-            // Every char in the array acts as a separator on Split; values that contain one will
-            // shift all the following tokens.
+            // Every char in the array acts as a separator on reading; values that contain one are
+            // escaped when written.
             this.delimiter = delimiter;
         }
 
@@ -44,11 +51,11 @@ namespace ALVATRO.Framework.Logging.Formatting
 
         private void AppendBody(StringBuilder builder, ILogRecord record)
         {
-            builder.Append(record.Category);
+            builder.Append(EscapeValue(record.Category));
             builder.Append(delimiter);
-            builder.Append(record.Message);
+            builder.Append(EscapeValue(record.Message));
             builder.Append(delimiter);
-            builder.Append(record.MessageId);
+            builder.Append(EscapeValue(record.MessageId));
             builder.Append(delimiter);
 
             var parameters = record.MessageParams;
@@ -58,7 +65,7 @@ namespace ALVATRO.Framework.Logging.Formatting
                 builder.Append(delimiter);
                 foreach (object param in parameters)
                 {
-                    builder.Append(param == null ? string.Empty : param.ToString());
+                    builder.Append(EscapeValue(param == null ? string.Empty : param.ToString()));
                     builder.Append(delimiter);
                 }
             }
@@ -79,23 +86,64 @@ namespace ALVATRO.Framework.Logging.Formatting
             {
                 foreach (ILogExtension extension in context.Extensions)
                 {
-                    builder.Append(extension.Key);
+                    builder.Append(EscapeValue(extension.Key));
                     builder.Append(delimiter);
-                    builder.Append(ExtractInnerExceptionString(extension.Message ?? string.Empty));
+                    builder.Append(EscapeValue(ExtractInnerExceptionString(extension.Message ?? string.Empty)));
                     builder.Append(delimiter);
                 }
                 builder.Append("\r\n");
             }
         }
 
+        private string EscapeValue(string value)
+        {
+            var builder = new StringBuilder();
+            foreach (char token in value ?? string.Empty)
+            {
+                if (token == Escape || Array.IndexOf(this.delimiter, token) >= 0)
+                {
+                    builder.Append(Escape);
+                }
+                builder.Append(token);
+            }
+            return builder.ToString();
+        }
+
         protected override void FillRecord(ILogRecord record, string message)
         {
             // For "cat;msg;id;1;p;k;v;" the tokens are cat, msg, id, 1, p, k, v and a trailing
             // empty token.
-            string[] tokens = message.Replace("\r\n", "").Split(this.delimiter, StringSplitOptions.None);
+            string[] tokens = Split(message.Replace("\r\n", ""));
 
             int totalMethodParams = FillBody(tokens, record);
             FillContext(tokens, record, totalMethodParams);
+        }
+
+        /// <summary>
+        /// Splits at each delimiter like String.Split, but an escaped char is kept in its token.
+        /// </summary>
+        private string[] Split(string text)
+        {
+            var tokens = new List<string>();
+            var token = new StringBuilder();
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] == Escape && i + 1 < text.Length)
+                {
+                    token.Append(text[++i]);
+                }
+                else if (Array.IndexOf(this.delimiter, text[i]) >= 0)
+                {
+                    tokens.Add(token.ToString());
+                    token.Clear();
+                }
+                else
+                {
+                    token.Append(text[i]);
+                }
+            }
+            tokens.Add(token.ToString());
+            return tokens.ToArray();
         }
 
         [SuppressMessage("Microsoft.Globalization", "CA1305:SpecifyIFormatProvider", MessageId = "System.Int32.Parse(System.String)", Justification = "ALVATRO Code")]
