@@ -95,6 +95,22 @@ namespace ALVATRO.Framework.Tests
         }
 
         [Fact]
+        public void LoggingWritesThroughTheLoggerOfTheCategoryThatWasChecked()
+        {
+            ILoggingService logging = this.Bootstrapped().Resolve<ILoggingService>();
+            string source = "Source" + Guid.NewGuid().ToString("N");
+            string message = "written for its category " + Guid.NewGuid();
+            Assert.True(logging.IsEnabledFor(LogLevel.Warning, "Tests"));
+            // A logger named after the source is turned off; the category's logger was checked and writes.
+            ((log4net.Repository.Hierarchy.Logger)log4net.LogManager.GetLogger(typeof(LoggingService).Assembly, source).Logger).Level = log4net.Core.Level.Off;
+
+            logging.Write(new LogRecord { LogSource = source, Category = "Tests", Level = LogLevel.Warning, Message = message });
+
+            string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", "framework-tests.log"));
+            Assert.Contains("level-4 " + source + " " + message, log);
+        }
+
+        [Fact]
         public void TheDelimitedTextFormatterReadsBackValuesThatHoldTheDelimiter()
         {
             var formatter = new DelimitedTextFormatter();

@@ -67,7 +67,7 @@ namespace ALVATRO.Framework.Logging.Adapters
             };
 
             // Without a formatter, record details go into separate event properties; with one, the
-            // whole record becomes the message text.
+            // whole record becomes the message text and only the category is kept as a property.
             if (!this.SupportFormatting())
             {
                 data.Properties = new PropertiesDictionary();
@@ -122,6 +122,8 @@ namespace ALVATRO.Framework.Logging.Adapters
             else
             {
                 data.Message = this.FormatLog(record);
+                data.Properties = new PropertiesDictionary();
+                data.Properties["category"] = record.Category;
             }
             return new LoggingEvent(data: data);
         }
@@ -155,9 +157,11 @@ namespace ALVATRO.Framework.Logging.Adapters
 
         protected override void WriteLog(LoggingEvent entry)
         {
-            // Makes sure the configuration has been loaded before the first write.
+            // Makes sure the configuration has been loaded before the first write. The event is
+            // written through the logger of its category, the one CanWrite checks; its logger name
+            // stays the record's source.
             this.CheckRepository();
-            this.GetLogger(category: entry.LoggerName).Log(entry);
+            this.GetLogger(category: entry.Properties["category"] as string).Log(entry);
         }
 
         protected override void WriteInternal(LoggingEvent entry)
