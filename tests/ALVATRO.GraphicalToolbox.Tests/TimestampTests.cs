@@ -70,6 +70,16 @@ namespace ALVATRO.GraphicalToolbox.Tests
         }
 
         [Fact]
+        public void A_new_date_keeps_the_wall_time_in_the_zone()
+        {
+            var timestamp = new LocalTimestamp(new DateTime(2020, 5, 1, 12, 0, 0, DateTimeKind.Utc), PlusTwo);
+
+            LocalTimestamp changed = timestamp.SetDate(new DateTime(2020, 6, 10));
+
+            Assert.Equal(new DateTime(2020, 6, 10, 12, 0, 0), changed.DateTime);
+        }
+
+        [Fact]
         public void A_time_outside_utc_names_its_zone()
         {
             var formater = new TimestampFormater { FormatInfo = CultureInfo.InvariantCulture.DateTimeFormat };
