@@ -71,14 +71,23 @@ namespace MELSALIO.Common.CustomControls
         private static void OnIsOpenedPropertyChanged(DependencyObject dependencyObject,
                                                       DependencyPropertyChangedEventArgs argument)
         {
-            // Exceptions from opening or closing the window are swallowed, so a failed open leaves
-            // IsOpened true and DialogResult unchanged.
+            // Exceptions from opening or closing the window are swallowed; a failed open drops the
+            // window and resets DialogResult and IsOpened, so the next open can try again.
             try
             {
                 var sender = (DialogPresenter) dependencyObject;
                 sender.ToggleDialog((bool) argument.NewValue);
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                if ((bool) argument.NewValue)
+                {
+                    var sender = (DialogPresenter) dependencyObject;
+                    sender._dialog = null;
+                    sender.SetValue(DialogResultProperty, null);
+                    sender.SetValue(IsOpenedProperty, false);
+                }
+            }
         }
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
