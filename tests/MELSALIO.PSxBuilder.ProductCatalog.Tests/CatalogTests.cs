@@ -1,6 +1,7 @@
 using System.Linq;
 using MELSALIO.Common.Interface.Product;
 using MELSALIO.Common.ProductCatalog.Catalog;
+using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
@@ -70,6 +71,22 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
             var modules = Engine.GetInstance().Execute<IMXXModule>("Get MXXModule list WHERE Voltage = 24 VDC AND Type IN (DIGITAL_MODULE;ANALOGIC_MODULE)", Catalog);
 
             Assert.Equal(new[] { "BMXAMI0410", "BMXDDI1602", "BMXDDI3202K", "BMXDDO1602" }, modules.Select(module => module.Reference).OrderBy(reference => reference));
+        }
+
+        [Fact]
+        public void SelectionThatLeavesNoProductIsStillOffered()
+        {
+            // The only 100-120 VAC module is already in the profile, so the user's choice matches nothing.
+            var profile = new Profile { CatalogName = "PACCatalog" };
+            profile.AddPackage(new ItemPackage { CatalogName = "PACCatalog", Family = "MXXModule", Reference = "BMXDAI1604", Quantity = 1 });
+            var voltage = new CriteriaCategory { Name = "Voltage" };
+            voltage.AddCriteria(new Criteria("Voltage", "100-120 VAC"));
+
+            var result = Catalog.FilterByCategoryList<MXXModule>(new UserFilter(new ICriteriaCategory[] { voltage }), profile, null);
+
+            Assert.Empty(result.ProductList);
+            ICriteriaCategory offered = Assert.Single(result.Filter.Categories);
+            Assert.Equal(new[] { "100-120 VAC" }, offered.Criterias.Where(criteria => criteria.IsSelected).Select(criteria => criteria.Value));
         }
 
         [Fact]

@@ -528,9 +528,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
         /// <summary>
         /// Builds a filter from every pair in fullCategoryList, keeping only the values that appear
-        /// in filteredAssociations. When filteredAssociations is null, no values are added, so
-        /// every category is dropped at the cleanup step and the result is an empty filter. The
-        /// type parameter is not read here.
+        /// in filteredAssociations. When filteredAssociations is null, every value is kept, so the
+        /// user's selections can still be shown. The type parameter is not read here.
         /// </summary>
         private IUserFilter BuildFilter(string type, List<CategoryCriteriaAssociation> fullCategoryList, IEnumerable<KeyValuePair<CategoryCriteriaAssociation, int>> filteredAssociations, IUserFilter inputFilter)
         {
@@ -557,7 +556,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
 
                 // Adds a value only if the same category and value pair survived filtering, so
                 // values outside the filtered set stay out even within a kept category.
-                if (category != null && filteredAssociations != null && filteredAssociations.Any(pair => pair.Key.Category == category.Name && pair.Key.Criteria == ass.Criteria))
+                if (category != null && (filteredAssociations == null || filteredAssociations.Any(pair => pair.Key.Category == category.Name && pair.Key.Criteria == ass.Criteria)))
                 {
                     category.AddCriteria(new Criteria(ass.PropertyObj));
                 }
@@ -636,8 +635,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller.Base
             var filter = base.Context.Get<IUserFilter>("CategoryFilter");
 
             // With no matching products, only the existing selections can be shown. BuildFilter
-            // with a null association set returns an empty filter, and false tells the caller
-            // nothing matched.
+            // with a null association set offers every value with those selections marked, and
+            // false tells the caller nothing matched.
             if (resultList == null || resultList.Count == 0)
             {
                 if (filter != null && filter.Categories.Any())

@@ -358,7 +358,7 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
         private IUserFilter BuildFilter(string type, List<CategoryCriteriaAssociation> fullCategoryList, IEnumerable<KeyValuePair<CategoryCriteriaAssociation, int>> filteredAssociations, IUserFilter inputFilter)
         {
             // Drops categories with no surviving association. With null associations the full list
-            // stays as it is, but no value passes the check at line 324.
+            // stays as it is, and every value passes the check below.
             if (filteredAssociations != null)
                 fullCategoryList = fullCategoryList.Where(
                     cat => filteredAssociations.Any(kv => kv.Key.Category == cat.Category))
@@ -378,8 +378,8 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.Catalog.Controller
                 var category = categoryList.FirstOrDefault(cat => cat.Name == ass.Category);
                 if (category != null)
                 {
-                    var exists = filteredAssociations != null
-                        && filteredAssociations.Any(pair => pair.Key.Category == category.Name && pair.Key.Criteria == ass.Criteria);
+                    var exists = filteredAssociations == null
+                        || filteredAssociations.Any(pair => pair.Key.Category == category.Name && pair.Key.Criteria == ass.Criteria);
                     if (exists) category.AddCriteria(new Criteria(ass.PropertyObj));
                 }
             }
