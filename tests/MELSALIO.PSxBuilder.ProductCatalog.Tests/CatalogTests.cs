@@ -4,6 +4,9 @@ using MELSALIO.Common.ProductCatalog.Catalog;
 using MELSALIO.PSxBuilder.Interface.Product;
 using MELSALIO.PSxBuilder.Interface.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.Catalog;
+using MELSALIO.PSxBuilder.ProductCatalog.Category;
+using MELSALIO.PSxBuilder.ProductCatalog.Field;
+using MELSALIO.PSxBuilder.ProductCatalog.MetaModel;
 using MELSALIO.PSxBuilder.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.RuleEngine;
@@ -87,6 +90,20 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
             Assert.Empty(result.ProductList);
             ICriteriaCategory offered = Assert.Single(result.Filter.Categories);
             Assert.Equal(new[] { "100-120 VAC" }, offered.Criterias.Where(criteria => criteria.IsSelected).Select(criteria => criteria.Value));
+        }
+
+        [Fact]
+        public void ChannelAddedUnderAutomaticGenerationIsReadOnly()
+        {
+            var category = new AutomaticChannelPackageCategoryModel(null);
+            var channels = new ChannelPackageListFieldModel(new FieldAssociation { Field = "ChannelCountList" });
+            category.AddField(channels);
+            category.AddField(new StringSelectionFieldModel(new FieldAssociation { Field = "AutomaticGenerationProfile" }) { Value = "Automatic" });
+            category.AddField(new IntegerFieldModel(new FieldAssociation { Field = "GlobalChannelCount" }));
+
+            channels.AddValue(new ChannelPackageFieldModel(channels.Association));
+
+            Assert.True(channels.Value.Single().IsReadOnly);
         }
 
         [Fact]

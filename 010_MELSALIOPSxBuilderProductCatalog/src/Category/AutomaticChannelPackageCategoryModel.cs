@@ -52,8 +52,11 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Category
                 _automaticGenerationProfileField.Value = "Manual";
                 return;
             }
-            // If the value of the combobox has been not been modified, we don't need to update the list
+            // If neither the value of the combobox nor the list has been modified, we don't need to update the list
             if (_previousGenerationProfile == _automaticGenerationProfileField.Value) return;
+            // Stored before the flags are set: each flag change of a list item comes back here
+            // through OnFieldChanged and must stop at the check above.
+            _previousGenerationProfile = _automaticGenerationProfileField.Value;
 
             // If manual is selected, global count should be read-only and individual count should be editable
             if (_automaticGenerationProfileField.Value == "Manual")
@@ -68,8 +71,6 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Category
                 foreach (var item in ProductCountList.Value)
                     item.IsReadOnly = true;
             }
-
-            _previousGenerationProfile = _automaticGenerationProfileField.Value;
         }
 
         /// <summary>
@@ -79,6 +80,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Category
         {
             base.OnFieldChanged(field);
             if (ProductCountList == null) return;
+            // Items added, removed or replaced in the list need their read-only flags set again
+            if (field == ProductCountList) _previousGenerationProfile = string.Empty;
             // If AutomaticGenerationProfileField or From Product has been changed, refresh plan representation
             if (field.Association.Field == "AutomaticGenerationProfile" 
                 || field.Association.Field == ProductCountList.Association.Field)
