@@ -67,6 +67,14 @@ namespace MELSALIO.PSxBuilder.Hosts.Tests
         }
 
         [Fact]
+        public void UnknownPartNumberHasNoAlternative()
+        {
+            CHWCatalogObject device = new CHWCatalogObject();
+
+            Assert.Equal(-1, M580XmlHardwareCatalog.GetInstance().Root.GetAlternativePartNumber("BMX XXX 0000", true, ref device));
+        }
+
+        [Fact]
         public void TooWeakSupplyIsReplacedByAStrongerOneOfItsVoltage()
         {
             Device supply = new Device();

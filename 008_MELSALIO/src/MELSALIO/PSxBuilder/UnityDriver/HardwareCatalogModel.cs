@@ -260,7 +260,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                         break;
                 }
                 // An unrecognised family tag leaves devicesList null, and the method then returns
-                // true with DeviceObj untouched.
+                // false with DeviceObj untouched.
                 if (null != devicesList)
                 {
                     List<Device> devices = devicesList.List;
@@ -371,7 +371,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
                 return false;
             }
 
-            return true;
+            return null != devicesList;
         }
         /// <summary>
         /// Function which allows to get the family from a Partnumber
@@ -1063,7 +1063,7 @@ namespace MELSALIO.PSxBuilder.UnityDriver
             {
                 Device DeviceInfo = new Device();
                 // GetDeviceFamily returns "" for an unknown part number. That tag matches no list,
-                // and GetDeviceInfo then returns true without filling DeviceInfo.
+                // and GetDeviceInfo then returns false without filling DeviceInfo.
                 if (true == GetDeviceInfo(GetDeviceFamily(PartNumber), PartNumber, DeviceInfo))
                 {
                     retRes = 1;
