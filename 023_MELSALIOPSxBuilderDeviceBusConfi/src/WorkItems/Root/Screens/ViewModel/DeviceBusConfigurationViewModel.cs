@@ -13,7 +13,6 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
     using MELSALIO.PSxBuilder.Interface.Plant.Enum;
     using MELSALIO.PSxBuilder.Interface.Plant.Legacy;
     using MELSALIO.PSxBuilder.Interface.Plant.Validation;
-    using MELSALIO.PSxBuilder.ProductCatalog.Core;
     using MELSALIO.PSxBuilder.Resources;
     using System;
     using System.Collections.Generic;
@@ -228,12 +227,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             this.Configuration.DeleteNetworkBus(this.Model, param.Model);
             this.Buses.Remove(param);
             // The removed column's network cell leaves the shared events, or it stays alive.
-            if (param.BusInfrastructure != null)
-            {
-                NetworkInfrastructureViewModel.RefreshProfileListEvent -= param.BusInfrastructure.OnRefreshProfileList;
-                ProfileManager.Instance.DeleteEvent -= param.BusInfrastructure.OnDeleteProfileEvent;
-                ProfileManager.Instance.RenameEvent -= param.BusInfrastructure.OnRenameProfileEvent;
-            }
+            param.BusInfrastructure?.ReleaseSharedEvents();
             // The removed bus's master handler is already detached, so the refresh of the
             // remaining masters is raised here by hand.
             BusMaster_PropertyChanged(this, new PropertyChangedEventArgs("CommunicationMaster"));
@@ -339,11 +333,9 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 // The discarded columns' network cells leave the shared events, or they stay alive.
-                foreach (DeviceBusViewModel bus in this.Buses.Where(b => b.BusInfrastructure != null))
+                foreach (DeviceBusViewModel bus in this.Buses)
                 {
-                    NetworkInfrastructureViewModel.RefreshProfileListEvent -= bus.BusInfrastructure.OnRefreshProfileList;
-                    ProfileManager.Instance.DeleteEvent -= bus.BusInfrastructure.OnDeleteProfileEvent;
-                    ProfileManager.Instance.RenameEvent -= bus.BusInfrastructure.OnRenameProfileEvent;
+                    bus.BusInfrastructure?.ReleaseSharedEvents();
                 }
 
                 // create new buses

@@ -206,12 +206,23 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
 
         #region Catalog
 
-        internal void OnRefreshProfileList(object sender)
+        /// <summary>
+        /// Leaves the events the constructor joined, so a discarded cell is no longer kept alive
+        /// or notified.
+        /// </summary>
+        internal void ReleaseSharedEvents()
+        {
+            RefreshProfileListEvent -= OnRefreshProfileList;
+            ProfileManager.Instance.DeleteEvent -= OnDeleteProfileEvent;
+            ProfileManager.Instance.RenameEvent -= OnRenameProfileEvent;
+        }
+
+        private void OnRefreshProfileList(object sender)
         {
             RaisePropertyChanged("AvailableNetworkProfileList");
         }
 
-        internal void OnDeleteProfileEvent(object sender, DeleteProfileEventArgs e)
+        private void OnDeleteProfileEvent(object sender, DeleteProfileEventArgs e)
         {
             // Only network profiles concern this view, and the list is reloaded only if it held
             // the deleted name.
@@ -224,7 +235,7 @@ namespace MELSALIO.PSxBuilder.DeviceBusConfiguration.Core.WorkItems.Root.Screens
             }
         }
 
-        internal void OnRenameProfileEvent(object sender, RenameProfileEventArgs e)
+        private void OnRenameProfileEvent(object sender, RenameProfileEventArgs e)
         {
             if (e.newProfile.CatalogFamily != "Network") return;
 
