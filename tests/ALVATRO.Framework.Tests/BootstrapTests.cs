@@ -177,14 +177,7 @@ namespace ALVATRO.Framework.Tests
         [Fact]
         public void TheModuleCatalogFlagsTwoModulesThatDependOnEachOtherAsCyclic()
         {
-            DependencyContainer container = this.Bootstrapped();
-            Directory.CreateDirectory(this.dataDirectory);
-            string modules = this.ModuleFile("a", "b") + this.ModuleFile("b", "a");
-            string catalogFile = this.ConfigFile("catalog", "modularity", "ALVATRO.Framework.Modularity.Configuration.ModularitySection, ALVATRO.Framework.Modularity",
-                "<modularity><modules>" + modules + "</modules></modularity>");
-
-            var catalog = new ModuleCatalog(new FileConfigurationAccessor(catalogFile), container);
-            catalog.Initialize();
+            ModuleCatalog catalog = this.InitializedCatalog(this.ModuleFile("a", "b") + this.ModuleFile("b", "a"));
 
             Assert.Equal(ModuleError.CyclicDependency, catalog["a"].ErrorInfo?.ErrorCode);
             Assert.Equal(ModuleError.CyclicDependency, catalog["b"].ErrorInfo?.ErrorCode);
@@ -194,19 +187,24 @@ namespace ALVATRO.Framework.Tests
         [Fact]
         public void TheModuleCatalogFlagsAModuleWhoseDependencyIsInError()
         {
-            DependencyContainer container = this.Bootstrapped();
-            Directory.CreateDirectory(this.dataDirectory);
             // b depends on a module that is not in the catalog, so b is in error and c, which needs b, cannot start.
-            string modules = this.ModuleFile("c", "b") + this.ModuleFile("b", "missing");
+            ModuleCatalog catalog = this.InitializedCatalog(this.ModuleFile("c", "b") + this.ModuleFile("b", "missing"));
+
+            Assert.Equal(ModuleError.DependencyNotFound, catalog["b"].ErrorInfo?.ErrorCode);
+            Assert.Equal(ModuleError.Invalid, catalog["c"].ErrorInfo?.ErrorCode);
+            Assert.Equal("Module c depends on a module in error.", catalog["c"].ErrorInfo?.Exception.Message);
+        }
+
+        /// <summary>Builds the real module catalog over a modularity section holding the given module entries, and initializes it.</summary>
+        private ModuleCatalog InitializedCatalog(string modules)
+        {
+            DependencyContainer container = this.Bootstrapped();
             string catalogFile = this.ConfigFile("catalog", "modularity", "ALVATRO.Framework.Modularity.Configuration.ModularitySection, ALVATRO.Framework.Modularity",
                 "<modularity><modules>" + modules + "</modules></modularity>");
 
             var catalog = new ModuleCatalog(new FileConfigurationAccessor(catalogFile), container);
             catalog.Initialize();
-
-            Assert.Equal(ModuleError.DependencyNotFound, catalog["b"].ErrorInfo?.ErrorCode);
-            Assert.Equal(ModuleError.Invalid, catalog["c"].ErrorInfo?.ErrorCode);
-            Assert.Equal("Module c depends on a module in error.", catalog["c"].ErrorInfo?.Exception.Message);
+            return catalog;
         }
 
         /// <summary>Writes a module file with one dependency and returns its entry for a modularity section.</summary>
@@ -219,6 +217,7 @@ namespace ALVATRO.Framework.Tests
 
         private string ConfigFile(string name, string section, string type, string content)
         {
+            Directory.CreateDirectory(this.dataDirectory);
             string file = Path.Combine(this.dataDirectory, name + ".config");
             File.WriteAllText(file, "<configuration><configSections><section name=\"" + section + "\" type=\"" + type + "\" /></configSections>" + content + "</configuration>");
             return file;
