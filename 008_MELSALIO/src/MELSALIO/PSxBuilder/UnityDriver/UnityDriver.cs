@@ -354,9 +354,14 @@ namespace MELSALIO.PSxBuilder.UnityDriver
         {
             try
             {
-                // Failures inside the import only show up in CurrentState. This method reports
-                // success whenever the trigger call returns.
+                // ImportUnityProject runs on entry and fires ProjectImported or
+                // Error_ImportingProject during this call. A failure returns the machine to
+                // NO_PROJECT_OPENED, which is how the failure is detected just below.
                 TryChangeStateStateMachine(this.ImportProjectTrigger, fileName);
+                if (this.CurrentState == UNITY_STATE.NO_PROJECT_OPENED)
+                {
+                    return OperationResult.GetBadOperationResult(ErrorEnum.ERROR_ID_CANNOT_OPEN_EXPERT_TOOL_PROJECT_FILE);
+                }
                 return OperationResult.GetGoodOperationResult();
             }
             catch (Exception e)
