@@ -1,7 +1,10 @@
 using System.Linq;
 using Ancestry.Daisy.Program;
+using MELSALIO.Common.ProductCatalog.Product;
 using MELSALIO.PSxBuilder.Interface.Plant;
+using MELSALIO.PSxBuilder.ProductCatalog.Controller;
 using MELSALIO.PSxBuilder.ProductCatalog.Plant;
+using MELSALIO.PSxBuilder.ProductCatalog.Product.Module;
 using MELSALIO.PSxBuilder.ProductCatalog.RuleEngine;
 using Xunit;
 
@@ -95,6 +98,27 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
             IDrop drop = ((ILocalArea)controlUnit.PartialAreaListDataModel.Single()).DropList.Single();
             Assert.Equal(new[] { "BMXDDI1602", "BMXDDI1602" }, drop.RackList.Single().ModulePackageList.Select(module => module.Reference));
             Assert.Empty(drop.AssociatedModulePool.ModulePackageList);
+        }
+
+        [Fact]
+        public void ControlUnitOverItsCpuExpertChannelLimitFailsThoughWithinItsIoLimit()
+        {
+            // The shipped BMXP342020 gives no expert channel limit, so one 8-channel expert module is over it.
+            var expertModule = new MXXModule { ChannelNumber = 8 };
+            expertModule.PropertyList.Add(new PropertyUsage(new Property { Name = "IsExpert" }) { Value = "True" });
+            var context = new ContextBundle();
+            context["CONTEXT_CPU_REFERENCE"] = "BMXP342020";
+            var controller = new PlantController { Scope = new PlantDataModel(), Context = context, Attachments = new ContextBundle() };
+
+            bool result = controller.Create("Line 3", controlUnit =>
+            {
+                var localArea = new LocalAreaDataModel();
+                localArea.DropList[0].RackList[0].AssociatedModulePool.ModulePackageList.Add(new ModulePackageDataModel(expertModule) { Quantity = 1 });
+                controlUnit.PartialAreaListDataModel.Add(localArea);
+                return true;
+            });
+
+            Assert.False(result);
         }
     }
 }

@@ -88,8 +88,8 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                     rootResult.Raise();
                 }
 
-                // Only the result of the IO channel check reaches the return value; the expert
-                // channel failure is raised but otherwise not combined.
+                // Both the expert and the IO channel checks reach the return value; each failure
+                // is also raised.
                 result &= ValidateControlUnit(cpuModule, controlUnit).IsOperationSuccessful;
                 return result && Context.Get<bool>(CONTEXT_GLOBAL_RESULT);
             }
@@ -105,7 +105,7 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
         /// </summary>
         /// <param name="cpu">IOModule, AddOn or CommunicationModule</param>
         /// <param name="controlUnit">selected ControlUnit</param>
-        /// <returns>result of the last validation, raised if not successful</returns>
+        /// <returns>the expert channel result if it failed, else the IO channel result; each raised if not successful</returns>
         private IOperationResult ValidateControlUnit(IModule cpu, IControlUnit controlUnit)
         {
             IOperationResult result = controlUnit.IsGlobalNumberOfExpertChannelsTooHigh(cpu);
@@ -115,14 +115,14 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
                 result.Raise();
             }
 
-            result = controlUnit.IsGlobalNumberOfIoChannelsTooHigh(cpu);
+            IOperationResult ioResult = controlUnit.IsGlobalNumberOfIoChannelsTooHigh(cpu);
 
-            if (!result.IsOperationSuccessful)
+            if (!ioResult.IsOperationSuccessful)
             {
-                result.Raise();
+                ioResult.Raise();
             }
 
-            return result;
+            return result.IsOperationSuccessful ? ioResult : result;
         }
 
         /// <summary>
