@@ -120,5 +120,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
 
             Assert.False(result);
         }
+
+        [Fact]
+        public void AccessoriesWithoutAnAccessoryListInTheContextFail()
+        {
+            var result = Engine.GetInstance().Execute("Generate Accessory\n\tWith Reference 'BMXXBE2005'", new SegmentDataModel(), new ContextBundle(), false);
+
+            Assert.False(result.Result);
+        }
     }
 }

@@ -354,8 +354,10 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Controller
 
                 accessoryPackageList.AddRange(references.Select(reference => new AccessoryPackageDataModel() { Reference = reference, Quantity = 1 }));
             }
-            catch
+            catch (Exception ex)
             {
+                ApplicationContext.Logger.Error($"Accessory generation failed: {ex.Message}");
+                return false;
             }
             return true;
         }
