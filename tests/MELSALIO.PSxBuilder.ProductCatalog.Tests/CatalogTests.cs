@@ -107,6 +107,17 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.Tests
         }
 
         [Fact]
+        public void SegmentAddedToAnEmptiedSegmentListIsAnEmptySegment()
+        {
+            var segments = new ChannelPackageSegmentListFieldModel(new FieldAssociation { Field = "ChannelCountList" });
+            segments.RemoveLastSegment();
+
+            segments.AddNewSegment();
+
+            Assert.Equal(1, segments.SegmentCount);
+        }
+
+        [Fact]
         public void RuleOnAnUnknownProductClassGivesNoProducts()
         {
             var products = Engine.GetInstance().Execute<IProduct>("Get NoSuchModule list WHERE Type = CPU_MODULE", Catalog);

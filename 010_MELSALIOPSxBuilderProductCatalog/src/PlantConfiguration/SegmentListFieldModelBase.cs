@@ -143,8 +143,13 @@ namespace MELSALIO.PSxBuilder.ProductCatalog.PlantConfiguration
 
         public virtual void AddNewSegment()
         {
-            // Needs at least one segment, because Last throws on an empty list. The clone is
+            // An empty list gets an empty segment. Otherwise the last segment is cloned and
             // reset, so only the segment type is carried over.
+            if (!Value.Any())
+            {
+                AddEmptySegment();
+                return;
+            }
             IFieldConfigurationModel clone = this.Value.Last().Duplicate();
             clone.Reset();
             AddValue((TSegmentField)clone);

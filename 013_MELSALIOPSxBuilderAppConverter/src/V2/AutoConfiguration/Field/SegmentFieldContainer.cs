@@ -138,7 +138,13 @@ namespace MELSALIO.PSxBuilder.AppConverter.V2.AutoConfiguration.Field
 
         public virtual void AddNewSegment()
         {
-            // Throws if the list is empty; the new segment copies the last one and is then reset.
+            // An empty list gets an empty segment; otherwise the new segment copies the last one
+            // and is then reset.
+            if (!Value.Any())
+            {
+                AddEmptySegment();
+                return;
+            }
             var segment = Value.Last().Duplicate();
             segment.Reset();
 
