@@ -894,12 +894,6 @@ namespace MELSALIO.PSxBuilder.AutoConfiguration.Core.WorkItems.Root.Screens.Mode
                         category.Field.Add(field);
                     }
 
-
-                    field = new Field();
-                    field.Name = FIELD_EXTENDED_RACK_SELECTION;
-                    field.Value = StringTool.ConvertPartNumberToReference(DataV2.Selection.Racks.Rack.FirstOrDefault(p => p.Type.Equals("Extended")).Selected);
-                    category.Field.Add(field);
-
                     categoryGroup.Category.Add(category);
 
                     category = new Category();
