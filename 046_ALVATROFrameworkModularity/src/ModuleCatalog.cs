@@ -282,15 +282,17 @@ namespace ALVATRO.Framework.Modularity
 
             foreach (ModuleHost item in items)
             {
-                // A second host with an existing id is flagged DuplicateKey but still stored under
-                // that id.
+                // A second host with an existing id is flagged DuplicateName and not stored, so the
+                // first host keeps that id.
                 if (this.map.ContainsKey(item.ModuleManifest.Id))
                 {
                     item.ChangeToErrorState(ModuleError.DuplicateName,
                         new DuplicateNameException(item.ModuleManifest.Id));
                 }
-
-                this.map[item.ModuleManifest.Id] = item;
+                else
+                {
+                    this.map[item.ModuleManifest.Id] = item;
+                }
 
                 change = true;
             }

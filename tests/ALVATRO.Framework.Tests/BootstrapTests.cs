@@ -195,6 +195,19 @@ namespace ALVATRO.Framework.Tests
             Assert.Equal("Module c depends on a module in error.", catalog["c"].ErrorInfo?.Exception.Message);
         }
 
+        [Fact]
+        public void TheModuleCatalogKeepsTheFirstModuleWhenAnotherFileHasTheSameId()
+        {
+            IModuleCatalog catalog = this.Bootstrapped().Resolve<IModuleCatalog>();
+            IModuleHost core = catalog["test/core"];
+
+            catalog.Add(this.ConfigFile("core", "module", "ALVATRO.ToolPattern.Modularity.Configuration.ModuleSection, ALVATRO.ToolPattern.Common",
+                "<module id=\"test/core\" name=\"Copy\" version=\"1.0.0.0\" type=\"Test.CoreModule, Test.Core\" />"));
+
+            Assert.Same(core, catalog["test/core"]);
+            Assert.Equal(ModuleStatus.Uninitialized, core.Status);
+        }
+
         /// <summary>Builds the real module catalog over a modularity section holding the given module entries, and initializes it.</summary>
         private ModuleCatalog InitializedCatalog(string modules)
         {
